@@ -1,0 +1,9 @@
+namespace BLL.Dashboard.Personnel
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    class AcademicApplicationsChartRepoitory
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace BLL.Common
+{
+    public static partial class CommonAutoMapperConfig
+    {
+    }
+}

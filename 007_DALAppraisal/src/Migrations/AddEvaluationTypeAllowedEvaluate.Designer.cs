@@ -1,0 +1,28 @@
+namespace DAL.Appraisal.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class AddEvaluationTypeAllowedEvaluate : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AddEvaluationTypeAllowedEvaluate));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201910091238188_AddEvaluationTypeAllowedEvaluate"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace DAL.Appraisal.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class AddTrainingNotes : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AddTrainingNotes));
+        
+        string IMigrationMetadata.Id {
+            get { return "201908060908314_AddTrainingNotes"; }
+        }
+        
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

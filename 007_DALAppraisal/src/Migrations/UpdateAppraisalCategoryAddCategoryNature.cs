@@ -1,0 +1,39 @@
+namespace DAL.Appraisal.Migrations
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed class UpdateAppraisalCategoryAddCategoryNature : DbMigration, IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(UpdateAppraisalCategoryAddCategoryNature));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202102160906518_UpdateAppraisalCategoryAddCategoryNature"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+        
+        public override void Up()
+        {
+            AddColumn("Appraisal.AppraisalCategory", "CategoryNature", c => c.Byte(nullable: false, defaultValue: 1));
+        }
+        
+        public override void Down()
+        {
+            DropColumn("Appraisal.AppraisalCategory", "CategoryNature");
+        }
+    }
+}

@@ -1,0 +1,24 @@
+namespace DAL.Appraisal.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class UpdateEvaluationEmployeeElement : IMigrationMetadata {
+        
+        private readonly ResourceManager Resources = new ResourceManager(typeof(UpdateEvaluationEmployeeElement));
+        
+        string IMigrationMetadata.Id {
+            get { return "202210031327044_UpdateEvaluationEmployeeElement"; }
+        }
+        
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace DAL.Appraisal.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class UpdateEvaluationTypeSetupNDaysAllowEmpOpinion : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(UpdateEvaluationTypeSetupNDaysAllowEmpOpinion));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202209140919223_UpdateEvaluationTypeSetupNDaysAllowEmpOpinion"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

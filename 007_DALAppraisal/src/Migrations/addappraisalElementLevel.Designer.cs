@@ -1,0 +1,27 @@
+namespace DAL.Appraisal.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class addappraisalElementLevel : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(addappraisalElementLevel));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202204040851136_addappraisalElementLevel"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,54 @@
+#region #USING
+using System;
+#endregion
+namespace Models.Appraisal
+{
+    /// <summary>
+    /// Org-structure level lookup. Most fields are nullable flags, so a missing value has to be
+    /// read as its own state, apart from false.
+    /// </summary>
+    public class LevelModel
+    {
+        #region #PROPERTIES
+
+        /// <summary>
+        /// Stored as a byte, so level codes are limited to 0–255.
+        /// </summary>
+        public byte LevelCode { get; set; }
+
+        public string Name { get; set; }
+
+        public string Arabic_Name { get; set; }
+
+        public string Acc { get; set; }
+
+        public byte? FollowGm { get; set; }
+
+        public byte? NoSick { get; set; }
+
+        public bool? Manager { get; set; }
+
+        public bool? HideinAttendant { get; set; }
+
+        public bool? NotApplicableToHolidayAllowanceInLevel { get; set; }
+
+        public bool? OutofattendanceMachine { get; set; }
+
+        public bool? NotApplicableToCalculateExtraHours { get; set; }
+
+        public string JvClass { get; set; }
+
+        public bool? OutOfJvHours { get; set; }
+
+        public bool? LevelNotApplicableToTransportationAllowance { get; set; }
+
+        public bool? Closed { get; set; }
+
+        public DateTime? MDT { get; set; }
+
+        public int? CentralCode { get; set; }
+
+
+        #endregion
+    }
+}

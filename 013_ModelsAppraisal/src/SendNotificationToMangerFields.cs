@@ -1,0 +1,33 @@
+#region #USING
+#endregion
+using System.ComponentModel.DataAnnotations;
+
+namespace Models.Appraisal
+{
+    /// <summary>
+    /// Display fields for notifications sent to managers, carrying the same labels as the evaluator
+    /// notification.
+    /// </summary>
+    public class SendNotificationToMangerFields
+    {
+        #region #PROPERTIES
+
+      
+
+        [Display(ResourceType = typeof(Resources.EvaluationTypeRes), Name = "EvaluationTypeArLabel")]
+        public string EvaluationTypeAr { get; set; }
+
+        [Display(ResourceType = typeof(Resources.EvaluationTypeRes), Name = "EvaluationTypeEnLabel")]
+        public string EvaluationTypeEn { get; set; }
+
+        [Display(ResourceType = typeof(Resources.EvaluationTypeRes), Name = "PeriodFromDateLabel")]
+        public string PeriodFromDate { get; set; }
+
+        [Display(ResourceType = typeof(Resources.EvaluationTypeRes), Name = "PeriodToDateLabel")]
+        public string PeriodToDate { get; set; }
+
+
+
+        #endregion
+    }
+}

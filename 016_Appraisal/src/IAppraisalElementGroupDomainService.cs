@@ -1,0 +1,1 @@
+using Domain.Appraisal.DomainModels;using DALTATOArchitectureBase.Domain.Services;namespace Domain.Appraisal.Services{public interface IAppraisalElementGroupDomainService:IDomainService{void Add(AppraisalElementGroup entity);void Edit(AppraisalElementGroup entity);void Remove(int id);}}

@@ -1,0 +1,1 @@
+using Domain.Appraisal.DomainModels;using DALTATOArchitectureBase.Domain.Services;using System.Collections.Generic;namespace Domain.Appraisal.Services{public interface IAttendancePointSetupDomainService:IDomainService{void Add(AttendancePointSetup entity);void Edit(AttendancePointSetup entity);void Remove(int id);}}

@@ -1,0 +1,1 @@
+using Domain.Appraisal.DomainModels;using DALTATOArchitectureBase.Domain.Services;using System.Collections.Generic;namespace Domain.Appraisal.Services{public interface ICalculateAttendancePointDomainService:IDomainService{void Add(TimeAttendanceEvaluation entity);void Edit(TimeAttendanceEvaluation entity);void Remove(int id);void RemoveRange(List<int> idz);}}

@@ -1,0 +1,1 @@
+using Domain.Appraisal.DomainModels;using DALTATOArchitectureBase.Domain.Services;using System.Collections.Generic;namespace Domain.Appraisal.Services{public enum CurveStatus{HR=4,Division=1,Department=2,Section=3}public interface ICurveDomainService:IDomainService{void Add(Curve entity);void Edit(Curve entity);void Remove(int id);}}

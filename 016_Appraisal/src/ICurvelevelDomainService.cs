@@ -1,0 +1,1 @@
+using Domain.Appraisal.DomainModels;using DALTATOArchitectureBase.Domain.Services;namespace Domain.Appraisal.Services{public interface ICurvelevelDomainService:IDomainService{void Add(Appraisallevel entity);void Edit(Appraisallevel entity);void Remove(int id);}}

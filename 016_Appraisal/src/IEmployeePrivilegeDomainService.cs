@@ -1,0 +1,1 @@
+using Domain.Appraisal.DomainModels;using DALTATOArchitectureBase.Domain.Services;namespace Domain.Appraisal.Services{public interface IEmployeePrivilegeDomainService:IDomainService{void Add(SupervisorPrivilegeSection entity);void Edit(SupervisorPrivilegeSection entity);void Remove(int id);}}

@@ -1,0 +1,1 @@
+using Domain.Appraisal.DomainModels;using DALTATOArchitectureBase.Domain.Services;namespace Domain.Appraisal.Services{public interface IEvaluationTypeElementCategoryDomainService:IDomainService{void Add(EvaluationTypeElementCategory entity);void Edit(EvaluationTypeElementCategory entity);void Remove(int id);}}

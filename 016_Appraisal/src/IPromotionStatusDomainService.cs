@@ -1,0 +1,1 @@
+using Domain.Appraisal.DomainModels;using DALTATOArchitectureBase.Domain.Services;namespace Domain.Appraisal.Services{public interface IPromotionStatusDomainService:IDomainService{void Add(PromotionStatus entity);void Edit(PromotionStatus entity);void Remove(int id);}}

@@ -1,0 +1,1 @@
+using Domain.Appraisal.DomainModels;using DALTATOArchitectureBase.Domain.Services;namespace Domain.Appraisal.Services{public interface ISupervisorPrivilegeEmployeeDomainService:IDomainService{void Add(SupervisorPrivilegeEmployee entity);void Edit(SupervisorPrivilegeEmployee entity);void Remove(int id);}}

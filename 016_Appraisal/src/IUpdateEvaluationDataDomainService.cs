@@ -1,0 +1,1 @@
+using System.Collections.Generic;using Domain.Appraisal.DomainModels;using DALTATOArchitectureBase.Domain.Services;namespace Domain.Appraisal.Services{public interface IUpdateEvaluationDataDomainService:IDomainService{void Edit(EmployeeEvaluation entity);void Remove(int id);void EditList(List<EmployeeEvaluation> entity);void GetListCategory(int employeeEvaluationCode);}}

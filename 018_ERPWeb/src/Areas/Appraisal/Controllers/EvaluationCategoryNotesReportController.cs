@@ -1,0 +1,20 @@
+using System.Web.Mvc;
+using ERPWeb.Controllers;
+using ERPWeb.Models.ViewModels.Appraisal;
+using BLL.Appraisal;
+using Models.Appraisal;
+
+
+namespace ERPWeb.Areas.Appraisal.Controllers
+{
+    public class EvaluationCategoryNotesReportController : BaseController
+    {
+        [Audit]
+        public ActionResult Index()
+        {
+            if (!CheckAuthorization((int) SystemTools.SystemFormEnum.EvaluationCategoryNotesReport))
+                return View(UnAuthorized);
+            return View();
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using BLL.Dashboard.AdminCommunication;
+using BLL.Dashboard.Appraisal;
+using BLL.Dashboard.Archive;
+using BLL.Dashboard.HR;
+using BLL.Dashboard.Payroll;
+using BLL.Dashboard.Recruitment;
+using BLL.Payroll;
+using BLL.WorkFlows;
+using ERPWeb.Controllers;
+using Kendo.Mvc.Extensions;
+using Kendo.Mvc.UI;
+using Models.Attendance;
+using Models.Base;
+using Models.Dashboard;
+using Models.Dashboard.Payroll;
+using Models.Payroll;
+using Models.WorkFlow;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Web.Mvc;
+using DALTATOWebClients;
+using Models.Common;
+using DALTATOWebClients.DashboardWebClient.Payroll;
+using DALTATOWebClients.DashboardWebClient;
+using Telerik.Reporting;
+using DALTATOWeb.Helper;
+
+
+namespace ERPWeb.Areas.Payroll.Controllers
+{
+
+    /// <summary>Controller for Monthly Loans</summary>
+    /// <Date>01 FEB 2021</Date>
+    public class MonthlyLoansController : BaseController
+    {
+        [Audit]
+        public ActionResult Index(string year, string period, string sectionCode)
+        {
+            if (!CheckAuthorization((int)ConfigurationManager.Forms.MonthlyLoans))
+            {
+                return View(UnAuthorized);
+            }
+            ViewBag.Year = year;
+            ViewBag.Period = period;
+            ViewBag.SectionCode = sectionCode;
+
+            if (Request.IsAjaxRequest())
+                return PartialView();
+            return View();
+        }
+        public ActionResult MonthlyLoans_Read([DataSourceRequest] DataSourceRequest request, int year, int? period, string sectionCode)
+        {
+            List<MonthlyLoansModel> monthlyLoans;
+            try
+            {
+                DashboardModelSearch dashboardModelSearch = new DashboardModelSearch()
+                {
+                    SectionCodes = String.IsNullOrEmpty(sectionCode) ? String.Join(",", CurrentUser.UserSections) : sectionCode,
+                    Year = year,
+                    Month = period,
+                    EmployeeCodes = string.Join(",", CurrentUser.UserEmployees),
+                    EmployeeCodesFullOption =string.Join(",", CurrentUser.UserEmployeesFullOption)
+                };
+
+                monthlyLoans = new MonthlyLoansRepository(ConnectionString, CurrentLanguage).GetMonthlyLoansDetails(dashboardModelSearch);
+
+            }
+            catch (Exception ex)
+            {
+
+                monthlyLoans = new List<MonthlyLoansModel>();
+
+            }
+
+            return Json(monthlyLoans.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
+        }
+
+    }
+}

@@ -1,0 +1,85 @@
+using BLL.Dashboard.AdminCommunication;
+using BLL.Dashboard.Appraisal;
+using BLL.Dashboard.Archive;
+using BLL.Dashboard.HR;
+using BLL.Dashboard.Payroll;
+using BLL.Dashboard.Recruitment;
+using BLL.Payroll;
+using BLL.WorkFlows;
+using ERPWeb.Controllers;
+using Kendo.Mvc.Extensions;
+using Kendo.Mvc.UI;
+using Models.Attendance;
+using Models.Base;
+using Models.Dashboard;
+using Models.Dashboard.Payroll;
+using Models.Payroll;
+using Models.WorkFlow;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Web.Mvc;
+using DALTATOWebClients;
+using Models.Common;
+using DALTATOWebClients.DashboardWebClient.Payroll;
+using DALTATOWebClients.DashboardWebClient;
+using Telerik.Reporting;
+using DALTATOWeb.Helper;
+using System.Transactions;
+
+
+namespace ERPWeb.Areas.Payroll.Controllers
+{
+
+
+
+
+
+    /// <summary>Controller for New Hiring Employee</summary>
+    /// <Date>31 JAN 2021</Date>
+    public class NewHiringEmployeeController : BaseController
+    {
+        [Audit]
+        public ActionResult Index(string year, string month, string type)
+        {
+            if (!CheckAuthorization((int)ConfigurationManager.Forms.NewHiringEmployee))
+            {
+                return View(UnAuthorized);
+            }
+            ViewBag.Year = year;
+            ViewBag.Month = month;
+            ViewBag.Type = type;
+
+            if (Request.IsAjaxRequest())
+                return PartialView();
+            return View();
+        }
+        public ActionResult NewHiringEmployee_Read([DataSourceRequest] DataSourceRequest request, string sectionCode, int year, int month, string type)
+        {
+            List<NewHiringEmployeeModel> newHiringEmployee;
+            try
+            {
+                DashboardModelSearch dashboardModelSearch = new DashboardModelSearch()
+                {
+                    Year = year,
+                    Month = month,
+                    SectionCodes = String.IsNullOrEmpty(sectionCode) ? String.Join(",", CurrentUser.UserSections) : sectionCode,
+                    EmployeeCodes = string.Join(",", CurrentUser.UserEmployees),
+                    EmployeeCodesFullOption = string.Join(",", CurrentUser.UserEmployeesFullOption)
+                };
+                var bll = new NewHiringEmployeeRepository(ConnectionString, CurrentLanguage);
+                newHiringEmployee = type == "1" ? bll.GetNewHiringEmployeeDetails(dashboardModelSearch) : bll.GetResignationsEmployeeDetails(dashboardModelSearch);
+
+            }
+            catch (Exception ex)
+            {
+
+                newHiringEmployee = new List<NewHiringEmployeeModel>();
+
+            }
+
+            return Json(newHiringEmployee.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
+        }
+
+    }
+}

@@ -1,0 +1,168 @@
+using BLL.Base;
+using ERPWeb.Controllers;
+using Kendo.Mvc.Extensions;
+using Kendo.Mvc.UI;
+using Models.Base;
+using Models.Base.Resources;
+using Models.WorkFlow.AcademicDto;
+using Models.WorkFlow.AcademicResources;
+using DALTATO.Integration.Dto;
+using System;
+using System.Threading.Tasks;
+using System.Web.Mvc;
+using System.Web.UI;
+
+namespace ERPWeb.Areas.WFAcademic.Controllers
+{
+    /// <summary>
+    /// Admin pages for committee levels. Every read and write goes through the injected remote
+    /// academic service, and this class keeps no state of its own.
+    /// </summary>
+    public class CommitteeLevelController : BaseController
+    {
+        private readonly IApiWFAcademicService _apiWorkFlowAcademicService;
+
+        public CommitteeLevelController(IApiWFAcademicService apiWorkFlowAcademicService)
+        {
+            _apiWorkFlowAcademicService = apiWorkFlowAcademicService;
+        }
+
+        [DALTATOAuthorizationActionFilterBefore]
+        [Audit]
+        public ActionResult Index()
+        {
+            return View();
+        }
+
+        /// <summary>
+        /// Loads the whole list from the service, then lets Kendo page, sort and filter it in
+        /// memory from the grid's request.
+        /// </summary>
+        [DALTATOAuthorizationActionFilterBefore]
+        public async Task<ActionResult> AcademicCommitteeLevel_Read([DataSourceRequest] DataSourceRequest request)
+        {
+            WebApiResponse<System.Collections.Generic.IList<AcademicCommitteeLevelModel>> apiResult = await _apiWorkFlowAcademicService.GetAcademicCommitteeLevel();
+            if (!apiResult.IsSucceded)
+            {
+                // A service failure is passed on with the service's own message and status code,
+                // so the grid shows that reason instead of an empty page.
+                return ResponseFailedMessage<AcademicCommonRes>(apiResult.Message, apiResult.StatusCode);
+            }
+
+            return Json(apiResult.Response.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
+        }
+
+        /// <summary>
+        /// Opens the edit form. With an id it loads the existing level, and without one it starts a
+        /// blank model.
+        /// </summary>
+        [DALTATOAuthorizationActionFilterBefore]
+        public async Task<ActionResult> Save(int? id)
+        {
+            AcademicCommitteeLevelModel model;
+
+            if (id.HasValue)
+            {
+                WebApiResponse<AcademicCommitteeLevelModel> apiResult = await _apiWorkFlowAcademicService.GetAcademicCommitteeLevel(id);
+                if (!apiResult.IsSucceded)
+                {
+                    return ResponseFailedMessage<AcademicCommonRes>(apiResult.Message, apiResult.StatusCode);
+                }
+
+                model = apiResult.Response;
+            }
+            else
+            {
+                model = new AcademicCommitteeLevelModel();
+            }
+
+            // An ajax call gets only the partial form, for use in a popup. A normal request gets
+            // the full page.
+            if (Request.IsAjaxRequest())
+                return PartialView(model);
+
+            return View(model);
+        }
+
+        [HttpPost]
+        [DALTATOAuthorizationActionFilterBefore]
+        public async Task<ActionResult> Save(AcademicCommitteeLevelModel model)
+        {
+            // Validation errors come back as JSON with success set to false, so the client script
+            // can show them. The service is not called in that case.
+            if (!ModelState.IsValid)
+            {
+                return Json(new { success = false, errorMessage = GetModelError() });
+            }
+
+            try
+            {
+                // A level code marks an existing record, which is edited under that code. A null
+                // code means the record is new and is added.
+                if (model.CommitteeLevelCode != null)
+                {
+                    WebApiResponse<AcademicCommitteeLevelModel> result = await _apiWorkFlowAcademicService.EditAcademicCommitteeLevel(model, model.CommitteeLevelCode);
+
+                    return result.IsSucceded
+                        ? Json(new { success = true, successMessage = ValidationMessageRes.SaveSuccess })
+                        : ResponseFailedMessage<AcademicCommonRes>(result.Message, result.StatusCode);
+                }
+                else
+                {
+                    WebApiResponse<AcademicCommitteeLevelModel> result = await _apiWorkFlowAcademicService.AddAcademicCommitteeLevel(model);
+
+                    return result.IsSucceded
+                        ? Json(new { success = true, successMessage = ValidationMessageRes.SaveSuccess })
+                        : ResponseFailedMessage<AcademicCommonRes>(result.Message, result.StatusCode);
+                }
+
+            }
+            catch (Exception e)
+            {
+                // The exception is only logged here. The caller gets the general error message
+                // below, not the exception text.
+                LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Save Committee Level Error");
+            }
+
+            return Json(new { success = false, errorMessage = ValidationMessageRes.GeneralError });
+        }
+
+        /// <summary>
+        /// POST only, so a plain link or GET request cannot delete a level.
+        /// </summary>
+        [HttpPost]
+        [DALTATOAuthorizationActionFilterBefore]
+        public async Task<ActionResult> Delete(int id)
+        {
+            try
+            {
+                WebApiResponse<bool> apiResult = await _apiWorkFlowAcademicService.RemoveAcademicCommitteeLevel(id);
+                return apiResult.IsSucceded
+                        ? Json(new { success = true, successMessage = ValidationMessageRes.DeleteSuccess })
+                        : ResponseFailedMessage<AcademicCommonRes>(apiResult.Message, apiResult.StatusCode);
+            }
+            catch (Exception e)
+            {
+                LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Delete Committee Level Error");
+            }
+
+            return Json(new { success = false, errorMessage = ValidationMessageRes.GeneralError });
+        }
+
+        /// <summary>
+        /// Lookup list for dropdowns. The response is cached for 60 seconds, so edits may take up
+        /// to a minute to appear here. It has no authorization filter, unlike the grid actions.
+        /// </summary>
+        [OutputCache(Duration = 60)]
+        public async Task<ActionResult> GetAcademicCommitteeLevel()
+        {
+            WebApiResponse<System.Collections.Generic.IList<AcademicCommitteeLevelModel>> apiResult = await _apiWorkFlowAcademicService.GetAcademicCommitteeLevel();
+            if (!apiResult.IsSucceded)
+            {
+                return ResponseFailedMessage<AcademicCommonRes>(apiResult.Message, apiResult.StatusCode);
+            }
+
+            return Json(apiResult.Response, JsonRequestBehavior.AllowGet);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Models.Payroll
+{
+    /// <summary>
+    /// Class BasisSaveModel
+    /// </summary>
+    public class BasisSaveModel : BasisModel
+    {
+        /// <summary>
+        /// Adds no members of its own; a saved band carries exactly the fields inherited from
+        /// BasisModel.
+        /// </summary>
+        public BasisSaveModel()
+        {
+        }
+    }
+}
