@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="ERPWeb.MvcApplication" Language="C#" %>
