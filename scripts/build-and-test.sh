@@ -5,12 +5,16 @@ cd "$(dirname "$0")/.."
 dotnet build ERP.sln -nologo -v:q -clp:NoSummary -m || { echo "0 passed, 1 failed"; exit 1; }
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 mkdir -p .run
-mono "$runner" tests/ERP.Tests/bin/ERP.Tests.dll -xml .run/tests.xml -noshadow
-rc=$?
-total=$(grep -o 'total="[0-9]*"' .run/tests.xml | head -1 | grep -o '[0-9]*')
-failed=$(grep -o 'failed="[0-9]*"' .run/tests.xml | head -1 | grep -o '[0-9]*')
-errors=$(grep -o 'errors="[0-9]*"' .run/tests.xml | head -1 | grep -o '[0-9]*')
-skipped=$(grep -o 'skipped="[0-9]*"' .run/tests.xml | head -1 | grep -o '[0-9]*')
-failed=$(( ${failed:-0} + ${errors:-0} ))
-echo "$(( ${total:-0} - failed - ${skipped:-0} )) passed, $failed failed"
+rm -f .run/tests-*.xml
+rc=0
+for dll in tests/*/bin/*.Tests.dll; do
+  name=$(basename "$dll" .dll)
+  mono "$runner" "$dll" -xml ".run/tests-$name.xml" -noshadow || rc=1
+done
+total=0; failed=0; skipped=0
+for x in .run/tests-*.xml; do
+  n() { grep -o "$1=\"[0-9]*\"" "$x" | head -1 | grep -o '[0-9]*' || echo 0; }
+  total=$(( total + $(n total) )); failed=$(( failed + $(n failed) + $(n errors) )); skipped=$(( skipped + $(n skipped) ))
+done
+echo "$(( total - failed - skipped )) passed, $failed failed"
 [ "$rc" -eq 0 ] && [ "$failed" -eq 0 ]

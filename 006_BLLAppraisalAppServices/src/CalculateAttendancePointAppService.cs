@@ -12,7 +12,6 @@ using Domain.Appraisal.Services;
 using Domain.Appraisal.DomainModels;
 
 using DALTATOArchitectureBase.Domain.Repositories;
-using DALTATOArchitectureBase.Domain.Uow.Base;
 using Domain.Appraisal;
 
 using BLL.Base.AppServices;

@@ -8,13 +8,11 @@ using Domain.Appraisal.DomainModels;
 using Domain.Appraisal;
 using DALTATOArchitectureBase.Domain.Repositories;
 using DALTATOArchitectureBase.Domain.Uow;
-using Domain.Appraisal.Enums;
 using Dapper;
 using System.Data.SqlClient;
 using System.Data;
 using System.Text;
 using DALTATO.Utilities;
-using DALTATOArchitectureBase.Environment;
 
 namespace BLL.Appraisal.AppServices
 {

@@ -8,7 +8,6 @@ using System.Data.Entity;
 using System.Linq;
 
 using DALTATOArchitectureBase.ExtensionMethods;
-using DALTATOArchitectureBase.Services;
 using Models.WorkFlow;
 using DALTATO.Utilities;
 using System.Transactions;

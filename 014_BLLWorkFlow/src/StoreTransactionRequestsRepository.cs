@@ -18,7 +18,6 @@ using DALTATOArchitectureBase.ExtensionMethods;
 using DALTATOArchitectureBase.Paging;
 using System.Linq.Expressions;
 using BLL.Personal;
-using DALTATOArchitectureBase.Logging;
 using DALTATOWeb.Helper.ConstantsAndUtilities;
 using DALTATO.Models.Common.ConstantsAndUtilities;
 using BLL.Common;

@@ -11,8 +11,6 @@ using Models.Personal;
 using Models.Personal.Employee;
 using Models.PR;
 using Models.DALTATOWebClients;
-using DALTATO.Dapper.Utilities;
-using DALTATO.Dapper.Utilities.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 using BranchRepository = BLL.Common.OrgStructure.BranchRepository;

@@ -27,78 +27,112 @@ namespace DALTATO.Integration
         #endregion
 
         #region Public Methods
-        public async Task<Dto.WebApiResponse<TOutput>> Post<TInput, TOutput>(string microServiceUrl, string module, TInput input, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false)
+        public async Task<Dto.WebApiResponse<TOutput>> Post<TInput, TOutput>(string api, string path, TInput model, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false, bool isAppendCurrentCompanyQueryString = false, bool isAppendJWT = false, int? timeoutInMinute = null, bool isFixJsonObject = false, bool isLog = false, bool useBearerToken = false, bool useTokenAuth = false, bool ensureLogEntry = false, TimeSpan? waitTime = null)
         {
-            return await GetHttpResponse<TOutput, TInput>(HttpMethod.Post, microServiceUrl, module, input, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
+            return await GetHttpResponse<TOutput, TInput>(HttpMethod.Post, api, path, model, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
         }
 
-        public async Task<Dto.WebApiResponse<TOutput>> Post<TInput, TOutput>(string microServiceUrl, string module, TInput input, Dictionary<string, object> keys, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false)
+        public async Task<Dto.WebApiResponse<TOutput>> Post<TInput, TOutput>(string api, string path, TInput model, Dictionary<string, object> keys, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false, bool isAppendCurrentCompanyQueryString = false, bool isAppendJWT = false, int? timeoutInMinute = null, bool isFixJsonObject = false, bool isLog = false, bool useBearerToken = false, bool useTokenAuth = false, bool ensureLogEntry = false, TimeSpan? waitTime = null)
         {
             if (keys != null && keys.Any())
             {
                 var parameters = keys.Select(x => $"{x.Key}={x.Value}");
-                module = $"{module}?{string.Join("&", parameters)}";
-                return await GetHttpResponse<TOutput, TInput>(HttpMethod.Post, microServiceUrl, module, input, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
+                path = $"{path}?{string.Join("&", parameters)}";
+                return await GetHttpResponse<TOutput, TInput>(HttpMethod.Post, api, path, model, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
             }
-            return await GetHttpResponse<TOutput, TInput>(HttpMethod.Post, microServiceUrl, module, input, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
+            return await GetHttpResponse<TOutput, TInput>(HttpMethod.Post, api, path, model, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
         }
 
-        public async Task<Dto.WebApiResponse<TOutput>> Post<TOutput>(string microServiceUrl, string module, Dictionary<string, object> keys, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false)
+        public async Task<Dto.WebApiResponse<TOutput>> Post<TOutput>(string api, string path, Dictionary<string, object> pathParams, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false, bool isAppendCurrentCompanyQueryString = false, bool isAppendJWT = false, int? timeoutInMinute = null, bool isFixJsonObject = false, bool isLog = false, bool useBearerToken = false, bool useTokenAuth = false, bool ensureLogEntry = false, TimeSpan? waitTime = null)
+        {
+            if (pathParams != null && pathParams.Any())
+            {
+                var parameters = pathParams.Select(x => $"{x.Key}={x.Value}");
+                path = $"{path}?{string.Join("&", parameters)}";
+                return await GetHttpResponse<TOutput, bool?>(HttpMethod.Post, api, path, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
+            }
+            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Post, api, path, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
+        }
+
+        /// <summary>
+        /// Posts model as the JSON body (a dictionary given positionally goes to the query string instead).
+        /// </summary>
+        public async Task<Dto.WebApiResponse<TOutput>> Post<TOutput>(string api, string path, object model)
+        {
+            return await GetHttpResponse<TOutput, object>(HttpMethod.Post, api, path, model);
+        }
+
+        /// <summary>
+        /// Posts with the headers the caller gives instead of those of the session, for callers (the chat
+        /// hub) that run without one.
+        /// </summary>
+        public async Task<Dto.WebApiResponse<TOutput>> PostForChatHub<TInput, TOutput>(string api, string path, TInput model, Dictionary<string, string> headers)
+        {
+            return await GetHttpResponse<TOutput, TInput>(HttpMethod.Post, api, path, model, false, options: new RequestOptions { Headers = headers });
+        }
+
+        public async Task<Dto.WebApiResponse<TOutput>> Put<TInput, TOutput>(string api, string path, TInput model, object key, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false, bool isAppendCurrentCompanyQueryString = false, bool isAppendJWT = false, int? timeoutInMinute = null, bool isFixJsonObject = false, bool isLog = false, bool useBearerToken = false, bool useTokenAuth = false, bool ensureLogEntry = false, TimeSpan? waitTime = null)
+        {
+            return await GetHttpResponse<TOutput, TInput>(HttpMethod.Put, api, $"{path}/{key}", model, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
+        }
+
+        public async Task<Dto.WebApiResponse<TOutput>> Put<TInput, TOutput>(string api, string path, TInput model, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false, bool isAppendCurrentCompanyQueryString = false, bool isAppendJWT = false, int? timeoutInMinute = null, bool isFixJsonObject = false, bool isLog = false, bool useBearerToken = false, bool useTokenAuth = false, bool ensureLogEntry = false, TimeSpan? waitTime = null)
+        {
+            return await GetHttpResponse<TOutput, TInput>(HttpMethod.Put, api, path, model, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
+        }
+
+        public async Task<Dto.WebApiResponse<TOutput>> Delete<TOutput>(string api, string path, object key, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false, bool isAppendCurrentCompanyQueryString = false, bool isAppendJWT = false, int? timeoutInMinute = null, bool isFixJsonObject = false, bool isLog = false, bool useBearerToken = false, bool useTokenAuth = false, bool ensureLogEntry = false, TimeSpan? waitTime = null)
+        {
+            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Delete, api, $"{path}/{key}", null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
+        }
+
+        public async Task<Dto.WebApiResponse<TOutput>> Delete<TOutput>(string api, string path, Dictionary<string, object> keys, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false, bool isAppendCurrentCompanyQueryString = false, bool isAppendJWT = false, int? timeoutInMinute = null, bool isFixJsonObject = false, bool isLog = false, bool useBearerToken = false, bool useTokenAuth = false, bool ensureLogEntry = false, TimeSpan? waitTime = null)
         {
             if (keys != null && keys.Any())
             {
                 var parameters = keys.Select(x => $"{x.Key}={x.Value}");
-                module = $"{module}?{string.Join("&", parameters)}";
-                return await GetHttpResponse<TOutput, bool?>(HttpMethod.Post, microServiceUrl, module, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
+                path = $"{path}?{string.Join("&", parameters)}";
+                return await GetHttpResponse<TOutput, bool?>(HttpMethod.Delete, api, path, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
             }
-            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Post, microServiceUrl, module, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
+            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Delete, api, path, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
         }
 
-        public async Task<Dto.WebApiResponse<TOutput>> Put<TInput, TOutput>(string microServiceUrl, string module, TInput input, object key, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false)
+        public async Task<Dto.WebApiResponse<TOutput>> Get<TOutput>(string api, string path, object key, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false, bool isAppendCurrentCompanyQueryString = false, bool isAppendJWT = false, int? timeoutInMinute = null, bool isFixJsonObject = false, bool isLog = false, bool useBearerToken = false, bool useTokenAuth = false, bool ensureLogEntry = false, TimeSpan? waitTime = null)
         {
-            return await GetHttpResponse<TOutput, TInput>(HttpMethod.Put, microServiceUrl, $"{module}/{key}", input, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
+            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Get, api, $"{path}/{key}", null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
         }
 
-        public async Task<Dto.WebApiResponse<TOutput>> Put<TInput, TOutput>(string microServiceUrl, string module, TInput input, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false)
+        public async Task<Dto.WebApiResponse<TOutput>> Get<TOutput>(string api, string path, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false, bool isAppendCurrentCompanyQueryString = false, bool isAppendJWT = false, int? timeoutInMinute = null, bool isFixJsonObject = false, bool isLog = false, bool useBearerToken = false, bool useTokenAuth = false, bool ensureLogEntry = false, TimeSpan? waitTime = null)
         {
-            return await GetHttpResponse<TOutput, TInput>(HttpMethod.Put, microServiceUrl, module, input, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
+            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Get, api, path, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
         }
 
-        public async Task<Dto.WebApiResponse<TOutput>> Delete<TOutput>(string microServiceUrl, string module, object key, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false)
+        public async Task<Dto.WebApiResponse<TOutput>> Get<TOutput>(string api, string path, Dictionary<string, object> parameters, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false, bool isAppendCurrentCompanyQueryString = false, bool isAppendJWT = false, int? timeoutInMinute = null, bool isFixJsonObject = false, bool isLog = false, bool useBearerToken = false, bool useTokenAuth = false, bool ensureLogEntry = false, TimeSpan? waitTime = null)
         {
-            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Delete, microServiceUrl, $"{module}/{key}", null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
-        }
-
-        public async Task<Dto.WebApiResponse<TOutput>> Delete<TOutput>(string microServiceUrl, string module, Dictionary<string, object> keys, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false)
-        {
-            if (keys != null && keys.Any())
+            if (parameters != null && parameters.Any())
             {
-                var parameters = keys.Select(x => $"{x.Key}={x.Value}");
-                module = $"{module}?{string.Join("&", parameters)}";
-                return await GetHttpResponse<TOutput, bool?>(HttpMethod.Delete, microServiceUrl, module, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
+                var keys = parameters.Select(x => $"{x.Key}={x.Value}");
+                path = $"{path}?{string.Join("&", keys)}";
+                return await GetHttpResponse<TOutput, bool?>(HttpMethod.Get, api, path, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
             }
-            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Delete, microServiceUrl, module, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
+            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Get, api, path, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
         }
 
-        public async Task<Dto.WebApiResponse<TOutput>> Get<TOutput>(string microServiceUrl, string module, object key, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false)
+        /// <summary>
+        /// Gets with the parameters in the query string, as the overload with a dictionary does.
+        /// </summary>
+        public async Task<Dto.WebApiResponse<TOutput>> Get<TOutput>(string api, string path, IDictionary<string, object> pathParams)
         {
-            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Get, microServiceUrl, $"{module}/{key}", null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
+            return await Get<TOutput>(api, path, pathParams?.ToDictionary(x => x.Key, x => x.Value));
         }
 
-        public async Task<Dto.WebApiResponse<TOutput>> Get<TOutput>(string microServiceUrl, string module, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false)
+        /// <summary>
+        /// Gets with the headers the caller gives instead of those of the session, for callers (the chat
+        /// hub) that run without one.
+        /// </summary>
+        public async Task<Dto.WebApiResponse<TOutput>> GetForChatHub<TOutput>(string api, string path, object key, Dictionary<string, string> headers)
         {
-            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Get, microServiceUrl, module, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
-        }
-
-        public async Task<Dto.WebApiResponse<TOutput>> Get<TOutput>(string microServiceUrl, string module, Dictionary<string, object> keys, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false)
-        {
-            if (keys != null && keys.Any())
-            {
-                var parameters = keys.Select(x => $"{x.Key}={x.Value}");
-                module = $"{module}?{string.Join("&", parameters)}";
-                return await GetHttpResponse<TOutput, bool?>(HttpMethod.Get, microServiceUrl, module, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
-            }
-            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Get, microServiceUrl, module, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile);
+            return await GetHttpResponse<TOutput, bool?>(HttpMethod.Get, api, $"{path}/{key}", null, false, options: new RequestOptions { Headers = headers });
         }
         #endregion
 
@@ -129,14 +163,58 @@ namespace DALTATO.Integration
             return timeZoneInfo;
         }
 
+        /// <summary>
+        /// What a call asks besides the usual headers: the current company in the query string, the
+        /// session token as Authorization (JWT as Bearer, or as it is with useTokenAuth), a timeout in
+        /// minutes or as a wait time, a body that comes as a JSON string, a log entry of a failed call,
+        /// and the caller's own headers.
+        /// </summary>
+        private class RequestOptions
+        {
+            public bool IsAppendCurrentCompanyQueryString { get; set; }
+            public bool IsAppendJWT { get; set; }
+            public int? TimeoutInMinute { get; set; }
+            public bool IsFixJsonObject { get; set; }
+            public bool IsLog { get; set; }
+            public bool UseBearerToken { get; set; }
+            public bool UseTokenAuth { get; set; }
+            public bool EnsureLogEntry { get; set; }
+            public TimeSpan? WaitTime { get; set; }
+            public Dictionary<string, string> Headers { get; set; }
+        }
+
+        private static RequestOptions Options(bool isAppendCurrentCompanyQueryString, bool isAppendJWT, int? timeoutInMinute, bool isFixJsonObject, bool isLog, bool useBearerToken, bool useTokenAuth, bool ensureLogEntry, TimeSpan? waitTime)
+        {
+            return new RequestOptions
+            {
+                IsAppendCurrentCompanyQueryString = isAppendCurrentCompanyQueryString,
+                IsAppendJWT = isAppendJWT,
+                TimeoutInMinute = timeoutInMinute,
+                IsFixJsonObject = isFixJsonObject,
+                IsLog = isLog,
+                UseBearerToken = useBearerToken,
+                UseTokenAuth = useTokenAuth,
+                EnsureLogEntry = ensureLogEntry,
+                WaitTime = waitTime
+            };
+        }
+
+        private static void SetHeader(HttpHeaders headers, string name, string value)
+        {
+            headers.Remove(name);
+            headers.TryAddWithoutValidation(name, value);
+        }
+
         private DateTime GetClientDateTime(DateTime dateTime)
         {
             var timeZone = GetTimeZoneInfo();
             return TimeZoneInfo.ConvertTime(dateTime, timeZone);
         }
 
-        private async Task<Dto.WebApiResponse<TOutput>> GetHttpResponse<TOutput, TInput>(HttpMethod verb, string microServiceUrl, string endPoint, TInput input, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false)
+        private async Task<Dto.WebApiResponse<TOutput>> GetHttpResponse<TOutput, TInput>(HttpMethod verb, string microServiceUrl, string endPoint, TInput input, bool isSetRequestHeaderAndParameters = true, bool isHandleNotSuccessResult = true, bool throwException = false, TimeSpan? clientTimeout = null, bool isGetPostManCollectionFile = false, RequestOptions options = null)
         {
+            options = options ?? new RequestOptions();
+            var isLog = options.IsLog || options.EnsureLogEntry;
             HttpClientHandler clientHandler = new HttpClientHandler();;
             var postmanGenerator = new PostmanCollectionGenerator(clientHandler, "My API Collection");
             using (var client = isGetPostManCollectionFile ? new HttpClient(postmanGenerator) : new HttpClient())
@@ -144,14 +222,14 @@ namespace DALTATO.Integration
                 try
                 {
                     string credentials = null;
-                    if (HttpContext.Current.Session != null)
+                    if (HttpContext.Current?.Session != null)
                     {
                         var user = HttpContext.Current.Session[_userAccount] != null ? HttpContext.Current.Session[_userAccount].ToString() : null;
                         var password = HttpContext.Current.Session[_password] != null ? HttpContext.Current.Session[_password].ToString() : null;
                         credentials = $"{user}:{password}";
                         credentials = Convert.ToBase64String(Encoding.UTF8.GetBytes(credentials));
                     }
-                    else if (HttpContext.Current.Request.Headers["Authorization"] != null)
+                    else if (HttpContext.Current?.Request.Headers["Authorization"] != null)
                     {
                         credentials = HttpContext.Current.Request.Headers["Authorization"].Trim().Substring("Basic ".Length);
                     }
@@ -160,7 +238,12 @@ namespace DALTATO.Integration
                     client.DefaultRequestHeaders.Accept.Clear();
                     client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                     client.DefaultRequestHeaders.ConnectionClose = true;
-                    client.Timeout = clientTimeout ?? TimeSpan.FromSeconds(100);
+                    client.Timeout = clientTimeout ?? options.WaitTime ?? (options.TimeoutInMinute.HasValue ? TimeSpan.FromMinutes(options.TimeoutInMinute.Value) : TimeSpan.FromSeconds(100));
+
+                    if (options.IsAppendCurrentCompanyQueryString)
+                    {
+                        endPoint = $"{endPoint}{(endPoint.Contains("?") ? "&" : "?")}companyCode={DALTATOWeb.Helper.AppBranchProperties.SelectedBranch?.ClientCode}";
+                    }
 
                     if (microServiceUrl.ToLower().StartsWith("https"))
                     {
@@ -169,6 +252,25 @@ namespace DALTATO.Integration
                     }
 
                     var request = isSetRequestHeaderAndParameters ? SetRequestHeaderAndParameters<TOutput, TInput>(verb, microServiceUrl, endPoint, client, credentials) : null;
+
+                    if (options.Headers != null)
+                    {
+                        foreach (var header in options.Headers)
+                        {
+                            SetHeader(client.DefaultRequestHeaders, header.Key, header.Value);
+                        }
+                    }
+
+                    var token = DALTATOWeb.Helper.AppBranchProperties.Token;
+                    if ((options.IsAppendJWT || options.UseBearerToken || options.UseTokenAuth) && !string.IsNullOrEmpty(token))
+                    {
+                        var authorization = options.IsAppendJWT || options.UseBearerToken ? $"Bearer {token}" : token;
+                        SetHeader(client.DefaultRequestHeaders, "Authorization", authorization);
+                        if (request != null)
+                        {
+                            SetHeader(request.Headers, "Authorization", authorization);
+                        }
+                    }
                     var httpContent = new StringContent(JsonConvert.SerializeObject(input), Encoding.UTF8, "application/json");
                     HttpResponseMessage response;
 
@@ -236,6 +338,14 @@ namespace DALTATO.Integration
                     }
 
                     var data = await response.Content.ReadAsStringAsync();
+                    if (options.IsFixJsonObject && data.TrimStart().StartsWith("\""))
+                    {
+                        data = JsonConvert.DeserializeObject<string>(data);
+                    }
+                    if (isLog && !response.IsSuccessStatusCode)
+                    {
+                        CreateErrorFileAndWritErro($"{verb} {microServiceUrl}{endPoint} {(int)response.StatusCode} {data}");
+                    }
                     var result = new Dto.WebApiResponse<TOutput>
                     {
                         IsSucceded = response.IsSuccessStatusCode,
@@ -275,9 +385,12 @@ namespace DALTATO.Integration
                         return HandleNotSuccessResult(throwException, data, result);
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    //ignored
+                    if (isLog)
+                    {
+                        CreateErrorFileAndWritErro(ex);
+                    }
                 }
             }
 

@@ -3,7 +3,7 @@ namespace Models.Payroll
     /// <summary>
     /// Class BasisSaveModel
     /// </summary>
-    public class BasisSaveModel : BasisModel
+    public class BasisSaveModel : BasicData.BasisModel
     {
         /// <summary>
         /// Adds no members of its own; a saved band carries exactly the fields inherited from

@@ -1,7 +1,6 @@
 using BLL.Archive.Repositories;
 using Models.Archive;
 using Models.Base;
-using DALTATOArchitectureBase.Data.Repositories;
 using System.Collections.Generic;
 using System.Linq;
 

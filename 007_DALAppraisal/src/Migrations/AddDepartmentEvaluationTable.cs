@@ -15,6 +15,7 @@ namespace DAL.Appraisal.Migrations
                     {
                         DepartmentEvaluationCode = c.Int(nullable: false, identity: true),
                         DepartmentCode = c.String(nullable: false, maxLength: 4),
+                        EvaluationTypeCode = c.Int(nullable: false),
                         GoalsId = c.Int(nullable: false),
                         SkillsId = c.Int(nullable: false),
                         CreatedDate = c.DateTime(nullable: false),

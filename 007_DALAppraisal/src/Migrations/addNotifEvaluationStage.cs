@@ -3,6 +3,7 @@ namespace DAL.Appraisal.Migrations
     using System;
     using System.CodeDom.Compiler;
     using System.Data.Entity.Migrations;
+    using DAL.Appraisal.DbModel;
     
     public sealed partial class addNotifEvaluationStage : DbMigration
     {

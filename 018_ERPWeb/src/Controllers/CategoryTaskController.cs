@@ -1,7 +1,6 @@
 using BLL.Base;
 using BLL.Common;
 using ERPWeb.Areas.WorkFlow;
-using ERPWeb.Attribute;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc.Extensions;

@@ -14,9 +14,8 @@ using Models.Common;
 using BLL.Common;
 using Models.WorkFlow;
 using ERPWeb.Helper.Payroll;
-using static ERPWeb.Models.ViewModels.EmployeesViewModel;
+using static ERPWeb.WebModels.ViewModels.EmployeesViewModel;
 using ERPWeb.Controllers;
-using ERPWeb.Filters;
 using BLL.Base;
 using BLL.Personal;
 using Models.Personal;
@@ -25,8 +24,8 @@ using Models.Recruitment;
 using Models.ERP;
 using Models.Attendance;
 using System.Net.NetworkInformation;
-using ERPWeb.Models.ViewModels.Attendance;
-using ERPWeb.Models.ViewModels;
+using ERPWeb.WebModels.ViewModels.Attendance;
+using ERPWeb.WebModels.ViewModels;
 
 namespace ERPWeb.Controllers
 {

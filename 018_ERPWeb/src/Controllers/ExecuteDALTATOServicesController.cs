@@ -1,4 +1,4 @@
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using System;
 using System.Diagnostics;
 using System.Web;

@@ -2,7 +2,7 @@ using BLL.Base;
 using BLL.Common;
 using BLL.Dashboard.GoogleDashboard;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Models.Base;
 using Models.Dashboard;
 using Models.Dashboard.Resources;

@@ -15,7 +15,7 @@ using Models.Base;
 using SharpCompress.Archives.Rar;
 using SharpCompress.Archives;
 using SharpCompress.Common;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Models.WorkFlow;
 
 namespace ERPWeb.Controllers

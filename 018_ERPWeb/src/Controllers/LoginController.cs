@@ -5,7 +5,7 @@ using DAL.Base45;
 using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Helper;
 using ERPWeb.IntegrationService;
-using ERPWeb.Models.Common;
+using ERPWeb.WebModels.Common;
 using Microsoft.Owin.Security;
 using Models.Base;
 using Models.Base.Resources;

@@ -2,7 +2,7 @@ using BLL.Base;
 using BLL.Common;
 using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;

@@ -1,6 +1,5 @@
 using BLL.Base;
 using BLL.Common;
-using ERPWeb.Filters;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Common;

@@ -14,7 +14,6 @@ using Models.Logging;
 using BLL.Logging;
 using System.Threading;
 using Models.DALTATOWebClients;
-using ERPWeb.Filters;
 using DALTATOArchitectureBase.Paging;
 using Models.Logging.Resources;
 using SharedRes = Models.Base.Resources.ValidationMessageRes;

@@ -6,7 +6,6 @@ using ERPWeb.Helper;
 using Models.Common;
 using Kendo.Mvc.UI;
 using Kendo.Mvc.Extensions;
-using ERPWeb.Filters;
 using System.Collections.Generic;
 using Models.Logging;
 using BLL.Logging;

@@ -14,7 +14,6 @@ using Files.Classes;
 using static ERPWeb.Helper.CommonMessages;
 using DALTATOArchitectureBase.Paging;
 using SharedRes = Models.Base.Resources.ValidationMessageRes;
-using ERPWeb.Filters;
 using Telerik.Reporting.Processing;
 using System.Web;
 using Telerik.Reporting;

@@ -1,6 +1,5 @@
 using BLL.Base;
 using BLL.Common;
-using ERPWeb.Attribute;
 using ERPWeb.Helper;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;

@@ -277,7 +277,7 @@ namespace ERPWeb.Helper
                 var fileClient = await GetFile(directoryName, fileName);
 
                 // An empty range downloads the whole file.
-                var downloadFileInfo = (await fileClient.DownloadAsync(new Azure.HttpRange())).Value;
+                var downloadFileInfo = (await fileClient.DownloadAsync()).Value;
                 Stream stream = downloadFileInfo.Content;
 
                 using (var memoryStream = new System.IO.MemoryStream())

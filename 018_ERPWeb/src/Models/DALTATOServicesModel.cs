@@ -1,7 +1,7 @@
 using System;
 using System.Web;
 
-namespace ERPWeb.Models
+namespace ERPWeb.WebModels
 {
     public class DALTATOServicesModel
     {

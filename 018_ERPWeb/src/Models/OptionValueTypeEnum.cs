@@ -1,4 +1,4 @@
-namespace ERPWeb.Models
+namespace ERPWeb.WebModels
 {
     public enum OptionValueTypeEnum
     {

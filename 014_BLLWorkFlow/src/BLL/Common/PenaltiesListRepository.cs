@@ -7,10 +7,6 @@ using BLL.Base;
 using DAL.WorkFlow;
 using Models.Base;
 using Models.WorkFlow;
-using Utilities;
-using Utilities.DataTypes;
-using Utilities.Exceptions;
-using Utilities.Logging;
 
 namespace BLL.Common
 {

@@ -8,10 +8,6 @@ using BLL.Common;
 using DAL.WorkFlow;
 using Models.Base;
 using Models.WorkFlow;
-using Utilities;
-using Utilities.DataTypes;
-using Utilities.Exceptions;
-using Utilities.Logging;
 
 namespace BLL.Common
 {

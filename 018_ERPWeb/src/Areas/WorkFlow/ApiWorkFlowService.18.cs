@@ -18,19 +18,8 @@ namespace ERPWeb.Areas.WorkFlow
     /// The base address is looked up from the current user's client on every call, so each method
     /// needs a signed-in user with a client set. No method here checks the response or adds to it.
     /// </summary>
-    public class ApiWorkFlowService : IApiWorkFlowService
+    public partial class ApiWorkFlowService : IApiWorkFlowService
     {
-
-        /// <summary>
-        /// Month comes before day and the clock is 24-hour, so 5 past 2 in the afternoon is sent as
-        /// "14:05:00". The back end has to read client times in this same layout.
-        /// </summary>
-        private const string _dateTimeFormat = "MM/dd/yyyy HH:mm:ss";
-        /// <summary>
-        /// This is a public settable property, so the integration manager is expected to be filled
-        /// in by the container before any method runs. If it is left null, every call fails.
-        /// </summary>
-        public IIntegrationManager _integrationManager { get; set; }
 
         /// <summary>
         /// The key is passed to the integration manager as given, with no type check here.

@@ -234,38 +234,6 @@ namespace ERPWeb.Areas.WorkFlow
 
         #endregion
 
-        /// <summary>
-        /// Gets one employee's balance for one vacation type, checked against a request date and a
-        /// date window.
-        /// </summary>
-        public async Task<WebApiResponse<ApiVacationBalanceModel.ApiEmployeeVacationBalanceByType>> GetEmployeeVacationBalanceByType(
-    int employeeCode,
-    int vacationCode,
-    DateTime requestDate,
-    DateTime minFromDate,
-    DateTime maxToDate)
-        {
-            // All three dates use the same _dateTimeFormat, so that the service gets them in one
-            // known layout instead of the server's culture format.
-            var isoRequestDate = requestDate.ToString(_dateTimeFormat);
-            var isoMaxToDate = maxToDate.ToString(_dateTimeFormat);
-            var isoMinFromDate = minFromDate.ToString(_dateTimeFormat);
-            // The keys must match the parameter names of the service action, because they are
-            // passed as query parameters on a GET.
-            var queryParams = new Dictionary<string, object>
-            {
-                    { "employeeCode", employeeCode },
-                    { "requestDate", isoRequestDate },
-                    { "minFromDate", isoMinFromDate },
-                    { "maxToDate", isoMaxToDate },
-                    { "vacationCode", vacationCode },
-            };
-
-            return await _integrationManager.Get<ApiVacationBalanceModel.ApiEmployeeVacationBalanceByType>(
-                CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ApiWorkFlow),
-                "CombinedVacationsRequest/GetEmployeeVacationBalanceByType",
-                queryParams);
-        }
 
     }
 }

@@ -5,6 +5,7 @@ using Models.DALTATOWebClients;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using DALTATO.Integration;
+using Dto = DALTATO.Integration.Dto;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

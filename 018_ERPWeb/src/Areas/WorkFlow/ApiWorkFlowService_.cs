@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using DALTATO.Integration;
 using System.Threading.Tasks;
 using Models.WorkFlow;

@@ -2,9 +2,8 @@ using BLL.Base;
 using BLL.Common;
 using BLL.Personal;
 using ERPWeb.Areas.AdminComm.IServices;
-using ERPWeb.ERPAttributes;
 using ERPWeb.Extensions;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.UI;
 using Models.AdminComm;
 using Models.Base;
@@ -38,11 +37,11 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
         #region Actions
 
-        [ERPWeb.ERPAttributes.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
         {
             (int) global::Models.Base.AdminCommPrivileges.ViewEmployeeTrack
         })]
-        [ERPWeb.ERPAttributes.Audit]
+        [Audit]
         public ActionResult Index() => View();
 
         #endregion Actions
@@ -151,7 +150,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         }
 
         [HttpPost]
-        [ERPWeb.ERPAttributes.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
         {
             (int) global::Models.Base.AdminCommPrivileges.SaveEmployeeTrack
         })]
@@ -206,7 +205,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             return Json(new { Success = false, Message = global::Models.Base.Resources.ValidationMessageRes.GeneralError });
         }
         [HttpPost]
-        [ERPWeb.ERPAttributes.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
         {
             (int) global::Models.Base.AdminCommPrivileges.DeleteEmployeeTrack
         })]

@@ -1,7 +1,6 @@
 using BLL.Base;
 using BLL.Common;
-using ERPWeb.ERPAttributes;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Models.Base;
 using Models.Common;
 using System;
@@ -16,7 +15,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
     public class ACSystemConfigController : ERPWeb.Controllers.BaseController
     {
 
-        [ERPWeb.ERPAttributes.Audit]
+        [Audit]
         public ActionResult Index()
         {
             if (!CheckAuthorization((int)global::Models.Base.AdminCommPrivileges.ViewSystemSettings)

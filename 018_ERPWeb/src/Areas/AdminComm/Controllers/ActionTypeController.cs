@@ -1,9 +1,8 @@
 using BLL.Base;
 using BLL.Common;
 using ERPWeb.Areas.AdminComm.IServices;
-using ERPWeb.ERPAttributes;
 using ERPWeb.Extensions;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.UI;
 using Models.AdminComm;
 using Models.Base;
@@ -35,11 +34,11 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
         #region Actions
 
-        [ERPWeb.ERPAttributes.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
         {
             (int) global::Models.Base.AdminCommPrivileges.ActionTypesView
         })]
-        [ERPWeb.ERPAttributes.Audit]
+        [Audit]
         public ActionResult Index() => View();
 
         #endregion Actions
@@ -84,7 +83,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         }
 
         [HttpPost]
-        [ERPWeb.ERPAttributes.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
         {
             (int) global::Models.Base.AdminCommPrivileges.ActionTypesSave
         })]
@@ -125,7 +124,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
 
         [HttpPost]
-        [ERPWeb.ERPAttributes.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
         {
             (int) global::Models.Base.AdminCommPrivileges.ActionTypesDelete
         })]

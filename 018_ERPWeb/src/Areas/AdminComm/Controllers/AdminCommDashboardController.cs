@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Models.AdminComm;
 using Models.Common;
 using ERPWeb.Controllers;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using ERPWeb.Areas.AdminComm.IServices;
 using Models.Base.Resources;
 using Models.Dashboard;

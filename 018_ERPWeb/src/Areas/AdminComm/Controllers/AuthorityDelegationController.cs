@@ -8,7 +8,7 @@ using System.Web.UI;
 using System.Web.Mvc;
 using ERPWeb.Helper;
 using ERPWeb.Controllers;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.UI;
 using Models.AdminComm;
 using Models.Base;

@@ -5,7 +5,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
     using ERPWeb.Areas.AdminComm.IServices;
     using ERPWeb.Controllers;
     using ERPWeb.Helper;
-    using ERPWeb.Models;
+    using ERPWeb.WebModels;
     using Kendo.Mvc.UI;
     using Models.AdminComm;
     using Models.AdminComm.Resources;

@@ -6,7 +6,7 @@ using System.Web.Mvc;
 using Kendo.Mvc.UI;
 using Kendo.Mvc.Extensions;
 
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 

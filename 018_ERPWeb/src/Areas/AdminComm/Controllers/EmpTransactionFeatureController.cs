@@ -8,7 +8,7 @@ using Kendo.Mvc.Extensions;
 using Models.AdminComm;
 using BLL.Base;
 using System.IO;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using ERPWeb.Areas.AdminComm.IServices;
 using ERPWeb.Helper;
 using DALTATO.Integration.Dto;

@@ -5,7 +5,7 @@ using ERPWeb.Areas.AdminComm.ViewModels;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using ERPWeb.Hubs;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.AdminComm;

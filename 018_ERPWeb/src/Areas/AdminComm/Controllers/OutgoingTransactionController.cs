@@ -19,7 +19,7 @@ using Models.AdminComm;
 using Models.Common;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 
 namespace ERPWeb.Areas.AdminComm.Controllers
 {

@@ -4,7 +4,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
     using ClosedXML.Excel;
     using ERPWeb.Controllers;
     using ERPWeb.Helper;
-    using ERPWeb.Models;
+    using ERPWeb.WebModels;
     using Models.AdminComm;
     using Models.AdminComm.Resources;
     using Models.Attendance;

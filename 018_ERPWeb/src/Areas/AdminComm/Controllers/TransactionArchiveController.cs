@@ -5,7 +5,7 @@ using System.Web.Mvc;
 using ERPWeb.Areas.AdminComm.IServices;
 using ERPWeb.Common;
 using ERPWeb.Controllers;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.UI;
 using Models.AdminComm;
 using Models.Base.Resources;

@@ -63,7 +63,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         {
             if (CurrentUser.UserAuthorities == null || CurrentUser.UserAuthorities.Count == 0)
             {
-                return View("_ShowMessage", new ERPWeb.Models.WindowMessage() { Message = global::Models.Base.Resources.ValidationMessageRes.MsgUserAuthorityUndefined });
+                return View("_ShowMessage", new global::Models.WindowMessage() { Message = global::Models.Base.Resources.ValidationMessageRes.MsgUserAuthorityUndefined });
             }
             ViewBag.IsAcAuthority = CurrentUser.UserAuthorities.Any(p => p.AuthorityKind == (int)AuthorityKinds.AdminComm);
             ViewBag.UserAuthorityCode = CurrentUser.UserAuthorities.First().AuthorityCode;

@@ -4,7 +4,7 @@ using ERPWeb.Areas.AdminComm.IServices;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using ERPWeb.Helper.ExportExcel;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.AdminComm;

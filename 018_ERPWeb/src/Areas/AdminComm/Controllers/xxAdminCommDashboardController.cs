@@ -8,7 +8,7 @@ using BLL.AdminComm;
 using BLL.Common;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Models.AdminComm;
 using Models.Base;
 using Models.Common;

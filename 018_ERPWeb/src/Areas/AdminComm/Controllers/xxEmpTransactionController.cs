@@ -8,7 +8,7 @@ using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using BLL.AdminComm;
 using BLL.Base;
 using BLL.Common;

@@ -2,7 +2,7 @@ using BLL.AdminComm;
 using BLL.Base;
 using BLL.Common;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.AdminComm;

@@ -15,7 +15,7 @@ using BLL.Base;
 using BLL.Common;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.AdminComm;

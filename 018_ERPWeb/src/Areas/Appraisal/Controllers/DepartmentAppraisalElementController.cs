@@ -3,7 +3,7 @@ using BLL.Base;
 using BLL.Common;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Models.ViewModels;
+using ERPWeb.WebModels.ViewModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Appraisal;

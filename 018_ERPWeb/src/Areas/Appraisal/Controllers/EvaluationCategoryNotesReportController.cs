@@ -1,6 +1,6 @@
 using System.Web.Mvc;
 using ERPWeb.Controllers;
-using ERPWeb.Models.ViewModels.Appraisal;
+using ERPWeb.WebModels.ViewModels.Appraisal;
 using BLL.Appraisal;
 using Models.Appraisal;
 

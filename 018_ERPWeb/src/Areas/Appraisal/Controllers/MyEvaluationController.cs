@@ -4,6 +4,7 @@ using BLL.Appraisal;
 using BLL.Common;
 using BLL.Personal;
 using Kendo.Mvc.UI;
+using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Models.Base;
 using Models.Base.Resources;

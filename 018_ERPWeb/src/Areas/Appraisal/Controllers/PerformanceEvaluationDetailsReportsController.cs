@@ -6,7 +6,7 @@ using Models.Base;
 using Models.Base.Resources;
 using Telerik.Reporting;
 using ERPWeb.Controllers;
-using ERPWeb.Models.Recruitment;
+using ERPWeb.WebModels.Recruitment;
 
 namespace ERPWeb.Areas.Appraisal.Controllers
 {

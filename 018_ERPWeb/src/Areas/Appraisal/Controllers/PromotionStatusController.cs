@@ -5,7 +5,6 @@ using BLL.Logging;
 using ERPWeb.Areas.Appraisal.IServices;
 using ERPWeb.Areas.Dashboard.Models.Account;
 using ERPWeb.Controllers;
-using ERPWeb.Filters;
 using ERPWeb.Services;
 using ERPWeb.Utilities;
 using Kendo.Mvc.UI;
@@ -45,7 +44,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
         }
         
         // GET: Appraisal/PromotionStatus
-        [Filters.Audit]
+        [Audit]
         public ActionResult Index()
         {
             if (!CheckAuthorization((int)AppraisalPrivileges.ListingPromotionStatus))
@@ -159,7 +158,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
         }
         
         // GET: Appraisal/PromotionStatus
-        [Filters.Audit]
+        [Audit]
         public ActionResult Index()
         {
             if (!CheckAuthorization((int)AppraisalPrivileges.ListingPromotionStatus))

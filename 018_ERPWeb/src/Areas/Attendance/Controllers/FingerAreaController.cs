@@ -256,7 +256,6 @@ namespace ERPWeb.Areas.Attendance.Controllers
         {
             //EPPlus Nuget Extentions
             //https://docs.microsoft.com/en-us/aspnet/web-pages/overview/data/working-with-excel-files-using-the-epplus-library
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
             try
             {
                 if ((!string.IsNullOrEmpty(fileName)) && Path.GetExtension(fileName).Equals(".xlsx", StringComparison.OrdinalIgnoreCase))

@@ -16,6 +16,7 @@ using DALTATOArchitectureBase.Paging;
 using Models.AdminComm;
 using Models.Base;
 using ERPWeb.Areas.WorkFlow;
+using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using ERPWeb.Services;
 using DAL.Attendance.Mapping;

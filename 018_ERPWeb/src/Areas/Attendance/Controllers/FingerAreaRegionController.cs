@@ -21,7 +21,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
         }
 
         [Audit]
-        [Attendance.Attribute.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityOperationIDs.FingerAreaRegion })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityOperationIDs.FingerAreaRegion })]
         public ActionResult Index()
         {
             return View();
@@ -33,7 +33,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
             return Json(list.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
 
         }
-        [Attendance.Attribute.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 13155 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 13155 })]
         public async Task<ActionResult> Save(int? id)
         {
             var empModelList = new List<Models.Personal.EmployeeModel>();
@@ -56,7 +56,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
         }
 
 
-        [Attendance.Attribute.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityOperationIDs.AddFingerAreaRegion, (int)SecurityOperationIDs.EditFingerAreaRegion })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityOperationIDs.AddFingerAreaRegion, (int)SecurityOperationIDs.EditFingerAreaRegion })]
         [HttpPost]
         public async Task<ActionResult> Save(FingerAreaRegionModel FingerArea)
         {
@@ -79,7 +79,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
             return Json(new { success = false, msg = Models.Base.Resources.ValidationMessageRes.GeneralError });
         }
         [HttpPost]
-        [Attendance.Attribute.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityOperationIDs.DeleteFingerAreaRegion })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityOperationIDs.DeleteFingerAreaRegion })]
         public async Task<ActionResult> Delete(int id)
         {
             try

@@ -3,6 +3,7 @@ using BLL.UnitOfWork.HR;
 using DAL;
 using DAL.Attendance.Mapping;
 using ERPWeb.Areas.WorkFlow;
+using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using ERPWeb.Services;
 using Kendo.Mvc.Extensions;

@@ -192,8 +192,6 @@ namespace ERPWeb.Areas.Attendance.Controllers
         [HttpPost]
         public async Task<ActionResult> PositionTaskTemplateUpload(string fileName)
         {
-            // EPPlus needs a license context set before any ExcelPackage is created.
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
 
             try
             {

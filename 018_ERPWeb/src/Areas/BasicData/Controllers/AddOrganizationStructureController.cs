@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;
 using ERPWeb.Controllers;
-using ERPWeb.Filters;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base.Resources;

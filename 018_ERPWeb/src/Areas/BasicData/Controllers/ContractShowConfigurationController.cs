@@ -7,7 +7,6 @@ using BLL.Base;
 using BLL.Common;
 using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Controllers;
-using ERPWeb.Filters;
 using ERPWeb.Helper;
 using Models.Base;
 using Models.Base.Resources;

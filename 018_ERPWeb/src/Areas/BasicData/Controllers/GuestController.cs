@@ -5,7 +5,6 @@ using System.Web.Mvc;
 using BLL.Base;
 using BLL.Common;
 using ERPWeb.Controllers;
-using ERPWeb.Filters;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base;

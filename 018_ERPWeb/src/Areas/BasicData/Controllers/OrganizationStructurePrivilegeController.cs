@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
 using ERPWeb.Controllers;
-using ERPWeb.Filters;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base;

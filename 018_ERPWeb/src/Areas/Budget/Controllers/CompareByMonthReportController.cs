@@ -1,6 +1,5 @@
 using ERPWeb.Controllers;
 using ERPWeb.Infra;
-using ERPWeb.Infra.Attributes;
 using System;
 using System.Web;
 using System.Web.Mvc;

@@ -12,7 +12,6 @@ using Models.Budget.Resources;
 using Models.BasicData;
 using Models.Logging;
 using Models.Personal;
-using ERPWeb.Code.Filters;
 using ERPWeb.Code.Validation;
 using Models.Base.Resources;
 using System;

@@ -10,7 +10,6 @@ using Models.Base;
 using Models.Budget;
 using Models.Budget.Resources;
 using Models.Logging;
-using ERPWeb.Code.Filters;
 using ERPWeb.Code.Validation;
 using Models.Base.Resources;
 using System;

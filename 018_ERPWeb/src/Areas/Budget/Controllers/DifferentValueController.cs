@@ -11,7 +11,6 @@ using Models.Budget;
 using Models.Budget.Resources;
 using Models.Logging;
 using Models.Personal;
-using ERPWeb.Code.Filters;
 using ERPWeb.Code.Validation;
 using Models.Base.Resources;
 using System;

@@ -8,7 +8,7 @@ using BLL.Logging;
 using BLL.Personal;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;

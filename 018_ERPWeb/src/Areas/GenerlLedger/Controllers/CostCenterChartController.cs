@@ -1,8 +1,8 @@
 using ERPWeb.Areas.Appraisal.IServices;
 using ERPWeb.Areas.GenerlLedger.IServices;
 using ERPWeb.Controllers;
-using ERPWeb.Models;
-using ERPWeb.Models.Api;
+using ERPWeb.WebModels;
+using ERPWeb.WebModels.Api;
 using ERPWeb.Validations;
 using Kendo.Mvc;
 using Kendo.Mvc.UI;

@@ -4,7 +4,7 @@ using System.Web.Mvc;
 using Kendo.Mvc.UI;
 using ERPWeb.Areas.GenerlLedger.IServices;
 using ERPWeb.Controllers;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using BLL.Base;
 using SharedKernel;
 using System.IO;

@@ -1,7 +1,8 @@
 using Kendo.Mvc.UI;
 using ERPWeb.Areas.GenerlLedger.IServices;
+using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Common;

@@ -7,9 +7,9 @@ using System.Web;
 using System.Web.Mvc;
 using BLL.Base;
 using ERPWeb.Controllers;
-using ERPWeb.Models;
-using ERPWeb.Models.ViewModels;
-using ERPWeb.Models.ViewModels.Common;
+using ERPWeb.WebModels;
+using ERPWeb.WebModels.ViewModels;
+using ERPWeb.WebModels.ViewModels.Common;
 using ERPWeb.Helper;
 
 using DALTATOWeb.Controllers;

@@ -340,7 +340,6 @@ namespace ERPWeb.Areas.Inventory.Controllers
         //تحميل ملف قالب
         public async Task<ActionResult> DownloadFile()
         {
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
             var getItemCardGetExcelTemplateDataResponse = await _apiInventoryService.GetItemCardGetExcelTemplateData();
             var itemCardGetExcelTemplateData = getItemCardGetExcelTemplateDataResponse.Response;
             // استقبال القالب

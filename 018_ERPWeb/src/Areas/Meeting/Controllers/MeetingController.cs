@@ -11,7 +11,6 @@ using Models.Base;
 using Models.Base.Resources;
 using Models.Meeting;
 using DALTATO.Integration.Dto;
-using ERPWeb.Attribute;
 
 namespace ERPWeb.Areas.Meeting.Controllers
 {

@@ -9,7 +9,6 @@ using Models.Base.Resources;
 using Models.Meeting;
 using DALTATO.Integration.Dto;
 using Models.Base;
-using ERPWeb.Attribute;
 
 namespace ERPWeb.Areas.Meeting.Controllers
 {

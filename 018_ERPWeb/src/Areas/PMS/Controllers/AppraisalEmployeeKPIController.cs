@@ -6,7 +6,6 @@ using Models.PMS.PerformanceSystem;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using ERPWeb.Filters;
 using System;
 using Models.Base.Resources;
 using static BLL.Base.LogInterface;

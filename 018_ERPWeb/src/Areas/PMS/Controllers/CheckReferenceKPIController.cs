@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Web.Mvc;
 using Models.Base;
-using ERPWeb.Filters;
 using System;
 using Models.Base.Resources;
 using static BLL.Base.LogInterface;

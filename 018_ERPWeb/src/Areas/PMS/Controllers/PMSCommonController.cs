@@ -1,6 +1,5 @@
 using ERPWeb.Areas.PMS.IServices;
 using ERPWeb.Controllers;
-using ERPWeb.Filters;
 using Models.PMS;
 using DALTATO.Integration.Dto;
 using System.Collections.Generic;

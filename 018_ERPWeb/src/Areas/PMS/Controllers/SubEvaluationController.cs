@@ -1,6 +1,5 @@
 using ERPWeb.Areas.PMS.IServices;
 using ERPWeb.Controllers;
-using ERPWeb.Filters;
 using Kendo.Mvc.UI;
 using Models.Base.Resources;
 using Models.PMS.PerformanceSystem;

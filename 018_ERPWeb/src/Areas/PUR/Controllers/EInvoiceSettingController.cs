@@ -26,7 +26,7 @@ namespace ERPWeb.Areas.PUR.Controllers
         #region EInvoice Setting
 
         [Audit]
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22058 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22058 })]
         public async Task<ActionResult> Index()
         {
             var response = await _apiServicePUR.GetEInvoiceSetting();
@@ -46,7 +46,7 @@ namespace ERPWeb.Areas.PUR.Controllers
         }
 
         [HttpPost]
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22059 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22059 })]
         public async Task<ActionResult> Save(EInvoiceSettingModel model)
         {
             if (!ModelState.IsValid)

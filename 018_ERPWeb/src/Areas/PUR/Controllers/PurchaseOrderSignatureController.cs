@@ -25,14 +25,14 @@ namespace ERPWeb.Areas.PUR.Controllers
         #region PurchaseOrderSignature
 
         [Audit]
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22017 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22017 })]
         public ActionResult Index()
         {
             return View();
         }
 
         [Audit]
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22018, 22020 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22018, 22020 })]
         public async Task<ActionResult> Save(int id)
         {
             // An unknown id or a failed load returns JSON rather than a view, so an AJAX caller
@@ -50,7 +50,7 @@ namespace ERPWeb.Areas.PUR.Controllers
 
         [Audit]
         [HttpPost]
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22019 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22019 })]
         public async Task<ActionResult> Save(PurchaseOrderSignatureModel model)
         {
             if (!ModelState.IsValid)

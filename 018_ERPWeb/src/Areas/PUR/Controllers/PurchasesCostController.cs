@@ -28,13 +28,13 @@ namespace ERPWeb.Areas.PUR.Controllers
         #region Purchases Cost
 
         [Audit]
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22033 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22033 })]
         public ActionResult Index()
         {
             return View();
         }
 
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22033 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22033 })]
         public async Task<ActionResult> PurchasesCost_Read([DataSourceRequest] DataSourceRequest request, QuickSearchModel search)
         {
             // The Kendo grid's paging, sorting and filtering are converted to the API's paging
@@ -56,7 +56,7 @@ namespace ERPWeb.Areas.PUR.Controllers
         /// A null id opens an empty model for adding; otherwise the existing record is loaded for
         /// editing. Either privilege 22034 or 22035 is accepted.
         /// </summary>
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22034, 22035 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22034, 22035 })]
         public async Task<ActionResult> Save(int? id)
         {
             PurchasesCostModel purchasesCost;
@@ -80,7 +80,7 @@ namespace ERPWeb.Areas.PUR.Controllers
         }
 
         [HttpPost]
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22034, 22035, 22037 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22034, 22035, 22037 })]
         public async Task<ActionResult> Save(PurchasesCostModel model)
         {
             if (!ModelState.IsValid)
@@ -105,7 +105,7 @@ namespace ERPWeb.Areas.PUR.Controllers
         }
 
         [HttpPost]
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22036 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22036 })]
         public async Task<ActionResult> Delete(int id)
         {
             try

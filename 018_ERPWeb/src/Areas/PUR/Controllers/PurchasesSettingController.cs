@@ -26,7 +26,7 @@ namespace ERPWeb.Areas.PUR.Controllers
         #region Purchases Setting
 
         [Audit]
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22039 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22039 })]
         public async Task<ActionResult> Index()
         {
             var response = await _apiServicePUR.GetPurchasesSetting();
@@ -42,7 +42,7 @@ namespace ERPWeb.Areas.PUR.Controllers
         }
 
         [HttpPost]
-        [SimpleJson.DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22040 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22040 })]
         public async Task<ActionResult> Save(PurchasesSettingModel model)
         {
             // Invalid input returns the model errors without calling the API. The client reads the

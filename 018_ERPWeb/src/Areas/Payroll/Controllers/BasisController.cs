@@ -8,7 +8,7 @@ using ERPWeb.Areas.Personal.IServices;
 using ERPWeb.Areas.Personal.Services;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Models.Base.Resources;
 using DALTATOArchitectureBase;
 using DALTATOArchitectureBase.Paging;

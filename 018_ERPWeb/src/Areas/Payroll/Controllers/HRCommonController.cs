@@ -4,7 +4,7 @@ using Models.Payroll.BasicData;
 using ERPWeb.Areas.Payroll.IServices;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using DALTATOArchitectureBase;
 using DALTATOArchitectureBase.Paging;
 using System;

@@ -1,6 +1,9 @@
 using Models.Base;
 using Models.Payroll;
 using Models.Payroll.BasicData;
+using BasisGridModel = Models.Payroll.BasicData.BasisGridModel;
+using BasisListModel = Models.Payroll.BasicData.BasisListModel;
+using BasisSearchModel = Models.Payroll.BasicData.BasisSearchModel;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
 using System.Collections.Generic;

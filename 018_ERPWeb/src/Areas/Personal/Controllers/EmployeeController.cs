@@ -11,7 +11,7 @@ using System.Linq;
 using System.Web.Mvc;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.UI;
 using Models.Base.Resources;
 using BLL.Base;

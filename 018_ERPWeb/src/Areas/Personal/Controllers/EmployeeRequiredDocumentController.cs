@@ -19,7 +19,7 @@ using System.Web.Mvc;
 using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Models.Account;
+using ERPWeb.WebModels.Account;
 
 namespace ERPWeb.Areas.Personal.Controllers
 {

@@ -43,7 +43,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         }
 
         [HttpPost]
-        [Models.Base.Attributes.DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5159, 5161 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5159, 5161 })]
         public async Task<ActionResult> Delete(int id)
         {
             try
@@ -137,7 +137,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
             return GetJsonResultFromResponsePagingResult(resposne);
         }
-        [Models.Base.Attributes.DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5159, 5160 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5159, 5160 })]
         public async Task<ActionResult> AddCv(string strforeignerUserCode)
         {
             int foreignerUserCode = ERPWeb.Controllers.BaseController.GetDecryptedParam(strforeignerUserCode);
@@ -169,7 +169,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             ViewBag.TempArchiveFolder = CommonHelper.SelectedBranch.TempArchiveFolder;
             return View(model);
         }
-        [Models.Base.Attributes.DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5162 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5162 })]
         [HttpPost]
         public async Task<ActionResult> AddCv(ApiRecruitEmployeeModel model)
         {

@@ -2,7 +2,7 @@ using BLL.Base;
 using BLL.Recruitment.Services;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;

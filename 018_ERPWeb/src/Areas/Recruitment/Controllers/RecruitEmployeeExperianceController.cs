@@ -1,6 +1,6 @@
 using BLL.Recruitment.Services;
 using ERPWeb.Controllers;
-using ERPWeb.Models.ModelMapping.Recruitement;
+using ERPWeb.WebModels.ModelMapping.Recruitement;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;

@@ -7,7 +7,7 @@ using ERPWeb.Controllers;
 using ERPWeb.Areas.Recruitment.Models.InputModel;
 using ERPWeb.Areas.Recruitment.Models.ViewModels;
 using ERPWeb.Helper;
-using ERPWeb.Models.ViewModels;
+using ERPWeb.WebModels.ViewModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.ERP;

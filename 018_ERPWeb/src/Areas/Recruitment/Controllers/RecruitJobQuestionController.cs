@@ -1,7 +1,7 @@
 using BLL.Base;
 using ERPWeb.Areas.Recruitment.IServices;
 using ERPWeb.Controllers;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;

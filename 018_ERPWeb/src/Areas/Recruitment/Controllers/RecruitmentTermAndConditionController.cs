@@ -27,7 +27,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
             return View(model);
         }
-        [Models.Base.Attributes.DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5155 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5155 })]
         [HttpPost]
         public async Task<ActionResult> Save(TermAndConditionModel model)
         {
@@ -47,7 +47,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             }
             return Json(new { success = false, msg = ValidationMessageRes.GeneralError });
         }
-        [Models.Base.Attributes.DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5154 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5154 })]
         public async Task<ActionResult> ApproveTermsAndConditions_Read([DataSourceRequest] DataSourceRequest request)
         {
 

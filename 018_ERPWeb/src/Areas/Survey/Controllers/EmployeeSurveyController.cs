@@ -1,6 +1,6 @@
 using BLL.Base;
 using ERPWeb.Controllers;
-using ERPWeb.Models.Base;
+using ERPWeb.WebModels.Base;
 using Models.Base;
 using Models.Survey;
 using DALTATO.Integration.Dto;

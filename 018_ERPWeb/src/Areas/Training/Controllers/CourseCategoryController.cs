@@ -1,8 +1,7 @@
 using BLL.Common.Resources;
 using ERPWeb.Areas.Training.IServices;
 using ERPWeb.Controllers;
-using ERPWeb.CustomAttribute;
-using ERPWeb.Models.Common;
+using ERPWeb.WebModels.Common;
 using ERPWeb.DALTATOMembership;
 using Kendo.Mvc.UI;
 using Models.Base;

@@ -6,7 +6,7 @@ using BLL.Recruitment;
 using ERPWeb.Areas.Training.IServices;
 using ERPWeb.Controllers;
 using ERPWeb.Middlewares;
-using ERPWeb.Models.Shared;
+using ERPWeb.WebModels.Shared;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Common;

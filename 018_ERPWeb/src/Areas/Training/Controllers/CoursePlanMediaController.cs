@@ -2,6 +2,7 @@
 using BLL.Base;
 using ERPWeb.Areas.Training.IServices;
 using ERPWeb.Areas.Training.Services;
+using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base;

@@ -1,6 +1,5 @@
 using BLL.Base;
 using ERPWeb.Areas.Training.IServices;
-using ERPWeb.Attributes;
 using ERPWeb.Controllers;
 using ERPWeb.Extensions;
 using Kendo.Mvc.Extensions;

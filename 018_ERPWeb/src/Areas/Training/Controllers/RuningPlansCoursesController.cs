@@ -1,7 +1,6 @@
 using BLL.Dashboard.Training;
 using ERPWeb.Controllers;
-using ERPWeb.CustomAttribute;
-using ERPWeb.Models.Common;
+using ERPWeb.WebModels.Common;
 using ERPWeb.DALTATOMembership;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;

@@ -1,8 +1,7 @@
 using BLL.Base;
 using BLL.Dashboard.Training;
 using ERPWeb.Controllers;
-using ERPWeb.CustomAttribute;
-using ERPWeb.Models.Common;
+using ERPWeb.WebModels.Common;
 using ERPWeb.DALTATOMembership;
 using Kendo.Mvc.UI;
 using Models.Dashboard;

@@ -21,7 +21,7 @@ using BLL.Common;
 using DALTATO.Integration.Dto;
 using ERPWeb.Areas.CommWorkFlow;
 using ERPWeb.Areas.WFAdmin;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using ERPWeb.Areas.MPSP;
 using System.Threading.Tasks;
 

@@ -40,14 +40,14 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
         #region Actions
 
-        [DALTATO.Authorization.DALTATOAuthorizationActionFilterBefore]
+        [DALTATOAuthorizationActionFilterBefore]
         [Audit]
         public ActionResult Index()
         {
             return View();
         }
 
-        [DALTATO.Authorization.DALTATOAuthorizationActionFilterBefore]
+        [DALTATOAuthorizationActionFilterBefore]
         public async Task<ActionResult> ProfDevCommunityServiceRequest_Read([DataSourceRequest]DataSourceRequest request, RequestSearch searchModel)
         {
             searchModel.SrchUserId = CurrentUser.UserCode;
@@ -72,7 +72,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// اضافه وتعديل
         /// </summary>
         /// <param name="id"> في حاله التعديل </param>
-        [DALTATO.Authorization.DALTATOAuthorizationActionFilterBefore]
+        [DALTATOAuthorizationActionFilterBefore]
         public async Task<ActionResult> Save(int? id)
         {
             var clientDateTime = GetClientDateTime(DateTime.UtcNow);
@@ -104,7 +104,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// اضافة وتعديل
         /// </summary>
         [HttpPost]
-        [DALTATO.Authorization.DALTATOAuthorizationActionFilterBefore]
+        [DALTATOAuthorizationActionFilterBefore]
         public async Task<ActionResult> Save(ApiMasterRequestsModel model)
         {
             if (!ModelState.IsValid)
@@ -268,7 +268,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// حذف
         /// </summary>
         [HttpPost]
-        [DALTATO.Authorization.DALTATOAuthorizationActionFilterBefore]
+        [DALTATOAuthorizationActionFilterBefore]
         public async Task<ActionResult> Delete(int id)
         {
             var status = false;
@@ -308,7 +308,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// الغاء الطلب
         /// </summary>
         [HttpPost]
-        [DALTATO.Authorization.DALTATOAuthorizationActionFilterBefore]
+        [DALTATOAuthorizationActionFilterBefore]
         public async Task<ActionResult> Cancel(int id)
         {
             if (!CheckAuthorization((int)Permissions.RequestCancel))

@@ -1,5 +1,4 @@
 using BLL.Base;
-using ERPWeb.Attributes;
 using ERPWeb.Controllers.Base;
 using ERPWeb.Helper;
 using Kendo.Mvc.Extensions;

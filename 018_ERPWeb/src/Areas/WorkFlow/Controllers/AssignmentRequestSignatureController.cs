@@ -1,6 +1,6 @@
 using BLL.Base;
 using BLL.Personal;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base;

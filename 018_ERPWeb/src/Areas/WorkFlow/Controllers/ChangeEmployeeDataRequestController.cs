@@ -4,7 +4,6 @@ using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Personal;
 using Models.WorkFlow;
-using ERPWeb.ActionAuthority;
 using Models.WorkFlow.ApiDto;
 using Models.WorkFlow.Resources;
 using Models.WorkFlow.View;
@@ -22,7 +21,7 @@ using System.Threading.Tasks;
 using DALTATOArchitectureBase.Paging;
 using System.Net.Http;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

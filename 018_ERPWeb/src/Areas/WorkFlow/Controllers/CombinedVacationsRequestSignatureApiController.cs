@@ -15,7 +15,6 @@ using System.Threading.Tasks;
 using System.Web.Mvc;
 using Models.Api.Dto;
 using DALTATOWebClients.WorkFlow.ApiClients.Interfaces;
-using ERPWeb.Filters;
 using ERPWeb.Helper;
 using Models.Base.Resources;
 using static ERPWeb.Areas.ITAssets.Controllers.ComputerAssignmentController;

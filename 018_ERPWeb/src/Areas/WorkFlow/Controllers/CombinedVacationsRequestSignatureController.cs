@@ -5,7 +5,7 @@ using BLL.WorkFlow;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;

@@ -23,7 +23,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             _apiWfService = apiWfService;
             _apiWfService._integrationManager.HeaderData = HeaderData.CreateHeaderData(RequestTypeInt);
         }
-        [ERPWeb.Helper.Action.Audit]
+        [Audit]
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 3078 })]
         public ActionResult Index()
         {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Web.Mvc;
 using BLL.Base;
 using ERPWeb.Infrastructure;
-using ERPWeb.Infrastructure.Filters;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;

@@ -8,7 +8,6 @@ using BLL.Common;
 using BLL.Logging;
 using BLL.Personal;
 using BLL.WorkFlow;
-using ERPWeb.Filters;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base;

@@ -6,7 +6,7 @@ using BLL.Recruitment.Interface;
 using BLL.WorkFlow.Interface;
 using ERPWeb.Assets;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Common;

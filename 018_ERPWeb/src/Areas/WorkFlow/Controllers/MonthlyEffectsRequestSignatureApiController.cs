@@ -1,6 +1,5 @@
 using BLL.WorkFlow;
 using BLL.WorkFlow.Managers;
-using ERPWeb.Filters;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base;

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Transactions;
 using System.Web.Mvc;
 using ERPWeb.Classes;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using BLL.Base;
 using BLL.WorkFlow;
 using BLL.Personal;

@@ -380,7 +380,6 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
     public ActionResult DownloadFile(int year, int month)
     {
-      ExcelPackage.LicenseContext = LicenseContext.Commercial;
 
       int periodStartDate = Convert.ToInt32(AppBranchProperties.GetConfigParameter("WFStartPeriodTransaction").ConfigValue);
       var requestDate = new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), periodStartDate);

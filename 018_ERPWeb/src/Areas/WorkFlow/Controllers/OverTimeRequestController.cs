@@ -1839,7 +1839,6 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// <returns></returns>
         public ActionResult DownloadFile(int year, int month)
         {
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
 
             int startDayPeriod = Convert.ToInt32(AppBranchProperties.GetConfigParameter("WFStartPeriodTransaction").ConfigValue);
             DateTime closingDate = new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), startDayPeriod);
@@ -1873,7 +1872,6 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         [HttpPost]
         public ActionResult UploadFile(string fileName)
         {
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
 
             var overTimeRequestParameter = GetOverTimeRequestParameter();
 

@@ -9,7 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using ERPWeb.Helper.CrypotoGraphy;
 using BLL.WorkFlow;
 using BLL.Personal;

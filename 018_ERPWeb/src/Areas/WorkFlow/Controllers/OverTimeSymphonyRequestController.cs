@@ -8,7 +8,6 @@ using System.Web.Mvc;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using DALTATOWeb.Helper;
-using ERPWeb.Filters;
 using DALTATO.Integration;
 using BLL.Base;
 using BLL.Common;

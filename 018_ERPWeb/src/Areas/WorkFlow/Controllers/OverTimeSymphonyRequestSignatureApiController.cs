@@ -16,7 +16,7 @@ using System.Web;
 using System.Web.Mvc;
 using System.Threading.Tasks;
 using ERPWeb.Helper;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using DALTATO.Integration.Dto;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers

@@ -1,5 +1,5 @@
 using BLL.Base;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using ERPWeb.Helper;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;

@@ -2,7 +2,6 @@ using BLL.Base;
 using BLL.Common;
 using BLL.Logging;
 using BLL.Personal;
-using ERPWeb.Filters;
 using ERPWeb.Helper;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;

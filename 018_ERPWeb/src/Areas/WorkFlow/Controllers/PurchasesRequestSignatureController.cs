@@ -10,7 +10,6 @@ using BLL.Base;
 using BLL.Common;
 using BLL.Personal;
 using BLL.Recruitment;
-using ERPWeb.FiltersConfig;
 using ERPWeb.Helper;
 using ERPWeb.Hubs;
 using Kendo.Mvc;

@@ -9,7 +9,6 @@ using System.Web.Mvc;
 using Models.Base;
 using ERPWeb.Controllers;
 
-using ERPWeb.FiltersOutput;
 using DALTATOArchitectureBase.Paging;
 using DALTATO.Integration.Dto;
 using Models.Base.Resources;
@@ -21,7 +20,7 @@ using ERPWeb.Areas.WorkFlow.Controllers;
 using BLL.Base;
 using ERPWeb.Interfaces;
 using BLL.Common;
-using ERPWeb.Models.ViewModels;
+using ERPWeb.WebModels.ViewModels;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

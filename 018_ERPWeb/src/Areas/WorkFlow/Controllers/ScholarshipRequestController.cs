@@ -1,6 +1,6 @@
 using BLL.Base;
 using BLL.Personal;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using ERPWeb.Services.Common;
 using Kendo.Mvc.UI;
 using Microsoft.AspNet.SignalR.Hubs;

@@ -7,7 +7,7 @@ using Models.WorkFlow;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using ERPWeb.Models;
+using ERPWeb.WebModels;
 using Models.Base;
 using WorkFlow.Areas.WorkFlow.Controllers;
 

@@ -1,4 +1,4 @@
-using ERPWeb.Models.ViewModel.Organization;
+using ERPWeb.WebModels.ViewModel.Organization;
 using Kendo.Mvc.UI;
 using Microsoft.AspNet.SignalR.Hosting;
 using Models.AdminComm;
@@ -23,7 +23,7 @@ using System;
 using System.Collections.Generic;
 using BLL.Base;
 using BLL.ConsolidatedDashboard;
-using ERPWeb.Models.ViewModel.RequestForm;
+using ERPWeb.WebModels.ViewModel.RequestForm;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;

@@ -1,4 +1,4 @@
-using ERPWeb.Models.ViewModel.Organization;
+using ERPWeb.WebModels.ViewModel.Organization;
 using Kendo.Mvc.UI;
 using Microsoft.AspNet.SignalR.Hosting;
 using Models.AdminComm;

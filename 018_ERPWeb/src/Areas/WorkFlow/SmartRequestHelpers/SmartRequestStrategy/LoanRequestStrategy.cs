@@ -1,5 +1,5 @@
 using ERPWeb.Helper;
-using ERPWeb.Models.View_Model.WorkFlow;
+using ERPWeb.WebModels.View_Model.WorkFlow;
 using Models.Base.Resources;
 using Models.WorkFlow;
 using Models.WorkFlow.Resources;

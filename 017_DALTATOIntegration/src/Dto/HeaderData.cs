@@ -1,0 +1,16 @@
+namespace DALTATO.Integration.Dto
+{
+    /// <summary>
+    /// Values the integration manager sends as headers besides the session's: the request type of the
+    /// work-flow screen that makes the calls.
+    /// </summary>
+    public class HeaderData
+    {
+        public int RequestTypeCode { get; set; }
+
+        public static HeaderData CreateHeaderData(int requestTypeCode)
+        {
+            return new HeaderData { RequestTypeCode = requestTypeCode };
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.ERP.INV
+{
+    public class ItemTypeModel
+    {
+        public string Arabic_Name { get; set; }
+        public global::Models.Base.CreateModifyModel Audit { get; set; }
+        public object ItemTypeCode { get; set; }
+        public string Name { get; set; }
+        public int? ParentId { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.ERP.INV
+{
+    public class StoreModel
+    {
+        public string Arabic_Name { get; set; }
+        public global::Models.Base.CreateModifyModel Audit { get; set; }
+        public string Name { get; set; }
+        public int? ParentId { get; set; }
+        public int? StoreCode { get; set; }
+        public string StoreSerial { get; set; }
+    }
+}

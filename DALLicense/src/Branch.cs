@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace DAL.License
+{
+    /// <summary>
+    /// A branch of a customer (ClientCode is the customer code) with its database names and encrypted licence counts.
+    /// </summary>
+    [Table("Branches")]
+    public class Branch
+    {
+        public int BranchId { get; set; }
+        public int ClientCode { get; set; }
+        public Nullable<int> BranchCode { get; set; }
+        public string Name { get; set; }
+        public string NameAr { get; set; }
+        public string ServerName { get; set; }
+        public string DatabaseName { get; set; }
+        public string LogDatabaseName { get; set; }
+        public string DCenterFolderName { get; set; }
+        public bool IsVisible { get; set; }
+        public bool IsDefault { get; set; }
+        public string EmployeesCountLicense { get; set; }
+        public string UsersCountLicense { get; set; }
+        public string ConcurrentUsersCountLicense { get; set; }
+        public string InventoryBranchCountLicense { get; set; }
+        public string InventoryBranchCountAboveLicense { get; set; }
+        public Nullable<int> ModifiedBy { get; set; }
+        public Nullable<DateTime> ModificationDate { get; set; }
+    }
+}

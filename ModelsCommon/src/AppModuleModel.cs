@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class AppModuleModel
+    {
+        public byte AppModuleCode { get; set; }
+        public bool IsLicensed { get; set; }
+    }
+}

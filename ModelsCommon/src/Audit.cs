@@ -1,0 +1,15 @@
+using System;
+using System.Web.Mvc;
+
+namespace Models.Common
+{
+    /// <summary>
+    /// Marks a controller action whose changes are written to the audit log. The action itself
+    /// records what changed (LoggingModel through the controller's LogAsync); this attribute only
+    /// names the actions that do so.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
+    public class Audit : ActionFilterAttribute
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class CircularsDecisionEmployeeSearch
+    {
+        public int? CircularsDecisionCode { get; set; }
+        public List<string> DepartmentCodeList { get; set; }
+        public List<string> DivisionCodeList { get; set; }
+        public List<byte?> LevelCodeList { get; set; }
+        public int LocationCode { get; set; }
+        public List<byte?> LocationCodeList { get; set; }
+        public List<string> PositionCodeList { get; set; }
+        public List<string> SectionCodeList { get; set; }
+    }
+}

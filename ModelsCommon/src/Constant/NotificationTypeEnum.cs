@@ -1,0 +1,7 @@
+namespace Models.Common.Constant
+{
+    public enum NotificationTypeEnum
+    {
+        Orientation = 1
+    }
+}

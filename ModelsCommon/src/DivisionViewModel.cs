@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class DivisionViewModel
+    {
+        public int DivisionCode { get; set; }
+        public string DivisionName { get; set; }
+        public bool IsSelected { get; set; }
+    }
+}

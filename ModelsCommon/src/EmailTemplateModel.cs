@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class EmailTemplateModel
+    {
+        public int AppModuleCode { get; set; }
+        public string Arabic_Name { get; set; }
+        public string Body { get; set; }
+        public string EmailTemplateCode { get; set; }
+        public string EmailTemplateType { get; set; }
+        public int EmailTemplateTypeCode { get; set; }
+        public bool IsDefault { get; set; }
+        public int? JobTypeCode { get; set; }
+        public string MessageTemplate { get; set; }
+        public string Name { get; set; }
+        public int RequestTypeCode { get; set; }
+        public string Subject { get; set; }
+        public string SubjectAppendCode { get; set; }
+    }
+}

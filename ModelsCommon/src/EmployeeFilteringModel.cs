@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class EmployeeFilteringModel
+    {
+        public List<string> DepartmentCodeLst { get; set; }
+        public string DepartmentCodes { get; set; }
+        public List<string> DivisionCodeLst { get; set; }
+        public string DivisionCodes { get; set; }
+        public bool IsActive { get; set; }
+        public List<byte> LevelCodeLst { get; set; }
+        public string LevelCodes { get; set; }
+        public List<byte> LocationCodeLst { get; set; }
+        public string LocationCodes { get; set; }
+        public List<string> PositionCodeLst { get; set; }
+        public string PositionCodes { get; set; }
+        public List<int> PositionGroupCodeLst { get; set; }
+        public string PositionGroupCodes { get; set; }
+        public int ReferenceId { get; set; }
+        public List<string> SectionCodeLst { get; set; }
+        public string SectionCodes { get; set; }
+        public List<int> SectionGroupCodeLst { get; set; }
+        public string SectionGroupCodes { get; set; }
+        public int TypeCode { get; set; }
+    }
+}

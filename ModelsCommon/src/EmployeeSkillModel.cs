@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class EmployeeSkillModel
+    {
+        public int CreatedBy { get; set; }
+        public DateTime CreationDate { get; set; }
+        public int EmployeeCode { get; set; }
+        public int? EmployeeSkillCode { get; set; }
+        public DateTime ModificationDate { get; set; }
+        public int? ModifiedBy { get; set; }
+        public string SkillTypeName { get; set; }
+    }
+}

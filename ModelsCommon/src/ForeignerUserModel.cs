@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class ForeignerUserModel
+    {
+        public string Arabic_Name { get; set; }
+        public string Email { get; set; }
+        public int? ForeignerUserCode { get; set; }
+        public bool IsActive { get; set; }
+        public string Name { get; set; }
+        public string PersonalPhoto { get; set; }
+        public string UserName { get; set; }
+    }
+}

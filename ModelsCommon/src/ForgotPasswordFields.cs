@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class ForgotPasswordFields
+    {
+        public string UserName { get; set; }
+        public int VercationCode { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Models.Common
+{
+    public enum LoanPercentFromSalaryTypes
+    {
+        ContractRemainingMonths = 1,
+        MonthGross = 2
+    }
+}

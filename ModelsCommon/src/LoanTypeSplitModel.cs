@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class LoanTypeSplitModel
+    {
+        public int CalculateNumber { get; set; }
+        public bool IsInstallment { get; set; }
+        public string LoanPercentage { get; set; }
+        public int MaxInstallmentsCount { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Common
+{
+    public enum MailFormList
+    {
+        EmployeeSuspension = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Common.Models
+{
+    public enum RequestMailType
+    {
+        OpenRequest = 1
+    }
+}

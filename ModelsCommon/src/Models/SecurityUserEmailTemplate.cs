@@ -1,0 +1,7 @@
+namespace Models.Common.Models
+{
+    public enum SecurityUserEmailTemplate
+    {
+        ForgotPassword = 1
+    }
+}

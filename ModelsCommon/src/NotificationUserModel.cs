@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class NotificationUserModel
+    {
+        public int UserCode { get; set; }
+        public bool IsReaded { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class OrientationsQuestionModel
+    {
+        public int OrientationCode { get; set; }
+        public string OrientationName { get; set; }
+    }
+}

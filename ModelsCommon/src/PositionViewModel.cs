@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class PositionViewModel
+    {
+        public bool IsSelected { get; set; }
+        public int PositionCode { get; set; }
+        public string PositionName { get; set; }
+    }
+}

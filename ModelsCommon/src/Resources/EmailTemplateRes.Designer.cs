@@ -1,0 +1,70 @@
+namespace Models.Common.Resources {
+    /// <summary>
+    ///   A strongly-typed resource class, for looking up localized strings, etc.
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "18.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    public class EmailTemplateRes {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal EmailTemplateRes() {
+        }
+        
+        /// <summary>
+        ///   Returns the cached ResourceManager instance used by this class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Models.Common.Resources.EmailTemplateRes", typeof(EmailTemplateRes).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   Overrides the current thread's CurrentUICulture property for all
+        ///   resource lookups using this strongly typed resource class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }        
+        /// <summary>
+        ///   Looks up a localized string similar to Email template for job type exist.
+        /// </summary>
+        public static string EmailTemplateForJobTypeExist {
+            get {
+                return ResourceManager.GetString("EmailTemplateForJobTypeExist", resourceCulture);
+            }
+        }        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot delete default template.
+        /// </summary>
+        public static string MsgCannotDeleteDefaultTemplate {
+            get {
+                return ResourceManager.GetString("MsgCannotDeleteDefaultTemplate", resourceCulture);
+            }
+        }        
+        /// <summary>
+        ///   Looks up a localized string similar to Email template related to level.
+        /// </summary>
+        public static string MsgEmailTemplateRelatedToLevel {
+            get {
+                return ResourceManager.GetString("MsgEmailTemplateRelatedToLevel", resourceCulture);
+            }
+        }
+    }
+}

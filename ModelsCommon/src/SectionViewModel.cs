@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class SectionViewModel
+    {
+        public bool IsSelected { get; set; }
+        public int SectionCode { get; set; }
+        public string SectionName { get; set; }
+    }
+}

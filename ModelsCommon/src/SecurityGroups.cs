@@ -1,0 +1,7 @@
+namespace Models.Common
+{
+    public enum SecurityGroups
+    {
+        Admin = 1
+    }
+}

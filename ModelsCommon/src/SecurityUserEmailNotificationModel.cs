@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class SecurityUserEmailNotificationModel
+    {
+        public string EmailTemplateTypeCode { get; set; }
+        public bool IsSelected { get; set; }
+        public int SecurityUserCode { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Models.Common
+{
+    public enum SecurityUserPrivileges
+    {
+        CommForgotPassword = 1,
+        Delete = 2,
+        Edit = 3,
+        Save = 4,
+        SecurityUser = 5,
+        SetDefualtPassword = 6
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class SecurityUserSearch
+    {
+        public DALTATOArchitectureBase.Paging.PagingRequest PagingRequest { get; set; }
+        public string SrchDivitionCode { get; set; }
+        public int? SrchEmpCode { get; set; }
+        public int? SrchIsActive { get; set; }
+        public int SrchIsAdmin { get; set; }
+        public int? SrchLocationCode { get; set; }
+        public List<byte> SrchLocationCodeList { get; set; }
+        public byte SrchRandomPasswordStatus { get; set; }
+        public int? SrchSecurityGroupCode { get; set; }
+        public int SrchUserCode { get; set; }
+        public string SrchUserEmployees { get; set; }
+        public string SrchUserName { get; set; }
+        public string SrchUserSections { get; set; }
+    }
+}

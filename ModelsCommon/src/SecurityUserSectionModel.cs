@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class SecurityUserSectionModel
+    {
+        public bool IsSelected { get; set; }
+        public int SectionCode { get; set; }
+        public string UserName { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class SkillTypeModel
+    {
+        public int CreatedBy { get; set; }
+        public DateTime CreationDate { get; set; }
+        public DateTime ModificationDate { get; set; }
+        public int? ModifiedBy { get; set; }
+        public int? SkillTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class SqlInterfaceHistoryModel
+    {
+        public string Quary { get; set; }
+        public string RunBy { get; set; }
+        public DateTime RunDate { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Common
+{
+    public class SystemMenuModuleModel
+    {
+        public int AppModuleCode { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+namespace SharedKernel
+{
+    /// <summary>
+    /// A file sent to or received from a back end: its name, its extension (with the dot, e.g.
+    /// ".xlsx") and its bytes.
+    /// </summary>
+    public class PostedFileDataModel
+    {
+        public string FileName { get; set; }
+
+        public string FileExtension { get; set; }
+
+        public byte[] FileContent { get; set; }
+
+        /// <summary>The name with its extension, e.g. "safes.xlsx".</summary>
+        public string FileFullName => FileName + FileExtension;
+    }
+}

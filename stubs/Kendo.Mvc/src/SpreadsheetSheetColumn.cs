@@ -1,0 +1,8 @@
+// Part of the Kendo.Mvc stand-in: a column of a spreadsheet sheet.
+namespace Kendo.Mvc.UI
+{
+    public class SpreadsheetSheetColumn
+    {
+        public double? Width { get; set; }
+    }
+}
