@@ -14,7 +14,7 @@ namespace Models.Base
 
         public string Arabic_Name { get; set; }
 
-        public DateTime? ExpireDate { get; set; }
+        public DateTime ExpireDate { get; set; }
 
         public int ExpiryNotificationCode { get; set; }
 

@@ -23,6 +23,11 @@ namespace Models.Base
         public bool AllUsers { get; set; }
 
         /// <summary>
+        /// True for news of the supplier (the basic database) rather than the branch's own.
+        /// </summary>
+        public bool FromDALTATO { get; set; }
+
+        /// <summary>
         /// Customer codes the item is shown to when it is not for all customers.
         /// </summary>
         public List<int> Customers { get; set; }

@@ -14,7 +14,6 @@ using Domain.Appraisal.DomainModels;
 using DALTATOArchitectureBase.Domain.Repositories;
 using Domain.Appraisal;
 
-using BLL.Base.AppServices;
 
 namespace BLL.Appraisal.AppServices
 {

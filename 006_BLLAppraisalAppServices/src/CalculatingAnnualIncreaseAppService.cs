@@ -13,6 +13,7 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Text;
 using DALTATO.Utilities;
+using Models.Base;
 
 namespace BLL.Appraisal.AppServices
 {
@@ -56,7 +57,7 @@ namespace BLL.Appraisal.AppServices
                 {
 
                     string query = "select [BandCode] from [dbo].[Basis] where BonusSystemOnly = 1";
-                    List<int> emptyBands = dbConnection.Query<int>(query.ToString(), null, null, true).ToList();
+                    List<int> emptyBands = dbConnection.Query<int>(query.ToString(), (object)null, null, true).ToList();
                     // The band codes are joined into one comma string and split again in SQL by
                     // dbo.f_split, so the query takes a single parameter however many bands there
                     // are. With no bonus-only bands the string is empty.
@@ -184,6 +185,102 @@ namespace BLL.Appraisal.AppServices
         public bool CheckIfCalForEvaluationTypeIsSaved(int evaluationTypeCode, int evaluationPeriodCode,int curveCode)
         {
             return _calculatingAnnualIncreaseRepository.GetAll().Where(p=>p.EvaluationTypeCode==evaluationTypeCode && p.EvaluationPeriodCode==evaluationPeriodCode).Any();
+        }
+
+        /// <summary>
+        /// Works out the annual increase of every employee evaluated under this type and period,
+        /// from the levels of the chosen curve. PerformanceLevel is the level the evaluation
+        /// percentage falls in; the level that counts is that one when evaluationOfolddegree is 1,
+        /// otherwise the level the employee was given when the curve was fitted (the percentage's
+        /// level if he is not on the fitted curve). The increase is the level's annual bonus
+        /// percentage of the bonus salary, scaled by the share of the year worked; employees with
+        /// no level get no row.
+        /// </summary>
+        public List<CalculatingAnnualIncreaseModel> GetCalculatingAnnualIncrease(string connection, Languages languageId, int evaluationTypeCode,
+            int evaluationPeriodCode, int curveCode, int evaluationOfolddegree)
+        {
+            var levelCodes = _curvelevelRepository.GetAll().Where(p => p.CurveCode == curveCode).Select(p => p.AppraisallevelCode).ToList();
+            var levels = _appraisallevelRepository.GetAll().Where(p => levelCodes.Contains(p.AppraisallevelCode)).ToList();
+            var evaluations = _employeeEvaluationRepository.GetAll()
+                .Where(p => p.EvaluationTypeCode == evaluationTypeCode && p.EvaluationPeriodCode == evaluationPeriodCode && !p.NotEvaluated)
+                .ToList();
+            var employeeCodes = evaluations.Select(p => p.EmployeeCode).ToList();
+            var employees = _employeeRepository.GetAll().Where(p => employeeCodes.Contains(p.EmployeeCode)).ToList();
+            var curveLevels = evaluationOfolddegree == 1
+                ? new Dictionary<int, int>()
+                : CurveLevels.GetEmployeeCurveLevels(connection, evaluationTypeCode, evaluationPeriodCode, curveCode);
+            var salaries = GetBonusTotalSalaryForEmployees(connection);
+
+            var result = new List<CalculatingAnnualIncreaseModel>();
+            foreach (var evaluation in evaluations)
+            {
+                var employee = employees.FirstOrDefault(p => p.EmployeeCode == evaluation.EmployeeCode);
+                var performanceLevel = CurveLevels.FindLevel(levels, evaluation.Percentage);
+                var level = curveLevels.TryGetValue(evaluation.EmployeeCode, out var curveLevelCode)
+                    ? levels.FirstOrDefault(p => p.AppraisallevelCode == curveLevelCode) ?? performanceLevel
+                    : performanceLevel;
+                if (employee == null || level == null)
+                    continue;
+
+                var employeeSalaries = salaries.Where(p => p.EmployeeCode == employee.EmployeeCode).ToList();
+                double? salary = employeeSalaries.Any() ? employeeSalaries.Sum(p => p.Amount) : (double?)null;
+                var durationWorkDuringYear = employee.HiringDate.HasValue ? CalcDurationWorkDuringYear(employee.HiringDate.Value) : 0;
+                var annualBonusPercentage = level.AnnualBonusPercentage ?? 0;
+                var bonusValue = CalculatePremiumValue(salary, durationWorkDuringYear, annualBonusPercentage);
+                result.Add(new CalculatingAnnualIncreaseModel
+                {
+                    EmployeeCode = employee.EmployeeCode,
+                    EmployeeName = languageId == Languages.Arabic ? employee.Arabic_Name : employee.Name,
+                    EvaluationTypeCode = evaluationTypeCode,
+                    EvaluationPeriodCode = evaluationPeriodCode,
+                    CurveCode = curveCode,
+                    AppraisallevelCode = level.AppraisallevelCode,
+                    Curvelevel = languageId == Languages.Arabic ? level.Arabic_Name : level.Name,
+                    PerformanceLevel = performanceLevel == null ? null : (languageId == Languages.Arabic ? performanceLevel.Arabic_Name : performanceLevel.Name),
+                    Percentage = evaluation.Percentage ?? 0,
+                    HiringDate = employee.HiringDate.GetValueOrDefault(),
+                    DurationWorkDuringYear = durationWorkDuringYear,
+                    Salary = salary,
+                    AnnualBonusPercentage = annualBonusPercentage,
+                    BonusPercentage = annualBonusPercentage,
+                    CalculatedBonusValue = bonusValue,
+                    NewBonusValue = bonusValue,
+                    SalaryAfterBonus = (salary ?? 0) + bonusValue
+                });
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The saved annual increase rows of this type, period and curve, with the employee's name
+        /// and hiring date, his evaluation percentage and the names of the saved level and of the
+        /// level the percentage falls in; the salary after the increase adds the saved new bonus.
+        /// </summary>
+        public List<CalculatingAnnualIncreaseModel> GetSaveCalculatingAnnualIncrease(Languages languageId, int evaluationTypeCode, int evaluationPeriodCode, int curveCode)
+        {
+            var result = GetCalcAnnualWorkByEvaluationType(evaluationTypeCode, evaluationPeriodCode, curveCode);
+            var levelCodes = _curvelevelRepository.GetAll().Where(p => p.CurveCode == curveCode).Select(p => p.AppraisallevelCode).ToList();
+            var levels = _appraisallevelRepository.GetAll().Where(p => levelCodes.Contains(p.AppraisallevelCode)).ToList();
+            var employeeCodes = result.Select(p => p.EmployeeCode).ToList();
+            var employees = _employeeRepository.GetAll().Where(p => employeeCodes.Contains(p.EmployeeCode)).ToList();
+            var evaluations = _employeeEvaluationRepository.GetAll()
+                .Where(p => p.EvaluationTypeCode == evaluationTypeCode && p.EvaluationPeriodCode == evaluationPeriodCode && employeeCodes.Contains(p.EmployeeCode))
+                .ToList();
+            foreach (var row in result)
+            {
+                var employee = employees.FirstOrDefault(p => p.EmployeeCode == row.EmployeeCode);
+                var evaluation = evaluations.FirstOrDefault(p => p.EmployeeCode == row.EmployeeCode);
+                var level = _appraisallevelRepository.GetAll().FirstOrDefault(p => p.AppraisallevelCode == row.AppraisallevelCode);
+                var performanceLevel = CurveLevels.FindLevel(levels, evaluation?.Percentage);
+                row.EmployeeName = employee == null ? null : (languageId == Languages.Arabic ? employee.Arabic_Name : employee.Name);
+                row.HiringDate = employee?.HiringDate ?? default(DateTime);
+                row.Percentage = evaluation?.Percentage ?? 0;
+                row.Curvelevel = level == null ? null : (languageId == Languages.Arabic ? level.Arabic_Name : level.Name);
+                row.PerformanceLevel = performanceLevel == null ? null : (languageId == Languages.Arabic ? performanceLevel.Arabic_Name : performanceLevel.Name);
+                row.BonusPercentage = row.AnnualBonusPercentage;
+                row.SalaryAfterBonus = (row.Salary ?? 0) + row.NewBonusValue;
+            }
+            return result;
         }
     }
 }

@@ -4,6 +4,7 @@ using Domain.Appraisal;
 using Domain.Appraisal.DomainModels;
 using Domain.Appraisal.Services;
 using Models.Appraisal;
+using Models.Base;
 using DALTATOArchitectureBase.Domain.Repositories;
 using System;
 using System.Collections.Generic;
@@ -220,6 +221,102 @@ namespace BLL.Appraisal.AppServices
                         p.EvaluationPeriodCode == evaluationPeriodCode && p.CurveCode == curveCode)
                     .Where(p => p.AddRequest)
                     .Any(); 
+        }
+
+        /// <summary>
+        /// Works out the annual work incentive of every employee evaluated under this type and
+        /// period, from the levels of the chosen curve. PerformanceLevel is the level the
+        /// evaluation percentage falls in; the level that counts is that one when configValue is
+        /// 1, otherwise the level the employee was given when the curve was fitted (the
+        /// percentage's level if he is not on the fitted curve). The incentive is the level's
+        /// incentive percentage of the bonus salary, scaled by the share of the year worked;
+        /// employees with no level get no row.
+        /// </summary>
+        public List<CalculationAnnualWorkIncentiveModel> GetCalculationAnnualWorkIncentive(string connection, Languages languageId, int evaluationTypeCode,
+            int evaluationPeriodCode, int curveCode, int configValue)
+        {
+            var levelCodes = _curvelevelRepository.GetAll().Where(p => p.CurveCode == curveCode).Select(p => p.AppraisallevelCode).ToList();
+            var levels = _appraisallevelRepository.GetAll().Where(p => levelCodes.Contains(p.AppraisallevelCode)).ToList();
+            var evaluations = _employeeEvaluationRepository.GetAll()
+                .Where(p => p.EvaluationTypeCode == evaluationTypeCode && p.EvaluationPeriodCode == evaluationPeriodCode && !p.NotEvaluated)
+                .ToList();
+            var employeeCodes = evaluations.Select(p => p.EmployeeCode).ToList();
+            var employees = _employeeRepository.GetAll().Where(p => employeeCodes.Contains(p.EmployeeCode)).ToList();
+            var curveLevels = configValue == 1
+                ? new Dictionary<int, int>()
+                : CurveLevels.GetEmployeeCurveLevels(connection, evaluationTypeCode, evaluationPeriodCode, curveCode);
+            var salaries = GetBonusTotalSalaryForEmployees(connection);
+
+            var result = new List<CalculationAnnualWorkIncentiveModel>();
+            foreach (var evaluation in evaluations)
+            {
+                var employee = employees.FirstOrDefault(p => p.EmployeeCode == evaluation.EmployeeCode);
+                var performanceLevel = CurveLevels.FindLevel(levels, evaluation.Percentage);
+                var level = curveLevels.TryGetValue(evaluation.EmployeeCode, out var curveLevelCode)
+                    ? levels.FirstOrDefault(p => p.AppraisallevelCode == curveLevelCode) ?? performanceLevel
+                    : performanceLevel;
+                if (employee == null || level == null)
+                    continue;
+
+                var employeeSalaries = salaries.Where(p => p.EmployeeCode == employee.EmployeeCode).ToList();
+                double? salary = employeeSalaries.Any() ? employeeSalaries.Sum(p => p.Amount) : (double?)null;
+                var durationWorkDuringYear = employee.HiringDate.HasValue ? CalcDurationWorkDuringYear(employee.HiringDate.Value) : 0;
+                var incentivePercentageForSalary = level.IncentivePercentageForSalary ?? 0;
+                var incentiveValue = CalcIncentiveValue(salary, durationWorkDuringYear, incentivePercentageForSalary);
+                result.Add(new CalculationAnnualWorkIncentiveModel
+                {
+                    EmployeeCode = employee.EmployeeCode,
+                    EmployeeName = languageId == Languages.Arabic ? employee.Arabic_Name : employee.Name,
+                    EvaluationTypeCode = evaluationTypeCode,
+                    EvaluationPeriodCode = evaluationPeriodCode,
+                    CurveCode = curveCode,
+                    AppraisallevelCode = level.AppraisallevelCode,
+                    Curvelevel = languageId == Languages.Arabic ? level.Arabic_Name : level.Name,
+                    PerformanceLevel = performanceLevel == null ? null : (languageId == Languages.Arabic ? performanceLevel.Arabic_Name : performanceLevel.Name),
+                    Percentage = evaluation.Percentage ?? 0,
+                    HiringDate = employee.HiringDate.GetValueOrDefault(),
+                    DurationWorkDuringYear = durationWorkDuringYear,
+                    Salary = salary,
+                    IncentivePercentageForSalary = incentivePercentageForSalary,
+                    IncentivePercentage = incentivePercentageForSalary,
+                    AnnualBonusPercentage = level.AnnualBonusPercentage ?? 0,
+                    CalculatedIncentiveValue = incentiveValue,
+                    NewIncentiveValue = incentiveValue
+                });
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The saved incentive rows of this type, period and curve, with the employee's name and
+        /// hiring date, his evaluation percentage, the names of the saved level and of the level
+        /// the percentage falls in, and the saved level's percentages.
+        /// </summary>
+        public List<CalculationAnnualWorkIncentiveModel> GetSavedCalculationAnnualWorkIncentive(Languages languageId, int evaluationTypeCode, int evaluationPeriodCode, int curveCode)
+        {
+            var result = GetCalcAnnualWorkByEvaluationType(evaluationTypeCode, evaluationPeriodCode, curveCode);
+            var levelCodes = _curvelevelRepository.GetAll().Where(p => p.CurveCode == curveCode).Select(p => p.AppraisallevelCode).ToList();
+            var levels = _appraisallevelRepository.GetAll().Where(p => levelCodes.Contains(p.AppraisallevelCode)).ToList();
+            var employeeCodes = result.Select(p => p.EmployeeCode).ToList();
+            var employees = _employeeRepository.GetAll().Where(p => employeeCodes.Contains(p.EmployeeCode)).ToList();
+            var evaluations = _employeeEvaluationRepository.GetAll()
+                .Where(p => p.EvaluationTypeCode == evaluationTypeCode && p.EvaluationPeriodCode == evaluationPeriodCode && employeeCodes.Contains(p.EmployeeCode))
+                .ToList();
+            foreach (var row in result)
+            {
+                var employee = employees.FirstOrDefault(p => p.EmployeeCode == row.EmployeeCode);
+                var evaluation = evaluations.FirstOrDefault(p => p.EmployeeCode == row.EmployeeCode);
+                var level = _appraisallevelRepository.GetAll().FirstOrDefault(p => p.AppraisallevelCode == row.AppraisallevelCode);
+                var performanceLevel = CurveLevels.FindLevel(levels, evaluation?.Percentage);
+                row.EmployeeName = employee == null ? null : (languageId == Languages.Arabic ? employee.Arabic_Name : employee.Name);
+                row.HiringDate = employee?.HiringDate ?? default(DateTime);
+                row.Percentage = evaluation?.Percentage ?? 0;
+                row.Curvelevel = level == null ? null : (languageId == Languages.Arabic ? level.Arabic_Name : level.Name);
+                row.PerformanceLevel = performanceLevel == null ? null : (languageId == Languages.Arabic ? performanceLevel.Arabic_Name : performanceLevel.Name);
+                row.IncentivePercentage = row.IncentivePercentageForSalary;
+                row.AnnualBonusPercentage = level?.AnnualBonusPercentage ?? 0;
+            }
+            return result;
         }
     }
 }

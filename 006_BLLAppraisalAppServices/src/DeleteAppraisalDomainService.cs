@@ -5,15 +5,7 @@ using System.Transactions;
 using System;
 using DALTATO.Utilities;
 using Domain.Appraisal;
-using Models.Appraisal.Common;
 using AutoMapper;
-using Models.Appraisal.Department;
-using Models.Appraisal.DepartmentAppraisalElements;
-using Models.Appraisal.QueryEvaluation;
-using Models.Base.Common;
-using Models.Appraisal.Attendance;
-using BLL.Appraisal.Attendance;
-using Models.Appraisal.Reports;
 
 namespace BLL.Appraisal.AppServices
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
-using BLL.Base.ExpressionBuilder;
 using Domain.Appraisal;
 using Domain.Appraisal.DomainModels;
 using Domain.Appraisal.Services;

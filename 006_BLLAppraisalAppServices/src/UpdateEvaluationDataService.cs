@@ -4,6 +4,7 @@ using Domain.Appraisal;
 using Domain.Appraisal.DomainModels;
 using Domain.Appraisal.Services;
 using Models.Appraisal;
+using Models.Base;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -87,6 +88,60 @@ namespace BLL.Appraisal.AppServices
             // single pass.
             var employeeEvaluationCategoryCodes = _employeeEvaluationCategoryRepository.GetAll().Where(x => x.EmployeeEvaluationCode == EmployeeEvaluationCode).Select(x => x.EmployeeEvaluationCategoryCode).ToList();
             return Mapper.Map<List<EmployeeEvaluationItem>, List<EmployeeEvaluationItemModel>>(_employeeEvaluationItemRepository.GetAll().Where(p => employeeEvaluationCategoryCodes.Contains(p.EmployeeEvaluationCategoryCode)).ToList());
+        }
+
+        /// <summary>
+        /// The reviews of one evaluation type and period, narrowed by the division, department and
+        /// section recorded on them and by employee when the search gives them, each with the
+        /// employee's name, position and level and his current division, department and section,
+        /// so that a placement that has changed since the review was opened can be seen and
+        /// corrected.
+        /// </summary>
+        public List<EmployeeEvaluationModel> GetUpdateEvaluationData(PositionsAppraisalElementSrch srch, Languages languageId)
+        {
+            var evaluations = _employeeEvaluationRepository.GetAll()
+                .Where(p => p.EvaluationTypeCode == srch.EvaluationTypeCode && p.EvaluationPeriodCode == srch.EvaluationPeriodCode)
+                .Where(p => string.IsNullOrEmpty(srch.DivisionCode) || p.DivisionCode == srch.DivisionCode)
+                .Where(p => string.IsNullOrEmpty(srch.DepartmentCode) || p.DepartmentCode == srch.DepartmentCode)
+                .Where(p => string.IsNullOrEmpty(srch.SectionCode) || p.SectionCode == srch.SectionCode)
+                .Where(p => srch.EmployeeIdNull == null || p.EmployeeCode == srch.EmployeeIdNull)
+                .ToList();
+            var employeeCodes = evaluations.Select(p => p.EmployeeCode).ToList();
+            var employees = _employeeRepository.GetAll().Where(p => employeeCodes.Contains(p.EmployeeCode)).ToList();
+            var positions = _positionRepository.GetAll().ToList();
+            var levels = _levelRepository.GetAll().ToList();
+
+            var result = new List<EmployeeEvaluationModel>();
+            foreach (var evaluation in evaluations)
+            {
+                var employee = employees.FirstOrDefault(p => p.EmployeeCode == evaluation.EmployeeCode);
+                var position = positions.FirstOrDefault(p => employee != null && p.PositionCode == employee.PositionCode);
+                var level = levels.FirstOrDefault(p => employee != null && p.LevelCode == employee.LevelCode);
+                result.Add(new EmployeeEvaluationModel
+                {
+                    EmployeeEvaluationCode = evaluation.EmployeeEvaluationCode,
+                    EmployeeCode = evaluation.EmployeeCode,
+                    EvaluationTypeCode = evaluation.EvaluationTypeCode,
+                    EvaluationPeriodCode = evaluation.EvaluationPeriodCode,
+                    DivisionCode = evaluation.DivisionCode,
+                    DepartmentCode = evaluation.DepartmentCode,
+                    SectionCode = evaluation.SectionCode,
+                    CreatedBy = evaluation.CreatedBy,
+                    CreationDate = evaluation.CreationDate,
+                    CreationDateHijri = evaluation.CreationDateHijri,
+                    Status = evaluation.Status,
+                    Percentage = evaluation.Percentage ?? 0,
+                    NotEvaluated = evaluation.NotEvaluated,
+                    BlockEvaluate = evaluation.BlockEvaluate,
+                    EmployeeName = employee == null ? null : (languageId == Languages.Arabic ? employee.Arabic_Name : employee.Name),
+                    PositionName = position == null ? null : (languageId == Languages.Arabic ? position.Arabic_Name : position.Name),
+                    LevelName = level == null ? null : (languageId == Languages.Arabic ? level.Arabic_Name : level.Name),
+                    CurrentDivisionCode = employee?.DivisionCode,
+                    CurrentDepartmentCode = employee?.DepartmentCode,
+                    CurrentSectionCode = employee?.SectionCode
+                });
+            }
+            return result;
         }
 
         /// <summary>

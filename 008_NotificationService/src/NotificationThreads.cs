@@ -88,9 +88,11 @@ namespace NotificationService
                 // First throws when no mapping has this territory, and FindSystemTimeZoneById
                 // throws when the id is not installed. Both land in the catch below and fall back
                 // to the local zone.
+                // Mono on Linux knows the zones by their TZDB ids only, not by their Windows ids.
                 if (!string.IsNullOrEmpty(countryCode))
-                    timeZonId =
-                        TzdbDateTimeZoneSource.Default.WindowsMapping.MapZones.First(x => x.Territory == countryCode).WindowsId;
+                    timeZonId = Environment.OSVersion.Platform == PlatformID.Unix
+                        ? TzdbDateTimeZoneSource.Default.WindowsMapping.MapZones.First(x => x.Territory == countryCode).TzdbIds[0]
+                        : TzdbDateTimeZoneSource.Default.WindowsMapping.MapZones.First(x => x.Territory == countryCode).WindowsId;
 
                 return string.IsNullOrEmpty(timeZonId)
                            ? TimeZoneInfo.Local

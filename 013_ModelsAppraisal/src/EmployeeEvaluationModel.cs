@@ -78,5 +78,13 @@ namespace Models.Appraisal
         {
             EmployeeEvaluationCategories = new List<EmployeeEvaluationCategoryModel>();
         }
+
+        /// <summary>
+        /// Status of an evaluation: a new one is open (0) until it is completed.
+        /// </summary>
+        public enum EmployeeEvaluationEnum : byte
+        {
+            Opened = 0
+        }
     }
 }

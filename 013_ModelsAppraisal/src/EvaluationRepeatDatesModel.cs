@@ -34,6 +34,16 @@ namespace Models.Appraisal
         public int StepNumber { get; set; }
 
         public int EvaluationTypeCode { get; set; }
+
+        /// <summary>
+        /// The employee date a repeated step counts from (DateType).
+        /// </summary>
+        public enum RepeatedDateTypeEnum : byte
+        {
+            HiringDate = 1,
+            ContractDate = 2,
+            ProbationDate = 3
+        }
       
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using BLL.Base;
 using Models.Base;
 using Models.Common;
+using Models.Personal.AttendanceApi;
 using System.Transactions;
 using System.Data.Entity;
 using Models.WorkFlow;

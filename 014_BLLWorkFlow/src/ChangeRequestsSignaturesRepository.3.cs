@@ -129,7 +129,7 @@ namespace BLL.WorkFlow
                 FinancialPaymentHrRequest = new Models.WorkFlow.FinancialPaymentHrRequestForChangeSignaturesModel()
                 {
                     HirarchyCode = p.WF_MasterRequests.WF_FinancialPaymentHrRequest.HirarchyCode,
-                    CostCenterName = (LanguageId == 1) ? p.WF_MasterRequests.WF_FinancialPaymentHrRequest.WF_FinancialPaymentHrRequestDetails.FirstOrDefault().WF_CostCenter.Arabic_Name : p.WF_MasterRequests.WF_FinancialPaymentHrRequest.WF_FinancialPaymentHrRequestDetails.FirstOrDefault().WF_CostCenter.Name,
+                    CostCenterName = ((int)LanguageId == 1) ? p.WF_MasterRequests.WF_FinancialPaymentHrRequest.WF_FinancialPaymentHrRequestDetails.FirstOrDefault().WF_CostCenter.Arabic_Name : p.WF_MasterRequests.WF_FinancialPaymentHrRequest.WF_FinancialPaymentHrRequestDetails.FirstOrDefault().WF_CostCenter.Name,
                 },
                 Comment = p.SignatureComment,
                 Notes = p.WF_MasterRequests.Notes,
@@ -138,11 +138,11 @@ namespace BLL.WorkFlow
                 MainType = p.WF_MasterRequests.MainType,
                 Turn = p.Turn,
                 RequestTypeCode = (int)Requests.RequestTypes.FINANCIALPAYMENTHR,
-                PendingUserName = LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
+                PendingUserName = (int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
                 UserName = p.SecurityUser.UserName,
                 RequestSignatureCode = p.MasterRequestSignatureCode,
                 OldUserCode = p.UserCode,
-                TrackName = LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
+                TrackName = (int)LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
                 DepartmentCode = p.WF_MasterRequests.Employee.DepartmentCode,
                 GeneralTypeCode = p.WF_MasterRequests.Employee.GeneralTypeCode
             });
@@ -172,26 +172,26 @@ namespace BLL.WorkFlow
                 FinancialPaymentRequest = new Models.WorkFlow.FinancialPaymentRequestModel()
                 {
                     FinancialPaymentTypeCode = p.WF_MasterRequests.WF_FinancialPaymentRequest.FinancialPaymentTypeCode,
-                    FinancialPaymentTypeName = (LanguageId == 1) ? p.WF_MasterRequests.WF_FinancialPaymentRequest.WF_FinancialPaymentType.Arabic_Name : p.WF_MasterRequests.WF_FinancialPaymentRequest.WF_FinancialPaymentType.Name,
+                    FinancialPaymentTypeName = ((int)LanguageId == 1) ? p.WF_MasterRequests.WF_FinancialPaymentRequest.WF_FinancialPaymentType.Arabic_Name : p.WF_MasterRequests.WF_FinancialPaymentRequest.WF_FinancialPaymentType.Name,
                     InvoiceNumber = p.WF_MasterRequests.WF_FinancialPaymentRequest.InvoiceNumber,
                     InvoiceAmount = p.WF_MasterRequests.WF_FinancialPaymentRequest.InvoiceAmount,
                     CostCenterCode = p.WF_MasterRequests.WF_FinancialPaymentRequest.CostCenterCode,
-                    CostCenterName = (LanguageId == 1) ? p.WF_MasterRequests.WF_FinancialPaymentRequest.WF_CostCenter.Arabic_Name : p.WF_MasterRequests.WF_FinancialPaymentRequest.WF_CostCenter.Name,
+                    CostCenterName = ((int)LanguageId == 1) ? p.WF_MasterRequests.WF_FinancialPaymentRequest.WF_CostCenter.Arabic_Name : p.WF_MasterRequests.WF_FinancialPaymentRequest.WF_CostCenter.Name,
                 },
                 Comment = p.SignatureComment,
                 Notes = p.WF_MasterRequests.Notes,
                 CreationDate = p.WF_MasterRequests.CreationDate,
                 RequestDate = p.WF_MasterRequests.RequestDate,
                 EmployeeCode = p.WF_MasterRequests.EmployeeCode,
-                EmployeeName = (LanguageId == 1) ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
+                EmployeeName = ((int)LanguageId == 1) ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
                 MainType = p.WF_MasterRequests.MainType,
                 Turn = p.Turn,
                 RequestTypeCode = (int)Requests.RequestTypes.FINANCIALPAYMENT,
-                PendingUserName = LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
+                PendingUserName = (int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
                 UserName = p.SecurityUser.UserName,
                 RequestSignatureCode = p.MasterRequestSignatureCode,
                 OldUserCode = p.UserCode,
-                TrackName = LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
+                TrackName = (int)LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
                 DepartmentCode = p.WF_MasterRequests.Employee.DepartmentCode,
                 GeneralTypeCode = p.WF_MasterRequests.Employee.GeneralTypeCode
             });
@@ -211,22 +211,22 @@ namespace BLL.WorkFlow
             {
                 ResidenceRequest = new Models.WorkFlow.ResidenceRequestModel()
                 {
-                    ResidenceTypeName = (LanguageId == 1) ? p.WF_MasterRequests.WF_ResidenceRequest.WF_ResidenceTypes.Arabic_Name : p.WF_MasterRequests.WF_ResidenceRequest.WF_ResidenceTypes.Name
+                    ResidenceTypeName = ((int)LanguageId == 1) ? p.WF_MasterRequests.WF_ResidenceRequest.WF_ResidenceTypes.Arabic_Name : p.WF_MasterRequests.WF_ResidenceRequest.WF_ResidenceTypes.Name
                 },
                 Comment = p.SignatureComment,
                 Notes = p.WF_MasterRequests.Notes,
                 CreationDate = p.WF_MasterRequests.CreationDate,
                 RequestDate = p.WF_MasterRequests.RequestDate,
                 EmployeeCode = p.WF_MasterRequests.EmployeeCode,
-                EmployeeName = (LanguageId == 1) ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
+                EmployeeName = ((int)LanguageId == 1) ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
                 MainType = p.WF_MasterRequests.MainType,
                 Turn = p.Turn,
                 RequestTypeCode = (int)Requests.RequestTypes.Residence,
-                PendingUserName = LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
+                PendingUserName = (int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
                 UserName = p.SecurityUser.UserName,
                 RequestSignatureCode = p.MasterRequestSignatureCode,
                 OldUserCode = p.UserCode,
-                TrackName = LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
+                TrackName = (int)LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
                 DepartmentCode = p.WF_MasterRequests.Employee.DepartmentCode,
                 GeneralTypeCode = p.WF_MasterRequests.Employee.GeneralTypeCode
             });
@@ -247,7 +247,7 @@ namespace BLL.WorkFlow
                 MonthlyEffectsRequest = new Models.WorkFlow.MonthlyEffectsRequestModel()
                 {
                     CalculatedByCode = p.WF_MasterRequests.WF_MonthlyEffectsRequest.CalculatedByCode,
-                    CalculatedByName = (LanguageId == 1) ? p.WF_MasterRequests.WF_MonthlyEffectsRequest.WF_FactorType.Arabic_Name : p.WF_MasterRequests.WF_MonthlyEffectsRequest.WF_FactorType.Name,
+                    CalculatedByName = ((int)LanguageId == 1) ? p.WF_MasterRequests.WF_MonthlyEffectsRequest.WF_FactorType.Arabic_Name : p.WF_MasterRequests.WF_MonthlyEffectsRequest.WF_FactorType.Name,
                     BandCode = p.WF_MasterRequests.WF_MonthlyEffectsRequest.BandCode,
                     Amount = p.WF_MasterRequests.WF_MonthlyEffectsRequest.Amount,
                     IsFixed = p.WF_MasterRequests.WF_MonthlyEffectsRequest.IsFixed,
@@ -261,15 +261,15 @@ namespace BLL.WorkFlow
                 CreationDate = p.WF_MasterRequests.CreationDate,
                 RequestDate = p.WF_MasterRequests.RequestDate,
                 EmployeeCode = p.WF_MasterRequests.EmployeeCode,
-                EmployeeName = (LanguageId == 1) ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
+                EmployeeName = ((int)LanguageId == 1) ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
                 MainType = p.WF_MasterRequests.MainType,
                 Turn = p.Turn,
                 RequestTypeCode = (int)Requests.RequestTypes.MONTHLYEFFECTS,
-                PendingUserName = LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
+                PendingUserName = (int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
                 UserName = p.SecurityUser.UserName,
                 RequestSignatureCode = p.MasterRequestSignatureCode,
                 OldUserCode = p.UserCode,
-                TrackName = LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
+                TrackName = (int)LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
                 DepartmentCode = p.WF_MasterRequests.Employee.DepartmentCode,
                 GeneralTypeCode = p.WF_MasterRequests.Employee.GeneralTypeCode
             });
@@ -289,7 +289,7 @@ namespace BLL.WorkFlow
             {
                 NewJobRequest = new Models.WorkFlow.NewJobRequestModel()
                 {
-                    JobName = (LanguageId == 1) ? p.WF_MasterRequests.WF_NewJobRequest.Arabic_Name : p.WF_MasterRequests.WF_NewJobRequest.Name,
+                    JobName = ((int)LanguageId == 1) ? p.WF_MasterRequests.WF_NewJobRequest.Arabic_Name : p.WF_MasterRequests.WF_NewJobRequest.Name,
 
                 },
                 Comment = p.SignatureComment,
@@ -299,11 +299,11 @@ namespace BLL.WorkFlow
                 MainType = p.WF_MasterRequests.MainType,
                 Turn = p.Turn,
                 RequestTypeCode = (int)Requests.RequestTypes.NEWJOB,
-                PendingUserName = LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
+                PendingUserName = (int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
                 UserName = p.SecurityUser.UserName,
                 RequestSignatureCode = p.MasterRequestSignatureCode,
                 OldUserCode = p.UserCode,
-                TrackName = LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
+                TrackName = (int)LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
                 DepartmentCode = p.WF_MasterRequests.Employee.DepartmentCode,
                 GeneralTypeCode = p.WF_MasterRequests.Employee.GeneralTypeCode
             });
@@ -324,22 +324,22 @@ namespace BLL.WorkFlow
             {
                 GeneralsRequest = new Models.WorkFlow.GeneralsRequestModel()
                 {
-                    GeneralType = (LanguageId == 1) ? p.WF_MasterRequests.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.WF_MasterRequests.WF_GeneralsRequest.WF_GeneralRequestType.Name
+                    GeneralType = ((int)LanguageId == 1) ? p.WF_MasterRequests.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.WF_MasterRequests.WF_GeneralsRequest.WF_GeneralRequestType.Name
                 },
                 Comment = p.SignatureComment,
                 Notes = p.WF_MasterRequests.Notes,
                 CreationDate = p.WF_MasterRequests.CreationDate,
                 RequestDate = p.WF_MasterRequests.RequestDate,
                 EmployeeCode = p.WF_MasterRequests.EmployeeCode,
-                EmployeeName = (LanguageId == 1) ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
+                EmployeeName = ((int)LanguageId == 1) ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
                 MainType = p.WF_MasterRequests.MainType,
                 Turn = p.Turn,
                 RequestTypeCode = (int)Requests.RequestTypes.GENERAL,
-                PendingUserName = LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
+                PendingUserName = (int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
                 UserName = p.SecurityUser.UserName,
                 RequestSignatureCode = p.MasterRequestSignatureCode,
                 OldUserCode = p.UserCode,
-                TrackName = LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
+                TrackName = (int)LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
                 DepartmentCode = p.WF_MasterRequests.Employee.DepartmentCode,
                 GeneralTypeCode = p.WF_MasterRequests.Employee.GeneralTypeCode
             });
@@ -359,8 +359,8 @@ namespace BLL.WorkFlow
             {
                 VehiclesRequest = new Models.WorkFlow.VehiclesRequestModel()
                 {
-                    VehicleTypeName = (LanguageId == 1) ? p.WF_MasterRequests.WF_VehiclesRequest.WF_VehicleType.Arabic_Name : p.WF_MasterRequests.WF_VehiclesRequest.WF_VehicleType.Name,
-                    DirectionName = (LanguageId == 1) ? p.WF_MasterRequests.WF_VehiclesRequest.WF_Direction.Arabic_Name : p.WF_MasterRequests.WF_VehiclesRequest.WF_Direction.Name,
+                    VehicleTypeName = ((int)LanguageId == 1) ? p.WF_MasterRequests.WF_VehiclesRequest.WF_VehicleType.Arabic_Name : p.WF_MasterRequests.WF_VehiclesRequest.WF_VehicleType.Name,
+                    DirectionName = ((int)LanguageId == 1) ? p.WF_MasterRequests.WF_VehiclesRequest.WF_Direction.Arabic_Name : p.WF_MasterRequests.WF_VehiclesRequest.WF_Direction.Name,
                     RequestFromTime = p.WF_MasterRequests.WF_VehiclesRequest.RequestFromTime,
                     RequestToTime = p.WF_MasterRequests.WF_VehiclesRequest.RequestToTime,
                     IsFullDay = (bool)p.WF_MasterRequests.WF_VehiclesRequest.IsFullDay
@@ -370,15 +370,15 @@ namespace BLL.WorkFlow
                 CreationDate = p.WF_MasterRequests.CreationDate,
                 RequestDate = p.WF_MasterRequests.RequestDate,
                 EmployeeCode = p.WF_MasterRequests.EmployeeCode,
-                EmployeeName = (LanguageId == 1) ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
+                EmployeeName = ((int)LanguageId == 1) ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
                 MainType = p.WF_MasterRequests.MainType,
                 Turn = p.Turn,
                 RequestTypeCode = (int)Requests.RequestTypes.VEHICLE,
-                PendingUserName = LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
+                PendingUserName = (int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
                 UserName = p.SecurityUser.UserName,
                 RequestSignatureCode = p.MasterRequestSignatureCode,
                 OldUserCode = p.UserCode,
-                TrackName = LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
+                TrackName = (int)LanguageId == 1 ? p.WF_MasterRequests.WF_Track.TrackName : p.WF_MasterRequests.WF_Track.TrackNameEn,
                 DepartmentCode = p.WF_MasterRequests.Employee.DepartmentCode,
                 GeneralTypeCode = p.WF_MasterRequests.Employee.GeneralTypeCode
             });

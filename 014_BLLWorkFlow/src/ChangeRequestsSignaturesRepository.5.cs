@@ -32,7 +32,7 @@ namespace BLL.WorkFlow
                 .Select(p => new ChangeRequestsSignaturesModel
                 {
                     EmployeeCode = p.WF_ChangeDayoffRequest.EmployeeId,
-                    EmployeeName = LanguageId == 1 ? p.WF_ChangeDayoffRequest.Employees.Arabic_Name : p.WF_ChangeDayoffRequest.Employees.Name,
+                    EmployeeName = (int)LanguageId == 1 ? p.WF_ChangeDayoffRequest.Employees.Arabic_Name : p.WF_ChangeDayoffRequest.Employees.Name,
                     RequestDate = p.WF_ChangeDayoffRequest.RequestDate,
                     CreationDate = p.WF_ChangeDayoffRequest.RecordAddDate,
                     Notes = p.WF_ChangeDayoffRequest.Notes,
@@ -40,11 +40,11 @@ namespace BLL.WorkFlow
                     MainType = p.WF_ChangeDayoffRequest.MainType,
                     Turn = p.Turn,
                     RequestTypeCode = 18,
-                    PendingUserName = LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
+                    PendingUserName = (int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
                     UserName = p.SecurityUser.UserName,
                     RequestSignatureCode = p.ChangeDayoffRequestSignatureId,
                     OldUserCode = p.UserId,
-                    TrackName =  LanguageId == 1 ? p.WF_ChangeDayoffRequest.WF_Track.TrackName : p.WF_ChangeDayoffRequest.WF_Track.TrackNameEn,
+                    TrackName =  (int)LanguageId == 1 ? p.WF_ChangeDayoffRequest.WF_Track.TrackName : p.WF_ChangeDayoffRequest.WF_Track.TrackNameEn,
                     DepartmentCode = p.WF_ChangeDayoffRequest.Employees.DepartmentCode,
                     GeneralTypeCode = p.WF_ChangeDayoffRequest.Employees.GeneralTypeCode
                 }).ToList();
@@ -69,7 +69,7 @@ namespace BLL.WorkFlow
                 .Select(h => new ChangeRequestsSignaturesModel
                     {
                         EmployeeCode = h.resignationRequest.EmployeeCode,
-                        EmployeeName = LanguageId == 1 ? h.resignationRequest.Employees.Arabic_Name : h.resignationRequest.Employees.Name,
+                        EmployeeName = (int)LanguageId == 1 ? h.resignationRequest.Employees.Arabic_Name : h.resignationRequest.Employees.Name,
                         CreationDate = h.resignationRequest.CreationDate,
                         RequestDate = h.resignationRequest.ResignationDate,
                         Notes = h.resignationRequest.Comment,
@@ -77,11 +77,11 @@ namespace BLL.WorkFlow
                         MainType = h.resignationRequest.MainType,
                         Turn = h.disclaimer.Turn,
                         RequestTypeCode = 17,
-                        PendingUserName = LanguageId == 1 ? h.disclaimer.SecurityUser.Arabic_Name : h.disclaimer.SecurityUser.Name,
+                        PendingUserName = (int)LanguageId == 1 ? h.disclaimer.SecurityUser.Arabic_Name : h.disclaimer.SecurityUser.Name,
                         UserName = h.disclaimer.SecurityUser.UserName,
                         RequestSignatureCode = h.disclaimer.DisclaimerRequestSignatureCode,
                         OldUserCode = h.disclaimer.UserCode,
-                        TrackName =  LanguageId == 1 ? h.resignationRequest.WF_Track.TrackName : h.resignationRequest.WF_Track.TrackNameEn,
+                        TrackName =  (int)LanguageId == 1 ? h.resignationRequest.WF_Track.TrackName : h.resignationRequest.WF_Track.TrackNameEn,
                         DepartmentCode = h.resignationRequest.Employees.DepartmentCode,
                         GeneralTypeCode = h.resignationRequest.Employees.GeneralTypeCode
                     }).ToList();
@@ -103,12 +103,12 @@ namespace BLL.WorkFlow
                 {
                     NewEmployeesRequest = new NewEmployeesRequestModel
                     {
-                        CreatorName = LanguageId == 1 ? p.WF_NewEmployeesRequest.CreatorUser.Arabic_Name : p.WF_NewEmployeesRequest.CreatorUser.Name,
+                        CreatorName = (int)LanguageId == 1 ? p.WF_NewEmployeesRequest.CreatorUser.Arabic_Name : p.WF_NewEmployeesRequest.CreatorUser.Name,
                         DepartmentApproval = p.WF_NewEmployeesRequest.DepartmentApproval,
-                        DepartmentApprovalName = LanguageId == 1 ? p.WF_NewEmployeesRequest.DepartmentApprovalStatus.RequestStatusName : p.WF_NewEmployeesRequest.DepartmentApprovalStatus.RequestStatusNameEn,
-                        HRApprovalName = LanguageId == 1 ? p.WF_NewEmployeesRequest.HRApprovalStatus.RequestStatusName : p.WF_NewEmployeesRequest.HRApprovalStatus.RequestStatusNameEn,
+                        DepartmentApprovalName = (int)LanguageId == 1 ? p.WF_NewEmployeesRequest.DepartmentApprovalStatus.RequestStatusName : p.WF_NewEmployeesRequest.DepartmentApprovalStatus.RequestStatusNameEn,
+                        HRApprovalName = (int)LanguageId == 1 ? p.WF_NewEmployeesRequest.HRApprovalStatus.RequestStatusName : p.WF_NewEmployeesRequest.HRApprovalStatus.RequestStatusNameEn,
                         RequiredNumber = p.WF_NewEmployeesRequest.RequiredNumber,
-                        PositionName = LanguageId == 1 ? p.WF_NewEmployeesRequest.Positions.Arabic_Name : p.WF_NewEmployeesRequest.Positions.Name,
+                        PositionName = (int)LanguageId == 1 ? p.WF_NewEmployeesRequest.Positions.Arabic_Name : p.WF_NewEmployeesRequest.Positions.Name,
                         AdditionalStaffCount = p.WF_NewEmployeesRequest.AdditionalStaffCount,
                         ReplacementCount = p.WF_NewEmployeesRequest.ReplacementCount
                     },
@@ -117,12 +117,12 @@ namespace BLL.WorkFlow
                     Comment = p.SignatureComment,
                     MainType = p.WF_NewEmployeesRequest.MainType,
                     Turn = p.Turn,
-                    PendingUserName = LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
+                    PendingUserName = (int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
                     UserName = p.SecurityUser.UserName,
                     RequestTypeCode = 14,
                     RequestSignatureCode = p.NewEmployeesRequestSignatureCode,
                     OldUserCode = p.UserCode,
-                    TrackName =  LanguageId == 1 ? p.WF_NewEmployeesRequest.WF_Track.TrackName : p.WF_NewEmployeesRequest.WF_Track.TrackNameEn
+                    TrackName =  (int)LanguageId == 1 ? p.WF_NewEmployeesRequest.WF_Track.TrackName : p.WF_NewEmployeesRequest.WF_Track.TrackNameEn
                 }).ToList();
         }
 
@@ -144,20 +144,20 @@ namespace BLL.WorkFlow
                 .Select(p => new ChangeRequestsSignaturesModel
                 {
                     EmployeeCode = p.WF_PenaltyRequest.EmployeeCode,
-                    EmployeeName = LanguageId == 1 ? p.WF_PenaltyRequest.Employees.Arabic_Name : p.WF_PenaltyRequest.Employees.Name,
+                    EmployeeName = (int)LanguageId == 1 ? p.WF_PenaltyRequest.Employees.Arabic_Name : p.WF_PenaltyRequest.Employees.Name,
                     RequestDate = p.WF_PenaltyRequest.PenaltyDate,
                     CreationDate = p.WF_PenaltyRequest.CreationDate,
                     Notes = p.WF_PenaltyRequest.Comment,
                     Comment = p.SignatureComment,
-                    PenaltyName = LanguageId == 1 ? p.WF_PenaltyRequest.PenaltiesList.Arabic_Name : p.WF_PenaltyRequest.PenaltiesList.Name,
+                    PenaltyName = (int)LanguageId == 1 ? p.WF_PenaltyRequest.PenaltiesList.Arabic_Name : p.WF_PenaltyRequest.PenaltiesList.Name,
                     MainType = p.WF_PenaltyRequest.MainType,
                     Turn = p.Turn,
-                    PendingUserName = LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
+                    PendingUserName = (int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
                     UserName = p.SecurityUser.UserName,
                     RequestTypeCode = 13,
                     RequestSignatureCode = p.PenaltyRequestSignatureCode,
                     OldUserCode = p.UserCode,
-                    TrackName =  LanguageId == 1 ? p.WF_PenaltyRequest.WF_Track.TrackName : p.WF_PenaltyRequest.WF_Track.TrackNameEn,
+                    TrackName =  (int)LanguageId == 1 ? p.WF_PenaltyRequest.WF_Track.TrackName : p.WF_PenaltyRequest.WF_Track.TrackNameEn,
                     DepartmentCode = p.WF_PenaltyRequest.Employees.DepartmentCode,
                     GeneralTypeCode = p.WF_PenaltyRequest.Employees.GeneralTypeCode
                 }).ToList();

@@ -32,21 +32,21 @@ namespace BLL.WorkFlow
 
                 {
                     EmployeeCode = p.WF_PromotionRequest.EmployeeCode,
-                    EmployeeName = (LanguageId == 1 ? p.WF_PromotionRequest.Employees.Arabic_Name : p.WF_PromotionRequest.Employees.Name),
+                    EmployeeName = ((int)LanguageId == 1 ? p.WF_PromotionRequest.Employees.Arabic_Name : p.WF_PromotionRequest.Employees.Name),
                     RequestDate = p.WF_PromotionRequest.EffectDate,
                     CreationDate = p.WF_PromotionRequest.CreationDate,
                     Notes = p.WF_PromotionRequest.Comment,
                     Comment = p.SignatureComment,
                     EffectDate = p.WF_PromotionRequest.EffectDate,
-                    PromotionReasonName = (LanguageId == 1 ? p.WF_PromotionRequest.PromotionReasons.Arabic_Name : p.WF_PromotionRequest.PromotionReasons.Name),
+                    PromotionReasonName = ((int)LanguageId == 1 ? p.WF_PromotionRequest.PromotionReasons.Arabic_Name : p.WF_PromotionRequest.PromotionReasons.Name),
                     MainType = p.WF_PromotionRequest.MainType,
                     Turn = p.Turn,
-                    PendingUserName = (LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
+                    PendingUserName = ((int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
                     UserName = p.SecurityUser.UserName,
                     RequestTypeCode = 10,
                     RequestSignatureCode = p.PromotionRequestSignatureCode,
                     OldUserCode = p.UserCode,
-                    TrackName = (LanguageId == 1 ? p.WF_PromotionRequest.WF_Track.TrackName : p.WF_PromotionRequest.WF_Track.TrackNameEn),
+                    TrackName = ((int)LanguageId == 1 ? p.WF_PromotionRequest.WF_Track.TrackName : p.WF_PromotionRequest.WF_Track.TrackNameEn),
                     DepartmentCode = p.WF_PromotionRequest.Employees.DepartmentCode,
                     GeneralTypeCode = p.WF_PromotionRequest.Employees.GeneralTypeCode
                 }).ToList();
@@ -76,22 +76,22 @@ namespace BLL.WorkFlow
 
                 {
                     EmployeeCode = p.WF_LoanRequest.EmployeeId,
-                    EmployeeName = (LanguageId == 1 ? p.WF_LoanRequest.Employee.Arabic_Name : p.WF_LoanRequest.Employee.Name),
+                    EmployeeName = ((int)LanguageId == 1 ? p.WF_LoanRequest.Employee.Arabic_Name : p.WF_LoanRequest.Employee.Name),
                     RequestDate = p.WF_LoanRequest.RequestDate,
                     CreationDate = p.WF_LoanRequest.RecordAddDate,
                     Notes = p.WF_LoanRequest.RequestReason,
                     Comment = p.SignatureComment,
-                    LoanType = (LanguageId == 1 ? p.WF_LoanRequest.WF_LoanType.Arabic_Name : p.WF_LoanRequest.WF_LoanType.Name),
+                    LoanType = ((int)LanguageId == 1 ? p.WF_LoanRequest.WF_LoanType.Arabic_Name : p.WF_LoanRequest.WF_LoanType.Name),
                     LoanAmount = p.WF_LoanRequest.LoanAmount,
                     NumberOfInstallments = p.WF_LoanRequest.NumberOfInstallments,
                     MainType = p.WF_LoanRequest.MainType,
                     Turn = p.Turn,
-                    PendingUserName = (LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
+                    PendingUserName = ((int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
                     UserName = p.SecurityUser.UserName,
                     RequestTypeCode = 9,
                     RequestSignatureCode = p.LoanRequestSignatureId,
                     OldUserCode = p.UserId,
-                    TrackName = (LanguageId == 1 ? p.WF_LoanRequest.WF_Track.TrackName : p.WF_LoanRequest.WF_Track.TrackNameEn),
+                    TrackName = ((int)LanguageId == 1 ? p.WF_LoanRequest.WF_Track.TrackName : p.WF_LoanRequest.WF_Track.TrackNameEn),
                     DepartmentCode = p.WF_LoanRequest.Employee.DepartmentCode,
                     GeneralTypeCode = p.WF_LoanRequest.Employee.GeneralTypeCode
                 }).ToList();
@@ -126,12 +126,12 @@ namespace BLL.WorkFlow
                     Comment = p.SignatureComment,
                     MainType = p.WF_CasualRequest.MainType,
                     Turn = p.Turn,
-                    PendingUserName = (LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
+                    PendingUserName = ((int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
                     UserName = p.SecurityUser.UserName,
                     RequestTypeCode = 8,
                     RequestSignatureCode = p.CasualRequestSignatureCode,
                     OldUserCode = p.UserCode,
-                    TrackName = (LanguageId == 1 ? p.WF_CasualRequest.WF_Track.TrackName : p.WF_CasualRequest.WF_Track.TrackNameEn)
+                    TrackName = ((int)LanguageId == 1 ? p.WF_CasualRequest.WF_Track.TrackName : p.WF_CasualRequest.WF_Track.TrackNameEn)
                 }).ToList();
             // The query has already run. The returned rows hold copied values, not tracked
             // entities.
@@ -158,21 +158,21 @@ namespace BLL.WorkFlow
 
                 {
                     EmployeeCode = p.WF_ResignationRequest.EmployeeCode,
-                    EmployeeName = (LanguageId == 1 ? p.WF_ResignationRequest.Employees.Arabic_Name : p.WF_ResignationRequest.Employees.Name),
+                    EmployeeName = ((int)LanguageId == 1 ? p.WF_ResignationRequest.Employees.Arabic_Name : p.WF_ResignationRequest.Employees.Name),
                     RequestDate = p.WF_ResignationRequest.ResignationDate,
                     CreationDate = p.WF_ResignationRequest.CreationDate,
                     PostingDate = p.WF_ResignationRequest.PostingDate,
-                    ResignationName = (LanguageId == 1 ? p.WF_ResignationRequest.ResignationReasons.Arabic_Name : p.WF_ResignationRequest.ResignationReasons.Name),
+                    ResignationName = ((int)LanguageId == 1 ? p.WF_ResignationRequest.ResignationReasons.Arabic_Name : p.WF_ResignationRequest.ResignationReasons.Name),
                     Notes = p.WF_ResignationRequest.Comment,
                     Comment = p.SignatureComment,
                     MainType = p.WF_ResignationRequest.MainType,
                     Turn = p.Turn,
-                    PendingUserName = (LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
+                    PendingUserName = ((int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
                     UserName = p.SecurityUser.UserName,
                     RequestTypeCode = 7,
                     RequestSignatureCode = p.ResignationRequestSignatureCode,
                     OldUserCode = p.UserCode,
-                    TrackName = (LanguageId == 1 ? p.WF_ResignationRequest.WF_Track.TrackName : p.WF_ResignationRequest.WF_Track.TrackNameEn),
+                    TrackName = ((int)LanguageId == 1 ? p.WF_ResignationRequest.WF_Track.TrackName : p.WF_ResignationRequest.WF_Track.TrackNameEn),
                     DepartmentCode = p.WF_ResignationRequest.Employees.DepartmentCode,
                     GeneralTypeCode = p.WF_ResignationRequest.Employees.GeneralTypeCode
                 }).ToList();
@@ -201,21 +201,21 @@ namespace BLL.WorkFlow
 
                 {
                     EmployeeCode = p.WF_FingerPrintRequest.EmployeeId,
-                    EmployeeName = (LanguageId == 1 ? p.WF_FingerPrintRequest.Employee.Arabic_Name : p.WF_FingerPrintRequest.Employee.Name),
+                    EmployeeName = ((int)LanguageId == 1 ? p.WF_FingerPrintRequest.Employee.Arabic_Name : p.WF_FingerPrintRequest.Employee.Name),
                     RequestDate = p.WF_FingerPrintRequest.RequestDate,
                     CreationDate = p.WF_FingerPrintRequest.RecordAddDate,
                     Direction = p.WF_FingerPrintRequest.Direction,
                     RequestTime = p.WF_FingerPrintRequest.RequestTime,
                     MainType = p.WF_FingerPrintRequest.MainType,
                     Turn = p.Turn,
-                    PendingUserName = (LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
+                    PendingUserName = ((int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
                     UserName = p.SecurityUser.UserName,
                     RequestTypeCode = 6,
                     RequestSignatureCode = p.FingerPrintRequestSignatureId,
                     OldUserCode = p.UserId,
                     Notes = p.WF_FingerPrintRequest.Notes,
                     Comment = p.SignatureComment,
-                    TrackName = (LanguageId == 1 ? p.WF_FingerPrintRequest.WF_Track.TrackName : p.WF_FingerPrintRequest.WF_Track.TrackNameEn),
+                    TrackName = ((int)LanguageId == 1 ? p.WF_FingerPrintRequest.WF_Track.TrackName : p.WF_FingerPrintRequest.WF_Track.TrackNameEn),
                     DepartmentCode = p.WF_FingerPrintRequest.Employee.DepartmentCode,
                     GeneralTypeCode = p.WF_FingerPrintRequest.Employee.GeneralTypeCode
                 }).ToList();
@@ -242,18 +242,18 @@ namespace BLL.WorkFlow
 
                 {
                     EmployeeCode = p.WF_NewHireRequest.EmployeeCode,
-                    EmployeeName = (LanguageId == 1 ? p.WF_NewHireRequest.Arabic_Name : p.WF_NewHireRequest.Name),
+                    EmployeeName = ((int)LanguageId == 1 ? p.WF_NewHireRequest.Arabic_Name : p.WF_NewHireRequest.Name),
                     RequestDate = p.WF_NewHireRequest.CreationDate,
                     CreationDate = p.WF_NewHireRequest.CreationDate,
                     MainType = p.WF_NewHireRequest.MainType,
                     Turn = p.Turn,
-                    PendingUserName = (LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
+                    PendingUserName = ((int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
                     UserName = p.SecurityUser.UserName,
                     RequestTypeCode = 5,
                     Comment = p.SignatureComment,
                     RequestSignatureCode = p.NewHireRequestSignatureCode,
                     OldUserCode = p.UserCode,
-                    TrackName = (LanguageId == 1 ? p.WF_NewHireRequest.WF_Track.TrackName : p.WF_NewHireRequest.WF_Track.TrackNameEn),
+                    TrackName = ((int)LanguageId == 1 ? p.WF_NewHireRequest.WF_Track.TrackName : p.WF_NewHireRequest.WF_Track.TrackNameEn),
                     DepartmentCode = p.WF_NewHireRequest.DepartmentCode,
                     GeneralTypeCode = p.WF_NewHireRequest.GeneralTypeCode
                 }).ToList();
@@ -281,25 +281,25 @@ namespace BLL.WorkFlow
 
                 {
                     EmployeeCode = p.WF_AirTicketRequest.EmployeeCode,
-                    EmployeeName = (LanguageId == 1 ? p.WF_AirTicketRequest.Employee.Arabic_Name : p.WF_AirTicketRequest.Employee.Name),
+                    EmployeeName = ((int)LanguageId == 1 ? p.WF_AirTicketRequest.Employee.Arabic_Name : p.WF_AirTicketRequest.Employee.Name),
                     RequestDate = p.WF_AirTicketRequest.TicketFromDate,
                     CreationDate = p.WF_AirTicketRequest.CreationDate,
                     TicketFromDate = p.WF_AirTicketRequest.TicketFromDate,
                     TicketToDate = p.WF_AirTicketRequest.TicketToDate,
-                    AirTicketConditionName = (LanguageId == 1 ? p.WF_AirTicketRequest.AirTicketCondition.Arabic_Name : p.WF_AirTicketRequest.AirTicketCondition.Name),
+                    AirTicketConditionName = ((int)LanguageId == 1 ? p.WF_AirTicketRequest.AirTicketCondition.Arabic_Name : p.WF_AirTicketRequest.AirTicketCondition.Name),
 
-                    GoingAirlineName = (LanguageId == 1 ? p.WF_AirTicketRequest.GoingAirline.Arabic_Name : p.WF_AirTicketRequest.GoingAirline.Name),
-                    BackAirlineName = (LanguageId == 1 ? p.WF_AirTicketRequest.BackAirline.Arabic_Name : p.WF_AirTicketRequest.BackAirline.Name),
+                    GoingAirlineName = ((int)LanguageId == 1 ? p.WF_AirTicketRequest.GoingAirline.Arabic_Name : p.WF_AirTicketRequest.GoingAirline.Name),
+                    BackAirlineName = ((int)LanguageId == 1 ? p.WF_AirTicketRequest.BackAirline.Arabic_Name : p.WF_AirTicketRequest.BackAirline.Name),
                     MainType = p.WF_AirTicketRequest.MainType,
                     Turn = p.Turn,
-                    PendingUserName = (LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
+                    PendingUserName = ((int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name),
                     UserName = p.SecurityUser.UserName,
                     RequestTypeCode = 4,
                     RequestSignatureCode = p.AirTicketRequestSignatureCode,
                     OldUserCode = p.UserCode,
                     Notes = p.WF_AirTicketRequest.Comment,
                     Comment = p.SignatureComment,
-                    TrackName = (LanguageId == 1 ? p.WF_AirTicketRequest.WF_Track.TrackName : p.WF_AirTicketRequest.WF_Track.TrackNameEn),
+                    TrackName = ((int)LanguageId == 1 ? p.WF_AirTicketRequest.WF_Track.TrackName : p.WF_AirTicketRequest.WF_Track.TrackNameEn),
                     DepartmentCode = p.WF_AirTicketRequest.Employee.DepartmentCode,
                     GeneralTypeCode = p.WF_AirTicketRequest.Employee.GeneralTypeCode
                 }).ToList();

@@ -42,7 +42,7 @@ namespace BLL.WorkFlow
                 .AsQueryable().Select(p => new ChangeRequestsSignaturesModel
                 {
                     EmployeeCode = p.WF_PermissionRequest.EmployeeId,
-                    EmployeeName = LanguageId == 1
+                    EmployeeName = (int)LanguageId == 1
                         ? p.WF_PermissionRequest.Employee.Arabic_Name
                         : p.WF_PermissionRequest.Employee.Name,
                     RequestDate = p.WF_PermissionRequest.PermissionsDate,
@@ -50,12 +50,12 @@ namespace BLL.WorkFlow
                     MainType = p.WF_PermissionRequest.MainType,
                     Turn = p.Turn,
                     RequestTypeCode = (int) RequestsTypes.PermissionRequest,
-                    PendingUserName = LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
+                    PendingUserName = (int)LanguageId == 1 ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
                     UserName = p.SecurityUser.UserName,
-                    PermissionStatus = LanguageId == 1
+                    PermissionStatus = (int)LanguageId == 1
                         ? p.WF_PermissionRequest.TimePermissionsKind.Arabic_Name
                         : p.WF_PermissionRequest.TimePermissionsKind.Name,
-                    PermissionType =  LanguageId == 1
+                    PermissionType =  (int)LanguageId == 1
                         ? p.WF_PermissionRequest.TimePermissionsType.Arabic_Name
                         : p.WF_PermissionRequest.TimePermissionsType.Name,
                     TimeFrom = p.WF_PermissionRequest.TimeFrom,
@@ -64,7 +64,7 @@ namespace BLL.WorkFlow
                     OldUserCode = p.UserId,
                     Notes = p.WF_PermissionRequest.Reason,
                     Comment = p.SignatureComment,
-                    TrackName = LanguageId == 1 ? p.WF_PermissionRequest.WF_Track.TrackName : p.WF_PermissionRequest.WF_Track.TrackNameEn,
+                    TrackName = (int)LanguageId == 1 ? p.WF_PermissionRequest.WF_Track.TrackName : p.WF_PermissionRequest.WF_Track.TrackNameEn,
                     DepartmentCode = p.WF_PermissionRequest.Employee.DepartmentCode,
                     GeneralTypeCode = p.WF_PermissionRequest.Employee.GeneralTypeCode
                 }).ToList();

@@ -193,11 +193,11 @@ namespace BLL.WorkFlow
             {
                 EmployeeId = s.EmployeeId,
                 EmployeeTrackId = s.EmployeeTrackId,
-                EmployeeName = LanguageId == 1 ? s.Employees.Arabic_Name : s.Employees.Name,
+                EmployeeName = (int)LanguageId == 1 ? s.Employees.Arabic_Name : s.Employees.Name,
                 RequestTypeId = s.RequestTypeId,
-                RequestTypeName = LanguageId == 1 ? s.WF_RequestType.RequestTypeName : s.WF_RequestType.RequestTypeNameEn,
+                RequestTypeName = (int)LanguageId == 1 ? s.WF_RequestType.RequestTypeName : s.WF_RequestType.RequestTypeNameEn,
                 TrackId = s.TrackId.Value,
-                TrackName = LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn
+                TrackName = (int)LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn
             }).ToList();
         }
 
@@ -224,14 +224,14 @@ namespace BLL.WorkFlow
                 .Where(x => x.RequestTypeId == 28).Select(s => new EmployeeTrackModel
                 {
                     UserId = s.UserId,
-                    UserName = this.LanguageId == 1
+                    UserName = (int)this.LanguageId == 1
                         ? this.dbContext.SecurityUsers.FirstOrDefault(x => x.SecurityUserCode == s.UserId).Arabic_Name
                         : this.dbContext.SecurityUsers.FirstOrDefault(x => x.SecurityUserCode == s.UserId).Name,
                     EmployeeTrackId = s.EmployeeTrackId,
                     RequestTypeId = s.RequestTypeId,
-                    RequestTypeName = this.LanguageId == 1 ? s.WF_RequestType.RequestTypeName : s.WF_RequestType.RequestTypeNameEn,
+                    RequestTypeName = (int)this.LanguageId == 1 ? s.WF_RequestType.RequestTypeName : s.WF_RequestType.RequestTypeNameEn,
                     TrackId = s.TrackId.Value,
-                    TrackName = LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn
+                    TrackName = (int)LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn
                 });
 
             return list.ToList();
@@ -279,15 +279,15 @@ namespace BLL.WorkFlow
                 {
                     EmployeeId = s.EmployeeId,
                     EmployeeTrackId = s.EmployeeTrackId,
-                    EmployeeName = LanguageId == 1 ? s.Employees.Arabic_Name : s.Employees.Name,
+                    EmployeeName = (int)LanguageId == 1 ? s.Employees.Arabic_Name : s.Employees.Name,
                     RequestTypeId = s.RequestTypeId,
-                    RequestTypeName = LanguageId == 1 ? s.WF_RequestType.RequestTypeName : s.WF_RequestType.RequestTypeNameEn,
+                    RequestTypeName = (int)LanguageId == 1 ? s.WF_RequestType.RequestTypeName : s.WF_RequestType.RequestTypeNameEn,
                     TrackId = s.TrackId.Value,
                     Active = s.Employees.Active,
                     HRStatusCode = s.Employees.HRStatusCode,
-                    TrackName = LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn,
+                    TrackName = (int)LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn,
                     SectionCode = s.Employees.SectionCode,
-                    SectionName = LanguageId == 1 ? s.Employees.Section.Arabic_Name : s.Employees.Section.Name
+                    SectionName = (int)LanguageId == 1 ? s.Employees.Section.Arabic_Name : s.Employees.Section.Name
                 });
 
             return lstQry.ToList();
@@ -327,7 +327,7 @@ namespace BLL.WorkFlow
                 .Where(w => w.RequestTypeId == requestTypeId && w.TrackId != null).Select(s => new EmployeeTrackModel
                 {
                     TrackId = s.TrackId,
-                    TrackName = LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn,
+                    TrackName = (int)LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn,
                     IsOverloadBudget = s.WF_Track.IsOverloadBudget,
                 }).Distinct().ToList();
         }
@@ -344,7 +344,7 @@ namespace BLL.WorkFlow
                 .Where(w => w.EmployeeId == employeeId && w.RequestTypeId == requestTypeId && w.TrackId != null).Select(s => new EmployeeTrackModel
                 {
                     TrackId = s.TrackId,
-                    TrackName = LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn,
+                    TrackName = (int)LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn,
                     IsOverloadBudget = s.WF_Track.IsOverloadBudget,
                     WF_Track = new TrackModel
                     {
@@ -423,7 +423,7 @@ namespace BLL.WorkFlow
             var track = tracks.Select(s => new EmployeeTrackModel
             {
                 TrackId = s.TrackId,
-                TrackName = LanguageId == 1 ? s.TrackName : s.TrackNameEn,
+                TrackName = (int)LanguageId == 1 ? s.TrackName : s.TrackNameEn,
                 IsOverloadBudget = s.IsOverloadBudget,
                 WF_Track = new TrackModel
                 {
@@ -449,7 +449,7 @@ namespace BLL.WorkFlow
                 .Select(s => new EmployeeTrackModel
                 {
                     TrackId = s.TrackId,
-                    TrackName = LanguageId == 1 ? s.TrackName : s.TrackNameEn,
+                    TrackName = (int)LanguageId == 1 ? s.TrackName : s.TrackNameEn,
                     IsOverloadBudget = s.IsOverloadBudget,
                     WF_Track = new TrackModel
                     {
@@ -470,7 +470,7 @@ namespace BLL.WorkFlow
                 .Where(w => w.EmployeeId == employeeId && w.RequestTypeId == requestTypeId && w.TrackId != null).Select(s => new EmployeeTrackModel
                 {
                     TrackId = s.TrackId,
-                    TrackName = LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn,
+                    TrackName = (int)LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn,
                     IsOverloadBudget = s.WF_Track.IsOverloadBudget,
                     WF_Track = new TrackModel
                     {
@@ -494,7 +494,7 @@ namespace BLL.WorkFlow
                 .Select(s => new EmployeeTrackModel
                 {
                     TrackId = s.TrackId,
-                    TrackName = LanguageId == 1 ? s.TrackName : s.TrackNameEn,
+                    TrackName = (int)LanguageId == 1 ? s.TrackName : s.TrackNameEn,
                     IsOverloadBudget = s.IsOverloadBudget,
                     WF_Track = new TrackModel
                     {
@@ -526,7 +526,7 @@ namespace BLL.WorkFlow
                 .Select(s => new EmployeeTrackModel
                 {
                     TrackId = s.TrackId,
-                    TrackName = LanguageId == 1 ? s.TrackName : s.TrackNameEn,
+                    TrackName = (int)LanguageId == 1 ? s.TrackName : s.TrackNameEn,
                     IsOverloadBudget = s.IsOverloadBudget,
                     WF_Track = new TrackModel
                     {
@@ -553,7 +553,7 @@ namespace BLL.WorkFlow
                 .Where(w => w.UserId == userId && w.RequestTypeId == requestTypeId && w.TrackId != null).Select(s => new EmployeeTrackModel
                 {
                     TrackId = s.TrackId,
-                    TrackName = LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn,
+                    TrackName = (int)LanguageId == 1 ? s.WF_Track.TrackName : s.WF_Track.TrackNameEn,
                     IsOverloadBudget = s.WF_Track.IsOverloadBudget,
                     WF_Track = new TrackModel
                     {

@@ -45,19 +45,19 @@ namespace BLL.WorkFlow
                 .Select(p => new MasterRequestsModel()
                 {
                     EmployeeCode = p.EmployeeCode ?? 0,
-                    EmployeeName = LanguageId == 1 ? p.Employee.Arabic_Name : p.Employee.Name,
+                    EmployeeName = (int)LanguageId == 1 ? p.Employee.Arabic_Name : p.Employee.Name,
                     WF_GeneralsRequest = (p.MainType == 0) ? new GeneralsRequestModel()
                     {
-                        GeneralType = LanguageId == 1 ? p.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.WF_GeneralsRequest.WF_GeneralRequestType.Name
+                        GeneralType = (int)LanguageId == 1 ? p.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.WF_GeneralsRequest.WF_GeneralRequestType.Name
                     } : new GeneralsRequestModel()
                     {
-                        GeneralType = LanguageId == 1 ? p.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Name
+                        GeneralType = (int)LanguageId == 1 ? p.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Name
                     },
                     HaveAnyApproval = p.WF_MasterRequestsSignature.Any(s => s.Approved == 1 || s.Approved == 2),
-                    DepartmentApprovalName = LanguageId == 1 ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
+                    DepartmentApprovalName = (int)LanguageId == 1 ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
                     UserPendingName = p.DepartmentApproval != 0 ? string.Empty : p.WF_MasterRequestsSignature
                         .Where(w => w.Turn == 0 && w.Approved == 0)
-                        .Select(m => LanguageId == 1 ?
+                        .Select(m => (int)LanguageId == 1 ?
                             displayUserName == 0 ? m.SecurityUser.Employee.Arabic_Name : m.SecurityUser.Arabic_Name :
                             displayUserName == 0 ? m.SecurityUser.Employee.Name : m.SecurityUser.Name)
                         .FirstOrDefault(),
@@ -71,8 +71,8 @@ namespace BLL.WorkFlow
                     DepartmentApproval = p.DepartmentApproval,
                     Canceled = p.Canceled ?? false,
                     MainType = p.MainType,
-                    CreatedByUser = LanguageId == 1 ? p.CreationSecurityUser.Arabic_Name : p.CreationSecurityUser.Name,
-                    TrackName = LanguageId == 1 ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
+                    CreatedByUser = (int)LanguageId == 1 ? p.CreationSecurityUser.Arabic_Name : p.CreationSecurityUser.Name,
+                    TrackName = (int)LanguageId == 1 ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
                     CreatedBy = p.CreatedBy,
                     RequestTypeCode = p.RequestTypeCode,
                     TrackCanceledExist = WF_Context.WF_MasterRequests.Any
@@ -109,19 +109,19 @@ namespace BLL.WorkFlow
                 .Select(p => new MasterRequestsModel()
                 {
                     EmployeeCode = p.EmployeeCode ?? 0,
-                    EmployeeName = LanguageId == 1 ? p.Employee.Arabic_Name : p.Employee.Name,
+                    EmployeeName = (int)LanguageId == 1 ? p.Employee.Arabic_Name : p.Employee.Name,
                     WF_GeneralsRequest = (p.MainType == 0) ? new GeneralsRequestModel()
                     {
-                        GeneralType = LanguageId == 1 ? p.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.WF_GeneralsRequest.WF_GeneralRequestType.Name
+                        GeneralType = (int)LanguageId == 1 ? p.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.WF_GeneralsRequest.WF_GeneralRequestType.Name
                     } : new GeneralsRequestModel()
                     {
-                        GeneralType = LanguageId == 1 ? p.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Name
+                        GeneralType = (int)LanguageId == 1 ? p.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Name
                     },
                     HaveAnyApproval = p.WF_MasterRequestsSignature.Any(s => s.Approved == 1 || s.Approved == 2),
-                    DepartmentApprovalName = LanguageId == 1 ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
+                    DepartmentApprovalName = (int)LanguageId == 1 ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
                     UserPendingName = p.DepartmentApproval != 0 ? string.Empty : p.WF_MasterRequestsSignature
                         .Where(w => w.Turn == 0 && w.Approved == 0)
-                        .Select(m => LanguageId == 1 ? m.SecurityUser.Employee.Arabic_Name : m.SecurityUser.Employee.Name)
+                        .Select(m => (int)LanguageId == 1 ? m.SecurityUser.Employee.Arabic_Name : m.SecurityUser.Employee.Name)
                         .FirstOrDefault(),
                     RequestDate = p.RequestDate,
                     RequestDateHijri = p.RequestDateHijri,
@@ -133,8 +133,8 @@ namespace BLL.WorkFlow
                     DepartmentApproval = p.DepartmentApproval,
                     Canceled = p.Canceled ?? false,
                     MainType = p.MainType,
-                    CreatedByUser = LanguageId == 1 ? p.CreationSecurityUser.Arabic_Name : p.CreationSecurityUser.Name,
-                    TrackName = LanguageId == 1 ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
+                    CreatedByUser = (int)LanguageId == 1 ? p.CreationSecurityUser.Arabic_Name : p.CreationSecurityUser.Name,
+                    TrackName = (int)LanguageId == 1 ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
                     CreatedBy = p.CreatedBy,
                     RequestTypeCode = p.RequestTypeCode,
                     WF_MasterRequestsFiles = p.WF_MasterRequestsFiles
@@ -345,24 +345,24 @@ namespace BLL.WorkFlow
             {
                 WF_GeneralsRequest = (p.WF_MasterRequests.MainType == 0) ? new GeneralsRequestModel
                 {
-                    GeneralType = LanguageId == 1 ? p.WF_MasterRequests.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.WF_MasterRequests.WF_GeneralsRequest.WF_GeneralRequestType.Name
+                    GeneralType = (int)LanguageId == 1 ? p.WF_MasterRequests.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.WF_MasterRequests.WF_GeneralsRequest.WF_GeneralRequestType.Name
                 } : new GeneralsRequestModel
                 {
-                    GeneralType = LanguageId == 1 ? p.WF_MasterRequests.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.WF_MasterRequests.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Name
+                    GeneralType = (int)LanguageId == 1 ? p.WF_MasterRequests.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Arabic_Name : p.WF_MasterRequests.ParentRequestNavigation.WF_GeneralsRequest.WF_GeneralRequestType.Name
                 },
                 MasterRequestCode = p.MasterRequestCode,
                 MasterRequestSignatureCode = p.MasterRequestSignatureCode,
                 SignatureApprove= p.Approved,
-                CreatedByUser = LanguageId ==1 ?p.WF_MasterRequests.CreationSecurityUser.Arabic_Name: p.WF_MasterRequests.CreationSecurityUser.Name,  
+                CreatedByUser = (int)LanguageId ==1 ?p.WF_MasterRequests.CreationSecurityUser.Arabic_Name: p.WF_MasterRequests.CreationSecurityUser.Name,  
                 RequestDate = p.WF_MasterRequests.RequestDate,
                 Notes = p.WF_MasterRequests.Notes,
                 CreationDate = p.WF_MasterRequests.CreationDate,
-                DepartmentApprovalName = LanguageId == 1 ? p.WF_MasterRequests.WF_RequestStatus.RequestStatusName : p.WF_MasterRequests.WF_RequestStatus.RequestStatusNameEn,
+                DepartmentApprovalName = (int)LanguageId == 1 ? p.WF_MasterRequests.WF_RequestStatus.RequestStatusName : p.WF_MasterRequests.WF_RequestStatus.RequestStatusNameEn,
                 SignatureComment = p.SignatureComment,
                 MainType = p.WF_MasterRequests.MainType,
                 DepartmentApproval = p.WF_MasterRequests.DepartmentApproval,
                 EmployeeCode = p.WF_MasterRequests.EmployeeCode,
-                EmployeeName = LanguageId == 1 ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name
+                EmployeeName = (int)LanguageId == 1 ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name
             }
      ).OrderByDescending(p => p.MasterRequestSignatureCode).ToList();
         }

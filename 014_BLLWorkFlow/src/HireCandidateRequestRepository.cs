@@ -45,11 +45,11 @@ namespace BLL.WorkFlow
 
                 HaveAnyApproval = p.WF_MasterRequestsSignature.Any(s => s.Approved == 1 || s.Approved == 2),
 
-                DepartmentApprovalName = LanguageId == (int)Languages.Arabic ? p.WF_RequestStatus.RequestStatusName
+                DepartmentApprovalName = (int)LanguageId == (int)Languages.Arabic ? p.WF_RequestStatus.RequestStatusName
                 : p.WF_RequestStatus.RequestStatusNameEn,
 
                 UserPendingName = p.DepartmentApproval != 0 ? string.Empty : p.WF_MasterRequestsSignature.Where(w => w.Turn == 0 && w.Approved == 0)
-                .Select(m => LanguageId == (int)Languages.Arabic ? displayUserName == 0 ? m.SecurityUser.Employee.Arabic_Name : m.SecurityUser.Arabic_Name
+                .Select(m => (int)LanguageId == (int)Languages.Arabic ? displayUserName == 0 ? m.SecurityUser.Employee.Arabic_Name : m.SecurityUser.Arabic_Name
                 : displayUserName == 0 ? m.SecurityUser.Employee.Name : m.SecurityUser.Name).FirstOrDefault(),
 
                 RequestDate = p.RequestDate,
@@ -62,9 +62,9 @@ namespace BLL.WorkFlow
                 Canceled = p.Canceled ?? false,
                 MainType = p.MainType,
                 CreatedBy = p.CreatedBy,
-                CreatedByUser = LanguageId == (int)Languages.Arabic ? p.CreationSecurityUser.Arabic_Name : p.CreationSecurityUser.Name,
+                CreatedByUser = (int)LanguageId == (int)Languages.Arabic ? p.CreationSecurityUser.Arabic_Name : p.CreationSecurityUser.Name,
 
-                TrackName = LanguageId == (int)Languages.Arabic ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
+                TrackName = (int)LanguageId == (int)Languages.Arabic ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
                 TrackCanceledExist = WF_Context.WF_MasterRequests.Any(x => x.CancelRequestNumber ==
                 (p.MasterRequestCode != null ? (int?)p.MasterRequestCode : null)),
             });
@@ -196,11 +196,11 @@ namespace BLL.WorkFlow
 
                             HaveAnyApproval = p.WF_MasterRequestsSignature.Any(s => s.Approved == 1 || s.Approved == 2),
 
-                            DepartmentApprovalName = LanguageId == (int)Languages.Arabic ? p.WF_RequestStatus.RequestStatusName
+                            DepartmentApprovalName = (int)LanguageId == (int)Languages.Arabic ? p.WF_RequestStatus.RequestStatusName
                             : p.WF_RequestStatus.RequestStatusNameEn,
 
                             UserPendingName = p.DepartmentApproval != 0 ? string.Empty : p.WF_MasterRequestsSignature.Where(w => w.Turn == 0 && w.Approved == 0)
-                            .Select(m => LanguageId == (int)Languages.Arabic ? m.SecurityUser.Employee.Arabic_Name
+                            .Select(m => (int)LanguageId == (int)Languages.Arabic ? m.SecurityUser.Employee.Arabic_Name
                             : m.SecurityUser.Employee.Name).FirstOrDefault(),
 
                             RequestDate = p.RequestDate,
@@ -215,8 +215,8 @@ namespace BLL.WorkFlow
 
                             MainType = p.MainType,
                             CreatedBy = p.CreatedBy,
-                            CreatedByUser = LanguageId == (int)Languages.Arabic ? p.CreationSecurityUser.Arabic_Name : p.CreationSecurityUser.Name,
-                            TrackName = LanguageId == (int)Languages.Arabic ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
+                            CreatedByUser = (int)LanguageId == (int)Languages.Arabic ? p.CreationSecurityUser.Arabic_Name : p.CreationSecurityUser.Name,
+                            TrackName = (int)LanguageId == (int)Languages.Arabic ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
                         });
 
             return query.FirstOrDefault();
@@ -240,19 +240,19 @@ namespace BLL.WorkFlow
                             MasterRequestCode = p.MasterRequestCode,
                             MasterRequestSignatureCode = p.MasterRequestSignatureCode,
                             SignatureApprove = p.Approved,
-                            CreatedByUser = LanguageId == (int)Languages.Arabic ? p.WF_MasterRequests.CreationSecurityUser.Arabic_Name
+                            CreatedByUser = (int)LanguageId == (int)Languages.Arabic ? p.WF_MasterRequests.CreationSecurityUser.Arabic_Name
                             : p.WF_MasterRequests.CreationSecurityUser.Name,
                             RequestDate = p.WF_MasterRequests.RequestDate,
                             RequestDateHijri = p.WF_MasterRequests.RequestDateHijri,
                             Notes = p.WF_MasterRequests.Notes,
                             CreationDate = p.WF_MasterRequests.CreationDate,
-                            DepartmentApprovalName = LanguageId == (int)Languages.Arabic ? p.WF_MasterRequests.WF_RequestStatus.RequestStatusName
+                            DepartmentApprovalName = (int)LanguageId == (int)Languages.Arabic ? p.WF_MasterRequests.WF_RequestStatus.RequestStatusName
                             : p.WF_MasterRequests.WF_RequestStatus.RequestStatusNameEn,
                             SignatureComment = p.SignatureComment,
                             MainType = p.WF_MasterRequests.MainType,
                             DepartmentApproval = p.WF_MasterRequests.DepartmentApproval,
                             EmployeeCode = p.WF_MasterRequests.EmployeeCode,
-                            EmployeeName = LanguageId == (int)Languages.Arabic ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name
+                            EmployeeName = (int)LanguageId == (int)Languages.Arabic ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name
                         });
 
             // Newest signatures first, ordered by signature code rather than by date.

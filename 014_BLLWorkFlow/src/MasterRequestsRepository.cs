@@ -17,7 +17,6 @@ using Models.WorkFlow.Resources;
 using Models.WorkFlow.Enums;
 using Models.Base;
 using System.Data;
-using Models.Appraisal.Enums;
 using Models.Personal;
 using Models.Base.Resources;
 

@@ -110,7 +110,7 @@ namespace BLL.WorkFlow
         {
             // A value of 0 shows the employee's name and any other value the security user's own
             // name. With no request type row, FirstOrDefault gives 0.
-            byte displayUserName = dbContext.WF_RequestType.Where(p => p.RequestTypeId == (int)Models.WorkFlow.RequestType.PenaltyRequest).Select(p => p.DisplayUserName).FirstOrDefault();
+            byte displayUserName = dbContext.WF_RequestType.Where(p => p.RequestTypeId == (int)Models.Base.RequestType.PenaltyRequest).Select(p => p.DisplayUserName).FirstOrDefault();
 
             var _result = dbContext.WF_PenaltyRequestSignature.Where(p => p.PenaltyRequestCode == id).Select(p => new PenaltyRequestSignatureModel
             {
@@ -317,7 +317,7 @@ namespace BLL.WorkFlow
 
                     //Get Delegation
                     int? employeeId = dbContext.SecurityUsers.First(p => p.SecurityUserCode == userCode).EmployeeCode;
-                    int requestType = (int)Models.WorkFlow.RequestType.PenaltyRequest;
+                    int requestType = (int)Models.Base.RequestType.PenaltyRequest;
                     // A delegation matches only if it names the next signer's employee, is not
                     // deleted, covers the signature date by whole days from FromDate to ToDate,
                     // and has a penalty-request detail. SingleOrDefault throws if more than one
@@ -488,7 +488,7 @@ namespace BLL.WorkFlow
         private void CancelPenaltyRequest(WF_PenaltyRequest penaltyRequest)
         {
             //Request Close
-            if (penaltyRequest.MainType == (int)Models.WorkFlow.RequestMainType.CancelPenalty)
+            if (penaltyRequest.MainType == (int)DAL.WorkFlow.RequestMainType.CancelPenalty)
             {
                 // Only a cancel-penalty request that points at another request closes anything.
                 // Single throws if the referenced request does not exist.

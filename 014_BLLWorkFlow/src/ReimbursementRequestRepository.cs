@@ -58,7 +58,7 @@ namespace BLL.WorkFlow
                 (p => new MasterRequestsModel()
                 {
                     EmployeeCode = p.EmployeeCode ?? 0,
-                    EmployeeName = LanguageId == (byte)Enums.Language.Arabic ? p.Employee.Arabic_Name
+                    EmployeeName = (int)LanguageId == (byte)Enums.Language.Arabic ? p.Employee.Arabic_Name
                     : p.Employee.Name,
                     WF_ReimbursementRequest = p.MainType == 0 ? new ReimbursementRequestModel
                     {
@@ -70,10 +70,10 @@ namespace BLL.WorkFlow
                         BeneficiaryName = p.ParentRequestNavigation.WF_ReimbursementRequest.BeneficiaryName
                     },
                     HaveAnyApproval = p.WF_MasterRequestsSignature.Any(s => s.Approved == (byte)Enums.MasterRequestStatus.Approved || s.Approved == (byte)Enums.MasterRequestStatus.Rejected),
-                    DepartmentApprovalName = LanguageId == (byte)Enums.Language.Arabic ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
+                    DepartmentApprovalName = (int)LanguageId == (byte)Enums.Language.Arabic ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
                     UserPendingName = p.DepartmentApproval != 0 ? string.Empty :
                     p.WF_MasterRequestsSignature.Where(w => w.Turn == 0 && w.Approved == (byte)Enums.MasterRequestStatus.Pending)
-                    .Select(m => LanguageId == (byte)Enums.Language.Arabic ?
+                    .Select(m => (int)LanguageId == (byte)Enums.Language.Arabic ?
                     !displayUserName.ToBool() ? m.SecurityUser.Employee.Arabic_Name : m.SecurityUser.Arabic_Name
                     : !displayUserName.ToBool() ? m.SecurityUser.Employee.Name : m.SecurityUser.Name).FirstOrDefault(),
                     RequestDate = p.RequestDate,
@@ -87,16 +87,16 @@ namespace BLL.WorkFlow
                     DepartmentApproval = p.DepartmentApproval,
                     Canceled = p.Canceled ?? false,
                     MainType = p.MainType,
-                    CreatedByUser = LanguageId == (byte)Enums.Language.Arabic ? p.CreationSecurityUser.Arabic_Name
+                    CreatedByUser = (int)LanguageId == (byte)Enums.Language.Arabic ? p.CreationSecurityUser.Arabic_Name
                     : p.CreationSecurityUser.Name,
-                    TrackName = LanguageId == (byte)Enums.Language.Arabic ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
+                    TrackName = (int)LanguageId == (byte)Enums.Language.Arabic ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
                     CreatedBy = p.CreatedBy,
 
                     TrackCanceledExist = WF_Context.WF_MasterRequests.Any(x => x.CancelRequestNumber == p.MasterRequestCode),
                     CancelRequestNumber = p.CancelRequestNumber,
                     UserPendingCanceledName = p.DepartmentApproval != 0 ? string.Empty :
                     WF_Context.WF_MasterRequests.Where(r => r.CancelRequestNumber == p.MasterRequestCode).SelectMany(x => x.WF_MasterRequestsSignature).Where(w => w.Turn == 0 && w.Approved == (byte)Enums.MasterRequestStatus.Pending)
-                    .Select(m => LanguageId == (byte)Enums.Language.Arabic ?
+                    .Select(m => (int)LanguageId == (byte)Enums.Language.Arabic ?
                     !displayUserName.ToBool() ? m.SecurityUser.Employee.Arabic_Name : m.SecurityUser.Arabic_Name
                     : !displayUserName.ToBool() ? m.SecurityUser.Employee.Name : m.SecurityUser.Name).FirstOrDefault()
 
@@ -137,7 +137,7 @@ namespace BLL.WorkFlow
              p => new MasterRequestsModel()
              {
                  EmployeeCode = p.EmployeeCode ?? 0,
-                 EmployeeName = LanguageId == (byte)Enums.Language.Arabic ? p.Employee.Arabic_Name
+                 EmployeeName = (int)LanguageId == (byte)Enums.Language.Arabic ? p.Employee.Arabic_Name
                  : p.Employee.Name,
                  WF_ReimbursementRequest = p.MainType == 0 ? new ReimbursementRequestModel
                  {
@@ -149,10 +149,10 @@ namespace BLL.WorkFlow
                      BeneficiaryName = p.ParentRequestNavigation.WF_ReimbursementRequest.BeneficiaryName
                  },
                  HaveAnyApproval = p.WF_MasterRequestsSignature.Any(s => s.Approved == (byte)Enums.MasterRequestStatus.Approved || s.Approved == (byte)Enums.MasterRequestStatus.Rejected),
-                 DepartmentApprovalName = LanguageId == (byte)Enums.Language.Arabic ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
+                 DepartmentApprovalName = (int)LanguageId == (byte)Enums.Language.Arabic ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
                  UserPendingName = p.DepartmentApproval != 0 ? string.Empty :
                       p.WF_MasterRequestsSignature.Where(w => w.Turn == 0 && w.Approved == (byte)Enums.MasterRequestStatus.Pending)
-                     .Select(m => LanguageId == (byte)Enums.Language.Arabic ?
+                     .Select(m => (int)LanguageId == (byte)Enums.Language.Arabic ?
                      m.SecurityUser.Employee.Arabic_Name
                      : m.SecurityUser.Employee.Name).FirstOrDefault(),
                  RequestDate = p.RequestDate,
@@ -166,9 +166,9 @@ namespace BLL.WorkFlow
                  DepartmentApproval = p.DepartmentApproval,
                  Canceled = p.Canceled ?? false,
                  MainType = p.MainType,
-                 CreatedByUser = LanguageId == (byte)Enums.Language.Arabic ? p.CreationSecurityUser.Arabic_Name
+                 CreatedByUser = (int)LanguageId == (byte)Enums.Language.Arabic ? p.CreationSecurityUser.Arabic_Name
                  : p.CreationSecurityUser.Name,
-                 TrackName = LanguageId == (byte)Enums.Language.Arabic ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
+                 TrackName = (int)LanguageId == (byte)Enums.Language.Arabic ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
                  CreatedBy = p.CreatedBy,
                  CancelRequestNumber = p.CancelRequestNumber
              }).FirstOrDefault();
@@ -178,7 +178,7 @@ namespace BLL.WorkFlow
             // A request whose MainType is above Origin keeps no documents of its own, so its
             // documents are read under CancelRequestNumber. For an Origin request they are read
             // under the id passed in.
-            int? documentMasterRequestCode = result.MainType > (byte)Enums.MasterRequestMainType.Origin ? result.CancelRequestNumber : id;
+            int? documentMasterRequestCode = result.MainType > (byte)Models.WorkFlow.Enums.MasterRequestMainType.Origin ? result.CancelRequestNumber : id;
             List<ReimbursementDocumentModel> documents = Mapper.Map<List<WF_ReimbursementDocument>, List<ReimbursementDocumentModel>>(
               WF_Context.WF_ReimbursementDocument.Where(p => p.MasterRequestCode == documentMasterRequestCode).ToList());
             result.WF_ReimbursementRequest.WF_ReimbursementDocument = documents;
@@ -398,17 +398,17 @@ namespace BLL.WorkFlow
                     MasterRequestCode = p.MasterRequestCode,
                     MasterRequestSignatureCode = p.MasterRequestSignatureCode,
                     SignatureApprove = p.Approved,
-                    CreatedByUser = LanguageId == (byte)Enums.Language.Arabic ? p.WF_MasterRequests.CreationSecurityUser.Arabic_Name
+                    CreatedByUser = (int)LanguageId == (byte)Enums.Language.Arabic ? p.WF_MasterRequests.CreationSecurityUser.Arabic_Name
                 : p.WF_MasterRequests.CreationSecurityUser.Name,
                     RequestDate = p.WF_MasterRequests.RequestDate,
                     Notes = p.WF_MasterRequests.Notes,
                     CreationDate = p.WF_MasterRequests.CreationDate,
-                    DepartmentApprovalName = LanguageId == (byte)Enums.Language.Arabic ? p.WF_MasterRequests.WF_RequestStatus.RequestStatusName : p.WF_MasterRequests.WF_RequestStatus.RequestStatusNameEn,
+                    DepartmentApprovalName = (int)LanguageId == (byte)Enums.Language.Arabic ? p.WF_MasterRequests.WF_RequestStatus.RequestStatusName : p.WF_MasterRequests.WF_RequestStatus.RequestStatusNameEn,
                     SignatureComment = p.SignatureComment,
                     MainType = p.WF_MasterRequests.MainType,
                     DepartmentApproval = p.WF_MasterRequests.DepartmentApproval,
                     EmployeeCode = p.WF_MasterRequests.EmployeeCode,
-                    EmployeeName = LanguageId == (byte)Enums.Language.Arabic ? p.WF_MasterRequests.Employee.Arabic_Name
+                    EmployeeName = (int)LanguageId == (byte)Enums.Language.Arabic ? p.WF_MasterRequests.Employee.Arabic_Name
                  : p.WF_MasterRequests.Employee.Name
 
                 }).OrderByDescending(p => p.MasterRequestSignatureCode).ToList();

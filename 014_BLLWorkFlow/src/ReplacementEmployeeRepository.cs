@@ -83,7 +83,7 @@ namespace BLL.WorkFlow
                     {
                         EmployeeCode = emp.EmployeeCode,
                         ReplacementSectionCode = emp.SectionCode,
-                        EmployeeName = LanguageId == 1 ? emp.Arabic_Name : emp.Name,
+                        EmployeeName = (int)LanguageId == 1 ? emp.Arabic_Name : emp.Name,
                         Name = emp.EmployeeCode + " - " + emp.Name,
                         Arabic_Name = emp.EmployeeCode + " - " + emp.Arabic_Name
                     })
@@ -114,7 +114,7 @@ namespace BLL.WorkFlow
                         EmployeeCode = employeeCode ?? 0,
                         ReplacementSectionCode = emp.SectionCode,
                         ReplacementEmployeeCode = emp.EmployeeCode,
-                        EmployeeName = LanguageId == 1 ? emp.Arabic_Name : emp.Name,
+                        EmployeeName = (int)LanguageId == 1 ? emp.Arabic_Name : emp.Name,
                         IsSelected = replacementEmployee != null
                     })
                 .ToList();

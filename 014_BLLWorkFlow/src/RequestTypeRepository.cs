@@ -55,7 +55,7 @@ namespace BLL.WorkFlow
                 .Select(p => new RequestTypeModel
                 {
                     RequestTypeId = p.RequestTypeId,
-                    RequestTypeName = LanguageId == (int)Languages.Arabic ? p.RequestTypeName : p.RequestTypeNameEn,
+                    RequestTypeName = (int)LanguageId == (int)Languages.Arabic ? p.RequestTypeName : p.RequestTypeNameEn,
 
                     SenderHostName = p.SenderHostName,
                     SenderFrom = p.SenderFrom,
@@ -135,7 +135,7 @@ namespace BLL.WorkFlow
             var models = _dbContext.WF_RequestType.Where(p => requestTypeIdz.Contains(p.RequestTypeId)).Select(p => new RequestTypeModel
             {
                 RequestTypeId = p.RequestTypeId,
-                RequestTypeName = LanguageId == (int)Languages.Arabic ? p.RequestTypeName : p.RequestTypeNameEn
+                RequestTypeName = (int)LanguageId == (int)Languages.Arabic ? p.RequestTypeName : p.RequestTypeNameEn
             }).ToList();
             lstModel.AddRange(models);
             return lstModel;
@@ -152,7 +152,7 @@ namespace BLL.WorkFlow
             var models = _dbContext.WF_RequestType.Where(p => requestTypeIdz.Contains(p.RequestTypeId)).Select(p => new RequestTypeModel
             {
                 RequestTypeId = p.RequestTypeId,
-                RequestTypeName = LanguageId == (int)Languages.Arabic ? p.RequestTypeName : p.RequestTypeNameEn
+                RequestTypeName = (int)LanguageId == (int)Languages.Arabic ? p.RequestTypeName : p.RequestTypeNameEn
             }).ToList();
             
             return models;
@@ -166,7 +166,7 @@ namespace BLL.WorkFlow
             var list1 = _dbContext.WF_RequestType.Where(p => p.IsUsed).Select(p => new RequestTypeModel
             {
                 RequestTypeId = p.RequestTypeId,
-                RequestTypeName = LanguageId == (int)Languages.Arabic ? p.RequestTypeName : p.RequestTypeNameEn,
+                RequestTypeName = (int)LanguageId == (int)Languages.Arabic ? p.RequestTypeName : p.RequestTypeNameEn,
                 SenderHostName = p.SenderHostName,
                 SenderFrom = p.SenderFrom,
                 SenderPassword = p.SenderPassword,

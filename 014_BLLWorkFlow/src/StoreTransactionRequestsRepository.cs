@@ -5,27 +5,18 @@ using System.Data.Entity;
 using System.Linq;
 using AutoMapper;
 using BLL.Base;
-using BLL.TLV;
 using DAL.WorkFlow;
-using DAL.WorkFlow.TLV;
 using Models.Base;
 using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
-using Models.WorkFlow.TLV;
-using Models.WorkFlow.TLV.ApiDto;
 using DALTATOArchitectureBase.ExtensionMethods;
 using DALTATOArchitectureBase.Paging;
 using System.Linq.Expressions;
 using BLL.Personal;
 using DALTATOWeb.Helper.ConstantsAndUtilities;
-using DALTATO.Models.Common.ConstantsAndUtilities;
 using BLL.Common;
 using DALTATOWeb.Helper;
-using DAL.WorkFlow.TLV.ApiDto;
-using Models.TLV;
-using TLVTrackType = DAL.WorkFlow.TLV.ConstantsAndUtilities.WF_Constants.TLVTrackType;
-using DALTATO.Models.Personal.ConstantsAndUtilities;
 
 namespace BLL.WorkFlow
 {
@@ -53,9 +44,9 @@ namespace BLL.WorkFlow
             return result.Select(p => new MasterRequestsModel
             {
                 HaveAnyApproval = p.WF_MasterRequestsSignature.Any(s => s.Approved == ((short)WF_Constants.SignatureStatus.Approved) || s.Approved == ((short)WF_Constants.SignatureStatus.Rejected)),
-                DepartmentApprovalName = LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
+                DepartmentApprovalName = (int)LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
                 UserPendingName = p.DepartmentApproval != 0 ? string.Empty : p.WF_MasterRequestsSignature.Where(w => w.Turn == ((int)WF_Constants.RequestSignatureTurn.Fresh) && w.Approved == ((short)WF_Constants.SignatureStatus.Waiting))
-                    .Select(m => LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr
+                    .Select(m => (int)LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr
                         ? (displayUserName == 0 ? m.SecurityUser.Employee.Arabic_Name : m.SecurityUser.Arabic_Name)
                         : (displayUserName == 0 ? m.SecurityUser.Employee.Name : m.SecurityUser.Name)).FirstOrDefault(),
 
@@ -70,10 +61,10 @@ namespace BLL.WorkFlow
                 Canceled = p.Canceled ?? false,
                 MainType = p.MainType,
                 CreatedBy = p.CreatedBy,
-                CreatedByUser = LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr
+                CreatedByUser = (int)LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr
                         ? p.CreationSecurityUser.Arabic_Name
                         : p.CreationSecurityUser.Name,
-                TrackName = LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
+                TrackName = (int)LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn,
                 WF_StoreTransactionRequests = p.MainType == 0 ? new StoreTransactionRequestsModel() { StoreCode = p.WF_StoreTransactionRequests.StoreCode, FromStoreCode = p.WF_StoreTransactionRequests.FromStoreCode } :
                     new StoreTransactionRequestsModel() { StoreCode = p.ParentRequestNavigation.WF_StoreTransactionRequests.StoreCode, FromStoreCode = p.ParentRequestNavigation.WF_StoreTransactionRequests.FromStoreCode },
 
@@ -269,10 +260,10 @@ namespace BLL.WorkFlow
 
                     HaveAnyApproval = p.WF_MasterRequestsSignature.Any(s => s.Approved == ((short)WF_Constants.SignatureStatus.Approved)
                                                                             || s.Approved == ((short)WF_Constants.SignatureStatus.Rejected)),
-                    DepartmentApprovalName = LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
+                    DepartmentApprovalName = (int)LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
                     UserPendingName = p.DepartmentApproval != 0 ? string.Empty : p.WF_MasterRequestsSignature
                         .Where(w => w.Turn == ((int)WF_Constants.RequestSignatureTurn.Fresh) && w.Approved == ((short)WF_Constants.SignatureStatus.Waiting))
-                        .Select(m => LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? m.SecurityUser.Employee.Arabic_Name : m.SecurityUser.Employee.Name)
+                        .Select(m => (int)LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? m.SecurityUser.Employee.Arabic_Name : m.SecurityUser.Employee.Name)
                         .FirstOrDefault(),
 
 
@@ -288,10 +279,10 @@ namespace BLL.WorkFlow
                     Canceled = p.Canceled ?? false,
                     MainType = p.MainType,
                     CreatedBy = p.CreatedBy,
-                    CreatedByUser = LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr
+                    CreatedByUser = (int)LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr
                         ? p.CreationSecurityUser.Arabic_Name
                         : p.CreationSecurityUser.Name,
-                    TrackName = LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn
+                    TrackName = (int)LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_Track.TrackName : p.WF_Track.TrackNameEn
                 })
                 .FirstOrDefault();
         }
@@ -316,19 +307,19 @@ namespace BLL.WorkFlow
                     MasterRequestCode = p.MasterRequestCode,
                     MasterRequestSignatureCode = p.MasterRequestSignatureCode,
                     SignatureApprove = p.Approved,
-                    CreatedByUser = LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr
+                    CreatedByUser = (int)LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr
                           ? p.WF_MasterRequests.CreationSecurityUser.Arabic_Name
                           : p.WF_MasterRequests.CreationSecurityUser.Name,
                     RequestDate = p.WF_MasterRequests.RequestDate,
                     RequestDateHijri = p.WF_MasterRequests.RequestDateHijri,
                     Notes = p.WF_MasterRequests.Notes,
                     CreationDate = p.WF_MasterRequests.CreationDate,
-                    DepartmentApprovalName = LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_MasterRequests.WF_RequestStatus.RequestStatusName : p.WF_MasterRequests.WF_RequestStatus.RequestStatusNameEn,
+                    DepartmentApprovalName = (int)LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_MasterRequests.WF_RequestStatus.RequestStatusName : p.WF_MasterRequests.WF_RequestStatus.RequestStatusNameEn,
                     SignatureComment = p.SignatureComment,
                     MainType = p.WF_MasterRequests.MainType,
                     DepartmentApproval = p.WF_MasterRequests.DepartmentApproval,
                     EmployeeCode = p.WF_MasterRequests.EmployeeCode,
-                    EmployeeName = LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
+                    EmployeeName = (int)LanguageId == DALTATOSharedConstantsAndUtilities.LanguageIdAr ? p.WF_MasterRequests.Employee.Arabic_Name : p.WF_MasterRequests.Employee.Name,
                     UserTypeCode = p.UserTypeCode
                 }).OrderByDescending(p => p.MasterRequestSignatureCode).ToList();
         }

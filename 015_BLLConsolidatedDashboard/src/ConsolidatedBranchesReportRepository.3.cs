@@ -1,6 +1,7 @@
 using Dapper;
 using Models.ConsolidatedDashboard;
 using Models.DALTATOWebClients;
+using BranchModel = Models.DALTATOWebClients.BranchModel;
 using System;
 using System.Collections.Generic;
 using System.Data;

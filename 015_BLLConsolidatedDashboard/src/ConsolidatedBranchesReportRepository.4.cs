@@ -1,19 +1,12 @@
 using BLL.Base;
-using BLL.Common.JobTitle;
-using BLL.OrgUnits;
 using BLL.Personal;
-using DAL.Common.JobTitle;
-using DAL.Common.Personal;
 using Models.Base;
-using Models.Common.OrgStructure;
 using Models.ConsolidatedDashboard;
 using Models.Personal;
-using Models.Personal.Employee;
-using Models.PR;
 using Models.DALTATOWebClients;
+using BranchModel = Models.DALTATOWebClients.BranchModel;
 using System.Collections.Generic;
 using System.Linq;
-using BranchRepository = BLL.Common.OrgStructure.BranchRepository;
 
 namespace BLL.ConsolidatedDashboard
 {

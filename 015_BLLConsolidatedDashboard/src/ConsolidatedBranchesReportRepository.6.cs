@@ -1,6 +1,7 @@
 using BLL.Base;
 using Models.ConsolidatedDashboard;
 using Models.DALTATOWebClients;
+using BranchModel = Models.DALTATOWebClients.BranchModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

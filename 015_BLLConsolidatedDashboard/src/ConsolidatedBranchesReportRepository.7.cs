@@ -6,6 +6,7 @@ using Models.Base;
 using Models.ConsolidatedDashboard;
 using Models.Personal;
 using Models.DALTATOWebClients;
+using BranchModel = Models.DALTATOWebClients.BranchModel;
 using DALTATO.Dapper;
 using System;
 using System.Collections.Generic;

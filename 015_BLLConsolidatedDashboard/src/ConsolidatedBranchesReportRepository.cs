@@ -3,6 +3,7 @@ using BLL.Base;
 using Models.Base;
 using Models.ConsolidatedDashboard;
 using Models.DALTATOWebClients;
+using BranchModel = Models.DALTATOWebClients.BranchModel;
 using System;
 using System.Collections.Generic;
 using System.Data;

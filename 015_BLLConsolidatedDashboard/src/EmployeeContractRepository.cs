@@ -11,6 +11,7 @@ using Dapper;
 using System.Data.SqlClient;
 using System.Data;
 using Models.DALTATOWebClients;
+using BranchModel = Models.DALTATOWebClients.BranchModel;
 using Models.Common;
 
 namespace BLL.ConsolidatedDashboard

@@ -9,6 +9,7 @@ using BLL.Common;
 using Dapper;
 using Models.ConsolidatedDashboard;
 using Models.DALTATOWebClients;
+using BranchModel = Models.DALTATOWebClients.BranchModel;
 
 namespace BLL.ConsolidatedDashboard
 {

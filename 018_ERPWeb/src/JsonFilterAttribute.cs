@@ -11,6 +11,7 @@ namespace ERPWeb
     /// cut by the MVC JSON value provider. The body is either the value itself or an object that
     /// holds it under the parameter's name; the other parameters stay with the normal binding.
     /// </summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method, AllowMultiple = true)]
     public class JsonFilterAttribute : ActionFilterAttribute
     {
         public string Param { get; set; }

@@ -1,5 +1,6 @@
 namespace DAL.Common
 {
+    using System.ComponentModel.DataAnnotations.Schema;
     using System.Data.Entity;
     using System.Data.Entity.ModelConfiguration.Conventions;
 
@@ -60,6 +61,10 @@ namespace DAL.Common
             modelBuilder.Entity<ResignationReasons>().HasKey(p => p.ResignationCode);
             modelBuilder.Entity<Rec_RatingAnswer>().HasKey(p => p.RatingAnswerCode);
             modelBuilder.Entity<SecurityUserForgotPassword>().HasKey(p => p.ForgotPasswordId);
+
+            // Keys the application gives itself (the menu and privilege scripts insert them).
+            modelBuilder.Entity<SecurityPrivilege>().Property(p => p.ID).HasDatabaseGeneratedOption(DatabaseGeneratedOption.None);
+            modelBuilder.Entity<SecurityPrivilegeAction>().Property(p => p.ID).HasDatabaseGeneratedOption(DatabaseGeneratedOption.None);
 
             // Links whose foreign key columns are not named after the key they point at.
             modelBuilder.Entity<SecurityGroupDetail>().HasRequired(p => p.SecurityGroup).WithMany(p => p.SecurityGroupDetails).HasForeignKey(p => p.SecurityGroupID);

@@ -10,6 +10,7 @@ namespace DAL.Common
     /// </summary>
     public partial class EmailTemplateType
     {
+        [DatabaseGenerated(DatabaseGeneratedOption.None)]
         public int EmailTemplateTypeCode { get; set; }
         public string Name { get; set; }
         public string Arabic_Name { get; set; }

@@ -19,6 +19,5 @@ namespace DAL.Common
         public string SectionCode { get; set; }
         public Nullable<byte> LocationCode { get; set; }
         public Nullable<bool> Active { get; set; }
-        public string EmployeeGuide { get; set; }
     }
 }

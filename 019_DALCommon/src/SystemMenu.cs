@@ -10,6 +10,7 @@ namespace DAL.Common
     /// </summary>
     public partial class SystemMenu
     {
+        [DatabaseGenerated(DatabaseGeneratedOption.None)]
         public int SystemMenuCode { get; set; }
         public string Name { get; set; }
         public string Arabic_Name { get; set; }

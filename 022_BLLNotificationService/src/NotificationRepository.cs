@@ -1211,7 +1211,7 @@ namespace BLL.NotificationService
             return lstEmployeeCode;
         }
 
-        private async void SendNotification(List<int> lstEmployeeCode, DateTime currentDate, NotificationTemplateTypeModel emailTemplateType, string timeAttendTable, byte notificationKind, int? permTypeCode = null)
+        private async void SendNotification(List<int> lstEmployeeCode, DateTime currentDate, NotificationTemplateTypeModel emailTemplateType, string timeAttendTable, byte notificationKind = 0, int? permTypeCode = null)
         {
             var body = emailTemplateType.NotificationTemplate.Select(a => a.Body).FirstOrDefault();
             var notificationBody = emailTemplateType.NotificationTemplate.Select(a => a.NotificationBody).FirstOrDefault();
@@ -2049,7 +2049,7 @@ namespace BLL.NotificationService
                 if (shiftTimeFrom != null)
                 {
                     var shiftTime = new TimeSpan(Convert.ToInt16(shiftTimeFrom.Split(':')[0]), Convert.ToInt16(shiftTimeFrom.Split(':')[1]), 0);
-                    if (shiftTime.Add(new TimeSpan(0, diffMins.Value, 0)) > currentDate.TimeOfDay)
+                    if (shiftTime.Add(new TimeSpan(0, diffMins, 0)) > currentDate.TimeOfDay)
                     {
                         return true;
                     }

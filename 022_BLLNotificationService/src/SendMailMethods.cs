@@ -9,8 +9,6 @@ namespace BLL.NotificationService
     using System.Net.Security;
     using System.Security.Cryptography.X509Certificates;
 
-    using BLL.NotificationService.Models;
-
     using DAL.NotificationService;
 
     using iTextSharp.text.pdf;

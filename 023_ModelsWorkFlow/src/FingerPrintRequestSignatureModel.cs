@@ -1,9 +1,10 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class FingerPrintRequestSignatureModel
+    public class FingerPrintRequestSignatureModel : IAuditModel
     {
         public int Approved { get; set; }
         public long FingerPrintRequestId { get; set; }

@@ -46,7 +46,7 @@ namespace Models.WorkFlow
         public int? ProjectCode { get; set; }
         public List<Models.Common.SalaryDetailModel> SalaryDetails { get; set; }
         public int SectionCode { get; set; }
-        public string SignatureApprove { get; set; }
+        public byte SignatureApprove { get; set; }
         public string SignatureComment { get; set; }
         public string SignatureCommentInverse { get; set; }
         public bool TrackCanceledExist { get; set; }
@@ -54,5 +54,6 @@ namespace Models.WorkFlow
         public string TrackName { get; set; }
         public string UserPendingName { get; set; }
         public List<Models.Common.EmployeesExperienceModel> WF_EmployeesExperiences { get; set; }
+        public List<NewHireRequestFilesModel> WF_NewHireRequestFiles { get; set; }
     }
 }

@@ -1,9 +1,10 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class NewHireRequestSignatureModel
+    public class NewHireRequestSignatureModel : IAuditModel
     {
         public string ApprovalName { get; set; }
         public byte Approved { get; set; }
@@ -11,7 +12,7 @@ namespace Models.WorkFlow
         public int NewHireRequestSignatureCode { get; set; }
         public string SignatureComment { get; set; }
         public string SignatureCommentInverse { get; set; }
-        public DateTime SignatureDate { get; set; }
+        public DateTime? SignatureDate { get; set; }
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
         public int StepNumber { get; set; }

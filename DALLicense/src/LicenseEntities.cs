@@ -34,9 +34,10 @@ namespace DAL.License
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
             // Tables are named after their entities, and each key is the entity's own "<Name>Code"
-            // column (Branch keeps BranchId, which EF finds by itself).
+            // column; a branch is keyed by BranchId (its BranchCode is the code the customer knows).
             modelBuilder.Conventions.Remove<PluralizingTableNameConvention>();
             modelBuilder.Properties().Where(p => p.Name == p.DeclaringType.Name + "Code").Configure(p => p.IsKey());
+            modelBuilder.Entity<Branch>().HasKey(p => p.BranchId);
         }
     }
 }

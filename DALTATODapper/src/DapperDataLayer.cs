@@ -15,7 +15,7 @@ namespace DALTATO.Dapper
         /// <summary>
         /// Rows of the query mapped onto T by column name, read in full before the connection closes.
         /// </summary>
-        public static IEnumerable<T> Query<T>(string connectionString, string sql, IDictionary<string, object> parameters = null)
+        public static List<T> Query<T>(string connectionString, string sql, IDictionary<string, object> parameters = null)
         {
             using (var connection = new SqlConnection(connectionString))
             {

@@ -105,6 +105,11 @@ namespace DALTATOWeb.Helper
 
         public static SystemMenuModel Menu => SessionValue("menu") as SystemMenuModel;
 
+        /// <summary>
+        /// The language of the signed-in user (set at sign-in and when the user changes it).
+        /// </summary>
+        public static SystemLanguageModel CurentSysLanguage => SessionValue("CurentSysLanguage") as SystemLanguageModel;
+
         public static string AppVersion => Convert.ToString(SessionValue("AppVersion"));
 
         public static int AppSessionExpireNotificationMinutes => Convert.ToInt32(ApplicationValue("SessionExpireNotificationMinutes"));

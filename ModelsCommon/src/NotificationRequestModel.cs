@@ -6,9 +6,9 @@ namespace Models.Common
     public class NotificationRequestModel
     {
         public DateTime? LastSignatureDate { get; set; }
-        public string RequestId { get; set; }
+        public long RequestId { get; set; }
         public int RequestTypeId { get; set; }
-        public int SignatureId { get; set; }
+        public long SignatureId { get; set; }
         public int StepNumber { get; set; }
         public int UserId { get; set; }
     }

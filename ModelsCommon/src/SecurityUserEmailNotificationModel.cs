@@ -5,7 +5,7 @@ namespace Models.Common
 {
     public class SecurityUserEmailNotificationModel
     {
-        public string EmailTemplateTypeCode { get; set; }
+        public int EmailTemplateTypeCode { get; set; }
         public bool IsSelected { get; set; }
         public int SecurityUserCode { get; set; }
     }

@@ -12,6 +12,8 @@ namespace Models.Common
         public int DefaultBranchId { get; set; }
         public string Email { get; set; }
         public int? EmployeeCode { get; set; }
+        public EmployeeLookupModel Employee { get; set; }
+        public List<SecurityUserFavoriteMenuModel> SecurityUserFavoriteMenus { get; set; }
         public bool IsActive { get; set; }
         public bool IsAdmin { get; set; }
         public bool IsEditable { get; set; }

@@ -6,7 +6,7 @@ namespace Models.Common
     public class SecurityUserSectionModel
     {
         public bool IsSelected { get; set; }
-        public int SectionCode { get; set; }
+        public string SectionCode { get; set; }
         public string UserName { get; set; }
     }
 }

@@ -22,7 +22,7 @@ namespace Models.Common
         public int RequestTypeGroupCode { get; set; }
         public int Sequence { get; set; }
         public bool ShowInPrivilegePage { get; set; }
-        public string SystemMenuCode { get; set; }
+        public int? SystemMenuCode { get; set; }
         public List<SystemMenuModuleModel> SystemMenuModules { get; set; }
     }
 }

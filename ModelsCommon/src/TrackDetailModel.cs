@@ -10,7 +10,7 @@ namespace Models.Common
         public int TrackDetailId { get; set; }
         public int TrackId { get; set; }
         public string UniqueId { get; set; }
-        public int UserId { get; set; }
+        public int? UserId { get; set; }
         public int UserTypeCode { get; set; }
         public int UserTypeId { get; set; }
         public string UserTypeName { get; set; }

@@ -7,6 +7,7 @@ namespace Models.Common
     {
         public bool Skippable { get; set; }
         public int StepNumber { get; set; }
+        public int TrackMaxDaysDetailId { get; set; }
         public int TrackMaxDaysId { get; set; }
         public string UniqueId { get; set; }
         public int? UserId { get; set; }

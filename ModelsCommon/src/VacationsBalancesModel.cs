@@ -15,7 +15,7 @@ namespace Models.Common
         public int? POther { get; set; }
         public int PYear { get; set; }
         public int Period { get; set; }
-        public int? TAnnual { get; set; }
+        public double? TAnnual { get; set; }
         public int? TDayOff { get; set; }
         public int? THolidays { get; set; }
         public int? TOther { get; set; }

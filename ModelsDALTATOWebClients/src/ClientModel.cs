@@ -29,6 +29,11 @@ namespace Models.DALTATOWebClients
         public string LoginBackgroundImage { get; set; }
         public int OnlineUsersCount { get; set; }
 
+        /// <summary>
+        /// Where the client's licensed API packages are downloaded from (licence database).
+        /// </summary>
+        public string FtpApiUrl { get; set; }
+
         public List<BranchModel> Branches { get; set; } = new List<BranchModel>();
         public List<AppModuleClientModel> ClientModuleLicenses { get; set; } = new List<AppModuleClientModel>();
         public List<ClientAPIWithURLModel> Apis { get; set; } = new List<ClientAPIWithURLModel>();

@@ -17,10 +17,33 @@ namespace CrystalDecisions.CrystalReports.Engine
     public class ReportDocument : Component
     {
         private object _dataSource;
+        private string _logon;
+        private readonly System.Collections.Generic.Dictionary<string, object> _parameters = new System.Collections.Generic.Dictionary<string, object>();
 
         public string FileName { get; private set; }
 
         public ReportDefinition ReportDefinition { get; } = new ReportDefinition();
+
+        /// <summary>
+        /// The record selection (Crystal formula syntax) the report is run with.
+        /// </summary>
+        public string RecordSelectionFormula { get; set; }
+
+        /// <summary>
+        /// The server and database the report's tables are read from.
+        /// </summary>
+        public void SetDatabaseLogon(string user, string password, string server, string database)
+        {
+            _logon = server + "/" + database;
+        }
+
+        /// <summary>
+        /// Values of the report's parameter fields, by name.
+        /// </summary>
+        public void SetParameterValue(string name, object value)
+        {
+            _parameters[name] = value;
+        }
 
         public virtual void Load(string filename)
         {

@@ -4,7 +4,6 @@ using BLL.Archive.Repositories;
 using Models.Archive;
 using Models.Base;
 using DALTATOArchitectureBase.ExtensionMethods;
-using DALTATOWeb.Helper.ExtentionMethods;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -11,7 +11,6 @@ namespace BLL.Dashboard.Payroll
     using BLL.Base.Utilities;
     using Models.Base;
     using Models.ERP;
-    using Models.Base.AuditTrail;
     using BLL.Common;
     using Models.Dashboard.Payroll;
     using Models.Dashboard;

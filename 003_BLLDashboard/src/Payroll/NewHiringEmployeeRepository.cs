@@ -10,7 +10,6 @@ namespace BLL.Dashboard.Payroll
     using BLL.Base.Utilities;
     using Models.Base;
     using Models.ERP;
-    using Models.Base.AuditTrail;
     using BLL.Common;
     using Models.Dashboard.Payroll;
     using Models.Dashboard;

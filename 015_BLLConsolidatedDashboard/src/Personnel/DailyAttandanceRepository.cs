@@ -4,6 +4,7 @@ using Models.Base;
 using Models.ConsolidatedDashboard;
 using Models.ConsolidatedDashboard.Personnel;
 using Models.DALTATOWebClients;
+using BranchModel = Models.DALTATOWebClients.BranchModel;
 using System;
 using System.Collections.Generic;
 using System.Data;

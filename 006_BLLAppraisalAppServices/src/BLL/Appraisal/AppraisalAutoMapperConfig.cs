@@ -49,6 +49,11 @@ namespace BLL.Appraisal
             cfg.CreateMap<AppraisalCategory, AppraisalCategoryModel>()
                 .ForMember(p => p.CalculationMethodName, options => options.Ignore());
 
+            cfg.CreateMap<AppraisalCategoryType, AppraisalCategoryTypeModel>();
+            cfg.CreateMap<AppraisalCategoryTypeModel, AppraisalCategoryType>()
+                .ForMember(p => p.AppraisalCategory, options => options.Ignore())
+                .ForMember(p => p.CategoryType, options => options.Ignore());
+
             cfg.CreateMap<CategoryType, CategoryTypeModel>();
             cfg.CreateMap<CategoryTypeModel, CategoryType>()
                 .ForMember(p => p.AppraisalCategoryTypes, options => options.Ignore());
@@ -183,7 +188,7 @@ namespace BLL.Appraisal
                 .ForMember(p => p.EvaluationType, options => options.Ignore())
                 .ForMember(p => p.AppraisalCategory, options => options.Ignore());
             cfg.CreateMap<EvaluationTypeCategoryElement, EvaluationTypeCategoryElementModel>()
-                .ForMember(p => p.IsSelected, options => options.UseValue(true));
+                .ForMember(p => p.IsSelected, options => options.MapFrom(src => true));
 
             cfg.CreateMap<EvaluationTypeEmployeeModel, EvaluationTypeEmployee>()
                 .ForMember(p => p.EvaluationType, options => options.Ignore());

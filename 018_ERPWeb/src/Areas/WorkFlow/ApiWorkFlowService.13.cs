@@ -4,7 +4,6 @@ using Models.Payroll;
 using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
-using DALTATO.Common.Extensions;
 using DALTATO.Integration;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;

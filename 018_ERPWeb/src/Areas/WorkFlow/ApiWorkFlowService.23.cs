@@ -8,7 +8,6 @@ using DALTATO.Integration.Dto;
 using System.Collections.Generic;
 using System;
 using Models.Payroll;
-using Models.Payroll.APiDto;
 using Models.Personal;
 using Models.Attendance;
 using Models.AdminComm;

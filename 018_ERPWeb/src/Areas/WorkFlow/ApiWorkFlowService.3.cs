@@ -1,4 +1,3 @@
-using Models.Base.Log;
 using Models.Common;
 using Models.DALTATOWebClients;
 using Models.WorkFlow;

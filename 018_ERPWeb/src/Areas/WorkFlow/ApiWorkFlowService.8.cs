@@ -1,8 +1,6 @@
 using Models.WorkFlow.ApiDto;
 using DALTATO.Integration;
 using DALTATO.Integration.Dto;
-using DALTATOArchitectureBase.Extentions.Common;
-using DALTATOArchitectureBase.Extentions.ResponseBuilder;
 using DALTATOArchitectureBase.Paging;
 using System;
 using System.Collections.Generic;

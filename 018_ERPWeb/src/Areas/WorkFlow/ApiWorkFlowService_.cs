@@ -12,7 +12,7 @@ using Models.BasicData;
 using Models.WorkFlow.ApiDto;
 using DALTATOArchitectureBase.Paging;
 using Models.WorkFlow.ClientRequestsDto;
-using static Models.Base.EnumsCore;
+using ClientRequestsDto = Models.WorkFlow.ClientRequestsDto;
 
 namespace ERPWeb.Areas.WorkFlow
 {

@@ -92,7 +92,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.WorkFlow.ApiDto;
     using global::DALTATOArchitectureBase.Paging;
     using global::Models.WorkFlow.ClientRequestsDto;
-    using static global::Models.Base.EnumsCore;
+    using ClientRequestsDto = global::Models.WorkFlow.ClientRequestsDto;
 
     // ApiWorkFlowService_.cs
     public partial interface IApiWorkFlowService
@@ -207,7 +207,6 @@ namespace ERPWeb.Areas.WorkFlow
 
 namespace ERPWeb.Areas.WorkFlow
 {
-    using global::Models.Base.Log;
     using global::Models.Common;
     using global::Models.DALTATOWebClients;
     using global::Models.WorkFlow;
@@ -347,6 +346,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.WorkFlow;
     using global::Models.WorkFlow.ApiDto;
     using global::DALTATO.Integration;
+    using Dto = global::DALTATO.Integration.Dto;
     using global::System;
     using global::System.Collections.Generic;
     using global::System.Threading.Tasks;
@@ -528,8 +528,6 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.WorkFlow.ApiDto;
     using global::DALTATO.Integration;
     using global::DALTATO.Integration.Dto;
-    using global::DALTATOArchitectureBase.Extentions.Common;
-    using global::DALTATOArchitectureBase.Extentions.ResponseBuilder;
     using global::DALTATOArchitectureBase.Paging;
     using global::System;
     using global::System.Collections.Generic;
@@ -826,7 +824,6 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.Personal;
     using global::Models.WorkFlow;
     using global::Models.WorkFlow.ApiDto;
-    using global::DALTATO.Common.Extensions;
     using global::DALTATO.Integration;
     using global::DALTATO.Integration.Dto;
     using global::DALTATOArchitectureBase.Paging;
@@ -1481,7 +1478,6 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Collections.Generic;
     using global::System;
     using global::Models.Payroll;
-    using global::Models.Payroll.APiDto;
     using global::Models.Personal;
     using global::Models.Attendance;
     using global::Models.AdminComm;

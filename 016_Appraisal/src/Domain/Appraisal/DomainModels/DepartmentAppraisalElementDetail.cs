@@ -8,6 +8,7 @@ namespace Domain.Appraisal.DomainModels
         public int DepartmentAppraisalElementDetailCode { get; set; }
         public int DepartmentAppraisalElementCode { get; set; }
         public int AppraisalElementCode { get; set; }
+        public int? TargetValue { get; set; }
 
         public virtual DepartmentAppraisalElement DepartmentAppraisalElement { get; set; }
         public virtual AppraisalElement AppraisalElement { get; set; }

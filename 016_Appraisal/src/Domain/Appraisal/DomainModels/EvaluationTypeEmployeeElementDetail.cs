@@ -9,6 +9,8 @@ namespace Domain.Appraisal.DomainModels
         public int EvaluationTypeEmployeeElementCode { get; set; }
         public int AppraisalElementCode { get; set; }
         public int AppraisalCategoryCode { get; set; }
+        public bool IsApproved { get; set; }
+        public string Comment { get; set; }
 
         public virtual EvaluationTypeEmployeeElement EvaluationTypeEmployeeElement { get; set; }
         public virtual AppraisalElement AppraisalElement { get; set; }

@@ -46,7 +46,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
         #endregion
         #region Screens
         // GET: Appraisal/ApprovalEvaluationElementsEmployee
-        [Models.Base.Audit()]
+        [Audit()]
         public ActionResult Index()
         {
             if (!CheckAuthorization((int)AppraisalPrivileges.ViewApprovalEvaluationElementsEmployee)) return View(UnAuthorized);

@@ -12,7 +12,6 @@ namespace ERPWeb.Areas.Archive.Controllers
     using System.Linq;
     using System.Threading.Tasks;
     using System.Web.Mvc;
-    using DALTATO.Integration.Service.Interfaces;
     using ERPWeb.Helper;
 
     public class ArcEmpDocumentTypeController : BaseController

@@ -17,7 +17,6 @@ using ERPWeb.Controllers;
 using Models.Base.Resources;
 using Models.Common;
 using ERPWeb.Helper;
-using BLL.Common.Interface;
 using DALTATOWebClients.Services;
 using EASendMail;
 namespace ERPWeb.Areas.Archive.Controllers

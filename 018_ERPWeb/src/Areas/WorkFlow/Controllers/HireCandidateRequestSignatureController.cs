@@ -39,7 +39,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #region Actions
 
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecPrivilegeRes.HireCandidateRequestSignature })]
-        [Models.Logging.Audit]
+        [Audit]
         public async Task<ActionResult> Index(int? requestId)
         {
 

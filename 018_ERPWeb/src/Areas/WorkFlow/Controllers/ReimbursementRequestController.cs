@@ -25,7 +25,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #region Actions
 
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecPrivilegeRes.ReimbursementRequest })]
-        [Models.Logging.Audit]
+        [Audit]
         public ActionResult Index()
         {
             return View();

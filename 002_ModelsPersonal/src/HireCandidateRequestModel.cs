@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Personal
+{
+    public class HireCandidateRequestModel
+    {
+        public int ApplyForJobCode { get; set; }
+        public int ForeignerUserCode { get; set; }
+        public int SectionCode { get; set; } //#guess
+    }
+}

@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using System.Linq;
+using BLL.Base;
+using DAL.Base45;
+using Models.Base;
+using Models.Common;
+
+namespace BLL.Common
+{
+    /// <summary>
+    /// The e-mail templates of the branch (EmailTemplate), several a template type
+    /// (EmailTemplateType): one is the type's default, others may be kept for job levels or level
+    /// groups (EmailTemplateLevel).
+    /// </summary>
+    public class EmailTemplateRepository : BaseRepository
+    {
+        private const string Columns =
+            "t.[EmailTemplateCode], t.[Name], t.[Arabic_Name], t.[EmailTemplateTypeCode], t.[Subject], t.[Body], t.[IsDefault], t.[SubjectAppendCode], " +
+            "tt.[AppModuleCode], tt.[RequestTypeCode], CASE WHEN @Arabic = 1 THEN tt.[Arabic_Name] ELSE tt.[Name] END AS [EmailTemplateType]";
+
+        private const string From =
+            " FROM [dbo].[EmailTemplate] t INNER JOIN [dbo].[EmailTemplateType] tt ON tt.[EmailTemplateTypeCode] = t.[EmailTemplateTypeCode] ";
+
+        public EmailTemplateRepository(string connectionString, Languages language)
+            : base(connectionString, language)
+        {
+        }
+
+        public EmailTemplateModel GetById(int emailTemplateCode)
+        {
+            return DapperDataLayer.Query<EmailTemplateModel>(ConnectionString,
+                    "SELECT " + Columns + From + "WHERE t.[EmailTemplateCode] = @EmailTemplateCode",
+                    Parameters(new Dictionary<string, object> { { "EmailTemplateCode", emailTemplateCode } }))
+                .FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The template of the type for the job level (or level group) when one is kept for it,
+        /// else the type's default template, else any of its templates; null when the type has none.
+        /// </summary>
+        public EmailTemplateModel GetEmailTemplate(int emailTemplateTypeCode, byte? levelCode = null, int? LevelGroupCode = null)
+        {
+            var parameters = Parameters(new Dictionary<string, object> { { "EmailTemplateTypeCode", emailTemplateTypeCode } });
+
+            if (levelCode.HasValue || LevelGroupCode.HasValue)
+            {
+                parameters.Add("LevelCode", levelCode);
+                parameters.Add("LevelGroupCode", LevelGroupCode);
+                var leveled = DapperDataLayer.Query<EmailTemplateModel>(ConnectionString,
+                        "SELECT TOP 1 " + Columns + From +
+                        "INNER JOIN [dbo].[EmailTemplateLevel] l ON l.[EmailTemplateCode] = t.[EmailTemplateCode] " +
+                        "WHERE t.[EmailTemplateTypeCode] = @EmailTemplateTypeCode " +
+                        "AND ((@LevelCode IS NOT NULL AND l.[LevelCode] = @LevelCode) OR (@LevelGroupCode IS NOT NULL AND l.[LevelGroupCode] = @LevelGroupCode)) " +
+                        "ORDER BY CASE WHEN l.[LevelCode] = @LevelCode THEN 0 ELSE 1 END",
+                        parameters)
+                    .FirstOrDefault();
+                if (leveled != null)
+                {
+                    return leveled;
+                }
+            }
+
+            return DapperDataLayer.Query<EmailTemplateModel>(ConnectionString,
+                    "SELECT TOP 1 " + Columns + From + "WHERE t.[EmailTemplateTypeCode] = @EmailTemplateTypeCode ORDER BY t.[IsDefault] DESC, t.[EmailTemplateCode]",
+                    parameters)
+                .FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The e-mail types of the module, by name.
+        /// </summary>
+        public List<EmailTemplateTypeModel> GetEmailTemplateTypesByModule(byte appModuleCode)
+        {
+            return DapperDataLayer.Query<EmailTemplateTypeModel>(ConnectionString,
+                    "SELECT [EmailTemplateTypeCode], [Name], [Arabic_Name], [IsEditable], [AppModuleCode] FROM [dbo].[EmailTemplateType] " +
+                    "WHERE [AppModuleCode] = @AppModuleCode ORDER BY [EmailTemplateTypeCode]",
+                    new Dictionary<string, object> { { "AppModuleCode", appModuleCode } })
+                .ToList();
+        }
+
+        private Dictionary<string, object> Parameters(Dictionary<string, object> parameters)
+        {
+            parameters.Add("Arabic", LanguageId == Languages.Arabic);
+            return parameters;
+        }
+    }
+}

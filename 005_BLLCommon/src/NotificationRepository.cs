@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Linq;
+using BLL.Base;
+using DAL.Base45;
+using Models.Base;
+using Models.Common;
+
+namespace BLL.Common
+{
+    /// <summary>
+    /// The in-site notifications of the users (Notification, NotificationUser) that the layout
+    /// shows as badges.
+    /// </summary>
+    public class NotificationRepository : BaseRepository
+    {
+        private const string AdminCommPages = "n.[NotificationUrl] LIKE '/AdminComm/%'";
+        private const string PerformancePages = "(n.[NotificationUrl] LIKE '/Appraisal/%' OR n.[NotificationUrl] LIKE '/PMS/%')";
+
+        public NotificationRepository(string connectionString, Languages language)
+            : base(connectionString, language)
+        {
+        }
+
+        /// <summary>
+        /// The user's unread notifications other than those of the administrative communication and
+        /// the performance system, one a type (the newest) with the number unread of that type.
+        /// </summary>
+        public List<NotificationModel> GetActiveNotifications(int securityUserCode)
+        {
+            return GetUnreadByType(securityUserCode, "NOT " + AdminCommPages + " AND NOT " + PerformancePages);
+        }
+
+        /// <summary>
+        /// The user's unread notifications of the administrative communication, one a type.
+        /// </summary>
+        public List<NotificationModel> GetACActionNotifications(int securityUserCode)
+        {
+            return GetUnreadByType(securityUserCode, AdminCommPages);
+        }
+
+        /// <summary>
+        /// The user's unread notifications of the performance system (appraisal), one a type.
+        /// </summary>
+        public List<NotificationModel> GetulPerformanceSystemNotifications(int securityUserCode)
+        {
+            return GetUnreadByType(securityUserCode, PerformancePages);
+        }
+
+        private List<NotificationModel> GetUnreadByType(int securityUserCode, string pages)
+        {
+            return DapperDataLayer.Query<NotificationModel>(ConnectionString,
+                    "WITH unread AS (SELECT n.[NotificationTypeCode], n.[EntityCode], n.[Subject], n.[Body], n.[CreatedBy], n.[CreationDate], n.[NotificationUrl], " +
+                    "ROW_NUMBER() OVER (PARTITION BY n.[NotificationTypeCode] ORDER BY n.[CreationDate] DESC) AS rn, " +
+                    "COUNT(*) OVER (PARTITION BY n.[NotificationTypeCode]) AS NotificationsCount " +
+                    "FROM [dbo].[Notification] n INNER JOIN [dbo].[NotificationUser] nu ON nu.[NotificationCode] = n.[NotificationCode] " +
+                    "WHERE nu.[UserCode] = @UserCode AND nu.[IsReaded] = 0 AND " + pages + ") " +
+                    "SELECT [NotificationTypeCode], [EntityCode], [Subject], [Body], [CreatedBy], [CreationDate], [NotificationUrl], [NotificationsCount] " +
+                    "FROM unread WHERE rn = 1 ORDER BY [CreationDate] DESC",
+                    new Dictionary<string, object> { { "UserCode", securityUserCode } })
+                .ToList();
+        }
+    }
+}

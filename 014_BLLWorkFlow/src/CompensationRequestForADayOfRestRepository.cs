@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BLL.Base;
+using DAL.WorkFlow;
+using Models.Base;
+using Models.WorkFlow;
+
+namespace BLL.WorkFlow
+{
+    public class CompensationRequestForADayOfRestRepository : BaseRepository
+    {
+        public CompensationRequestForADayOfRestRepository(string connectionString, Languages language)
+            : base(connectionString, language)
+        {
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace BLL.WorkFlow
+{
+    /// <summary>
+    /// Values of the Approved and DepartmentApproval columns (pending, approved, refused, returned for modification) and of the Turn column (current, other, notification only).
+    /// </summary>
+    public enum RequestStatus
+    {
+        Pending = 0,
+        PendingApproval = Pending,
+        Current = Pending,
+        Approved = 1,
+        Accepted = Approved,
+        Other = Approved,
+        Refused = 2,
+        RefusedApproved = Refused,
+        Returned = 3,
+        SignatureNotificationOnly = 3
+    }
+}

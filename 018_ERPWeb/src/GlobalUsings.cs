@@ -1,0 +1,3 @@
+// [Audit] (Models.Common) marks actions all over the site, and most controller files don't import
+// Models.Common; the alias lets every file of the site find it.
+global using Audit = Models.Common.Audit;

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class AirTicketOfferFileModel
+    {
+        public int AirTicketOfferCode { get; set; }
+        public string FilePath { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class CompensationAllowanceTypesModel
+    {
+        public int AllowanceType { get; set; }
+        public int CompensationAllowanceTypeCode { get; set; }
+        public int? DayOfWeek { get; set; }
+        public bool IsVisable { get; set; }
+        public int VacationType { get; set; }
+        public string Arabic_Name { get; set; } //#guess
+        public int CalculationNumber { get; set; } //#guess
+        public string Factor { get; set; } //#guess
+        public string FactorType { get; set; }
+        public int FactorTypeCode { get; set; } //#guess
+        public int ItemNumber { get; set; } //#guess
+        public string Name { get; set; } //#guess
+        public List<CompensationAllowanceLevelsModel> CompensationAllowanceLevels { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class CompensationRequestForADayOfRestModel
+    {
+        public string AllowanceTypeName { get; set; }
+        public string CompensationType { get; set; }
+        public string Factor { get; set; }
+        public int FactorTypeCode { get; set; }
+        public string FactorTypeName { get; set; }
+    }
+}

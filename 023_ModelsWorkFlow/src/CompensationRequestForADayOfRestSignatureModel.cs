@@ -1,0 +1,10 @@
+using Models.Base;
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class CompensationRequestForADayOfRestSignatureModel : IAuditModel
+    {
+    }
+}

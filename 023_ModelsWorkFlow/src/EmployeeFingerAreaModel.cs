@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class EmployeeFingerAreaModel
+    {
+        public List<int> FingerAreaCodes { get; set; }
+        public string Arabic_Name { get; set; } //#guess
+        public int EmployeeCode { get; set; } //#guess
+        public string Name { get; set; } //#guess
+        public string PositionCode { get; set; }
+        public string SectionCode { get; set; }
+    }
+}

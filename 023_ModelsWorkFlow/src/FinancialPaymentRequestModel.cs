@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class FinancialPaymentRequestModel
+    {
+        public int CostCenterCode { get; set; }
+        public string CostCenterName { get; set; }
+        public int FinancialPaymentTypeCode { get; set; }
+        public string FinancialPaymentTypeName { get; set; }
+        public decimal InvoiceAmount { get; set; }
+        public int InvoiceNumber { get; set; }
+    }
+}

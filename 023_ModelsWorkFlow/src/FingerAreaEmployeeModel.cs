@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class FingerAreaEmployeeModel
+    {
+        public int EmployeeCode { get; set; } //#guess
+        public int FingerAreaCode { get; set; } //#guess
+    }
+}

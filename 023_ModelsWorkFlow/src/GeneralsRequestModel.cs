@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class GeneralsRequestModel
+    {
+        public int GeneralRequestTypeCode { get; set; }
+        public string GeneralType { get; set; }
+    }
+}

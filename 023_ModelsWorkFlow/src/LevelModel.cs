@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class LevelModel
+    {
+        public string Arabic_Name { get; set; }
+        public string LevelName { get; set; }
+        public string Name { get; set; }
+        public int LevelCode { get; set; } //#guess
+    }
+}

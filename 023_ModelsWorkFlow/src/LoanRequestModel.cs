@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class LoanRequestModel
+    {
+        public bool HaveAnyApproval { get; set; }
+        public int TrackCode { get; set; }
+        public long LoanRequestId { get; set; }
+        public long LoanRequestSignatureId { get; set; }
+        public int MainType { get; set; }
+        public byte SignatureApprove { get; set; }
+        public byte DepartmentApproval { get; set; }
+        public string DepartmentApprovalName { get; set; }
+        public string EmployeeName { get; set; }
+        public string HRApprovalName { get; set; }
+        public int LoanTypeCode { get; set; }
+        public int? EmployeeId { get; set; }
+        public string LoanType { get; set; }
+        public DateTime? RecordAddDate { get; set; }
+        public DateTime? RequestDate { get; set; }
+        public string RequestReason { get; set; }
+        public decimal LoanAmount { get; set; } //#guess
+        public string NumberOfInstallments { get; set; } //#guess
+        public int HRApproval { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class LoanTypeModel
+    {
+        public LoanTypeDetialsModel LoanTypeDetialNavigation { get; set; }
+        public int LoanTypeCode { get; set; }
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+        public bool IsSplitLoan { get; set; } //#guess
+        public int LoanBandCode { get; set; } //#guess
+        public ICollection<Models.Common.LoanTypeSplitModel> LoanTypeSplitNavigation { get; set; }
+    }
+}

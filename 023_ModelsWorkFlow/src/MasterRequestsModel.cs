@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class MasterRequestsModel
+    {
+        public bool Canceled { get; set; }
+        public int CreatedBy { get; set; }
+        public DateTime CreationDate { get; set; }
+        public string CreationDateHijri { get; set; }
+        public byte DepartmentApproval { get; set; }
+        public bool HaveAnyApproval { get; set; }
+        public byte MainType { get; set; }
+        public int? MasterRequestCode { get; set; }
+        public MasterRequestsModel ParentRequestNavigation { get; set; } //#guess?object
+        public bool ProvideWorkflowAtAnyTime { get; set; }
+        public DateTime? RequestDate { get; set; }
+        public int? RequestTypeCode { get; set; }
+        public bool TrackCanceledExist { get; set; }
+        public int TrackCode { get; set; }
+        public int? CancelRequestNumber { get; set; }
+        public string DepartmentApprovalName { get; set; }
+        public string EmployeeName { get; set; }
+        public string Notes { get; set; }
+        public string TrackName { get; set; }
+        public int? EmployeeCode { get; set; }
+        public string FileName { get; set; }
+        public string UserPendingName { get; set; }
+        public string CreatedByUser { get; set; }
+        public int MasterRequestSignatureCode { get; set; } //#guess
+        public int? ModifiedBy { get; set; }
+        public string RequestDateHijri { get; set; } //#guess
+        public int SignatureApprove { get; set; }
+        public string SignatureComment { get; set; } //#guess
+        public string UserPendingCanceledName { get; set; } //#guess
+        public int UserTypeCode { get; set; } //#guess
+        public GeneralsRequestModel WF_GeneralsRequest { get; set; } //#guess?object!new
+        public Models.Personal.HireCandidateRequestModel WF_HireCandidateRequest { get; set; } //#guess?object!new
+        public NewJobRequestModel WF_NewJobRequest { get; set; } //#guess?object!new
+        public List<MasterRequestsConditionModel> WF_MasterRequestsCondition { get; set; }
+        public List<MasterRequestsFileModel> WF_MasterRequestsFiles { get; set; }
+        public ReimbursementRequestModel WF_ReimbursementRequest { get; set; }
+        public StoreTransactionRequestsModel WF_StoreTransactionRequests { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class NewEmployeesRequestModel
+    {
+        public bool HaveAnyApproval { get; set; }
+        public bool TrackCanceledExist { get; set; }
+        public int TrackCode { get; set; }
+        public byte MainType { get; set; }
+        public int NewEmployeesRequestCode { get; set; }
+        public int NewEmployeesRequestSignatureCode { get; set; }
+        public int SignatureApprove { get; set; }
+        public int CreatedBy { get; set; }
+        public byte DepartmentApproval { get; set; }
+        public string DepartmentApprovalName { get; set; }
+        public string HRApprovalName { get; set; }
+        public string PositionName { get; set; }
+        public string SignatureComment { get; set; }
+        public bool Canceled { get; set; }
+        public DateTime? CreationDate { get; set; }
+        public DateTime? RequestDate { get; set; }
+        public string PendingUserName { get; set; }
+        public int AdditionalStaffCount { get; set; } //#guess
+        public string CreatorName { get; set; } //#guess
+        public int ReplacementCount { get; set; } //#guess
+        public int RequiredNumber { get; set; } //#guess
+        public string TrackName { get; set; } //#guess
+        public List<StaffReplacementModel> StaffReplacements { get; set; } //#guess?collection
+    }
+}

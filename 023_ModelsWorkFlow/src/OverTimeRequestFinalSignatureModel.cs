@@ -1,0 +1,39 @@
+using Models.Base;
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class OverTimeRequestFinalSignatureModel : IAuditModel
+    {
+        public int Approved { get; set; }
+        public int FinalApproval { get; set; }
+        public long OverTimeRequestFinalSignatureId { get; set; }
+        public long OverTimeRequestId { get; set; }
+        public int StepNumber { get; set; }
+        public int UserId { get; set; }
+        public string ApprovalName { get; set; }
+        public bool Closed { get; set; }
+        public int DepartmentApproval { get; set; }
+        public string DepartmentApprovalName { get; set; }
+        public string EmployeeName { get; set; }
+        public string HRApprovalName { get; set; }
+        public string SignatureComment { get; set; }
+        public int? Turn { get; set; }
+        public int? EmployeeCode { get; set; }
+        public DateTime? RequestDate { get; set; }
+        public byte MainType { get; set; }
+        public DateTime RecordAddDate { get; set; }
+        public string RequestReason { get; set; }
+        public string UserName { get; set; }
+        public double? ActualMinutes { get; set; }
+        public double? ActualMinutesEvening { get; set; }
+        public double? ActualMinutesMorning { get; set; }
+        public int OvertimeEffectCode { get; set; } //#guess
+        public string RequestDateTo { get; set; } //#guess
+        public DateTime? SignatureDate { get; set; } //#guess
+        public string SignatureDateHijri { get; set; } //#guess
+        public string SignatureTime { get; set; }
+        public string CostCenter { get; set; } //#guess
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class OvertimeTypeModel
+    {
+        public double? BalanceFactor { get; set; }
+        public double? Factor { get; set; }
+        public int OvertimeTypeCode { get; set; }
+        public string Arabic_Name { get; set; } //#guess
+        public string Name { get; set; } //#guess
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class PenaltyRequestModel
+    {
+        public decimal? DiscountByDay { get; set; }
+        public decimal? DiscountByValue { get; set; }
+        public bool HaveAnyApproval { get; set; }
+        public bool TrackCanceledExist { get; set; }
+        public int TrackCode { get; set; }
+        public bool Closed { get; set; }
+        public int DepartmentApproval { get; set; }
+        public int EmployeeCode { get; set; }
+        public byte MainType { get; set; }
+        public int? PenaltyCode { get; set; }
+        public DateTime PenaltyDate { get; set; }
+        public string PenaltyName { get; set; }
+        public int? PenaltyRequestCode { get; set; }
+        public int PenaltyRequestSignatureCode { get; set; }
+        public int SignatureApprove { get; set; }
+        public string DepartmentApprovalName { get; set; }
+        public decimal DiscountByDayNextMonth { get; set; }
+        public string EmployeeDepartment { get; set; }
+        public string EmployeeName { get; set; }
+        public string HRApprovalName { get; set; }
+        public bool MovePenaltyToNextMonth { get; set; }
+        public string SignatureComment { get; set; }
+        public bool TrackIsOrdered { get; set; }
+        public string TrackName { get; set; }
+        public DateTime? CreationDate { get; set; }
+        public string Comment { get; set; }
+        public string PendingUserName { get; set; }
+        public string CreatedBy { get; set; } //#guess
+        public string CreationDateHijri { get; set; } //#guess
+        public string CreatorName { get; set; } //#guess
+        public int DiscountByValueNextMonth { get; set; } //#guess
+        public string HRApprovalComment { get; set; } //#guess
+        public DateTime? HRApprovalDate { get; set; } //#guess
+        public string HRApprovalDateHijri { get; set; } //#guess
+        public string HRApprovalUserName { get; set; } //#guess
+        public string InvestigationRequired { get; set; } //#guess
+        public string PenaltyDateHijri { get; set; } //#guess
+        public int? PenaltyRepeat { get; set; }
+        public List<RequestsFileModel> RequestsFiles { get; set; } //#guess?collection
+    }
+}

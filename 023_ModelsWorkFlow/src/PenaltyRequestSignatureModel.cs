@@ -1,0 +1,28 @@
+using Models.Base;
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class PenaltyRequestSignatureModel : IAuditModel
+    {
+        public int Approved { get; set; }
+        public int PenaltyRequestCode { get; set; }
+        public int PenaltyRequestSignatureCode { get; set; }
+        public int UserCode { get; set; }
+        public string ApprovalName { get; set; }
+        public decimal? DiscountByDay { get; set; }
+        public decimal? DiscountByValue { get; set; }
+        public string EmployeeName { get; set; }
+        public string SignatureComment { get; set; }
+        public DateTime? SignatureDate { get; set; }
+        public string SignatureDateHijri { get; set; }
+        public string SignatureTime { get; set; }
+        public int? Turn { get; set; }
+        public string SignatureCommentInverse { get; set; }
+        public string UserName { get; set; }
+        public int DiscountByValueNextMonth { get; set; } //#guess
+        public int? PenaltyCode { get; set; } //#guess?nullable
+        public int? PenaltyRepeat { get; set; }
+    }
+}

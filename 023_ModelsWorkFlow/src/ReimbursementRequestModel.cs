@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class ReimbursementRequestModel
+    {
+        public string BeneficiaryName { get; set; }
+        public string MemberNumber { get; set; }
+        public List<ReimbursementDocumentModel> WF_ReimbursementDocument { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Models.WorkFlow
+{
+    /// <summary>
+    /// The approval state of a request or a signature; Modify returns it for modification.
+    /// </summary>
+    public enum RequestApprove
+    {
+        Awaiting = 0,
+        Approved = 1,
+        Refused = 2,
+        Modify = 3
+    }
+}

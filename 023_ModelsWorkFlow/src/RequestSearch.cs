@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using DALTATOArchitectureBase.Paging;
+
+namespace Models.WorkFlow
+{
+    public class RequestSearch
+    {
+        public bool DeptAccepted { get; set; }
+        public bool DeptPending { get; set; }
+        public bool DeptRefused { get; set; }
+        public bool HRAccepted { get; set; }
+        public bool HRPending { get; set; }
+        public bool HRRefused { get; set; }
+        public bool IsQuickSearch { get; set; }
+        public bool SignatureAccepted { get; set; }
+        public bool SignaturePending { get; set; }
+        public bool SignatureRefused { get; set; }
+        public string SrchDepartment { get; set; }
+        public string SrchDivision { get; set; }
+        public int? SrchMainType { get; set; }
+        public string SrchQuickSearch { get; set; }
+        public string SrchSection { get; set; }
+        public int SrchUserId { get; set; }
+        public DateTime? SrchFromDate { get; set; }
+        public int? SrchRequestType { get; set; }
+        public DateTime? FromCreationDate { get; set; }
+        public int? SrchEmployeeId { get; set; }
+        public DateTime? SrchSignatureFromDate { get; set; }
+        public DateTime? SrchToDate { get; set; }
+        public long SrchMasterRequestCode { get; set; }
+        public DateTime? SrchRequestFromDate { get; set; }
+        public DateTime? SrchSignatureToDate { get; set; }
+        public DateTime? ToCreationDate { get; set; }
+        public DateTime? FromRequestDate { get; set; }
+        public DateTime? SrchRequestToDate { get; set; }
+        public DateTime? ToRequestDate { get; set; }
+        public bool IsFromAppraisal { get; set; } //#guess
+        public int? LocationCode { get; set; } //#guess?nullable
+        public PagingRequest PagingRequest { get; set; }
+        public bool SignaturePendingHaveOldSignature { get; set; }
+        public int? SrchStoreCode { get; set; } //#guess
+        public int? SrcOvertimeEffectCode { get; set; } //#guess?nullable
+        public List<int> SrchStoreIdz { get; set; } //#guess?collection
+
+        /// <summary>
+        /// Sorts the page by the given column when the grid asked for no sort of its own.
+        /// </summary>
+        public void SetSortByCustomColumn(string columnName, SortDirection sortDirection)
+        {
+            if (PagingRequest == null)
+                PagingRequest = new PagingRequest();
+            if (PagingRequest.Sort == null || PagingRequest.Sort.Length == 0)
+                PagingRequest.Sort = new[] { new SortObject { ColumnName = columnName, SortDirection = sortDirection } };
+        }
+    }
+}

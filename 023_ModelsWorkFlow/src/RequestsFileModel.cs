@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class RequestsFileModel
+    {
+        public string FileName { get; set; }
+        public int RequestFileCode { get; set; }
+        public int RequestId { get; set; }
+        public int RequestTypeCode { get; set; }
+    }
+}

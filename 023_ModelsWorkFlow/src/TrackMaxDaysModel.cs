@@ -1,0 +1,16 @@
+using Models.Common;
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class TrackMaxDaysModel
+    {
+        public bool LastRow { get; set; }
+        public int MinDaysCount { get; set; }
+        public List<TrackMaxDaysDetailModel> WF_TrackMaxDaysDetail { get; set; }
+        public int? TrackId { get; set; }
+        public int TrackMaxDaysId { get; set; }
+        public int? MaxDaysCount { get; set; } //#guess?nullable
+    }
+}

@@ -1,0 +1,12 @@
+namespace BLL.Personal
+{
+    /// <summary>
+    /// The Turn of a signature row: pending (its turn now), the same step already acted on, or interrupted (returned).
+    /// </summary>
+    public enum ApprovalTurn
+    {
+        Pending = 0,
+        Same = 1,
+        Interrupt = 2
+    }
+}

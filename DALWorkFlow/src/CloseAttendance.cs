@@ -1,0 +1,16 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class CloseAttendance
+    {
+        public virtual ICollection<CloseAttendanceDetail> CloseAttendanceDetail { get; set; }
+        public int Period { get; set; }
+        public int PYear { get; set; }
+        public string SectionCode { get; set; }
+        public int CloseAttendanceCode { get; set; } //#guess
+        public int CreatedBy { get; set; }
+        public DateTime CreationDate { get; set; }
+    }
+}

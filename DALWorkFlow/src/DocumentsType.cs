@@ -1,0 +1,14 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class DocumentsType
+    {
+        public bool MandatoryInNewHireRequest { get; set; }
+        public bool ShowInNewHireRequest { get; set; }
+        public string Arabic_Name { get; set; } //#guess
+        public int DocumentTypeCode { get; set; } //#guess
+        public string Name { get; set; } //#guess
+    }
+}

@@ -1,0 +1,11 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class EmailTemplateType
+    {
+        public int AppModuleCode { get; set; } //#lit
+        public int EmailTemplateTypeCode { get; set; } //#guess
+    }
+}

@@ -1,0 +1,15 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class FingerAreaRegion
+    {
+        public string Arabic_Name { get; set; }
+        public int FingerAreaRegionCode { get; set; }
+        public virtual ICollection<FingerAreaRegionPoint> FingerAreaRegionPoints { get; set; }
+        public string Name { get; set; }
+        public string CreatedBy { get; set; } //#guess
+        public DateTime? CreationDate { get; set; } //#guess
+    }
+}

@@ -1,0 +1,13 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class INV_Items
+    {
+        public int? CategoryCode { get; set; }
+        public int ItemCode { get; set; }
+        public virtual INV_ItemUnits INV_ItemUnits { get; set; } //#guess?nav
+        public virtual INV_StoreItemsData INV_StoreItemsData { get; set; } //#guess?nav
+    }
+}

@@ -1,0 +1,13 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class INV_StoreItemsData
+    {
+        public int? StoreCode { get; set; }
+        public int ItemCode { get; set; } //#guess
+        public decimal? ActualBalance { get; set; }
+        public virtual INV_Items INV_Items { get; set; } //#guess?nav
+    }
+}

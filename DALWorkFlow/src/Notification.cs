@@ -1,0 +1,10 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class Notification
+    {
+        public int NotificationTypeCode { get; set; }
+    }
+}

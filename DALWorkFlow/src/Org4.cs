@@ -1,0 +1,14 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class Org4
+    {
+        public bool Closed { get; set; }
+        public string Org4Code { get; set; }
+        public string Arabic_Name { get; set; } //#guess
+        public int FatherCode { get; set; } //#guess
+        public string Name { get; set; } //#guess
+    }
+}

@@ -1,0 +1,13 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class PositionCondition
+    {
+        public string PositionCode { get; set; }
+        public int PositionConditionCode { get; set; } //#guess
+        public bool IsMandatory { get; set; }
+        public virtual Condition Condition { get; set; } //#guess?nav
+    }
+}

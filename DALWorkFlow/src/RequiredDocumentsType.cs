@@ -1,0 +1,12 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class RequiredDocumentsType
+    {
+        public int RequiredDocumentTypeCode { get; set; }
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class ResignationReasons
+    {
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+    }
+}

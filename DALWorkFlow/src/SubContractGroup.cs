@@ -1,0 +1,9 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class SubContractGroup
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace DAL.WorkFlow
+{
+    /// <summary>
+    /// The collect codes vacation types are filed under (VacationTypes.VacationCollectCode).
+    /// </summary>
+    public enum VacationTypeEnum
+    {
+    }
+}

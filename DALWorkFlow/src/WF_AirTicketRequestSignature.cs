@@ -1,0 +1,26 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_AirTicketRequestSignature
+    {
+        public int AirTicketRequestCode { get; set; }
+        public int AirTicketRequestSignatureCode { get; set; }
+        public int Approved { get; set; }
+        public DateTime ChangeDate { get; set; }
+        public int ChangedBy { get; set; }
+        public int StepNumber { get; set; }
+        public int? Turn { get; set; }
+        public int UserCode { get; set; }
+        public virtual WF_AirTicketRequest WF_AirTicketRequest { get; set; } //#guess?object
+        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
+        public string SignatureComment { get; set; }
+        public DateTime? SignatureDate { get; set; }
+        public string SignatureDateHijri { get; set; }
+        public string SignatureTime { get; set; }
+        public virtual WF_RequestStatus WF_RequestStatus { get; set; } //#guess?object
+        public int OldUserCode { get; set; }
+        public string SignatureCommentInverse { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_BonusType
+    {
+        public string Arabic_Name { get; set; }
+        public int BonusTypeCode { get; set; }
+        public string Name { get; set; }
+        public bool RelatedToAppraisal { get; set; }
+        public virtual ICollection<WF_BonusTypePenalty> WF_BonusTypePenalty { get; set; }
+    }
+}

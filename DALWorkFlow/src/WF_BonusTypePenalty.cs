@@ -1,0 +1,15 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_BonusTypePenalty
+    {
+        public int BonusTypeCode { get; set; }
+        public int? BonusAfterMonthsCount { get; set; }
+        public int BonusTypePenaltyCode { get; set; }
+        public int PenaltyCategoryCode { get; set; }
+        public bool PreventFromBonus { get; set; }
+        public virtual PenaltyCategory PenaltyCategory { get; set; } //#guess?nav
+    }
+}

@@ -1,0 +1,26 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_ChangeDayoffRequestSignature
+    {
+        public int Approved { get; set; }
+        public long ChangeDayoffRequestId { get; set; }
+        public long ChangeDayoffRequestSignatureId { get; set; }
+        public int StepNumber { get; set; }
+        public int? Turn { get; set; }
+        public int UserId { get; set; }
+        public virtual WF_ChangeDayoffRequest WF_ChangeDayoffRequest { get; set; } //#guess?object
+        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
+        public string SignatureComment { get; set; }
+        public DateTime? SignatureDate { get; set; }
+        public string SignatureDateHijri { get; set; }
+        public string SignatureTime { get; set; }
+        public virtual WF_RequestStatus WF_RequestStatus { get; set; } //#guess?object
+        public DateTime ChangeDate { get; set; }
+        public int ChangedBy { get; set; }
+        public int OldUserCode { get; set; }
+        public string SignatureCommentInverse { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_ClassType
+    {
+        public int ClassTypeCode { get; set; }
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+    }
+}

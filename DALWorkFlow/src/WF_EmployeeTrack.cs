@@ -1,0 +1,17 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_EmployeeTrack
+    {
+        public int? EmployeeId { get; set; }
+        public virtual Employee Employees { get; set; } //#guess?object
+        public int EmployeeTrackId { get; set; }
+        public int RequestTypeId { get; set; }
+        public int? UserId { get; set; }
+        public virtual WF_Track WF_Track { get; set; } //#guess?object
+        public int? TrackId { get; set; }
+        public virtual WF_RequestType WF_RequestType { get; set; } //#guess?object
+    }
+}

@@ -1,0 +1,12 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_GeneralsRequest
+    {
+        public int MasterRequestCode { get; set; }
+        public virtual WF_GeneralRequestType WF_GeneralRequestType { get; set; } //#guess?object
+        public int GeneralRequestTypeCode { get; set; } //#guess
+    }
+}

@@ -1,0 +1,11 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_LoanTypeDetials
+    {
+        public int LoanTypeCode { get; set; }
+        public bool IsAttachmentRequired { get; set; } //#guess
+    }
+}

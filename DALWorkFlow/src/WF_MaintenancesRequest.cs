@@ -1,0 +1,10 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_MaintenancesRequest
+    {
+        public virtual WF_MaintenanceType WF_MaintenanceType { get; set; } //#guess?object
+    }
+}

@@ -1,0 +1,12 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_NewJobRequestCondition
+    {
+        public int MasterRequestCode { get; set; }
+        public virtual Condition Condition { get; set; } //#guess?object
+        public int ConditionCode { get; set; } //#guess
+    }
+}

@@ -1,0 +1,17 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_OverTimeSymphonyRequestSignature
+    {
+        public DateTime ChangeDate { get; set; }
+        public int ChangedBy { get; set; }
+        public int UserId { get; set; }
+        public int OldUserCode { get; set; }
+        public int OverTimeRequestSignatureId { get; set; }
+        public int Approved { get; set; } //#lit
+        public int OverTimeRequestId { get; set; } //#guess
+        public int Turn { get; set; } //#lit
+    }
+}

@@ -1,0 +1,23 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_PermissionRequestSignature
+    {
+        public int Approved { get; set; }
+        public DateTime ChangeDate { get; set; }
+        public int ChangedBy { get; set; }
+        public long PermissionRequestId { get; set; }
+        public int StepNumber { get; set; }
+        public int? Turn { get; set; }
+        public int UserId { get; set; }
+        public virtual WF_PermissionRequest WF_PermissionRequest { get; set; } //#guess?object
+        public int PermissionRequestSignatureId { get; set; }
+        public int OldUserCode { get; set; }
+        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
+        public string SignatureComment { get; set; }
+        public string SignatureCommentInverse { get; set; } //#guess
+        public virtual DateTime? SignatureDate { get; set; }
+    }
+}

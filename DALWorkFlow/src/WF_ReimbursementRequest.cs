@@ -1,0 +1,13 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_ReimbursementRequest
+    {
+        public int MasterRequestCode { get; set; }
+        public string BeneficiaryName { get; set; }
+        public string MemberNumber { get; set; }
+        public virtual ICollection<WF_ReimbursementDocument> WF_ReimbursementDocument { get; set; }
+    }
+}

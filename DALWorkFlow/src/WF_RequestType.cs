@@ -1,0 +1,39 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_RequestType
+    {
+        public bool CanDelegation { get; set; }
+        public int CategoryCode { get; set; }
+        public bool IsUsed { get; set; }
+        public int RequestTypeId { get; set; }
+        public virtual ICollection<WF_RequestTypeSubContractGroups> WF_RequestTypeSubContractGroups { get; set; }
+        public bool IsEnableSSL { get; set; }
+        public int RequestTypeGroupCode { get; set; }
+        public string RequestTypeName { get; set; }
+        public string SenderFrom { get; set; }
+        public string SenderHostName { get; set; }
+        public string SenderName { get; set; }
+        public string SenderPassword { get; set; }
+        public int SenderPort { get; set; }
+        public string SenderUserName { get; set; }
+        public string RequestTypeNameEn { get; set; }
+        public string AsyncWhatsAppMessage { get; set; } //#guess
+        public byte DisplayUserName { get; set; }
+        public bool IsMasterRequest { get; set; } //#guess
+        public bool IsMobile { get; set; } //#guess
+        public string NotifSignCountAction { get; set; } //#guess
+        public string NotifSignCountArea { get; set; } //#guess
+        public string NotifSignCountController { get; set; } //#guess
+        public int RequsetPrint { get; set; }
+        public bool SignatureApprovedCommentMandatory { get; set; }
+        public bool SignatureRefusedComentMandatory { get; set; }
+        public int? SubmitAfterRequestDate { get; set; }
+        public int? SubmitBeforRequestDate { get; set; }
+        public string SendEmailNotification { get; set; } //#guess
+        public ICollection<WF_EmployeeTrack> WF_EmployeeTrack { get; set; }
+        public ICollection<WF_Track> WF_Track { get; set; }
+    }
+}

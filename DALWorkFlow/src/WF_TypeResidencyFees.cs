@@ -1,0 +1,10 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_TypeResidencyFees
+    {
+        public int TypeResidencyFeeCode { get; set; }
+    }
+}

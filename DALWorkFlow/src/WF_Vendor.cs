@@ -1,0 +1,10 @@
+namespace DAL.WorkFlow
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class WF_Vendor
+    {
+        public int VendorCode { get; set; }
+    }
+}

@@ -1,0 +1,101 @@
+namespace Models.ConsolidatedDashboard
+{
+    /// <summary>
+    /// A central department with the actual and budgeted staff of up to twenty branches (column sets 1 to 20 in the order the branches were chosen) and, on the first row, the totals of the first two branch groups.
+    /// </summary>
+    public class BudgetAfterTaskForceDepartmentReportModel
+    {
+        public string DepartmentCode { get; set; }
+        public string DepartmentName { get; set; }
+        public string BranchName1 { get; set; }
+        public int? RoomCount1 { get; set; }
+        public int DepartAct1 { get; set; }
+        public int DepartBud1 { get; set; }
+        public string BranchName2 { get; set; }
+        public int? RoomCount2 { get; set; }
+        public int DepartAct2 { get; set; }
+        public int DepartBud2 { get; set; }
+        public string BranchName3 { get; set; }
+        public int? RoomCount3 { get; set; }
+        public int DepartAct3 { get; set; }
+        public int DepartBud3 { get; set; }
+        public string BranchName4 { get; set; }
+        public int? RoomCount4 { get; set; }
+        public int DepartAct4 { get; set; }
+        public int DepartBud4 { get; set; }
+        public string BranchName5 { get; set; }
+        public int? RoomCount5 { get; set; }
+        public int DepartAct5 { get; set; }
+        public int DepartBud5 { get; set; }
+        public string BranchName6 { get; set; }
+        public int? RoomCount6 { get; set; }
+        public int DepartAct6 { get; set; }
+        public int DepartBud6 { get; set; }
+        public string BranchName7 { get; set; }
+        public int? RoomCount7 { get; set; }
+        public int DepartAct7 { get; set; }
+        public int DepartBud7 { get; set; }
+        public string BranchName8 { get; set; }
+        public int? RoomCount8 { get; set; }
+        public int DepartAct8 { get; set; }
+        public int DepartBud8 { get; set; }
+        public string BranchName9 { get; set; }
+        public int? RoomCount9 { get; set; }
+        public int DepartAct9 { get; set; }
+        public int DepartBud9 { get; set; }
+        public string BranchName10 { get; set; }
+        public int? RoomCount10 { get; set; }
+        public int DepartAct10 { get; set; }
+        public int DepartBud10 { get; set; }
+        public string BranchName11 { get; set; }
+        public int? RoomCount11 { get; set; }
+        public int DepartAct11 { get; set; }
+        public int DepartBud11 { get; set; }
+        public string BranchName12 { get; set; }
+        public int? RoomCount12 { get; set; }
+        public int DepartAct12 { get; set; }
+        public int DepartBud12 { get; set; }
+        public string BranchName13 { get; set; }
+        public int? RoomCount13 { get; set; }
+        public int DepartAct13 { get; set; }
+        public int DepartBud13 { get; set; }
+        public string BranchName14 { get; set; }
+        public int? RoomCount14 { get; set; }
+        public int DepartAct14 { get; set; }
+        public int DepartBud14 { get; set; }
+        public string BranchName15 { get; set; }
+        public int? RoomCount15 { get; set; }
+        public int DepartAct15 { get; set; }
+        public int DepartBud15 { get; set; }
+        public string BranchName16 { get; set; }
+        public int? RoomCount16 { get; set; }
+        public int DepartAct16 { get; set; }
+        public int DepartBud16 { get; set; }
+        public string BranchName17 { get; set; }
+        public int? RoomCount17 { get; set; }
+        public int DepartAct17 { get; set; }
+        public int DepartBud17 { get; set; }
+        public string BranchName18 { get; set; }
+        public int? RoomCount18 { get; set; }
+        public int DepartAct18 { get; set; }
+        public int DepartBud18 { get; set; }
+        public string BranchName19 { get; set; }
+        public int? RoomCount19 { get; set; }
+        public int DepartAct19 { get; set; }
+        public int DepartBud19 { get; set; }
+        public string BranchName20 { get; set; }
+        public int? RoomCount20 { get; set; }
+        public int DepartAct20 { get; set; }
+        public int DepartBud20 { get; set; }
+        public string GroupName1 { get; set; }
+        public string GroupNameAr1 { get; set; }
+        public int GroupAct1 { get; set; }
+        public int GroupBud1 { get; set; }
+        public int? GroupRoomsCount1 { get; set; }
+        public string GroupName2 { get; set; }
+        public string GroupNameAr2 { get; set; }
+        public int GroupAct2 { get; set; }
+        public int GroupBud2 { get; set; }
+        public int? GroupRoomsCount2 { get; set; }
+    }
+}

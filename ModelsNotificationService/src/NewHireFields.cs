@@ -1,0 +1,20 @@
+namespace Models.NotificationService
+{
+    /// <summary>
+    /// The values a new-hire template can show.
+    /// </summary>
+    public class NewHireFields
+    {
+        public string EmployeeCode { get; set; }
+        public string EmployeeName { get; set; }
+        public string EmployeeArabicName { get; set; }
+        public string SectionName { get; set; }
+        public string SectionNameAr { get; set; }
+        public string DepartmentName { get; set; }
+        public string DepartmentNameAr { get; set; }
+        public string DirectManagerName { get; set; }
+        public string DirectManagerNameAr { get; set; }
+        public string HiringDate { get; set; }
+        public string EmployeesList { get; set; }
+    }
+}

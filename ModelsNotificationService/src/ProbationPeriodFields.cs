@@ -1,0 +1,19 @@
+namespace Models.NotificationService
+{
+    /// <summary>
+    /// The values an end-of-probation template can show.
+    /// </summary>
+    public class ProbationPeriodFields
+    {
+        public string EmployeeCode { get; set; }
+        public string EmployeeName { get; set; }
+        public string EmployeeArabicName { get; set; }
+        public string SectionName { get; set; }
+        public string SectionNameAr { get; set; }
+        public string DepartmentName { get; set; }
+        public string DepartmentNameAr { get; set; }
+        public string DirectManagerName { get; set; }
+        public string DirectManagerNameAr { get; set; }
+        public string ProbationPeriodDate { get; set; }
+    }
+}
