@@ -8,7 +8,7 @@ namespace Models.Personal
         public string SrchDepartmentCode { get; set; }
         public string SrchSectionCode { get; set; }
         public string SrchDivisionCode { get; set; }
-        public List<string> SectionCode { get; set; } //#guess?collection
-        public List<int> UserEmployees { get; set; } //#guess?collection
+        public List<string> SectionCode { get; set; }
+        public List<int> UserEmployees { get; set; }
     }
 }

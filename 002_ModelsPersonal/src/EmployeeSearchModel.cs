@@ -9,8 +9,8 @@ namespace Models.Personal
         public int? SchFingerArea { get; set; }
         public string SrchDepartmentCode { get; set; }
         public string SrchDivisionCode { get; set; }
-        public int SrchFingerAreaStatus { get; set; } //#lit
-        public int? SrchLocationCode { get; set; } //#guess
-        public List<string> SrchSectionCodeLst { get; set; } //#guess?collection
+        public int SrchFingerAreaStatus { get; set; }
+        public int? SrchLocationCode { get; set; }
+        public List<string> SrchSectionCodeLst { get; set; }
     }
 }

@@ -7,6 +7,6 @@ namespace Models.Personal
     {
         public int ApplyForJobCode { get; set; }
         public int ForeignerUserCode { get; set; }
-        public int SectionCode { get; set; } //#guess
+        public string SectionCode { get; set; }
     }
 }

@@ -10,14 +10,14 @@ namespace Models.Personal
         public int? CurrentEmployeeCode { get; set; }
         public string CurrentEmpSectionCode { get; set; }
         public bool IsClosed { get; set; }
-        public int EmployeeStatus { get; set; } //#lit
-        public int? SchEmployeeCode { get; set; } //#guess?nullable
-        public int? SchRequestTypeId { get; set; } //#guess?nullable
-        public int? SrchSecurityGroupCode { get; set; } //#guess
-        public string SrchTrackRequestName { get; set; } //#guess
-        public string SrchTrackRequestNameEn { get; set; } //#guess
-        public int? SrchUserTypeCode { get; set; } //#guess?nullable
-        public List<int> CurrentEmpUserEmployees { get; set; } //#guess?collection
-        public List<string> SchSectionCodes { get; set; } //#guess?collection
+        public int EmployeeStatus { get; set; }
+        public int? SchEmployeeCode { get; set; }
+        public int? SchRequestTypeId { get; set; }
+        public int? SrchSecurityGroupCode { get; set; }
+        public string SrchTrackRequestName { get; set; }
+        public string SrchTrackRequestNameEn { get; set; }
+        public int? SrchUserTypeCode { get; set; }
+        public List<int> CurrentEmpUserEmployees { get; set; }
+        public List<string> SchSectionCodes { get; set; }
     }
 }

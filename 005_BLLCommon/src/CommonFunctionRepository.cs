@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BLL.Base;
 using DAL.Base45;
 using Models.Base;
@@ -8,14 +9,45 @@ using Models.WorkFlow;
 namespace BLL.Common
 {
     /// <summary>
-    /// Common records of the branch written by the web site's base controllers: the log of e-mails
-    /// that could not be sent (EmailNotificationLog).
+    /// Common records of the branch: the log of e-mails that could not be sent
+    /// (EmailNotificationLog) and the last payroll closing (Closing).
     /// </summary>
     public class CommonFunctionRepository : BaseRepository
     {
         public CommonFunctionRepository(string connectionString, Languages language)
             : base(connectionString, language)
         {
+        }
+
+        /// <summary>
+        /// The last closed payroll month: the latest year of the payroll database's Closing and its
+        /// latest period. With isGetStartPeriodTransaction, also the branch's start day of the
+        /// transaction period (WFStartPeriodTransaction) and the close date it gives in that month.
+        /// Null when it can't be read (a close date that is no valid day included).
+        /// </summary>
+        public ClosingModel GetMaxClosingYearMonthByConfig(bool isGetStartPeriodTransaction = false)
+        {
+            try
+            {
+                string payrollConnection = CommonFunctions.GetConnectionStringByConfig();
+                int year = DapperDataLayer.Query<int?>(payrollConnection, "SELECT MAX([PYear]) FROM [dbo].[Closing]").FirstOrDefault() ?? 0;
+                byte month = DapperDataLayer.Query<byte?>(payrollConnection, "SELECT MAX([Period]) FROM [dbo].[Closing] WHERE [PYear] = @PYear",
+                    new Dictionary<string, object> { { "PYear", year } }).FirstOrDefault() ?? 0;
+
+                var model = new ClosingModel { PYear = year, Period = month };
+                if (isGetStartPeriodTransaction)
+                {
+                    model.StartPeriodTransaction = DapperDataLayer.Query<int>(ConnectionString,
+                        "SELECT [ConfigValue] FROM [dbo].[ConfigParameter] WHERE [ConfigKey] = @ConfigKey",
+                        new Dictionary<string, object> { { "ConfigKey", "WFStartPeriodTransaction" } }).FirstOrDefault();
+                    model.CloseDate = new DateTime(year, month, model.StartPeriodTransaction);
+                }
+                return model;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         /// <summary>

@@ -26,6 +26,14 @@ namespace BLL.Common
         {
         }
 
+        /// <summary>
+        /// Writes the log row of one sent (or failed) request e-mail, as CommonFunctionRepository does.
+        /// </summary>
+        public void SaveEmailNotificationLog(Models.WorkFlow.EmailNotificationLogDto model)
+        {
+            new CommonFunctionRepository(ConnectionString, LanguageId).SaveEmailNotificationLog(model);
+        }
+
         public EmailTemplateModel GetById(int emailTemplateCode)
         {
             return DapperDataLayer.Query<EmailTemplateModel>(ConnectionString,

@@ -3,6 +3,7 @@ using System.Linq;
 using BLL.Base;
 using DAL.Base45;
 using Models.Base;
+using Models.WorkFlow.AcademicResources;
 
 namespace BLL.Common
 {
@@ -26,6 +27,17 @@ namespace BLL.Common
                        "SELECT [ConfigValue] FROM [dbo].[ConfigParameter] WHERE [ConfigKey] = @ConfigKey",
                        new Dictionary<string, object> { { "ConfigKey", "UpdateNumber" } })
                    .FirstOrDefault() ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The data sources a request form field may take its values from, named in the user's language.
+        /// </summary>
+        public List<FieldsDataSourceModel> GetFieldsDataSource()
+        {
+            return DapperDataLayer.Query<FieldsDataSourceModel>(ConnectionString,
+                       "SELECT [DataSourceId], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [DataSourceName] FROM [dbo].[FieldsDataSource] ORDER BY [DataSourceId]",
+                       new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } })
+                   .ToList();
         }
     }
 }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 using BLL.Base;
+using Dapper;
 using DAL.Base45;
 using Models.Base;
 using Models.Common;
@@ -19,6 +21,49 @@ namespace BLL.Common
         public NotificationRepository(string connectionString, Languages language)
             : base(connectionString, language)
         {
+        }
+
+        /// <summary>
+        /// Stores the notification and one unread row for each of its users; OperationResult is
+        /// the number of rows written.
+        /// </summary>
+        public void Add(NotificationModel model)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            {
+                connection.Open();
+                using (var transaction = connection.BeginTransaction())
+                {
+                    int notificationCode = connection.Query<int>(
+                        "INSERT INTO [dbo].[Notification] ([NotificationTypeCode], [EntityCode], [Subject], [Body], [CreatedBy], [CreationDate], [NotificationUrl]) " +
+                        "VALUES (@NotificationTypeCode, @EntityCode, @Subject, @Body, @CreatedBy, @CreationDate, @NotificationUrl); SELECT CAST(SCOPE_IDENTITY() AS int)",
+                        new { model.NotificationTypeCode, model.EntityCode, model.Subject, model.Body, model.CreatedBy, model.CreationDate, model.NotificationUrl },
+                        transaction).Single();
+                    int rows = 1;
+                    foreach (var user in model.NotificationUsers ?? new List<NotificationUserModel>())
+                    {
+                        rows += connection.Execute(
+                            "INSERT INTO [dbo].[NotificationUser] ([NotificationCode], [UserCode], [IsReaded]) VALUES (@NotificationCode, @UserCode, @IsReaded)",
+                            new { NotificationCode = notificationCode, user.UserCode, user.IsReaded }, transaction);
+                    }
+                    transaction.Commit();
+                    OperationResult = rows;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Stores each notification as Add does; OperationResult is the number of rows written in all.
+        /// </summary>
+        public void AddRange(List<NotificationModel> models)
+        {
+            int rows = 0;
+            foreach (var model in models)
+            {
+                Add(model);
+                rows += OperationResult;
+            }
+            OperationResult = rows;
         }
 
         /// <summary>
@@ -44,6 +89,18 @@ namespace BLL.Common
         public List<NotificationModel> GetulPerformanceSystemNotifications(int securityUserCode)
         {
             return GetUnreadByType(securityUserCode, PerformancePages);
+        }
+
+        /// <summary>
+        /// The number of the user's unread notifications of transaction enquiries.
+        /// </summary>
+        public int GetEnquiryTransactionNotificationCount(int securityUserCode)
+        {
+            return DapperDataLayer.Query<int>(ConnectionString,
+                    "SELECT COUNT(*) FROM [dbo].[Notification] n INNER JOIN [dbo].[NotificationUser] nu ON nu.[NotificationCode] = n.[NotificationCode] " +
+                    "WHERE nu.[UserCode] = @UserCode AND nu.[IsReaded] = 0 AND n.[NotificationTypeCode] = @NotificationTypeCode",
+                    new Dictionary<string, object> { { "UserCode", securityUserCode }, { "NotificationTypeCode", (int)EmailTemplateCodes.TransactionEnquiryAdded } })
+                .FirstOrDefault();
         }
 
         private List<NotificationModel> GetUnreadByType(int securityUserCode, string pages)

@@ -859,6 +859,34 @@ namespace BLL.Common
             }
         }
 
+        /// <summary>
+        /// The menus (main and sub) the user may open, as the menu board lists them; with a filter,
+        /// those whose English or Arabic name contains it.
+        /// </summary>
+        public List<SystemMenuModel> GetSystemMenusForBoard(int securityUserCode, string filter = null)
+        {
+            IEnumerable<SystemMenu> menus = GetUserMenus(securityUserCode);
+            if (!string.IsNullOrWhiteSpace(filter))
+            {
+                string text = filter.Trim();
+                menus = menus.Where(p => (p.Name ?? string.Empty).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0
+                                         || (p.Arabic_Name ?? string.Empty).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+            }
+            return Mapper.Map<List<SystemMenu>, List<SystemMenuModel>>(menus.ToList());
+        }
+
+        /// <summary>
+        /// The menu the privileges belong to (the first of them that has one); 0 when none has.
+        /// </summary>
+        public int GetSystemMenuCode(int[] securityPrivilegeIds)
+        {
+            return _dbContext.SecurityPrivileges
+                .Where(p => securityPrivilegeIds.Contains(p.ID) && p.SystemMenuCode != null)
+                .OrderBy(p => p.ID)
+                .Select(p => p.SystemMenuCode.Value)
+                .FirstOrDefault();
+        }
+
         private List<int> GetFavoriteMenuCodes(int securityUserCode)
         {
             return _dbContext.Set<SecurityUserFavoriteMenu>()

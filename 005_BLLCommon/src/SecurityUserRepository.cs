@@ -42,6 +42,46 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The active users of the employees, for the appraisal notifications.
+        /// </summary>
+        public List<SecurityUserModel> GetUserListByEmpCodeForNewAppraisalService(List<int> employeeCodes)
+        {
+            List<int?> codes = (employeeCodes ?? new List<int>()).Select(p => (int?)p).Distinct().ToList();
+            return Mapper.Map<List<SecurityUser>, List<SecurityUserModel>>(
+                _dbContext.SecurityUsers.Where(p => p.IsActive && codes.Contains(p.EmployeeCode)).ToList());
+        }
+
+        /// <summary>
+        /// The user with this code (the password left as stored), for the appraisal notifications;
+        /// null when there is none.
+        /// </summary>
+        public SecurityUserModel GetByIdForNewAppraisalService(int securityUserCode)
+        {
+            var user = _dbContext.SecurityUsers.SingleOrDefault(p => p.SecurityUserCode == securityUserCode);
+            return user == null ? null : Mapper.Map<SecurityUser, SecurityUserModel>(user);
+        }
+
+        /// <summary>
+        /// Every user of the branch, without the stored passwords.
+        /// </summary>
+        public List<SecurityUserModel> GetAll()
+        {
+            var users = Mapper.Map<List<SecurityUser>, List<SecurityUserModel>>(_dbContext.SecurityUsers.OrderBy(p => p.SecurityUserCode).ToList());
+            users.ForEach(p => p.Password = null);
+            return users;
+        }
+
+        /// <summary>
+        /// The active users with these codes.
+        /// </summary>
+        public List<SecurityUserModel> GetUsersByIds(List<int> securityUserCodes)
+        {
+            List<int> codes = (securityUserCodes ?? new List<int>()).Distinct().ToList();
+            return Mapper.Map<List<SecurityUser>, List<SecurityUserModel>>(
+                _dbContext.SecurityUsers.Where(p => p.IsActive && codes.Contains(p.SecurityUserCode)).ToList());
+        }
+
+        /// <summary>
         /// The user (as GetById) with the favourite pages, for the audit of the user's settings.
         /// </summary>
         public SecurityUserModel GetSecurityUserWithFavoriteMenusById(int securityUserCode)
@@ -136,6 +176,66 @@ namespace BLL.Common
                 _dbContext.Dispose();
             }
             _disposed = true;
+        }
+
+        /// <summary>
+        /// The employee of the user, or null when the user has none.
+        /// </summary>
+        public int? GetEmployeeCodeByUserCode(int securityUserCode)
+        {
+            return _dbContext.SecurityUsers.Where(p => p.SecurityUserCode == securityUserCode).Select(p => p.EmployeeCode).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The user's signature picture (base64 text), or null.
+        /// </summary>
+        public string GetSignatureImageById(int securityUserCode)
+        {
+            return _dbContext.SecurityUsers.Where(p => p.SecurityUserCode == securityUserCode).Select(p => p.SignaturePhoto).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The user's name in the repository's language.
+        /// </summary>
+        public string GetSignatureUserNameById(int securityUserCode)
+        {
+            return LanguageId == Languages.Arabic ? GetSignatureUserNameArById(securityUserCode) : GetSignatureUserNameEnById(securityUserCode);
+        }
+
+        public string GetSignatureUserNameEnById(int securityUserCode)
+        {
+            return _dbContext.SecurityUsers.Where(p => p.SecurityUserCode == securityUserCode).Select(p => p.Name).FirstOrDefault();
+        }
+
+        public string GetSignatureUserNameArById(int securityUserCode)
+        {
+            return _dbContext.SecurityUsers.Where(p => p.SecurityUserCode == securityUserCode).Select(p => p.Arabic_Name).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The user type of the user, or null.
+        /// </summary>
+        public int? GetUserTypeId(int securityUserCode)
+        {
+            return _dbContext.SecurityUsers.Where(p => p.SecurityUserCode == securityUserCode).Select(p => p.UserTypeCode).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The English name of the user type; throws when there is no such type.
+        /// </summary>
+        public string GetSignatureUserTypeNameById(int? userTypeCode)
+        {
+            return DapperDataLayer.Query<string>(ConnectionString, "SELECT [Name] FROM [dbo].[UserType] WHERE [UserTypeCode] = @UserTypeCode",
+                new Dictionary<string, object> { { "UserTypeCode", userTypeCode } }).First();
+        }
+
+        /// <summary>
+        /// The Arabic name of the user type; throws when there is no such type.
+        /// </summary>
+        public string GetSignatureUserTypeNameArById(int? userTypeCode)
+        {
+            return DapperDataLayer.Query<string>(ConnectionString, "SELECT [Arabic_Name] FROM [dbo].[UserType] WHERE [UserTypeCode] = @UserTypeCode",
+                new Dictionary<string, object> { { "UserTypeCode", userTypeCode } }).First();
         }
 
         public void Dispose()

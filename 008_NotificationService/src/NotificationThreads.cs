@@ -611,6 +611,8 @@ namespace NotificationService
         /// Appends to one error file per local calendar day, for example Error2024-03-05.txt. The
         /// Error folder must already exist under the base directory, or File.CreateText throws.
         /// </summary>
+        // The loops write outside the shared lock; one writer at a time keeps two of them from opening the same day file.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         private static void CreateErrorFileAndWritErro(Exception ex, string asyncError)
         {
             StreamWriter sw;
@@ -636,6 +638,8 @@ namespace NotificationService
         /// creates or opens the file and writes nothing. For example, type 2 with an interval of 2
         /// at 10:00:00 logs 10:00:02.
         /// </summary>
+        // The loops write outside the shared lock; one writer at a time keeps two of them from opening the same day file.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         private static void CreateInfoFileAndWritePlay(int intervalType, string asyncPlay, int transferInterval)
         {
             // The Info folder must already exist under the base directory, just as for error

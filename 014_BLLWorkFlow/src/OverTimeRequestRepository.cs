@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
 using System.Linq;
+using AutoMapper;
 using BLL.Base;
 using DAL.WorkFlow;
 using Models.Base;
@@ -8,11 +10,59 @@ using Models.WorkFlow;
 
 namespace BLL.WorkFlow
 {
-    public class OverTimeRequestRepository : BaseRepository
+    /// <summary>
+    /// The overtime requests.
+    /// </summary>
+    public class OverTimeRequestRepository : BaseRepository, IDisposable
     {
+        private readonly WorkFlowEntities _dbContext;
+
         public OverTimeRequestRepository(string connectionString, Languages language)
             : base(connectionString, language)
         {
+            _dbContext = new WorkFlowEntities(connectionString);
+        }
+
+        /// <summary>
+        /// True when an overtime request still pending department approval runs on the track.
+        /// </summary>
+        public bool CheckHaveOverTimeRequestByTrackId(int trackId)
+        {
+            return _dbContext.WF_OverTimeRequest.Any(p => p.TrackCode == trackId && p.DepartmentApproval == (int)RequestStatus.Pending);
+        }
+
+        /// <summary>
+        /// The overtime request with this id; Single throws when there is none.
+        /// </summary>
+        public OverTimeRequestModel GetById(long id)
+        {
+            return Mapper.Map<WF_OverTimeRequest, OverTimeRequestModel>(_dbContext.WF_OverTimeRequest.Single(p => p.OverTimeRequestId == id));
+        }
+
+        /// <summary>
+        /// The employee's overtime requests on that day become day-off overtime (overtime type 2),
+        /// as the day became the employee's day off.
+        /// </summary>
+        public void ChangeOvertimeTypeToDayOff(DateTime? requestDate, int employeeId)
+        {
+            var day = requestDate.GetValueOrDefault().Date;
+            var requests = _dbContext.WF_OverTimeRequest.Where(p => p.EmployeeId == employeeId && DbFunctions.TruncateTime(p.RequestDate) == day).ToList();
+            foreach (var request in requests)
+            {
+                request.OvertimeTypeCode = DayOffOvertimeTypeCode;
+                _dbContext.Entry(request).State = EntityState.Modified;
+            }
+            OperationResult = _dbContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// The overtime type of work on a day off.
+        /// </summary>
+        private const int DayOffOvertimeTypeCode = 2;
+
+        public void Dispose()
+        {
+            _dbContext.Dispose();
         }
     }
 }

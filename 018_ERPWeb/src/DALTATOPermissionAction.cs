@@ -6,7 +6,7 @@ using ERPWeb.Helper;
 
 namespace ERPWeb
 {
-    public class DALTATOPermissionAction : ActionFilterAttribute
+    public class DALTATOPermissionActionAttribute : ActionFilterAttribute
     {
         public int[] SecurityPrivilegeIDs { get; set; }
 

@@ -1,4 +1,5 @@
 using System.Configuration;
+using AutoMapper;
 using System.Web.Http;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -6,7 +7,7 @@ using System.Web.Routing;
 namespace ERPWeb
 {
     /// <summary>
-    /// The web site's start: the areas, the global filters, the routes and the connection to the client registry.
+    /// The web site's start: the areas, the global filters, the routes, the object mappings and the connection to the client registry.
     /// </summary>
     public class MvcApplication : System.Web.HttpApplication
     {
@@ -14,8 +15,19 @@ namespace ERPWeb
         {
             AreaRegistration.RegisterAllAreas();
             GlobalFilters.Filters.Add(new App_Start.RouteValueCaseFilter());
+            GlobalFilters.Filters.Add(new OnlineUsersFilter());
+            ModelBinders.Binders.Add(typeof(string), new TrimStringModelBinder());
             RouteConfig.RegisterRoutes(RouteTable.Routes);
             GlobalConfiguration.Configuration.EnsureInitialized();
+            Mapper.Initialize(cfg =>
+            {
+                BLL.Common.CommonAutoMapperConfig.Configure(cfg);
+                BLL.WorkFlow.WorkFlowAutoMapperConfig.Configure(cfg);
+                DAL.Archive.ArchiveAutoMapperConfig.Configure(cfg);
+                BLL.Appraisal.AppraisalAutoMapperConfig.Configure(cfg);
+                BLL.ConsolidatedDashboard.ConsolidatedDashboardAutoMapperConfig.Configure(cfg);
+                BLL.NotificationService.NotificationAutoMapperConfig.Configure(cfg);
+            });
 
             // Read by DALTATOBaseController.AppConnectionString: the client registry (DALTATO.ERP_Client).
             Application["AppConnection"] = ConfigurationManager.ConnectionStrings["AppConnection"]?.ConnectionString;

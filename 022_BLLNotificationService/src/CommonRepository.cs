@@ -64,7 +64,7 @@ namespace BLL.NotificationService
                     IsSendToOldManager = type.IsSendToOldManager,
                     HaveUserAccount = type.HaveUserAccount,
                     SenderHostName = type.SenderHostName,
-                    SenderPort = type.SenderPort,
+                    SenderPort = type.SenderPort.GetValueOrDefault(),
                     SenderName = type.SenderName,
                     SenderFrom = type.SenderFrom,
                     SenderUserName = type.SenderUserName,

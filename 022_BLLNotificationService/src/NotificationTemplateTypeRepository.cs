@@ -12,7 +12,7 @@ namespace BLL.NotificationService
     /// <summary>
     /// Template types can only be read and edited here. Add and Delete throw NotSupportedException.
     /// </summary>
-    public class NotificationTemplateTypeRepository :BaseRepository, IRepository<NotificationTemplateTypeModel, int>
+    public class NotificationTemplateTypeRepository :BaseRepository, IRepository<NotificationTemplateTypeModel, int>, IDisposable
     {
         private bool disposed;
 

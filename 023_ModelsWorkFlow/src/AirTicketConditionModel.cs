@@ -7,6 +7,6 @@ namespace Models.WorkFlow
     {
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
-        public int AirTicketConditionCode { get; set; } //#guess
+        public int AirTicketConditionCode { get; set; }
     }
 }

@@ -20,7 +20,7 @@ namespace Models.WorkFlow
         public DateTime? CreationDate { get; set; }
         public string GoingAirlineName { get; set; }
         public byte MainType { get; set; }
-        public int AirTicketConditionCode { get; set; } //#guess
-        public DateTime? TicketToDate { get; set; } //#guess
+        public int AirTicketConditionCode { get; set; }
+        public DateTime? TicketToDate { get; set; }
     }
 }

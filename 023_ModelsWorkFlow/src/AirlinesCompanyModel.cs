@@ -5,8 +5,8 @@ namespace Models.WorkFlow
 {
     public class AirlinesCompanyModel
     {
-        public int AirlinesCompanyCode { get; set; } //#guess
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public int AirlinesCompanyCode { get; set; }
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -5,8 +5,8 @@ namespace Models.WorkFlow
 {
     public class BranchViewModel
     {
-        public string _password { get; set; } //#guess
-        public string DatabaseName { get; set; } //#guess
-        public string ServerName { get; set; } //#guess?string
+        public string _password { get; set; }
+        public string DatabaseName { get; set; }
+        public string ServerName { get; set; }
     }
 }

@@ -18,10 +18,10 @@ namespace Models.WorkFlow
         public DateTime? CreationDate { get; set; }
         public DateTime? EventDateFrom { get; set; }
         public string UserPendingName { get; set; }
-        public int AttendeesCount { get; set; } //#guess
+        public int AttendeesCount { get; set; }
         public int CreatedBy { get; set; }
         public DateTime? EventDateTo { get; set; }
-        public List<CasualRequestSectionModel> CasualRequestSections { get; set; } //#guess?collection
+        public List<CasualRequestSectionModel> CasualRequestSections { get; set; }
         public string EventLocation { get; set; }
     }
 }

@@ -22,9 +22,9 @@ namespace Models.WorkFlow
         public string TrackName { get; set; }
         public DateTime? RecordAddDate { get; set; }
         public string Notes { get; set; }
-        public string AddByName { get; set; } //#guess
-        public string RecordAddBy { get; set; } //#guess
-        public string RequestDateHijri { get; set; } //#guess
-        public string UserPendingName { get; set; } //#guess
+        public string AddByName { get; set; }
+        public string RecordAddBy { get; set; }
+        public string RequestDateHijri { get; set; }
+        public string UserPendingName { get; set; }
     }
 }

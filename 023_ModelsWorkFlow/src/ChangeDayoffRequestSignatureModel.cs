@@ -18,7 +18,7 @@ namespace Models.WorkFlow
         public string SignatureTime { get; set; }
         public int? Turn { get; set; }
         public string SignatureCommentInverse { get; set; }
-        public string Email { get; set; } //#guess
-        public string UserName { get; set; } //#guess
+        public string Email { get; set; }
+        public string UserName { get; set; }
     }
 }

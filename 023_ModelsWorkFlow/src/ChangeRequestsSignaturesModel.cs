@@ -31,30 +31,30 @@ namespace Models.WorkFlow
         public DateTime? EffectDate { get; set; }
         public string PendingUserName { get; set; }
         public double? ActualMinutes { get; set; }
-        public int AttendeesCount { get; set; } //#guess
+        public int AttendeesCount { get; set; }
         public BonusRequestModel BonusesRequest { get; set; }
         public CompensationRequestForADayOfRestModel CompensationRequest { get; set; }
-        public string Direction { get; set; } //#guess
+        public string Direction { get; set; }
         public DateTime? EventDateTo { get; set; }
         public FinancialPaymentHrRequestForChangeSignaturesModel FinancialPaymentHrRequest { get; set; }
         public FinancialPaymentRequestModel FinancialPaymentRequest { get; set; }
         public GeneralsRequestModel GeneralsRequest { get; set; }
-        public decimal LoanAmount { get; set; } //#guess
+        public decimal LoanAmount { get; set; }
         public string MaintenanceType { get; set; }
         public MonthlyEffectsRequestModel MonthlyEffectsRequest { get; set; }
         public NewJobRequestModel NewJobRequest { get; set; }
-        public string NumberOfInstallments { get; set; } //#guess
+        public string NumberOfInstallments { get; set; }
         public string PermissionStatus { get; set; }
         public string PermissionType { get; set; }
-        public DateTime? PostingDate { get; set; } //#guess
-        public string PromotionReasonName { get; set; } //#guess
-        public string RequestDateTo { get; set; } //#guess
-        public DateTime? RequestTime { get; set; } //#guess
+        public DateTime? PostingDate { get; set; }
+        public string PromotionReasonName { get; set; }
+        public string RequestDateTo { get; set; }
+        public DateTime? RequestTime { get; set; }
         public ResidenceRequestModel ResidenceRequest { get; set; }
-        public string ResignationName { get; set; } //#guess
-        public DateTime? TicketToDate { get; set; } //#guess
-        public string TimeFrom { get; set; } //#guess
-        public string TimeTo { get; set; } //#guess
+        public string ResignationName { get; set; }
+        public DateTime? TicketToDate { get; set; }
+        public string TimeFrom { get; set; }
+        public string TimeTo { get; set; }
         public VehiclesRequestModel VehiclesRequest { get; set; }
         public string EventLocation { get; set; }
     }

@@ -10,13 +10,13 @@ namespace Models.WorkFlow
         public int? DayOfWeek { get; set; }
         public bool IsVisable { get; set; }
         public int VacationType { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public int CalculationNumber { get; set; } //#guess
-        public string Factor { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public int CalculationNumber { get; set; }
+        public string Factor { get; set; }
         public string FactorType { get; set; }
-        public int FactorTypeCode { get; set; } //#guess
-        public int ItemNumber { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public int FactorTypeCode { get; set; }
+        public int ItemNumber { get; set; }
+        public string Name { get; set; }
         public List<CompensationAllowanceLevelsModel> CompensationAllowanceLevels { get; set; }
     }
 }

@@ -21,7 +21,7 @@ namespace Models.WorkFlow
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
         public string SignatureCommentInverse { get; set; }
-        public string AmountRemaining { get; set; } //#guess
-        public string UserName { get; set; } //#guess
+        public string AmountRemaining { get; set; }
+        public string UserName { get; set; }
     }
 }

@@ -5,8 +5,8 @@ namespace Models.WorkFlow
 {
     public class DocumentsTypeModel
     {
-        public string Arabic_Name { get; set; } //#guess
-        public int DocumentTypeCode { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public int DocumentTypeCode { get; set; }
+        public string Name { get; set; }
     }
 }

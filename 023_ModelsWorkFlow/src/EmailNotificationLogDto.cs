@@ -6,12 +6,12 @@ namespace Models.WorkFlow
     public class EmailNotificationLogDto
     {
         public bool Status { get; set; }
-        public int AppModuleCode { get; set; } //#guess
-        public string CCUsers { get; set; } //#guess
-        public string CreatedBy { get; set; } //#guess
-        public string ErrorMessage { get; set; } //#guess
-        public int RequestTypeId { get; set; } //#guess
-        public string ToUsers { get; set; } //#guess
-        public int TransactionCode { get; set; } //#guess
+        public int AppModuleCode { get; set; }
+        public string CCUsers { get; set; }
+        public int CreatedBy { get; set; }
+        public string ErrorMessage { get; set; }
+        public int RequestTypeId { get; set; }
+        public string ToUsers { get; set; }
+        public long TransactionCode { get; set; }
     }
 }

@@ -16,6 +16,6 @@ namespace Models.WorkFlow
         public DateTime SendEmailDate { get; set; }
         public int SendToUserCode { get; set; }
         public int? PendingOnEmployeeCode { get; set; }
-        public int SendToLevel { get; set; } //#lit
+        public int SendToLevel { get; set; }
     }
 }

@@ -12,6 +12,6 @@ namespace Models.WorkFlow
         public DateTime FromDate { get; set; }
         public DateTime? RequestDate { get; set; }
         public DateTime? EffectDate { get; set; }
-        public DateTime? ToDate { get; set; } //#guess
+        public DateTime? ToDate { get; set; }
     }
 }

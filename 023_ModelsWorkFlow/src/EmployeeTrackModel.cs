@@ -19,6 +19,6 @@ namespace Models.WorkFlow
         public int Active { get; set; }
         public int? HRStatusCode { get; set; }
         public string SectionCode { get; set; }
-        public string SectionName { get; set; } //#guess
+        public string SectionName { get; set; }
     }
 }

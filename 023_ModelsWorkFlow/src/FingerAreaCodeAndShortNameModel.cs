@@ -6,6 +6,6 @@ namespace Models.WorkFlow
     public class FingerAreaCodeAndShortNameModel
     {
         public int FingerAreaCode { get; set; }
-        public string Name { get; set; } //#guess
+        public string Name { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace Models.WorkFlow
 {
     public class FingerAreaEmployeeModel
     {
-        public int EmployeeCode { get; set; } //#guess
-        public int FingerAreaCode { get; set; } //#guess
+        public int EmployeeCode { get; set; }
+        public int FingerAreaCode { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace Models.WorkFlow
     public class FingerAreaEmployeesPostModel
     {
         public int EmployeeCode { get; set; }
-        public List<int> FingerAreaCodes { get; set; } //#guess?collection
+        public List<int> FingerAreaCodes { get; set; }
     }
 }

@@ -8,10 +8,10 @@ namespace Models.WorkFlow
         public int? FingerAreaCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
-        public string CreatedBy { get; set; } //#guess
-        public DateTime? CreationDate { get; set; } //#guess
-        public List<FingerAreaPointModel> FingerAreaPoints { get; set; } //#guess?collection
-        public List<FingerAreaProjectDetailModel> FingerAreaProjectDetails { get; set; } //#guess
-        public List<int> ListRemovedEmployeesFromArea { get; set; } //#guess?collection
+        public string CreatedBy { get; set; }
+        public DateTime? CreationDate { get; set; }
+        public List<FingerAreaPointModel> FingerAreaPoints { get; set; }
+        public List<FingerAreaProjectDetailModel> FingerAreaProjectDetails { get; set; }
+        public List<int> ListRemovedEmployeesFromArea { get; set; }
     }
 }

@@ -10,8 +10,8 @@ namespace Models.WorkFlow
         public string CostCenterCode { get; set; }
         public string Name { get; set; }
         public string ProjectCode { get; set; }
-        public string CreatedBy { get; set; } //#guess
-        public DateTime? CreationDate { get; set; } //#guess
-        public List<FingerAreaProjectDetailModel> FingerAreaProjectDetails { get; set; } //#guess
+        public string CreatedBy { get; set; }
+        public DateTime? CreationDate { get; set; }
+        public List<FingerAreaProjectDetailModel> FingerAreaProjectDetails { get; set; }
     }
 }

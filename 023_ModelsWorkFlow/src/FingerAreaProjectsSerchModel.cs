@@ -12,6 +12,6 @@ namespace Models.WorkFlow
         public string SrchName { get; set; }
         public string SrchProjectCode { get; set; }
         public string SrchQuickSearch { get; set; }
-        public int Status { get; set; } //#lit
+        public int Status { get; set; }
     }
 }

@@ -7,9 +7,9 @@ namespace Models.WorkFlow
     {
         public int FingerAreaProjectCode { get; set; }
         public int FingerAreaUnitCode { get; set; }
-        public string CreatedBy { get; set; } //#guess
-        public DateTime? CreationDate { get; set; } //#guess
-        public int UnitCode { get; set; } //#guess
-        public int UnitNumber { get; set; } //#guess
+        public string CreatedBy { get; set; }
+        public DateTime? CreationDate { get; set; }
+        public int UnitCode { get; set; }
+        public int UnitNumber { get; set; }
     }
 }

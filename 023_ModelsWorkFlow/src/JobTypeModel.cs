@@ -5,8 +5,8 @@ namespace Models.WorkFlow
 {
     public class JobTypeModel
     {
-        public string Arabic_Name { get; set; } //#guess
-        public int JobTypeCode { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public int JobTypeCode { get; set; }
+        public string Name { get; set; }
     }
 }

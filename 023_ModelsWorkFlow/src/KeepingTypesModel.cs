@@ -6,7 +6,7 @@ namespace Models.WorkFlow
     public class KeepingTypesModel
     {
         public int KeepingTypeCode { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -21,8 +21,8 @@ namespace Models.WorkFlow
         public DateTime? RecordAddDate { get; set; }
         public DateTime? RequestDate { get; set; }
         public string RequestReason { get; set; }
-        public decimal LoanAmount { get; set; } //#guess
-        public string NumberOfInstallments { get; set; } //#guess
+        public decimal LoanAmount { get; set; }
+        public string NumberOfInstallments { get; set; }
         public int HRApproval { get; set; }
     }
 }

@@ -5,6 +5,6 @@ namespace Models.WorkFlow
 {
     public class LoanTypeDetialsModel
     {
-        public bool IsAttachmentRequired { get; set; } //#guess
+        public bool IsAttachmentRequired { get; set; }
     }
 }

@@ -9,8 +9,8 @@ namespace Models.WorkFlow
         public int LoanTypeCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
-        public bool IsSplitLoan { get; set; } //#guess
-        public int LoanBandCode { get; set; } //#guess
+        public bool IsSplitLoan { get; set; }
+        public int LoanBandCode { get; set; }
         public ICollection<Models.Common.LoanTypeSplitModel> LoanTypeSplitNavigation { get; set; }
     }
 }

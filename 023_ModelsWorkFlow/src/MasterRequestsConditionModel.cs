@@ -7,9 +7,9 @@ namespace Models.WorkFlow
     {
         public bool IsSelected { get; set; }
         public int MasterRequestCode { get; set; }
-        public int ConditionCategoryCode { get; set; } //#guess
-        public string ConditionName { get; set; } //#guess
-        public bool IsMandatory { get; set; } //#guess
-        public int PositionConditionCode { get; set; } //#guess
+        public int ConditionCategoryCode { get; set; }
+        public string ConditionName { get; set; }
+        public bool IsMandatory { get; set; }
+        public int PositionConditionCode { get; set; }
     }
 }

@@ -13,7 +13,7 @@ namespace Models.WorkFlow
         public bool HaveAnyApproval { get; set; }
         public byte MainType { get; set; }
         public int? MasterRequestCode { get; set; }
-        public MasterRequestsModel ParentRequestNavigation { get; set; } //#guess?object
+        public MasterRequestsModel ParentRequestNavigation { get; set; }
         public bool ProvideWorkflowAtAnyTime { get; set; }
         public DateTime? RequestDate { get; set; }
         public int? RequestTypeCode { get; set; }
@@ -28,16 +28,16 @@ namespace Models.WorkFlow
         public string FileName { get; set; }
         public string UserPendingName { get; set; }
         public string CreatedByUser { get; set; }
-        public int MasterRequestSignatureCode { get; set; } //#guess
+        public int MasterRequestSignatureCode { get; set; }
         public int? ModifiedBy { get; set; }
-        public string RequestDateHijri { get; set; } //#guess
+        public string RequestDateHijri { get; set; }
         public int SignatureApprove { get; set; }
-        public string SignatureComment { get; set; } //#guess
-        public string UserPendingCanceledName { get; set; } //#guess
-        public int UserTypeCode { get; set; } //#guess
-        public GeneralsRequestModel WF_GeneralsRequest { get; set; } //#guess?object!new
-        public Models.Personal.HireCandidateRequestModel WF_HireCandidateRequest { get; set; } //#guess?object!new
-        public NewJobRequestModel WF_NewJobRequest { get; set; } //#guess?object!new
+        public string SignatureComment { get; set; }
+        public string UserPendingCanceledName { get; set; }
+        public int UserTypeCode { get; set; }
+        public GeneralsRequestModel WF_GeneralsRequest { get; set; }
+        public Models.Personal.HireCandidateRequestModel WF_HireCandidateRequest { get; set; }
+        public NewJobRequestModel WF_NewJobRequest { get; set; }
         public List<MasterRequestsConditionModel> WF_MasterRequestsCondition { get; set; }
         public List<MasterRequestsFileModel> WF_MasterRequestsFiles { get; set; }
         public ReimbursementRequestModel WF_ReimbursementRequest { get; set; }

@@ -5,6 +5,6 @@ namespace Models.WorkFlow
 {
     public class MasterRequestsSignatureFileModel
     {
-
+        public string FileName { get; set; }
     }
 }

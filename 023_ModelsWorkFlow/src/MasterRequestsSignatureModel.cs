@@ -13,9 +13,10 @@ namespace Models.WorkFlow
         public int MasterRequestSignatureCode { get; set; }
         public string SignatureComment { get; set; }
         public DateTime? SignatureDate { get; set; }
-        public string SignatureDateHijri { get; set; } //#guess
+        public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
-        public int StepNumber { get; set; } //#lit
-        public int UserTypeCode { get; set; } //#guess
+        public int StepNumber { get; set; }
+        public int UserTypeCode { get; set; }
+        public List<MasterRequestsSignatureFileModel> WF_MasterRequestsSignatureFiles { get; set; }
     }
 }

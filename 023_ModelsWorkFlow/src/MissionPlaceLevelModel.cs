@@ -7,9 +7,9 @@ namespace Models.WorkFlow
     {
         public bool IsSelected { get; set; }
         public int MissionPlaceCode { get; set; }
-        public decimal Amount { get; set; } //#guess
-        public int LevelCode { get; set; } //#guess
-        public string LevelName { get; set; } //#guess
-        public int MissionPlaceLevelCode { get; set; } //#guess
+        public decimal Amount { get; set; }
+        public int LevelCode { get; set; }
+        public string LevelName { get; set; }
+        public int MissionPlaceLevelCode { get; set; }
     }
 }

@@ -6,8 +6,8 @@ namespace Models.WorkFlow
     public class MissionPlaceModel
     {
         public int MissionPlaceCode { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
-        public List<MissionPlaceLevelModel> MissionPlaceLevels { get; set; } //#guess?collection
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+        public List<MissionPlaceLevelModel> MissionPlaceLevels { get; set; }
     }
 }

@@ -22,11 +22,11 @@ namespace Models.WorkFlow
         public DateTime? CreationDate { get; set; }
         public DateTime? RequestDate { get; set; }
         public string PendingUserName { get; set; }
-        public int AdditionalStaffCount { get; set; } //#guess
-        public string CreatorName { get; set; } //#guess
-        public int ReplacementCount { get; set; } //#guess
-        public int RequiredNumber { get; set; } //#guess
-        public string TrackName { get; set; } //#guess
-        public List<StaffReplacementModel> StaffReplacements { get; set; } //#guess?collection
+        public int AdditionalStaffCount { get; set; }
+        public string CreatorName { get; set; }
+        public int ReplacementCount { get; set; }
+        public int RequiredNumber { get; set; }
+        public string TrackName { get; set; }
+        public List<StaffReplacementModel> StaffReplacements { get; set; }
     }
 }

@@ -17,6 +17,6 @@ namespace Models.WorkFlow
         public string SignatureTime { get; set; }
         public int? Turn { get; set; }
         public string SignatureCommentInverse { get; set; }
-        public string UserName { get; set; } //#guess
+        public string UserName { get; set; }
     }
 }

@@ -64,7 +64,7 @@ namespace Models.WorkFlow
         public virtual NewHireRequestModel NewHireRequestNavigation { get; set; }
         public virtual OnboardingChecklistTypeModel OnboardingChecklistTypeNavigation { get; set; }
         public virtual BasicData.SectionModel SectionNavigation { get; set; }
-        public virtual BasicData.EmployeeModel ManagerNavigation { get; set; }
+        public virtual Personal.EmployeeModel ManagerNavigation { get; set; }
         public virtual Common.SecurityUserModel SecurityUserNavigation { get; set; }
 
         public virtual ICollection<NewHireOnboardingChecklistFileModel> NewHireOnboardingChecklistFileNavigation { get; set; }

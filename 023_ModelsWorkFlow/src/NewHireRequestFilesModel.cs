@@ -8,9 +8,9 @@ namespace Models.WorkFlow
         public bool IsSelected { get; set; }
         public int NewHireRequestCode { get; set; }
         public bool IsMandatory { get; set; }
-        public int DocumentsTypeCode { get; set; } //#guess
-        public string DocumentsTypeName { get; set; } //#guess
-        public string FileName { get; set; } //#guess
-        public int NewHireRequestFileCode { get; set; } //#guess
+        public int DocumentsTypeCode { get; set; }
+        public string DocumentsTypeName { get; set; }
+        public string FileName { get; set; }
+        public int NewHireRequestFileCode { get; set; }
     }
 }

@@ -7,8 +7,8 @@ namespace Models.WorkFlow
     {
         public bool IsSelected { get; set; }
         public int MasterRequestCode { get; set; }
-        public int ConditionCategoryCode { get; set; } //#guess
-        public int ConditionCode { get; set; } //#guess
-        public string ConditionName { get; set; } //#guess
+        public int ConditionCategoryCode { get; set; }
+        public int ConditionCode { get; set; }
+        public string ConditionName { get; set; }
     }
 }

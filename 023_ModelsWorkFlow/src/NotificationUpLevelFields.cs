@@ -9,7 +9,7 @@ namespace Models.WorkFlow
         public string PendingFromHourCount { get; set; }
         public string RequestName { get; set; }
         public string RequestNameAr { get; set; }
-        public string PendingOnEmployee { get; set; } //#guess
-        public string PendingOnEmployeeAr { get; set; } //#guess
+        public string PendingOnEmployee { get; set; }
+        public string PendingOnEmployeeAr { get; set; }
     }
 }

@@ -5,9 +5,9 @@ namespace Models.WorkFlow
 {
     public class Org5Model
     {
-        public string Arabic_Name { get; set; } //#guess
-        public int FatherCode { get; set; } //#guess
-        public string Name { get; set; } //#guess
-        public int Org5Code { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public int FatherCode { get; set; }
+        public string Name { get; set; }
+        public int Org5Code { get; set; }
     }
 }

@@ -5,8 +5,8 @@ namespace Models.WorkFlow
 {
     public class Org6Model
     {
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
-        public int Org6Code { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+        public int Org6Code { get; set; }
     }
 }

@@ -29,11 +29,11 @@ namespace Models.WorkFlow
         public double? ActualMinutes { get; set; }
         public double? ActualMinutesEvening { get; set; }
         public double? ActualMinutesMorning { get; set; }
-        public int OvertimeEffectCode { get; set; } //#guess
-        public string RequestDateTo { get; set; } //#guess
-        public DateTime? SignatureDate { get; set; } //#guess
-        public string SignatureDateHijri { get; set; } //#guess
+        public int OvertimeEffectCode { get; set; }
+        public string RequestDateTo { get; set; }
+        public DateTime? SignatureDate { get; set; }
+        public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
-        public string CostCenter { get; set; } //#guess
+        public string CostCenter { get; set; }
     }
 }

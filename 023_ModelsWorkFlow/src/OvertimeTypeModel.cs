@@ -8,7 +8,7 @@ namespace Models.WorkFlow
         public double? BalanceFactor { get; set; }
         public double? Factor { get; set; }
         public int OvertimeTypeCode { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
     }
 }

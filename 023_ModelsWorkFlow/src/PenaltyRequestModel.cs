@@ -32,17 +32,17 @@ namespace Models.WorkFlow
         public DateTime? CreationDate { get; set; }
         public string Comment { get; set; }
         public string PendingUserName { get; set; }
-        public string CreatedBy { get; set; } //#guess
-        public string CreationDateHijri { get; set; } //#guess
-        public string CreatorName { get; set; } //#guess
-        public int DiscountByValueNextMonth { get; set; } //#guess
-        public string HRApprovalComment { get; set; } //#guess
-        public DateTime? HRApprovalDate { get; set; } //#guess
-        public string HRApprovalDateHijri { get; set; } //#guess
-        public string HRApprovalUserName { get; set; } //#guess
-        public string InvestigationRequired { get; set; } //#guess
-        public string PenaltyDateHijri { get; set; } //#guess
+        public string CreatedBy { get; set; }
+        public string CreationDateHijri { get; set; }
+        public string CreatorName { get; set; }
+        public int DiscountByValueNextMonth { get; set; }
+        public string HRApprovalComment { get; set; }
+        public DateTime? HRApprovalDate { get; set; }
+        public string HRApprovalDateHijri { get; set; }
+        public string HRApprovalUserName { get; set; }
+        public string InvestigationRequired { get; set; }
+        public string PenaltyDateHijri { get; set; }
         public int? PenaltyRepeat { get; set; }
-        public List<RequestsFileModel> RequestsFiles { get; set; } //#guess?collection
+        public List<RequestsFileModel> RequestsFiles { get; set; }
     }
 }

@@ -65,26 +65,26 @@ namespace Models.WorkFlow
         public DateTime? SigDate7 { get; set; }
         public DateTime? CreationDate { get; set; }
         public string Comment { get; set; }
-        public string CreationDateHijri { get; set; } //#guess
-        public string CreatorName { get; set; } //#guess
-        public int DiscountByValueNextMonth { get; set; } //#guess
-        public string HRApprovalComment { get; set; } //#guess
-        public DateTime? HRApprovalDate { get; set; } //#guess
-        public string HRApprovalDateHijri { get; set; } //#guess
-        public string HRApprovalUserName { get; set; } //#guess
-        public string locationAr { get; set; } //#guess
-        public int LocationCode { get; set; } //#guess
-        public string locationEn { get; set; } //#guess
-        public string PenaltyDateHijri { get; set; } //#guess
+        public string CreationDateHijri { get; set; }
+        public string CreatorName { get; set; }
+        public int DiscountByValueNextMonth { get; set; }
+        public string HRApprovalComment { get; set; }
+        public DateTime? HRApprovalDate { get; set; }
+        public string HRApprovalDateHijri { get; set; }
+        public string HRApprovalUserName { get; set; }
+        public string locationAr { get; set; }
+        public int LocationCode { get; set; }
+        public string locationEn { get; set; }
+        public string PenaltyDateHijri { get; set; }
         public int? PenaltyRepeat { get; set; }
-        public string PositionAR { get; set; } //#guess
-        public string UserNameSig1 { get; set; } //#guess
-        public string UserNameSig2 { get; set; } //#guess
-        public string UserNameSig3 { get; set; } //#guess
-        public string UserNameSig4 { get; set; } //#guess
-        public string UserNameSig5 { get; set; } //#guess
-        public string UserNameSig6 { get; set; } //#guess
-        public string UserNameSig7 { get; set; } //#guess
+        public string PositionAR { get; set; }
+        public string UserNameSig1 { get; set; }
+        public string UserNameSig2 { get; set; }
+        public string UserNameSig3 { get; set; }
+        public string UserNameSig4 { get; set; }
+        public string UserNameSig5 { get; set; }
+        public string UserNameSig6 { get; set; }
+        public string UserNameSig7 { get; set; }
         public string Position { get; set; }
     }
 }

@@ -21,8 +21,8 @@ namespace Models.WorkFlow
         public int? Turn { get; set; }
         public string SignatureCommentInverse { get; set; }
         public string UserName { get; set; }
-        public int DiscountByValueNextMonth { get; set; } //#guess
-        public int? PenaltyCode { get; set; } //#guess?nullable
+        public int DiscountByValueNextMonth { get; set; }
+        public int? PenaltyCode { get; set; }
         public int? PenaltyRepeat { get; set; }
     }
 }

@@ -5,8 +5,8 @@ namespace Models.WorkFlow
 {
     public class PermissionStatusModel
     {
-        public string Arabic_Name { get; set; } //#guess
-        public string ComeLateOrOutEarly { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public string ComeLateOrOutEarly { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -18,6 +18,6 @@ namespace Models.WorkFlow
         public DateTime? CreationDate { get; set; }
         public int? EmployeeCode { get; set; }
         public DateTime? EffectDate { get; set; }
-        public string PromotionName { get; set; } //#guess
+        public string PromotionName { get; set; }
     }
 }

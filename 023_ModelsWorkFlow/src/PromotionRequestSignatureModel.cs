@@ -19,6 +19,6 @@ namespace Models.WorkFlow
         public string EmployeeName { get; set; }
         public string SignatureCommentInverse { get; set; }
         public string UserName { get; set; }
-        public string CostCenter { get; set; } //#guess
+        public string CostCenter { get; set; }
     }
 }

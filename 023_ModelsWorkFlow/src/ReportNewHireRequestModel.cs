@@ -12,16 +12,16 @@ namespace Models.WorkFlow
         public int? NewHireRequestCode { get; set; }
         public int TrackCode { get; set; }
         public string Section { get; set; }
-        public string Actual { get; set; } //#guess
-        public string Budjet { get; set; } //#guess
-        public DateTime? ContractDate { get; set; } //#guess
-        public string EmployeeImage { get; set; } //#guess
-        public DateTime? HiringDate { get; set; } //#guess
-        public int LocationCode { get; set; } //#guess
-        public decimal MaximumSalary { get; set; } //#guess
-        public decimal MinimumSalary { get; set; } //#guess
-        public string PositionName { get; set; } //#guess
-        public decimal TotalSalary { get; set; } //#guess
+        public string Actual { get; set; }
+        public string Budjet { get; set; }
+        public DateTime? ContractDate { get; set; }
+        public string EmployeeImage { get; set; }
+        public DateTime? HiringDate { get; set; }
+        public int LocationCode { get; set; }
+        public decimal MaximumSalary { get; set; }
+        public decimal MinimumSalary { get; set; }
+        public string PositionName { get; set; }
+        public decimal TotalSalary { get; set; }
         public byte[] Sig1 { get; set; }
         public byte[] Sig2 { get; set; }
         public byte[] Sig3 { get; set; }
@@ -50,14 +50,14 @@ namespace Models.WorkFlow
         public string UserTypeNameSig5 { get; set; }
         public string UserTypeNameSig6 { get; set; }
         public string UserTypeNameSig7 { get; set; }
-        public string CompanyName { get; set; } //#guess
-        public string UserNameSig1 { get; set; } //#guess
-        public string UserNameSig2 { get; set; } //#guess
-        public string UserNameSig3 { get; set; } //#guess
-        public string UserNameSig4 { get; set; } //#guess
-        public string UserNameSig5 { get; set; } //#guess
-        public string UserNameSig6 { get; set; } //#guess
-        public string UserNameSig7 { get; set; } //#guess
+        public string CompanyName { get; set; }
+        public string UserNameSig1 { get; set; }
+        public string UserNameSig2 { get; set; }
+        public string UserNameSig3 { get; set; }
+        public string UserNameSig4 { get; set; }
+        public string UserNameSig5 { get; set; }
+        public string UserNameSig6 { get; set; }
+        public string UserNameSig7 { get; set; }
         public string Department { get; set; }
         public string Division { get; set; }
     }

@@ -4,7 +4,7 @@ using DALTATOArchitectureBase.Paging;
 
 namespace Models.WorkFlow
 {
-    public class RequestSearch
+    public class RequestSearch : Models.Base.QuickSearchModel
     {
         public bool DeptAccepted { get; set; }
         public bool DeptPending { get; set; }
@@ -12,14 +12,12 @@ namespace Models.WorkFlow
         public bool HRAccepted { get; set; }
         public bool HRPending { get; set; }
         public bool HRRefused { get; set; }
-        public bool IsQuickSearch { get; set; }
         public bool SignatureAccepted { get; set; }
         public bool SignaturePending { get; set; }
         public bool SignatureRefused { get; set; }
         public string SrchDepartment { get; set; }
         public string SrchDivision { get; set; }
         public int? SrchMainType { get; set; }
-        public string SrchQuickSearch { get; set; }
         public string SrchSection { get; set; }
         public int SrchUserId { get; set; }
         public DateTime? SrchFromDate { get; set; }
@@ -35,13 +33,14 @@ namespace Models.WorkFlow
         public DateTime? FromRequestDate { get; set; }
         public DateTime? SrchRequestToDate { get; set; }
         public DateTime? ToRequestDate { get; set; }
-        public bool IsFromAppraisal { get; set; } //#guess
-        public int? LocationCode { get; set; } //#guess?nullable
-        public PagingRequest PagingRequest { get; set; }
+        public bool IsFromAppraisal { get; set; }
+        public int? LocationCode { get; set; }
         public bool SignaturePendingHaveOldSignature { get; set; }
-        public int? SrchStoreCode { get; set; } //#guess
-        public int? SrcOvertimeEffectCode { get; set; } //#guess?nullable
-        public List<int> SrchStoreIdz { get; set; } //#guess?collection
+        public int? SrchStoreCode { get; set; }
+        public int? SrcOvertimeEffectCode { get; set; }
+        public List<int> SrchStoreIdz { get; set; }
+        public int? srchCostCenterCode { get; set; }
+        public bool RequestNotForEmployee { get; set; }
 
         /// <summary>
         /// Sorts the page by the given column when the grid asked for no sort of its own.

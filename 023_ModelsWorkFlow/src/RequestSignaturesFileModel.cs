@@ -8,5 +8,6 @@ namespace Models.WorkFlow
         public long SignatureId { get; set; }
         public int StepNumber { get; set; }
         public string SigUserName { get; set; }
+        public string FileName { get; set; }
     }
 }

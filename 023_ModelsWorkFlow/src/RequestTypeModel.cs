@@ -19,18 +19,18 @@ namespace Models.WorkFlow
         public int SenderPort { get; set; }
         public string SenderUserName { get; set; }
         public string RequestTypeNameEn { get; set; }
-        public string AsyncWhatsAppMessage { get; set; } //#guess
-        public bool IsMasterRequest { get; set; } //#guess
-        public bool IsMobile { get; set; } //#guess
-        public string NotifSignCountAction { get; set; } //#guess
-        public string NotifSignCountArea { get; set; } //#guess
-        public string NotifSignCountController { get; set; } //#guess
+        public string AsyncWhatsAppMessage { get; set; }
+        public bool IsMasterRequest { get; set; }
+        public bool IsMobile { get; set; }
+        public string NotifSignCountAction { get; set; }
+        public string NotifSignCountArea { get; set; }
+        public string NotifSignCountController { get; set; }
         public int RequsetPrint { get; set; }
         public bool SignatureApprovedCommentMandatory { get; set; }
         public bool SignatureRefusedComentMandatory { get; set; }
         public int? SubmitAfterRequestDate { get; set; }
         public int? SubmitBeforRequestDate { get; set; }
-        public string SendEmailNotification { get; set; } //#guess
+        public string SendEmailNotification { get; set; }
         public List<RequestTypeSubContractGroupModel> WF_RequestTypeSubContractGroups { get; set; }
     }
 }

@@ -20,10 +20,10 @@ namespace Models.WorkFlow
         public string EmployeeName { get; set; }
         public string HRApprovalName { get; set; }
         public string SignatureComment { get; set; }
-        public DateTime? CreationDate { get; set; }
+        public DateTime CreationDate { get; set; }
         public DateTime? ResignationDate { get; set; }
-        public int? DisclaimerTrackCode { get; set; } //#guess?nullable
-        public DateTime? PostingDate { get; set; } //#guess
-        public string ResignationName { get; set; } //#guess
+        public int? DisclaimerTrackCode { get; set; }
+        public DateTime? PostingDate { get; set; }
+        public string ResignationName { get; set; }
     }
 }

@@ -18,6 +18,6 @@ namespace Models.WorkFlow
         public string SignatureTime { get; set; }
         public byte? Turn { get; set; }
         public string SignatureCommentInverse { get; set; }
-        public string UserName { get; set; } //#guess
+        public string UserName { get; set; }
     }
 }

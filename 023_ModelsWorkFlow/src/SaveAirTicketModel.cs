@@ -8,14 +8,14 @@ namespace Models.WorkFlow
         public int EmployeeCode { get; set; }
         public int Period { get; set; }
         public int PYear { get; set; }
-        public decimal AdultCloseAmount { get; set; } //#guess
-        public int AdultCloseCount { get; set; } //#guess
-        public int AdultTakenCount { get; set; } //#guess
-        public decimal ChildCloseAmount { get; set; } //#guess
-        public int ChildCloseCount { get; set; } //#guess
-        public int ChildTakenCount { get; set; } //#guess
-        public decimal InfantCloseAmount { get; set; } //#guess
-        public int InfantCloseCount { get; set; } //#guess
-        public int InfantTakenCount { get; set; } //#guess
+        public decimal AdultCloseAmount { get; set; }
+        public int AdultCloseCount { get; set; }
+        public int AdultTakenCount { get; set; }
+        public decimal ChildCloseAmount { get; set; }
+        public int ChildCloseCount { get; set; }
+        public int ChildTakenCount { get; set; }
+        public decimal InfantCloseAmount { get; set; }
+        public int InfantCloseCount { get; set; }
+        public int InfantTakenCount { get; set; }
     }
 }

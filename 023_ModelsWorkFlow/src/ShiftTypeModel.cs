@@ -6,12 +6,12 @@ namespace Models.WorkFlow
     public class ShiftTypeModel
     {
         public int ShiftCode { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
-        public string ShiftColor { get; set; } //#guess
-        public string ShiftTimeFrom { get; set; } //#guess
-        public string ShiftTimeTo { get; set; } //#guess
-        public int ShiftTimeTypeCode { get; set; } //#guess
-        public decimal WorkingHours { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+        public string ShiftColor { get; set; }
+        public string ShiftTimeFrom { get; set; }
+        public string ShiftTimeTo { get; set; }
+        public int ShiftTimeTypeCode { get; set; }
+        public decimal WorkingHours { get; set; }
     }
 }

@@ -5,10 +5,10 @@ namespace Models.WorkFlow
 {
     public class StoreTransactionRequestsDetailsModel
     {
-        public int ItemCode { get; set; } //#guess
+        public int ItemCode { get; set; }
         public decimal Quantity { get; set; }
         public decimal? QuantitySupplied { get; set; }
-        public int StoreTransactionRequestDetailCode { get; set; } //#guess
-        public string ItemName { get; set; } //#guess
+        public int StoreTransactionRequestDetailCode { get; set; }
+        public string ItemName { get; set; }
     }
 }

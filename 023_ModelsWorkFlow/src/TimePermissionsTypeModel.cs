@@ -9,14 +9,14 @@ namespace Models.WorkFlow
         public int TimePermissionCode { get; set; }
         public bool HaveDifferentTrack { get; set; }
         public bool ShowInVacationsRequest { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public DateTime? HaveOverTime { get; set; } //#guess
-        public string HiringFromMonths { get; set; } //#guess
-        public string IncludeWorkingHour { get; set; } //#guess
-        public bool IsAttachmentRequired { get; set; } //#guess
-        public string Name { get; set; } //#guess
-        public string PermissionTypeName { get; set; } //#guess
-        public string ReasonRequired { get; set; } //#guess
-        public int VacationAffectionCode { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public DateTime? HaveOverTime { get; set; }
+        public string HiringFromMonths { get; set; }
+        public string IncludeWorkingHour { get; set; }
+        public bool IsAttachmentRequired { get; set; }
+        public string Name { get; set; }
+        public string PermissionTypeName { get; set; }
+        public string ReasonRequired { get; set; }
+        public int VacationAffectionCode { get; set; }
     }
 }

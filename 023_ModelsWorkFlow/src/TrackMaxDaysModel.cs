@@ -10,7 +10,7 @@ namespace Models.WorkFlow
         public int MinDaysCount { get; set; }
         public List<TrackMaxDaysDetailModel> WF_TrackMaxDaysDetail { get; set; }
         public int? TrackId { get; set; }
-        public int TrackMaxDaysId { get; set; }
-        public int? MaxDaysCount { get; set; } //#guess?nullable
+        public int? TrackMaxDaysId { get; set; }
+        public int? MaxDaysCount { get; set; }
     }
 }

@@ -23,8 +23,8 @@ namespace Models.WorkFlow
         public string TrackName { get; set; }
         public string TrackNameEn { get; set; }
         public string RequestTypeName { get; set; }
-        public int? GeneralRequestTypeCode { get; set; } //#guess
-        public bool IsMaxDays { get; set; } //#guess
-        public int? VacationCode { get; set; } //#guess
+        public int? GeneralRequestTypeCode { get; set; }
+        public bool IsMaxDays { get; set; }
+        public int? VacationCode { get; set; }
     }
 }

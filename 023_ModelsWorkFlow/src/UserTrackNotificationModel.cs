@@ -12,5 +12,6 @@ namespace Models.WorkFlow
         public string TrackName { get; set; }
         public string RequestTypeName { get; set; }
         public bool RecieveMobileNotifications { get; set; }
+        public int UserId { get; set; }
     }
 }

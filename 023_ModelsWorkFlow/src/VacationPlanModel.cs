@@ -5,8 +5,8 @@ namespace Models.WorkFlow
 {
     public class VacationPlanModel
     {
-        public int EmployeeCode { get; set; } //#guess
-        public int Month { get; set; } //#guess
-        public int Year { get; set; } //#guess
+        public int EmployeeCode { get; set; }
+        public int Month { get; set; }
+        public int Year { get; set; }
     }
 }

@@ -13,7 +13,7 @@ namespace Models.WorkFlow
         public DateTime? ToDate { get; set; }
         public long? VacationRequestId { get; set; }
         public string AddByName { get; set; }
-        public DateTime? AddDate { get; set; }
+        public DateTime AddDate { get; set; }
         public string DepartmentApprovalName { get; set; }
         public string EmployeeName { get; set; }
         public string HRApprovalName { get; set; }
@@ -21,18 +21,19 @@ namespace Models.WorkFlow
         public string TrackName { get; set; }
         public bool Canceled { get; set; }
         public int? EmployeeId { get; set; }
-        public string Comment { get; set; } //#guess
-        public int DaysCount { get; set; } //#guess
-        public string FromDateHijri { get; set; } //#guess
-        public string HRApprovalComment { get; set; } //#guess
-        public bool IsBridge { get; set; } //#guess
-        public int? ReplacementEmployeeCode { get; set; } //#guess?nullable
+        public string Comment { get; set; }
+        public int DaysCount { get; set; }
+        public string FromDateHijri { get; set; }
+        public string HRApprovalComment { get; set; }
+        public bool IsBridge { get; set; }
+        public int? ReplacementEmployeeCode { get; set; }
         public int SignatureApprove { get; set; }
-        public string ToDateHijri { get; set; } //#guess
-        public int UnitNumber { get; set; } //#guess
-        public string UserPendingName { get; set; } //#guess
+        public string ToDateHijri { get; set; }
+        public int UnitNumber { get; set; }
+        public string UserPendingName { get; set; }
         public long VacationRequestSignatureId { get; set; }
-        public string VacationTypeName { get; set; } //#guess
+        public string VacationTypeName { get; set; }
         public int HRApproval { get; set; }
+        public int? DisclaimerTrackCode { get; set; }
     }
 }

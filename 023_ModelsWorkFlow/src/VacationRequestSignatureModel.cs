@@ -12,9 +12,9 @@ namespace Models.WorkFlow
         public string ApprovalName { get; set; }
         public string UserName { get; set; }
         public DateTime? SignatureDate { get; set; }
-        public string Email { get; set; } //#guess
-        public string SignatureComment { get; set; } //#guess
-        public string SignatureDateHijri { get; set; } //#guess
+        public string Email { get; set; }
+        public string SignatureComment { get; set; }
+        public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
         public int Turn { get; set; }
     }

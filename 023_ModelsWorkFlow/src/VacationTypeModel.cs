@@ -12,30 +12,30 @@ namespace Models.WorkFlow
         public bool WF_IsMultiSelect { get; set; }
         public bool DisplayInMovementVacations { get; set; }
         public bool ShowVacationTime { get; set; }
-        public string Abbreviation { get; set; } //#guess
-        public string Arabic_Name { get; set; } //#guess
+        public string Abbreviation { get; set; }
+        public string Arabic_Name { get; set; }
         public bool? AttachedFileMandatory { get; set; }
-        public int CalcVacationYearlyFromTypeCode { get; set; } //#guess
-        public bool CanSplitVacation { get; set; } //#guess
-        public string CantAddRequestForEmpHaveFingerPrint { get; set; } //#guess
-        public int FixedNumberOfDays { get; set; } //#guess
-        public string ForShowOnlyInAttendanceSystem { get; set; } //#guess
-        public int GenderTypeCode { get; set; } //#guess
-        public string HaveDifferentTrack { get; set; } //#guess
-        public string HiringFromMonths { get; set; } //#guess
-        public string IncludeWorkingHour { get; set; } //#guess
-        public bool IsMissionPlace { get; set; } //#guess
-        public string MandatoryComment { get; set; } //#guess
-        public int MaxDaysPerMonth { get; set; } //#guess
-        public bool MustRequestBeforeDays { get; set; } //#guess
-        public string MYColor { get; set; } //#guess
-        public string Name { get; set; } //#guess
-        public int RepeatVacationTypeCode { get; set; } //#guess
-        public int RepeatVacationYearlyCount { get; set; } //#guess
-        public string ReplacementEmployeeRequired { get; set; } //#guess
-        public bool ShowAirTicketRequired { get; set; } //#guess
-        public bool ShowSalaryAdvanceRequired { get; set; } //#guess
-        public bool ShowVisaRequired { get; set; } //#guess
+        public int CalcVacationYearlyFromTypeCode { get; set; }
+        public bool CanSplitVacation { get; set; }
+        public string CantAddRequestForEmpHaveFingerPrint { get; set; }
+        public int FixedNumberOfDays { get; set; }
+        public string ForShowOnlyInAttendanceSystem { get; set; }
+        public int GenderTypeCode { get; set; }
+        public string HaveDifferentTrack { get; set; }
+        public string HiringFromMonths { get; set; }
+        public string IncludeWorkingHour { get; set; }
+        public bool IsMissionPlace { get; set; }
+        public string MandatoryComment { get; set; }
+        public int MaxDaysPerMonth { get; set; }
+        public bool MustRequestBeforeDays { get; set; }
+        public string MYColor { get; set; }
+        public string Name { get; set; }
+        public int RepeatVacationTypeCode { get; set; }
+        public int RepeatVacationYearlyCount { get; set; }
+        public string ReplacementEmployeeRequired { get; set; }
+        public bool ShowAirTicketRequired { get; set; }
+        public bool ShowSalaryAdvanceRequired { get; set; }
+        public bool ShowVisaRequired { get; set; }
         public int? SubmitAfterRequestDate { get; set; }
         public int? SubmitBeforRequestDate { get; set; }
     }

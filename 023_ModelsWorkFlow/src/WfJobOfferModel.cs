@@ -1,4 +1,5 @@
 using Models.Common.Resources;
+using Models.Recruitment.Resources;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 

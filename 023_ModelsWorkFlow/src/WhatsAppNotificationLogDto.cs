@@ -6,11 +6,11 @@ namespace Models.WorkFlow
     public class WhatsAppNotificationLogDto
     {
         public bool Status { get; set; }
-        public int AppModuleCode { get; set; } //#guess
-        public string CreatedBy { get; set; } //#guess
-        public string Mobile { get; set; } //#guess
-        public int RequestTypeId { get; set; } //#guess
-        public string ResponseMessage { get; set; } //#guess
-        public int TransactionCode { get; set; } //#guess
+        public int AppModuleCode { get; set; }
+        public string CreatedBy { get; set; }
+        public string Mobile { get; set; }
+        public int RequestTypeId { get; set; }
+        public string ResponseMessage { get; set; }
+        public int TransactionCode { get; set; }
     }
 }

@@ -46,6 +46,24 @@ namespace BLL.Base
         }
 
         /// <summary>
+        /// The current user's branch (its application and payroll databases and Arabic name) and the
+        /// user's name, taken on the request thread for a report built later on a background thread.
+        /// </summary>
+        public static DALTATOWeb.Helper.CrystalReportThreadModel GetCrystalReportThreadData()
+        {
+            var branch = DALTATOWeb.Helper.AppBranchProperties.SelectedBranch;
+            return new DALTATOWeb.Helper.CrystalReportThreadModel
+            {
+                BranchNameAr = branch?.NameAr,
+                UserName = DALTATOWeb.Helper.AppBranchProperties.CurrentUser?.Name,
+                BranchServerName = branch?.ServerName,
+                BranchDatabaseName = branch?.DatabaseName,
+                PayrollServerName = branch?.PayrollServerName,
+                PayrollDataBaseName = branch?.PayrollDataBaseName
+            };
+        }
+
+        /// <summary>
         /// The quick-search text as a date when it is one (day/month/year or year-month-day),
         /// else null.
         /// </summary>

@@ -48,6 +48,11 @@ namespace BLL.Base
         CopyAccessPermissions = 8039,
         ViewMedicalInsuranceCancelRequestSignature = 8040,
         EditMedicalInsuranceCancelRequestSignature = 8041,
-        AddMedicalInsuranceCancelRequestSignature = 8042
+        AddMedicalInsuranceCancelRequestSignature = 8042,
+        VoucherPayment = 8043,
+        VoucherPaymentSaveNew = 8044,
+        VoucherPaymentDelete = 8045,
+        VoucherReceiptSaveNew = 8046,
+        VoucherReceiptEditNew = 8047
     }
 }

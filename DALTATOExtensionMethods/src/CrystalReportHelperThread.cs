@@ -1,6 +1,5 @@
 using CrystalDecisions.CrystalReports.Engine;
 using DALTATOWeb.Helper;
-using Models.NotificationService;
 
 namespace DALTATO.ExtensionMethods
 {

@@ -47,6 +47,11 @@ namespace DALTATOWeb.Helper
 
         public static int CurrentUserCode => CurrentUser?.UserCode ?? 0;
 
+        /// <summary>
+        /// The job applicant signed in to the recruitment portal.
+        /// </summary>
+        public static ForeignerLoggedUser CurrentForeignerLoggedUser => SessionValue("ForeignerLoggedUser") as ForeignerLoggedUser;
+
         public static string Token => CurrentUser?.Token;
 
         public static bool IsSendMail => CurrentUser?.IsSendMail ?? false;
@@ -102,6 +107,11 @@ namespace DALTATOWeb.Helper
         public static string AuditingDataEnabled => (CurrentAppSettings?.AuditingDataEnabled ?? false).ToString();
 
         public static AlertNotification AlertNotification => SessionValue("AlertNotification") as AlertNotification;
+
+        /// <summary>
+        /// The work-flow counts of the signed-in user, loaded at sign-in and kept up to date by the layout.
+        /// </summary>
+        public static Models.WorkFlow.WorkFlowNotificationModel WorkFlowNotificationList => SessionValue("WorkFlowNotifications") as Models.WorkFlow.WorkFlowNotificationModel;
 
         public static SystemMenuModel Menu => SessionValue("menu") as SystemMenuModel;
 

@@ -5,12 +5,17 @@ namespace DAL.WorkFlow
 
     public partial class CloseAttendance
     {
+        public CloseAttendance()
+        {
+            this.CloseAttendanceDetail = new HashSet<CloseAttendanceDetail>();
+        }
+
         public virtual ICollection<CloseAttendanceDetail> CloseAttendanceDetail { get; set; }
         public int Period { get; set; }
         public int PYear { get; set; }
         public string SectionCode { get; set; }
-        public int CloseAttendanceCode { get; set; } //#guess
+        public int CloseAttendanceCode { get; set; }
         public int CreatedBy { get; set; }
-        public DateTime CreationDate { get; set; }
+        public System.DateTime CreationDate { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace DAL.WorkFlow
     public partial class CloseAttendanceDetail
     {
         public int CloseAttendanceCode { get; set; }
-        public int EmployeeCode { get; set; } //#guess
+        public int EmployeeCode { get; set; }
     }
 }

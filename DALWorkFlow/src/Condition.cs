@@ -5,9 +5,9 @@ namespace DAL.WorkFlow
 
     public partial class Condition
     {
-        public string Arabic_Name { get; set; } //#guess
-        public int ConditioncategoryCode { get; set; } //#guess
-        public int ConditionCode { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public int ConditioncategoryCode { get; set; }
+        public int ConditionCode { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace DAL.WorkFlow
     {
         public string CostCenter1 { get; set; }
         public string Arabic_Name { get; set; }
-        public int? ManagerCode { get; set; }
+        public Nullable<int> ManagerCode { get; set; }
         public string Name { get; set; }
     }
 }

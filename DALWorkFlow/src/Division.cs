@@ -6,7 +6,7 @@ namespace DAL.WorkFlow
     public partial class Division
     {
         public string DivisionCode { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -7,8 +7,8 @@ namespace DAL.WorkFlow
     {
         public bool MandatoryInNewHireRequest { get; set; }
         public bool ShowInNewHireRequest { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public int DocumentTypeCode { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public int DocumentTypeCode { get; set; }
+        public string Name { get; set; }
     }
 }

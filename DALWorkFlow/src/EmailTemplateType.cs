@@ -5,7 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class EmailTemplateType
     {
-        public int AppModuleCode { get; set; } //#lit
-        public int EmailTemplateTypeCode { get; set; } //#guess
+        public int AppModuleCode { get; set; }
+        public int EmailTemplateTypeCode { get; set; }
     }
 }

@@ -5,11 +5,16 @@ namespace DAL.WorkFlow
 
     public partial class Emp_Delegation
     {
-        public int? EmployeeId { get; set; }
+        public Emp_Delegation()
+        {
+            this.Emp_DelegationDetail = new HashSet<Emp_DelegationDetail>();
+        }
+
+        public Nullable<int> EmployeeId { get; set; }
         public int RowStatusCode { get; set; }
-        public DateTime? FromDate { get; set; }
-        public DateTime? ToDate { get; set; }
-        public int? DelegatorId { get; set; }
-        public virtual ICollection<Emp_DelegationDetail> Emp_DelegationDetail { get; set; } //#guess?collection
+        public Nullable<System.DateTime> FromDate { get; set; }
+        public Nullable<System.DateTime> ToDate { get; set; }
+        public Nullable<int> DelegatorId { get; set; }
+        public virtual ICollection<Emp_DelegationDetail> Emp_DelegationDetail { get; set; }
     }
 }

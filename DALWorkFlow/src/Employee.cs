@@ -10,18 +10,18 @@ namespace DAL.WorkFlow
         public string Arabic_Name { get; set; }
         public string DepartmentCode { get; set; }
         public string DivisionCode { get; set; }
-        public int? GeneralTypeCode { get; set; }
+        public Nullable<int> GeneralTypeCode { get; set; }
         public string Name { get; set; }
-        public virtual Section Section { get; set; } //#guess?object
-        public int? CityCode { get; set; }
-        public int Active { get; set; } //#lit
-        public string EMail { get; set; } //#guess
-        public DateTime? HiringDate { get; set; } //#guess?nullable
-        public int? HRStatusCode { get; set; } //#guess?nullable
-        public byte? LevelCode { get; set; }
-        public int LocationCode { get; set; } //#guess
-        public int? NationalityCode { get; set; }
+        public virtual Section Section { get; set; }
+        public Nullable<int> CityCode { get; set; }
+        public int Active { get; set; }
+        public string EMail { get; set; }
+        public Nullable<System.DateTime> HiringDate { get; set; }
+        public Nullable<int> HRStatusCode { get; set; }
+        public Nullable<byte> LevelCode { get; set; }
+        public int LocationCode { get; set; }
+        public Nullable<int> NationalityCode { get; set; }
         public string PositionCode { get; set; }
-        public int VacationCalcCode { get; set; } //#guess
+        public int VacationCalcCode { get; set; }
     }
 }

@@ -5,6 +5,13 @@ namespace DAL.WorkFlow
 
     public partial class FingerArea
     {
+        public FingerArea()
+        {
+            this.FingerAreaPoints = new HashSet<FingerAreaPoint>();
+            this.FingerAreaProjectDetails = new HashSet<FingerAreaProjectDetail>();
+            this.FingerAreaEmployees = new HashSet<FingerAreaEmployee>();
+        }
+
         public string Arabic_Name { get; set; }
         public int FingerAreaCode { get; set; }
         public virtual ICollection<FingerAreaPoint> FingerAreaPoints { get; set; }
@@ -14,10 +21,10 @@ namespace DAL.WorkFlow
         public string AreaCode { get; set; }
         public string AreaConditions { get; set; }
         public string Name { get; set; }
-        public string CreatedBy { get; set; } //#guess
-        public DateTime? CreationDate { get; set; } //#guess
-        public int SerialNo { get; set; } //#guess
-        public string ShortName { get; set; } //#guess?string
-        public virtual ICollection<FingerAreaEmployee> FingerAreaEmployees { get; set; } //#guess?nav
+        public string CreatedBy { get; set; }
+        public Nullable<System.DateTime> CreationDate { get; set; }
+        public int SerialNo { get; set; }
+        public string ShortName { get; set; }
+        public virtual ICollection<FingerAreaEmployee> FingerAreaEmployees { get; set; }
     }
 }

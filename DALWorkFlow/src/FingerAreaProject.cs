@@ -5,6 +5,12 @@ namespace DAL.WorkFlow
 
     public partial class FingerAreaProject
     {
+        public FingerAreaProject()
+        {
+            this.FingerAreaProjectDetails = new HashSet<FingerAreaProjectDetail>();
+            this.FingerAreaUnits = new HashSet<FingerAreaUnit>();
+        }
+
         public string ArabicName { get; set; }
         public int FingerAreaProjectsCode { get; set; }
         public string CostCenterCode { get; set; }
@@ -13,8 +19,8 @@ namespace DAL.WorkFlow
         public string Name { get; set; }
         public string ProjectCode { get; set; }
         public bool IsActive { get; set; }
-        public string CreatedBy { get; set; } //#guess
-        public DateTime? CreationDate { get; set; } //#guess
-        public virtual CostCenter CostCenter { get; set; } //#guess?nav
+        public string CreatedBy { get; set; }
+        public Nullable<System.DateTime> CreationDate { get; set; }
+        public virtual CostCenter CostCenter { get; set; }
     }
 }

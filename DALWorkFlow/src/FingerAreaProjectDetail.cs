@@ -6,6 +6,6 @@ namespace DAL.WorkFlow
     public partial class FingerAreaProjectDetail
     {
         public int FingerAreaCode { get; set; }
-        public int FingerAreaProjectsCode { get; set; } //#guess
+        public int FingerAreaProjectsCode { get; set; }
     }
 }

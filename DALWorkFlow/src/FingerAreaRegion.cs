@@ -5,11 +5,16 @@ namespace DAL.WorkFlow
 
     public partial class FingerAreaRegion
     {
+        public FingerAreaRegion()
+        {
+            this.FingerAreaRegionPoints = new HashSet<FingerAreaRegionPoint>();
+        }
+
         public string Arabic_Name { get; set; }
         public int FingerAreaRegionCode { get; set; }
         public virtual ICollection<FingerAreaRegionPoint> FingerAreaRegionPoints { get; set; }
         public string Name { get; set; }
-        public string CreatedBy { get; set; } //#guess
-        public DateTime? CreationDate { get; set; } //#guess
+        public string CreatedBy { get; set; }
+        public Nullable<System.DateTime> CreationDate { get; set; }
     }
 }

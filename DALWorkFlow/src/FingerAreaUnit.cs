@@ -7,10 +7,10 @@ namespace DAL.WorkFlow
     {
         public int FingerAreaProjectCode { get; set; }
         public int FingerAreaUnitCode { get; set; }
-        public string CreatedBy { get; set; } //#guess
-        public DateTime? CreationDate { get; set; } //#guess
-        public int UnitCode { get; set; } //#guess
-        public int UnitNumber { get; set; } //#guess
-        public virtual FingerAreaProject FingerAreaProject { get; set; } //#guess?nav
+        public string CreatedBy { get; set; }
+        public Nullable<System.DateTime> CreationDate { get; set; }
+        public int UnitCode { get; set; }
+        public int UnitNumber { get; set; }
+        public virtual FingerAreaProject FingerAreaProject { get; set; }
     }
 }

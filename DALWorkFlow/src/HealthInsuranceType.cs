@@ -5,8 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class HealthInsuranceType
     {
-        public string Arabic_Name { get; set; } //#guess
-        public int HealthInsuranceTypeCode { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public int HealthInsuranceTypeCode { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -5,9 +5,9 @@ namespace DAL.WorkFlow
 
     public partial class INV_Items
     {
-        public int? CategoryCode { get; set; }
+        public Nullable<int> CategoryCode { get; set; }
         public int ItemCode { get; set; }
-        public virtual INV_ItemUnits INV_ItemUnits { get; set; } //#guess?nav
-        public virtual INV_StoreItemsData INV_StoreItemsData { get; set; } //#guess?nav
+        public virtual INV_ItemUnits INV_ItemUnits { get; set; }
+        public virtual INV_StoreItemsData INV_StoreItemsData { get; set; }
     }
 }

@@ -5,9 +5,9 @@ namespace DAL.WorkFlow
 
     public partial class INV_StoreItemsData
     {
-        public int? StoreCode { get; set; }
-        public int ItemCode { get; set; } //#guess
-        public decimal? ActualBalance { get; set; }
-        public virtual INV_Items INV_Items { get; set; } //#guess?nav
+        public Nullable<int> StoreCode { get; set; }
+        public int ItemCode { get; set; }
+        public Nullable<decimal> ActualBalance { get; set; }
+        public virtual INV_Items INV_Items { get; set; }
     }
 }

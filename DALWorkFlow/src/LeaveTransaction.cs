@@ -5,8 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class LeaveTransaction
     {
-        public DateTime? FromDate { get; set; }
-        public DateTime? ToDate { get; set; }
-        public int EmployeeCode { get; set; } //#guess
+        public Nullable<System.DateTime> FromDate { get; set; }
+        public Nullable<System.DateTime> ToDate { get; set; }
+        public int EmployeeCode { get; set; }
     }
 }

@@ -5,8 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class Location
     {
-        public int LocationCode { get; set; } //#guess
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public int LocationCode { get; set; }
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -5,6 +5,6 @@ namespace DAL.WorkFlow
 
     public partial class NotificationUser
     {
-        public virtual Notification Notification { get; set; } //#guess?object
+        public virtual Notification Notification { get; set; }
     }
 }

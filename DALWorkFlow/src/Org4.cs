@@ -7,8 +7,8 @@ namespace DAL.WorkFlow
     {
         public bool Closed { get; set; }
         public string Org4Code { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public int FatherCode { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public int FatherCode { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -6,9 +6,9 @@ namespace DAL.WorkFlow
     public partial class Org5
     {
         public bool Closed { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public int FatherCode { get; set; } //#guess
-        public string Name { get; set; } //#guess
-        public int Org5Code { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public int FatherCode { get; set; }
+        public string Name { get; set; }
+        public int Org5Code { get; set; }
     }
 }

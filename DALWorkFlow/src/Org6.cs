@@ -6,8 +6,8 @@ namespace DAL.WorkFlow
     public partial class Org6
     {
         public bool Closed { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
-        public int Org6Code { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+        public int Org6Code { get; set; }
     }
 }

@@ -5,16 +5,16 @@ namespace DAL.WorkFlow
 
     public partial class PenaltiesList
     {
-        public double? Amount1 { get; set; }
-        public double? Amount2 { get; set; }
-        public double? Amount3 { get; set; }
-        public double? Amount4 { get; set; }
+        public Nullable<double> Amount1 { get; set; }
+        public Nullable<double> Amount2 { get; set; }
+        public Nullable<double> Amount3 { get; set; }
+        public Nullable<double> Amount4 { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
-        public int? PenaltyCategoryCode { get; set; }
-        public int? PenaltyCode { get; set; }
+        public Nullable<int> PenaltyCategoryCode { get; set; }
+        public Nullable<int> PenaltyCode { get; set; }
         public bool ShowInRequest { get; set; }
         public bool IsAttachmentMandatory { get; set; }
-        public double? AmountValue { get; set; }
+        public Nullable<double> AmountValue { get; set; }
     }
 }

@@ -8,9 +8,9 @@ namespace DAL.WorkFlow
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
         public string PositionCode { get; set; }
-        public string Actual { get; set; } //#guess
-        public string Budget { get; set; } //#guess
-        public decimal MaximumSalary { get; set; } //#guess
-        public decimal MinimumSalary { get; set; } //#guess
+        public string Actual { get; set; }
+        public string Budget { get; set; }
+        public decimal MaximumSalary { get; set; }
+        public decimal MinimumSalary { get; set; }
     }
 }

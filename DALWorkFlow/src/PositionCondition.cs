@@ -6,8 +6,8 @@ namespace DAL.WorkFlow
     public partial class PositionCondition
     {
         public string PositionCode { get; set; }
-        public int PositionConditionCode { get; set; } //#guess
+        public int PositionConditionCode { get; set; }
         public bool IsMandatory { get; set; }
-        public virtual Condition Condition { get; set; } //#guess?nav
+        public virtual Condition Condition { get; set; }
     }
 }

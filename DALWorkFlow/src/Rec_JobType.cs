@@ -5,8 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class Rec_JobType
     {
-        public string Arabic_Name { get; set; } //#guess
-        public int JobTypeCode { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public int JobTypeCode { get; set; }
+        public string Name { get; set; }
     }
 }

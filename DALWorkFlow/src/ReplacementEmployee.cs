@@ -5,7 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class ReplacementEmployee
     {
-        public int? EmployeeCode { get; set; }
+        public Nullable<int> EmployeeCode { get; set; }
         public int ReplacementEmployeeCode { get; set; }
         public string ReplacementSectionCode { get; set; }
     }

@@ -7,13 +7,13 @@ namespace DAL.WorkFlow
     {
         public bool IsGeneral { get; set; }
         public int SecurityUserCode { get; set; }
-        public int? EmployeeCode { get; set; }
+        public Nullable<int> EmployeeCode { get; set; }
         public string UserName { get; set; }
-        public virtual Employee Employee { get; set; } //#guess?object
+        public virtual Employee Employee { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
-        public int? ClientUserCode { get; set; } //#guess?nullable
-        public int SecurityGroupCode { get; set; } //#guess
+        public Nullable<int> ClientUserCode { get; set; }
+        public int SecurityGroupCode { get; set; }
         public bool RecieveEmailNotifications { get; set; }
         public string Email { get; set; }
     }

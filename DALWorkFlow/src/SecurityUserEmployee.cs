@@ -6,6 +6,6 @@ namespace DAL.WorkFlow
     public partial class SecurityUserEmployee
     {
         public int SecurityUserCode { get; set; }
-        public int EmployeeCode { get; set; } //#guess
+        public int EmployeeCode { get; set; }
     }
 }

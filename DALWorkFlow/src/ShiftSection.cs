@@ -6,6 +6,6 @@ namespace DAL.WorkFlow
     public partial class ShiftSection
     {
         public string SectionCode { get; set; }
-        public int ShiftCode { get; set; } //#guess
+        public int ShiftCode { get; set; }
     }
 }

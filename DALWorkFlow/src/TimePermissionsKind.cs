@@ -5,8 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class TimePermissionsKind
     {
-        public string Arabic_Name { get; set; } //#guess
-        public string ComeLateOrOutEarly { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public string ComeLateOrOutEarly { get; set; }
+        public string Name { get; set; }
     }
 }

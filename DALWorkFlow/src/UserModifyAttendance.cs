@@ -6,7 +6,7 @@ namespace DAL.WorkFlow
     public partial class UserModifyAttendance
     {
         public int CreatedBy { get; set; }
-        public DateTime CreationDate { get; set; }
+        public System.DateTime CreationDate { get; set; }
         public int SecurityUserCode { get; set; }
         public int UserModifyAttendanceCode { get; set; }
     }

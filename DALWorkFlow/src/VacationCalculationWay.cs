@@ -5,8 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class VacationCalculationWay
     {
-        public int? Months1 { get; set; }
-        public int? Months2 { get; set; }
-        public int VacationCalcCode { get; set; } //#guess
+        public Nullable<int> Months1 { get; set; }
+        public Nullable<int> Months2 { get; set; }
+        public int VacationCalcCode { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_AirTicketOfferFile
     {
-        public int AirTicketOfferCode { get; set; } //#guess
-        public string FilePath { get; set; } //#guess
+        public int AirTicketOfferCode { get; set; }
+        public string FilePath { get; set; }
     }
 }

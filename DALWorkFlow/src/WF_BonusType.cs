@@ -5,6 +5,11 @@ namespace DAL.WorkFlow
 
     public partial class WF_BonusType
     {
+        public WF_BonusType()
+        {
+            this.WF_BonusTypePenalty = new HashSet<WF_BonusTypePenalty>();
+        }
+
         public string Arabic_Name { get; set; }
         public int BonusTypeCode { get; set; }
         public string Name { get; set; }

@@ -6,10 +6,10 @@ namespace DAL.WorkFlow
     public partial class WF_BonusTypePenalty
     {
         public int BonusTypeCode { get; set; }
-        public int? BonusAfterMonthsCount { get; set; }
+        public Nullable<int> BonusAfterMonthsCount { get; set; }
         public int BonusTypePenaltyCode { get; set; }
         public int PenaltyCategoryCode { get; set; }
         public bool PreventFromBonus { get; set; }
-        public virtual PenaltyCategory PenaltyCategory { get; set; } //#guess?nav
+        public virtual PenaltyCategory PenaltyCategory { get; set; }
     }
 }

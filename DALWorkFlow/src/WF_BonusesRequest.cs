@@ -6,9 +6,9 @@ namespace DAL.WorkFlow
     public partial class WF_BonusesRequest
     {
         public int BonusTypeCode { get; set; }
-        public virtual WF_BonusType WF_BonusType { get; set; } //#guess?object
-        public decimal BonusAmount { get; set; } //#guess
-        public int BonusMonth { get; set; } //#guess
-        public int BonusYear { get; set; } //#guess
+        public virtual WF_BonusType WF_BonusType { get; set; }
+        public decimal BonusAmount { get; set; }
+        public int BonusMonth { get; set; }
+        public int BonusYear { get; set; }
     }
 }

@@ -5,23 +5,29 @@ namespace DAL.WorkFlow
 
     public partial class WF_CasualRequest
     {
+        public WF_CasualRequest()
+        {
+            this.WF_CasualRequestSignature = new HashSet<WF_CasualRequestSignature>();
+            this.WF_CasualRequestSection = new HashSet<WF_CasualRequestSection>();
+        }
+
         public int CasualRequestCode { get; set; }
-        public bool? Closed { get; set; }
+        public Nullable<bool> Closed { get; set; }
         public int DepartmentApproval { get; set; }
-        public virtual WF_RequestStatus DepartmentApprovalStatus { get; set; } //#guess?object
+        public virtual WF_RequestStatus DepartmentApprovalStatus { get; set; }
         public string EventLocation { get; set; }
-        public virtual WF_RequestStatus HRApprovalStatus { get; set; } //#guess?object
+        public virtual WF_RequestStatus HRApprovalStatus { get; set; }
         public int TrackCode { get; set; }
-        public virtual ICollection<WF_CasualRequestSignature> WF_CasualRequestSignature { get; set; } //#guess?collection
+        public virtual ICollection<WF_CasualRequestSignature> WF_CasualRequestSignature { get; set; }
         public int CancelRequestNumber { get; set; }
         public string Comment { get; set; }
         public byte MainType { get; set; }
         public virtual ICollection<WF_CasualRequestSection> WF_CasualRequestSection { get; set; }
-        public virtual WF_Track WF_Track { get; set; } //#guess?object
-        public DateTime CreationDate { get; set; }
-        public DateTime? EventDateFrom { get; set; }
-        public int AttendeesCount { get; set; } //#guess
+        public virtual WF_Track WF_Track { get; set; }
+        public System.DateTime CreationDate { get; set; }
+        public Nullable<System.DateTime> EventDateFrom { get; set; }
+        public int AttendeesCount { get; set; }
         public int CreatedBy { get; set; }
-        public DateTime? EventDateTo { get; set; }
+        public Nullable<System.DateTime> EventDateTo { get; set; }
     }
 }

@@ -7,17 +7,19 @@ namespace DAL.WorkFlow
     {
         public int Approved { get; set; }
         public int CasualRequestCode { get; set; }
-        public DateTime ChangeDate { get; set; }
+        public System.DateTime ChangeDate { get; set; }
         public int ChangedBy { get; set; }
         public int StepNumber { get; set; }
-        public int? Turn { get; set; }
+        public Nullable<int> Turn { get; set; }
         public int UserCode { get; set; }
-        public virtual WF_CasualRequest WF_CasualRequest { get; set; } //#guess?object
+        public virtual WF_CasualRequest WF_CasualRequest { get; set; }
         public int CasualRequestSignatureCode { get; set; }
-        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
+        public virtual SecurityUser SecurityUser { get; set; }
         public int OldUserCode { get; set; }
         public string SignatureComment { get; set; }
-        public DateTime? SignatureDate { get; set; }
-        public string SignatureCommentInverse { get; set; } //#guess
+        public Nullable<System.DateTime> SignatureDate { get; set; }
+        public string SignatureCommentInverse { get; set; }
+        public string SignatureDateHijri { get; set; }
+        public string SignatureTime { get; set; }
     }
 }

@@ -9,16 +9,16 @@ namespace DAL.WorkFlow
         public long ChangeDayoffRequestId { get; set; }
         public long ChangeDayoffRequestSignatureId { get; set; }
         public int StepNumber { get; set; }
-        public int? Turn { get; set; }
+        public Nullable<int> Turn { get; set; }
         public int UserId { get; set; }
-        public virtual WF_ChangeDayoffRequest WF_ChangeDayoffRequest { get; set; } //#guess?object
-        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
+        public virtual WF_ChangeDayoffRequest WF_ChangeDayoffRequest { get; set; }
+        public virtual SecurityUser SecurityUser { get; set; }
         public string SignatureComment { get; set; }
-        public DateTime? SignatureDate { get; set; }
+        public Nullable<System.DateTime> SignatureDate { get; set; }
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
-        public virtual WF_RequestStatus WF_RequestStatus { get; set; } //#guess?object
-        public DateTime ChangeDate { get; set; }
+        public virtual WF_RequestStatus WF_RequestStatus { get; set; }
+        public System.DateTime ChangeDate { get; set; }
         public int ChangedBy { get; set; }
         public int OldUserCode { get; set; }
         public string SignatureCommentInverse { get; set; }

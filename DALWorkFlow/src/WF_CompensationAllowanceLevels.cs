@@ -5,6 +5,6 @@ namespace DAL.WorkFlow
 
     public partial class WF_CompensationAllowanceLevels
     {
-        public int LevelCode { get; set; } //#guess
+        public int LevelCode { get; set; }
     }
 }

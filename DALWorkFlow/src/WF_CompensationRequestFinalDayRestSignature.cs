@@ -8,15 +8,15 @@ namespace DAL.WorkFlow
         public int Approved { get; set; }
         public long CompensationRequestForADayOfRestId { get; set; }
         public int StepNumber { get; set; }
-        public int? Turn { get; set; }
+        public Nullable<int> Turn { get; set; }
         public int UserId { get; set; }
-        public virtual WF_CompensationRequestForADayOfRest WF_CompensationRequestForADayOfRest { get; set; } //#guess?object
+        public virtual WF_CompensationRequestForADayOfRest WF_CompensationRequestForADayOfRest { get; set; }
         public int CompensationRequestFinalDayRestSignatureId { get; set; }
-        public DateTime ChangeDate { get; set; }
+        public System.DateTime ChangeDate { get; set; }
         public int ChangedBy { get; set; }
         public int OldUserCode { get; set; }
-        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
+        public virtual SecurityUser SecurityUser { get; set; }
         public string SignatureComment { get; set; }
-        public virtual DateTime? SignatureDate { get; set; }
+        public Nullable<System.DateTime> SignatureDate { get; set; }
     }
 }

@@ -8,16 +8,18 @@ namespace DAL.WorkFlow
         public long CompensationRequestForADayOfRestId { get; set; }
         public int DepartmentApproval { get; set; }
         public int FinalApproval { get; set; }
-        public virtual Employee Employees { get; set; } //#guess?object
-        public int? EmployeeCode { get; set; }
+        public virtual Employee Employees { get; set; }
+        public Nullable<int> EmployeeCode { get; set; }
         public byte MainType { get; set; }
-        public DateTime RecordAddDate { get; set; }
-        public DateTime? RequestDate { get; set; }
+        public System.DateTime RecordAddDate { get; set; }
+        public Nullable<System.DateTime> RequestDate { get; set; }
         public string RequestReason { get; set; }
-        public virtual WF_CompensationAllowanceTypes WF_CompensationAllowanceTypes { get; set; } //#guess?object
-        public virtual WF_Track WF_Track { get; set; } //#guess?object
-        public int AllowanceType { get; set; } //#lit
-        public string Factor { get; set; } //#guess
-        public int FactorTypeCode { get; set; } //#guess
+        public virtual WF_CompensationAllowanceTypes WF_CompensationAllowanceTypes { get; set; }
+        public virtual WF_Track WF_Track { get; set; }
+        public int AllowanceType { get; set; }
+        public string Factor { get; set; }
+        public int FactorTypeCode { get; set; }
+        public int FinalApprovalTrackCode { get; set; }
+        public int TrackCode { get; set; }
     }
 }

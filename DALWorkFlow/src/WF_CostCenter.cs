@@ -7,7 +7,7 @@ namespace DAL.WorkFlow
     {
         public int CostCenterCode { get; set; }
         public int FinancailPaymentRealated { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
     }
 }

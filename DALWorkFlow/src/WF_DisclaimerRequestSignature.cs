@@ -10,19 +10,19 @@ namespace DAL.WorkFlow
         public int RequestCode { get; set; }
         public int StepNumber { get; set; }
         public int UserCode { get; set; }
-        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
+        public virtual SecurityUser SecurityUser { get; set; }
         public string SignatureComment { get; set; }
-        public DateTime? SignatureDate { get; set; }
+        public Nullable<System.DateTime> SignatureDate { get; set; }
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
-        public int? Turn { get; set; }
-        public virtual WF_RequestStatus WF_RequestStatus { get; set; } //#guess?object
-        public DateTime ChangeDate { get; set; }
+        public Nullable<int> Turn { get; set; }
+        public virtual WF_RequestStatus WF_RequestStatus { get; set; }
+        public System.DateTime ChangeDate { get; set; }
         public int ChangedBy { get; set; }
         public int OldUserCode { get; set; }
         public int RequestTypeId { get; set; }
         public string SignatureCommentInverse { get; set; }
-        public virtual WF_RequestType WF_RequestType { get; set; } //#guess?object
-        public string AmountRemaining { get; set; } //#guess
+        public virtual WF_RequestType WF_RequestType { get; set; }
+        public string AmountRemaining { get; set; }
     }
 }

@@ -7,6 +7,6 @@ namespace DAL.WorkFlow
     {
         public int EmailNotificationCode { get; set; }
         public bool PendingForSent { get; set; }
-        public int SendToLevel { get; set; } //#lit
+        public int SendToLevel { get; set; }
     }
 }

@@ -5,13 +5,13 @@ namespace DAL.WorkFlow
 
     public partial class WF_EmployeeTrack
     {
-        public int? EmployeeId { get; set; }
-        public virtual Employee Employees { get; set; } //#guess?object
+        public Nullable<int> EmployeeId { get; set; }
+        public virtual Employee Employees { get; set; }
         public int EmployeeTrackId { get; set; }
         public int RequestTypeId { get; set; }
-        public int? UserId { get; set; }
-        public virtual WF_Track WF_Track { get; set; } //#guess?object
-        public int? TrackId { get; set; }
-        public virtual WF_RequestType WF_RequestType { get; set; } //#guess?object
+        public Nullable<int> UserId { get; set; }
+        public virtual WF_Track WF_Track { get; set; }
+        public Nullable<int> TrackId { get; set; }
+        public virtual WF_RequestType WF_RequestType { get; set; }
     }
 }

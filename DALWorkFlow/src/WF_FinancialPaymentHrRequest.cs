@@ -5,7 +5,12 @@ namespace DAL.WorkFlow
 
     public partial class WF_FinancialPaymentHrRequest
     {
-        public virtual ICollection<WF_FinancialPaymentHrRequestDetails> WF_FinancialPaymentHrRequestDetails { get; set; } //#guess?collection
-        public int HirarchyCode { get; set; } //#guess
+        public WF_FinancialPaymentHrRequest()
+        {
+            this.WF_FinancialPaymentHrRequestDetails = new HashSet<WF_FinancialPaymentHrRequestDetails>();
+        }
+
+        public virtual ICollection<WF_FinancialPaymentHrRequestDetails> WF_FinancialPaymentHrRequestDetails { get; set; }
+        public int HirarchyCode { get; set; }
     }
 }

@@ -5,6 +5,6 @@ namespace DAL.WorkFlow
 
     public partial class WF_FinancialPaymentHrRequestDetails
     {
-        public virtual WF_CostCenter WF_CostCenter { get; set; } //#guess?object
+        public virtual WF_CostCenter WF_CostCenter { get; set; }
     }
 }

@@ -8,14 +8,15 @@ namespace DAL.WorkFlow
         public long FingerPrintRequestId { get; set; }
         public int FingerPrintTypeCode { get; set; }
         public int DepartmentApproval { get; set; }
-        public virtual Employee Employee { get; set; } //#guess?object
-        public int? EmployeeId { get; set; }
+        public virtual Employee Employee { get; set; }
+        public Nullable<int> EmployeeId { get; set; }
         public byte MainType { get; set; }
         public string Notes { get; set; }
-        public DateTime RecordAddDate { get; set; }
-        public DateTime? RequestDate { get; set; }
-        public virtual WF_Track WF_Track { get; set; } //#guess?object
-        public string Direction { get; set; } //#guess
-        public DateTime? RequestTime { get; set; } //#guess
+        public System.DateTime RecordAddDate { get; set; }
+        public Nullable<System.DateTime> RequestDate { get; set; }
+        public virtual WF_Track WF_Track { get; set; }
+        public string Direction { get; set; }
+        public Nullable<System.DateTime> RequestTime { get; set; }
+        public int TrackCode { get; set; }
     }
 }

@@ -6,8 +6,8 @@ namespace DAL.WorkFlow
     public partial class WF_FingerPrintType
     {
         public int FingerPrintTypeCode { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
-        public int RequestMaxNumberInMonth { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+        public int RequestMaxNumberInMonth { get; set; }
     }
 }

@@ -10,6 +10,6 @@ namespace DAL.WorkFlow
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
         public int MaxGeneralRequestTypePerDay { get; set; }
-        public int MaxGeneralRequestTypePerMonth { get; set; } //#guess
+        public int MaxGeneralRequestTypePerMonth { get; set; }
     }
 }

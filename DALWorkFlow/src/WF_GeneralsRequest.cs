@@ -6,7 +6,7 @@ namespace DAL.WorkFlow
     public partial class WF_GeneralsRequest
     {
         public int MasterRequestCode { get; set; }
-        public virtual WF_GeneralRequestType WF_GeneralRequestType { get; set; } //#guess?object
-        public int GeneralRequestTypeCode { get; set; } //#guess
+        public virtual WF_GeneralRequestType WF_GeneralRequestType { get; set; }
+        public int GeneralRequestTypeCode { get; set; }
     }
 }

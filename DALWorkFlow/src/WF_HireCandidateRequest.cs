@@ -7,7 +7,7 @@ namespace DAL.WorkFlow
     {
         public int MasterRequestCode { get; set; }
         public string PositionCode { get; set; }
-        public int ApplyForJobCode { get; set; } //#guess
-        public int ForeignerUserCode { get; set; } //#guess
+        public int ApplyForJobCode { get; set; }
+        public int ForeignerUserCode { get; set; }
     }
 }

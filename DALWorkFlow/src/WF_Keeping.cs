@@ -7,10 +7,10 @@ namespace DAL.WorkFlow
     {
         public int KeepingTypeCode { get; set; }
         public int NewHireRequestCode { get; set; }
-        public DateTime FromDate { get; set; }
+        public System.DateTime FromDate { get; set; }
         public int KeepingCount { get; set; }
         public string KeepingDeception { get; set; }
         public string KeepingValue { get; set; }
-        public virtual WF_KeepingTypes WF_KeepingTypes { get; set; } //#guess?object
+        public virtual WF_KeepingTypes WF_KeepingTypes { get; set; }
     }
 }

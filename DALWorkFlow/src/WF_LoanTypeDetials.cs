@@ -6,6 +6,6 @@ namespace DAL.WorkFlow
     public partial class WF_LoanTypeDetials
     {
         public int LoanTypeCode { get; set; }
-        public bool IsAttachmentRequired { get; set; } //#guess
+        public bool IsAttachmentRequired { get; set; }
     }
 }

@@ -5,6 +5,6 @@ namespace DAL.WorkFlow
 
     public partial class WF_MaintenancesRequest
     {
-        public virtual WF_MaintenanceType WF_MaintenanceType { get; set; } //#guess?object
+        public virtual WF_MaintenanceType WF_MaintenanceType { get; set; }
     }
 }

@@ -6,8 +6,8 @@ namespace DAL.WorkFlow
     public partial class WF_MasterRequestsFiles
     {
         public int MasterRequestCode { get; set; }
-        public string FileName { get; set; } //#guess
-        public int FileType { get; set; } //#guess
-        public int MasterRequestFileCode { get; set; } //#guess
+        public string FileName { get; set; }
+        public int FileType { get; set; }
+        public int MasterRequestFileCode { get; set; }
     }
 }

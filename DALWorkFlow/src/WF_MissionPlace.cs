@@ -5,9 +5,14 @@ namespace DAL.WorkFlow
 
     public partial class WF_MissionPlace
     {
+        public WF_MissionPlace()
+        {
+            this.WF_MissionPlaceLevel = new HashSet<WF_MissionPlaceLevel>();
+        }
+
         public int MissionPlaceCode { get; set; }
-        public virtual ICollection<WF_MissionPlaceLevel> WF_MissionPlaceLevel { get; set; } //#guess?collection
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public virtual ICollection<WF_MissionPlaceLevel> WF_MissionPlaceLevel { get; set; }
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
     }
 }

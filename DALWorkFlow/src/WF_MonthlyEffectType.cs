@@ -8,8 +8,8 @@ namespace DAL.WorkFlow
         public bool HaveDifferentTrack { get; set; }
         public bool IsClosed { get; set; }
         public int MonthlyEffectTypeCode { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
-        public int RelatedRequestId { get; set; } //#lit
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+        public int RelatedRequestId { get; set; }
     }
 }

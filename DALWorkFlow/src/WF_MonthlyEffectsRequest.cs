@@ -6,12 +6,12 @@ namespace DAL.WorkFlow
     public partial class WF_MonthlyEffectsRequest
     {
         public int MonthlyEffectTypeCode { get; set; }
-        public virtual WF_FactorType WF_FactorType { get; set; } //#guess?object
-        public decimal Amount { get; set; } //#guess
-        public int BandCode { get; set; } //#guess
-        public int CalculatedByCode { get; set; } //#guess
-        public bool IsFixed { get; set; } //#guess
-        public string Period { get; set; } //#guess
-        public string PYEAR { get; set; } //#guess
+        public virtual WF_FactorType WF_FactorType { get; set; }
+        public decimal Amount { get; set; }
+        public int BandCode { get; set; }
+        public int CalculatedByCode { get; set; }
+        public bool IsFixed { get; set; }
+        public string Period { get; set; }
+        public string PYEAR { get; set; }
     }
 }

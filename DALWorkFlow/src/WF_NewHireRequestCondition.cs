@@ -6,7 +6,7 @@ namespace DAL.WorkFlow
     public partial class WF_NewHireRequestCondition
     {
         public int NewHireRequestCode { get; set; }
-        public virtual PositionCondition PositionCondition { get; set; } //#guess?object
+        public virtual PositionCondition PositionCondition { get; set; }
         public int PositionConditionCode { get; set; }
     }
 }

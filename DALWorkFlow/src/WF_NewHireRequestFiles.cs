@@ -5,9 +5,9 @@ namespace DAL.WorkFlow
 
     public partial class WF_NewHireRequestFiles
     {
-        public int? NewHireRequestCode { get; set; }
-        public int DocumentsTypeCode { get; set; } //#guess
+        public Nullable<int> NewHireRequestCode { get; set; }
+        public int DocumentsTypeCode { get; set; }
         public string FileName { get; set; }
-        public int NewHireRequestFileCode { get; set; } //#lit
+        public int NewHireRequestFileCode { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace DAL.WorkFlow
     public partial class WF_NewHireRequestSignature
     {
         public byte Approved { get; set; }
-        public DateTime ChangeDate { get; set; }
+        public System.DateTime ChangeDate { get; set; }
         public int ChangedBy { get; set; }
         public int NewHireRequestCode { get; set; }
         public int NewHireRequestSignatureCode { get; set; }
@@ -14,14 +14,14 @@ namespace DAL.WorkFlow
         public string SignatureCommentInverse { get; set; }
         public string SignatureTime { get; set; }
         public int StepNumber { get; set; }
-        public int? Turn { get; set; }
+        public Nullable<int> Turn { get; set; }
         public int UserCode { get; set; }
-        public virtual WF_NewHireRequest WF_NewHireRequest { get; set; } //#guess?object
-        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
-        public DateTime? SignatureDate { get; set; }
+        public virtual WF_NewHireRequest WF_NewHireRequest { get; set; }
+        public virtual SecurityUser SecurityUser { get; set; }
+        public Nullable<System.DateTime> SignatureDate { get; set; }
         public string SignatureDateHijri { get; set; }
-        public virtual WF_RequestStatus WF_RequestStatus { get; set; } //#guess?object
+        public virtual WF_RequestStatus WF_RequestStatus { get; set; }
         public int OldUserCode { get; set; }
-        public int UserTypeCode { get; set; } //#guess
+        public Nullable<int> UserTypeCode { get; set; }
     }
 }

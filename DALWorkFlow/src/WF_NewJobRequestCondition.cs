@@ -6,7 +6,7 @@ namespace DAL.WorkFlow
     public partial class WF_NewJobRequestCondition
     {
         public int MasterRequestCode { get; set; }
-        public virtual Condition Condition { get; set; } //#guess?object
-        public int ConditionCode { get; set; } //#guess
+        public virtual Condition Condition { get; set; }
+        public int ConditionCode { get; set; }
     }
 }

@@ -8,35 +8,36 @@ namespace DAL.WorkFlow
         public int FinalApproval { get; set; }
         public int FinalApprovalTrackCode { get; set; }
         public long OverTimeRequestId { get; set; }
-        public bool? Closed { get; set; }
+        public Nullable<bool> Closed { get; set; }
         public int DepartmentApproval { get; set; }
-        public virtual WF_RequestStatus DepartmentApprovalStatus { get; set; } //#guess?object
-        public virtual Employee Employee { get; set; } //#guess?object
-        public virtual WF_RequestStatus HRApprovalStatus { get; set; } //#guess?object
+        public virtual WF_RequestStatus DepartmentApprovalStatus { get; set; }
+        public virtual Employee Employee { get; set; }
+        public virtual WF_RequestStatus HRApprovalStatus { get; set; }
         public int EmployeeId { get; set; }
-        public DateTime? RequestDate { get; set; }
+        public Nullable<System.DateTime> RequestDate { get; set; }
         public byte MainType { get; set; }
-        public DateTime RecordAddDate { get; set; }
+        public System.DateTime RecordAddDate { get; set; }
         public string RequestReason { get; set; }
-        public virtual WF_Track WF_Track { get; set; } //#guess?object
-        public double? Cost { get; set; }
-        public int HoursCount { get; set; } //#guess
-        public double? HoursCountAfterFactor { get; set; }
+        public virtual WF_Track WF_Track { get; set; }
+        public Nullable<double> Cost { get; set; }
+        public int HoursCount { get; set; }
+        public Nullable<double> HoursCountAfterFactor { get; set; }
         public int MinutesCount { get; set; }
-        public double? MinutesCountAfterFactor { get; set; }
-        public int? OvertimeEffectCode { get; set; }
-        public int? OvertimeTypeCode { get; set; }
-        public string RequestDateTo { get; set; } //#guess
-        public TimeSpan? TimeFrom { get; set; }
-        public TimeSpan? TimeTo { get; set; }
-        public string UpdatedFromFinal { get; set; } //#guess
-        public string CostCenter { get; set; } //#guess
+        public Nullable<double> MinutesCountAfterFactor { get; set; }
+        public Nullable<int> OvertimeEffectCode { get; set; }
+        public Nullable<int> OvertimeTypeCode { get; set; }
+        public string RequestDateTo { get; set; }
+        public Nullable<System.TimeSpan> TimeFrom { get; set; }
+        public Nullable<System.TimeSpan> TimeTo { get; set; }
+        public string UpdatedFromFinal { get; set; }
+        public string CostCenter { get; set; }
         public string DependOn { get; set; }
-        public DateTime? FinalApprovalDate { get; set; }
+        public Nullable<System.DateTime> FinalApprovalDate { get; set; }
         public string FinalApprovalDateHijri { get; set; }
-        public double? FinalMinutes { get; set; }
-        public double? FinalMinutesAfterFactor { get; set; }
+        public Nullable<double> FinalMinutes { get; set; }
+        public Nullable<double> FinalMinutesAfterFactor { get; set; }
         public bool IsNextDay { get; set; }
-        public double? FinalCost { get; set; }
+        public Nullable<double> FinalCost { get; set; }
+        public int TrackCode { get; set; }
     }
 }

@@ -9,20 +9,20 @@ namespace DAL.WorkFlow
         public long OverTimeRequestFinalSignatureId { get; set; }
         public long OverTimeRequestId { get; set; }
         public int StepNumber { get; set; }
-        public int? Turn { get; set; }
+        public Nullable<int> Turn { get; set; }
         public int UserId { get; set; }
-        public virtual WF_OverTimeRequest WF_OverTimeRequest { get; set; } //#guess?object
-        public virtual WF_RequestStatus WF_RequestStatus { get; set; } //#guess?object
-        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
+        public virtual WF_OverTimeRequest WF_OverTimeRequest { get; set; }
+        public virtual WF_RequestStatus WF_RequestStatus { get; set; }
+        public virtual SecurityUser SecurityUser { get; set; }
         public string SignatureComment { get; set; }
-        public DateTime ChangeDate { get; set; }
+        public System.DateTime ChangeDate { get; set; }
         public int ChangedBy { get; set; }
         public int OldUserCode { get; set; }
-        public double? ActualMinutes { get; set; }
-        public double? ActualMinutesEvening { get; set; }
-        public double? ActualMinutesMorning { get; set; }
-        public DateTime? SignatureDate { get; set; } //#guess
-        public string SignatureDateHijri { get; set; } //#guess
+        public Nullable<double> ActualMinutes { get; set; }
+        public Nullable<double> ActualMinutesEvening { get; set; }
+        public Nullable<double> ActualMinutesMorning { get; set; }
+        public Nullable<System.DateTime> SignatureDate { get; set; }
+        public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
     }
 }

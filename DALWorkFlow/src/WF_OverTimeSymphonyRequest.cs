@@ -5,7 +5,10 @@ namespace DAL.WorkFlow
 
     public partial class WF_OverTimeSymphonyRequest
     {
-        public int DepartmentApproval { get; set; } //#lit
-        public int OverTimeRequestId { get; set; } //#guess
+        public int DepartmentApproval { get; set; }
+        public int OverTimeRequestId { get; set; }
+        public int EmployeeId { get; set; }
+        public Nullable<System.DateTime> RequestDate { get; set; }
+        public int OvertimeTypeCode { get; set; }
     }
 }

@@ -5,13 +5,13 @@ namespace DAL.WorkFlow
 
     public partial class WF_OverTimeSymphonyRequestSignature
     {
-        public DateTime ChangeDate { get; set; }
+        public System.DateTime ChangeDate { get; set; }
         public int ChangedBy { get; set; }
         public int UserId { get; set; }
         public int OldUserCode { get; set; }
         public int OverTimeRequestSignatureId { get; set; }
-        public int Approved { get; set; } //#lit
-        public int OverTimeRequestId { get; set; } //#guess
-        public int Turn { get; set; } //#lit
+        public int Approved { get; set; }
+        public int OverTimeRequestId { get; set; }
+        public int Turn { get; set; }
     }
 }

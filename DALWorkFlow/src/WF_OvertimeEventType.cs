@@ -6,7 +6,7 @@ namespace DAL.WorkFlow
     public partial class WF_OvertimeEventType
     {
         public int EventTypeCode { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
     }
 }

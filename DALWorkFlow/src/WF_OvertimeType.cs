@@ -5,12 +5,12 @@ namespace DAL.WorkFlow
 
     public partial class WF_OvertimeType
     {
-        public double? BalanceFactor { get; set; }
+        public Nullable<double> BalanceFactor { get; set; }
         public double Factor { get; set; }
-        public TimeSpan? FromTime { get; set; }
+        public Nullable<System.TimeSpan> FromTime { get; set; }
         public int OvertimeTypeCode { get; set; }
-        public TimeSpan? ToTime { get; set; }
-        public string Arabic_Name { get; set; } //#guess
-        public string Name { get; set; } //#guess
+        public Nullable<System.TimeSpan> ToTime { get; set; }
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
     }
 }

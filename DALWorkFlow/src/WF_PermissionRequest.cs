@@ -7,16 +7,17 @@ namespace DAL.WorkFlow
     {
         public long PermissionRequestId { get; set; }
         public int DepartmentApproval { get; set; }
-        public virtual Employee Employee { get; set; } //#guess?object
-        public int? EmployeeId { get; set; }
-        public DateTime AddDate { get; set; }
+        public virtual Employee Employee { get; set; }
+        public Nullable<int> EmployeeId { get; set; }
+        public System.DateTime AddDate { get; set; }
         public byte MainType { get; set; }
-        public DateTime? PermissionsDate { get; set; }
+        public Nullable<System.DateTime> PermissionsDate { get; set; }
         public string Reason { get; set; }
-        public virtual TimePermissionsKind TimePermissionsKind { get; set; } //#guess?object
-        public virtual TimePermissionsType TimePermissionsType { get; set; } //#guess?object
-        public virtual WF_Track WF_Track { get; set; } //#guess?object
-        public string TimeFrom { get; set; } //#guess
-        public string TimeTo { get; set; } //#guess
+        public virtual TimePermissionsKind TimePermissionsKind { get; set; }
+        public virtual TimePermissionsType TimePermissionsType { get; set; }
+        public virtual WF_Track WF_Track { get; set; }
+        public string TimeFrom { get; set; }
+        public string TimeTo { get; set; }
+        public int TrackCode { get; set; }
     }
 }

@@ -6,18 +6,20 @@ namespace DAL.WorkFlow
     public partial class WF_PermissionRequestSignature
     {
         public int Approved { get; set; }
-        public DateTime ChangeDate { get; set; }
+        public System.DateTime ChangeDate { get; set; }
         public int ChangedBy { get; set; }
         public long PermissionRequestId { get; set; }
         public int StepNumber { get; set; }
-        public int? Turn { get; set; }
+        public Nullable<int> Turn { get; set; }
         public int UserId { get; set; }
-        public virtual WF_PermissionRequest WF_PermissionRequest { get; set; } //#guess?object
+        public virtual WF_PermissionRequest WF_PermissionRequest { get; set; }
         public int PermissionRequestSignatureId { get; set; }
         public int OldUserCode { get; set; }
-        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
+        public virtual SecurityUser SecurityUser { get; set; }
         public string SignatureComment { get; set; }
-        public string SignatureCommentInverse { get; set; } //#guess
-        public virtual DateTime? SignatureDate { get; set; }
+        public string SignatureCommentInverse { get; set; }
+        public Nullable<System.DateTime> SignatureDate { get; set; }
+        public string SignatureDateHijri { get; set; }
+        public string SignatureTime { get; set; }
     }
 }

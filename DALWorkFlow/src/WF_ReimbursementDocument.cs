@@ -5,6 +5,6 @@ namespace DAL.WorkFlow
 
     public partial class WF_ReimbursementDocument
     {
-        public int? MasterRequestCode { get; set; }
+        public Nullable<int> MasterRequestCode { get; set; }
     }
 }

@@ -5,6 +5,11 @@ namespace DAL.WorkFlow
 
     public partial class WF_ReimbursementRequest
     {
+        public WF_ReimbursementRequest()
+        {
+            this.WF_ReimbursementDocument = new HashSet<WF_ReimbursementDocument>();
+        }
+
         public int MasterRequestCode { get; set; }
         public string BeneficiaryName { get; set; }
         public string MemberNumber { get; set; }

@@ -7,6 +7,6 @@ namespace DAL.WorkFlow
     {
         public int RequestId { get; set; }
         public long SignatureId { get; set; }
-        public int RequestTypeCode { get; set; } //#lit
+        public int RequestTypeCode { get; set; }
     }
 }

@@ -5,6 +5,13 @@ namespace DAL.WorkFlow
 
     public partial class WF_RequestType
     {
+        public WF_RequestType()
+        {
+            this.WF_RequestTypeSubContractGroups = new HashSet<WF_RequestTypeSubContractGroups>();
+            this.WF_EmployeeTrack = new HashSet<WF_EmployeeTrack>();
+            this.WF_Track = new HashSet<WF_Track>();
+        }
+
         public bool CanDelegation { get; set; }
         public int CategoryCode { get; set; }
         public bool IsUsed { get; set; }
@@ -20,20 +27,20 @@ namespace DAL.WorkFlow
         public int SenderPort { get; set; }
         public string SenderUserName { get; set; }
         public string RequestTypeNameEn { get; set; }
-        public string AsyncWhatsAppMessage { get; set; } //#guess
+        public string AsyncWhatsAppMessage { get; set; }
         public byte DisplayUserName { get; set; }
-        public bool IsMasterRequest { get; set; } //#guess
-        public bool IsMobile { get; set; } //#guess
-        public string NotifSignCountAction { get; set; } //#guess
-        public string NotifSignCountArea { get; set; } //#guess
-        public string NotifSignCountController { get; set; } //#guess
+        public bool IsMasterRequest { get; set; }
+        public bool IsMobile { get; set; }
+        public string NotifSignCountAction { get; set; }
+        public string NotifSignCountArea { get; set; }
+        public string NotifSignCountController { get; set; }
         public int RequsetPrint { get; set; }
         public bool SignatureApprovedCommentMandatory { get; set; }
         public bool SignatureRefusedComentMandatory { get; set; }
-        public int? SubmitAfterRequestDate { get; set; }
-        public int? SubmitBeforRequestDate { get; set; }
-        public string SendEmailNotification { get; set; } //#guess
-        public ICollection<WF_EmployeeTrack> WF_EmployeeTrack { get; set; }
-        public ICollection<WF_Track> WF_Track { get; set; }
+        public Nullable<int> SubmitAfterRequestDate { get; set; }
+        public Nullable<int> SubmitBeforRequestDate { get; set; }
+        public string SendEmailNotification { get; set; }
+        public virtual ICollection<WF_EmployeeTrack> WF_EmployeeTrack { get; set; }
+        public virtual ICollection<WF_Track> WF_Track { get; set; }
     }
 }

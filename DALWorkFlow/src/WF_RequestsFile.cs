@@ -6,8 +6,8 @@ namespace DAL.WorkFlow
     public partial class WF_RequestsFile
     {
         public int RequestId { get; set; }
-        public int RequestTypeCode { get; set; } //#lit
-        public string FileName { get; set; } //#guess
-        public int RequestFileCode { get; set; } //#guess
+        public int RequestTypeCode { get; set; }
+        public string FileName { get; set; }
+        public int RequestFileCode { get; set; }
     }
 }

@@ -5,6 +5,6 @@ namespace DAL.WorkFlow
 
     public partial class WF_ResidenceRequest
     {
-        public virtual WF_ResidenceTypes WF_ResidenceTypes { get; set; } //#guess?object
+        public virtual WF_ResidenceTypes WF_ResidenceTypes { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace DAL.WorkFlow
     public partial class WF_ResidenceTypes
     {
         public bool HaveDifferentTrack { get; set; }
-        public bool? IsEditable { get; set; }
+        public Nullable<bool> IsEditable { get; set; }
         public int ResidenceTypeCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }

@@ -5,27 +5,32 @@ namespace DAL.WorkFlow
 
     public partial class WF_ResignationRequest
     {
+        public WF_ResignationRequest()
+        {
+            this.WF_ResignationRequestSignature = new HashSet<WF_ResignationRequestSignature>();
+        }
+
         public bool Closed { get; set; }
-        public DateTime? DisclaimerDate { get; set; }
-        public virtual WF_RequestStatus DisclaimerDepartmentApprovalStatus { get; set; } //#guess?object
+        public Nullable<System.DateTime> DisclaimerDate { get; set; }
+        public virtual WF_RequestStatus DisclaimerDepartmentApprovalStatus { get; set; }
         public int DisclaimerTrackCode { get; set; }
-        public virtual Employee Employees { get; set; } //#guess?object
+        public virtual Employee Employees { get; set; }
         public byte MainType { get; set; }
         public int ResignationRequestCode { get; set; }
-        public int? CancelRequestNumber { get; set; }
+        public Nullable<int> CancelRequestNumber { get; set; }
         public string Comment { get; set; }
         public byte DepartmentApproval { get; set; }
-        public virtual WF_RequestStatus DepartmentApprovalStatus { get; set; } //#guess?object
+        public virtual WF_RequestStatus DepartmentApprovalStatus { get; set; }
         public short DisclaimerDepartmentApproval { get; set; }
         public int EmployeeCode { get; set; }
-        public virtual WF_RequestStatus HRApprovalStatus { get; set; } //#guess?object
+        public virtual WF_RequestStatus HRApprovalStatus { get; set; }
         public int TrackCode { get; set; }
-        public DateTime CreationDate { get; set; }
-        public DateTime? ResignationDate { get; set; }
-        public virtual WF_Track WF_Track { get; set; } //#guess?object
-        public int HRApproval { get; set; } //#lit
-        public DateTime? PostingDate { get; set; } //#guess
-        public virtual ResignationReasons ResignationReasons { get; set; } //#guess?object
+        public System.DateTime CreationDate { get; set; }
+        public Nullable<System.DateTime> ResignationDate { get; set; }
+        public virtual WF_Track WF_Track { get; set; }
+        public int HRApproval { get; set; }
+        public Nullable<System.DateTime> PostingDate { get; set; }
+        public virtual ResignationReasons ResignationReasons { get; set; }
         public virtual ICollection<WF_ResignationRequestSignature> WF_ResignationRequestSignature { get; set; }
     }
 }

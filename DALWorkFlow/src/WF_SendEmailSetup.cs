@@ -9,14 +9,14 @@ namespace DAL.WorkFlow
         public int RequestTypeId { get; set; }
         public int SendEmailSetupCode { get; set; }
         public string FLevelHoursRepeatReminder { get; set; }
-        public int? AutoApprovalDaysCount { get; set; } //#guess?nullable
-        public string FLevelBcc { get; set; } //#guess
-        public string FLevelCC { get; set; } //#guess
-        public int FLevelFromHourCount { get; set; } //#guess
-        public int FLevelToHourCount { get; set; } //#guess
-        public int ToUpLevelUserAfterHourCount { get; set; } //#guess
-        public int ToUpLevelUserTypeCode { get; set; } //#guess
-        public string UpLevelBcc { get; set; } //#guess
-        public string UpLevelCC { get; set; } //#guess
+        public Nullable<int> AutoApprovalDaysCount { get; set; }
+        public string FLevelBcc { get; set; }
+        public string FLevelCC { get; set; }
+        public int FLevelFromHourCount { get; set; }
+        public int FLevelToHourCount { get; set; }
+        public int ToUpLevelUserAfterHourCount { get; set; }
+        public int ToUpLevelUserTypeCode { get; set; }
+        public string UpLevelBcc { get; set; }
+        public string UpLevelCC { get; set; }
     }
 }

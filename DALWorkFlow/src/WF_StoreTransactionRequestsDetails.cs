@@ -5,7 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_StoreTransactionRequestsDetails
     {
-        public int StoreTransactionRequestDetailCode { get; set; } //#guess
-        public decimal? QuantitySupplied { get; set; }
+        public int StoreTransactionRequestDetailCode { get; set; }
+        public Nullable<decimal> QuantitySupplied { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace DAL.WorkFlow
     public partial class WF_TrackGeneralTypes
     {
         public int GeneralTypeCode { get; set; }
-        public int? TrackId { get; set; }
+        public Nullable<int> TrackId { get; set; }
     }
 }

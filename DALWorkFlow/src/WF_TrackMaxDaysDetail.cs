@@ -8,7 +8,7 @@ namespace DAL.WorkFlow
         public bool Skippable { get; set; }
         public int StepNumber { get; set; }
         public int TrackMaxDaysId { get; set; }
-        public int? UserId { get; set; }
+        public Nullable<int> UserId { get; set; }
         public int UserTypeId { get; set; }
     }
 }

@@ -7,9 +7,9 @@ namespace DAL.WorkFlow
     {
         public int UserId { get; set; }
         public int UserTrackNotificationId { get; set; }
-        public int? RequestTypeId { get; set; }
+        public Nullable<int> RequestTypeId { get; set; }
         public bool RecieveEmailNotifications { get; set; }
-        public int? TrackId { get; set; }
+        public Nullable<int> TrackId { get; set; }
         public bool RecieveMobileNotifications { get; set; }
     }
 }

@@ -5,8 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class WF_VacationPlan
     {
-        public int EmployeeCode { get; set; } //#guess
-        public int Month { get; set; } //#guess
-        public int Year { get; set; } //#guess
+        public int EmployeeCode { get; set; }
+        public int Month { get; set; }
+        public int Year { get; set; }
     }
 }

@@ -5,34 +5,39 @@ namespace DAL.WorkFlow
 
     public partial class WF_VacationRequest
     {
+        public WF_VacationRequest()
+        {
+            this.WF_VacationRequestSignature = new HashSet<WF_VacationRequestSignature>();
+        }
+
         public int DepartmentApproval { get; set; }
-        public virtual WF_RequestStatus DepartmentApprovalStatus { get; set; } //#guess?object
-        public virtual WF_RequestStatus DisclaimerDepartmentApprovalStatus { get; set; } //#guess?object
+        public virtual WF_RequestStatus DepartmentApprovalStatus { get; set; }
+        public virtual WF_RequestStatus DisclaimerDepartmentApprovalStatus { get; set; }
         public int DisclaimerTrackCode { get; set; }
-        public virtual Employee Employee { get; set; } //#guess?object
-        public DateTime? FromDate { get; set; }
-        public virtual WF_RequestStatus HRApprovalStatus { get; set; } //#guess?object
-        public DateTime? ToDate { get; set; }
+        public virtual Employee Employee { get; set; }
+        public Nullable<System.DateTime> FromDate { get; set; }
+        public virtual WF_RequestStatus HRApprovalStatus { get; set; }
+        public Nullable<System.DateTime> ToDate { get; set; }
         public int TrackCode { get; set; }
         public long VacationRequestId { get; set; }
-        public virtual VacationType VacationType { get; set; } //#guess?object
-        public virtual ICollection<WF_VacationRequestSignature> WF_VacationRequestSignature { get; set; } //#guess?collection
+        public virtual VacationType VacationType { get; set; }
+        public virtual ICollection<WF_VacationRequestSignature> WF_VacationRequestSignature { get; set; }
         public byte MainType { get; set; }
-        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
-        public virtual WF_Track WF_Track { get; set; } //#guess?object
-        public DateTime? AddDate { get; set; }
+        public virtual SecurityUser SecurityUser { get; set; }
+        public virtual WF_Track WF_Track { get; set; }
+        public System.DateTime AddDate { get; set; }
         public bool Canceled { get; set; }
         public int UnitNumber { get; set; }
         public int EmployeeId { get; set; }
-        public string Comment { get; set; } //#guess
-        public int DaysCount { get; set; } //#guess
-        public int DisclaimerDepartmentApproval { get; set; } //#lit
-        public DateTime? DisclaimerSignatureDate { get; set; } //#guess
-        public string FileName { get; set; } //#guess
-        public string FromDateHijri { get; set; } //#guess
-        public int HRApproval { get; set; } //#lit
-        public string HRApprovalComment { get; set; } //#guess
-        public string ToDateHijri { get; set; } //#guess
+        public string Comment { get; set; }
+        public int DaysCount { get; set; }
+        public int DisclaimerDepartmentApproval { get; set; }
+        public Nullable<System.DateTime> DisclaimerSignatureDate { get; set; }
+        public string FileName { get; set; }
+        public string FromDateHijri { get; set; }
+        public int HRApproval { get; set; }
+        public string HRApprovalComment { get; set; }
+        public string ToDateHijri { get; set; }
         public bool IsBridge { get; set; }
     }
 }

@@ -10,17 +10,17 @@ namespace DAL.WorkFlow
         public int UserId { get; set; }
         public long VacationRequestId { get; set; }
         public long VacationRequestSignatureId { get; set; }
-        public virtual WF_VacationRequest WF_VacationRequest { get; set; } //#guess?object
-        public virtual SecurityUser SecurityUser { get; set; } //#guess?object
-        public virtual WF_RequestStatus WF_RequestStatus { get; set; } //#guess?object
-        public DateTime ChangeDate { get; set; }
+        public virtual WF_VacationRequest WF_VacationRequest { get; set; }
+        public virtual SecurityUser SecurityUser { get; set; }
+        public virtual WF_RequestStatus WF_RequestStatus { get; set; }
+        public System.DateTime ChangeDate { get; set; }
         public int ChangedBy { get; set; }
         public int OldUserCode { get; set; }
-        public DateTime? SignatureDate { get; set; }
-        public string SignatureComment { get; set; } //#guess
-        public string SignatureCommentInverse { get; set; } //#guess
-        public string SignatureDateHijri { get; set; } //#guess
+        public Nullable<System.DateTime> SignatureDate { get; set; }
+        public string SignatureComment { get; set; }
+        public string SignatureCommentInverse { get; set; }
+        public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
-        public int Turn { get; set; } //#lit
+        public int Turn { get; set; }
     }
 }

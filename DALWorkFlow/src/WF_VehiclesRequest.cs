@@ -5,10 +5,10 @@ namespace DAL.WorkFlow
 
     public partial class WF_VehiclesRequest
     {
-        public virtual WF_Direction WF_Direction { get; set; } //#guess?object
-        public virtual WF_VehicleType WF_VehicleType { get; set; } //#guess?object
-        public bool IsFullDay { get; set; } //#guess
-        public DateTime? RequestFromTime { get; set; } //#guess
-        public DateTime? RequestToTime { get; set; } //#guess
+        public virtual WF_Direction WF_Direction { get; set; }
+        public virtual WF_VehicleType WF_VehicleType { get; set; }
+        public bool IsFullDay { get; set; }
+        public Nullable<System.DateTime> RequestFromTime { get; set; }
+        public Nullable<System.DateTime> RequestToTime { get; set; }
     }
 }

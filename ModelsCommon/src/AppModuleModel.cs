@@ -5,7 +5,7 @@ namespace Models.Common
 {
     public class AppModuleModel
     {
-        public byte AppModuleCode { get; set; }
+        public int AppModuleCode { get; set; }
         public bool IsLicensed { get; set; }
     }
 }

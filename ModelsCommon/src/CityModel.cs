@@ -3,7 +3,7 @@ namespace Models.Common
     /// <summary>
     /// A city of a country; CountryName is the country's name in the reader's language.
     /// </summary>
-    public class CityModel
+    public class CityModel : global::Models.Base.IAuditModel
     {
         public int? CityCode { get; set; }
 

@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
 
 namespace Models.Common
 {
-    public class ConfigParameterModel
+    public class ConfigParameterModel : IAuditModel
     {
         public string Arabic_Name { get; set; }
         public int ConfigCategoryCode { get; set; }

@@ -5,11 +5,12 @@ using System.Threading;
 namespace Models.Common
 {
     /// <summary>
-    /// The cultures the screens are written for: Arabic ("ar") and English ("en").
+    /// The cultures the screens are written for: Arabic and English. Arabic is "ar-EG", an Arabic culture that
+    /// allows the Gregorian calendar the screens set (Mono's neutral "ar" allows only Um Al-Qura).
     /// </summary>
     public static class CultureHelper
     {
-        private static readonly string[] ImplementedCultures = { "ar", "en" };
+        private static readonly string[] ImplementedCultures = { "ar-EG", "en" };
 
         /// <summary>
         /// The given culture name when it is implemented, else the implemented culture of the same
@@ -20,9 +21,9 @@ namespace Models.Common
             if (string.IsNullOrWhiteSpace(name))
                 return ImplementedCultures[0];
             if (ImplementedCultures.Any(c => c.Equals(name, StringComparison.OrdinalIgnoreCase)))
-                return name.ToLowerInvariant();
+                return name;
             var language = name.Split('-')[0];
-            return ImplementedCultures.FirstOrDefault(c => c.Equals(language, StringComparison.OrdinalIgnoreCase)) ?? ImplementedCultures[0];
+            return ImplementedCultures.FirstOrDefault(c => c.Split('-')[0].Equals(language, StringComparison.OrdinalIgnoreCase)) ?? ImplementedCultures[0];
         }
 
         /// <summary>

@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
 
 namespace Models.Common
 {
-    public class ForeignerUserModel
+    public class ForeignerUserModel : IAuditModel
     {
         public string Arabic_Name { get; set; }
         public string Email { get; set; }

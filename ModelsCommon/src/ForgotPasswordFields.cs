@@ -6,6 +6,6 @@ namespace Models.Common
     public class ForgotPasswordFields
     {
         public string UserName { get; set; }
-        public int VercationCode { get; set; }
+        public string VercationCode { get; set; }
     }
 }

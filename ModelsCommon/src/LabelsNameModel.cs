@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
 
 namespace Models.Common
 {
-    public class LabelsNameModel
+    public class LabelsNameModel : IAuditModel
     {
         public string Arabic_Name { get; set; }
         public string LabelKey { get; set; }

@@ -11,7 +11,7 @@ namespace Models.Common
         public int EntityCode { get; set; }
         public int NotificationTypeCode { get; set; }
         public string NotificationUrl { get; set; }
-        public List<NotificationUserModel> NotificationUsers { get; set; }
+        public List<NotificationUserModel> NotificationUsers { get; set; } = new List<NotificationUserModel>();
         public int NotificationsCount { get; set; }
         public string Subject { get; set; }
     }

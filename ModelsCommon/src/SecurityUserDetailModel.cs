@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
 
 namespace Models.Common
 {
-    public class SecurityUserDetailModel
+    public class SecurityUserDetailModel : IAuditModel
     {
         public int PrivilegeID { get; set; }
         public int SecurityUserID { get; set; }

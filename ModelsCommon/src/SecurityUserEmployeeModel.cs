@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
 
 namespace Models.Common
 {
-    public class SecurityUserEmployeeModel
+    public class SecurityUserEmployeeModel : IAuditModel
     {
         public int EmployeeCode { get; set; }
         public bool FullOption { get; set; }

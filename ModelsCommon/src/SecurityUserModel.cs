@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
 
 namespace Models.Common
 {
-    public class SecurityUserModel
+    public class SecurityUserModel : IAuditModel
     {
         public bool AllLocations { get; set; }
         public string AppConnectionString { get; set; }

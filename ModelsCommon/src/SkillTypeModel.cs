@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
 
 namespace Models.Common
 {
-    public class SkillTypeModel
+    public class SkillTypeModel : IAuditModel
     {
         public int CreatedBy { get; set; }
         public DateTime CreationDate { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace Models.ConsolidatedDashboard
 {
     /// <summary>
-    /// One row of a consolidated employee report of a branch; each report fills the columns it selects. The company, payroll month and attendance days are on the first row.
+    /// One row of a consolidated employee report of a branch; each report fills the columns it selects. The company, payroll month, attendance days and logo are on the first row.
     /// </summary>
     public class BranchConsolidatedReportModel
     {
@@ -12,6 +12,8 @@ namespace Models.ConsolidatedDashboard
         public string BranchArabic_Name { get; set; }
         public string CompanyName { get; set; }
         public string CompanyArabicName { get; set; }
+        public int? LocationCode { get; set; }
+        public byte[] ImageLogo { get; set; }
         public int? Year { get; set; }
         public int? Period { get; set; }
         public DateTime? FirstAttendaceDate { get; set; }

@@ -1,3 +1,6 @@
+using System.ComponentModel.DataAnnotations;
+using Models.NotificationService.Resources;
+
 namespace Models.NotificationService
 {
     /// <summary>
@@ -5,15 +8,25 @@ namespace Models.NotificationService
     /// </summary>
     public class AnniversaryHiringEmployeeFields
     {
+        [Display(Name = "EmployeeCode", ResourceType = typeof(NotificationFieldsRes))]
         public string EmployeeCode { get; set; }
+        [Display(Name = "EmployeeName", ResourceType = typeof(NotificationFieldsRes))]
         public string EmployeeName { get; set; }
+        [Display(Name = "EmployeeArabicName", ResourceType = typeof(NotificationFieldsRes))]
         public string EmployeeArabicName { get; set; }
+        [Display(Name = "SectionName", ResourceType = typeof(NotificationFieldsRes))]
         public string SectionName { get; set; }
+        [Display(Name = "SectionNameAr", ResourceType = typeof(NotificationFieldsRes))]
         public string SectionNameAr { get; set; }
+        [Display(Name = "DepartmentName", ResourceType = typeof(NotificationFieldsRes))]
         public string DepartmentName { get; set; }
+        [Display(Name = "DepartmentNameAr", ResourceType = typeof(NotificationFieldsRes))]
         public string DepartmentNameAr { get; set; }
+        [Display(Name = "DirectManagerName", ResourceType = typeof(NotificationFieldsRes))]
         public string DirectManagerName { get; set; }
+        [Display(Name = "DirectManagerNameAr", ResourceType = typeof(NotificationFieldsRes))]
         public string DirectManagerNameAr { get; set; }
+        [Display(Name = "HiringDate", ResourceType = typeof(NotificationFieldsRes))]
         public string HiringDate { get; set; }
     }
 }

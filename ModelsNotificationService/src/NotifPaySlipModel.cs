@@ -25,7 +25,7 @@ namespace Models.NotificationService
         public bool PasswordProtection { get; set; }
         public byte? EmployeeType { get; set; }
         public List<string> ListSectionCode { get; set; } = new List<string>();
-        public List<int> ListGroupCode { get; set; } = new List<int>();
+        public List<string> ListGroupCode { get; set; } = new List<string>();
         public List<int> GroupCodes { get; set; } = new List<int>();
         public List<NotifPaySlipDetailModel> LstEmployees { get; set; } = new List<NotifPaySlipDetailModel>();
     }

@@ -6,7 +6,7 @@ namespace Models.NotificationService
     /// </summary>
     public class NotificationTemplateModel
     {
-        public int NotificationTemplateCode { get; set; }
+        public int? NotificationTemplateCode { get; set; }
         public string Name { get; set; }
         public string Arabic_Name { get; set; }
         public int NotificationTemplateTypeCode { get; set; }

@@ -23,7 +23,7 @@ namespace Models.NotificationService
         public bool? IsSendToOldManager { get; set; }
         public bool HaveUserAccount { get; set; }
         public string SenderHostName { get; set; }
-        public int? SenderPort { get; set; }
+        public int SenderPort { get; set; }
         public string SenderName { get; set; }
         public string SenderFrom { get; set; }
         public string SenderUserName { get; set; }

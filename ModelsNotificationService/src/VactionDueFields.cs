@@ -1,3 +1,6 @@
+using System.ComponentModel.DataAnnotations;
+using Models.NotificationService.Resources;
+
 namespace Models.NotificationService
 {
     /// <summary>
@@ -5,9 +8,13 @@ namespace Models.NotificationService
     /// </summary>
     public class VactionDueFields
     {
+        [Display(Name = "VactionDueMonth", ResourceType = typeof(NotificationFieldsRes))]
         public string VactionDueMonth { get; set; }
+        [Display(Name = "EmployeeCode", ResourceType = typeof(NotificationFieldsRes))]
         public string EmployeeCode { get; set; }
+        [Display(Name = "EmployeeName", ResourceType = typeof(NotificationFieldsRes))]
         public string EmployeeName { get; set; }
+        [Display(Name = "EmployeeArabicName", ResourceType = typeof(NotificationFieldsRes))]
         public string EmployeeArabicName { get; set; }
     }
 }

@@ -280,7 +280,7 @@ namespace ERPWeb.Controllers
             });
         }
 
-        protected CreateModifyModel FillAuditProperty(CreateModifyModel.FillOptions fillOptions)
+        protected CreateModifyModel FillAuditProperty(CreateModifyModel.FillOptions fillOptions = CreateModifyModel.FillOptions.Modify)
         {
             CreateModifyModel model = new CreateModifyModel();
             DateTime clientDate = GetClientDateTime(DateTime.UtcNow);

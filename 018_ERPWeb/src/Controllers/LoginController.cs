@@ -18,6 +18,8 @@ using Models.Personal;
 using Models.WorkFlow;
 using DALTATOArchitectureBase.ExtensionMethods;
 using DALTATOWebClients;
+using Models.DALTATOWebClients;
+using AppModule = Models.Base.SystemModules;
 using System;
 using System.Collections.Generic;
 using System.DirectoryServices.AccountManagement;

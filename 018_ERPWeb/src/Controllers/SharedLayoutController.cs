@@ -1,6 +1,7 @@
 using ERPWeb.Areas.AdminComm.IServices;
 using ERPWeb.Areas.Inventory.IServices;
 using ERPWeb.Areas.WorkFlow;
+using BLL.Common;
 using ERPWeb.Helper;
 
 using Kendo.Mvc.Extensions;

@@ -23,7 +23,7 @@ namespace ERPWeb.Helper
     {
         #region Email
 
-        public static string RazorParse(string body, object model)
+        public static string RazorParse(this string body, object model)
         {
             return Razor.Parse("@model " + model.GetType().FullName + Environment.NewLine + body, model);
         }
@@ -44,7 +44,7 @@ namespace ERPWeb.Helper
         /// and puts the exception message in errorMessage. Null recipient or attachment lists are
         /// skipped.
         /// </summary>
-        public static bool SendMailWithEmbeddedImages(EmailSettings emailSettings, List<MailAddress> to, List<MailAddress> cc, List<MailAddress> bcc,
+        public static bool SendMailWithEmbeddedImages(this EmailSettings emailSettings, List<MailAddress> to, List<MailAddress> cc, List<MailAddress> bcc,
             List<Attachment> attachments, string subject, string mailBody, string imagePhysicalPath, bool canWorkBy465, out string errorMessage)
         {
             errorMessage = string.Empty;

@@ -7,6 +7,7 @@ namespace Models.ERP.INV
     /// </summary>
     public class StoreTransactionMasterModel
     {
+        public int? StoreTransactionMasterCode { get; set; }
         public int StoreTransactionMasterSerial { get; set; }
         public DateTime TransactionDate { get; set; }
         public string AccountCode { get; set; }

@@ -11,7 +11,7 @@ namespace Models.WorkFlow.ApiDto
         public int MasterRequestSignatureCode { get; set; }
         public string SignatureComment { get; set; }
         public DateTime? SignatureDate { get; set; }
-        public string SignatureDateHijri { get; set; } //#guess
+        public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
     }
 }

@@ -96,5 +96,32 @@ namespace Models.ConsolidatedDashboard.Resources {
                 return ResourceManager.GetString("MsgWorkPermissions", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Requests and working hours.
+        /// </summary>
+        public static string RelatedRequestBoth {
+            get {
+                return ResourceManager.GetString("RelatedRequestBoth", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Working hours.
+        /// </summary>
+        public static string RelatedRequestWorkingHours {
+            get {
+                return ResourceManager.GetString("RelatedRequestWorkingHours", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Requests.
+        /// </summary>
+        public static string RelatedRequestRequests {
+            get {
+                return ResourceManager.GetString("RelatedRequestRequests", resourceCulture);
+            }
+        }
     }
 }

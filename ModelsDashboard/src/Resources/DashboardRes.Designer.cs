@@ -240,5 +240,167 @@ namespace Models.Dashboard.Resources {
                 return ResourceManager.GetString("MsgWorkPermissions", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Employee.
+        /// </summary>
+        public static string EmployeeLabel {
+            get {
+                return ResourceManager.GetString("EmployeeLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Manager.
+        /// </summary>
+        public static string ManagerLabel {
+            get {
+                return ResourceManager.GetString("ManagerLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Accepted in jobs.
+        /// </summary>
+        public static string MsgAcceptedInJobs {
+            get {
+                return ResourceManager.GetString("MsgAcceptedInJobs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Departments.
+        /// </summary>
+        public static string MsgDepartments {
+            get {
+                return ResourceManager.GetString("MsgDepartments", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Divisions.
+        /// </summary>
+        public static string MsgDivisions {
+            get {
+                return ResourceManager.GetString("MsgDivisions", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Expired.
+        /// </summary>
+        public static string MsgExpired {
+            get {
+                return ResourceManager.GetString("MsgExpired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Have offers in jobs.
+        /// </summary>
+        public static string MsgHaveOffersInJobs {
+            get {
+                return ResourceManager.GetString("MsgHaveOffersInJobs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Hired in jobs.
+        /// </summary>
+        public static string MsgHiredInJobs {
+            get {
+                return ResourceManager.GetString("MsgHiredInJobs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Missed.
+        /// </summary>
+        public static string MsgMissed {
+            get {
+                return ResourceManager.GetString("MsgMissed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No action yet.
+        /// </summary>
+        public static string MsgNoActionYet {
+            get {
+                return ResourceManager.GetString("MsgNoActionYet", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not have offers in jobs.
+        /// </summary>
+        public static string MsgNotHaveOffersInJobs {
+            get {
+                return ResourceManager.GetString("MsgNotHaveOffersInJobs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not hired in jobs.
+        /// </summary>
+        public static string MsgNotHiredInJobs {
+            get {
+                return ResourceManager.GetString("MsgNotHiredInJobs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Per for g.
+        /// </summary>
+        public static string MsgPerForG {
+            get {
+                return ResourceManager.GetString("MsgPerForG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Per for ng.
+        /// </summary>
+        public static string MsgPerForNG {
+            get {
+                return ResourceManager.GetString("MsgPerForNG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rejected in jobs.
+        /// </summary>
+        public static string MsgRejectedInJobs {
+            get {
+                return ResourceManager.GetString("MsgRejectedInJobs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sections.
+        /// </summary>
+        public static string MsgSections {
+            get {
+                return ResourceManager.GetString("MsgSections", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Killer question in jobs.
+        /// </summary>
+        public static string MsgkillerQuestionInJobs {
+            get {
+                return ResourceManager.GetString("MsgkillerQuestionInJobs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Location.
+        /// </summary>
+        public static string Msglocation {
+            get {
+                return ResourceManager.GetString("Msglocation", resourceCulture);
+            }
+        }
     }
 }

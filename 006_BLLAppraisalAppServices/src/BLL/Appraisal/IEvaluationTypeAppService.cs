@@ -43,7 +43,7 @@ namespace BLL.Appraisal
         IList<EvaluationTypeCategoryElementModel> GetEvaluationTypeCategoryElements(int evaluationTypeCode, int appraisalCategoryCode);
         List<int> GetEvaluationTypeCategoryElementCodes(int evaluationTypeCode, List<int> appraisalCategoryCodes);
         int SaveEvaluationTypeCategoryElement(List<EvaluationTypeCategoryElementModel> list);
-        IList<EvaluationTypeCategoryModel> GetEvaluationTypeCategories(int? evaluationTypeCode, Languages languageId, bool? isCalculated, int? categoryTypeCode);
+        IList<EvaluationTypeCategoryModel> GetEvaluationTypeCategories(int? evaluationTypeCode, Languages languageId, bool? isCalculated = null, int? categoryTypeCode = null);
         IList<EvaluationTypeCategoryModel> GetCategoryByEvaluationType(int evaluationTypeCode, Languages languageId, int? categoryTypeCode, int employeeCode);
         IList<EvaluationTypeCategoryModel> GetEvaluationTypePresidentCategories(int? evaluationTypeCode, Languages languageId);
         bool EmployeeIsAllowedEvaluate(int evaluationTypeCode, List<int> appraisalCategoryCodes, int employeeCode, bool isSupervisor);

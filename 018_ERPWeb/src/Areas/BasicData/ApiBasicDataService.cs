@@ -1,5 +1,8 @@
 using BLL.Common;
 using Models.BasicData;
+using Models.Personal;
+using Models.WorkFlow.ApiDto;
+using Models.Common;
 using Models.DALTATOWebClients;
 using DALTATO.Integration;
 using DALTATO.Integration.Dto;

@@ -1,4 +1,8 @@
 using Models.BasicData;
+using Models.Personal;
+using Models.WorkFlow.ApiDto;
+using Models.Common;
+using Models.Base;
 using DALTATO.Integration.Dto;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,5 +1,6 @@
 using Models.Base;
 using Models.Budget;
+using Models.Dashboard.Budget;
 using Models.DALTATOWebClients;
 using DALTATO.Integration;
 using DALTATO.Integration.Dto;

@@ -1,5 +1,6 @@
 using Models.Base;
 using Models.Budget;
+using Models.Dashboard.Budget;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
 using System.Collections.Generic;

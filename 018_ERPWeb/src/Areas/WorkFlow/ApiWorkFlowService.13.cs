@@ -11,6 +11,8 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using static ERPWeb.Helper.CommonHelper;
+using DepartmentModel = Models.BasicData.DepartmentModel;
+using SectionModel = Models.BasicData.SectionModel;
 
 namespace ERPWeb.Areas.WorkFlow
 {

@@ -10,6 +10,7 @@ using System;
 using Models.Personal;
 using Models.WorkFlow.ApiDto;
 using DALTATOArchitectureBase.Paging;
+using BasisModel = Models.Payroll.BasicData.BasisModel;
 
 namespace ERPWeb.Areas.WorkFlow
 {

@@ -134,7 +134,7 @@ namespace ERPWeb.Areas.WorkFlow
         /// <summary>
         /// locationCode is a byte, so only values 0 to 255 can be passed.
         /// </summary>
-        public async Task<DALTATO.Integration.Dto.WebApiResponse<ApiEmployeeTrackModel>> GetUserRequestTrackByLocationCode(int userId, byte locationCode, int requestTypeId)
+        public async Task<DALTATO.Integration.Dto.WebApiResponse<ApiEmployeeTrackModel>> GetUserRequestTrackByLocationCode(int userId, byte? locationCode, int requestTypeId)
         {
             var parameters = new Dictionary<string, object>
             {

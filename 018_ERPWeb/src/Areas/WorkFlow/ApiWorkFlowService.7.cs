@@ -7,6 +7,7 @@ using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
 using DALTATOWebClients;
 using System.Threading.Tasks;
+using BonusTypeModel = Models.Base.BonusTypeModel;
 
 namespace ERPWeb.Areas.WorkFlow
 {

@@ -471,6 +471,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::DALTATOArchitectureBase.Paging;
     using global::DALTATOWebClients;
     using global::System.Threading.Tasks;
+    using BonusTypeModel = global::Models.Base.BonusTypeModel;
 
     // ApiWorkFlowService.7.cs
     public partial interface IApiWorkFlowService
@@ -831,6 +832,8 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Collections.Generic;
     using global::System.Web;
     using static global::ERPWeb.Helper.CommonHelper;
+    using DepartmentModel = global::Models.BasicData.DepartmentModel;
+    using SectionModel = global::Models.BasicData.SectionModel;
 
     // ApiWorkFlowService.13.cs
     public partial interface IApiWorkFlowService
@@ -1235,6 +1238,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.Personal;
     using global::Models.WorkFlow.ApiDto;
     using global::DALTATOArchitectureBase.Paging;
+    using BasisModel = global::Models.Payroll.BasicData.BasisModel;
 
     // ApiWorkFlowService.19.cs
     public partial interface IApiWorkFlowService
@@ -1307,7 +1311,7 @@ namespace ERPWeb.Areas.WorkFlow
         Task<DALTATO.Integration.Dto.WebApiResponse<ApiOtherEmployeeTrackModel>> GetVacationEmployeeTrack(int employeeId, int requestTypeId, byte? vacationCode);
         Task<DALTATO.Integration.Dto.WebApiResponse<bool>> CheckEmployeesHaveTrack(EmployeeSearch employeeSearch);
         Task<DALTATO.Integration.Dto.WebApiResponse<List<ApiEmployeeTrackModel>>> GetAllUserTrack(int? userId);
-        Task<DALTATO.Integration.Dto.WebApiResponse<ApiEmployeeTrackModel>> GetUserRequestTrackByLocationCode(int userId, byte locationCode, int requestTypeId);
+        Task<DALTATO.Integration.Dto.WebApiResponse<ApiEmployeeTrackModel>> GetUserRequestTrackByLocationCode(int userId, byte? locationCode, int requestTypeId);
         Task<DALTATO.Integration.Dto.WebApiResponse<CustomUserTrackRequestGetSaveModel>> GetForSaveUserRequestTrack(int? id, int userId);
         Task<DALTATO.Integration.Dto.WebApiResponse<bool>> AddUserRequestTrack(ApiEmployeeTrackModel model);
         Task<DALTATO.Integration.Dto.WebApiResponse<bool>> RemoveUserRequestTrack(Object key);

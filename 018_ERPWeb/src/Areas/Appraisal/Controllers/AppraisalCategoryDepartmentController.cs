@@ -4,6 +4,7 @@ using BLL.Personal;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
+using Kendo.Mvc.Extensions;
 using Models.Appraisal;
 using Models.Base;
 using Models.Base.Resources;

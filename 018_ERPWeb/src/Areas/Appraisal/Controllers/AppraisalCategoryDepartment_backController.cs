@@ -1,7 +1,6 @@
 using BLL.Appraisal;
 using BLL.Base;
 using ERPWeb.Controllers;
-using ERPWeb.WebModels.ViewModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Appraisal;

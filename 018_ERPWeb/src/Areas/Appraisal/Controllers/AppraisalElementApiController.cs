@@ -13,7 +13,6 @@ using Kendo.Mvc.Extensions;
 using Models.Base;
 using Unity.Interception.Utilities;
 using BLL.Common;
-using ERPWeb.Classes.Utilities;
 
 namespace ERPWeb.Areas.Appraisal.Controllers
 {

@@ -37,7 +37,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
             var result = new List<SectionRelationshipModel>();
             if (!string.IsNullOrEmpty(departmentCode) && !string.IsNullOrEmpty(relatedDepartmentCode) && !string.IsNullOrEmpty(sectionCode))
             {
-                var srvResult = await _apiAppraisalService.GetByDepartment(CurrentUser.LocationCode, sectionCode, departmentCode, relatedDepartmentCode);
+                var srvResult = await _apiAppraisalService.GetByDepartment(CurrentUser.LocationCode.GetValueOrDefault(), sectionCode, departmentCode, relatedDepartmentCode);
                 return GetJsonResultFromResponseList(srvResult);
             }
             return Json(result.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);

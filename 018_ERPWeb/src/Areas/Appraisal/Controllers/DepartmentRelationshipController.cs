@@ -3,7 +3,6 @@ using BLL.Base;
 using BLL.Common;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.WebModels.ViewModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Appraisal;

@@ -1,10 +1,10 @@
 using BLL.Common;
-using BLL.Departments.Calendar;
 using BLL.Personal;
 using Domain.Appraisal.DomainModels;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
+using Kendo.Mvc.Extensions;
 using Models.Appraisal;
 using Models.Appraisal.Resources;
 using Models.Attendance;

@@ -1,6 +1,5 @@
 using System.Web.Mvc;
 using ERPWeb.Controllers;
-using ERPWeb.WebModels.ViewModels.Appraisal;
 using BLL.Appraisal;
 using Models.Appraisal;
 

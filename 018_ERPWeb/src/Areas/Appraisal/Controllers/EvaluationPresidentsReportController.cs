@@ -5,7 +5,6 @@ using DALTATOWeb.Helper;
 using Kendo.Mvc.UI;
 using Domain.Appraisal.DomainModels;
 using Models.Appraisal.Resources;
-using ERPWeb.WebModels.ViewModels.Appraisal;
 using ERPWeb.Controllers;
 
 

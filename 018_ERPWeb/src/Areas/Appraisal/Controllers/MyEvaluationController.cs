@@ -10,11 +10,6 @@ using Models.Base;
 using Models.Base.Resources;
 using Models.Personal;
 using Models.Common;
-using Models.Employment.ViewModel;
-using Models.Employment;
-using Models.ESS;
-using Models.Employment.Resources;
-using DALTATOWebClients.FileServerLibrary;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -28,7 +23,6 @@ using DALTATOWeb.Helper;
 using Models.Appraisal;
 using Models.AdminComm;
 using Models.Appraisal.Resources;
-using Models.DataAccessView;
 
 namespace ERPWeb.Areas.Appraisal.Controllers
 {

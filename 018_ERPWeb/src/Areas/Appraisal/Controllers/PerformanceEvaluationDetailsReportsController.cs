@@ -6,7 +6,6 @@ using Models.Base;
 using Models.Base.Resources;
 using Telerik.Reporting;
 using ERPWeb.Controllers;
-using ERPWeb.WebModels.Recruitment;
 
 namespace ERPWeb.Areas.Appraisal.Controllers
 {

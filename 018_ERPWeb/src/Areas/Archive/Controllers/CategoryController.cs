@@ -4,6 +4,7 @@ using Kendo.Mvc.UI;
 using Models.Archive;
 using Models.Archive.Resources;
 using Models.Base;
+using Models.Security;
 using Models.Base.Resources;
 using DALTATOArchitectureBase.Paging;
 using DALTATO.Integration.Dto;

@@ -3,6 +3,7 @@ using ERPWeb.Controllers;
 using Kendo.Mvc.UI;
 using Models.Archive;
 using Models.Base;
+using Models.Security;
 using Models.Base.Resources;
 using DALTATOArchitectureBase.Paging;
 using DALTATO.Integration.Dto;

@@ -3,6 +3,7 @@ using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Archive;
 using Models.Base;
+using Models.Security;
 using Models.Base.Resources;
 using DALTATO.Integration.Dto;
 using System;

@@ -17,13 +17,9 @@ using Models.BasicData.Resources;
 using CrystalDecisions.CrystalReports.Engine;
 using DALTATO.Integration;
 using Models.Personal;
-using ERPWeb.Reports.WorkFlow;
-using ERPWeb.Reports.Personal;
 
-using BLL.BasicData;
 using System.Net.Http;
 using Models.Base;
-using BLL.Payroll;
 namespace ERPWeb.Areas.Attendance.Controllers
 {
     public class AttendanceLeavingRegistrationController : ERPWeb.Controllers.BaseController

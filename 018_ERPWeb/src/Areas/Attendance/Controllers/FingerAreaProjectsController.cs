@@ -1,5 +1,4 @@
 using BLL.Base;
-using BLL.UnitOfWork.HR;
 using DAL;
 using DAL.Attendance.Mapping;
 using ERPWeb.Areas.Attendance.IServices;

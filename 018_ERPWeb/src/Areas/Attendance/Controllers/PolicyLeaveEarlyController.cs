@@ -1,7 +1,6 @@
 using AutoMapper;
 using BLL.Base;
 using BLL.Common;
-using BLL.Common.Dto;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using ERPWeb.Areas.Attendance.IServices;

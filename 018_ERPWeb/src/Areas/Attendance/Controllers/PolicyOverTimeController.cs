@@ -1,6 +1,5 @@
 using BLL.Base;
 using BLL.Common;
-using BLL.Common.Dto;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using ERPWeb.Areas.Attendance.Models;

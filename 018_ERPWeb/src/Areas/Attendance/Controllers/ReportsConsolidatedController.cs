@@ -5,8 +5,6 @@ using Kendo.Mvc.UI;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Models.ConsolidatedDashboard;
-using Models.ConsolidatedDashboard.ConsolidatedReports;
-using Models.ConsolidatedReports;
 using System;
 using System.Web.Mvc;
 

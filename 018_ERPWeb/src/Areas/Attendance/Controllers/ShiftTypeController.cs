@@ -8,7 +8,6 @@ using ERPWeb.Helper;
 using Models.Attendance;
 using Models.Attendance.Policy;
 using Models.Attendance.Resources;
-using Models.Attendance.Shifts;
 using Models.Base;
 using Models.Base.Resources;
 using DALTATO.Integration.Dto;

@@ -1,6 +1,5 @@
 using Models.Attendance;
 using Models.Attendance.Policy;
-using Models.Attendance.Shifts;
 using Models.Base;
 using Models.WorkFlow;
 using DALTATO.Integration.Dto;

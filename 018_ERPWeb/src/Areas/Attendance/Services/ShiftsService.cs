@@ -1,4 +1,3 @@
-using Models.Attendance.Shifts;
 using Models.Base;
 using Models.DALTATOWebClients;
 using Models.WorkFlow;

@@ -8,6 +8,7 @@ using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Common;
+using Models.WorkFlow.ApiDto;
 using DALTATOArchitectureBase.Paging;
 
 namespace ERPWeb.Areas.BasicData.Controllers

@@ -11,6 +11,7 @@ using ERPWeb.Helper;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Common;
+using Models.WorkFlow.ApiDto;
 using Kendo.Mvc.UI;
 using Kendo.Mvc.Extensions;
 namespace ERPWeb.Areas.BasicData.Controllers

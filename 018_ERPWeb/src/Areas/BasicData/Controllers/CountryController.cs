@@ -1,4 +1,3 @@
-using Photo = Models.Personal.Resources.PhotoRes;
 using BLL.Base;
 using ERPWeb.Controllers;
 using Kendo.Mvc.UI;

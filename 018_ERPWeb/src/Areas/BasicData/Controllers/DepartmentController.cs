@@ -1,4 +1,3 @@
-using Photo = Models.Personal.Resources.PhotoRes;
 using ERPWeb.Controllers;
 using Models.Base;
 using Models.Common;

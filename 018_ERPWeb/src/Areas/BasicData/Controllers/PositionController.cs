@@ -4,6 +4,7 @@ using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;
 using Models.BasicData;
+using Models.Personal;
 using Models.BasicData.Resources;
 using System;
 using System.Collections.Generic;

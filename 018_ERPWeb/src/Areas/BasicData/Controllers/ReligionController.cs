@@ -6,7 +6,6 @@ using Kendo.Mvc.Extensions;
 using Models.BasicData;
 using Models.BasicData.Resources;
 using Models.Common;
-using DALTATOWebClients.Interfaces;
 using System;
 using System.Threading.Tasks;
 using System.Web;

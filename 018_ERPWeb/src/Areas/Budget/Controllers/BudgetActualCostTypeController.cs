@@ -12,7 +12,7 @@ using Models.Budget;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Budget.Resources;
-using DALTATOArchitectureBase.Multitenancy;
+using DALTATOArchitectureBase.Paging;
 using Kendo.Mvc.UI;
 using DALTATO.Integration.Dto;
 using Models.Recruitment.Resources;

@@ -11,7 +11,6 @@ using Models.Budget;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Budget.Resources;
-using DALTATOArchitectureBase.Multitenancy;
 using Kendo.Mvc.UI;
 using DALTATO.Integration.Dto;
 using Models.Recruitment.Resources;

@@ -5,16 +5,12 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
 using ERPWeb.Controllers;
-using ERPWeb.Infra;
-using ERPWeb.Infra.Binders;
 using Kendo.Mvc.UI;
 using Kendo.Mvc.Extensions;
 using ERPWeb.Helper;
 using Models.Budget;
 using Models.Common;
 using Models.Base;
-using Models.Base.Paging;
-using Models.Base.Sorting;
 using Resources = Models.Budget.Resources.BudgetHeadRes;
 using ERPResources = Models.Base.Resources.ValidationMessageRes;
 using System.IO;
@@ -28,7 +24,7 @@ namespace ERPWeb.Areas.Budget.Controllers
     /// </summary>
     public class BudgetItemController : BaseController
     {
-        private readonly ERPWeb.Infra.IApiBudgetService _apiBudgetService;
+        private readonly IApiBudgetService _apiBudgetService;
 
         /// <summary>
         /// The budget API service is supplied by the container. This class only keeps the

@@ -1,5 +1,4 @@
 using ERPWeb.Controllers;
-using ERPWeb.Infra;
 using System;
 using System.Web;
 using System.Web.Mvc;

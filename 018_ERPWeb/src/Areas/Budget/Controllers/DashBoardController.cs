@@ -1,18 +1,15 @@
 #region Using
 using BLL.Base;
-using BLL.Budget;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
-using ERPWeb.Resources.Messages;
 using Models.Base;
 using Models.Budget;
 using Models.Budget.Resources;
 using Models.BasicData;
 using Models.Logging;
 using Models.Personal;
-using ERPWeb.Code.Validation;
 using Models.Base.Resources;
 using System;
 using System.Collections.Generic;
@@ -25,7 +22,6 @@ using System.Web.Mvc;
 using DALTATO.Integration.Dto;
 using Microsoft.AspNet.SignalR.Infrastructure;
 using Models.Dashboard.Budget;
-using DALTATO.Integration.Common;
 using DALTATO.Integration.Interface;
 using BLL.Dashboard.Budget;
 #endregion

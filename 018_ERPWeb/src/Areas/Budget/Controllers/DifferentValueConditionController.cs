@@ -1,16 +1,13 @@
 #region Using
 using BLL.Base;
-using BLL.Budget;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
-using ERPWeb.Resources.Messages;
 using Models.Base;
 using Models.Budget;
 using Models.Budget.Resources;
 using Models.Logging;
-using ERPWeb.Code.Validation;
 using Models.Base.Resources;
 using System;
 using System.ComponentModel.DataAnnotations;

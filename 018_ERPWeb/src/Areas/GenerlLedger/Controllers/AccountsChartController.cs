@@ -4,8 +4,6 @@ using BLL.Base;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.ERP.GL;
-using Models.ERP.GL.Resources;
-using Models.ERP.GL.View_Model;
 using Models.ERP.Resources.GL;
 using System.Web;
 using System.Web.Mvc;
@@ -14,12 +12,8 @@ using DALTATO.Integration;
 using System;
 using ERPWeb.Controllers;
 using Models.Base.Resources;
-using BLL.Audit;
 using ERPWeb.Areas.GenerlLedger.IServices;
-using Models.ERP.AsstAcc;
 using DALTATO.Integration.Dto;
-using Models.ERP.AsstAcc.GlAsstAct;
-using Models.ERP.AsstAcc.GlAsstCat;
 namespace ERPWeb.Areas.GenerlLedger.Controllers
 {
     /// <summary>

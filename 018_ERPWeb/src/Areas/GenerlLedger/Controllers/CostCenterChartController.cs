@@ -1,9 +1,6 @@
-using ERPWeb.Areas.Appraisal.IServices;
 using ERPWeb.Areas.GenerlLedger.IServices;
 using ERPWeb.Controllers;
 using ERPWeb.WebModels;
-using ERPWeb.WebModels.Api;
-using ERPWeb.Validations;
 using Kendo.Mvc;
 using Kendo.Mvc.UI;
 using Models.AdminComm;

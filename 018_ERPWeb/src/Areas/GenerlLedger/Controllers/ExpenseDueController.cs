@@ -3,7 +3,6 @@ using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc;
 using Kendo.Mvc.UI;
-using Models.ERP.Byte;
 using Models.ERP.GL;
 using Models.ERP.Resources.GL;
 using System;

@@ -12,9 +12,9 @@ using System.Net.Http.Headers;
 using System.Web.Mvc;
 using Models.Common.Resources;
 using Models.ERP.Common;
-using ERPWeb.IServices;
 using Models.WorkFlow;
 using Models.Base;
+using BLL.Base;
 using System.Net.Http;
 
 namespace ERPWeb.Areas.GenerlLedger.Controllers

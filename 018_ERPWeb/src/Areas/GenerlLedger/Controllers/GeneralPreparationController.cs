@@ -1,5 +1,4 @@
 using BLL.Common;
-using ERPWeb.IServices;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Common;

@@ -6,7 +6,6 @@ using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using BLL.Common;
 using BLL.Base;
-using DALTATO.Integration.Models;
 using ERPWeb.Controllers;
 using Models.Base;
 using DALTATO.Integration.Extensions;

@@ -5,7 +5,6 @@ using Kendo.Mvc.UI;
 using Models.Base;
 using Models.ERP.Common;
 using Models.ERP.GL;
-using Models.ERP.Migration;
 using DALTATO.Integration.Dto;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Models.ERP.GL;
-using ERPWeb.IServices;
 using DALTATO.Integration.Dto;
 using Models.BasicData;
 using System.Net.Http;

@@ -6,7 +6,6 @@ using Models.Base.Resources;
 using Models.ERP.GL;
 using Models.ERP.Resources.GL;
 using DALTATO.Integration.Dto;
-using DALTATOWebClients.ApiClients.RemoteServices;
 using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;

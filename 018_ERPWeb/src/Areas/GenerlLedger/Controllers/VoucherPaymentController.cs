@@ -10,6 +10,7 @@ using Models.ERP.Resources.GL;
 using ERPWeb.Areas.GenerlLedger.IServices;
 using Kendo.Mvc.Extensions;
 using ERPWeb.Helper;
+using BLL.Base;
 using System.IO;
 using Models.ERP.Common;
 

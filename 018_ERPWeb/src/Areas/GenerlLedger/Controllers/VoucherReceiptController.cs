@@ -7,7 +7,6 @@ using System.Web.Mvc;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base;
-using Models.Base.Filters;
 using Models.ERP.Common;
 using Models.ERP.GL;
 using Models.ERP.Resources.GL;

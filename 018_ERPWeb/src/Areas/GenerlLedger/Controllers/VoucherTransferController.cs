@@ -8,12 +8,8 @@ using System.Web.Mvc;
 using BLL.Base;
 using ERPWeb.Controllers;
 using ERPWeb.WebModels;
-using ERPWeb.WebModels.ViewModels;
-using ERPWeb.WebModels.ViewModels.Common;
 using ERPWeb.Helper;
 
-using DALTATOWeb.Controllers;
-using DALTATO.Infrastructure.Security.Extensions;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
 using System.Web.SessionState;

@@ -4,7 +4,6 @@ using Kendo.Mvc.UI;
 using Models.Base.Resources;
 using Models.ERP.INV;
 using Models.ERP.Resources.INV;
-using Models.ERP.Resources.LOG;
 using Models.Logging;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;

@@ -1,6 +1,5 @@
 using BLL.Base;
 using BLL.Logging;
-using ERPWeb.Areas.Inventory.Controllers.BaseControllers;
 using ERPWeb.Controllers;
 using ERPWeb.Areas.Inventory.IServices;
 using ERPWeb.Helper;
@@ -10,7 +9,6 @@ using Models.Base.Resources;
 using Models.ERP.INV;
 using Models.ERP.Resources.INV;
 using Models.Logging.Entities;
-using Models.DALTATOWebClients.Responses.Base;
 using System.Web.Mvc;
 using DALTATO.Integration.Dto;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;
 using Models.ERP.INV;
-using Models.ERP.Resources.ERP;
 using Models.ERP.Resources.INV;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ using Models.ERP.INV;
 using Models.ERP.Resources.GL;
 using Models.ERP.Resources.INV;
 using Models.Logging.Entities;
-using Models.DALTATOWebClients.Responses.Base;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +20,6 @@ using System.Web;
 using System.Web.Configuration;
 using System.Web.Mvc;
 using System.Web.Security;
-using ERPWeb.Areas.Inventory.Controllers.BaseControllers;
 using DALTATO.Integration.Dto;
 
 namespace ERPWeb.Areas.Inventory.Controllers

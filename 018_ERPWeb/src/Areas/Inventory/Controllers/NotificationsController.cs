@@ -2,7 +2,6 @@ using ERPWeb.Areas.Inventory.IServices;
 using ERPWeb.Controllers;
 using Models.Base;
 using Models.ERP.Common;
-using Models.ERP.Resources.Att;
 using Models.ERP.Resources.INV;
 using System;
 using System.Threading.Tasks;

@@ -1,4 +1,3 @@
-using Attendance.BLL.Repositories;
 using ERPWeb.Areas.Inventory.IServices;
 using ERPWeb.Controllers;
 using Models.Base;

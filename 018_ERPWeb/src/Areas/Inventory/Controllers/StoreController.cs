@@ -5,7 +5,6 @@ using Kendo.Mvc.UI;
 using Models.Base;
 using Models.ERP.INV;
 using Models.DALTATOWebClients;
-using ReportApp.ActionFilters;
 using DALTATO.Integration.Dto;
 using DALTATOWebClients;
 using System;

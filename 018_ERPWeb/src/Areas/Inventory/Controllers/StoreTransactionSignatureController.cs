@@ -6,7 +6,6 @@ using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.ERP.INV;
-using Models.ERP.Resources.Inventory;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using BLL.Dashboard.Inventory;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Dashboard;
-using Models.ERP.Resources.Dashboard;
 using System;
 using System.Web;
 using System.Web.Mvc;

@@ -11,7 +11,6 @@ using Models.ERP.GL;
 using Models.ERP.Resources.GL;
 using Models.ERP.Resources.INV;
 using DALTATO.Integration.Dto;
-using DALTATOWebClients.Infrastructure;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,7 +9,6 @@ using Models.NotificationService;
 using BLL.NotificationService;
 using Models.Base;
 using Models.Authentication;
-using BLL.Authentication;
 using Kendo.Mvc.UI;
 using Kendo.Mvc;
 using Kendo.Mvc.Extensions;

@@ -4,6 +4,7 @@ using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.NotificationService;
 using Models.NotificationService.Resources;
+using Models.Common.Resources;
 using System;
 using System.Collections;
 using System.Collections.Generic;

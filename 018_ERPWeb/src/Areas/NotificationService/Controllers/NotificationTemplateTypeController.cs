@@ -20,8 +20,6 @@ using Kendo.Mvc.Extensions;
 using BLL.Base;
 using static BLL.Base.LogInterface;
 using Models.Personal;
-using static Models.Appraisal.EmployeeDevelopmentPlanModel;
-using static Models.Attendance.ScheduleModel;
 using Models.Appraisal;
 using static Models.NotificationService.NotificationTemplateTypeModel;
 using Models.WorkFlow;

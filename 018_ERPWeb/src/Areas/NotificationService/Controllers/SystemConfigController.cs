@@ -7,7 +7,6 @@ using ERPWeb.Controllers;
 using Models.Common;
 using Models.Base;
 using System.Linq;
-using BLL.Authentication;
 using Models.Authentication;
 using Models.Base.Resources;
 using BLL.Common;

@@ -1,4 +1,3 @@
-using BLL.Base.Localization;
 using ERPWeb.Areas.PUR.IServices;
 using ERPWeb.Areas.Inventory.IServices;
 using ERPWeb.Controllers;
@@ -15,7 +14,6 @@ using DALTATO.Integration.Dto;
 using ERPWeb.Areas.WorkFlow;
 using Models.ERP.INV;
 using Models.WorkFlow;
-using Models.WorkFlow.WorkFlowResource;
 
 namespace ERPWeb.Areas.PUR.Controllers
 {

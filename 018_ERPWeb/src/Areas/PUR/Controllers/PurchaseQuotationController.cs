@@ -16,7 +16,6 @@ namespace ERPWeb.Areas.PUR.Controllers
     using Kendo.Mvc.Extensions;
     using Kendo.Mvc.UI;
     using global::Models.Base;
-    using global::Models.ERP.FNI;
     using Microsoft.Ajax.Utilities;
     using ERPWeb.Controllers;
     using ERPWeb.Areas.PUR.IServices;

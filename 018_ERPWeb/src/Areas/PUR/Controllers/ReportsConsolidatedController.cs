@@ -3,10 +3,8 @@ namespace ERPWeb.Areas.PUR.Controllers
     using Kendo.Mvc.Extensions;
     using Kendo.Mvc.UI;
     using Microsoft.Ajax.Utilities;
-    using global::Models.ERP.Base;
     using global::Models.ERP.PUR;
     using DALTATO.Integration;
-    using global::Models.ERP.FNI;
     using global::Models.WorkFlow.ApiDto;
     using global::Models.ERP.Resources.PUR;
     using System;
@@ -14,7 +12,6 @@ namespace ERPWeb.Areas.PUR.Controllers
     using System.Web.Mvc;
     using BLL.Base;
     using System.Transactions;
-    using ERPWeb.Areas.Sales.IServices;
     using global::Models.Base;
     using ERPWeb.Controllers;
     using ERPWeb.Areas.WorkFlow;

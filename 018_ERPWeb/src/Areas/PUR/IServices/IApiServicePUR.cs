@@ -1,8 +1,6 @@
 using Models.Base;
-using Models.ERP.BAM;
 using Models.ERP.GL;
 using Models.ERP.PUR;
-using Models.ERP.SLS;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
 using System.Collections.Generic;

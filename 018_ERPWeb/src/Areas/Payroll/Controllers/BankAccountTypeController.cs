@@ -1,9 +1,9 @@
+using System.Web.Mvc;
 using BLL.Base;
 
 
 using BLL.Logging;
 using ERPWeb.Helper;
-using ERPWeb.WebModels.Common;
 using Models.BasicData;
 using Models.Payroll;
 using Models.Personal;
@@ -16,19 +16,14 @@ using Models.Base;
 using ERPWeb.Areas.Payroll.IServices;
 using System.Threading.Tasks;
 using Models.Base.Resources;
-using Models.Organization;
-using ERPWeb.WebModels.Base;
 using DALTATO.Integration;
 using Models.Personal.Resources;
 using Models.BasicData.Resources;
-using BLL.Logging.BLL;
 using Kendo.Mvc;
 using Kendo.Mvc.UI;
 using System;
-using ERPWeb.WebModels.Payroll.ViewModels;
 using Models.Payroll.Resources;
 using Newtonsoft.Json;
-using Models.Payroll.Processes;
 
 namespace ERPWeb.Areas.Payroll.Controllers
 {

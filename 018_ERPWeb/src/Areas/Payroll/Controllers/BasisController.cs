@@ -2,7 +2,6 @@ using BLL.Base;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Payroll.BasicData;
-using Models.Payroll.BasicData.Resources;
 using ERPWeb.Areas.Payroll.IServices;
 using ERPWeb.Areas.Personal.IServices;
 using ERPWeb.Areas.Personal.Services;

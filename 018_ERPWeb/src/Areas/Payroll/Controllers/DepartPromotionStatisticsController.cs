@@ -1,3 +1,4 @@
+using Models.Base;
 using BLL.Dashboard.Payroll;
 using ERPWeb.Controllers;
 using Kendo.Mvc.Extensions;

@@ -1,5 +1,4 @@
 using BLL.Dashboard.Payroll;
-using BLL.Payroll;
 using ERPWeb.Controllers;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;

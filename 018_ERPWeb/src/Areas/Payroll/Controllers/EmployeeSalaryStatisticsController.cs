@@ -1,14 +1,11 @@
+using Models.Base;
 using BLL.Dashboard.Payroll;
-using BLL.Organization;
-using BLL.Payroll;
 using BLL.Personal;
 using ERPWeb.Controllers;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Dashboard;
 using Models.Dashboard.Payroll;
-using Models.General;
-using Models.Organization;
 using Models.Payroll;
 using System.Linq;
 using System.Web;

@@ -1,6 +1,4 @@
 using BLL.Dashboard.Payroll;
-using BLL.Payroll;
-using BLL.WorkFlows;
 using ERPWeb.Controllers;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
@@ -16,20 +14,14 @@ using System.Collections.Generic;
 using System.Web.Mvc;
 using DALTATOWebClients;
 using Models.Common;
-using DALTATOWebClients.DashboardWebClient.Payroll;
-using DALTATOWebClients.DashboardWebClient;
 using Telerik.Reporting;
 using DALTATOWeb.Helper;
-using Models.Dashboard.HR;
-using BLL.Dashboard.Recruitment;
 
 using Newtonsoft.Json;
 using BLL.Dashboard.Appraisal;
-using BLL.Dashboard.HR;
 using Models;
 using EASendMail;
 
-using BLL.BasicData;
 
 namespace ERPWeb.Areas.Payroll.Controllers
 {

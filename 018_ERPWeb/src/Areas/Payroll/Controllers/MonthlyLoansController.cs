@@ -1,11 +1,5 @@
-using BLL.Dashboard.AdminCommunication;
 using BLL.Dashboard.Appraisal;
-using BLL.Dashboard.Archive;
-using BLL.Dashboard.HR;
 using BLL.Dashboard.Payroll;
-using BLL.Dashboard.Recruitment;
-using BLL.Payroll;
-using BLL.WorkFlows;
 using ERPWeb.Controllers;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
@@ -21,8 +15,6 @@ using System.Collections.Generic;
 using System.Web.Mvc;
 using DALTATOWebClients;
 using Models.Common;
-using DALTATOWebClients.DashboardWebClient.Payroll;
-using DALTATOWebClients.DashboardWebClient;
 using Telerik.Reporting;
 using DALTATOWeb.Helper;
 

@@ -7,7 +7,6 @@ using Models.DALTATOWebClients;
 using DALTATO.Integration;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
-using DALTATOArchitectureBase.Web;
 using System;
 using System.Collections.Generic;
 using System.Linq;

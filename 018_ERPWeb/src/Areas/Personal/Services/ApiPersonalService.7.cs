@@ -6,7 +6,6 @@ using Models.Personal.PersonalApi;
 using Models.DALTATOWebClients;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
-using DALTATOWebClients.BLL;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -3,7 +3,6 @@ using ERPWeb.Helper;
 using Models.Personal.PersonalApi;
 using Models.DALTATOWebClients;
 using DALTATO.Integration;
-using DALTATO.Integration.Configuration;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
 using System.Threading.Tasks;

@@ -7,11 +7,11 @@ using ERPWeb.Areas.GenerlLedger.IServices;
 using ERPWeb.Areas.SAL.IServices;
 using ERPWeb.Controllers;
 using Models.Base;
+using Models.Security;
 using Models.Dashboard;
 using Models.ERP.GL;
 using Models.ERP.Resources.GL;
 using DALTATO.Integration.Dto;
-using DALTATOArchitectureBase.Extensions;
 
 namespace ERPWeb.Areas.SAL.Controllers
 {

@@ -5,10 +5,10 @@ using ERPWeb.Areas.SAL.IServices;
 using ERPWeb.Controllers;
 using Kendo.Mvc.UI;
 using Models.Base;
+using Models.Security;
 using Models.Base.Resources;
 using Models.ERP.Resources.SAL;
 using Models.ERP.SAL;
-using DALTATOArchitectureBase.Extensions;
 using DALTATOArchitectureBase.Paging;
 using DALTATO.Integration.Dto;
 

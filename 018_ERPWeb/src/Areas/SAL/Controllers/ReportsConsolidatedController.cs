@@ -1,6 +1,6 @@
 using ERPWeb.Controllers;
 using Models.Base;
-using DALTATOArchitectureBase.Extensions;
+using Models.Security;
 using System;
 using System.Web;
 using System.Web.Mvc;

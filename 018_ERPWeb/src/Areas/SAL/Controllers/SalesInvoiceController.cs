@@ -13,7 +13,6 @@ using Models.ERP.INV;
 using Models.ERP.SAL;
 using Models.ERP.Resources.SAL;
 using Models.ERP.Resources.INV;
-using Models.ERP.Validations;
 using Models.Logging;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,6 @@ using Models.ERP.INV;
 using Models.ERP.SAL;
 using Models.Base;
 using static BLL.Base.LogInterface;
-using ERPWeb.WebModels.Common.ValidationResponseModel;
 using Kendo.Mvc.Extensions;
 using Models.ERP.Resources.SAL;
 using ERPWeb.Areas.GenerlLedger.IServices;

@@ -10,7 +10,6 @@ using Models.ERP.PUR;
 using Models.ERP.SAL;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
-using DALTATOAudit;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

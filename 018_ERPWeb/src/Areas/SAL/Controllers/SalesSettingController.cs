@@ -7,7 +7,6 @@ using Models.ERP.INV;
 using Models.ERP.PUR;
 using Models.ERP.SAL;
 using DALTATO.Integration.Dto;
-using DALTATOAudit;
 using DALTATOWeb.Helper;
 using System;
 using System.Threading.Tasks;

@@ -1,6 +1,5 @@
 using Models.Base;
 using Models.ERP.GL;
-using Models.ERP.Inventory;
 using Models.ERP.SAL;
 using SharedKernel;
 using DALTATO.Integration;

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Personal
+{
+    public class ApiCompleteTrackModel
+    {
+        public string SendEmailAfterTrack { get; set; }
+        public string SendEmailAfterTrackToUserTypes { get; set; }
+        public int? TrackId { get; set; }
+        public int GeneralRequestTypeCode { get; set; }
+        public bool IsBridge { get; set; }
+        public bool IsDefault { get; set; }
+        public int? LetterAuthenticationCode { get; set; }
+        public int RequestTypeId { get; set; }
+        public int TimePermissionCode { get; set; }
+        public byte VacationCode { get; set; }
+        public string SkippSendEmailAfterTrack { get; set; }
+    }
+}

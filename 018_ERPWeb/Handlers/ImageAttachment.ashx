@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="../src/Handlers/ImageAttachment.ashx.cs" Class="ERPWeb.Handlers.ImageAttachment" %>

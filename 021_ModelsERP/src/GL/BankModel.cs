@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.ERP.GL
+{
+    public class BankModel
+    {
+        public int? BankCode { get; set; }
+        public string Serial { get; set; }
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+        public List<BanksAccountModel> BankAccounts { get; set; }
+        public global::Models.Base.CreateModifyModel Audit { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.ERP.GL
+{
+    public class JournalHeaderPostingModel
+    {
+    }
+}

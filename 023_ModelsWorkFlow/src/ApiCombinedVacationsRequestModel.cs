@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class ApiCombinedVacationsRequestModel
+    {
+        public DateTime FromDate { get; set; }
+        public DateTime ToDate { get; set; }
+        public int UnitNumber { get; set; }
+        public bool IsCombined { get; set; }
+        public long VacationRequestId { get; set; }
+        public int EmployeeId { get; set; }
+        public int DaysCount { get; set; }
+        public string CombinedVacationsRequestDetails { get; set; }
+        public int VacationTypeId { get; set; }
+    }
+}

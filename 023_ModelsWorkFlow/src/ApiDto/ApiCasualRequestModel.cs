@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.ApiDto
+{
+    public class ApiCasualRequestModel
+    {
+        public int CasualRequestCode { get; set; }
+        public int CreatedBy { get; set; }
+        public byte MainType { get; set; }
+        public int DepartmentApproval { get; set; }
+        public int HRApproval { get; set; }
+        public DateTime CreationDate { get; set; }
+        public string CreationDateHijri { get; set; }
+        public int? ModifiedBy { get; set; }
+        public DateTime? ModificationDate { get; set; }
+        public string ModificationDateHijri { get; set; }
+        public bool HaveAnyApproval { get; set; }
+        public bool CantEdit { get; set; }
+        public DateTime? EventDateFrom { get; set; }
+        public DateTime? EventDateFromHijri { get; set; }
+        public DateTime? EventDateTo { get; set; }
+        public DateTime? EventDateToHijri { get; set; }
+        public string TrackName { get; set; }
+        public int TrackCode { get; set; }
+    }
+}

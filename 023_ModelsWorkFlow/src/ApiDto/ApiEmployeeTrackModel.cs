@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.ApiDto
+{
+    public class ApiEmployeeTrackModel
+    {
+        public string isAdd { get; set; }
+        public int? TrackId { get; set; }
+        public string TrackName { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.ApiDto
+{
+    public class ApiFingerPrintRequestSignatureModel
+    {
+        public int Approved { get; set; }
+        public int FingerPrintRequestSignatureId { get; set; }
+        public long FingerPrintRequestId { get; set; }
+    }
+}

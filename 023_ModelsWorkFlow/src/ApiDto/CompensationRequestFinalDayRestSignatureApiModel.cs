@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.ApiDto
+{
+    public class CompensationRequestFinalDayRestSignatureApiModel
+    {
+        public string FromSaveIndex { get; set; }
+        public int Approved { get; set; }
+        public DateTime? SignatureDate { get; set; }
+        public string SignatureTime { get; set; }
+        public string SignatureDateHijri { get; set; }
+        public int UserId { get; set; }
+        public int Turn { get; set; }
+    }
+}

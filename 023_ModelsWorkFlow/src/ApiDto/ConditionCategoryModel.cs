@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.ApiDto
+{
+    public class ConditionCategoryModel
+    {
+        public int ConditioncategoryCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.ApiDto
+{
+    public class FollowRequestSearch
+    {
+        public int SrchUserId { get; set; }
+        public string PagingRequest { get; set; }
+    }
+}

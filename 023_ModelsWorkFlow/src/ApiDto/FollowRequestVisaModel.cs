@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.ApiDto
+{
+    public class FollowRequestVisaModel
+    {
+        public string VisaAttachment { get; set; }
+        public string FileContent { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.ApiDto
+{
+    public class MyProfileModel
+    {
+        public string UserImage { get; set; }
+        public bool? Sex { get; set; }
+        public int? EmpCode { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.ApiDto
+{
+    public class OverTimeSymphonySigGetForSaveModel
+    {
+        public string OverTimeRequest { get; set; }
+        public bool SignatureRefusedComentMandatory { get; set; }
+        public string SignatureApprovedComentMandatory { get; set; }
+        public string RequestFileName { get; set; }
+        public string Employee { get; set; }
+        public int EmployeeId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.ApiDto
+{
+    public class RenewContractRequestViewModel
+    {
+        public string EmployeesRenewContract { get; set; }
+        public int ContractCode { get; set; }
+    }
+}

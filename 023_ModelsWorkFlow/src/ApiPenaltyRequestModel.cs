@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class ApiPenaltyRequestModel
+    {
+        public int PenaltyRequestCode { get; set; }
+        public int TrackCode { get; set; }
+        public string TrackName { get; set; }
+        public string TrackCodeNavigation { get; set; }
+        public string RequestsFiles { get; set; }
+        public DateTime PenaltyDate { get; set; }
+        public string PenaltyDateHijri { get; set; }
+        public int EmployeeCode { get; set; }
+        public int? PenaltyCode { get; set; }
+        public int? ModifiedBy { get; set; }
+        public DateTime? ModificationDate { get; set; }
+        public string ModificationDateHijri { get; set; }
+        public int CreatedBy { get; set; }
+        public bool HaveAnyApproval { get; set; }
+        public byte MainType { get; set; }
+        public bool CantEdit { get; set; }
+        public int DepartmentApproval { get; set; }
+        public int HRApproval { get; set; }
+        public DateTime CreationDate { get; set; }
+        public string CreationDateHijri { get; set; }
+        public string InvestigationRequired { get; set; }
+        public string Comment { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class BlockedPasswordsModel
+    {
+        public int? BlockedPasswordCode { get; set; }
+    }
+}

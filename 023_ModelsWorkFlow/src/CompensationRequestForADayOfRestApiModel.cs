@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class CompensationRequestForADayOfRestApiModel
+    {
+        public long CompensationRequestForADayOfRestId { get; set; }
+        public int EmployeeCode { get; set; }
+        public string CostCenter { get; set; }
+        public int TrackCode { get; set; }
+        public string TrackName { get; set; }
+        public string RequestDateHijri { get; set; }
+        public DateTime? RequestDate { get; set; }
+        public string CompensationAllowanceTypeList { get; set; }
+        public int CompensationAllowanceTypeCode { get; set; }
+        public string Factor { get; set; }
+        public int FactorTypeCode { get; set; }
+        public int AllowanceType { get; set; }
+        public string BalanceFactor { get; set; }
+        public int BalanceFactorTypeCode { get; set; }
+        public string RequestReason { get; set; }
+        public string DependOn { get; set; }
+    }
+}

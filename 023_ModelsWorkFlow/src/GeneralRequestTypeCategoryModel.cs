@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class GeneralRequestTypeCategoryModel
+    {
+        public int? GeneralRequestTypeCategoryCode { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class LoanRequestApiModel
+    {
+        public long LoanRequestId { get; set; }
+        public int PYear { get; set; }
+        public string TrackName { get; set; }
+        public string RequestsFiles { get; set; }
+        public bool CantEdit { get; set; }
+        public int TrackCode { get; set; }
+        public bool DisplayFromSig { get; set; }
+        public decimal LoanAmount { get; set; }
+        public string NumberOfInstallments { get; set; }
+        public int EmployeeId { get; set; }
+        public int LoanTypeCode { get; set; }
+        public DateTime? RequestDate { get; set; }
+        public byte MainType { get; set; }
+        public string RequestDateHijri { get; set; }
+        public int DepartmentApproval { get; set; }
+        public int HRApproval { get; set; }
+        public string RecordAddBy { get; set; }
+        public DateTime? RecordAddDate { get; set; }
+        public string AddDateHijri { get; set; }
+    }
+}

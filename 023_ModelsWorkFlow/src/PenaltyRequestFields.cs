@@ -1,0 +1,24 @@
+namespace Models.WorkFlow
+{
+    /// <summary>
+    /// The values a penalty request mail template can show.
+    /// </summary>
+    public class PenaltyRequestFields
+    {
+        public string EmployeeName { get; set; }
+        public string EmployeeNameAr { get; set; }
+        public string DepartmentName { get; set; }
+        public string DepartmentNameAr { get; set; }
+        public string SectionName { get; set; }
+        public string SectionNameAr { get; set; }
+        public string PenaltyDate { get; set; }
+        public string PositionName { get; set; }
+        public string PositionNameAr { get; set; }
+        public string EmployeeCode { get; set; }
+        public string SignatoryName { get; set; }
+        public string SignatoryNameAr { get; set; }
+        public string ReceiverUserNameEn { get; set; }
+        public string ReceiverUserNameAr { get; set; }
+        public string SignatureLink { get; set; }
+    }
+}

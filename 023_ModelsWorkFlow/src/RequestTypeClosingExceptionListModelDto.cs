@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class RequestTypeClosingExceptionListModelDto
+    {
+        public int RequestTypeId { get; set; }
+        public string EmployeeClosingExceptions { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class SocialCareTypeModel
+    {
+        public int? SocialCareTypeCode { get; set; }
+        public string SocialCareTypeDetialsNavigation { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow
+{
+    public class SyncLogExceptionSearchModel
+    {
+        public string PagingRequest { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Models.WorkFlow
+{
+    /// <summary>
+    /// The work-flow notification the hub pushes to the users' pages: which request type changed.
+    /// </summary>
+    public class WorkFlowNotificationModel
+    {
+        public int RequestTypeId { get; set; }
+    }
+}

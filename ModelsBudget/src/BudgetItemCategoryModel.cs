@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Budget
+{
+    public class BudgetItemCategoryModel
+    {
+        public int? BudgetItemCategoryCode { get; set; }
+        public global::Models.Base.CreateModifyModel Audit { get; set; }
+    }
+}

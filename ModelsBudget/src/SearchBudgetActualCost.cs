@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+using DALTATOArchitectureBase.Paging;
+
+namespace Models.Budget
+{
+    public class SearchBudgetActualCost
+    {
+        public PagingRequest PagingRequest { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Recruitment
+{
+    public class JobOfferRequestSearch
+    {
+        public int SrchUserId { get; set; }
+        public int? SrchRequestType { get; set; }
+        public string PagingRequest { get; set; }
+    }
+}
