@@ -3,6 +3,7 @@ using System.Linq;
 using BLL.Base;
 using DAL.Base45;
 using Models.Base;
+using Models.ERP.GL;
 using Models.WorkFlow.AcademicResources;
 
 namespace BLL.Common
@@ -37,6 +38,17 @@ namespace BLL.Common
             return DapperDataLayer.Query<FieldsDataSourceModel>(ConnectionString,
                        "SELECT [DataSourceId], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [DataSourceName] FROM [dbo].[FieldsDataSource] ORDER BY [DataSourceId]",
                        new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } })
+                   .ToList();
+        }
+
+        /// <summary>
+        /// The accounts of the chart that are no other account's parent (the accounts entries are posted to).
+        /// </summary>
+        public List<AccountsChartModel> GetAccountsChartNotParentId(string connectionString)
+        {
+            return DapperDataLayer.Query<AccountsChartModel>(connectionString,
+                       "SELECT [AccountsChartCode], [Name], [Arabic_Name], [ParentId], [CategoryCode], [IsClassified], [IsRelatedToTaxes], [IsVisible] FROM [dbo].[AccountsChart] AS a WHERE NOT EXISTS (SELECT 1 FROM [dbo].[AccountsChart] AS c WHERE c.[ParentId] = a.[AccountsChartCode]) ORDER BY [AccountsChartCode]",
+                       new Dictionary<string, object>())
                    .ToList();
         }
     }

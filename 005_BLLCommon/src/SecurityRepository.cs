@@ -178,6 +178,26 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The employees the user may see: those linked to the user directly.
+        /// </summary>
+        public List<int> GetAllUserEmployees(int securityUserCode)
+        {
+            return DapperDataLayer.Query<int>(ConnectionString,
+                    "SELECT DISTINCT [EmployeeCode] FROM [dbo].[SecurityUserEmployee] WHERE [SecurityUserCode] = @SecurityUserCode",
+                    new Dictionary<string, object> { { "SecurityUserCode", securityUserCode } }).ToList();
+        }
+
+        /// <summary>
+        /// The employees linked to the user with full option (all their data, salaries included).
+        /// </summary>
+        public List<int> GetAllUserEmployeesFullOption(int securityUserCode)
+        {
+            return DapperDataLayer.Query<int>(ConnectionString,
+                    "SELECT DISTINCT [EmployeeCode] FROM [dbo].[SecurityUserEmployee] WHERE [SecurityUserCode] = @SecurityUserCode AND [FullOption] = 1",
+                    new Dictionary<string, object> { { "SecurityUserCode", securityUserCode } }).ToList();
+        }
+
+        /// <summary>
         /// The employee behind the user, or null when the user is not an employee.
         /// </summary>
         public EmployeeModel GetEmployeeBySecurityUserCode(int securityUserCode)

@@ -30,6 +30,18 @@ namespace BLL.Common
                 .FirstOrDefault();
         }
 
+        /// <summary>
+        /// One version of the terms by its id; null when there is none.
+        /// </summary>
+        public TermAndConditionModel GetById(int id)
+        {
+            return DapperDataLayer.Query<TermAndConditionModel>(ConnectionString,
+                    "SELECT [TermsAndConditionsId], [TermsAndConditions], [Arabic_TermsAndConditions], [Attachment] " +
+                    "FROM [dbo].[TermsAndConditions] WHERE [TermsAndConditionsId] = @TermsAndConditionsId",
+                    new Dictionary<string, object> { { "TermsAndConditionsId", id } })
+                .FirstOrDefault();
+        }
+
         public void AddUsersTermsAndCondition(UsersTermsAndConditionModel model)
         {
             OperationResult = DapperDataLayer.Execute(ConnectionString,

@@ -8,5 +8,6 @@ namespace Models.Payroll
     public class CurrencyModel : IAuditModel
     {
         public byte? CurrencyCode { get; set; }
+        public string Serial { get; set; }
     }
 }

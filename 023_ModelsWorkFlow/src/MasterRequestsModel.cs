@@ -13,6 +13,7 @@ namespace Models.WorkFlow
         public bool HaveAnyApproval { get; set; }
         public byte MainType { get; set; }
         public int? MasterRequestCode { get; set; }
+        public int? MasterRequestNo { get; set; }
         public MasterRequestsModel ParentRequestNavigation { get; set; }
         public bool ProvideWorkflowAtAnyTime { get; set; }
         public DateTime? RequestDate { get; set; }

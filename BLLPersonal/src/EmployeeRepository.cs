@@ -41,6 +41,23 @@ namespace BLL.Personal
         }
 
         /// <summary>
+        /// The employee with the names of their department, section and direct manager, or null.
+        /// </summary>
+        public EmployeeModel GetEmployeeName(int employeeCode)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT TOP 1 e.[EmployeeCode], e.[Name], e.[Name] AS [English_Name], e.[Arabic_Name], e.[EMail], e.[LevelCode], " +
+                "d.[Name] AS [DepartmentName], d.[Arabic_Name] AS [DepartmentNameAr], s.[Name] AS [SectionName], s.[Arabic_Name] AS [SectionNameAr], " +
+                "m.[Name] AS [DirectManagerName], m.[Arabic_Name] AS [DirectManagerNameAr] " +
+                "FROM [dbo].[Employees] e LEFT JOIN [dbo].[Sections] s ON s.[SectionCode] = e.[SectionCode] " +
+                "LEFT JOIN [dbo].[Departments] d ON d.[DepartmentCode] = e.[DepartmentCode] " +
+                "LEFT JOIN [dbo].[EmployeesExtend] x ON x.[EmployeeExtendCode] = e.[EmployeeCode] " +
+                "LEFT JOIN [dbo].[Employees] m ON m.[EmployeeCode] = x.[ManagerCode] " +
+                "WHERE e.[EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
+        }
+
+        /// <summary>
         /// The employee of a user account, with that account as UserId, or null.
         /// </summary>
         public EmployeeModel GetEmployeeTargetByUser(int securityUserCode)

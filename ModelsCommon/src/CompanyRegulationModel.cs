@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
 
 namespace Models.Common
 {
-    public class CompanyRegulationModel
+    public class CompanyRegulationModel : IAuditModel
     {
         public int? CompanyRegulationCode { get; set; }
         public int CreatedBy { get; set; }

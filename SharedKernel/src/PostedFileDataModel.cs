@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace SharedKernel
 {
     /// <summary>
@@ -11,6 +13,9 @@ namespace SharedKernel
         public string FileExtension { get; set; }
 
         public byte[] FileContent { get; set; }
+
+        /// <summary>The rows the back end could not take, with why; null when there were none.</summary>
+        public List<PostedFileProblemModel> Problems { get; set; }
 
         /// <summary>The name with its extension, e.g. "safes.xlsx".</summary>
         public string FileFullName => FileName + FileExtension;

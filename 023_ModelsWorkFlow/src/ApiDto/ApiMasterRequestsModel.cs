@@ -7,6 +7,7 @@ namespace Models.WorkFlow.ApiDto
     {
         public bool CantEdit { get; set; }
         public string CostCenter { get; set; }
+        public ConslidatedPurchasesRequestModel ConslidatedPurchasesRequest { get; set; }
         public int? CreatedBy { get; set; }
         public string CreatedByUser { get; set; }
         public DateTime CreationDate { get; set; }

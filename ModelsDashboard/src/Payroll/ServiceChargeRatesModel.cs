@@ -9,5 +9,6 @@ namespace Models.Dashboard.Payroll
         public int Period { get; set; }
         public double PerForG { get; set; }
         public double PerForNG { get; set; }
+        public string MonthName { get; set; }
     }
 }

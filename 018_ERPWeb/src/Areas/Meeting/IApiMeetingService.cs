@@ -1,6 +1,7 @@
 #region Using
 using Models.Base;
 using Models.Meeting;
+using Models.DALTATOWebClients;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
 using System.Threading.Tasks;

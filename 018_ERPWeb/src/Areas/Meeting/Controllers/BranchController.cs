@@ -7,6 +7,7 @@ using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base.Resources;
 using Models.Meeting;
+using Models.DALTATOWebClients;
 using DALTATO.Integration.Dto;
 using Models.Base;
 

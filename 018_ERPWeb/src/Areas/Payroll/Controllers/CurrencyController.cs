@@ -37,7 +37,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
             // is loaded synchronously on every Index request and handed to the view through
             // ViewBag.
             var lookupRepository = new LookupRepository(ConnectionString, CurrentLanguage);
-            List<global::Models.Common.AccountsChartModel> parentList = lookupRepository.GetAccountsChartNotParentId(ConnectionString);
+            List<global::Models.ERP.GL.AccountsChartModel> parentList = lookupRepository.GetAccountsChartNotParentId(ConnectionString);
             ViewBag.AccountsChartResult = parentList;
             return View();
         }

@@ -59,12 +59,12 @@ namespace ERPWeb.Areas.Payroll.Controllers
                 if (drillDownFlag != null)
                 {
                     // A missing field code is sent as 0.
-                    list = employeesCostDistributionRepository.GetEmployeesCostDistributionStatistics(allEmployeeFullOptionCodes, allEmployeeCodes, distributionLevel, CurrentUser.LocationCode, pYear, period, drillDownFlag.Value,
+                    list = employeesCostDistributionRepository.GetEmployeesCostDistributionStatistics(allEmployeeFullOptionCodes, allEmployeeCodes, distributionLevel, CurrentUser.LocationCode.GetValueOrDefault(), pYear, period, drillDownFlag.Value,
                         fieldCode == null ? 0 : Convert.ToInt32(fieldCode), code, isTotalSalary, userLocationCodes);
                 }
                 else
                 {
-                    list = employeesCostDistributionRepository.GetEmployeesCostDistributionStatistics(allEmployeeFullOptionCodes, allEmployeeCodes, distributionLevel, CurrentUser.LocationCode, pYear, period, isTotalSalary, userLocationCodes);
+                    list = employeesCostDistributionRepository.GetEmployeesCostDistributionStatistics(allEmployeeFullOptionCodes, allEmployeeCodes, distributionLevel, CurrentUser.LocationCode.GetValueOrDefault(), pYear, period, isTotalSalary, userLocationCodes);
                 }
 
                 return Json(list);

@@ -1,6 +1,5 @@
 using BLL.Base;
 using ERPWeb.Controllers;
-using ERPWeb.WebModels.Base;
 using Models.Base;
 using Models.Survey;
 using DALTATO.Integration.Dto;

@@ -1,19 +1,12 @@
 using AutoMapper;
 using Azure.Storage.Files.Shares.Models;
-using Base.Model.WebApi.Payroll;
 using BLL.Base;
 using ERPWeb.Areas.Recruitment.IServices;
 using ERPWeb.Controllers;
-using Helper;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;
 using Models.BasicData.Resources;
-using Models.GlobalBank;
-using Models.GlobalBank.Resources;
-using Models.Hosting;
-using Models.Loan;
-using Models.Progress;
 using Models.Survey;
 using NodaTime.Extensions;
 using DALTATO.Integration.Dto;
@@ -28,8 +21,6 @@ using System.Web.Helpers;
 using System.Web.Mvc;
 using System.Web.UI.WebControls;
 using static BLL.Base.LogInterface;
-using static Helper.Constants;
-using static Helper.LocalSqliteDb;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace ERPWeb.Areas.Survey.Controllers

@@ -6,7 +6,6 @@ using System.Web.Mvc;
 using ERPWeb.Controllers;
 using Kendo.Mvc.UI;
 using Models.Base;
-using static Helper.Constants;
 using DALTATOArchitectureBase.Paging;
 using DALTATO.Integration.Dto;
 using Models.Base.Resources;

@@ -1,0 +1,7 @@
+namespace Models.Meeting
+{
+    public class MeetingBranchModel
+    {
+        public int MeetingCode { get; set; }
+    }
+}

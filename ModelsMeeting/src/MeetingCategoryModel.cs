@@ -1,0 +1,7 @@
+namespace Models.Meeting
+{
+    public class MeetingCategoryModel
+    {
+        public int MeetingCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Meeting
+{
+    public class MeetingMemberModel
+    {
+        public int MeetingCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Meeting
+{
+    public class MeetingTopicModel
+    {
+        public int MeetingCode { get; set; }
+    }
+}

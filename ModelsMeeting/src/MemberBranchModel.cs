@@ -1,0 +1,7 @@
+namespace Models.Meeting
+{
+    public class MemberBranchModel
+    {
+        public int MemberCode { get; set; }
+    }
+}

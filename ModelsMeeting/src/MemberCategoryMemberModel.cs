@@ -1,0 +1,7 @@
+namespace Models.Meeting
+{
+    public class MemberCategoryMemberModel
+    {
+        public int MemberCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Meeting
+{
+    public class MemberCategoryModel
+    {
+        public int? MemberCategoryCode { get; set; }
+    }
+}

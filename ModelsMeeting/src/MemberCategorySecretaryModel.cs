@@ -1,0 +1,7 @@
+namespace Models.Meeting
+{
+    public class MemberCategorySecretaryModel
+    {
+        public int MemberCode { get; set; }
+    }
+}

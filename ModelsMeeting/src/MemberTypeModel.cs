@@ -1,0 +1,7 @@
+namespace Models.Meeting
+{
+    public class MemberTypeModel
+    {
+        public int? MemberTypeCode { get; set; }
+    }
+}

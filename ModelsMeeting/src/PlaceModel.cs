@@ -1,0 +1,7 @@
+namespace Models.Meeting
+{
+    public class PlaceModel
+    {
+        public int? PlaceCode { get; set; }
+    }
+}

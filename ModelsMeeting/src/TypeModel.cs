@@ -1,0 +1,7 @@
+namespace Models.Meeting
+{
+    public class TypeModel
+    {
+        public int? TypeCode { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using Models.Base;
+
+namespace Models.Recruitment
+{
+    public class CVBankSearchModel : QuickSearchModel
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class CompanyDomainModel
+    {
+        public int CompanyDomainCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class CompanySizeModel
+    {
+        public int CompanySizeCode { get; set; }
+    }
+}

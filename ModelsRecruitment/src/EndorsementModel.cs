@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class EndorsementModel
+    {
+        public int EndorsementCode { get; set; }
+    }
+}

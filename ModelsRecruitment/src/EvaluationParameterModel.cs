@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class EvaluationParameterModel
+    {
+        public int EvaluationParameterCode { get; set; }
+    }
+}

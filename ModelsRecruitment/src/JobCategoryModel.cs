@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class JobCategoryModel
+    {
+        public int JobCategoryCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class JobOfferParameterGroupModel
+    {
+        public int JobOfferParameterGroupCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class JobOfferParameterModel
+    {
+        public int JobOfferParameterCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class JobRoleModel
+    {
+        public int JobRoleCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class JobTypeModel
+    {
+        public int JobTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class PersonalInterviewStagesModel
+    {
+        public int PersonalInterviewStageCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class QuestionTemplateModel
+    {
+        public int QuestionTemplateCode { get; set; }
+    }
+}

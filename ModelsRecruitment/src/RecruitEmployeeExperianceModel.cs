@@ -1,0 +1,6 @@
+namespace Models.Recruitment
+{
+    public class RecruitEmployeeExperianceModel
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class RecruitRequiredFileModel
+    {
+        public int RecruitRequiredFileCode { get; set; }
+    }
+}

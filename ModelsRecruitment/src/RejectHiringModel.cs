@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class RejectHiringModel
+    {
+        public int RejectHiringCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class VisaStatusModel
+    {
+        public int VisaStatusCode { get; set; }
+    }
+}

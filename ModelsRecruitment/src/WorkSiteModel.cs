@@ -1,0 +1,7 @@
+namespace Models.Recruitment
+{
+    public class WorkSiteModel
+    {
+        public int WorkSiteCode { get; set; }
+    }
+}
