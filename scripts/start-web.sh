@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Serves the web site on 127.0.0.1 under nginx and fastcgi-mono-server4; builds it first if needed.
+# Serves the web site on 127.0.0.1 under nginx and fastcgi-mono-server4, with the database (scripts/start-db.sh)
+# and the REST back-end stand-in on 127.0.0.1:8095; builds it first if needed.
 #   scripts/start-web.sh [port]     start (default port 8080) and print the address
 #   scripts/start-web.sh stop       stop both
 set -euo pipefail
@@ -7,20 +8,23 @@ root="$(cd "$(dirname "$0")/.." && pwd)"
 run="$root/.run"
 mkdir -p "$run"
 stop() {
-  for p in nginx fastcgi; do
+  for p in nginx fastcgi rest; do
     [ -f "$run/$p.pid" ] && kill "$(cat "$run/$p.pid")" 2>/dev/null || true
     rm -f "$run/$p.pid"
   done
 }
-if [ "${1:-}" = "stop" ]; then stop; exit 0; fi
+if [ "${1:-}" = "stop" ]; then stop; bash "$root/scripts/start-db.sh" stop; exit 0; fi
 port="${1:-8080}"
 for pkg in mono-complete mono-fastcgi-server4 nginx-light; do
   dpkg -s "$pkg" >/dev/null 2>&1 || { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "$pkg" >/dev/null; }
 done
 [ -f "$root/018_ERPWeb/bin/ERPWeb.dll" ] || dotnet build "$root/ERP.sln" -nologo -v:q -clp:NoSummary -m
 stop
+bash "$root/scripts/start-db.sh" start
 web="$root/018_ERPWeb"
 export MONO_IOMAP=all
+mono "$root/stubs/RestBackEndStandIn/bin/RestBackEndStandIn.exe" 8095 >"$run/rest.log" 2>&1 &
+echo $! > "$run/rest.pid"
 fastcgi-mono-server4 --applications=/:"$web" --socket=tcp:127.0.0.1:9000 --printlog=false \
   >"$run/fastcgi.log" 2>&1 &
 echo $! > "$run/fastcgi.pid"

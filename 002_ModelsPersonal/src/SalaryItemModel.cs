@@ -5,6 +5,7 @@ namespace Models.Personal
 {
     public class SalaryItemModel
     {
-        public decimal? ItemValue { get; set; }
+        public int? BandCode { get; set; }
+        public double? ItemValue { get; set; }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
 using BLL.Base;
+using DAL.Base45;
 using DAL.Common;
 using Models.Base;
 using Models.Common;
@@ -50,6 +51,65 @@ namespace BLL.Common
         public AppModuleModel GetById(int appModuleCode)
         {
             return Mapper.Map<AppModule, AppModuleModel>(_dbContext.AppModules.Single(p => p.AppModuleCode == appModuleCode));
+        }
+
+        /// <summary>
+        /// Adds a module, unlicensed: its licence comes only from the client's licences.
+        /// </summary>
+        public void Add(AppModuleModel model)
+        {
+            _dbContext.AppModules.Add(new AppModule
+            {
+                AppModuleCode = model.AppModuleCode > 0 ? model.AppModuleCode : (_dbContext.AppModules.Select(p => (int?)p.AppModuleCode).Max() ?? 0) + 1,
+                Name = model.Name,
+                Arabic_Name = model.Arabic_Name,
+                IsLicensed = false
+            });
+            OperationResult = _dbContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// Renames a module; its licence flag and number stay as the licences set them.
+        /// </summary>
+        public void Edit(AppModuleModel model)
+        {
+            var module = _dbContext.AppModules.Single(p => p.AppModuleCode == model.AppModuleCode);
+            module.Name = model.Name;
+            module.Arabic_Name = model.Arabic_Name;
+            OperationResult = _dbContext.SaveChanges();
+            if (OperationResult == 0)
+            {
+                OperationResult = 1;
+            }
+        }
+
+        /// <summary>
+        /// Takes the page out of the module (SystemMenuModule); a code that is not a number is ignored.
+        /// </summary>
+        public void ClearSystemMenuModule(string systemMenuCode, int appModuleCode)
+        {
+            if (!int.TryParse(systemMenuCode, out int menuCode))
+            {
+                return;
+            }
+            OperationResult = DapperDataLayer.Execute(ConnectionString,
+                "DELETE FROM [dbo].[SystemMenuModule] WHERE [SystemMenuCode] = @SystemMenuCode AND [AppModuleCode] = @AppModuleCode",
+                new Dictionary<string, object> { { "SystemMenuCode", menuCode }, { "AppModuleCode", appModuleCode } });
+        }
+
+        /// <summary>
+        /// Puts the page in the module unless it is there; a code that is not a number is ignored.
+        /// </summary>
+        public void AddSystemMenuModule(int appModuleCode, string systemMenuCode)
+        {
+            if (!int.TryParse(systemMenuCode, out int menuCode))
+            {
+                return;
+            }
+            OperationResult = DapperDataLayer.Execute(ConnectionString,
+                "IF NOT EXISTS (SELECT 1 FROM [dbo].[SystemMenuModule] WHERE [SystemMenuCode] = @SystemMenuCode AND [AppModuleCode] = @AppModuleCode) " +
+                "INSERT INTO [dbo].[SystemMenuModule] ([SystemMenuCode], [AppModuleCode]) VALUES (@SystemMenuCode, @AppModuleCode)",
+                new Dictionary<string, object> { { "SystemMenuCode", menuCode }, { "AppModuleCode", appModuleCode } });
         }
 
         /// <summary>

@@ -80,6 +80,17 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The names and e-mail addresses of the applicants given.
+        /// </summary>
+        public List<ForeignerUserModel> GetEmailForeignerUser(List<int> foreignerUserCodes)
+        {
+            return DapperDataLayer.Query<ForeignerUserModel>(ConnectionString,
+                    "SELECT [ForeignerUserCode], [Name], [Arabic_Name], [Email] FROM [dbo].[ForeignerUser] WHERE [ForeignerUserCode] IN @ForeignerUserCodes",
+                    new Dictionary<string, object> { { "ForeignerUserCodes", foreignerUserCodes } })
+                .ToList();
+        }
+
+        /// <summary>
         /// Saves the applicant's names, e-mail, photo and state.
         /// </summary>
         public void UpdateForeignerUser(ForeignerUserModel model)

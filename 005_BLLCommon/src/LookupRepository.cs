@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using BLL.Base;
@@ -50,6 +51,22 @@ namespace BLL.Common
                        "SELECT [AccountsChartCode], [Name], [Arabic_Name], [ParentId], [CategoryCode], [IsClassified], [IsRelatedToTaxes], [IsVisible] FROM [dbo].[AccountsChart] AS a WHERE NOT EXISTS (SELECT 1 FROM [dbo].[AccountsChart] AS c WHERE c.[ParentId] = a.[AccountsChartCode]) ORDER BY [AccountsChartCode]",
                        new Dictionary<string, object>())
                    .ToList();
+        }
+
+        /// <summary>
+        /// The rate of the currency on the date: its latest rate dated on or before it; 1 for the
+        /// default currency (code 0), null when the currency has no rate yet.
+        /// </summary>
+        public double? GetCurriencyRate(int currencyCode, DateTime date)
+        {
+            if (currencyCode == 0)
+            {
+                return 1;
+            }
+            return DapperDataLayer.Query<double?>(ConnectionString,
+                       "SELECT TOP 1 [Rate] FROM [dbo].[ExchangeRate] WHERE [CurrencyCode] = @CurrencyCode AND [RateDate] <= @RateDate ORDER BY [RateDate] DESC",
+                       new Dictionary<string, object> { { "CurrencyCode", currencyCode }, { "RateDate", date } })
+                   .FirstOrDefault();
         }
     }
 }

@@ -103,6 +103,88 @@ namespace BLL.Common
                 .FirstOrDefault();
         }
 
+        /// <summary>
+        /// One page of the user's notifications, newest first, read or unread only when the search
+        /// gives a status; count is the number of all that match.
+        /// </summary>
+        public List<NotificationModel> GetAll(NotificationSearch search, int skip, int take, out int count)
+        {
+            var parameters = new Dictionary<string, object>
+            {
+                { "UserCode", search.UserCode },
+                { "FilterRead", search.NotificationStatus.HasValue },
+                { "IsReaded", search.IsReaded },
+                { "Skip", skip },
+                { "Take", take }
+            };
+            const string where = "FROM [dbo].[Notification] n INNER JOIN [dbo].[NotificationUser] nu ON nu.[NotificationCode] = n.[NotificationCode] " +
+                                 "WHERE nu.[UserCode] = @UserCode AND (@FilterRead = 0 OR nu.[IsReaded] = @IsReaded)";
+            count = DapperDataLayer.Query<int>(ConnectionString, "SELECT COUNT(*) " + where, parameters).FirstOrDefault();
+            return DapperDataLayer.Query<NotificationModel>(ConnectionString,
+                    "SELECT n.[NotificationCode], n.[NotificationTypeCode], n.[EntityCode], n.[Subject], n.[Body], n.[CreatedBy], n.[CreationDate], n.[NotificationUrl], nu.[IsReaded] " +
+                    where + " ORDER BY n.[CreationDate] DESC OFFSET @Skip ROWS FETCH NEXT @Take ROWS ONLY",
+                    parameters)
+                .ToList();
+        }
+
+        /// <summary>
+        /// Marks every notification of the type as opened (seen in the list) for the user.
+        /// </summary>
+        public void MarkAllAsOpened(int notificationTypeCode, int userCode)
+        {
+            OperationResult = DapperDataLayer.Execute(ConnectionString,
+                "UPDATE nu SET nu.[IsOpened] = 1 FROM [dbo].[NotificationUser] nu INNER JOIN [dbo].[Notification] n ON n.[NotificationCode] = nu.[NotificationCode] " +
+                "WHERE nu.[UserCode] = @UserCode AND n.[NotificationTypeCode] = @NotificationTypeCode AND nu.[IsOpened] = 0",
+                new Dictionary<string, object> { { "UserCode", userCode }, { "NotificationTypeCode", notificationTypeCode } });
+        }
+
+        /// <summary>
+        /// Marks the user's copy of the notification as read at readDate.
+        /// </summary>
+        public void MarkAsRead(int notificationCode, int userCode, System.DateTime readDate)
+        {
+            OperationResult = DapperDataLayer.Execute(ConnectionString,
+                "UPDATE [dbo].[NotificationUser] SET [IsReaded] = 1, [ReadDate] = @ReadDate WHERE [NotificationCode] = @NotificationCode AND [UserCode] = @UserCode",
+                new Dictionary<string, object> { { "NotificationCode", notificationCode }, { "UserCode", userCode }, { "ReadDate", readDate } });
+        }
+
+        /// <summary>
+        /// Marks the user's unread notifications of the type as read at readDate.
+        /// </summary>
+        public void MarkAsReadByType(int notificationTypeCode, int userCode, System.DateTime readDate)
+        {
+            OperationResult = DapperDataLayer.Execute(ConnectionString,
+                "UPDATE nu SET nu.[IsReaded] = 1, nu.[ReadDate] = @ReadDate FROM [dbo].[NotificationUser] nu INNER JOIN [dbo].[Notification] n ON n.[NotificationCode] = nu.[NotificationCode] " +
+                "WHERE nu.[UserCode] = @UserCode AND n.[NotificationTypeCode] = @NotificationTypeCode AND nu.[IsReaded] = 0",
+                new Dictionary<string, object> { { "UserCode", userCode }, { "NotificationTypeCode", notificationTypeCode }, { "ReadDate", readDate } });
+        }
+
+        /// <summary>
+        /// The codes of the notifications of the type about the entity (e.g. one orientation).
+        /// </summary>
+        public List<int> GetNotificationCodeListByEntityCodeAndType(int entityCode, int notificationTypeCode)
+        {
+            return DapperDataLayer.Query<int>(ConnectionString,
+                    "SELECT [NotificationCode] FROM [dbo].[Notification] WHERE [EntityCode] = @EntityCode AND [NotificationTypeCode] = @NotificationTypeCode",
+                    new Dictionary<string, object> { { "EntityCode", entityCode }, { "NotificationTypeCode", notificationTypeCode } })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The newest of the notifications that was sent to the user, or null when none was.
+        /// </summary>
+        public int? GetNotificationCodeFromNotificationUsers(List<int> notificationCodes, int userCode)
+        {
+            if (notificationCodes == null || notificationCodes.Count == 0)
+            {
+                return null;
+            }
+            return DapperDataLayer.Query<int?>(ConnectionString,
+                    "SELECT MAX([NotificationCode]) FROM [dbo].[NotificationUser] WHERE [UserCode] = @UserCode AND [NotificationCode] IN @NotificationCodes",
+                    new Dictionary<string, object> { { "UserCode", userCode }, { "NotificationCodes", notificationCodes } })
+                .FirstOrDefault();
+        }
+
         private List<NotificationModel> GetUnreadByType(int securityUserCode, string pages)
         {
             return DapperDataLayer.Query<NotificationModel>(ConnectionString,

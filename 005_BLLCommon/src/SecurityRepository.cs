@@ -788,6 +788,80 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The visible main menus in their order: the screens' groups to which modules give pages.
+        /// </summary>
+        public List<SystemMenuModel> GetSystemMenusForAppModuel()
+        {
+            return Mapper.Map<List<SystemMenu>, List<SystemMenuModel>>(_dbContext.SystemMenus
+                .Where(p => p.IsVisible && p.ParentID == null).OrderBy(p => p.Sequence).ToList());
+        }
+
+        /// <summary>
+        /// The privileges of the pages that belong to the module (SystemMenuModule).
+        /// </summary>
+        public List<SecurityPrivilegeModel> GetSecurityPrivilegesByModuel(int appModuleCode)
+        {
+            return DapperDataLayer.Query<SecurityPrivilegeModel>(ConnectionString,
+                    "SELECT p.[ID], p.[DescriptionAR], p.[DescriptionEN], ISNULL(p.[SystemMenuCode], 0) AS [SystemMenuCode], ISNULL(p.[PrivilegeType], 0) AS [PrivilegeType] " +
+                    "FROM [dbo].[SecurityPrivilege] p INNER JOIN [dbo].[SystemMenuModule] m ON m.[SystemMenuCode] = p.[SystemMenuCode] " +
+                    "WHERE m.[AppModuleCode] = @AppModuleCode ORDER BY p.[SystemMenuCode], p.[ID]",
+                    new Dictionary<string, object> { { "AppModuleCode", appModuleCode } })
+                .ToList();
+        }
+
+        /// <summary>
+        /// Takes the privilege from the group; a code that is not a number is ignored.
+        /// </summary>
+        public void ClearGroupPrivilage(string privilegeCode, int securityGroupCode)
+        {
+            if (!int.TryParse(privilegeCode, out int privilegeId))
+            {
+                return;
+            }
+            var details = _dbContext.SecurityGroupDetails.Where(p => p.SecurityGroupID == securityGroupCode && p.PrivilegeID == privilegeId).ToList();
+            _dbContext.SecurityGroupDetails.RemoveRange(details);
+            OperationResult = _dbContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// Gives the privilege to the group unless it has it; a code that is not a number is ignored.
+        /// </summary>
+        public void AddGroupPrivilege(int securityGroupCode, string privilegeCode, DateTime creationDate, int createdBy)
+        {
+            if (!int.TryParse(privilegeCode, out int privilegeId)
+                || _dbContext.SecurityGroupDetails.Any(p => p.SecurityGroupID == securityGroupCode && p.PrivilegeID == privilegeId))
+            {
+                return;
+            }
+            _dbContext.SecurityGroupDetails.Add(new SecurityGroupDetail
+            {
+                SecurityGroupID = securityGroupCode,
+                PrivilegeID = privilegeId,
+                CreationDate = creationDate,
+                CreatedBy = createdBy
+            });
+            OperationResult = _dbContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// The visible pages (sub menus) in their order, to filter the audit log by page.
+        /// </summary>
+        public List<SystemMenuModel> GetSystemMenusForSearch()
+        {
+            return Mapper.Map<List<SystemMenu>, List<SystemMenuModel>>(_dbContext.SystemMenus
+                .Where(p => p.IsVisible && p.ParentID != null).OrderBy(p => p.Sequence).ToList());
+        }
+
+        /// <summary>
+        /// The names of the branch database's tables, in order, to filter the audit log by table.
+        /// </summary>
+        public List<string> GetTableNames()
+        {
+            return DapperDataLayer.Query<string>(ConnectionString,
+                "SELECT [TABLE_NAME] FROM [INFORMATION_SCHEMA].[TABLES] WHERE [TABLE_TYPE] = 'BASE TABLE' ORDER BY [TABLE_NAME]").ToList();
+        }
+
+        /// <summary>
         /// The pages the user may open: the sub menus of the user's privileges in licensed modules.
         /// </summary>
         public List<SystemMenuModel> GetSystemMenusForUser(int securityUserCode)

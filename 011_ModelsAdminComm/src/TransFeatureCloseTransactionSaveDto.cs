@@ -1,3 +1,4 @@
+using Models.Common;
 using Models.Base;
 using System.Collections.Generic;
 
@@ -9,7 +10,7 @@ namespace Models.AdminComm
     /// </summary>
     public class TransFeatureCloseTransactionSaveDto 
     {
-        public int TransactionCode { get; set; }
+        public int? TransactionCode { get; set; }
         public int TransSource { get; set; }
 
         public string Comment { get; set; }

@@ -18,6 +18,7 @@ namespace ERPWeb
             GlobalFilters.Filters.Add(new OnlineUsersFilter());
             ModelBinders.Binders.Add(typeof(string), new TrimStringModelBinder());
             RouteConfig.RegisterRoutes(RouteTable.Routes);
+            UnityConfig.RegisterComponents();
             GlobalConfiguration.Configuration.EnsureInitialized();
             Mapper.Initialize(cfg =>
             {

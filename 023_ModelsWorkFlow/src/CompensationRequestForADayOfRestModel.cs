@@ -1,9 +1,10 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class CompensationRequestForADayOfRestModel
+    public class CompensationRequestForADayOfRestModel : IAuditModel
     {
         public string AllowanceTypeName { get; set; }
         public string CompensationType { get; set; }

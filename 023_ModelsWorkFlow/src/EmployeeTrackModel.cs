@@ -1,9 +1,10 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class EmployeeTrackModel
+    public class EmployeeTrackModel : IAuditModel
     {
         public TrackModel WF_Track { get; set; }
         public int? EmployeeId { get; set; }

@@ -1,10 +1,11 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 using Models.Common;
 
 namespace Models.WorkFlow
 {
-    public class FingerPrintRequestModel
+    public class FingerPrintRequestModel : IAuditModel
     {
         public string AddDateHijri { get; set; }
         public int? CancelRequestNumber { get; set; }

@@ -1,9 +1,10 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class LoanRequestModel
+    public class LoanRequestModel : IAuditModel
     {
         public bool HaveAnyApproval { get; set; }
         public int TrackCode { get; set; }

@@ -1,9 +1,10 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class MasterRequestsModel
+    public class MasterRequestsModel : IAuditModel
     {
         public bool Canceled { get; set; }
         public int CreatedBy { get; set; }

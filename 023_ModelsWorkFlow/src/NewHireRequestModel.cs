@@ -1,9 +1,10 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class NewHireRequestModel
+    public class NewHireRequestModel : IAuditModel
     {
         public string Arabic_Name { get; set; }
         public int? CancelRequestNumber { get; set; }

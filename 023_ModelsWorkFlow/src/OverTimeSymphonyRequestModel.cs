@@ -1,9 +1,10 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class OverTimeSymphonyRequestModel
+    public class OverTimeSymphonyRequestModel : IAuditModel
     {
         public long OverTimeRequestId { get; set; }
         public int EmployeeId { get; set; }

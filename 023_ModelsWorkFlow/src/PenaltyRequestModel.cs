@@ -1,9 +1,10 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class PenaltyRequestModel
+    public class PenaltyRequestModel : IAuditModel
     {
         public decimal? DiscountByDay { get; set; }
         public decimal? DiscountByValue { get; set; }

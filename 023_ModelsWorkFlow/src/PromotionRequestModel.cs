@@ -1,13 +1,14 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class PromotionRequestModel
+    public class PromotionRequestModel : IAuditModel
     {
         public int TrackCode { get; set; }
         public int MainType { get; set; }
-        public int PromotionRequestCode { get; set; }
+        public int? PromotionRequestCode { get; set; }
         public int PromotionRequestSignatureCode { get; set; }
         public int SignatureApprove { get; set; }
         public int DepartmentApproval { get; set; }

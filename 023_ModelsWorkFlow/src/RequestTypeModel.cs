@@ -1,9 +1,10 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class RequestTypeModel
+    public class RequestTypeModel : IAuditModel
     {
         public bool FromEmployees { get; set; }
         public bool FromUsers { get; set; }

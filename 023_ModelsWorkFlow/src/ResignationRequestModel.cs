@@ -1,9 +1,10 @@
+using Models.Base;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class ResignationRequestModel
+    public class ResignationRequestModel : IAuditModel
     {
         public bool AirTicketRequired { get; set; }
         public int DepartmentApproval { get; set; }

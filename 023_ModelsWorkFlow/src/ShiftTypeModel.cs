@@ -6,6 +6,7 @@ namespace Models.WorkFlow
     public class ShiftTypeModel
     {
         public int ShiftCode { get; set; }
+        public int? ShiftTypeCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
         public string ShiftColor { get; set; }

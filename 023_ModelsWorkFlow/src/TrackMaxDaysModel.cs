@@ -1,10 +1,11 @@
+using Models.Base;
 using Models.Common;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class TrackMaxDaysModel
+    public class TrackMaxDaysModel : IAuditModel
     {
         public bool LastRow { get; set; }
         public int MinDaysCount { get; set; }

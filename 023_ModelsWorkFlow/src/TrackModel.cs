@@ -1,10 +1,11 @@
+using Models.Base;
 using Models.Common;
 using System;
 using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class TrackModel
+    public class TrackModel : IAuditModel
     {
         public bool AutoApproveSigSequence { get; set; }
         public bool IgnoreDuplicateUser { get; set; }

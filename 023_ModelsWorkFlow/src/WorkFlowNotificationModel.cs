@@ -6,5 +6,6 @@ namespace Models.WorkFlow
     public class WorkFlowNotificationModel
     {
         public int RequestTypeId { get; set; }
+        public System.Collections.Generic.List<WorkFlowRequestTypeNotificationModel> WorkFlowRequestTypesList { get; set; } = new System.Collections.Generic.List<WorkFlowRequestTypeNotificationModel>();
     }
 }

@@ -4,7 +4,10 @@ using System.Linq;
 using BLL.Base;
 using DAL.Base45;
 using Models.Base;
+using Models.Attendance;
+using Models.Common;
 using Models.Personal;
+using Models.WorkFlow.ApiDto;
 
 namespace BLL.Personal
 {
@@ -53,6 +56,25 @@ namespace BLL.Personal
                 "LEFT JOIN [dbo].[Departments] d ON d.[DepartmentCode] = e.[DepartmentCode] " +
                 "LEFT JOIN [dbo].[EmployeesExtend] x ON x.[EmployeeExtendCode] = e.[EmployeeCode] " +
                 "LEFT JOIN [dbo].[Employees] m ON m.[EmployeeCode] = x.[ManagerCode] " +
+                "WHERE e.[EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The employee as the request and signature screens show them: names, level, user account, the
+        /// names of their department, section and position, contract end and total salary; null when not found.
+        /// The country of the client is taken for callers that pass it; the data read do not depend on it.
+        /// </summary>
+        public EmployeeModel GetEmployeeInfo(int employeeCode, string country = null)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT TOP 1 " + EmployeeColumns + ", e.[Name] AS [English_Name], e.[ContractExpireDate], e.[TotalSalary], " +
+                "d.[Name] AS [DepartmentName], d.[Arabic_Name] AS [DepartmentNameAr], s.[Name] AS [SectionName], s.[Arabic_Name] AS [SectionNameAr], " +
+                "p.[Name] AS [PositionName], p.[Arabic_Name] AS [PositionNameAr] " +
+                "FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "LEFT JOIN [dbo].[Sections] s ON s.[SectionCode] = e.[SectionCode] " +
+                "LEFT JOIN [dbo].[Departments] d ON d.[DepartmentCode] = e.[DepartmentCode] " +
+                "LEFT JOIN [dbo].[Positions] p ON p.[PositionCode] = e.[PositionCode] " +
                 "WHERE e.[EmployeeCode] = @EmployeeCode",
                 new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
         }
@@ -123,5 +145,345 @@ namespace BLL.Personal
                 "SELECT COUNT(1) FROM [dbo].[Holidays] WHERE @Day BETWEEN CAST([FromDate] AS date) AND CAST([ToDate] AS date)",
                 new Dictionary<string, object> { { "Day", date.Date } }) > 0;
         }
+            #region The employee's profile
+
+        private static Dictionary<string, object> Employee(int employeeCode)
+        {
+            return new Dictionary<string, object> { { "EmployeeCode", employeeCode } };
+        }
+
+        private string NameColumn(string alias)
+        {
+            return LanguageId == Languages.Arabic ? alias + ".[Arabic_Name]" : alias + ".[Name]";
+        }
+
+        /// <summary>
+        /// The employee for the contract tab of the profile.
+        /// </summary>
+        public MyProfileModel GetMyContract(int employeeCode)
+        {
+            return GetProfile(employeeCode);
+        }
+
+        /// <summary>
+        /// The employee for the social insurance tab of the profile.
+        /// </summary>
+        public MyProfileModel GetSocialInsurance(int employeeCode)
+        {
+            return GetProfile(employeeCode);
+        }
+
+        /// <summary>
+        /// The employee for the medical insurance and attendance tabs of the profile.
+        /// </summary>
+        public MyProfileModel GetMedicalInsurance(int employeeCode)
+        {
+            return GetProfile(employeeCode);
+        }
+
+        private MyProfileModel GetProfile(int employeeCode)
+        {
+            return DapperDataLayer.Query<MyProfileModel>(ConnectionString,
+                "SELECT TOP 1 e.[EmployeeCode] AS [EmpCode], e.[Sex] FROM [dbo].[Employees] e WHERE e.[EmployeeCode] = @EmployeeCode",
+                Employee(employeeCode)).FirstOrDefault() ?? new MyProfileModel { EmpCode = employeeCode };
+        }
+
+        /// <summary>
+        /// The employee's current health insurance card, or null.
+        /// </summary>
+        public HealthCardModel GetEmployeeHealthCard(int employeeCode)
+        {
+            return DapperDataLayer.Query<HealthCardModel>(ConnectionString,
+                "SELECT TOP 1 [EmployeeCode], [CardNumber], [InsuranceCompany], [InsuranceClass], [StartDate], [ExpireDate] " +
+                "FROM [dbo].[HealthInsuranceCard] WHERE [EmployeeCode] = @EmployeeCode ORDER BY [ExpireDate] DESC",
+                Employee(employeeCode)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The employee's comprehensive health insurance, or null.
+        /// </summary>
+        public ComprehensiveHealthInsuranceModel GetComprehensiveHealthInsuranceData(int employeeCode)
+        {
+            return DapperDataLayer.Query<ComprehensiveHealthInsuranceModel>(ConnectionString,
+                "SELECT TOP 1 [EmployeeCode], [PolicyNumber], [InsuranceCompany], [InsuranceClass], [MaximumCover], [CoveredRelativesCount], [StartDate], [EndDate] " +
+                "FROM [dbo].[ComprehensiveHealthInsurance] WHERE [EmployeeCode] = @EmployeeCode ORDER BY [StartDate] DESC",
+                Employee(employeeCode)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The employee's contracts; with alwaysSubs only the sub-contracts, else all of them.
+        /// </summary>
+        public List<EmployeesSubContractsView> GetAllEmployeesSubContractsView(int employeeCode, bool alwaysSubs)
+        {
+            return DapperDataLayer.Query<EmployeesSubContractsView>(ConnectionString,
+                "SELECT c.[EmployeeCode], c.[ContractCode], " + NameColumn("t") + " AS [ContractName], c.[StartDate], c.[EndDate], c.[IsSubContract] " +
+                "FROM [dbo].[Contract] c LEFT JOIN [dbo].[CentralContract] t ON t.[ContractCode] = c.[ContractCode] " +
+                "WHERE c.[EmployeeCode] = @EmployeeCode AND (@AlwaysSubs = 0 OR c.[IsSubContract] = 1) ORDER BY c.[StartDate] DESC",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode }, { "AlwaysSubs", alwaysSubs } }).ToList();
+        }
+
+        /// <summary>
+        /// The employee's promotions, newest first; the salaries only when withSalaries (the
+        /// viewer is the employee or has the employee with full option).
+        /// </summary>
+        public List<EmployeesPromotionsView> GetEmployeesPromotionView(int employeeCode, bool withSalaries)
+        {
+            var promotions = DapperDataLayer.Query<EmployeesPromotionsView>(ConnectionString,
+                "SELECT p.[EmployeeCode], p.[PromotionDate], " + NameColumn("op") + " AS [OldPosition], " + NameColumn("np") + " AS [NewPosition], " +
+                NameColumn("ol") + " AS [OldLevel], " + NameColumn("nl") + " AS [NewLevel], p.[OldSalary], p.[NewSalary] " +
+                "FROM [dbo].[Promotions] p LEFT JOIN [dbo].[Positions] op ON op.[PositionCode] = p.[OldPositionCode] " +
+                "LEFT JOIN [dbo].[Positions] np ON np.[PositionCode] = p.[NewPositionCode] " +
+                "LEFT JOIN [dbo].[Levels] ol ON ol.[LevelCode] = p.[OldLevelCode] LEFT JOIN [dbo].[Levels] nl ON nl.[LevelCode] = p.[NewLevelCode] " +
+                "WHERE p.[EmployeeCode] = @EmployeeCode ORDER BY p.[PromotionDate] DESC",
+                Employee(employeeCode)).ToList();
+            if (!withSalaries)
+            {
+                promotions.ForEach(p => { p.OldSalary = null; p.NewSalary = null; });
+            }
+            return promotions;
+        }
+
+        public List<EmployeesQualificationsView> GetEmployeesQualificationView(int employeeCode)
+        {
+            return DapperDataLayer.Query<EmployeesQualificationsView>(ConnectionString,
+                "SELECT ee.[EmployeeCode], " + NameColumn("q") + " AS [QualificationName], ee.[Specialization], ee.[University], ee.[GraduationYear], ee.[Grade] " +
+                "FROM [dbo].[EmployeeEducation] ee INNER JOIN [dbo].[Qualifications] q ON q.[QualificationCode] = ee.[QualificationCode] " +
+                "WHERE ee.[EmployeeCode] = @EmployeeCode ORDER BY ee.[GraduationYear] DESC",
+                Employee(employeeCode)).ToList();
+        }
+
+        /// <summary>
+        /// The employee's approved time permissions, of one type and one year when given.
+        /// </summary>
+        public List<EmployeesPermissionsView> GetEmployeesPermissions(int employeeCode, byte? timePermissionTypeCode, int? year)
+        {
+            return DapperDataLayer.Query<EmployeesPermissionsView>(ConnectionString,
+                "SELECT p.[EmployeeCode], p.[TimePermissionCode], " + NameColumn("t") + " AS [PermissionTypeName], p.[PermissionDate], p.[FromTime], p.[ToTime], p.[PYear], p.[Period] " +
+                "FROM [dbo].[TimePermissions] p LEFT JOIN [dbo].[TimePermissionsTypes] t ON t.[TimePermissionCode] = p.[TimePermissionCode] " +
+                "WHERE p.[EmployeeCode] = @EmployeeCode AND p.[Approved2] = 1 " +
+                "AND (@TimePermissionCode IS NULL OR p.[TimePermissionCode] = @TimePermissionCode) AND (@PYear IS NULL OR p.[PYear] = @PYear) " +
+                "ORDER BY p.[PermissionDate] DESC",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode }, { "TimePermissionCode", (int?)timePermissionTypeCode }, { "PYear", year } }).ToList();
+        }
+
+        /// <summary>
+        /// The items of the employee's salary that count in the total (Basis.OutofTotal = 0).
+        /// </summary>
+        public List<SalaryItemModel> GetEmployeeSalaryDetails(int employeeCode)
+        {
+            return DapperDataLayer.Query<SalaryItemModel>(ConnectionString,
+                "SELECT sd.[BandCode], sd.[Amount] AS [ItemValue] FROM [dbo].[Salary_Details] sd " +
+                "INNER JOIN [dbo].[Basis] b ON b.[BandCode] = sd.[BandCode] WHERE sd.[EmployeeCode] = @EmployeeCode AND b.[OutofTotal] = 0",
+                Employee(employeeCode)).ToList();
+        }
+
+        /// <summary>
+        /// The employee's vacation balances of the year (VacationDue), or null.
+        /// </summary>
+        public VacationDueModel GetEmployeeBalanceCheck(int employeeCode, int? year)
+        {
+            return DapperDataLayer.Query<VacationDueModel>(ConnectionString,
+                "SELECT TOP 1 * FROM [dbo].[VacationDue] WHERE [EmployeeCode] = @EmployeeCode AND [PYear] = @PYear",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode }, { "PYear", year } }).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The employee's fingerprint punches between the two dates.
+        /// </summary>
+        public List<TimeCheckInOutPureDataModel> GetEmployeeAttendancePureData(int employeeCode, DateTime fromDate, DateTime toDate)
+        {
+            return DapperDataLayer.Query<TimeCheckInOutPureDataModel>(ConnectionString,
+                "SELECT [EmployeeCode], [AddBy], [MDT], [MyDate], [AddDate] FROM [dbo].[TimeCheckInOut] " +
+                "WHERE [EmployeeCode] = @EmployeeCode AND CAST([MyDate] AS date) BETWEEN @FromDate AND @ToDate ORDER BY [MDT]",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode }, { "FromDate", fromDate.Date }, { "ToDate", toDate.Date } }).ToList();
+        }
+
+        /// <summary>
+        /// The employee's medical care records, of one medical type when given.
+        /// </summary>
+        public List<MedicalCareModel> GetMedicalCareData(int employeeCode, int? medicalTypeCode)
+        {
+            return DapperDataLayer.Query<MedicalCareModel>(ConnectionString,
+                "SELECT m.[EmployeeCode], m.[MedicalTypeCode], " + NameColumn("t") + " AS [MedicalTypeName], m.[MedicalDate], m.[Hospital], m.[Amount], m.[Notes] " +
+                "FROM [dbo].[MedicalCare] m LEFT JOIN [dbo].[MedicalTypes] t ON t.[MedicalTypeCode] = m.[MedicalTypeCode] " +
+                "WHERE m.[EmployeeCode] = @EmployeeCode AND (@MedicalTypeCode IS NULL OR m.[MedicalTypeCode] = @MedicalTypeCode) ORDER BY m.[MedicalDate] DESC",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode }, { "MedicalTypeCode", medicalTypeCode } }).ToList();
+        }
+
+        public List<LookupModel> GetMedicalTypes()
+        {
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                "SELECT [MedicalTypeCode] AS [LookupCode], [Name] AS [LookupName], [Arabic_Name] AS [LookupNameAr] FROM [dbo].[MedicalTypes] ORDER BY [MedicalTypeCode]").ToList();
+        }
+
+        /// <summary>
+        /// Whether the pay slip of the month and calculation has been published (a NotifPaySlip
+        /// exists), so that employees may see it; hasSent tells whether its mails went out.
+        /// </summary>
+        public bool CheckSendedNotificationForSalary(int year, int month, byte calculateNo, out bool hasSent)
+        {
+            var slips = DapperDataLayer.Query<bool>(ConnectionString,
+                "SELECT CAST(CASE WHEN EXISTS (SELECT 1 FROM [dbo].[NotifPaySlipDetail] d WHERE d.[NotifPaySlipCode] = n.[NotifPaySlipCode] AND d.[IsSent] = 1) THEN 1 ELSE 0 END AS bit) " +
+                "FROM [dbo].[NotifPaySlip] n WHERE n.[PYear] = @PYear AND n.[Period] = @Period AND n.[CalculateNumber] = @CalculateNumber",
+                new Dictionary<string, object> { { "PYear", year }, { "Period", month }, { "CalculateNumber", (int)calculateNo } }).ToList();
+            hasSent = slips.Any(p => p);
+            return slips.Count > 0;
+        }
+
+        /// <summary>
+        /// The salary items of the employee's calculated salary of the month (the year's
+        /// ResultDetails table); only the items that affect the net when onlyEffect; amounts
+        /// rounded to whole numbers when roundToInteger.
+        /// </summary>
+        public List<SalaryItemDetailModel> GetEmpSalaryDetails(int employeeCode, int year, int month, byte calculateNo, bool onlyEffect, bool roundToInteger)
+        {
+            var items = DapperDataLayer.Query<SalaryItemDetailModel>(ConnectionString,
+                "SELECT r.[BandCode], " + NameColumn("b") + " AS [BandName], r.[Amount], b.[IsDeduction] " +
+                "FROM [dbo].[ResultDetails" + year.ToString("0000") + "] r INNER JOIN [dbo].[Basis] b ON b.[BandCode] = r.[BandCode] " +
+                "WHERE r.[EmployeeCode] = @EmployeeCode AND r.[Period] = @Period AND r.[CalculateNumber] = @CalculateNumber " +
+                "AND (@OnlyEffect = 0 OR b.[EffectOnNet] = 1) ORDER BY r.[BandCode]",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode }, { "Period", month }, { "CalculateNumber", (int)calculateNo }, { "OnlyEffect", onlyEffect } }).ToList();
+            if (roundToInteger)
+            {
+                items.ForEach(p => p.Amount = p.Amount.HasValue ? Math.Round(p.Amount.Value) : (double?)null);
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// The employee's loans with what the payroll has deducted of each.
+        /// </summary>
+        public List<EmployeeInstallmentModel> GetEmpInstallments(int employeeCode)
+        {
+            return DapperDataLayer.Query<EmployeeInstallmentModel>(ConnectionString,
+                "SELECT i.[Serial], i.[EmployeeCode], i.[LoanDate], i.[Amount], i.[InstallmentsCount], " +
+                "ISNULL((SELECT SUM(d.[Amount]) FROM [dbo].[InstallmentDetails] d WHERE d.[LinkSerial] = i.[Serial] AND d.[Paid] = 1), 0) AS [PaidAmount], " +
+                "i.[Amount] - ISNULL((SELECT SUM(d.[Amount]) FROM [dbo].[InstallmentDetails] d WHERE d.[LinkSerial] = i.[Serial] AND d.[Paid] = 1), 0) AS [RemainingAmount] " +
+                "FROM [dbo].[Installment] i WHERE i.[EmployeeCode] = @EmployeeCode ORDER BY i.[LoanDate] DESC",
+                Employee(employeeCode)).ToList();
+        }
+
+        public List<IssueRelativeModel> GetIssueRelative(int employeeCode)
+        {
+            return DapperDataLayer.Query<IssueRelativeModel>(ConnectionString,
+                "SELECT r.[EmployeeCode], r.[RelativeName], " + NameColumn("t") + " AS [RelativeType], r.[BirthDate], r.[IdNumber], r.[IdExpireDate] " +
+                "FROM [dbo].[IssueRelatives] r LEFT JOIN [dbo].[RelativeType] t ON t.[RelativeTypeCode] = r.[RelativeTypeCode] " +
+                "WHERE r.[EmployeeCode] = @EmployeeCode ORDER BY r.[BirthDate]",
+                Employee(employeeCode)).ToList();
+        }
+
+        /// <summary>
+        /// The employee's days of the month from its attendance table (TimeAttend plus year and
+        /// month), in date order; empty when the month has no table yet.
+        /// </summary>
+        public List<EmployeeAttendanceModel> GetEmployeeAttendance(int employeeCode, int year, int month)
+        {
+            return GetAttendance(employeeCode, year, month, null, null);
+        }
+
+        /// <summary>
+        /// The employee's days of the attendance period that holds the date, the period starting
+        /// on startDay of the month (1: the calendar month).
+        /// </summary>
+        public List<EmployeeAttendanceModel> GetEmployeeAttendanceForSchedule(int employeeCode, DateTime date, int startDay)
+        {
+            DateTime from = CommonFunctions.GetFromToDateByYearAndPeriod(date.Year, date.Month, startDay, out DateTime to);
+            var days = GetAttendance(employeeCode, from.Year, from.Month, from, to);
+            if (to.Month != from.Month)
+            {
+                days.AddRange(GetAttendance(employeeCode, to.Year, to.Month, from, to));
+            }
+            return EmployeeAttendanceStatus(days);
+        }
+
+        private List<EmployeeAttendanceModel> GetAttendance(int employeeCode, int year, int month, DateTime? from, DateTime? to)
+        {
+            string table = "[dbo].[TimeAttend" + year.ToString("0000") + month.ToString("00") + "]";
+            try
+            {
+                return DapperDataLayer.Query<EmployeeAttendanceModel>(ConnectionString,
+                    "SELECT [EmployeeCode], [MyDate], [AcTimeIn], [AcTimeOut], [VacationCode], [TimePermissionCode], [ComeLateMinutes], [OutEarlyMinutes], " +
+                    "ISNULL([DayOff], 0) AS [DayOff], ISNULL([Holiday], 0) AS [Holiday] FROM " + table + " " +
+                    "WHERE [EmployeeCode] = @EmployeeCode AND (@FromDate IS NULL OR CAST([MyDate] AS date) BETWEEN @FromDate AND @ToDate) ORDER BY [MyDate]",
+                    new Dictionary<string, object> { { "EmployeeCode", employeeCode }, { "FromDate", from?.Date }, { "ToDate", to?.Date } }).ToList();
+            }
+            catch (System.Data.SqlClient.SqlException)
+            {
+                // The month's table is created when its attendance is first prepared.
+                return new List<EmployeeAttendanceModel>();
+            }
+        }
+
+        /// <summary>
+        /// Gives each day its status: a holiday, then a day off, then a vacation; a day without a
+        /// punch in is an absence; a punched day with minutes late is late, else present.
+        /// </summary>
+        public List<EmployeeAttendanceModel> EmployeeAttendanceStatus(List<EmployeeAttendanceModel> days)
+        {
+            foreach (var day in days)
+            {
+                if (day.Holiday)
+                    day.Status = AttendanceDayStatus.Holiday;
+                else if (day.DayOff)
+                    day.Status = AttendanceDayStatus.DayOff;
+                else if (day.VacationCode.GetValueOrDefault() > 0)
+                    day.Status = AttendanceDayStatus.Vacation;
+                else if (string.IsNullOrEmpty(day.AcTimeIn))
+                    day.Status = AttendanceDayStatus.Absent;
+                else if (day.ComeLateMinutes.GetValueOrDefault() > 0)
+                    day.Status = AttendanceDayStatus.Late;
+                else
+                    day.Status = AttendanceDayStatus.Present;
+            }
+            return days;
+        }
+
+        /// <summary>
+        /// The month in figures: days present (late days included), late and absent, the minutes
+        /// late and early, the days of each vacation type and the uses of each permission type
+        /// (named after the given types; in the site's language).
+        /// </summary>
+        public EmployeeAttandanceProfile EmployeeAttendanceInfo(List<EmployeeAttendanceModel> days,
+            List<Models.WorkFlow.VacationTypeModel> vacationTypes, List<Models.WorkFlow.TimePermissionsTypeModel> permissionTypes)
+        {
+            EmployeeAttendanceStatus(days);
+            bool arabic = LanguageId == Languages.Arabic;
+            return new EmployeeAttandanceProfile
+            {
+                PresentDays = days.Count(p => p.Status == AttendanceDayStatus.Present || p.Status == AttendanceDayStatus.Late),
+                LateDays = days.Count(p => p.Status == AttendanceDayStatus.Late),
+                AbsentDays = days.Count(p => p.Status == AttendanceDayStatus.Absent),
+                LateMinutes = days.Sum(p => p.ComeLateMinutes.GetValueOrDefault()),
+                EarlyMinutes = days.Sum(p => p.OutEarlyMinutes.GetValueOrDefault()),
+                Vacations = days.Where(p => p.Status == AttendanceDayStatus.Vacation).GroupBy(p => (int)p.VacationCode.Value)
+                    .Select(g =>
+                    {
+                        var type = vacationTypes?.FirstOrDefault(t => t.VacationCode == g.Key);
+                        return new AttendanceCountModel { Code = g.Key, Name = type == null ? null : arabic ? type.Arabic_Name : type.Name, Count = g.Count() };
+                    }).ToList(),
+                Permissions = days.Where(p => p.TimePermissionCode.GetValueOrDefault() > 0).GroupBy(p => (int)p.TimePermissionCode.Value)
+                    .Select(g =>
+                    {
+                        var type = permissionTypes?.FirstOrDefault(t => t.TimePermissionCode == g.Key);
+                        return new AttendanceCountModel { Code = g.Key, Name = type == null ? null : arabic ? type.Arabic_Name : type.Name, Count = g.Count() };
+                    }).ToList()
+            };
+        }
+
+        /// <summary>
+        /// The employee's approved vacations: of one year and one vacation type when given, or of
+        /// every month (allMonths) when no year is given.
+        /// </summary>
+        public List<VacationLeaveTransactionModel> GetEmployeeVacationLeaveTransaction(int employeeCode, int? year = null, int? vacationCode = null, bool vAllMonths = false)
+        {
+            return DapperDataLayer.Query<VacationLeaveTransactionModel>(ConnectionString,
+                "SELECT v.[EmployeeCode], v.[VacationCode], " + NameColumn("t") + " AS [VacationName], v.[FromDate], v.[ToDate], v.[DaysCount], v.[PYear] " +
+                "FROM [dbo].[VacationTransaction] v LEFT JOIN [dbo].[VacationType] t ON t.[VacationCode] = v.[VacationCode] " +
+                "WHERE v.[EmployeeCode] = @EmployeeCode AND (@AllMonths = 1 OR @PYear IS NULL OR v.[PYear] = @PYear) " +
+                "AND (@VacationCode IS NULL OR v.[VacationCode] = @VacationCode) ORDER BY v.[FromDate] DESC",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode }, { "PYear", year }, { "VacationCode", vacationCode }, { "AllMonths", vAllMonths } }).ToList();
+        }
+
+        #endregion
     }
 }

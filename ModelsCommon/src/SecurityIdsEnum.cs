@@ -1,9 +1,9 @@
 namespace Models.Common
 {
-    public enum SecurityIdsEnum
+    public static class SecurityIdsEnum
     {
-        PMS_CompetencySettings_CompetencyManagerEvaluation = 1,
-        PMS_CompetencySettings_SaveCompetencyManagerEvaluation = 2,
-        PMS_Monitoing_Objective_KPI = 3
+        public const int PMS_CompetencySettings_CompetencyManagerEvaluation = 1;
+        public const int PMS_CompetencySettings_SaveCompetencyManagerEvaluation = 2;
+        public const int PMS_Monitoing_Objective_KPI = 3;
     }
 }

@@ -11,5 +11,8 @@ namespace Models.Common
         public DateTime ModificationDate { get; set; }
         public int? ModifiedBy { get; set; }
         public int? SkillTypeCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
+        public string DisplayName { get; set; }
     }
 }

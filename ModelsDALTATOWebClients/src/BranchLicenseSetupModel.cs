@@ -1,8 +1,8 @@
 namespace Models.DALTATOWebClients
 {
     /// <summary>
-    /// A branch's user licence as the licence screens show it: the (decrypted) counts and the number of
-    /// active users.
+    /// A branch's user licence as the licence screens show it: the (decrypted) counts, the number of
+    /// active users and of inventory stores.
     /// </summary>
     public class BranchLicenseSetupModel
     {
@@ -12,5 +12,8 @@ namespace Models.DALTATOWebClients
         public string UsersCountLicense { get; set; }
         public string PermissionUsersCountLicense { get; set; }
         public int ActiveUserCount { get; set; }
+        public string InventoryBranchCountLicense { get; set; }
+        public string InventoryBranchCountAboveLicense { get; set; }
+        public int InvStoreCount { get; set; }
     }
 }

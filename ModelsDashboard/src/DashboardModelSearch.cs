@@ -26,5 +26,6 @@ namespace Models.Dashboard
         public int? Sex { get; set; }
         public int RequiredDocumentTypeCode { get; set; }
         public int TransactionTypeCode { get; set; }
+        public int? RequestTypeId { get; set; }
     }
 }

@@ -2,5 +2,8 @@ namespace Models.Recruitment
 {
     public class ApiRecruitEmployeeModel
     {
+        public int RecruitEmployeeCode { get; set; }
+
+        public string ForeignerUserPassword { get; set; }
     }
 }

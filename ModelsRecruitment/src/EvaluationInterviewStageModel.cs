@@ -2,5 +2,6 @@ namespace Models.Recruitment
 {
     public class EvaluationInterviewStageModel
     {
+        public int PersonalInterviewStageCode { get; set; }
     }
 }

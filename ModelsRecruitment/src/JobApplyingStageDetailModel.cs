@@ -2,5 +2,6 @@ namespace Models.Recruitment
 {
     public class JobApplyingStageDetailModel
     {
+        public string NotificationUrl { get; set; }
     }
 }

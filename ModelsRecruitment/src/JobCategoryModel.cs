@@ -2,6 +2,8 @@ namespace Models.Recruitment
 {
     public class JobCategoryModel
     {
-        public int JobCategoryCode { get; set; }
+        public int? JobCategoryCode { get; set; }
+
+        public string Name { get; set; }
     }
 }

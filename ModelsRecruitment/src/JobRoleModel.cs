@@ -3,5 +3,7 @@ namespace Models.Recruitment
     public class JobRoleModel
     {
         public int JobRoleCode { get; set; }
+
+        public string Name { get; set; }
     }
 }

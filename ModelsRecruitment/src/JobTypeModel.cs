@@ -3,5 +3,7 @@ namespace Models.Recruitment
     public class JobTypeModel
     {
         public int JobTypeCode { get; set; }
+
+        public string Name { get; set; }
     }
 }

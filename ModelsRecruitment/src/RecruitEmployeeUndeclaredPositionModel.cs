@@ -1,6 +1,16 @@
+using Models.Base;
+
 namespace Models.Recruitment
 {
-    public class RecruitEmployeeUndeclaredPositionModel
+    /// <summary>
+    /// A position, not published online, an applicant asks to be considered for.
+    /// </summary>
+    public class RecruitEmployeeUndeclaredPositionModel : IAuditModel
     {
+        public int? RecruitEmployeeUndeclaredPositionCode { get; set; }
+        public int RecruitEmployeeCode { get; set; }
+        public string PositionCode { get; set; }
+        public string PositionName { get; set; }
+        public bool IsAppliedForJob { get; set; }
     }
 }

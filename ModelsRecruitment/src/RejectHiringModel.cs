@@ -3,5 +3,7 @@ namespace Models.Recruitment
     public class RejectHiringModel
     {
         public int RejectHiringCode { get; set; }
+
+        public string Name { get; set; }
     }
 }

@@ -2,6 +2,10 @@ namespace Models.Recruitment
 {
     public class WorkSiteModel
     {
-        public int WorkSiteCode { get; set; }
+        public int? WorkSiteCode { get; set; }
+
+        public int? CountryCode { get; set; }
+
+        public byte? LocationCode { get; set; }
     }
 }

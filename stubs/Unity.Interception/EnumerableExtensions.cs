@@ -1,5 +1,5 @@
 // Stand-in for Unity.Interception.Utilities.EnumerableExtensions (Unity.Interception is not served):
-// ForEach runs an action on each item of a sequence.
+// ForEach runs an action on each item of a sequence; JoinStrings joins the items with a separator.
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +11,11 @@ namespace Unity.Interception.Utilities
         {
             foreach (var item in sequence)
                 action(item);
+        }
+
+        public static string JoinStrings<TItem>(this IEnumerable<TItem> sequence, string separator)
+        {
+            return string.Join(separator, sequence);
         }
     }
 }

@@ -42,7 +42,25 @@ namespace Models.AdminComm.Resources {
                 resourceCulture = value;
             }
         }
-        
+
+        /// <summary>
+        ///   Looks up a localized string similar to Authority.
+        /// </summary>
+        public static string AuthorityLabel {
+            get {
+                return ResourceManager.GetString("AuthorityLabel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The comment is required..
+        /// </summary>
+        public static string CommentRequired {
+            get {
+                return ResourceManager.GetString("CommentRequired", resourceCulture);
+            }
+        }
+
         /// <summary>
         ///   Looks up a localized string similar to Enquiry ceo approv.
         /// </summary>
@@ -51,7 +69,7 @@ namespace Models.AdminComm.Resources {
                 return ResourceManager.GetString("EnquiryCEOApprov", resourceCulture);
             }
         }
-        
+
         /// <summary>
         ///   Looks up a localized string similar to Enquiry close.
         /// </summary>
@@ -60,7 +78,7 @@ namespace Models.AdminComm.Resources {
                 return ResourceManager.GetString("EnquiryClose", resourceCulture);
             }
         }
-        
+
         /// <summary>
         ///   Looks up a localized string similar to Enquiry penalty.
         /// </summary>
@@ -69,7 +87,7 @@ namespace Models.AdminComm.Resources {
                 return ResourceManager.GetString("EnquiryPenalty", resourceCulture);
             }
         }
-        
+
         /// <summary>
         ///   Looks up a localized string similar to Enquiry pending.
         /// </summary>
@@ -78,13 +96,148 @@ namespace Models.AdminComm.Resources {
                 return ResourceManager.GetString("EnquiryPending", resourceCulture);
             }
         }
-        
+
+        /// <summary>
+        ///   Looks up a localized string similar to Location.
+        /// </summary>
+        public static string LocationCodeLabel {
+            get {
+                return ResourceManager.GetString("LocationCodeLabel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The email could not be sent..
+        /// </summary>
+        public static string MsgFailedToSentEmail {
+            get {
+                return ResourceManager.GetString("MsgFailedToSentEmail", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Pending on.
+        /// </summary>
+        public static string MsgPendingOn {
+            get {
+                return ResourceManager.GetString("MsgPendingOn", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The email was sent successfully..
+        /// </summary>
+        public static string MsgSentEmailSuccessfully {
+            get {
+                return ResourceManager.GetString("MsgSentEmailSuccessfully", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The transaction could not be closed..
+        /// </summary>
+        public static string MsgTransactionCloseFailed {
+            get {
+                return ResourceManager.GetString("MsgTransactionCloseFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The transaction was closed..
+        /// </summary>
+        public static string MsgTransactionCloseSuccess {
+            get {
+                return ResourceManager.GetString("MsgTransactionCloseSuccess", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The transaction could not be referred..
+        /// </summary>
+        public static string MsgTransactionReferralFailed {
+            get {
+                return ResourceManager.GetString("MsgTransactionReferralFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The transaction was referred..
+        /// </summary>
+        public static string MsgTransactionReferralSuccess {
+            get {
+                return ResourceManager.GetString("MsgTransactionReferralSuccess", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Note.
+        /// </summary>
+        public static string NoteLabel {
+            get {
+                return ResourceManager.GetString("NoteLabel", resourceCulture);
+            }
+        }
+
         /// <summary>
         ///   Looks up a localized string similar to Pending.
         /// </summary>
         public static string PendingLabel {
             get {
                 return ResourceManager.GetString("PendingLabel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Referral date.
+        /// </summary>
+        public static string ReferralDateLabel {
+            get {
+                return ResourceManager.GetString("ReferralDateLabel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Transaction tracking report.
+        /// </summary>
+        public static string ReportTransactionTracking {
+            get {
+                return ResourceManager.GetString("ReportTransactionTracking", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Subject.
+        /// </summary>
+        public static string SubjectLabel {
+            get {
+                return ResourceManager.GetString("SubjectLabel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Transaction date.
+        /// </summary>
+        public static string TransactionDateLabel {
+            get {
+                return ResourceManager.GetString("TransactionDateLabel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Transaction number.
+        /// </summary>
+        public static string TransactionEncodeLabel {
+            get {
+                return ResourceManager.GetString("TransactionEncodeLabel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Transaction status.
+        /// </summary>
+        public static string TransactionStatusLabel {
+            get {
+                return ResourceManager.GetString("TransactionStatusLabel", resourceCulture);
             }
         }
     }

@@ -425,6 +425,11 @@ namespace ERPWeb.Controllers
             // user's privileges.
             return CurrentUser != null && CurrentUser.UserPrivileges.Any(p => p == privilegeCode);
         }
+        protected bool IsAjaxRequest(HttpRequestBase request)
+        {
+            return request.IsAjaxRequest();
+        }
+
         protected override void OnActionExecuting(ActionExecutingContext filterContext)
         {
             // Without a logged-in user the request is redirected to login with the current URL,

@@ -322,6 +322,18 @@ namespace ERPWeb.Controllers
         }
 
 
+        /// <summary>
+        /// Sends a mail about one request (its type, id and mail type name the send in the cache),
+        /// with the body's images looked up in attachmentFolder; true when it was sent.
+        /// </summary>
+        protected bool SendMailWithEmbeddedImagesAsync(string connectionString, List<MailAddress> to, List<MailAddress> cc,
+            List<Attachment> attachments, string subject, string body, string attachmentFolder, string requestType,
+            int requestID, int mailType, int? companyCode, bool isOnline = false)
+        {
+            return SendMailWithEmbeddedImagesAsync(connectionString, to, cc, attachments, subject, body, attachmentFolder,
+                requestType + "_" + requestID + "_" + mailType, requestID, 0, isOnline: isOnline, isThread: false);
+        }
+
         protected bool SendMailRandomPasswordAsync(string connectionString
             , List<MailAddress> to
             , List<MailAddress> cc

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using DALTATO.Integration.Dto;
 using BLL.Common;
 using Models.Common.Constant;
-using Models.Common.Constant.Resources;
 using Models.Base.Resources;
 using ERPWeb.IntegrationService;
 using Models.Base;

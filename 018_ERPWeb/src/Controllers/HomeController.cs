@@ -14,7 +14,6 @@ using ERPWeb.Helper;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using DALTATOWeb;
-using DALTATOWeb.Controllers;
 using DALTATOWeb.Helper;
 using System;
 using System.Collections.Generic;

@@ -5,6 +5,7 @@ using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Common;
+using Resources = Models.Base.Resources;
 using System;
 using System.Collections.Generic;
 using System.Threading;

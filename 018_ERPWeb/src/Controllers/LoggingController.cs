@@ -1,6 +1,5 @@
 using BLL.Common;
 using BLL.Logging;
-using ERPWeb.Services;
 using Models.Base;
 using Models.Logging;
 using System;

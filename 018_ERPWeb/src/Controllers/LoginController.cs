@@ -5,7 +5,6 @@ using DAL.Base45;
 using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Helper;
 using ERPWeb.IntegrationService;
-using ERPWeb.WebModels.Common;
 using Microsoft.Owin.Security;
 using Models.Base;
 using Models.Base.Resources;

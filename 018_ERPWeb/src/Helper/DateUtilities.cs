@@ -17,7 +17,7 @@ namespace ERPWeb.Helper
         /// The Hijri date of the day, shifted by hijriDateDifference days, as "yyyy/MM/dd".
         /// Example: 2024-03-15 gives "1445/09/05".
         /// </summary>
-        public static string ConvertDateToHijri(DateTime dateTime, int hijriDateDifference = 0)
+        public static string ConvertDateToHijri(this DateTime dateTime, int hijriDateDifference = 0)
         {
             var date = dateTime.Date.AddDays(hijriDateDifference);
             return string.Format(CultureInfo.InvariantCulture, "{0:0000}/{1:00}/{2:00}",

@@ -5,6 +5,6 @@ namespace Models.ERP.GL
 {
     public class AccountChartTaxesTypeModel
     {
-        public int AccountsChartCode { get; set; }
+        public int? AccountsChartCode { get; set; }
     }
 }

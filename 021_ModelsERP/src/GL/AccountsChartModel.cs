@@ -14,5 +14,9 @@ namespace Models.ERP.GL
         public bool IsVisible { get; set; }
         public string Name { get; set; }
         public int? ParentId { get; set; }
+        public string SerialNo { get; set; }
+        public bool IsMain { get; set; }
+        public bool IsAddAllowed { get; set; }
+        public global::Models.Base.CreateModifyModel Audit { get; set; }
     }
 }

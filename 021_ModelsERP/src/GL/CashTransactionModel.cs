@@ -15,6 +15,6 @@ namespace Models.ERP.GL
         public int CashTransactionTypeCode { get; set; }
         public FinancialYearModel FinancialYear { get; set; }
         public int? JournalHeaderCode { get; set; }
-        public string YearMonth { get; set; }
+        public int? YearMonth { get; set; }
     }
 }

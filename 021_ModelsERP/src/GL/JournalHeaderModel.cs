@@ -18,6 +18,6 @@ namespace Models.ERP.GL
         public string JournalTypeFinancialBranchSerialGridStr { get; set; }
         public string JournalTypeFinancialBranchSerialStr { get; set; }
         public int Year { get; set; }
-        public string YearMonth { get; set; }
+        public int? YearMonth { get; set; }
     }
 }

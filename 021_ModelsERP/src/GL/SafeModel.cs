@@ -112,6 +112,10 @@ public class SearchCashTransactionModel : SearchGeneralLedgerMasterModel
     public int? SrchExpenseCode { get; set; }
     public int? SrchAccountsChartCode { get; set; }
     public bool IsPosting { get; set; }
+    // The grid's serial columns, by whose names its sorts are swapped.
+    public string CashTransactionSerialGridStr { get; set; }
+    public int? YearMonth { get; set; }
+    public int? CashTransactionSerial { get; set; }
 }
 
 
@@ -126,6 +130,10 @@ public class SearchExpenseDueModel : Base.QuickSearchModel
     public int? SrchFinancialBranchCode { get; set; }
     public int? SrchJournalTypeCode { get; set; }
     public bool IsPosting { get; set; }
+    // The grid's serial columns, by whose names its sorts are swapped.
+    public string ExpenseDueSerialGridStr { get; set; }
+    public int? YearMonth { get; set; }
+    public int? ExpenseDueSerial { get; set; }
 }
 /// <summary>
 /// Base filter set shared by journal and cash transaction searches; each null field means that

@@ -7,7 +7,7 @@ namespace Models.ERP.INV
     {
         public string Arabic_Name { get; set; }
         public global::Models.Base.CreateModifyModel Audit { get; set; }
-        public object ItemGroupCode { get; set; }
+        public int? ItemGroupCode { get; set; }
         public string Name { get; set; }
         public int? ParentId { get; set; }
     }

@@ -7,7 +7,7 @@ namespace Models.ERP.INV
     {
         public string Arabic_Name { get; set; }
         public global::Models.Base.CreateModifyModel Audit { get; set; }
-        public object ItemTypeCode { get; set; }
+        public int? ItemTypeCode { get; set; }
         public string Name { get; set; }
         public int? ParentId { get; set; }
     }

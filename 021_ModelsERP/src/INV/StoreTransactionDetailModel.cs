@@ -6,10 +6,14 @@ namespace Models.ERP.INV
     public class StoreTransactionDetailModel
     {
         public int? StoreTransactionMasterCode { get; set; }
+        public int? StoreTransactionDetailCode { get; set; }
+        public int? StoreCode { get; set; }
+        public int Indicator { get; set; }
+        public double? RemainingQuantity { get; set; }
         public int? ItemCode { get; set; }
         public int? UnitCode { get; set; }
         public string Unit { get; set; }
-        public decimal? Quantity { get; set; }
+        public double Quantity { get; set; }
         public decimal? UnitPrice { get; set; }
         public DateTime? ExpireDate { get; set; }
         public string StrExpireDate { get; set; }

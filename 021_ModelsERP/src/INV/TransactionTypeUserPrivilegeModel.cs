@@ -5,5 +5,7 @@ namespace Models.ERP.INV
 {
     public class TransactionTypeUserPrivilegeModel
     {
+        public bool CanEdit { get; set; }
+        public bool ViewPrice { get; set; }
     }
 }

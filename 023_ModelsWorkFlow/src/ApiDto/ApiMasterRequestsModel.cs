@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
+using Models.Common;
+using Models.Personal;
+using Models.WorkFlow.Enums;
 
 namespace Models.WorkFlow.ApiDto
 {
@@ -20,7 +24,9 @@ namespace Models.WorkFlow.ApiDto
         public bool HaveAnyApproval { get; set; }
         public int LocationCode { get; set; }
         public int MainType { get; set; }
-        public int MasterRequestCode { get; set; }
+        public int? MasterRequestCode { get; set; }
+        public int? CancelRequestNumber { get; set; }
+        public bool? Canceled { get; set; }
         public DateTime ModificationDate { get; set; }
         public string ModificationDateHijri { get; set; }
         public int? ModifiedBy { get; set; }
@@ -35,5 +41,73 @@ namespace Models.WorkFlow.ApiDto
         public int TrackCode { get; set; }
         public string TrackName { get; set; }
         public List<ApiMasterRequestsFileModel> WfMasterRequestsFiles { get; set; }
+        public ApiMasterRequestsModel ParentRequestNavigation { get; set; }
+        public ApiTrackModel TrackCodeNavigation { get; set; }
+        public RequestTypeModel RequestTypeCodeNavigation { get; set; }
+        public SecurityUserModel CreatedByNavigation { get; set; }
+        public EmployeeModel EmployeeInfo { get; set; }
+        public List<ApiMasterRequestsSignatureModel> WfMasterRequestsSignatures { get; set; }
+        public List<MasterRequestsSignatureFileModel> MasterRequestsSignatureFiles { get; set; }
+        public MonthlyEffectsRequestModel MonthlyEffectsRequestNavigations { get; set; }
+        public List<MonthlyEffectTypeApiModel> MonthlyEffectTypeList { get; set; }
+        public BonusRequestModel BonusesRequestNavigations { get; set; }
+        public List<BonusTypeModel> BonusTypeList { get; set; }
+        public GeneralsRequestModel GeneralsRequestNavigations { get; set; }
+        public StoreTransactionRequestsModel StoreTransactionRequestNavigations { get; set; }
+        public VehiclesRequestModel VehiclesRequestNavigations { get; set; }
+        public PurchasesRequestModel PurchasesRequest { get; set; }
+        public RehireEmployeeRequestModel WF_RehireEmployeeRequestNavigation { get; set; }
+        public NewJobRequestModel NewJobRequestNavigations { get; set; }
+        public ReimbursementRequestModel ReimbursementRequest { get; set; }
+        public FinancialPaymentRequestModel FinancialPaymentRequestNavigations { get; set; }
+
+        /// <summary>
+        /// A new request of the user (and employee) for the given client date: pending, created now.
+        /// </summary>
+        public static ApiMasterRequestsModel CreateFactory(int userCode, int? employeeCode, DateTime clientDateTime, string clientHijriDate)
+        {
+            return new ApiMasterRequestsModel
+            {
+                CreatedBy = userCode,
+                EmployeeCode = employeeCode,
+                CreationDate = clientDateTime,
+                CreationDateHijri = clientHijriDate,
+                RequestDate = clientDateTime,
+                RequestDateHijri = clientHijriDate,
+                MainType = (int)MasterRequestMainType.Add,
+                WfMasterRequestsFiles = new List<ApiMasterRequestsFileModel>()
+            };
+        }
+
+        /// <summary>
+        /// Stamps the stored request with who edits it and when, before it is shown for editing;
+        /// the track name is taken in the user's language.
+        /// </summary>
+        public void SetFactoryBeforeEdit(int userCode, DateTime clientDateTime, string clientHijriDate, Languages language)
+        {
+            ModifiedBy = userCode;
+            ModificationDate = clientDateTime;
+            ModificationDateHijri = clientHijriDate;
+            if (TrackCodeNavigation != null)
+            {
+                TrackCode = TrackCodeNavigation.TrackId ?? TrackCode;
+                TrackName = language == Languages.Arabic ? TrackCodeNavigation.TrackName : TrackCodeNavigation.TrackNameEn;
+            }
+        }
+
+        /// <summary>
+        /// Makes this model the request that cancels (returns) request <paramref name="requestId"/>:
+        /// a new request of main type Return pointing back to it through CancelRequestNumber.
+        /// </summary>
+        public void CreateFactoryForCancelRequest(int requestId, int userCode, DateTime clientDateTime, string clientHijriDate)
+        {
+            CancelRequestNumber = requestId;
+            MasterRequestCode = null;
+            MainType = (int)MasterRequestMainType.Return;
+            Canceled = false;
+            CreatedBy = userCode;
+            CreationDate = clientDateTime;
+            CreationDateHijri = clientHijriDate;
+        }
     }
 }

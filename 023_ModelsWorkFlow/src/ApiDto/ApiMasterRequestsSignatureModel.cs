@@ -13,5 +13,30 @@ namespace Models.WorkFlow.ApiDto
         public DateTime? SignatureDate { get; set; }
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
+        public int UserCode { get; set; }
+        public int RequestTypeCode { get; set; }
+        public int StepNumber { get; set; }
+        public List<MasterRequestsSignatureFileModel> MasterRequestsSignatureFiles { get; set; }
+        public ApiUpdateRequestExtraPropertyModel UpdateRequestExtraProperty { get; set; }
+
+        /// <summary>
+        /// The signature step <paramref name="signatureId"/> of request <paramref name="requestId"/>, as the screens open it.
+        /// </summary>
+        public static ApiMasterRequestsSignatureModel CreateFactory(int signatureId, int requestId)
+        {
+            return new ApiMasterRequestsSignatureModel { MasterRequestSignatureCode = signatureId, MasterRequestCode = requestId };
+        }
+
+        /// <summary>
+        /// Stamps the signature with the signing user, the request type and the client date and time before it is saved.
+        /// </summary>
+        public void SetFactorBeforeSaveSig(DateTime clientDateTime, string clientHijriDate, int userCode, int requestTypeCode)
+        {
+            SignatureDate = clientDateTime;
+            SignatureDateHijri = clientHijriDate;
+            SignatureTime = clientDateTime.ToString("HH:mm:ss");
+            UserCode = userCode;
+            RequestTypeCode = requestTypeCode;
+        }
     }
 }

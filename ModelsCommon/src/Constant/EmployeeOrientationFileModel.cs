@@ -14,6 +14,6 @@ namespace Models.Common.Constant
         public int OrientationCode { get; set; }
         public int OrientationFileCode { get; set; }
         public string OrientationName { get; set; }
-        public string OrientationsFilesSubtitles { get; set; }
+        public List<global::Models.Common.OrientationsFilesSubtitleModel> OrientationsFilesSubtitles { get; set; }
     }
 }

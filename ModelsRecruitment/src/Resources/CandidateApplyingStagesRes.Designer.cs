@@ -78,5 +78,23 @@ namespace Models.Recruitment.Resources {
                 return ResourceManager.GetString("MsgRejected", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sent to the manager.
+        /// </summary>
+        public static string MsgSendToMangerSuccessfully {
+            get {
+                return ResourceManager.GetString("MsgSendToMangerSuccessfully", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Choose the result.
+        /// </summary>
+        public static string ResultStatusRequired {
+            get {
+                return ResourceManager.GetString("ResultStatusRequired", resourceCulture);
+            }
+        }
     }
 }

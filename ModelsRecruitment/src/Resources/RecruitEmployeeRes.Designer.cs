@@ -60,5 +60,68 @@ namespace Models.Recruitment.Resources {
                 return ResourceManager.GetString("OnlineLabel", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Saved; this contact is now the default one of its type.
+        /// </summary>
+        public static string SaveSuccessWithIsDefaultChange {
+            get {
+                return ResourceManager.GetString("SaveSuccessWithIsDefaultChange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Another contact of this type is already the default.
+        /// </summary>
+        public static string MsgIsDefaultDuplicated {
+            get {
+                return ResourceManager.GetString("MsgIsDefaultDuplicated", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Contact type.
+        /// </summary>
+        public static string ContactTypeLabel {
+            get {
+                return ResourceManager.GetString("ContactTypeLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Contact.
+        /// </summary>
+        public static string ContactValueLabel {
+            get {
+                return ResourceManager.GetString("ContactValueLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Till now.
+        /// </summary>
+        public static string TillNowLabel {
+            get {
+                return ResourceManager.GetString("TillNowLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Enter the graduation date, or tick Till now.
+        /// </summary>
+        public static string GraduationDateRequired {
+            get {
+                return ResourceManager.GetString("GraduationDateRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The phone number is not valid.
+        /// </summary>
+        public static string PhoneNumberNotValid {
+            get {
+                return ResourceManager.GetString("PhoneNumberNotValid", resourceCulture);
+            }
+        }
     }
 }

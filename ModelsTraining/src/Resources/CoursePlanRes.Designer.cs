@@ -60,5 +60,23 @@ namespace Models.Training.Resources {
                 return ResourceManager.GetString("InternalTrainerCodeLabel", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The grade {0} is outside 0 to the maximum {1} (employee {2})..
+        /// </summary>
+        public static string GradeEnteredGreaterMaximum {
+            get {
+                return ResourceManager.GetString("GradeEnteredGreaterMaximum", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The registration for the course has been cancelled..
+        /// </summary>
+        public static string RegistrationForTheCourseHasBeenCancelledMsg {
+            get {
+                return ResourceManager.GetString("RegistrationForTheCourseHasBeenCancelledMsg", resourceCulture);
+            }
+        }
     }
 }

@@ -1,5 +1,7 @@
 using BLL.Common;
 using Models.BasicData;
+using ReligionModel = Models.BasicData.ReligionModel;
+using PositionModel = Models.BasicData.PositionModel;
 using Models.Personal;
 using Models.WorkFlow.ApiDto;
 using Models.Common;

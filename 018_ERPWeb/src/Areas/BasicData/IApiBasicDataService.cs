@@ -1,4 +1,6 @@
 using Models.BasicData;
+using ReligionModel = Models.BasicData.ReligionModel;
+using PositionModel = Models.BasicData.PositionModel;
 using Models.Personal;
 using Models.WorkFlow.ApiDto;
 using Models.Common;

@@ -5,12 +5,8 @@ using Models.Base;
 using DALTATOArchitectureBase.Paging;
 using System.ComponentModel.DataAnnotations;
 using Models.Personal;
-using ERP.Domain.Statics;
-using Models.ERP.Organizaiton;
 using static Models.Personal.SocialInsuranceJobModel;
 using Models.AdminComm;
-using Models.Common.LocalizationResource;
-using OrganizationBranchPositionsSearchModel = Models.Personal.BranchsPositionsSectionsSearchModel1;
 using Models.Base.Resources;
 
 namespace ERPWeb.Areas.Personal

@@ -4,6 +4,7 @@ using Models.Payroll;
 using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
+using ContractModel = Models.WorkFlow.ApiDto.ContractModel;
 using DALTATO.Integration;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;

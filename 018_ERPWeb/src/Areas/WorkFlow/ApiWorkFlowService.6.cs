@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using static ERPWeb.Helper.CommonHelper;
 using Models.Personal;
 using Models.Common;
+using PromotionReasonModel = Models.Common.PromotionReasonModel;
 
 namespace ERPWeb.Areas.WorkFlow
 {

@@ -35,7 +35,7 @@ namespace ERPWeb.Areas.WorkFlow
         Task<WebApiResponse<IList<EmployeeLookupModel>>> GetEmployeesByUserPrivilege();
         Task<WebApiResponse<IList<EmployeeLookupModel>>> GetEmployeesByRequestType(int requestTypeId);
         Task<WebApiResponse<List<EmployeeModel>>> GetEmployeesByIDs(List<int> listEmployeeId);
-        Task<WebApiResponse<WorkFlowNotificationModel>> GetWorkFlowNotifications(int? requestTypeId);
+        Task<WebApiResponse<WorkFlowNotificationModel>> GetWorkFlowNotifications(int? requestTypeId = null);
         Task<WebApiResponse<DALTATOArchitectureBase.Paging.PagingResult<RequestSigAutoApprovedModel>>> GetRequestSigAutoApproved(EmpRequestSearch searchModel);
         Task<WebApiResponse<IList<Models.ERP.INV.ItemCardModel>>> GetItemCard();
         Task<WebApiResponse<IList<Models.ERP.INV.ItemCardModel>>> GetItemCarForRequest(int? srchNatureItemCode, int? srchItemCategoryCode, int? srchItemGroupCode, int? srchItemTypeCode);
@@ -410,6 +410,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.WorkFlow.ApiDto;
     using global::Models.WorkFlow.ClientRequestsDto;
     using global::DALTATO.Integration;
+    using PromotionReasonModel = global::Models.Common.PromotionReasonModel;
     using global::DALTATO.Integration.Dto;
     using global::DALTATOArchitectureBase.Paging;
     using global::System.Collections.Generic;
@@ -827,6 +828,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.WorkFlow.ApiDto;
     using global::DALTATO.Integration;
     using global::DALTATO.Integration.Dto;
+    using ContractModel = global::Models.WorkFlow.ApiDto.ContractModel;
     using global::DALTATOArchitectureBase.Paging;
     using global::System;
     using global::System.Collections.Generic;

@@ -1,7 +1,6 @@
 using BLL.Base;
 using BLL.Common;
 using ERPWeb.Areas.AdminComm.IServices;
-using ERPWeb.Extensions;
 using ERPWeb.WebModels;
 using Kendo.Mvc.UI;
 using Models.AdminComm;

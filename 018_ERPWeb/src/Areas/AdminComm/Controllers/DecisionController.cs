@@ -20,7 +20,6 @@ namespace ERPWeb.Areas.AdminComm.Controllers
     using System.Web.Mvc;
     using Kendo.Mvc.Extensions;
     using DALTATO.Integration.Dto;
-    using DALTATOArchitectureBase.Models.Result.Content.File;
     using DALTATOArchitectureBase.Paging;
 
     public class DecisionController : BaseController

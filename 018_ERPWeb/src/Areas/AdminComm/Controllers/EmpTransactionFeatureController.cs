@@ -16,7 +16,7 @@ using System.Collections.Generic;
 
 namespace ERPWeb.Areas.AdminComm.Controllers
 {
-    public class EmpTransactionFeatureController : Controllers.BaseController
+    public class EmpTransactionFeatureController : ERPWeb.Controllers.BaseController
     {
         private readonly IApiAdminCommService _apiService;
 

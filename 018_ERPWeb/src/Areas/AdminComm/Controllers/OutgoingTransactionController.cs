@@ -20,6 +20,7 @@ using Models.Common;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using ERPWeb.WebModels;
+using Resources = Models.Base.Resources;
 
 namespace ERPWeb.Areas.AdminComm.Controllers
 {

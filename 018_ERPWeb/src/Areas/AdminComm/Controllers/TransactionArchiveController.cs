@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
 using ERPWeb.Areas.AdminComm.IServices;
-using ERPWeb.Common;
 using ERPWeb.Controllers;
 using ERPWeb.WebModels;
 using Kendo.Mvc.UI;

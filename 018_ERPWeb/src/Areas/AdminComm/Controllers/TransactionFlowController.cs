@@ -3,7 +3,6 @@ using BLL.Common;
 using ERPWeb.Areas.AdminComm.IServices;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.Helper.ExportExcel;
 using ERPWeb.WebModels;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;

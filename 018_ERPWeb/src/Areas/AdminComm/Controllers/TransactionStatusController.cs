@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;
 using ERPWeb.Areas.AdminComm.IServices;
-using ERPWeb.Common;
 using ERPWeb.Controllers;
 using Kendo.Mvc.UI;
 using Models.AdminComm;

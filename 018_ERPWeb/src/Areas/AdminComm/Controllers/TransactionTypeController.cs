@@ -1,7 +1,6 @@
 using ERPWeb.Areas.AdminComm.IServices;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
-using DALTATOArchitectureBase.Exceptions;
 using DALTATOArchitectureBase.Paging;
 using System;
 using System.Threading.Tasks;

@@ -7,6 +7,7 @@ using Kendo.Mvc.UI;
 using Models.AdminComm;
 using Models.Base;
 using Models.Common;
+using Models.Security;
 using Models.Base.Resources;
 using System;
 using System.Collections.Generic;

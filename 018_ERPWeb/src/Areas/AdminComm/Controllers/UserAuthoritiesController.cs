@@ -7,6 +7,7 @@ using Models.AdminComm;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Common;
+using Models.Security;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

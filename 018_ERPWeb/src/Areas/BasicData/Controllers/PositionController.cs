@@ -5,6 +5,7 @@ using Models.Base;
 using Models.Base.Resources;
 using Models.BasicData;
 using Models.Personal;
+using PositionModel = Models.BasicData.PositionModel;
 using Models.BasicData.Resources;
 using System;
 using System.Collections.Generic;

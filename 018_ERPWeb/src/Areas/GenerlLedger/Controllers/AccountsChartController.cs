@@ -52,7 +52,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             // Builds one level of the tree: only nodes whose ParentId equals the requested id.
             // Kendo sends no id for the root request, so a null id matches the top-level accounts
             // whose ParentId is null.
-            treeView = response.Response.Where(p => p.ParentId == id).Select((TreeViewFolderModel tree) => new TreeViewFolderModel
+            treeView = response.Response.Where(p => p.ParentId == id).Select(tree => new TreeViewFolderModel
             {
                 FolderName = tree.SerialNo + "  " + (CurrentLanguage == Languages.English ? tree.Arabic_Name : tree.Name),
                 ModificationDate = tree.Audit.ModificationDate ?? tree.Audit.CreationDate,

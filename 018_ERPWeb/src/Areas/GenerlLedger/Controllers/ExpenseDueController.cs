@@ -3,6 +3,7 @@ using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc;
 using Kendo.Mvc.UI;
+using Kendo.Mvc.Extensions;
 using Models.ERP.GL;
 using Models.ERP.Resources.GL;
 using System;

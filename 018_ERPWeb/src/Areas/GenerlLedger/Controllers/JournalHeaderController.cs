@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using Kendo.Mvc.Extensions;
+using Kendo.Mvc;
 using Kendo.Mvc.UI;
 using BLL.Common;
 using BLL.Base;

@@ -1,3 +1,4 @@
+using Kendo.Mvc;
 using Kendo.Mvc.UI;
 using Models.Base.Resources;
 using Models.ERP.GL;

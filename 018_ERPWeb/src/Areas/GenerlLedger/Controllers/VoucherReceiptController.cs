@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
 using ERPWeb.Helper;
+using Kendo.Mvc;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.ERP.Common;

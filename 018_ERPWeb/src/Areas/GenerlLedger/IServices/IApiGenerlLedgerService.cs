@@ -53,7 +53,7 @@ namespace ERPWeb.Areas.GenerlLedger.IServices
         /// CategoryCode is nullable. A caller may request the non-main accounts without giving a
         /// category.
         /// </summary>
-        Task<WebApiResponse<IList<AccountsChartModel>>> GetAccountsChartNotMainByCategoryCode(int? CategoryCode);
+        Task<WebApiResponse<IList<AccountsChartModel>>> GetAccountsChartNotMainByCategoryCode(int? CategoryCode = null);
         Task<WebApiResponse<IList<LookupModel>>> GetCategoriesByAccountChartCode(int accountChartCode);
         Task<WebApiResponse<IList<CostCenterStatusModel>>> GetCostCenterStatus();
         Task<WebApiResponse<IList<AccountsChartModel>>> GetCustomersAccountsChartNotMain();

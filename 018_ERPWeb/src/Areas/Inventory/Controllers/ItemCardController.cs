@@ -343,7 +343,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
             var getItemCardGetExcelTemplateDataResponse = await _apiInventoryService.GetItemCardGetExcelTemplateData();
             var itemCardGetExcelTemplateData = getItemCardGetExcelTemplateDataResponse.Response;
             // استقبال القالب
-            using (var xlPackage = new ExcelPackage(Server.MapPath("~/Template/Inventory/ItemCardTemplate.xlsx")))
+            using (var xlPackage = new ExcelPackage(new FileInfo(Server.MapPath("~/Template/Inventory/ItemCardTemplate.xlsx"))))
             {
                 // طبيعة الصنف
                 var RV = xlPackage.Workbook.Worksheets.FirstOrDefault(ws => ws.Name == "طبيعة الصنف");

@@ -198,7 +198,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
             }
             catch (Exception ex)
             {
-                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.System, "Save Store Transaction Error", isEmail: false);
+                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.System, "Save Store Transaction Error", false);
             }
             return Json(new { success = false, message = ValidationMessageRes.GeneralError });
         }
@@ -284,7 +284,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
             }
             catch (Exception ex)
             {
-                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.System, "Save Store Transaction Error", isEmail: false);
+                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.System, "Save Store Transaction Error", false);
             }
             return Json(new { success = false, message = ValidationMessageRes.GeneralError });
         }
@@ -301,7 +301,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
             }
             catch (Exception ex)
             {
-                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.System, "Delete Store Transaction Error", isEmail: false);
+                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.System, "Delete Store Transaction Error", false);
             }
             return Json(new { success = false, message = ValidationMessageRes.GeneralError });
         }

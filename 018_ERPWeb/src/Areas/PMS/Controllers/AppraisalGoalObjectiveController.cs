@@ -11,7 +11,6 @@ namespace ERPWeb.Areas.PMS.Controllers
     using Kendo.Mvc.UI;
     using Models.PMS.PerformanceSystem;
     using Models.PMS.Resources;
-    using DALTATO.Integration.Base;
     using DALTATO.Integration.Dto;
     using Models.Base.Resources;
 

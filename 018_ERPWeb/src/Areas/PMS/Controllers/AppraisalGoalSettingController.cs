@@ -12,8 +12,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using static Models.PMS.PerformanceSystem;
-using static ZALDETRAAppSystem.Models.Base.SharedEnums;
+using Models.PMS.PerformanceSystem;
+using Models.Base;
 using AppraisalGoalSettingRes = Models.PMS.Resources.AppraisalGoalSettingRes;
 
 namespace ERPWeb.Areas.PMS.Controllers

@@ -8,7 +8,6 @@ using Models.Base;
 using Models.Base.Resources;
 using Models.PMS;
 using Models.PMS.PerformanceSystem;
-using DALTATOArchitectureBase.Dto;
 using DALTATOArchitectureBase.Paging;
 using DALTATO.Integration.Dto;
 using System;

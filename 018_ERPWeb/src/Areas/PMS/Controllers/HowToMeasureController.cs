@@ -1,7 +1,5 @@
 using AutoMapper;
-using BLL.Archive.IBLL;
 using BLL.Base;
-using DAL.UnitOfWork;
 using ERPWeb.Areas.PMS.IServices;
 using ERPWeb.Controllers;
 using Kendo.Mvc.UI;
@@ -12,7 +10,6 @@ using Models.PMS.PerformanceSystem;
 using Models.PMS.Resources;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
-using DALTATOWebClients.WebClients;
 using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;

@@ -11,11 +11,8 @@ using ERPWeb.Controllers;
 using ERPWeb.Areas.PMS.IServices;
 using System.Collections.Generic;
 using Models.PMS.Resources;
-using BLL.Archive.IBLL;
 using BLL.Base;
-using DAL.UnitOfWork;
 using Models.ERP;
-using DALTATOWebClients.WebClients;
 
 namespace ERPWeb.Areas.PMS.Controllers
 {

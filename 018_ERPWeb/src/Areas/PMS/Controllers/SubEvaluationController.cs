@@ -3,7 +3,6 @@ using ERPWeb.Controllers;
 using Kendo.Mvc.UI;
 using Models.Base.Resources;
 using Models.PMS.PerformanceSystem;
-using Resources;
 using DALTATO.Integration.Dto;
 using System;
 using System.Collections.Generic;

@@ -1,14 +1,10 @@
 using Models.BasicData;
 using DALTATO.Integration.Dto;
-using DALTATO.Integration.Rest;
 using DALTATOArchitectureBase.Paging;
-using DALTATOWebClients.ExportSearch;
-using ERPWeb.Helpers;
 using Models.Base;
 using Models.PMS;
 using Models.PMS.PerformanceSystem;
 using Models.PMS.PerformanceSystem.QuestionTemplate;
-using DALTATOWebClients.Configuration;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;

@@ -1,6 +1,5 @@
 using ERPWeb.Areas.Personal.IServices;
 using ERPWeb.Controllers;
-using ERPWeb.Helpers;
 using BLL.Base;
 using Kendo.Mvc.UI;
 using Models.Personal.PersonalApi;

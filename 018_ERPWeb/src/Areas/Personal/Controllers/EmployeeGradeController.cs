@@ -1,3 +1,4 @@
+using Models.Security;
 using Kendo.Mvc.UI;
 using Models.Base;
 using ERPWeb.Areas.Personal.IServices;

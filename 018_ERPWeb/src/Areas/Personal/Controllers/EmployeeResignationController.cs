@@ -1,3 +1,4 @@
+using Models.Security;
 using ERPWeb.Areas.Personal.IServices;
 using ERPWeb.Controllers;
 using Kendo.Mvc.Extensions;

@@ -1,3 +1,4 @@
+using Models.Security;
 using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;

@@ -4,6 +4,7 @@ using System.Web;
 using System.Web.Mvc;
 using ERPWeb.Controllers;
 using Models.Personal;
+using Models.Personal.BasicData.Educational;
 using BLL.Base;
 using Models.Base.Resources;
 using System.Threading.Tasks;

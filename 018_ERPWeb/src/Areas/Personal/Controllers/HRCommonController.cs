@@ -6,7 +6,6 @@ using Models.Base.Resources;
 using Models.Personal;
 using Models.Personal.BasicData.Educational;
 using Models.Personal.BasicData.JobOrg;
-using Models.Personal.BasicData.Personal;
 using System;
 using System.Threading.Tasks;
 using System.Web;

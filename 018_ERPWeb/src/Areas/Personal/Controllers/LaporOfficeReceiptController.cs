@@ -1,6 +1,5 @@
 using ERPWeb.Areas.Personal.IServices;
 using ERPWeb.Controllers;
-using ERPWeb.Helpers;
 using Kendo.Mvc.UI;
 using Models.Base.Resources;
 using Models.Personal.PersonalApi;

@@ -1,3 +1,4 @@
+using Models.Security;
 using ERPWeb.Areas.Personal.IServices;
 using ERPWeb.Areas.Payroll.IServices;
 using ERPWeb.Controllers;

@@ -13,7 +13,6 @@ using System;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
-using VelleVio.Models.StaffAutomation;
 
 namespace ERPWeb.Areas.Personal.Controllers
 {

@@ -3,23 +3,16 @@ using System.Web.Mvc;
 using Kendo.Mvc.UI;
 using ERPWeb.Helper;
 using ERPWeb.Controllers;
-using ERPWeb.Servers.IServers;
-using ERPWeb.Utilities;
 using System.Threading.Tasks;
 using ERPWeb.Areas.Personal.IServices;
 using ERPWeb.Areas.Personal.Services;
 using Models.Personal;
-using Models.Personal.Education;
 using Models.Personal.BasicData.Educational;
 using Models.Personal.BasicData;
 using Models.Base;
-using Models.Personal.Recruitment;
-using Models.Personal.Payroll;
 using Models.Base.Resources;
-using ERPWeb.Resources;
 using DALTATO.Integration.Dto;
 using BLL.Base;
-using ERPWeb.Helper.Common;
 using OrganizationCategoryRes = Models.BasicData.Resources.OrganizationCategoryRes;
 
 

@@ -9,6 +9,7 @@ using DALTATOArchitectureBase.Paging;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Models.Personal;
+using PositionModel = Models.Personal.PositionModel;
 
 
 namespace ERPWeb.Areas.Recruitment.IServices

@@ -12,6 +12,7 @@ using System.Collections;
 using Models.DALTATOWebClients;
 using Models.Common;
 using Models.Personal;
+using PositionModel = Models.Personal.PositionModel;
 
 namespace ERPWeb.Areas.Recruitment.Services
 {

@@ -176,8 +176,8 @@ namespace ERPWeb.Areas.Training.Controllers
         {
             var fileName = Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.TempArchiveFolder +
                                CurrentUserFolderName), Path.GetFileName(CoursePlanMediaModel.FileName));
-            var team = File.ReadAllBytes(fileName);
-            File.Delete(fileName);
+            var team = System.IO.File.ReadAllBytes(fileName);
+            System.IO.File.Delete(fileName);
             return team;
         }
         public async Task<ActionResult> ShowCoursePlanMediaFile(int CoursePlanMediaCode)

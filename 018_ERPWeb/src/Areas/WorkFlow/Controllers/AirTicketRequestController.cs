@@ -1,5 +1,4 @@
 using BLL.Base;
-using ERPWeb.Controllers.Base;
 using ERPWeb.Helper;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;

@@ -9,7 +9,6 @@ using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using DALTATOArchitectureBase.Paging;
-using DALTATOArchitectureBase.Services.Logging;
 using DALTATO.Integration.Dto;
 using System;
 using System.Collections.Generic;

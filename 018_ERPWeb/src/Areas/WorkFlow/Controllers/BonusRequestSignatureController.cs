@@ -13,7 +13,6 @@ using Models.Personal;
 using Models.WorkFlow;
 using Models.Base.Resources;
 using DALTATO.Integration.Dto;
-using DALTATOArchitectureBase.Security;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

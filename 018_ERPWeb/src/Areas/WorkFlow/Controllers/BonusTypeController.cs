@@ -24,7 +24,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [Audit]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeId.BonusType })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeId.BonusType })]
         public ActionResult Index()
         {
             return View();
@@ -37,7 +37,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(bonusType.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
 
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeId.BonusTypeAdd, SecurityPrivilegeId.BonusTypeEdit })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeId.BonusTypeAdd, (int)SecurityPrivilegeId.BonusTypeEdit })]
         public async Task<ActionResult> Save(int? id)
         {
             var clientDateTime = GetClientDateTime(DateTime.UtcNow);
@@ -98,7 +98,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         }
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeId.BonusTypeDelete })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeId.BonusTypeDelete })]
         public async Task<ActionResult> Delete(int id)
         {
             try

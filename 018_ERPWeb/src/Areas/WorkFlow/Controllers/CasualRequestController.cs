@@ -1,6 +1,5 @@
 using BLL.Base;
 using ERPWeb.Helper;
-using Integration.BLL;
 using Kendo.Mvc.UI;
 using Models.Attendance;
 using Models.Base;

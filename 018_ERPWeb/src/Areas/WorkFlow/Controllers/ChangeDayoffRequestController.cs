@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using ERPWeb.Infra;
 using Models.Base.Resources;
 using Kendo.Mvc.UI;
 using ERPWeb.Helper;

@@ -45,7 +45,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [Audit]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilege.PRV_ChangeDayoffRequestSignaturePage })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilege.PRV_ChangeDayoffRequestSignaturePage })]
         public async Task<ActionResult> Index(int? requestId)
         {
             var apiResponse = await _apiWFService.GetRequestType(RequestTypeInt);
@@ -89,7 +89,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(ChangeDayoffRequestSignatures.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
 
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilege.PRV_AddChangeDayoffRequestSignature, SecurityPrivilege.PRV_EditChangeDayoffRequestSignature })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilege.PRV_AddChangeDayoffRequestSignature, (int)SecurityPrivilege.PRV_EditChangeDayoffRequestSignature })]
         public async Task<ActionResult> Save(string strId, string strRequestId)
         {
             // Both ids arrive encrypted in the URL and are decrypted before use.
@@ -128,7 +128,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         [HttpPost]
         [JsonFilter(Param = "lstRequestSignatureModel", JsonDataType = typeof(List<ChangeDayoffRequestSignatureModel>))]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilege.PRV_AddChangeDayoffRequestSignature })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilege.PRV_AddChangeDayoffRequestSignature })]
         public async Task<ActionResult> Save(List<ChangeDayoffRequestSignatureModel> lstRequestSignatureModel)
         {
             var anyException = false;

@@ -1,6 +1,5 @@
 using BLL.Personal;
 using BLL.WorkFlow;
-using BLL.WorkFlow.Service;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base;
@@ -16,7 +15,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
-using static Models.WorkFlow.RequestSignatureNotification;
 using static DALTATOWeb.Helper.SecurityEnum;
 using Resources = Models.Base.Resources;
 

@@ -1,5 +1,4 @@
 using BLL.Base;
-using ERPWeb.Infra;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BLL.Base;
 using BLL.Logging;
-using DAL.Queries;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;

@@ -14,8 +14,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using Kendo.Mvc.Extensions;
-using DALTATOWebClients.SignalR;
-using DALTATOWebClients.SignalR.Dto;
 using System.Threading.Tasks;
 using Models.Personal;
 
@@ -40,7 +38,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #region Index
         [Audit]
         [DALTATOPermissionAction(SecurityPrivilegeIDs =
-            new[] { SecurityPrivilege.ClientPromotionRequestSignature_Read })]
+            new[] { (int)SecurityPrivilege.ClientPromotionRequestSignature_Read })]
         public async Task<ActionResult> Index(int? requestId)
         {
             var requestType = await _apiWFService.GetRequestType(RequestTypeInt);
@@ -65,7 +63,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region Read
         [DALTATOPermissionAction(SecurityPrivilegeIDs =
-            new[] { SecurityPrivilege.ClientPromotionRequestSignature_Read })]
+            new[] { (int)SecurityPrivilege.ClientPromotionRequestSignature_Read })]
         public async Task<ActionResult> ClientPromotionRequest_Read([DataSourceRequest] DataSourceRequest request,
             RequestSearch searchModel)
         {
@@ -79,7 +77,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region Save
         [DALTATOPermissionAction(SecurityPrivilegeIDs =
-            new[] { SecurityPrivilege.ClientPromotionRequestSignature_Save })]
+            new[] { (int)SecurityPrivilege.ClientPromotionRequestSignature_Save })]
         public async Task<ActionResult> Save(string strId, string strRequestId, string strBranchId)
         {
             var id = Convert.ToInt32(EncryptionManager.DecryptUrl(strId));
@@ -132,7 +130,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #region Save
 
         [DALTATOPermissionAction(SecurityPrivilegeIDs =
-            new[] { SecurityPrivilege.ClientPromotionRequestSignature_Edit })]
+            new[] { (int)SecurityPrivilege.ClientPromotionRequestSignature_Edit })]
         [HttpPost]
         [JsonFilter(Param = "lstRequestSignatureModel",
             JsonDataType = typeof(List<ApiPromotionRequestSignatureModel>))]

@@ -1,21 +1,17 @@
 using BLL.Base;
 using ERPWeb.WebModels;
-using ERPWeb.Services;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;
 using Models.WorkFlow;
 using Models.WorkFlow.ClientRequestsDto;
-using Models.WorkFlow.RequestDTM;
 using DALTATO.Integration.Dto;
-using DALTATOArchitectureBase.WorkFlow.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using WorkFlow.Areas.WorkFlow.Controllers;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -1,24 +1,17 @@
 using BLL.Base;
-using BLL.WorkFlow.ApiLogic;
 using Kendo.Mvc.UI;
-using Models.Api.WorkFlow;
 using Models.Base;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using DALTATOArchitectureBase.Paging;
 using DALTATO.Integration.Dto;
-using DALTATOWebClients.WorkFlow.ApiClients.Implementations;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using Models.Api.Dto;
-using DALTATOWebClients.WorkFlow.ApiClients.Interfaces;
 using ERPWeb.Helper;
 using Models.Base.Resources;
-using static ERPWeb.Areas.ITAssets.Controllers.ComputerAssignmentController;
-using Models.Api.Dto.Request.WorkFlow;
 using ERPWeb.Areas.WorkFlow.Controllers;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers

@@ -1,10 +1,7 @@
 using BLL.Base;
-using BLL.Manager;
 using ERPWeb.Controllers;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
-using Models.CustomModels;
-using Models.TravelAllowance;
 using System;
 using System.Web;
 using System.Web.Mvc;

@@ -4,7 +4,6 @@ using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;
-using Models.Papyrus;
 using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using BLL.Base;
-using ERPWeb.Areas.WorkFlow.IServices;
 using ERPWeb.Areas.Inventory.IServices;
 using ERPWeb.Helper;
 using Models.Base.Resources;

@@ -24,7 +24,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 		}
 
 		[Audit]
-		[DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeId.CostCenter })]
+		[DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeId.CostCenter })]
 		public ActionResult Index()
 		{
 			return View();
@@ -38,7 +38,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 			return Json(this.ConvertPagingResultToDataSourceResult(degreeType), JsonRequestBehavior.AllowGet);
 		}
 
-		[DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeId.CostCenterAdd, SecurityPrivilegeId.CostCenterEdit })]
+		[DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeId.CostCenterAdd, (int)SecurityPrivilegeId.CostCenterEdit })]
 		public async Task<ActionResult> Save(int? id)
 		{
 			var clientDateTime = GetClientDateTime(DateTime.UtcNow);
@@ -102,7 +102,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
 		}
 		[HttpPost]
-		[DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeId.CostCenterDelete })]
+		[DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeId.CostCenterDelete })]
 		public async Task<ActionResult> Delete(int id)
 		{
 			try

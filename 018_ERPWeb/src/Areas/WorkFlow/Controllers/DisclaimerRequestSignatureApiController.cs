@@ -15,8 +15,6 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.UI.HtmlControls;
-using static ERPWeb.ERP.Common.Extension.EnumExtension;
-using static ERPWeb.Helper.DateHelper;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -14,7 +14,6 @@ using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.Resources;
 using Models.Common.Resources;
-using Models.Logging.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,7 +13,6 @@ using Models.Base.Resources;
 using Models.Personal;
 using Models.WorkFlow;
 using DALTATOArchitectureBase.Paging;
-using DALTATOWeb.Areas.WorkFlow.Controllers;
 using static BLL.Base.LogInterface;
 using Models.WorkFlow.ApiDto;
 using DALTATO.Integration.Dto;

@@ -1,9 +1,6 @@
 using AutoMapper;
 using ERPWeb.Areas.WFAcademic;
-using ERPWeb.Common;
 using ERPWeb.Controllers;
-using ERPWeb.Infrastructure;
-using ERPWeb.Security;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using DALTATOWeb.Helper;

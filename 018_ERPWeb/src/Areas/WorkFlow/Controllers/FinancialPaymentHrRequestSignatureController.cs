@@ -14,7 +14,7 @@ using System.IO;
 using System.Web;
 using System;
 using DALTATOArchitectureBase.Paging;
-using DALTATOArchitectureBase.Criteria;
+using Resources = Models.Base.Resources;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

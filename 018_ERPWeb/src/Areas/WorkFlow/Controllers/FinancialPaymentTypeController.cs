@@ -15,7 +15,6 @@ using System.Web.Mvc;
 using ERPWeb.Controllers;
 using System.Threading.Tasks;
 
-using ERPWeb.Service;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using Models.BasicData;

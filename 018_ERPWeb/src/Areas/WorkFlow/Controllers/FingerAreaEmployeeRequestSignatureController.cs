@@ -8,7 +8,6 @@ using Models.Base.Resources;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using DALTATOArchitectureBase.Paging;
-using DALTATOWebClients.DALTATO.Integration.WorkFlow.ApiWorkFlow;
 using DALTATO.Integration.Dto;
 using System;
 using System.Collections.Generic;

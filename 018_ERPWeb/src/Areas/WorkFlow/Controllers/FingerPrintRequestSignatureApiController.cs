@@ -4,17 +4,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
 using BLL.Base;
-using ERPWeb.Infrastructure;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Personal;
-using Models.Personal.AttendanceModels;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
-using Models.WorkFlow.WorkFlowEnums;
 using DALTATO.Integration.Dto;
-using BLL.Base.DataAccess;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -17,11 +17,10 @@ using BLL.Common;
 using Models.Common;
 using BLL.Base;
 using Models.Base.Resources;
-using static ERPWeb.Areas.ERP.Controllers.TeamsBotController;
 using Telerik.Reporting;
 using CrystalDecisions.CrystalReports.Engine;
 using ERPWeb.Areas.AdminComm.Controllers;
-using ERPWeb.Areas.ERP.Helper;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -6,7 +6,6 @@ using Models.Base;
 using Models.Base.Resources;
 using Models.BasicData.Resources;
 using Models.Common;
-using Models.LogModels;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using Models.WorkFlow.Resources;

@@ -9,7 +9,6 @@ using Models.WorkFlow.ApiDto;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
 using DALTATOWeb.Helper;
-using SystemConstant;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -50,7 +50,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region GeneralRequestSignature
         [Audit]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilegeIDs.GeneralRequestUserRequest })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeIDs.GeneralRequestUserRequest })]
         public async System.Threading.Tasks.Task<ActionResult> Index(int? requestId)
         {
             var requestTypeResult = await _apiWorkFlowService.GetRequestType(RequestTypeInt);
@@ -87,7 +87,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         // function to view signature request
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilegeIDs.GeneralRequestUserRequestSignAction, SecurityPrivilegeIDs.GeneralRequestUserRequestDelegated })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeIDs.GeneralRequestUserRequestSignAction, (int)SecurityPrivilegeIDs.GeneralRequestUserRequestDelegated })]
         public async System.Threading.Tasks.Task<ActionResult> Save(string strId, string strRequestId)
         {
             // Both ids arrive encrypted in the URL; a value that does not decrypt to a number
@@ -120,7 +120,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         [HttpPost]
         [JsonFilter(Param = "lstRequestSignatureModel", JsonDataType = typeof(List<ApiMasterRequestsSignatureModel>))]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilegeIDs.GeneralRequestUserRequestSignAction })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeIDs.GeneralRequestUserRequestSignAction })]
         public async System.Threading.Tasks.Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             string message = string.Empty;

@@ -6,7 +6,6 @@ using Models.Base.Resources;
 using Models.BasicData.Resources;
 using Models.WorkFlow;
 using Models.Common;
-using DALTATOWebClients.IApiClients;
 using DALTATO.Integration.Dto;
 using System;
 using System.Collections.Generic;

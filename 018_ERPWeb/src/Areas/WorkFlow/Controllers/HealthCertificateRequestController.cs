@@ -14,7 +14,6 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
 using BLL.Base;
-using ERPWeb.Areas.WorkFlow.Services.Api;
 using Models.Base;
 using Models.Base.Resources;
 using Models.BasicData;

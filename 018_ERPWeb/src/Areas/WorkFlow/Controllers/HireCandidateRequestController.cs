@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using System.Web.Mvc;
 using BLL.Personal;
 using ERPWeb.Areas.Recruitment.IServices;
-using ERPWeb.Areas.WorkFlow.IServices;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;

@@ -1,4 +1,3 @@
-using BLL.Recruitment.Services;
 using ERPWeb.Areas.Recruitment.IServices;
 using Kendo.Mvc.UI;
 using Models.Base;

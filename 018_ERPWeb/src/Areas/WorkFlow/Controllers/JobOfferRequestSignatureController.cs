@@ -17,7 +17,6 @@ using static BLL.Common.EmailTemplateRepository;
 using DALTATOArchitectureBase.Paging;
 using Models.Common;
 using ERPWeb.Helper;
-using BLL.Recruitment.Services;
 using BLL.Recruitment;
 using DAL.Base45;
 using ERPWeb.Areas.Recruitment.IServices;
@@ -26,7 +25,6 @@ using NodaTime;
 using DALTATO.Integration.Dto;
 using DALTATO.Integration;
 using ERPWeb.Areas.Recruitment.Controllers;
-using ERPWeb.Areas.WorkFlow.IServices;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -4,7 +4,6 @@ using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;
 using Models.WorkFlow;
-using DALTATOWebClients.IApiClients;
 using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;

@@ -1,6 +1,5 @@
 using BLL.Base;
 using BLL.Common;
-using BLL.NEnums;
 using BLL.Personal;
 using BLL.WorkFlow;
 using BLL.WorkFlow.Enums;
@@ -23,6 +22,7 @@ using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
 using static BLL.Base.LogInterface;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
     [SuppressMessage("ReSharper", "InconsistentNaming")]

@@ -13,7 +13,6 @@ using Models.Base;
 using Models.Base.Resources;
 using Models.Common;
 using Models.Personal;
-using Models.Personal.ApiDto;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using DALTATO.Integration.Dto;

@@ -6,7 +6,6 @@ using BLL.Base;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Attendance;
-using Models.Attendance.Enum;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Common;

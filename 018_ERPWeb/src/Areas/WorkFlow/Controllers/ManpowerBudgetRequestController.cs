@@ -1,5 +1,4 @@
 using BLL.Base;
-using BLL.WorkFlow.ApiServices.Interfaces;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc.Extensions;
@@ -18,6 +17,7 @@ using System.Web.Mvc;
 using System.Web.Mvc.Filters;
 using DALTATO.Integration.Dto;
 using static BLL.Base.LogInterface;
+using Resources = Models.Base.Resources;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -8,7 +8,6 @@ using BLL.Archive;
 using BLL.Base;
 using Kendo.Mvc.UI;
 using Models.Base;
-using Models.Base.Constants;
 using Models.Base.Resources;
 using Models.Common;
 using Models.Recruitment;
@@ -18,7 +17,6 @@ using DALTATOArchitectureBase;
 using DALTATOArchitectureBase.Paging;
 using DALTATO.Integration.Dto;
 using Models.WorkFlow.ApiDto;
-using ERPWeb.Api;
 using DAL.Base45;
 
 

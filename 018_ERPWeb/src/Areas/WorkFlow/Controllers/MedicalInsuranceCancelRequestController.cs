@@ -11,7 +11,6 @@ using Models.WorkFlow.ApiDto;
 using Models.WorkFlow.Resources;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
-using DALTATOPermissionMngrArrBus.Atts;
 using DALTATOWeb.Helper;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,6 @@
 using AutoMapper;
 using BLL.Base;
 using BLL.Common;
-using BLL.Common.Interface;
-using BLL.Recruitment.Interface;
-using BLL.WorkFlow.Interface;
-using ERPWeb.Assets;
 using ERPWeb.Helper;
 using ERPWeb.WebModels;
 using Kendo.Mvc.UI;
@@ -18,14 +14,11 @@ using Newtonsoft.Json;
 using Resources = Models.WorkFlow.Resources;
 using ValidationMessageRes = Models.Base.Resources.ValidationMessageRes;
 using DALTATOArchitectureBase.Paging;
-using DALTATO.Integration.Services.Erp.Interface;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using ERPWeb.Services.WorkFlow.Interface;
-using BLL.WorkFlow.ApiService.Interface;
 using DALTATO.Integration.Dto;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
@@ -46,7 +39,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// <summary>
         /// Main Load for current functionality`s MVC page
         /// </summary>
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilege.MedicalInsuranceRegisterRequestView })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilege.MedicalInsuranceRegisterRequestView })]
         [Audit]
         public ActionResult Index()
         {
@@ -70,7 +63,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #endregion
 
         #region Add & Edit
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilege.MedicalInsuranceRegisterRequestCreate, SecurityPrivilege.MedicalInsuranceRegisterRequestEdit })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilege.MedicalInsuranceRegisterRequestCreate, (int)SecurityPrivilege.MedicalInsuranceRegisterRequestEdit })]
         public async Task<ActionResult> Save(int? id)
         {
             var today = GetClientDateTime(DateTime.UtcNow);
@@ -108,7 +101,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilege.MedicalInsuranceRegisterRequestCreate })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilege.MedicalInsuranceRegisterRequestCreate })]
         public async Task<ActionResult> Save(ApiMasterRequestsModel model)
         {
 
@@ -171,7 +164,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region Delete
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilege.MedicalInsuranceRegisterRequestDelete })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilege.MedicalInsuranceRegisterRequestDelete })]
         public async Task<ActionResult> Delete(int id)
         {
             bool status = false;
@@ -206,7 +199,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region Cancel Request
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilege.MedicalInsuranceRegisterRequestCancel })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilege.MedicalInsuranceRegisterRequestCancel })]
         public async Task<ActionResult> Cancel(int id)
         {
             var status = false;

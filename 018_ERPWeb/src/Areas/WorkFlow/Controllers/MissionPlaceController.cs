@@ -14,7 +14,6 @@ using System.Web.Mvc;
 using ERPWeb.Controllers;
 using System.Threading.Tasks;
 
-using ERPWeb.Service;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using Models.WorkFlow.Resources;

@@ -1,5 +1,4 @@
 using BLL.Base;
-using DAL.Queries;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc.Extensions;
@@ -11,10 +10,7 @@ using Models.Common;
 using Models.Personal;
 using Models.Recruitment.Resources;
 using Models.WorkFlow;
-using Models.WorkFlow.ApiDto.RequestApiAndClient;
 using DALTATO.Integration.Interface;
-using DALTATOArchitectureBase.CrossCutting.Utilities;
-using DALTATOArchitectureBase.DataAccess;
 using DALTATOArchitectureBase.Paging;
 using DALTATOWebClients;
 using System;

@@ -19,7 +19,6 @@ using System.Threading;
 using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
-using static Models.Base.UserAuthorize;
 
 
 namespace ERPWeb.Areas.WorkFlow.Controllers

@@ -1,5 +1,4 @@
 using ERPWeb.Controllers;
-using DALTATOWebClients.Employee.WorkFlow;
 using System;
 using System.Web;
 using System.Web.Mvc;

@@ -1,5 +1,4 @@
 using BLL.WorkFlow;
-using BLL.WorkFlow.Managers;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base;
@@ -8,7 +7,6 @@ using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using DALTATO.Integration.Dto;
-using DALTATO.Integration.Interfaces;
 using DALTATOArchitectureBase.Paging;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Transactions;
 using System.Web.Mvc;
-using ERPWeb.Classes;
 using ERPWeb.WebModels;
 using BLL.Base;
 using BLL.WorkFlow;

@@ -2,7 +2,6 @@ using BLL.Base;
 using BLL.Common;
 using BLL.Personal;
 using ERPWeb.Helper;
-using DAL.Recruitment;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;
@@ -18,8 +17,6 @@ using Models.WorkFlow.ApiDto;
 using DALTATO.Integration.Dto;
 using Models.WorkFlow.Resources;
 using Models.ERP;
-using DALTATO.Interfaces.Services;
-using ERPWeb.Areas.WorkFlow.ApiService;
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
     public class NewEmployeesRequestController : WorkFlowBaseController

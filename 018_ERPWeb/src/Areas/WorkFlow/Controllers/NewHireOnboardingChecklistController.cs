@@ -38,7 +38,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #region Index
 
         [DALTATOPermissionAction(SecurityPrivilegeIDs =
-          new[] { SecurityPrivilege.NewHireOnboardingChecklist_Read })]
+          new[] { (int)SecurityPrivilege.NewHireOnboardingChecklist_Read })]
         [Audit]
         public ActionResult Index()
         {
@@ -55,7 +55,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #region Read
 
         [DALTATOPermissionAction(SecurityPrivilegeIDs =
-            new[] { SecurityPrivilege.NewHireOnboardingChecklist_Read })]
+            new[] { (int)SecurityPrivilege.NewHireOnboardingChecklist_Read })]
         public async System.Threading.Tasks.Task<ActionResult> NewHireOnboardingChecklist_Read([DataSourceRequest] DataSourceRequest request,
             QuickSearchModel search)
         {
@@ -87,7 +87,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #region Save
 
         [DALTATOPermissionAction(SecurityPrivilegeIDs =
-            new[] { SecurityPrivilege.NewHireOnboardingChecklist_Create, SecurityPrivilege.NewHireOnboardingChecklist_Edit })]
+            new[] { (int)SecurityPrivilege.NewHireOnboardingChecklist_Create, (int)SecurityPrivilege.NewHireOnboardingChecklist_Edit })]
         public async System.Threading.Tasks.Task<ActionResult> Save(int id)
         {
             var model = (await _apiWorkFlowService.GetNewHireOnboardingChecklist(id)).Response;
@@ -108,7 +108,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #region Save 
         [HttpPost]
         [DALTATOPermissionAction(SecurityPrivilegeIDs =
-            new[] { SecurityPrivilege.NewHireOnboardingChecklist_Create, SecurityPrivilege.NewHireOnboardingChecklist_Edit })]
+            new[] { (int)SecurityPrivilege.NewHireOnboardingChecklist_Create, (int)SecurityPrivilege.NewHireOnboardingChecklist_Edit })]
         public async System.Threading.Tasks.Task<ActionResult> Save(NewHireOnboardingChecklistModel model)
         {
             if (!ModelState.IsValid)

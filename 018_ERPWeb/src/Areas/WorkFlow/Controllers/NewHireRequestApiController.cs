@@ -1,7 +1,5 @@
 using BLL.Personal;
-using ERPLookups;
 using ERPWeb.Helper;
-using Models.Base.Enums;
 using Models.Base.Resources;
 using Models.Common;
 using Kendo.Mvc.UI;

@@ -3,7 +3,6 @@ using BLL.Common;
 using BLL.Personal;
 using BLL.WorkFlow;
 using ERPWeb.Helper;
-using ERPWeb.WebModels.Common;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;

@@ -3,7 +3,6 @@ using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
-using DALTATO.Integration.Authentication;
 using DALTATOArchitectureBase.Paging;
 using System;
 using System.Collections.Generic;

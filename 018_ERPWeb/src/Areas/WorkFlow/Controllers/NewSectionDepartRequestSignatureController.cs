@@ -15,7 +15,6 @@ using DALTATO.Integration.Services;
 using Models.Base.Resources;
 using System.Collections.Generic;
 using Models.Common;
-using ERPWeb.WebModels.ActionFilters;
 using ERPWeb.Helper;
 using Models.DALTATOWebClients;
 using DAL.Base45;

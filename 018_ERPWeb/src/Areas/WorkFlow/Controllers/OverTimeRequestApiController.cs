@@ -12,7 +12,6 @@ using OfficeOpenXml;
 using DALTATO.Integration.Dto;
 using DALTATO.Integration.Infrastructure;
 using DALTATOArchitectureBase.Paging;
-using DALTATOArchitectureBase.Security;
 using DALTATOWeb.Helper;
 using System;
 using System.Collections.Generic;

@@ -26,7 +26,6 @@ using DALTATOArchitectureBase.ExtensionMethods;
 using DALTATO.Utilities.ExtensionMethods;
 using DALTATO.Dapper;
 using System.IO;
-using ERPWeb.Services;
 using static BLL.Base.LogInterface;
 #endregion
 

@@ -1,4 +1,3 @@
-using ERPWeb.Areas.WorkFlow.Controllers.Base;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;
@@ -6,10 +5,7 @@ using Models.Base.Resources;
 using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
-using DALTATO.Integration.Contract;
 using DALTATO.Integration.Dto;
-using DALTATO.Integration.Dto.ApiToUs;
-using DALTATO.Integration.Enum;
 using DALTATOArchitectureBase.Paging;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
 using ERPWeb.WebModels;
-using ERPWeb.Helper.CrypotoGraphy;
 using BLL.WorkFlow;
 using BLL.Personal;
 using Models.WorkFlow;

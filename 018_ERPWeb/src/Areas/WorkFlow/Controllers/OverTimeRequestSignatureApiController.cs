@@ -6,11 +6,7 @@ using System.Web.Mvc;
 using AutoMapper;
 
 using BLL.Base;
-using BLL.Base.Lookups;
-using BLL.Base.Services;
-using BLL.Security;
 
-using ERPWeb.Areas.Base.Services;
 using ERPWeb.Helper;
 
 using Kendo.Mvc.UI;
@@ -18,14 +14,11 @@ using Kendo.Mvc.Extensions;
 
 using Models.Base;
 using Models.Base.Resources;
-using Models.Base.Views;
 using Models.WorkFlow;
 using Models.Personal;
 
 using DALTATO.Integration.Dto;
 
-using DALTATOArchitectureBase.Paging.Request;
-using DALTATOArchitectureBase.Projections;
 
 using DALTATOWeb.Helper;
 

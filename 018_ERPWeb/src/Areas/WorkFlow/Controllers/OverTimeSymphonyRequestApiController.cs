@@ -16,7 +16,6 @@ using System.Web.Mvc;
 using Models.Personal;
 using BLL.Personal;
 using Models.Security;
-using DALTATOWebHelper.Authentication;
 using System.Web.Security;
 using Models.Common;
 using BLL.Base;

@@ -8,7 +8,6 @@ using Models.ERP;
 using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
-using Models.WorkFlow.ModelValidator;
 using System;
 using System.Collections;
 using System.Collections.Generic;

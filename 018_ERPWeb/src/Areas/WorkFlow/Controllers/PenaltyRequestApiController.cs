@@ -38,7 +38,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #endregion
 
         [Audit]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilegeIDs.PenaltyRequestRead })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeIDs.PenaltyRequestRead })]
         public async Task<ActionResult> Index()
         {
             var requestTypeResult = await _apiWFService.GetRequestType(RequestTypeInt);
@@ -58,7 +58,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(ConvertPagingResultToDataSourceResult(result), JsonRequestBehavior.AllowGet);
         }
 
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilegeIDs.PenaltyRequestCreate, SecurityPrivilegeIDs.PenaltyRequestEdit })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeIDs.PenaltyRequestCreate, (int)SecurityPrivilegeIDs.PenaltyRequestEdit })]
         public async Task<ActionResult> Save(int? id)
         {
             var clientDateTime = GetClientDateTime(DateTime.UtcNow);
@@ -154,7 +154,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilegeIDs.PenaltyRequestDelete })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeIDs.PenaltyRequestDelete })]
         public async Task<ActionResult> Delete(int id)
         {
             bool isSucceeded;
@@ -188,7 +188,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilegeIDs.PenaltyRequestCancel })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeIDs.PenaltyRequestCancel })]
         public async Task<ActionResult> Cancel(int id)
         {
             bool Issucceded;

@@ -21,6 +21,7 @@ using System.Threading;
 using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

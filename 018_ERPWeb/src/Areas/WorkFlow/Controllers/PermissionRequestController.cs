@@ -22,14 +22,12 @@ using BLL.Personal;
 using Models.Common;
 using Models.Personal;
 using BLL.Base;
-using Models.Base.Helpers;
 using Models.Base.Resources;
 using Models.WorkFlow.Resources;
-using ERPWeb.Helper.LegacyHelpers;
 using Models.Logging;
-using Models.Personal.Enums;
 using Kendo.Mvc.UI;
 using Models.Attendance;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -19,6 +19,7 @@ using System.Threading.Tasks;
 using System.Transactions;
 using System.Web.Configuration;
 using System.Web.Mvc;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

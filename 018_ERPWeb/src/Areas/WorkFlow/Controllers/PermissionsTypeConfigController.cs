@@ -3,7 +3,6 @@ using ERPWeb.Controllers;
 using Models.Base;
 using Models.Base.Resources;
 using Models.WorkFlow;
-using DALTATOWebClients.IApiClients;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

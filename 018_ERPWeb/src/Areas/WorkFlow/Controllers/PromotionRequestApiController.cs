@@ -12,7 +12,6 @@ using Models.ERP;
 using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
-using Models.WorkFlow.RequestJsonModel;
 using Models.WorkFlow.Resources;
 using NodaTime;
 using DALTATOArchitectureBase.Paging;

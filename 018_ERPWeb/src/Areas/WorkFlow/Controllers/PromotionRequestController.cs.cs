@@ -23,6 +23,7 @@ using Models.WorkFlow.Resources;
 using Models.Personal;
 using DALTATOArchitectureBase.ExtensionMethods;
 using DALTATOWebClients;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
 
 
 namespace ERPWeb.Areas.WorkFlow.Controllers

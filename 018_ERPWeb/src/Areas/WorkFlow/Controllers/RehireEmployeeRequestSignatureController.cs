@@ -18,8 +18,6 @@ using BLL.Base;
 using BLL.Common;
 using BLL.WorkFlow;
 using Models.Common;
-using Models.Common.Enum;
-using BLL.WorkFlow.WorkFlowSetting;
 using Models.Recruitment;
 using Models.Personal;
 using BLL.Personal;

@@ -1,5 +1,4 @@
 using BLL.Base;
-using BLL.BusinessObjects;
 using BLL.Common;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;

@@ -8,16 +8,10 @@ using System.Web.Mvc;
 using ERPWeb.Controllers;
 using System.Collections.Generic;
 using ERPWeb.Helper;
-using Models.Dashboard.ViewModels;
 using System;
 using BLL.Base;
-using ERPWeb.Areas.Dashboard.Controllers;
-using DALTATO.Integration.Api.Helpers;
 using System.Threading.Tasks;
-using DALTATO.Integration.Wrappers;
 using DALTATOArchitectureBase.Paging;
-using ERPWeb.ApiServices;
-using Models.WorkFlow.ApiDto.Mapping;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

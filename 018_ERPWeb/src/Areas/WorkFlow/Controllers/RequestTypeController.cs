@@ -12,6 +12,7 @@ using Kendo.Mvc.Extensions;
 using Models.Base;
 using ERPWeb.Helper;
 using System.Threading;
+using Resources = Models.Base.Resources;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -56,7 +56,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
         #region Requisition Form Index
 
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeIDs.RequisitionFormRequest })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeIDs.RequisitionFormRequest })]
         [Audit]
         public ActionResult Index()
         {
@@ -132,7 +132,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             return PartialView(model);
         }
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeIDs.RequisitionFormRequest_Save })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeIDs.RequisitionFormRequest_Save })]
         [HttpPost]
         public async Task<ActionResult> Save(ApiMasterRequestsModel model)
         {
@@ -212,7 +212,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
         }
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeIDs.RequisitionFormRequest_Delete })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeIDs.RequisitionFormRequest_Delete })]
         public async Task<ActionResult> Delete(int id)
         {
             bool status;
@@ -247,7 +247,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(new g<bool, string>(status, message));
         }
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeIDs.RequisitionFormRequest_Cancel })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeIDs.RequisitionFormRequest_Cancel })]
         public async Task<ActionResult> Cancel(int id)
         {
 

@@ -8,7 +8,6 @@ using Models.Base.Resources;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using DALTATOArchitectureBase.Paging;
-using DALTATOWebClients.ApiClients.WorkFlow;
 using DALTATO.Integration.Dto;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,6 @@ using ERPWeb.Helper;
 using BLL.Base;
 using BLL.Common;
 using Microsoft.AspNet.SignalR;
-using ERPWeb.SignalRConfig;
 using System.Net.Http.Headers;
 using DALTATOArchitectureBase.Paging;
 using Models.Base.Resources;

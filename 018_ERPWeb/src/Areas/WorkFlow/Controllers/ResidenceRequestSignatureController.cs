@@ -18,9 +18,7 @@ using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using ERPWeb.Areas.WorkFlow.Controllers;
 using BLL.Base;
-using ERPWeb.Interfaces;
 using BLL.Common;
-using ERPWeb.WebModels.ViewModels;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -1,17 +1,13 @@
 using BLL.Base;
 using BLL.Personal;
 using ERPWeb.WebModels;
-using ERPWeb.Services.Common;
 using Kendo.Mvc.UI;
 using Microsoft.AspNet.SignalR.Hubs;
 using Models.Base;
 using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
-using SignalRHub.Hubs;
-using SignalRHub.Services;
 using DALTATOArchitectureBase.Paging;
-using DALTATOPermissions;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -21,7 +17,6 @@ using System.Web.Script.Serialization;
 using ERPWeb.Helper;
 using ERPWeb.Controllers;
 using DALTATO.Integration.Dto;
-using Container;
 using Unity;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
@@ -48,7 +43,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #endregion
 
         #region Index
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilege.ScholarshipRequest })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilege.ScholarshipRequest })]
         [Audit()]
         public async Task<ActionResult> Index()
         {
@@ -72,7 +67,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #endregion
 
         #region Save
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilege.ScholarshipRequest_Add, SecurityPrivilege.ScholarshipRequest_Edit })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilege.ScholarshipRequest_Add, (int)SecurityPrivilege.ScholarshipRequest_Edit })]
         public async Task<ActionResult> Save(int? id)
         {
             DateTime CurDate = GetClientDateTime(DateTime.UtcNow);
@@ -157,7 +152,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region Delete
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilege.ScholarshipRequest_Delete })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilege.ScholarshipRequest_Delete })]
         public async Task<ActionResult> Delete(int id)
         {
 
@@ -195,7 +190,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region Cancel
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilege.ScholarshipRequest_Cancel })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilege.ScholarshipRequest_Cancel })]
         public async Task<ActionResult> Cancel(int id)
         {
             if (!CheckAuthorization(SecurityPrivilege.ScholarshipRequest_Cancel)) return View(UnAuthorized);

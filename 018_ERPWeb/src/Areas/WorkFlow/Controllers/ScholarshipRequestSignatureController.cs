@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System;
 using System.Web;
 using Models.Base.Resources;
-using BLL.Base.Resources;
 using BLL.Personal;
 using ERPWeb.Helper;
 using Models.Base;
@@ -55,7 +54,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [Audit]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeIDs.ScholarshipRequestSignatures })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeIDs.ScholarshipRequestSignatures })]
         public async Task<ActionResult> Index()
         {
             var response = await _apiWorkFlowService.GetRequestType(RequestTypeInt);
@@ -95,7 +94,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[]
         {
-            SecurityPrivilegeIDs.SaveRequestSignatures, SecurityPrivilegeIDs.ViewRequestSignatures
+            (int)SecurityPrivilegeIDs.SaveRequestSignatures, (int)SecurityPrivilegeIDs.ViewRequestSignatures
         })]
         public async Task<ActionResult> Save(string strId, string strRequestId)
         {
@@ -134,7 +133,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeIDs.SaveRequestSignatures })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeIDs.SaveRequestSignatures })]
         [JsonFilter(Param = "lstRequestSignatureModel", JsonDataType = typeof(List<ApiMasterRequestsSignatureModel>))]
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {

@@ -10,12 +10,9 @@ using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;
 using DALTATOArchitectureBase;
-using DALTATOArchitectureBase.Filtration.Base;
 using DALTATOArchitectureBase.Paging;
 using Models.Personal;
 using DALTATO.Integration.Dto;
-using WorkFlow.Model.Models;
-using DALTATO.Integration.ExceptionHandling;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

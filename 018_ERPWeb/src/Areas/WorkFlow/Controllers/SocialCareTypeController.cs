@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Web.Mvc;
 using ERPWeb.WebModels;
 using Models.Base;
-using WorkFlow.Areas.WorkFlow.Controllers;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -1,29 +1,19 @@
-using ERPWeb.WebModels.ViewModel.Organization;
 using Kendo.Mvc.UI;
 using Microsoft.AspNet.SignalR.Hosting;
 using Models.AdminComm;
 using Models.Base;
 using Models.Base.Resources;
-using Models.ERP.ERPSP;
 using Models.Logging;
-using Models.Payroll.EOSResignation;
-using Models.Payroll.vwModels;
 using Models.Personal;
 using Models.DALTATOWebClients;
 using Models.WorkFlow;
 using Models.WorkFlow.Resources;
-using Models.WorkFlow.RptViewModel;
-using Models.WorkFlow.ViewModel.EmployeeRequests;
-using Resources;
-using Resources.Organization;
-using Resources.Payroll.DataEntry;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
 using System;
 using System.Collections.Generic;
 using BLL.Base;
 using BLL.ConsolidatedDashboard;
-using ERPWeb.WebModels.ViewModel.RequestForm;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
@@ -32,7 +22,6 @@ using BLL.Personal;
 using ERPWeb.Areas.Payroll.Controllers;
 using Models.WorkFlow.ApiDto;
 using Telerik.Reporting.Processing;
-using static ERPWeb.Helper.DataSourceHelper;
 using OutputCacheAttribute = System.Web.Mvc.OutputCacheAttribute;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers

@@ -7,7 +7,6 @@ using Models.Personal;
 using Models.DALTATOWebClients;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
-using DALTATO.Integration.Abstractions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,20 +1,12 @@
-using ERPWeb.WebModels.ViewModel.Organization;
 using Kendo.Mvc.UI;
 using Microsoft.AspNet.SignalR.Hosting;
 using Models.AdminComm;
 using Models.Base;
 using Models.Base.Resources;
-using Models.ERP.ERPSP;
 using Models.Logging;
-using Models.Payroll.EOSResignation;
-using Models.Payroll.vwModels;
 using Models.Personal;
 using Models.WorkFlow;
 using Models.WorkFlow.Resources;
-using Models.WorkFlow.RptViewModel;
-using Resources;
-using Resources.Organization;
-using Resources.Payroll.DataEntry;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase.Paging;
 using System;
@@ -28,7 +20,6 @@ using BLL.Personal;
 using ERPWeb.Areas.Payroll.Controllers;
 using Models.DALTATOWebClients;
 using Models.WorkFlow.ApiDto;
-using static ERPWeb.Helper.DataSourceHelper;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

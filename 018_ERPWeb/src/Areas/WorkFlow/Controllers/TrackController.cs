@@ -17,6 +17,7 @@ using Models.Common;
 using Models.Base.Resources;
 using Models.WorkFlow.Resources;
 using BLL.Appraisal;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

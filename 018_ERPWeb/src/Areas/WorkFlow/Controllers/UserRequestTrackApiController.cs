@@ -1,11 +1,9 @@
 using BLL.ConsolidatedDashboard;
-using BLL.Payroll.Alowence;
 using ERPWeb.Controllers;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;
-using Models.Dashboard.Auth;
 using Models.WorkFlow.ApiDto;
 using Models.WorkFlow;
 using System;

@@ -11,12 +11,9 @@ using Models.Common;
 using Models.Base.Resources;
 using BLL.Base;
 using Models.WorkFlow;
-using Models.General;
 using BLL.Recruitment;
 using ERPWeb.Controllers;
 using DALTATO.Integration.Dto;
-using BLL.Payroll;
-using BLL.BasicData;
 using DALTATO.Integration.Services;
 using Models.BasicData;
 

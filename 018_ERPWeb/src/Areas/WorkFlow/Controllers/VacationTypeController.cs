@@ -13,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.Mvc;
-using Utility;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using System;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
-using DALTATOArchitectureBase.Security;
 using BLL.Base;
 using Models.WorkFlow;
 using Models.Base;

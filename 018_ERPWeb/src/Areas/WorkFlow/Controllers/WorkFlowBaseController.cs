@@ -41,6 +41,22 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #region Methods
 
         /// <summary>
+        /// The link that mails and push notifications give for signing request <paramref name="requestId"/>
+        /// of <paramref name="requestType"/>: the signature screen of that type (the area, controller and
+        /// action its request type row names), on this site. Without such a row the home page is given.
+        /// </summary>
+        protected string GetSignatureLink(int requestType, double requestId)
+        {
+            var type = new RequestTypeRepository(ConnectionString, CurrentLanguage).GetAllRequestTypesForNotifications()
+                .FirstOrDefault(p => p.RequestTypeId == requestType);
+            string path = type == null || string.IsNullOrEmpty(type.NotifSignCountController)
+                ? Url.Action("Index", "Home", new { area = "" })
+                : Url.Action(string.IsNullOrEmpty(type.NotifSignCountAction) ? "Index" : type.NotifSignCountAction, type.NotifSignCountController,
+                    new { area = type.NotifSignCountArea ?? "", requestId = (long)requestId });
+            return Request.Url.GetLeftPart(UriPartial.Authority) + path;
+        }
+
+        /// <summary>
         /// Despite the name, this method does not return a Task. It filters recipients by their
         /// notification preferences, then sends on a new thread and writes an email notification
         /// log entry. When no send is attempted, that entry is a failure record.

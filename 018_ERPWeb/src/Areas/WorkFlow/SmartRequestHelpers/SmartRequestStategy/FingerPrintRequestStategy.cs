@@ -1,6 +1,5 @@
 using Models.Payroll.Resources;
 using Models.WorkFlow.Resources;
-using DALTATO.Integration.Services.ServiceInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using ERPWeb.Areas.WorkFlow.SmartRequestHelpers.SmartRequestStategy;
 using Models.Payroll.Resources;
 using Models.WorkFlow;
 using Models.WorkFlow.Resources;
-using DALTATO.Integration.Services.ServiceInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using ERPWeb.Helper;
-using ERPWeb.WebModels.View_Model.WorkFlow;
 using Models.Base.Resources;
 using Models.Personal;
 using Models.WorkFlow;

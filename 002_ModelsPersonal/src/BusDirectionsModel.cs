@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Personal
+{
+    public class BusDirectionsModel
+    {
+        public int? DirectionCode { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Personal
+{
+    public class ContractModel
+    {
+        public int? ContractCode { get; set; }
+        public byte Serial { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Personal
+{
+    public class EmployeeResignationModel
+    {
+        public bool IsEdit { get; set; }
+        public DateTime? ResignationDate { get; set; }
+        public string ResignationDateHijri { get; set; }
+    }
+}

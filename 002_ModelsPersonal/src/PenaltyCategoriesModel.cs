@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Personal
+{
+    public class PenaltyCategoriesModel
+    {
+        public int? PenaltyCategoryCode { get; set; }
+        public string PenaltyCategoriesSerial { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Personal.PersonalApi
+{
+    public class ChangeMaritalStatusSaveApiModel
+    {
+        public int? ChangeMaritalStatusCode { get; set; }
+        public DateTime? EffectDate { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+using Models.Base;
+
+namespace Models.Personal.PersonalApi
+{
+    public class MilitaryDataSearchModel : QuickSearchModel
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.Personal
+{
+    public class ReligionModel
+    {
+        public int? ReligionCode { get; set; }
+    }
+}

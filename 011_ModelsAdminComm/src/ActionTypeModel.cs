@@ -1,0 +1,7 @@
+namespace Models.AdminComm
+{
+    public class ActionTypeModel
+    {
+        public int? ActionTypeCode { get; set; }
+    }
+}

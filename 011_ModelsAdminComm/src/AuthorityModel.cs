@@ -1,0 +1,8 @@
+namespace Models.AdminComm
+{
+    public class AuthorityModel
+    {
+        public int? AuthorityCode { get; set; }
+        public byte LocationCode { get; set; }
+    }
+}

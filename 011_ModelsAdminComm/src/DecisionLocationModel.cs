@@ -1,0 +1,7 @@
+namespace Models.AdminComm
+{
+    public class DecisionLocationModel
+    {
+        public byte LocationCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.AdminComm
+{
+    public class DecisionTypeModel
+    {
+        public int? DecisionTypeCode { get; set; }
+    }
+}

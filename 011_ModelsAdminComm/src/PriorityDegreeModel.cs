@@ -1,0 +1,7 @@
+namespace Models.AdminComm
+{
+    public class PriorityDegreeModel
+    {
+        public int? PriorityDegreeCode { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.AdminComm
+{
+    public class SecurityUserAuthorityModel
+    {
+        public int? SecurityUserAuthorityCode { get; set; }
+        public int SecurityUserCode { get; set; }
+        public int AuthorityCode { get; set; }
+        public byte LocationCode { get; set; }
+        public int CreatedBy { get; set; }
+        public DateTime? CreationDate { get; set; }
+    }
+}

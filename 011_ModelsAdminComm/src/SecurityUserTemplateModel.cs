@@ -1,0 +1,7 @@
+namespace Models.AdminComm
+{
+    public class SecurityUserTemplateModel
+    {
+        public int SecurityUserCode { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Models.AdminComm
+{
+    public class TrackModel
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.AdminComm
+{
+    public class TransactionAuthoritiesPercentageSearch
+    {
+        public List<int?> SrchAuthorityCodes { get; set; }
+        public DateTime? DtFromDate { get; set; }
+        public DateTime? DtToDate { get; set; }
+        public List<byte> SrchUserLocations { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.AdminComm
+{
+    public class TransactionCategoryModel
+    {
+        public int? TransactionCategoryCode { get; set; }
+    }
+}

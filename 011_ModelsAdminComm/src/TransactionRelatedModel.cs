@@ -1,0 +1,7 @@
+namespace Models.AdminComm
+{
+    public class TransactionRelatedModel
+    {
+        public int? TransactionCode { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Models.AdminComm
+{
+    public class TransactionStatusModel
+    {
+        public bool IsVisible { get; set; }
+        public int? TransactionStatusCode { get; set; }
+    }
+}

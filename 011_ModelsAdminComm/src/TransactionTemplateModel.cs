@@ -1,0 +1,7 @@
+namespace Models.AdminComm
+{
+    public class TransactionTemplateModel
+    {
+        public int? TransactionTemplateCode { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Models.AdminComm
+{
+    public class UpdateTransactionCustomDataModel
+    {
+        public string EmpTransactionDetail { get; set; }
+        public string TrackDetailList { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.AdminComm
+{
+    public class UserAdminCommPrivilegeSearchModel
+    {
+        public int GroupId { get; set; }
+        public int? UserId { get; set; }
+        public List<SecurityUserExportAuthorityModel> UserExportAuthorityLst { get; set; }
+        public List<SecurityUserLevelModel> UserLevelLst { get; set; }
+        public List<SecurityUserTransTypeModel> UserTransTypeLst { get; set; }
+        public byte LocationCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicAgencyNatureModel
+    {
+        public int? AgencyNatureCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicAgencyTypeModel
+    {
+        public int? AgencyTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicAuthorOrderModel
+    {
+        public int? AuthorOrderCode { get; set; }
+    }
+}

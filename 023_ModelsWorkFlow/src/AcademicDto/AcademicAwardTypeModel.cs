@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicAwardTypeModel
+    {
+        public int? AwardTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicBeneficiaryTypeModel
+    {
+        public int? BeneficiaryTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicCoExtraCurricularLocationModel
+    {
+        public int? CoExtraCurricularLocationCode { get; set; }
+    }
+}

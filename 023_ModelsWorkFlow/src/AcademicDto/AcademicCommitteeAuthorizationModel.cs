@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicCommitteeAuthorizationModel
+    {
+        public int? CommitteeAuthorizationCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicCommitteeCategoryModel
+    {
+        public int? CommitteeCategoryCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicCommitteeLevelModel
+    {
+        public int? CommitteeLevelCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicCommitteeRoleModel
+    {
+        public int? CommitteeRoleCode { get; set; }
+    }
+}

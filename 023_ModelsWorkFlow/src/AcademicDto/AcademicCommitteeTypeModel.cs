@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicCommitteeTypeModel
+    {
+        public int? CommitteeTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicCourseLevelModel
+    {
+        public int? LevelCode { get; set; }
+    }
+}

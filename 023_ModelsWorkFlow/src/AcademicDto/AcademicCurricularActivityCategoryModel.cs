@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicCurricularActivityCategoryModel
+    {
+        public int? CurricularActivityCategoryCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicCurricularActivityTypeModel
+    {
+        public int? CurricularActivityTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicExpansionItemModel
+    {
+    }
+}

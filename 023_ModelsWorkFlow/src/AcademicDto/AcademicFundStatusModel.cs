@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicFundStatusModel
+    {
+        public int? FundStatusCode { get; set; }
+    }
+}

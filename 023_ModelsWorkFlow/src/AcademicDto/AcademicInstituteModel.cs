@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicInstituteModel
+    {
+        public int? InstituteCode { get; set; }
+    }
+}

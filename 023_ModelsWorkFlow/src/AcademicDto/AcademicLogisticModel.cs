@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicLogisticModel
+    {
+        public int? LogisticCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicNURoleModel
+    {
+        public int? NURoleCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicOnCampusLocationModel
+    {
+        public int? OnCampusLocationCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicOutcomeTypeModel
+    {
+        public int? OutcomeTypeCode { get; set; }
+    }
+}

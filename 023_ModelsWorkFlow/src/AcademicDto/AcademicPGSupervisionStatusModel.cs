@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicPGSupervisionStatusModel
+    {
+        public int? PGSupervisionStatusCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicPartenerModel
+    {
+        public int? PartnerCode { get; set; }
+    }
+}

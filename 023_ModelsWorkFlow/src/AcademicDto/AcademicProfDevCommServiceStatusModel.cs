@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicProfDevCommServiceStatusModel
+    {
+        public int? ProfessionalDevelopmentCommunityServiceStatusCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicProfDevCommServiceTypeModel
+    {
+        public int? ProfessionalDevelopmentCommunityServiceTypeCode { get; set; }
+    }
+}

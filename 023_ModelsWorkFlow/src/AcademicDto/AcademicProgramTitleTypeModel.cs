@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicProgramTitleTypeModel
+    {
+        public int? ProgramTitleTypeCode { get; set; }
+    }
+}

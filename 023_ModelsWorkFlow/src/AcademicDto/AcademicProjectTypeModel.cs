@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicProjectTypeModel
+    {
+        public int? ProjectTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicPublicationStatusModel
+    {
+        public int? PublicationStatusCode { get; set; }
+    }
+}

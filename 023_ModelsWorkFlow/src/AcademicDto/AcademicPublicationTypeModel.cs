@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicPublicationTypeModel
+    {
+        public int? PublicationTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicRecurrenceTypeModel
+    {
+        public int? RecurrenceTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicRelevanceTypeModel
+    {
+        public int? RelevanceTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicResearchProfileTypeModel
+    {
+        public int? ResearchProfileTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicSchoolTitleTypeModel
+    {
+        public int? SchoolTitleTypeCode { get; set; }
+    }
+}

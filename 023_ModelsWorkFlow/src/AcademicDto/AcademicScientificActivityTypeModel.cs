@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicScientificActivityTypeModel
+    {
+        public int? ScientificActivityTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicScopusCategoryModel
+    {
+        public int? ScopusCategoryCode { get; set; }
+    }
+}

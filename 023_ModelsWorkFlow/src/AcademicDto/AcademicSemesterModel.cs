@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicSemesterModel
+    {
+        public int? SemesterCode { get; set; }
+    }
+}

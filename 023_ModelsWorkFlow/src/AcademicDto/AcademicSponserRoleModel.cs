@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicSponserRoleModel
+    {
+        public int? SponserRoleCode { get; set; }
+    }
+}

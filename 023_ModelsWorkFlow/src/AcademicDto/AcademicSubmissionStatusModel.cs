@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicSubmissionStatusModel
+    {
+        public int? SubmissionStatusCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.WorkFlow.AcademicDto
+{
+    public class AcademicThesisTypeModel
+    {
+        public int? ThesisTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Models.WorkFlow
+{
+    public class AssignmentModel
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Models.Base;
+using Models.Recruitment;
+
+namespace BLL.Recruitment.Repositories
+{
+    public interface IEndorsementRepository
+    {
+        EndorsementModel GetFirst(Languages lang);
+    }
+}

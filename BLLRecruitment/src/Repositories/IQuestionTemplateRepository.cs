@@ -1,0 +1,6 @@
+namespace BLL.Recruitment.Repositories
+{
+    public interface IQuestionTemplateRepository
+    {
+    }
+}

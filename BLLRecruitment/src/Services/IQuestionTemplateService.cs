@@ -1,0 +1,6 @@
+namespace BLL.Recruitment.Services
+{
+    public interface IQuestionTemplateService
+    {
+    }
+}

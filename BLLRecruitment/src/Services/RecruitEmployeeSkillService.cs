@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using BLL.Recruitment.Repositories;
+using Models.Base;
+using Models.Recruitment;
+
+namespace BLL.Recruitment.Services
+{
+    /// <summary>
+    /// The applicant's skills: each save or removal is committed at once and OperationResult
+    /// holds the rows it wrote; a saved model gets its key back.
+    /// </summary>
+    public class RecruitEmployeeSkillService : IRecruitEmployeeSkillService
+    {
+        private readonly IRecruitmentUoW _uow;
+        private readonly IRecruitEmployeeSkillRepository _repository;
+
+        public RecruitEmployeeSkillService(IRecruitmentUoW uow, IRecruitEmployeeSkillRepository repository)
+        {
+            _uow = uow;
+            _repository = repository;
+        }
+
+        public int OperationResult { get; private set; }
+
+        public List<RecruitEmployeeSkillModel> GetAll(Languages lang, int recruitEmployeeCode)
+        {
+            return _repository.GetAll(lang, recruitEmployeeCode);
+        }
+
+        public RecruitEmployeeSkillModel GetById(int code, Languages lang)
+        {
+            return _repository.GetById(code, lang);
+        }
+
+        public void Save(RecruitEmployeeSkillModel model)
+        {
+            _repository.Save(model);
+            OperationResult = _uow.Commit();
+            if (OperationResult > 0)
+                model.RecruitEmployeeSkillCode = _repository.SavedCode;
+        }
+
+        public void Remove(int code)
+        {
+            _repository.Remove(code);
+            OperationResult = _uow.Commit();
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using BLL.Recruitment.Repositories;
+using Models.Base;
+using Models.Recruitment;
+
+namespace BLL.Recruitment.Services
+{
+    /// <summary>
+    /// The applicant's training courses: each save or removal is committed at once and OperationResult
+    /// holds the rows it wrote; a saved model gets its key back.
+    /// </summary>
+    public class RecruitEmployeeTrainingService : IRecruitEmployeeTrainingService
+    {
+        private readonly IRecruitmentUoW _uow;
+        private readonly IRecruitEmployeeTrainingRepository _repository;
+
+        public RecruitEmployeeTrainingService(IRecruitmentUoW uow, IRecruitEmployeeTrainingRepository repository)
+        {
+            _uow = uow;
+            _repository = repository;
+        }
+
+        public int OperationResult { get; private set; }
+
+        public List<RecruitEmployeeTrainingModel> GetAll(Languages lang, int recruitEmployeeCode)
+        {
+            return _repository.GetAll(lang, recruitEmployeeCode);
+        }
+
+        public RecruitEmployeeTrainingModel GetById(int code, Languages lang)
+        {
+            return _repository.GetById(code, lang);
+        }
+
+        public void Save(RecruitEmployeeTrainingModel model)
+        {
+            _repository.Save(model);
+            OperationResult = _uow.Commit();
+            if (OperationResult > 0)
+                model.RecruitEmployeeTrainingCode = _repository.SavedCode;
+        }
+
+        public void Remove(int code)
+        {
+            _repository.Remove(code);
+            OperationResult = _uow.Commit();
+        }
+    }
+}

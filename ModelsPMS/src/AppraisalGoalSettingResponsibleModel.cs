@@ -1,0 +1,7 @@
+namespace Models.PMS
+{
+    public class AppraisalGoalSettingResponsibleModel
+    {
+        public int AppraisalGoalSettingDetailCode { get; set; }
+    }
+}

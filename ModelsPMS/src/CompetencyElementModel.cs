@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.PMS
+{
+    public class CompetencyElementModel
+    {
+        public bool ForAllCompany { get; set; }
+        public List<CompetencyElementLevelModel> CompetencyElementLevels { get; set; }
+        public List<CompetencyElementSectionModel> CompetencyElementSections { get; set; }
+        public int? CompetencyElementCode { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Models.PMS
+{
+    public class EmpOpinionCompetencyEvaluationDetailModel
+    {
+    }
+}

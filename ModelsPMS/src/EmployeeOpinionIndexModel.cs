@@ -1,0 +1,8 @@
+namespace Models.PMS
+{
+    public class EmployeeOpinionIndexModel
+    {
+        public string UserImage { get; set; }
+        public int EmployeeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS
+{
+    public class HowToMeasureModel
+    {
+        public int? HowToMeasureCode { get; set; }
+    }
+}

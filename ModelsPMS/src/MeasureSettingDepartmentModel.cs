@@ -1,0 +1,7 @@
+namespace Models.PMS
+{
+    public class MeasureSettingDepartmentModel
+    {
+        public int? MeasureSettingCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS
+{
+    public class MeasureSettingDivisionModel
+    {
+        public int? MeasureSettingCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS
+{
+    public class MeasureSettingLevelModel
+    {
+        public int? MeasureSettingCode { get; set; }
+    }
+}

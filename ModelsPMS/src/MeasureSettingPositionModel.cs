@@ -1,0 +1,7 @@
+namespace Models.PMS
+{
+    public class MeasureSettingPositionModel
+    {
+        public int? MeasureSettingCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS
+{
+    public class MeasureSettingSectionModel
+    {
+        public int? MeasureSettingCode { get; set; }
+    }
+}

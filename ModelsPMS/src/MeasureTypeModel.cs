@@ -1,0 +1,7 @@
+namespace Models.PMS
+{
+    public class MeasureTypeModel
+    {
+        public int? MeasureTypeCode { get; set; }
+    }
+}

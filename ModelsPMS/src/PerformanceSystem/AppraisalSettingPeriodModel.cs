@@ -1,0 +1,13 @@
+using Models.PMS.PerformanceSystem.QuestionTemplate;
+using System;
+using System.Collections.Generic;
+
+namespace Models.PMS.PerformanceSystem
+{
+    public class AppraisalSettingPeriodModel
+    {
+        public int? AppraisalSettingPeriodCode { get; set; }
+        public List<AppraisalSettingPeriodDetailModel> AppraisalSettingPeriodDetails { get; set; }
+        public int AppraisalSettingCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class ApproveAppraisalObjectiveSaveWeightModel
+    {
+        public int WeightForGoal { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class CompanyGoalModel
+    {
+        public int? CompanyGoalCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class CompetencyManagerUserListModel
+    {
+        public bool CanEdit { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class CompetencyModel
+    {
+        public int? CompetencyCode { get; set; }
+    }
+}

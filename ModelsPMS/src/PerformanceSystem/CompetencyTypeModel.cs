@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class CompetencyTypeModel
+    {
+        public int? CompetencyTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class CompetencyTypeSettingByIdModel
+    {
+        public bool CanEdit { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class EvaluationModel
+    {
+        public int? EvaluationCode { get; set; }
+    }
+}

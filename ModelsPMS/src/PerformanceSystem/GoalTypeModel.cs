@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class GoalTypeModel
+    {
+        public int? GoalTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class KPIElementModel
+    {
+        public int? KPIElementCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class MeasureToolModel
+    {
+        public int? MeasureToolCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class ObjectiveModel
+    {
+        public int? ObjectiveCode { get; set; }
+    }
+}

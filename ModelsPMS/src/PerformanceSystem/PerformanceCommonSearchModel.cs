@@ -1,0 +1,8 @@
+using Models.Base;
+
+namespace Models.PMS.PerformanceSystem
+{
+    public class PerformanceCommonSearchModel : QuickSearchModel
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem.QuestionTemplate
+{
+    public class AppraisalSettingDetailQuestionModel
+    {
+        public int AppraisalSettingDetailCode { get; set; }
+    }
+}

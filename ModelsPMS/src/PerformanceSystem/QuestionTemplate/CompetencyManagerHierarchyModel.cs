@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem.QuestionTemplate
+{
+    public class CompetencyManagerHierarchyModel
+    {
+        public bool CanEdit { get; set; }
+    }
+}

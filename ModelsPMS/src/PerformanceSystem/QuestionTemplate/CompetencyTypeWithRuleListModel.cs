@@ -1,0 +1,6 @@
+namespace Models.PMS.PerformanceSystem.QuestionTemplate
+{
+    public class CompetencyTypeWithRuleListModel
+    {
+    }
+}

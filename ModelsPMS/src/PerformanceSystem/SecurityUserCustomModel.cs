@@ -1,0 +1,6 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class SecurityUserCustomModel
+    {
+    }
+}

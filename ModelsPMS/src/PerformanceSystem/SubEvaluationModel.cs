@@ -1,0 +1,7 @@
+namespace Models.PMS.PerformanceSystem
+{
+    public class SubEvaluationModel
+    {
+        public int? SubEvaluationCode { get; set; }
+    }
+}

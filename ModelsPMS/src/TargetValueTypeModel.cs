@@ -1,0 +1,7 @@
+namespace Models.PMS
+{
+    public class TargetValueTypeModel
+    {
+        public int? TargetValueTypeCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Training
+{
+    public class AcademicYearModel
+    {
+        public int? AcademicYearCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Training
+{
+    public class CourseCategoryModel
+    {
+        public int? CourseCategoryCode { get; set; }
+    }
+}

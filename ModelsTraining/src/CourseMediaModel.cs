@@ -1,0 +1,13 @@
+namespace Models.Training
+{
+    public class CourseMediaModel
+    {
+        public int? CourseMediaCode { get; set; }
+        public int? CourseCode { get; set; }
+        public string Title { get; set; }
+        public string FileName { get; set; }
+        public byte[] Content { get; set; }
+        public int ClientCode { get; set; }
+        public int BranchId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Training
+{
+    public class CourseModel
+    {
+        public int? CourseCode { get; set; }
+    }
+}

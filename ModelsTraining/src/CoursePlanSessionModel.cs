@@ -1,0 +1,7 @@
+namespace Models.Training
+{
+    public class CoursePlanSessionModel
+    {
+        public int? CoursePlanSessionCode { get; set; }
+    }
+}

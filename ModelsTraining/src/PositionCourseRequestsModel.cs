@@ -1,0 +1,6 @@
+namespace Models.Training
+{
+    public class PositionCourseRequestsModel
+    {
+    }
+}

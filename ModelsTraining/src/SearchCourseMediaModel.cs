@@ -1,0 +1,9 @@
+using Models.Base;
+
+namespace Models.Training
+{
+    public class SearchCourseMediaModel : QuickSearchModel
+    {
+        public int? CourseCode { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using Models.Base;
+
+namespace Models.Training
+{
+    public class SearchCoursePlanEmployeeDegreeModel : QuickSearchModel
+    {
+        public int? CoursePlanCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models.Training
+{
+    public class TrainerModel
+    {
+        public int? TrainerCode { get; set; }
+    }
+}

@@ -1,0 +1,177 @@
+-- The client registry, database DALTATO.ERP_Client.
+-- The PostgreSQL form of the SQL Server database that the SQL Server stand-in (stubs/SqlServerStandIn) serves: names
+-- in lower case, dbo is the public schema, other schemas keep their (lower-case) names, bit is boolean.
+-- scripts/start-db.sh creates the database from this file where it is missing.
+
+-- What the program's T-SQL takes for granted and PostgreSQL lacks (the stand-in translates the rest):
+-- flags compared with 1/0 and given 1/0, the string list f_split returns compared with numbers, string + string,
+-- and tinyint (a smallint that the stand-in can tell apart).
+SET client_min_messages = warning;
+
+CREATE DOMAIN tinyint AS smallint;
+
+-- bit columns are boolean: "Flag = 1" compares, "SET Flag = 1" and "VALUES (1)" assign.
+CREATE FUNCTION bool_eq_int(boolean, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 = ($2 <> 0)';
+CREATE FUNCTION bool_ne_int(boolean, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 <> ($2 <> 0)';
+CREATE FUNCTION int_eq_bool(integer, boolean) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT ($1 <> 0) = $2';
+CREATE FUNCTION int_ne_bool(integer, boolean) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT ($1 <> 0) <> $2';
+CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = bool_eq_int, COMMUTATOR = =, NEGATOR = <>);
+CREATE OPERATOR <> (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = bool_ne_int, COMMUTATOR = <>, NEGATOR = =);
+CREATE OPERATOR = (LEFTARG = integer, RIGHTARG = boolean, FUNCTION = int_eq_bool, COMMUTATOR = =, NEGATOR = <>);
+CREATE OPERATOR <> (LEFTARG = integer, RIGHTARG = boolean, FUNCTION = int_ne_bool, COMMUTATOR = <>, NEGATOR = =);
+UPDATE pg_catalog.pg_cast SET castcontext = 'a' WHERE castsource = 'integer'::regtype AND casttarget = 'boolean'::regtype;
+
+-- "Code IN (SELECT val FROM dbo.f_split(@codes, ','))": the text values compare with whole numbers as numbers.
+CREATE FUNCTION int_eq_text(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 = CAST(NULLIF(btrim($2), '''') AS integer)';
+CREATE FUNCTION text_eq_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT CAST(NULLIF(btrim($1), '''') AS integer) = $2';
+CREATE OPERATOR = (LEFTARG = integer, RIGHTARG = text, FUNCTION = int_eq_text, COMMUTATOR = =);
+CREATE OPERATOR = (LEFTARG = text, RIGHTARG = integer, FUNCTION = text_eq_int, COMMUTATOR = =);
+
+-- String + string (the stand-in turns + next to a literal into ||; this covers column + column).
+CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
+
+-- dbo.f_split(@list, @delimiter): one row a piece (val) with its place (seq).
+CREATE FUNCTION f_split(param text, delimiter text) RETURNS TABLE (val text, seq integer) LANGUAGE sql IMMUTABLE AS
+$$ SELECT piece, CAST(place AS integer) FROM unnest(string_to_array(param, delimiter)) WITH ORDINALITY AS p(piece, place) $$;
+
+-- dbo.GetYearMonthsRanges(year, day): the twelve periods of a year, each from the given day of the month before
+-- (the 1st: the calendar month itself) to the day before that day in the period's month.
+CREATE FUNCTION getyearmonthsranges(pyear integer, startday integer)
+RETURNS TABLE (pyear integer, period integer, monthstartdate timestamp, monthenddate timestamp) LANGUAGE sql IMMUTABLE AS
+$$ SELECT $1, p, s, s + interval '1 month' - interval '1 second'
+   FROM generate_series(1, 12) AS p,
+        LATERAL (SELECT CAST(make_date($1, p, 1) - CASE WHEN $2 > 1 THEN interval '1 month' ELSE interval '0' END
+                              + ($2 - 1) * interval '1 day' AS timestamp) AS s) AS d $$;
+
+-- The client registry (DALTATO.ERP_Client): the clients with their API addresses, their branches and where each
+-- branch's databases are, branch groups, module licences of clients and branches, settings, background events.
+-- Licence values (counts, module numbers, the WhatsApp flag) are kept as the licence issues them: encrypted text.
+
+CREATE TABLE clients (
+    clientcode integer NOT NULL,
+    clientname text,
+    clientnamear text,
+    employeescountlicense text,
+    userscountlicense text,
+    concurrentuserscountlicense text,
+    inventorybranchcountlicense text,
+    inventorybranchabovecount text,
+    haswhatsappservice text,
+    licensebyclient boolean NOT NULL DEFAULT false,
+    licenselastcheckdate timestamp,
+    sessionexpirenotificationminutes integer NOT NULL DEFAULT 0,
+    exceededloginerrortryafterminutes integer NOT NULL DEFAULT 0,
+    transfertonewhost boolean NOT NULL DEFAULT false,
+    newurl text,
+    expirationdate timestamp,
+    ishotel boolean NOT NULL DEFAULT false,
+    PRIMARY KEY (clientcode)
+);
+
+-- A client's address for each ClientApi key (ApiId is the key's number).
+CREATE TABLE clientapis (
+    clientcode integer NOT NULL,
+    apiid integer NOT NULL,
+    apiurl text,
+    isactive boolean NOT NULL DEFAULT true,
+    PRIMARY KEY (clientcode, apiid)
+);
+
+CREATE TABLE branchgroups (
+    branchgroupid integer GENERATED BY DEFAULT AS IDENTITY NOT NULL,
+    name text,
+    arabic_name text,
+    PRIMARY KEY (branchgroupid)
+);
+
+CREATE TABLE branches (
+    branchid integer GENERATED BY DEFAULT AS IDENTITY NOT NULL,
+    clientcode integer NOT NULL,
+    branchcode integer,
+    branchgroupcode integer,
+    name text,
+    namear text,
+    servername text,
+    databasename text,
+    logdatabasename text,
+    payrollservername text,
+    payrolldatabasename text,
+    dcenterfoldername text,
+    branchlogo text,
+    branchcolor text,
+    roomscount integer,
+    isvisible boolean NOT NULL DEFAULT true,
+    isdefault boolean NOT NULL DEFAULT false,
+    employeescountlicense text,
+    userscountlicense text,
+    concurrentuserscountlicense text,
+    inventorybranchcountlicense text,
+    inventorybranchcountabovelicense text,
+    PRIMARY KEY (branchid)
+);
+
+CREATE TABLE appmoduleclient (
+    appmodulecode integer NOT NULL,
+    clientcode integer NOT NULL,
+    islicensed boolean NOT NULL DEFAULT false,
+    licensenumber text,
+    PRIMARY KEY (appmodulecode, clientcode)
+);
+
+CREATE TABLE appmodulebranch (
+    appmodulecode integer NOT NULL,
+    branchid integer NOT NULL,
+    islicensed boolean NOT NULL DEFAULT false,
+    licensenumber text,
+    PRIMARY KEY (appmodulecode, branchid)
+);
+
+-- The settings a branch may give a value (AppSettingId is the ClientKeySetting number).
+CREATE TABLE appsettings (
+    appsettingid integer NOT NULL,
+    keysetting text,
+    keyhint text,
+    PRIMARY KEY (appsettingid)
+);
+
+CREATE TABLE branchappsettings (
+    branchid integer NOT NULL,
+    appsettingid integer NOT NULL,
+    valuesetting text,
+    PRIMARY KEY (branchid, appsettingid)
+);
+
+-- The log-in page's background image for a period.
+CREATE TABLE backgroundevent (
+    code integer GENERATED BY DEFAULT AS IDENTITY NOT NULL,
+    clientcode integer,
+    filename text,
+    dateftom timestamp,
+    dateto timestamp,
+    PRIMARY KEY (code)
+);
+
+-- First data: client 1 (appSetting ClientCode) with one branch whose databases are on the SQL Server stand-in of
+-- this machine, and every API key at the REST stand-in. No licence value is set: counts, module licences, the
+-- WhatsApp flag and the expiry date stay empty until a licence is loaded.
+INSERT INTO clients (clientcode, clientname, clientnamear, licensebyclient, sessionexpirenotificationminutes, exceededloginerrortryafterminutes, transfertonewhost)
+VALUES (1, 'ERP', 'ERP', false, 5, 15, false);
+
+INSERT INTO clientapis (clientcode, apiid, apiurl, isactive)
+SELECT 1, api, 'http://127.0.0.1:8095/', true FROM generate_series(1, 45) AS api;
+
+INSERT INTO branches (clientcode, branchcode, name, namear, servername, databasename, logdatabasename, payrollservername, payrolldatabasename,
+                      dcenterfoldername, isvisible, isdefault)
+VALUES (1, 1, 'Main branch', 'Main branch', '127.0.0.1,1433', 'ERP_Branch', 'ERP_Branch_Log', '127.0.0.1,1433', 'ERP_Payroll', 'Main', true, true);
+
+INSERT INTO appsettings (appsettingid, keysetting, keyhint) VALUES
+    (1, 'LoginPage', 'Log-in page'),
+    (2, 'DateConfig', 'Date format'),
+    (3, 'CalendarType', 'Calendar type'),
+    (4, 'Timezone', 'Time zone'),
+    (5, 'CompanyPhoto', 'Company photo'),
+    (6, 'BranchPath', 'Branch path');
+
+INSERT INTO appmoduleclient (appmodulecode, clientcode, islicensed, licensenumber)
+SELECT module, 1, false, NULL FROM generate_series(1, 11) AS module;
+
