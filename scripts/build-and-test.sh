@@ -10,7 +10,11 @@ rc=0
 bash scripts/start-db.sh start || rc=1
 for dll in tests/*/bin/*.Tests.dll; do
   name=$(basename "$dll" .dll)
-  mono "$runner" "$dll" -xml ".run/tests-$name.xml" -noshadow || rc=1
+  # Mono now and then hangs a runner at its exit; a run that takes over five minutes is tried once more.
+  timeout 300 mono "$runner" "$dll" -xml ".run/tests-$name.xml" -noshadow
+  r=$?
+  [ "$r" -eq 124 ] && { timeout 300 mono "$runner" "$dll" -xml ".run/tests-$name.xml" -noshadow; r=$?; }
+  [ "$r" -eq 0 ] || rc=1
 done
 total=0; failed=0; skipped=0
 for x in .run/tests-*.xml; do

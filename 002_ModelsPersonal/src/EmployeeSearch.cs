@@ -5,6 +5,19 @@ namespace Models.Personal
 {
     public class EmployeeSearch
     {
+        public EmployeeSearch()
+        {
+        }
+
+        /// <param name="activeOnly">search only the employees in service</param>
+        public EmployeeSearch(bool activeOnly)
+        {
+            ActiveOnly = activeOnly;
+        }
+
+        public bool ActiveOnly { get; set; }
+        public int? EmpCode { get; set; }
+        public byte? LocationCode { get; set; }
         public string SrchDepartmentCode { get; set; }
         public string SrchSectionCode { get; set; }
         public string SrchDivisionCode { get; set; }

@@ -15,6 +15,10 @@ namespace Models.Base
 
         public string Arabic_Name { get; set; }
 
+        public byte Type { get; set; }
+
+        public bool AttachmentRequired { get; set; }
+
         public List<BonusTypePenaltyModel> BonusTypePenaltyNavigations { get; set; }
     }
 }

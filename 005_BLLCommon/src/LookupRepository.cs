@@ -5,6 +5,7 @@ using BLL.Base;
 using DAL.Base45;
 using Models.Base;
 using Models.ERP.GL;
+using Models.WorkFlow;
 using Models.WorkFlow.AcademicResources;
 
 namespace BLL.Common
@@ -17,6 +18,52 @@ namespace BLL.Common
         public LookupRepository(string connectionString, Languages language)
             : base(connectionString, language)
         {
+        }
+
+        /// <summary>
+        /// The contract types (CentralContract) with their period, names in both languages.
+        /// </summary>
+        public List<Models.WorkFlow.ApiDto.ContractModel> GetContracts()
+        {
+            return DapperDataLayer.Query<Models.WorkFlow.ApiDto.ContractModel>(ConnectionString,
+                    "SELECT [ContractCode], [Name], [Arabic_Name] AS [ArabicName], [Period], [Serial] FROM [dbo].[CentralContract] ORDER BY [ContractCode]",
+                    new Dictionary<string, object>())
+                .ToList();
+        }
+
+        /// <summary>
+        /// The employee levels, with LevelName as the kind asks: the code alone (Code), the code and
+        /// the name (WithCode, WithCodeFully, CodeAndName), both names (ArabicEnglishName), else the
+        /// name in the language.
+        /// </summary>
+        public List<LevelModel> GetLevels(Languages language, DropDownTextKinds kind = DropDownTextKinds.NameOnly)
+        {
+            var levels = DapperDataLayer.Query<LevelModel>(ConnectionString,
+                    "SELECT [LevelCode], [Name], [Arabic_Name] FROM [dbo].[Level] ORDER BY [LevelCode]",
+                    new Dictionary<string, object>())
+                .ToList();
+            foreach (var level in levels)
+            {
+                string name = language == Languages.Arabic ? level.Arabic_Name : level.Name;
+                switch (kind)
+                {
+                    case DropDownTextKinds.Code:
+                        level.LevelName = level.LevelCode.ToString();
+                        break;
+                    case DropDownTextKinds.WithCode:
+                    case DropDownTextKinds.WithCodeFully:
+                    case DropDownTextKinds.CodeAndName:
+                        level.LevelName = level.LevelCode + " - " + name;
+                        break;
+                    case DropDownTextKinds.ArabicEnglishName:
+                        level.LevelName = level.Arabic_Name + " - " + level.Name;
+                        break;
+                    default:
+                        level.LevelName = name;
+                        break;
+                }
+            }
+            return levels;
         }
 
         /// <summary>

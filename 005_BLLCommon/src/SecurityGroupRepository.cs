@@ -37,6 +37,23 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// Every group of the branch, in code order.
+        /// </summary>
+        public List<SecurityGroupModel> GetAll()
+        {
+            return _dbContext.SecurityGroups.OrderBy(p => p.SecurityGroupCode).ToList().Select(ToModel).ToList();
+        }
+
+        /// <summary>
+        /// The codes of the groups these users belong to, each once.
+        /// </summary>
+        public List<int> GetGroupsBySecurityUserList(List<int> securityUserCodes)
+        {
+            return _dbContext.SecurityUsers.Where(p => securityUserCodes.Contains(p.SecurityUserCode))
+                .Select(p => p.SecurityGroupCode).Distinct().ToList();
+        }
+
+        /// <summary>
         /// Throws when no group has this code.
         /// </summary>
         public SecurityGroupModel GetById(int securityGroupCode)

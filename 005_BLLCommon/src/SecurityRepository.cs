@@ -788,6 +788,47 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The page privileges given to the user directly (SecurityUserDetail), with the user's name.
+        /// </summary>
+        public List<SecurityUserDetailModel> GetSecurityUserDetail(int securityUserCode)
+        {
+            return _dbContext.SecurityUserDetails.Where(p => p.SecurityUserID == securityUserCode)
+                .Select(p => new SecurityUserDetailModel { SecurityUserID = p.SecurityUserID, PrivilegeID = p.PrivilegeID, UserName = p.SecurityUser.UserName })
+                .ToList();
+        }
+
+        /// <summary>
+        /// Every menu, in its order.
+        /// </summary>
+        public List<SystemMenuModel> GetAllSystemMenus()
+        {
+            return Mapper.Map<List<SystemMenu>, List<SystemMenuModel>>(_dbContext.SystemMenus.OrderBy(p => p.Sequence).ToList());
+        }
+
+        /// <summary>
+        /// The visible menus, in their order.
+        /// </summary>
+        public List<SystemMenuModel> GetAllSystemMenusVIsible()
+        {
+            return Mapper.Map<List<SystemMenu>, List<SystemMenuModel>>(_dbContext.SystemMenus.Where(p => p.IsVisible).OrderBy(p => p.Sequence).ToList());
+        }
+
+        /// <summary>
+        /// Every privilege with its menu and type (1: the page itself, 2: an action on it).
+        /// </summary>
+        public List<SecurityPrivilegeModel> GetAllSecurityPrivileges()
+        {
+            return _dbContext.SecurityPrivileges.OrderBy(p => p.ID).ToList().Select(p => new SecurityPrivilegeModel
+            {
+                ID = p.ID,
+                DescriptionAR = p.DescriptionAR,
+                DescriptionEN = p.DescriptionEN,
+                SystemMenuCode = p.SystemMenuCode.GetValueOrDefault(),
+                PrivilegeType = p.PrivilegeType.GetValueOrDefault()
+            }).ToList();
+        }
+
+        /// <summary>
         /// The visible main menus in their order: the screens' groups to which modules give pages.
         /// </summary>
         public List<SystemMenuModel> GetSystemMenusForAppModuel()

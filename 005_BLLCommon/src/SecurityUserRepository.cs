@@ -72,6 +72,16 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The codes of the active users of the group that work at the location.
+        /// </summary>
+        public List<int> GetUsersByGroup(int locationCode, int securityGroupCode)
+        {
+            return _dbContext.SecurityUsers
+                .Where(p => p.SecurityGroupCode == securityGroupCode && p.IsActive && p.SecurityUserLocations.Any(l => l.LocationCode == locationCode))
+                .Select(p => p.SecurityUserCode).ToList();
+        }
+
+        /// <summary>
         /// The active users with these codes.
         /// </summary>
         public List<SecurityUserModel> GetUsersByIds(List<int> securityUserCodes)
@@ -79,6 +89,33 @@ namespace BLL.Common
             List<int> codes = (securityUserCodes ?? new List<int>()).Distinct().ToList();
             return Mapper.Map<List<SecurityUser>, List<SecurityUserModel>>(
                 _dbContext.SecurityUsers.Where(p => p.IsActive && codes.Contains(p.SecurityUserCode)).ToList());
+        }
+
+        /// <summary>
+        /// The active users of the employees.
+        /// </summary>
+        public List<SecurityUserModel> GetEmployeesUsers(List<int?> employeeCodes)
+        {
+            List<int?> codes = (employeeCodes ?? new List<int?>()).Where(p => p.HasValue).Distinct().ToList();
+            return Mapper.Map<List<SecurityUser>, List<SecurityUserModel>>(
+                _dbContext.SecurityUsers.Where(p => p.IsActive && codes.Contains(p.EmployeeCode)).ToList());
+        }
+
+        /// <summary>
+        /// The active users marked as HR.
+        /// </summary>
+        public List<SecurityUserModel> GetUsersIsHr()
+        {
+            return Mapper.Map<List<SecurityUser>, List<SecurityUserModel>>(
+                _dbContext.SecurityUsers.Where(p => p.IsActive && p.IsHr).ToList());
+        }
+
+        /// <summary>
+        /// Whether the privilege is defined in this branch's privileges.
+        /// </summary>
+        public bool CheckPrivilageExist(int privilegeId)
+        {
+            return _dbContext.SecurityPrivileges.Any(p => p.ID == privilegeId);
         }
 
         /// <summary>

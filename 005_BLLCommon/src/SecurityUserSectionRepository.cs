@@ -50,13 +50,69 @@ namespace BLL.Common
         /// The sections the user may see at the location (sections given for no location count
         /// at every location).
         /// </summary>
-        public List<SecurityUserSectionModel> GetSectionsByUser(int securityUserCode, byte? locationCode)
+        public List<SecurityUserSectionModel> GetSectionsByUser(int securityUserCode, byte? locationCode, DropDownTextKinds textKind = DropDownTextKinds.Code)
         {
             return _dbContext.Set<SecurityUserSection>()
                 .Where(p => p.SecurityUserCode == securityUserCode && (p.LocationCode == null || p.LocationCode == locationCode))
                 .Select(p => p.SectionCode).Distinct().ToList()
                 .Select(p => new SecurityUserSectionModel { SectionCode = p, IsSelected = true })
                 .ToList();
+        }
+
+        /// <summary>
+        /// The sections given to the user at the location, with the user's name.
+        /// </summary>
+        public List<SecurityUserSectionModel> GetSecurityUserSectionsByUser(byte locationCode, int securityUserCode)
+        {
+            string userName = _dbContext.SecurityUsers.Where(p => p.SecurityUserCode == securityUserCode).Select(p => p.UserName).FirstOrDefault();
+            return _dbContext.Set<SecurityUserSection>()
+                .Where(p => p.SecurityUserCode == securityUserCode && p.LocationCode == locationCode)
+                .Select(p => new SecurityUserSectionModel { SectionCode = p.SectionCode, IsSelected = true, UserName = userName })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The employees given to the user at the location, with the user's name.
+        /// </summary>
+        public List<SecurityUserEmployeeModel> GetSecurityUserEmployeesByUser(byte locationCode, int securityUserCode)
+        {
+            return _dbContext.Set<SecurityUserEmployee>()
+                .Where(p => p.SecurityUserCode == securityUserCode && p.LocationCode == locationCode)
+                .Select(p => new SecurityUserEmployeeModel { EmployeeCode = p.EmployeeCode, FullOption = p.FullOption, UserName = p.SecurityUser.UserName })
+                .ToList();
+        }
+
+        /// <summary>
+        /// Gives toUser the privileges of fromUser: with copyMenus the page privileges (replacing
+        /// toUser's, stamped with the date and who copied them), with copySections the sections and
+        /// employees at the location (replacing toUser's there). OperationResult is the rows written.
+        /// </summary>
+        public void CopyUserPrivileges(int fromUserCode, int toUserCode, byte locationCode, DateTime creationDate, int createdBy, bool copyMenus, bool copySections)
+        {
+            if (copyMenus)
+            {
+                _dbContext.SecurityUserDetails.RemoveRange(_dbContext.SecurityUserDetails.Where(p => p.SecurityUserID == toUserCode).ToList());
+                foreach (int privilegeId in _dbContext.SecurityUserDetails.Where(p => p.SecurityUserID == fromUserCode).Select(p => p.PrivilegeID).Distinct().ToList())
+                {
+                    _dbContext.SecurityUserDetails.Add(new SecurityUserDetail { SecurityUserID = toUserCode, PrivilegeID = privilegeId, CreationDate = creationDate, CreatedBy = createdBy });
+                }
+            }
+            if (copySections)
+            {
+                var sections = _dbContext.Set<SecurityUserSection>();
+                sections.RemoveRange(sections.Where(p => p.SecurityUserCode == toUserCode && p.LocationCode == locationCode).ToList());
+                foreach (var section in sections.Where(p => p.SecurityUserCode == fromUserCode && p.LocationCode == locationCode).ToList())
+                {
+                    sections.Add(new SecurityUserSection { SecurityUserCode = toUserCode, SectionCode = section.SectionCode, LocationCode = section.LocationCode, FullOption = section.FullOption });
+                }
+                var employees = _dbContext.Set<SecurityUserEmployee>();
+                employees.RemoveRange(employees.Where(p => p.SecurityUserCode == toUserCode && p.LocationCode == locationCode).ToList());
+                foreach (var employee in employees.Where(p => p.SecurityUserCode == fromUserCode && p.LocationCode == locationCode).ToList())
+                {
+                    employees.Add(new SecurityUserEmployee { SecurityUserCode = toUserCode, EmployeeCode = employee.EmployeeCode, LocationCode = employee.LocationCode, FullOption = employee.FullOption });
+                }
+            }
+            OperationResult = _dbContext.SaveChanges();
         }
 
         /// <summary>

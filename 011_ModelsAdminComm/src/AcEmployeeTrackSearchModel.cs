@@ -8,7 +8,7 @@ namespace Models.AdminComm
     {
         public List<string> SectionCode { get; set; }
         public bool IsSearch { get; set; }
-        public int EmployeeCode { get; set; }
+        public int? EmployeeCode { get; set; }
         public DALTATOArchitectureBase.Paging.PagingRequest PagingRequest { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace Models.AdminComm
         public int TrackCode { get; set; }
         public int UserTypeCode { get; set; }
         public string Comment { get; set; }
-        public int EmployeeCode { get; set; }
+        public int? EmployeeCode { get; set; }
         public string NotificationUrl { get; set; }
     }
 }

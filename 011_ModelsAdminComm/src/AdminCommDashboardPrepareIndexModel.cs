@@ -10,7 +10,7 @@ namespace Models.AdminComm
         public int IncomingTransactionCount { get; set; }
         public int EmpTransactionsCount { get; set; }
         public int DecisionsCount { get; set; }
-        public List<byte?> UserLocations { get; set; }
+        public List<byte> UserLocations { get; set; }
         public List<AuthorityM> UserAuthorities { get; set; }
     }
 }

@@ -3,6 +3,6 @@ namespace Models.AdminComm
     public class AuthorityModel
     {
         public int? AuthorityCode { get; set; }
-        public byte LocationCode { get; set; }
+        public int LocationCode { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace Models.AdminComm
     {
         public string SectionCode { get; set; }
         public List<int> UserEmployees { get; set; }
-        public byte LocationCode { get; set; }
+        public int LocationCode { get; set; }
         public List<byte> SrchUserLocations { get; set; }
         public string Country { get; set; }
     }

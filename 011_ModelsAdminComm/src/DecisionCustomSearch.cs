@@ -6,6 +6,6 @@ namespace Models.AdminComm
     public class DecisionCustomSearch
     {
         public int? DecisionCode { get; set; }
-        public List<byte?> UserLocations { get; set; }
+        public List<byte> UserLocations { get; set; }
     }
 }

@@ -14,11 +14,11 @@ namespace Models.AdminComm
         public int CreatedBy { get; set; }
         public DateTime? CreationDate { get; set; }
         public string CreationDateHijri { get; set; }
-        public byte LocationCode { get; set; }
+        public int LocationCode { get; set; }
         public int? AuthorityCode { get; set; }
         public bool IsDraft { get; set; }
         public string DecisionSerial { get; set; }
-        public string DecisionFiles { get; set; }
+        public List<DecisionFileModel> DecisionFiles { get; set; }
         public string NotificationUrl { get; set; }
         public int? DecisionCode { get; set; }
     }

@@ -2,5 +2,7 @@ namespace Models.AdminComm
 {
     public class EmpTransactionFileModel
     {
+        public string FilePath { get; set; }
+        public byte[] Content { get; set; }
     }
 }

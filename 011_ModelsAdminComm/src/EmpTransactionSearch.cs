@@ -1,8 +1,9 @@
+using Models.Base;
 using DALTATOArchitectureBase.Paging;
 
 namespace Models.AdminComm
 {
-    public class EmpTransactionSearch
+    public class EmpTransactionSearch : QuickSearchModel
     {
         public int SrchUserCode { get; set; }
         public byte? SrchLocationCode { get; set; }

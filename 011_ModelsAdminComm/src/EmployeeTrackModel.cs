@@ -5,6 +5,6 @@ namespace Models.AdminComm
         public int? TrackCode { get; set; }
         public int? TransactionTypeCode { get; set; }
         public string TransactionTypeName { get; set; }
-        public int EmployeeCode { get; set; }
+        public int? EmployeeCode { get; set; }
     }
 }

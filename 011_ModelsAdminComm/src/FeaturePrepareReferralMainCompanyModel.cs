@@ -2,5 +2,6 @@ namespace Models.AdminComm
 {
     public class FeaturePrepareReferralMainCompanyModel
     {
+        public int AuthorityCode { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Models.AdminComm
         public int? SecurityUserAuthorityCode { get; set; }
         public int SecurityUserCode { get; set; }
         public int AuthorityCode { get; set; }
-        public byte LocationCode { get; set; }
+        public int LocationCode { get; set; }
         public int CreatedBy { get; set; }
         public DateTime? CreationDate { get; set; }
     }

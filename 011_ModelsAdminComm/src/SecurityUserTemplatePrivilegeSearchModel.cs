@@ -8,6 +8,6 @@ namespace Models.AdminComm
         public List<int> GroupIdz { get; set; }
         public int EmailTemplateTypeCode { get; set; }
         public int TransactionTemplateCode { get; set; }
-        public byte LocationCode { get; set; }
+        public int LocationCode { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace Models.AdminComm
 {
     public class TransFeatureAuthoritySearchModel
     {
-        public byte LocationCode { get; set; }
+        public int LocationCode { get; set; }
         public string AuthoritySerial { get; set; }
         public string AuthorityName { get; set; }
         public int AcMode { get; set; }

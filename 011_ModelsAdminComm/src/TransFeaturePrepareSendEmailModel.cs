@@ -2,7 +2,6 @@ namespace Models.AdminComm
 {
     public class TransFeaturePrepareSendEmailModel
     {
-        public string AuthorityList { get; set; }
         public string EmailTemplate { get; set; }
     }
 }

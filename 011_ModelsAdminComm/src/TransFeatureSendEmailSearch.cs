@@ -8,7 +8,7 @@ namespace Models.AdminComm
     {
         public int? TransactionCode { get; set; }
         public int TransSource { get; set; }
-        public byte LocationCode { get; set; }
+        public int LocationCode { get; set; }
         public int ACAuthorityCode { get; set; }
         public List<AuthorityM> UserAuthorities { get; set; }
         public int ACMode { get; set; }

@@ -8,6 +8,6 @@ namespace Models.AdminComm
         public int? AuthorityCode { get; set; }
         public DateTime? DtFromDate { get; set; }
         public DateTime? DtToDate { get; set; }
-        public List<byte> SrchUserLocations { get; set; }
+        public List<int> SrchUserLocations { get; set; }
     }
 }

@@ -2,13 +2,11 @@ namespace Models.AdminComm
 {
     public class TransactionFlowPrepareIndexModel
     {
-        public string TransactionDetailDto { get; set; }
         public bool IsHaveOpenEnquiry { get; set; }
         public bool IsHaveEnquiry { get; set; }
         public string OpenEnquiryTab { get; set; }
         public bool IsThereTransactionRelated { get; set; }
         public bool IsHaveTransactionImage { get; set; }
         public bool CanExportTransaction { get; set; }
-        public string Departments { get; set; }
     }
 }

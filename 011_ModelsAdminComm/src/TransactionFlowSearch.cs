@@ -7,7 +7,7 @@ namespace Models.AdminComm
     public class TransactionFlowSearch
     {
         public List<int?> UserAuthorities { get; set; }
-        public byte LocationCode { get; set; }
+        public int LocationCode { get; set; }
         public int SrchACMode { get; set; }
         public int UserAuthorityCode { get; set; }
         public int? TransactionCode { get; set; }

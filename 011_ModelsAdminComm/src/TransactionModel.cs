@@ -5,11 +5,11 @@ namespace Models.AdminComm
 {
     public class TransactionModel
     {
-        public string TransactionFiles { get; set; }
+        public List<TransactionFileModel> TransactionFiles { get; set; }
         public int ACAuthorityCode { get; set; }
         public int TransactionStatusCode { get; set; }
         public int? AuthorityCode { get; set; }
-        public byte LocationCode { get; set; }
+        public int LocationCode { get; set; }
         public DateTime TransactionDate { get; set; }
         public string TransactionDateHijri { get; set; }
         public int CreatedBy { get; set; }

@@ -7,7 +7,7 @@ namespace Models.AdminComm
     {
         public List<TransactionFileModel> TransactionReplyFiles { get; set; }
         public bool IsMainLocation { get; set; }
-        public byte LocationCode { get; set; }
+        public int LocationCode { get; set; }
         public int MainLocationCode { get; set; }
         public int AuthorityExportCode { get; set; }
         public int UserAuthorityCode { get; set; }

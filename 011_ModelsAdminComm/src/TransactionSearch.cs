@@ -6,11 +6,11 @@ namespace Models.AdminComm
 {
     public class TransactionSearch
     {
-        public List<int> MyAuthoritiesIdz { get; set; }
-        public byte LocationCode { get; set; }
+        public IEnumerable<int?> MyAuthoritiesIdz { get; set; }
+        public int LocationCode { get; set; }
         public int SrchACMode { get; set; }
         public List<int> srchUserLocations { get; set; }
-        public string SrchTransactionSerial { get; set; }
+        public long? SrchTransactionSerial { get; set; }
         public string SrchTransactionSerialRelated { get; set; }
         public string SrchSubject { get; set; }
         public string SrchSubjectRelated { get; set; }
@@ -20,7 +20,7 @@ namespace Models.AdminComm
         public DateTime? SrchToTransactionRelatedDate { get; set; }
         public int? SrchTransactionStatusCode { get; set; }
         public int SrchTransactionRelatedStatusCode { get; set; }
-        public string SrchIsExternal { get; set; }
+        public int? SrchIsExternal { get; set; }
         public string SrchIsExternalRelated { get; set; }
         public bool IsForRelated { get; set; }
         public int UserAuthorityCode { get; set; }

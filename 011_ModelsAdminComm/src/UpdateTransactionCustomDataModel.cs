@@ -1,8 +1,11 @@
+using System.Collections.Generic;
+using Models.Common;
+
 namespace Models.AdminComm
 {
     public class UpdateTransactionCustomDataModel
     {
-        public string EmpTransactionDetail { get; set; }
-        public string TrackDetailList { get; set; }
+        public EmpTransactionModel EmpTransactionDetail { get; set; }
+        public List<TrackDetailModel> TrackDetailList { get; set; }
     }
 }

@@ -10,6 +10,6 @@ namespace Models.AdminComm
         public List<SecurityUserExportAuthorityModel> UserExportAuthorityLst { get; set; }
         public List<SecurityUserLevelModel> UserLevelLst { get; set; }
         public List<SecurityUserTransTypeModel> UserTransTypeLst { get; set; }
-        public byte LocationCode { get; set; }
+        public int LocationCode { get; set; }
     }
 }

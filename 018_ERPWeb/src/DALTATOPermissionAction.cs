@@ -10,6 +10,18 @@ namespace ERPWeb
     {
         public int[] SecurityPrivilegeIDs { get; set; }
 
+        public DALTATOPermissionActionAttribute()
+        {
+        }
+
+        /// <summary>
+        /// The privileges of the action, any one of which grants it.
+        /// </summary>
+        public DALTATOPermissionActionAttribute(int[] securityPrivilegeIDs)
+        {
+            SecurityPrivilegeIDs = securityPrivilegeIDs;
+        }
+
         public override void OnActionExecuting(ActionExecutingContext filterContext)
         {
             // Access is granted when the user holds any one of the listed privileges.

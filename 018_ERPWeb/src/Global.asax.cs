@@ -33,5 +33,14 @@ namespace ERPWeb
             // Read by DALTATOBaseController.AppConnectionString: the client registry (DALTATO.ERP_Client).
             Application["AppConnection"] = ConfigurationManager.ConnectionStrings["AppConnection"]?.ConnectionString;
         }
+
+        protected void Application_BeginRequest()
+        {
+            if (!System.Threading.ExecutionContext.IsFlowSuppressed())
+            {
+                System.Threading.ExecutionContext.SuppressFlow();
+            }
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new App_Start.HttpContextSynchronizationContext(Context));
+        }
     }
 }

@@ -5,14 +5,14 @@ namespace Models.WorkFlow
 {
     public class ApiCombinedVacationsRequestModel
     {
-        public DateTime FromDate { get; set; }
-        public DateTime ToDate { get; set; }
+        public DateTime? FromDate { get; set; }
+        public DateTime? ToDate { get; set; }
         public int UnitNumber { get; set; }
         public bool IsCombined { get; set; }
         public long VacationRequestId { get; set; }
         public int EmployeeId { get; set; }
         public int DaysCount { get; set; }
-        public string CombinedVacationsRequestDetails { get; set; }
+        public List<ApiCombinedVacationsRequestDetailModel> CombinedVacationsRequestDetails { get; set; } = new List<ApiCombinedVacationsRequestDetailModel>();
         public int VacationTypeId { get; set; }
     }
 }

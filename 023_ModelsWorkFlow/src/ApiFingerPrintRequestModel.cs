@@ -6,7 +6,7 @@ namespace Models.WorkFlow
     public class ApiFingerPrintRequestModel
     {
         public long FingerPrintRequestId { get; set; }
-        public DateTime? RequestTime { get; set; }
+        public TimeSpan RequestTime { get; set; }
         public int EmployeeId { get; set; }
         public string TrackName { get; set; }
         public DateTime? RequestDate { get; set; }
@@ -27,7 +27,7 @@ namespace Models.WorkFlow
         public string PositionTasksCodeLst { get; set; }
         public bool CantEdit { get; set; }
         public byte MainType { get; set; }
-        public int FingerPrintTypeCode { get; set; }
-        public string Direction { get; set; }
+        public int? FingerPrintTypeCode { get; set; }
+        public byte Direction { get; set; }
     }
 }

@@ -8,12 +8,12 @@ namespace Models.WorkFlow
         public int PenaltyRequestCode { get; set; }
         public int TrackCode { get; set; }
         public string TrackName { get; set; }
-        public string TrackCodeNavigation { get; set; }
-        public string RequestsFiles { get; set; }
+        public Models.WorkFlow.ApiDto.ApiTrackModel TrackCodeNavigation { get; set; }
+        public List<RequestsFileModel> RequestsFiles { get; set; }
         public DateTime PenaltyDate { get; set; }
         public string PenaltyDateHijri { get; set; }
         public int EmployeeCode { get; set; }
-        public int? PenaltyCode { get; set; }
+        public int PenaltyCode { get; set; }
         public int? ModifiedBy { get; set; }
         public DateTime? ModificationDate { get; set; }
         public string ModificationDateHijri { get; set; }
@@ -25,7 +25,7 @@ namespace Models.WorkFlow
         public int HRApproval { get; set; }
         public DateTime CreationDate { get; set; }
         public string CreationDateHijri { get; set; }
-        public string InvestigationRequired { get; set; }
+        public bool InvestigationRequired { get; set; }
         public string Comment { get; set; }
     }
 }

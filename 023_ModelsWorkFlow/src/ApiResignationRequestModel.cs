@@ -7,10 +7,10 @@ namespace Models.WorkFlow
     {
         public int ResignationRequestCode { get; set; }
         public int TrackCode { get; set; }
-        public string TrackCodeNavigation { get; set; }
+        public Models.WorkFlow.ApiDto.ApiTrackModel TrackCodeNavigation { get; set; }
         public string TrackName { get; set; }
         public int EmployeeCode { get; set; }
-        public byte? ResignationCode { get; set; }
+        public byte ResignationCode { get; set; }
         public int DisclaimerTrackCode { get; set; }
         public string TermsAndConditionsFileNameAr { get; set; }
         public string TermsAndConditionsFileNameEn { get; set; }
@@ -24,12 +24,13 @@ namespace Models.WorkFlow
         public DateTime? ResignationDate { get; set; }
         public string ResignationDateHijri { get; set; }
         public DateTime PostingDate { get; set; }
-        public DateTime? PostingDateHijri { get; set; }
+        public string PostingDateHijri { get; set; }
         public bool SalaryAdvanceRequired { get; set; }
         public bool AirTicketRequired { get; set; }
         public bool VisaRequired { get; set; }
         public string? AttachementFilePath { get; set; }
         public string Comment { get; set; }
+        public List<RequestSignaturesFileModel> DisclaimerRequestSignatureFils { get; set; }
         public int DepartmentApproval { get; set; }
         public int DisclaimerDepartmentApproval { get; set; }
         public int HRApproval { get; set; }

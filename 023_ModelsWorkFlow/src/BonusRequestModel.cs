@@ -7,6 +7,7 @@ namespace Models.WorkFlow
     {
         public decimal BonusAmount { get; set; }
         public int BonusMonth { get; set; }
+        public int? BonusTypeCode { get; set; }
         public string BonusTypeName { get; set; }
         public int BonusYear { get; set; }
     }

@@ -12,14 +12,14 @@ namespace Models.WorkFlow
         public string TrackName { get; set; }
         public string RequestDateHijri { get; set; }
         public DateTime? RequestDate { get; set; }
-        public string CompensationAllowanceTypeList { get; set; }
+        public List<Models.Personal.CompensationAllowanceTypeCustomModel> CompensationAllowanceTypeList { get; set; }
         public int CompensationAllowanceTypeCode { get; set; }
-        public string Factor { get; set; }
+        public double? Factor { get; set; }
         public int FactorTypeCode { get; set; }
         public int AllowanceType { get; set; }
-        public string BalanceFactor { get; set; }
+        public double? BalanceFactor { get; set; }
         public int BalanceFactorTypeCode { get; set; }
         public string RequestReason { get; set; }
-        public string DependOn { get; set; }
+        public byte DependOn { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace Models.WorkFlow
 {
     public class CustomReplacementEmployeeSearchModel
     {
-        public string SelectedSections { get; set; }
+        public List<string> SelectedSections { get; set; }
         public int EmployeeCode { get; set; }
     }
 }

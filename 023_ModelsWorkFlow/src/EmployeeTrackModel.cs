@@ -12,6 +12,7 @@ namespace Models.WorkFlow
         public int RequestTypeId { get; set; }
         public int? TrackId { get; set; }
         public int? UserId { get; set; }
+        public int GroupId { get; set; }
         public string TrackName { get; set; }
         public string EmployeeName { get; set; }
         public int? EmployeeTrackId { get; set; }

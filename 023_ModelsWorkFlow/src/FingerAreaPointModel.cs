@@ -5,5 +5,7 @@ namespace Models.WorkFlow
 {
     public class FingerAreaPointModel
     {
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
     }
 }

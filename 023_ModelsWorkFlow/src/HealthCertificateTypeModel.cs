@@ -6,5 +6,6 @@ namespace Models.WorkFlow
     public class HealthCertificateTypeModel
     {
         public int? HealthCertificateTypeCode { get; set; }
+        public bool IsEditable { get; set; }
     }
 }

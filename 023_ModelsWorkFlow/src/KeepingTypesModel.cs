@@ -5,7 +5,7 @@ namespace Models.WorkFlow
 {
     public class KeepingTypesModel
     {
-        public int KeepingTypeCode { get; set; }
+        public int? KeepingTypeCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
     }

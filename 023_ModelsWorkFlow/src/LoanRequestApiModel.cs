@@ -8,14 +8,14 @@ namespace Models.WorkFlow
         public long LoanRequestId { get; set; }
         public int PYear { get; set; }
         public string TrackName { get; set; }
-        public string RequestsFiles { get; set; }
+        public List<RequestsFileModel> RequestsFiles { get; set; }
         public bool CantEdit { get; set; }
         public int TrackCode { get; set; }
         public bool DisplayFromSig { get; set; }
-        public decimal LoanAmount { get; set; }
-        public string NumberOfInstallments { get; set; }
+        public double LoanAmount { get; set; }
+        public int NumberOfInstallments { get; set; }
         public int EmployeeId { get; set; }
-        public int LoanTypeCode { get; set; }
+        public int? LoanTypeCode { get; set; }
         public DateTime? RequestDate { get; set; }
         public byte MainType { get; set; }
         public string RequestDateHijri { get; set; }

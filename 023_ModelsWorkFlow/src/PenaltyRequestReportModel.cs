@@ -45,6 +45,8 @@ namespace Models.WorkFlow
         public string Citiy { get; set; }
         public string CitiyAR { get; set; }
         public bool? Closed { get; set; }
+        public byte[] ImageLogo { get; set; }
+        public byte[] ImageState { get; set; }
         public int? EmployeeCode { get; set; }
         public int? PenaltyCode { get; set; }
         public DateTime PenaltyDate { get; set; }

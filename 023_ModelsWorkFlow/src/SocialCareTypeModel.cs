@@ -6,6 +6,6 @@ namespace Models.WorkFlow
     public class SocialCareTypeModel
     {
         public int? SocialCareTypeCode { get; set; }
-        public string SocialCareTypeDetialsNavigation { get; set; }
+        public List<SocialCareTypeDetialsModel> SocialCareTypeDetialsNavigation { get; set; }
     }
 }

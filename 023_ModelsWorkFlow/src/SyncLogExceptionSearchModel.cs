@@ -5,6 +5,6 @@ namespace Models.WorkFlow
 {
     public class SyncLogExceptionSearchModel
     {
-        public string PagingRequest { get; set; }
+        public DALTATOArchitectureBase.Paging.PagingRequest PagingRequest { get; set; }
     }
 }

@@ -27,5 +27,8 @@ namespace Models.WorkFlow
         public int? GeneralRequestTypeCode { get; set; }
         public bool IsMaxDays { get; set; }
         public int? VacationCode { get; set; }
+        public string SendEmailAfterTrack { get; set; }
+        public string SendEmailAfterTrackToUserTypes { get; set; }
+        public bool SkippSendEmailAfterTrack { get; set; }
     }
 }

@@ -6,6 +6,7 @@ namespace BLL.Base
     public enum Status
     {
         Pending = 0,
+        NotSpecified = Pending,
         Approve = 1,
         Reject = 2
     }

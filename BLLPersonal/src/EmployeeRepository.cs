@@ -110,6 +110,83 @@ namespace BLL.Personal
         }
 
         /// <summary>
+        /// The employees holding any of the positions. The country of the client is taken for
+        /// callers that pass it; the data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesByPositions(List<string> positionCodes, string country = null)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[PositionCode] IN @PositionCodes",
+                new Dictionary<string, object> { { "PositionCodes", positionCodes ?? new List<string>() } }).ToList();
+        }
+
+        /// <summary>
+        /// The employees with these codes.
+        /// </summary>
+        public List<EmployeeModel> GetByIdz(List<int> employeeCodes)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[EmployeeCode] IN @EmployeeCodes",
+                new Dictionary<string, object> { { "EmployeeCodes", employeeCodes ?? new List<int>() } }).ToList();
+        }
+
+        /// <summary>
+        /// The employees of the location in the division.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesByDivisionCode(byte? locationCode, string divisionCode)
+        {
+            return GetEmployeesOfLocationBy("DivisionCode", locationCode, divisionCode);
+        }
+
+        /// <summary>
+        /// The employees of the location in the department.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesByDepartmentCode(byte? locationCode, string departmentCode)
+        {
+            return GetEmployeesOfLocationBy("DepartmentCode", locationCode, departmentCode);
+        }
+
+        /// <summary>
+        /// The employees of the location in the section.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesBySection(byte? locationCode, string sectionCode)
+        {
+            return GetEmployeesOfLocationBy("SectionCode", locationCode, sectionCode);
+        }
+
+        /// <summary>
+        /// The employees of the location whose column (DivisionCode, DepartmentCode or SectionCode) holds the code.
+        /// </summary>
+        private List<EmployeeModel> GetEmployeesOfLocationBy(string column, byte? locationCode, string code)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[LocationCode] = @LocationCode AND e.[" + column + "] = @Code",
+                new Dictionary<string, object> { { "LocationCode", locationCode }, { "Code", code } }).ToList();
+        }
+
+        /// <summary>
+        /// True when the employee has an active user account marked as HR.
+        /// </summary>
+        public bool IsHrManger(int employeeCode)
+        {
+            return DapperDataLayer.Query<int>(ConnectionString,
+                "SELECT COUNT(1) FROM [dbo].[SecurityUser] WHERE [EmployeeCode] = @EmployeeCode AND [IsHr] = 1 AND [IsActive] = 1",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault() > 0;
+        }
+
+        /// <summary>
+        /// The section code of the employee, or null when there is no such employee.
+        /// </summary>
+        public string GetEmployeeSectionCode(int employeeCode)
+        {
+            return DapperDataLayer.Query<string>(ConnectionString, "SELECT [SectionCode] FROM [dbo].[Employees] WHERE [EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
+        }
+
+        /// <summary>
         /// The user of the user type who is given the section (or the step's own user when the
         /// step names one), with their employee, or null.
         /// </summary>

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class Emp_Delegation
     {
+        public int DelegationId { get; set; }
         public Emp_Delegation()
         {
             this.Emp_DelegationDetail = new HashSet<Emp_DelegationDetail>();

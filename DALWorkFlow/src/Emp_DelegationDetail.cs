@@ -5,6 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class Emp_DelegationDetail
     {
+        public int DelegationDetailId { get; set; }
+        public int DelegationId { get; set; }
         public int DelegationTypeId { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class FingerAreaPoint
     {
+        public int FingerAreaPointId { get; set; }
         public int FingerAreaCode { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class FingerAreaRegionPoint
     {
+        public int FingerAreaRegionPointId { get; set; }
         public int FingerAreaRegionCode { get; set; }
     }
 }

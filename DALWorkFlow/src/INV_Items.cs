@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class INV_Items
     {
+        public int UnitCode { get; set; }
         public Nullable<int> CategoryCode { get; set; }
         public int ItemCode { get; set; }
         public virtual INV_ItemUnits INV_ItemUnits { get; set; }

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class LeaveTransaction
     {
+        public int LeaveTransactionCode { get; set; }
         public Nullable<System.DateTime> FromDate { get; set; }
         public Nullable<System.DateTime> ToDate { get; set; }
         public int EmployeeCode { get; set; }

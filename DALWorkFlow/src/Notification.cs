@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class Notification
     {
+        public int NotificationCode { get; set; }
         public int NotificationTypeCode { get; set; }
     }
 }

@@ -5,6 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class NotificationUser
     {
+        public int NotificationUserCode { get; set; }
+        public int NotificationCode { get; set; }
         public virtual Notification Notification { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class PositionCondition
     {
+        public int ConditionCode { get; set; }
         public string PositionCode { get; set; }
         public int PositionConditionCode { get; set; }
         public bool IsMandatory { get; set; }

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class ResignationReasons
     {
+        public byte ResignationCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
     }

@@ -5,5 +5,6 @@ namespace DAL.WorkFlow
 
     public partial class SubContractGroup
     {
+        public int SubContractGroupCode { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_AirTicketOffer
     {
+        public int AirlinesCompanyCode { get; set; }
         public WF_AirTicketOffer()
         {
             this.WF_AirTicketOfferFile = new HashSet<WF_AirTicketOfferFile>();

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_AirTicketOfferFile
     {
+        public int AirTicketOfferFileId { get; set; }
         public int AirTicketOfferCode { get; set; }
         public string FilePath { get; set; }
     }

@@ -5,6 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class WF_AirTicketRequest
     {
+        public Nullable<int> BackAirlineCode { get; set; }
+        public Nullable<int> GoingAirlineCode { get; set; }
         public WF_AirTicketRequest()
         {
             this.WF_AirTicketOffer = new HashSet<WF_AirTicketOffer>();

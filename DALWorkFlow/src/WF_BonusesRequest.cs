@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_BonusesRequest
     {
+        public int MasterRequestCode { get; set; }
         public int BonusTypeCode { get; set; }
         public virtual WF_BonusType WF_BonusType { get; set; }
         public decimal BonusAmount { get; set; }

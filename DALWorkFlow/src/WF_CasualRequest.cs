@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_CasualRequest
     {
+        public int HRApproval { get; set; }
         public WF_CasualRequest()
         {
             this.WF_CasualRequestSignature = new HashSet<WF_CasualRequestSignature>();

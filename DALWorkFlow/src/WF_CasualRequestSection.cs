@@ -5,5 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_CasualRequestSection
     {
+        public int CasualRequestSectionId { get; set; }
+        public int CasualRequestCode { get; set; }
     }
 }

@@ -5,6 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class WF_CompensationAllowanceLevels
     {
+        public int CompensationAllowanceLevelsId { get; set; }
+        public int CompensationAllowanceTypeCode { get; set; }
         public int LevelCode { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_Customer
     {
+        public int CustomerCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
     }

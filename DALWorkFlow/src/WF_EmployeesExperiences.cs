@@ -5,5 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_EmployeesExperiences
     {
+        public int EmployeesExperiencesId { get; set; }
+        public int NewHireRequestCode { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_FinancialPaymentHrRequest
     {
+        public int MasterRequestCode { get; set; }
         public WF_FinancialPaymentHrRequest()
         {
             this.WF_FinancialPaymentHrRequestDetails = new HashSet<WF_FinancialPaymentHrRequestDetails>();

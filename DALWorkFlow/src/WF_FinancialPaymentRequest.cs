@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_FinancialPaymentRequest
     {
+        public int MasterRequestCode { get; set; }
         public virtual WF_CostCenter WF_CostCenter { get; set; }
         public virtual WF_FinancialPaymentType WF_FinancialPaymentType { get; set; }
         public int CostCenterCode { get; set; }

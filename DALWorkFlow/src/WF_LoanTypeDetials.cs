@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_LoanTypeDetials
     {
+        public int LoanTypeDetialsId { get; set; }
         public int LoanTypeCode { get; set; }
         public bool IsAttachmentRequired { get; set; }
     }

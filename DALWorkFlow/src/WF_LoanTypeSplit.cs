@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_LoanTypeSplit
     {
+        public int LoanTypeSplitId { get; set; }
         public int LoanTypeCode { get; set; }
     }
 }

@@ -5,6 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class WF_MaintenancesRequest
     {
+        public int MasterRequestCode { get; set; }
+        public int MaintenanceTypeCode { get; set; }
         public virtual WF_MaintenanceType WF_MaintenanceType { get; set; }
     }
 }

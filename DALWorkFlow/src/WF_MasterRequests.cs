@@ -5,6 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class WF_MasterRequests
     {
+        public Nullable<int> ParentRequest { get; set; }
+        public Nullable<int> ModifiedBy { get; set; }
         public WF_MasterRequests()
         {
             this.WF_MasterRequestsCondition = new HashSet<WF_MasterRequestsCondition>();

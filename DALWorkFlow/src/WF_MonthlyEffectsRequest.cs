@@ -5,6 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class WF_MonthlyEffectsRequest
     {
+        public int MasterRequestCode { get; set; }
+        public int FactorTypeCode { get; set; }
         public int MonthlyEffectTypeCode { get; set; }
         public virtual WF_FactorType WF_FactorType { get; set; }
         public decimal Amount { get; set; }

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_NewEmployeesRequest
     {
+        public string PositionCode { get; set; }
         public WF_NewEmployeesRequest()
         {
             this.WF_NewEmployeesRequestSignature = new HashSet<WF_NewEmployeesRequestSignature>();

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_OverTimeRequest
     {
+        public int HRApproval { get; set; }
         public int FinalApproval { get; set; }
         public int FinalApprovalTrackCode { get; set; }
         public long OverTimeRequestId { get; set; }

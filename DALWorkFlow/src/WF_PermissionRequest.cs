@@ -5,6 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class WF_PermissionRequest
     {
+        public int TimePermissionCode { get; set; }
+        public int TimePermissionsKindCode { get; set; }
         public long PermissionRequestId { get; set; }
         public int DepartmentApproval { get; set; }
         public virtual Employee Employee { get; set; }

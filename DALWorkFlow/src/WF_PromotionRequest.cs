@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_PromotionRequest
     {
+        public int PromotionReasonCode { get; set; }
         public WF_PromotionRequest()
         {
             this.WF_PromotionRequestSignature = new HashSet<WF_PromotionRequestSignature>();

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_ReimbursementDocument
     {
+        public int ReimbursementDocumentId { get; set; }
         public Nullable<int> MasterRequestCode { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_RequestStatus
     {
+        public int RequestStatusCode { get; set; }
         public string RequestStatusName { get; set; }
         public string RequestStatusNameEn { get; set; }
     }

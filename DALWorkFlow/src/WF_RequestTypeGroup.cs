@@ -5,5 +5,6 @@ namespace DAL.WorkFlow
 
     public partial class WF_RequestTypeGroup
     {
+        public int RequestTypeGroupCode { get; set; }
     }
 }

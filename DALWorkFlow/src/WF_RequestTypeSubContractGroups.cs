@@ -5,5 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_RequestTypeSubContractGroups
     {
+        public int RequestTypeSubContractGroupsId { get; set; }
+        public int RequestTypeId { get; set; }
     }
 }

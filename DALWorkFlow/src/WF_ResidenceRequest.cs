@@ -5,6 +5,8 @@ namespace DAL.WorkFlow
 
     public partial class WF_ResidenceRequest
     {
+        public int MasterRequestCode { get; set; }
+        public int ResidenceTypeCode { get; set; }
         public virtual WF_ResidenceTypes WF_ResidenceTypes { get; set; }
     }
 }

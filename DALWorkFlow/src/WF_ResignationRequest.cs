@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_ResignationRequest
     {
+        public byte ResignationCode { get; set; }
         public WF_ResignationRequest()
         {
             this.WF_ResignationRequestSignature = new HashSet<WF_ResignationRequestSignature>();

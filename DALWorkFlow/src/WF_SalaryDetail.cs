@@ -5,5 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_SalaryDetail
     {
+        public int SalaryDetailId { get; set; }
+        public int NewHireRequestCode { get; set; }
     }
 }

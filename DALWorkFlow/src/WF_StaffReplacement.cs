@@ -5,5 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_StaffReplacement
     {
+        public int StaffReplacementId { get; set; }
+        public int NewEmployeesRequestCode { get; set; }
     }
 }

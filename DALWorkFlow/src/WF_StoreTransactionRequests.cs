@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_StoreTransactionRequests
     {
+        public int CustomerCode { get; set; }
         public WF_StoreTransactionRequests()
         {
             this.WF_StoreTransactionRequestsDetails = new HashSet<WF_StoreTransactionRequestsDetails>();

@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_StoreTransactionRequestsDetails
     {
+        public int MasterRequestCode { get; set; }
         public int StoreTransactionRequestDetailCode { get; set; }
         public Nullable<decimal> QuantitySupplied { get; set; }
     }

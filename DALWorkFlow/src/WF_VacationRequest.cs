@@ -5,6 +5,7 @@ namespace DAL.WorkFlow
 
     public partial class WF_VacationRequest
     {
+        public byte VacationTypeId { get; set; }
         public WF_VacationRequest()
         {
             this.WF_VacationRequestSignature = new HashSet<WF_VacationRequestSignature>();

@@ -6,6 +6,7 @@ namespace Models.Attendance
     public class EmployeeFingerAreaPointModel
     {
         public int EmployeeCode { get; set; }
+        public int FingerAreaCode { get; set; }
         public string EmployeeNameAr { get; set; }
         public string EmployeeNameEn { get; set; }
         public string CostCenterNameAr { get; set; }

@@ -6,5 +6,7 @@ namespace Models.Common
     public class AuthorityM
     {
         public int AuthorityCode { get; set; }
+        public int AuthorityKind { get; set; }
+        public string AuthoritySerial { get; set; }
     }
 }

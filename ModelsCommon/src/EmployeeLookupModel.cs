@@ -6,8 +6,8 @@ namespace Models.Common
     public class EmployeeLookupModel
     {
         public string Arabic_Name { get; set; }
-        public string ChatLastMessageDate { get; set; }
-        public string ChatUnreadMessagesCount { get; set; }
+        public DateTime ChatLastMessageDate { get; set; }
+        public int ChatUnreadMessagesCount { get; set; }
         public int EmployeeCode { get; set; }
         public string ImagePath { get; set; }
         public int LocationCode { get; set; }

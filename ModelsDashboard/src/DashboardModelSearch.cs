@@ -27,5 +27,8 @@ namespace Models.Dashboard
         public int RequiredDocumentTypeCode { get; set; }
         public int TransactionTypeCode { get; set; }
         public int? RequestTypeId { get; set; }
+        public int UserCode { get; set; }
+        public List<string> PenaltyCodes { get; set; }
+        public List<string> VacationCodes { get; set; }
     }
 }

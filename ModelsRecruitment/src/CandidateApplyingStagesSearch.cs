@@ -7,5 +7,9 @@ namespace Models.Recruitment
         public string StrUserCode { get; set; }
 
         public PagingRequest PagingRequest { get; set; }
+
+        public int? SrchForeignerUserCode { get; set; }
+
+        public int? SrchRecruitJobCode { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Models.Recruitment
 {
     public class InvitationResultDataDtoModel
     {
+        public JobApplyingStageDetailModel JobApplyingStageDetailDto { get; set; }
     }
 }

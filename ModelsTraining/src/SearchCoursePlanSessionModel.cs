@@ -4,5 +4,6 @@ namespace Models.Training
 {
     public class SearchCoursePlanSessionModel : QuickSearchModel
     {
+        public int? CoursePlanCode { get; set; }
     }
 }

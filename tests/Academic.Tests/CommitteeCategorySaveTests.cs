@@ -1,6 +1,7 @@
 using ERPWeb.Areas.WFAcademic;
 using ERPWeb.Areas.WFAcademic.Controllers;
 using Models.WorkFlow.AcademicDto;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Academic.Tests
@@ -8,12 +9,12 @@ namespace Academic.Tests
     public class CommitteeCategorySaveTests
     {
         [Fact]
-        public void ACategoryWithACodeIsEditedUnderThatCode()
+        public async Task ACategoryWithACodeIsEditedUnderThatCode()
         {
             var api = new RecordingApi<IApiWFAcademicService>();
             var model = new AcademicCommitteeCategoryModel { CommitteeCategoryCode = 9 };
 
-            new CommitteeCategoryController(api.Service).Save(model).Wait();
+            await new CommitteeCategoryController(api.Service).Save(model);
 
             var call = Assert.Single(api.Calls);
             Assert.Equal("EditAcademicCommitteeCategory", call[0]);
@@ -22,11 +23,11 @@ namespace Academic.Tests
         }
 
         [Fact]
-        public void ACategoryWithoutACodeIsAdded()
+        public async Task ACategoryWithoutACodeIsAdded()
         {
             var api = new RecordingApi<IApiWFAcademicService>();
 
-            new CommitteeCategoryController(api.Service).Save(new AcademicCommitteeCategoryModel()).Wait();
+            await new CommitteeCategoryController(api.Service).Save(new AcademicCommitteeCategoryModel());
 
             Assert.Equal("AddAcademicCommitteeCategory", Assert.Single(api.Calls)[0]);
         }

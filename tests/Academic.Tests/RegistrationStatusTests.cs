@@ -2,6 +2,7 @@ using System.Web.Mvc;
 using ERPWeb.Areas.Training.Controllers;
 using ERPWeb.Areas.Training.IServices;
 using Models.Training;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Academic.Tests
@@ -9,23 +10,23 @@ namespace Academic.Tests
     public class RegistrationStatusTests
     {
         [Fact]
-        public void AStatusChangeWithNoCodeAtAllIsRefused()
+        public async Task AStatusChangeWithNoCodeAtAllIsRefused()
         {
             var api = new RecordingApi<IApiTrainingService>();
 
-            var result = (JsonResult)new CoursePlanRegistrarsManagementController(api.Service)
-                .ChangeCoursePlanRegistrationStatus(0, 2, 0, 0).Result;
+            var result = (JsonResult)await new CoursePlanRegistrarsManagementController(api.Service)
+                .ChangeCoursePlanRegistrationStatus(0, 2, 0, 0);
 
             Assert.Equal(false, result.Data.GetType().GetProperty("success").GetValue(result.Data));
             Assert.Empty(api.Calls);
         }
 
         [Fact]
-        public void AStatusChangeSendsTheEmployeePlanRegistrationAndStatus()
+        public async Task AStatusChangeSendsTheEmployeePlanRegistrationAndStatus()
         {
             var api = new RecordingApi<IApiTrainingService>();
 
-            new CoursePlanRegistrarsManagementController(api.Service).ChangeCoursePlanRegistrationStatus(12, 3, 4, 0).Wait();
+            await new CoursePlanRegistrarsManagementController(api.Service).ChangeCoursePlanRegistrationStatus(12, 3, 4, 0);
 
             var call = Assert.Single(api.Calls);
             Assert.Equal("ChangeCoursePlanRegistrationStatus", call[0]);

@@ -25,7 +25,7 @@ namespace Database.Tests
         static FirstDataTests()
         {
             // The log-in maps the user's menus with the mappings the web start configures.
-            Mapper.Initialize(CommonAutoMapperConfig.Configure);
+            Mappings.Initialize();
         }
 
         [Fact]

@@ -40,6 +40,16 @@ namespace ERPWeb.Tests
         }
 
         [Fact]
+        public void TheSiteContainerBuildsTheLogInAndHomeControllers()
+        {
+            var container = UnityConfig.RegisterComponents();
+
+            Assert.NotNull(DependencyResolver.Current.GetService(typeof(LoginController)));
+            Assert.NotNull(DependencyResolver.Current.GetService(typeof(HomeController)));
+            Assert.Same(container, UnityConfig.Container);
+        }
+
+        [Fact]
         public void ASiteNotPointedAtTheClientRegistryIsRefused()
         {
             var result = Post("Data Source=127.0.0.1,1;Initial Catalog=ERP_Branch;User ID=erp;Password=erp;Connect Timeout=1");

@@ -6,7 +6,8 @@ namespace Recruitment.Tests
 {
     /// <summary>
     /// RecruitmentEntities reads its model from the resources of DAL.Recruitment; these queries are
-    /// only translated into SQL, never sent, so no database is needed.
+    /// only translated into SQL, never sent, so no database is needed. The recruitment tables are
+    /// the branch database's Rec_ tables; positions are its Positions table.
     /// </summary>
     public class RecruitmentEntitiesModelTests
     {
@@ -19,8 +20,9 @@ namespace Recruitment.Tests
                 var online = context.RecruitJob.Where(p => p.IsOnline).Select(p => p.PositionCode);
                 string sql = context.Job.Where(p => !online.Contains(p.JobCode)).ToString();
 
-                Assert.Contains("FROM [dbo].[Job] AS [Extent1]", sql);
-                Assert.Contains("[dbo].[RecruitJob] AS [Extent2]", sql);
+                Assert.Contains("FROM [dbo].[Positions] AS [Extent1]", sql);
+                Assert.Contains("[dbo].[Rec_RecruitJob] AS [Extent2]", sql);
+                Assert.Contains("[Extent2].[PositionCode] = [Extent1].[PositionCode]", sql);
                 Assert.Contains("[Extent2].[IsOnline] = 1", sql);
             }
         }

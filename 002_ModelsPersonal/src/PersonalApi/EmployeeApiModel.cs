@@ -13,5 +13,7 @@ namespace Models.Personal.PersonalApi
         public DateTime HiringDate { get; set; }
         public string HiringDateHijri { get; set; }
         public string Name { get; set; }
+        public string ImagePath { get; set; }
+        public bool? Sex { get; set; }
     }
 }

@@ -5,8 +5,6 @@ using Models.Base.Resources;
 using Models.WorkFlow;
 using DALTATO.Integration.Dto;
 using DALTATOArchitectureBase;
-using DALTATOArchitectureBase.CrossLayers;
-using DALTATOArchitectureBase.Response;
 using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;

@@ -78,6 +78,7 @@ namespace ERPWeb.Helper
         }
 
         public static string WorkFlowModuel { get { return "WorkFlow"; } }
+        public static string UnAuthorized { get { return "Security/UnAuthorized"; } }
 
         public static bool CheckAuthorization(int privilegeCode)
         {

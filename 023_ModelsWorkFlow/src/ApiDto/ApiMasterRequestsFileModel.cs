@@ -5,6 +5,7 @@ namespace Models.WorkFlow.ApiDto
 {
     public class ApiMasterRequestsFileModel
     {
+        public string FileName { get; set; }
 
     }
 }

@@ -53,6 +53,11 @@ namespace Models.WorkFlow.ApiDto
         public BonusRequestModel BonusesRequestNavigations { get; set; }
         public List<BonusTypeModel> BonusTypeList { get; set; }
         public GeneralsRequestModel GeneralsRequestNavigations { get; set; }
+        public TaskForceRequestModel TaskForceRequestNavigations { get; set; }
+        public NewSectionDepartRequestModel NewSectionDepartRequest { get; set; }
+        public ScholarshipRequestModel ScholarshipRequest { get; set; }
+        public RenewContractRequestModel RenewContractRequestNavigations { get; set; }
+        public List<ContractModel> ContractList { get; set; }
         public StoreTransactionRequestsModel StoreTransactionRequestNavigations { get; set; }
         public VehiclesRequestModel VehiclesRequestNavigations { get; set; }
         public PurchasesRequestModel PurchasesRequest { get; set; }
@@ -60,6 +65,7 @@ namespace Models.WorkFlow.ApiDto
         public NewJobRequestModel NewJobRequestNavigations { get; set; }
         public ReimbursementRequestModel ReimbursementRequest { get; set; }
         public FinancialPaymentRequestModel FinancialPaymentRequestNavigations { get; set; }
+        public HelpdeskRequestModel HelpdeskRequestNavigation { get; set; }
 
         /// <summary>
         /// A new request of the user (and employee) for the given client date: pending, created now.

@@ -16,6 +16,9 @@ namespace Models.WorkFlow.ApiDto
         public int UserCode { get; set; }
         public int RequestTypeCode { get; set; }
         public int StepNumber { get; set; }
+        public bool IsRecommandOnly { get; set; }
+        public string SignatureCommentInverse { get; set; }
+        public ApiMasterRequestsModel MasterRequestCodeNavigation { get; set; }
         public List<MasterRequestsSignatureFileModel> MasterRequestsSignatureFiles { get; set; }
         public ApiUpdateRequestExtraPropertyModel UpdateRequestExtraProperty { get; set; }
 

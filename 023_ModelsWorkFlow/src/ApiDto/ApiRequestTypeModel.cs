@@ -8,13 +8,14 @@ namespace Models.WorkFlow.ApiDto
         public bool SignatureRefusedComentMandatory { get; set; }
         public bool SignatureApprovedCommentMandatory { get; set; }
         public string SendEmailNotification { get; set; }
-        public int RequestTypeId { get; set; }
+        public int? RequestTypeId { get; set; }
+        public string RequestTypeName { get; set; }
         public DateTime? MonthlyCloseDate { get; set; }
         public string TermsAndConditionsFileNameAr { get; set; }
         public string TermsAndConditionsFileNameEn { get; set; }
         public int RequsetPrint { get; set; }
-        public string TermsAndConditionsFileAr { get; set; }
-        public string TermsAndConditionsFileEn { get; set; }
+        public byte[] TermsAndConditionsFileAr { get; set; }
+        public byte[] TermsAndConditionsFileEn { get; set; }
         public byte DisplayUserName { get; set; }
         public bool FromUsers { get; set; }
         public bool FromEmployees { get; set; }

@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
+using DALTATOArchitectureBase.Paging;
 
 namespace Models.WorkFlow.ApiDto
 {
     public class PositionTaskSerch
     {
-        public string PagingRequest { get; set; }
+        public PagingRequest PagingRequest { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace Models.WorkFlow.ApiDto
 {
     public class RenewContractRequestViewModel
     {
-        public string EmployeesRenewContract { get; set; }
+        public List<ApiRenewContractRequestViewModel> EmployeesRenewContract { get; set; }
         public int ContractCode { get; set; }
     }
 }

@@ -5,5 +5,6 @@ namespace Models.WorkFlow.ApiVacationBalanceModel
 {
     public class ApiEmployeeTrackWithExtraDetailModel
     {
+        public Models.WorkFlow.ApiDto.ApiEmployeeTrackModel EmployeeTrackDto { get; set; }
     }
 }

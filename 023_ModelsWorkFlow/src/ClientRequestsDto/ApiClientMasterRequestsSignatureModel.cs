@@ -8,5 +8,31 @@ namespace Models.WorkFlow.ClientRequestsDto
         public int Approved { get; set; }
         public int MasterRequestCode { get; set; }
         public int StepNumber { get; set; }
+        public int MasterRequestSignatureCode { get; set; }
+        public DateTime? SignatureDate { get; set; }
+        public string SignatureDateHijri { get; set; }
+        public string SignatureTime { get; set; }
+        public int UserCode { get; set; }
+        public int RequestTypeCode { get; set; }
+
+        /// <summary>
+        /// The signature step <paramref name="MasterRequestSignatureCode"/> of client request <paramref name="MasterRequestCode"/>.
+        /// </summary>
+        public static ApiClientMasterRequestsSignatureModel CreateFactory(int MasterRequestSignatureCode, int MasterRequestCode)
+        {
+            return new ApiClientMasterRequestsSignatureModel { MasterRequestSignatureCode = MasterRequestSignatureCode, MasterRequestCode = MasterRequestCode };
+        }
+
+        /// <summary>
+        /// Stamps the signature with the signing user, the request type and the client date and time before it is saved.
+        /// </summary>
+        public void SetFactorBeforeSaveSig(DateTime clientDateTime, string clientHijriDate, int userCode, int requestTypeCode)
+        {
+            SignatureDate = clientDateTime;
+            SignatureDateHijri = clientHijriDate;
+            SignatureTime = clientDateTime.ToString("HH:mm:ss");
+            UserCode = userCode;
+            RequestTypeCode = requestTypeCode;
+        }
     }
 }

@@ -5,6 +5,6 @@ namespace Models.WorkFlow.ProcessDALTATO
 {
     public class DALTATOServicesModel
     {
-        public int EmployeeCode { get; set; }
+        public int? EmployeeCode { get; set; }
     }
 }

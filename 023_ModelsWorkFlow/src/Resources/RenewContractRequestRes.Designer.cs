@@ -44,6 +44,33 @@ namespace Models.WorkFlow.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The contract is no longer marked as documented.
+        /// </summary>
+        public static string CancelDocumentContractSaveSuccess {
+            get {
+                return ResourceManager.GetString("CancelDocumentContractSaveSuccess", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The contract is marked as documented.
+        /// </summary>
+        public static string DocumentContractSaveSuccess {
+            get {
+                return ResourceManager.GetString("DocumentContractSaveSuccess", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Contract.
+        /// </summary>
+        public static string ContractCodeLabel {
+            get {
+                return ResourceManager.GetString("ContractCodeLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Label documented.
         /// </summary>
         public static string LabelDocumented {

@@ -14,5 +14,6 @@ namespace Models.Dashboard.Personnel
         public int? CareerLevelCode { get; set; }
         public string SectionCodes { get; set; }
         public string EmployeeCodes { get; set; }
+        public string EmployeeCodesFullOption { get; set; }
     }
 }

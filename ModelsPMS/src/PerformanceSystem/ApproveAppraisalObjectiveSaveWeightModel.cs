@@ -2,6 +2,6 @@ namespace Models.PMS.PerformanceSystem
 {
     public class ApproveAppraisalObjectiveSaveWeightModel
     {
-        public int WeightForGoal { get; set; }
+        public float WeightForGoal { get; set; }
     }
 }

@@ -78,5 +78,14 @@ namespace Models.Training.Resources {
                 return ResourceManager.GetString("RegistrationForTheCourseHasBeenCancelledMsg", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The session must end after it starts..
+        /// </summary>
+        public static string AttendancelimitTimeMsg {
+            get {
+                return ResourceManager.GetString("AttendancelimitTimeMsg", resourceCulture);
+            }
+        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -14,8 +13,9 @@ namespace SqlServerStandIn
     /// schema (and a database before it) is dropped. Values: N'..' becomes '..', string + string
     /// becomes ||. Functions: GETDATE, SYSDATETIME, GETUTCDATE, ISNULL, LEN, CHARINDEX, NEWID,
     /// SCOPE_IDENTITY/@@IDENTITY, YEAR/MONTH/DAY/DATEPART, DATEADD, DATEDIFF, CONVERT and CAST types
-    /// (bit is boolean), COUNT (an integer) and COUNT_BIG. Statements: TOP n becomes LIMIT n, CROSS/OUTER APPLY become LATERAL joins, INSERT without INTO and DELETE without
-    /// FROM get it, EF6's "SELECT .. WHERE @@ROWCOUNT > 0 AND .." after a change becomes RETURNING,
+    /// (bit is boolean), COUNT (an integer) and COUNT_BIG. Statements: TOP n becomes LIMIT n,
+    /// CROSS/OUTER APPLY become LATERAL joins, INSERT without INTO and DELETE without FROM get it,
+    /// "change; SELECT @@ROWCOUNT" counts the change's rows, EF6's "SELECT .. WHERE @@ROWCOUNT > 0 AND .." after a change becomes RETURNING,
     /// SET NOCOUNT / IDENTITY_INSERT / ANSI options are dropped, and statements T-SQL runs one after
     /// the other without a semicolon get one. OFFSET .. ROWS FETCH NEXT .. ROWS ONLY is PostgreSQL's
     /// own form and stays. EF6's "does the database exist" question is answered yes, creating f_split
@@ -59,7 +59,7 @@ namespace SqlServerStandIn
             "some", "symmetric", "table", "tablesample", "then", "to", "trailing", "true", "union", "unique", "user",
             "using", "variadic", "verbose", "when", "where", "window", "with", "year", "month", "day", "hour", "minute",
             "second", "time", "timestamp", "interval", "position", "value", "values", "char", "character", "varchar",
-            "char", "int", "integer", "decimal", "numeric", "float", "real", "bit", "boolean", "coalesce", "national",
+            "int", "integer", "decimal", "numeric", "float", "real", "bit", "boolean", "coalesce", "national",
             "nchar", "none", "nullif", "overlay", "precision", "row", "setof", "smallint", "substring", "trim", "between",
             "bigint", "dec", "exists", "extract", "greatest", "grouping", "inout", "least", "out", "treat", "xmlattributes"
         };
@@ -442,7 +442,6 @@ namespace SqlServerStandIn
                 {
                     case "GETDATE":
                     case "SYSDATETIME":
-                    case "CURRENT_TIMESTAMP":
                         replacement = Seq("LOCALTIMESTAMP");
                         break;
                     case "GETUTCDATE":
@@ -637,7 +636,7 @@ namespace SqlServerStandIn
                 else if (depth == 0 && tokens[j].Is("AS")) asAt = j;
             }
             if (asAt < 0) return;
-            var type = string.Concat(tokens.Skip(asAt + 1).Take(close - asAt - 1).Select(t => t.Kind == Kind.Ident ? t.Text : t.Text));
+            var type = string.Concat(tokens.Skip(asAt + 1).Take(close - asAt - 1).Select(t => t.Text));
             tokens.RemoveRange(asAt + 1, close - asAt - 1);
             tokens.InsertRange(asAt + 1, Seq(" " + PgType(type)));
         }

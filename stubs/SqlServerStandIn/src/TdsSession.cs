@@ -256,7 +256,7 @@ namespace SqlServerStandIn
                     return true;
                 }
                 catch (PostgresException e) when (!typed && parameters.Count > 0 && transaction == null && !response.Started
-                                                  && (e.SqlState == "42P18" || e.SqlState == "42725" || e.SqlState == "42883"))
+                                                  && (e.SqlState == "42P18" || e.SqlState == "42P08" || e.SqlState == "42725" || e.SqlState == "42883"))
                 {
                     // The statement needs the parameters' own types: run it again with them.
                 }

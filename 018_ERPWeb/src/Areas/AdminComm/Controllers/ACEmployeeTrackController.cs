@@ -173,7 +173,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
                     SectionCode = sectionCode,
                     UserEmployees = CurrentUser.UserEmployees,
-                    LocationCode = CurrentUser.LocationCode,
+                    LocationCode = CurrentUser.LocationCode.GetValueOrDefault(),
                     SrchUserLocations = CurrentUser.UserLocations.Select(x => x.LocationCode).ToList()
 
                 }
@@ -235,7 +235,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             {
                 SectionCode = sectionCode,
                 UserEmployees = CurrentUser.UserEmployees,
-                LocationCode = CurrentUser.LocationCode,
+                LocationCode = CurrentUser.LocationCode.GetValueOrDefault(),
                 Country = CurrentCountry,
                 SrchUserLocations = CurrentUser.UserLocations.Select(x => x.LocationCode).ToList()
 

@@ -65,7 +65,7 @@ public class AdminCommCommonController : BaseController
     public async Task<JsonResult> GetFilterSecurityUser(string filter)
     {
 
-        var result = await _apiService.GetSecurityUserFilterByLocation(CurrentUser.LocationCode, filter);
+        var result = await _apiService.GetSecurityUserFilterByLocation(CurrentUser.LocationCode.GetValueOrDefault(), filter);
         var model = result.Response ?? new List<SecurityUserModel>();
         return Json(model, JsonRequestBehavior.AllowGet);
     }

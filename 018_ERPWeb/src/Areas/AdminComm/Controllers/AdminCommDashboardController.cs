@@ -37,7 +37,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             TransactionSearch srch = new TransactionSearch()
             {
                 MyAuthoritiesIdz = CurrentUser.UserAuthorities.Select(p => (int?)p.AuthorityCode),
-                LocationCode = CurrentUser.LocationCode,
+                LocationCode = CurrentUser.LocationCode.GetValueOrDefault(),
                 SrchACMode = AppSettings.ACMode,
                 srchUserLocations = lstLocs
             };
@@ -83,7 +83,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         {
             try
             {
-                List<TransactionStatistic> res = (await _apiService.GetTransactionsStatistics(authorityCode, AppSettings.ACMode, CurrentUser.LocationCode)).Response;
+                List<TransactionStatistic> res = (await _apiService.GetTransactionsStatistics(authorityCode, AppSettings.ACMode, CurrentUser.LocationCode.GetValueOrDefault())).Response;
                 return Json(res);
             }
             catch (Exception)
@@ -98,7 +98,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         {
             try
             {
-                List<TransactionStatistic> res = (await _apiService.GetDashboardTransactionsPending(authorityCode, CurrentUser.ACAuthorityCode, CurrentUser.CEOAuthorityCode, AppSettings.ACMode, CurrentUser.LocationCode)).Response;
+                List<TransactionStatistic> res = (await _apiService.GetDashboardTransactionsPending(authorityCode, CurrentUser.ACAuthorityCode, CurrentUser.CEOAuthorityCode, AppSettings.ACMode, CurrentUser.LocationCode.GetValueOrDefault())).Response;
                 return Json(res);
             }
             catch (Exception)
@@ -231,7 +231,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         {
             try
             {
-                List<TransactionStatistic> res = (await _apiService.GetTransactionsEnquiryStatistics(srcAuthorityCode, new byte?(CurrentUser.LocationCode))).Response;
+                List<TransactionStatistic> res = (await _apiService.GetTransactionsEnquiryStatistics(srcAuthorityCode, new byte?(CurrentUser.LocationCode.GetValueOrDefault()))).Response;
                 return Json(res);
             }
             catch (Exception)

@@ -71,7 +71,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             else
             {
                 model = new AuthorityModel();
-                model.LocationCode = CurrentUser.LocationCode;
+                model.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
             }
 
             if (Request.IsAjaxRequest())

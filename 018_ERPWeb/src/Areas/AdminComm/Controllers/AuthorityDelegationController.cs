@@ -29,7 +29,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         [Audit]
         public async Task<ActionResult> Index()
         {
-            WebApiResponse<List<AuthorityModel>> authResponse = await _apiService.GetAuthorityByLoactionCode(CurrentUser.LocationCode);
+            WebApiResponse<List<AuthorityModel>> authResponse = await _apiService.GetAuthorityByLoactionCode(CurrentUser.LocationCode.GetValueOrDefault());
             ViewBag.UserAuthorities = authResponse.Response;
             WebApiResponse<List<AuthorityModel>> bothAuthResponse = await _apiService.GetAuthoritiesByLocationOther(CurrentUser.LocationCode);
             ViewBag.Authorities = bothAuthResponse.Response;
@@ -105,12 +105,12 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             var delegationOfAdministrativeCommunications = CommonHelper.GetConfigParameter("DelegationOfAdministrativeCommunications").ConfigValue;
             if (Convert.ToBoolean(delegationOfAdministrativeCommunications))
             {
-                WebApiResponse<List<AuthorityModel>> authResponse = await _apiService.GetAuthorityByLoactionCode(CurrentUser.LocationCode);
+                WebApiResponse<List<AuthorityModel>> authResponse = await _apiService.GetAuthorityByLoactionCode(CurrentUser.LocationCode.GetValueOrDefault());
                 ViewBag.UserAuthorities = authResponse.Response;
             }
             else
             {
-                WebApiResponse<List<AuthorityModel>> authResponse = await _apiService.GetUserAuthorities(CurrentUser.UserCode, CurrentUser.LocationCode);
+                WebApiResponse<List<AuthorityModel>> authResponse = await _apiService.GetUserAuthorities(CurrentUser.UserCode, CurrentUser.LocationCode.GetValueOrDefault());
                 ViewBag.UserAuthorities = authResponse.Response;
             }
             

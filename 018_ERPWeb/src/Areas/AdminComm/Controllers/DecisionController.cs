@@ -120,12 +120,12 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                 model.CreatedBy = CurrentUser.UserCode;
                 model.CreationDate = clientDateTime;
                 model.CreationDateHijri = DateUtilities.ConvertDateToHijri(clientDateTime);
-                model.LocationCode = CurrentUser.LocationCode;
+                model.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
                 model.AuthorityCode = CurrentUser.UserAuthorities.First().AuthorityCode;
                 model.IsDraft = true;
             }
 
-            WebApiResponse<List<AuthorityModel>> authorities = await _apiService.GetUserAuthorities(CurrentUser.UserCode, CurrentUser.LocationCode);
+            WebApiResponse<List<AuthorityModel>> authorities = await _apiService.GetUserAuthorities(CurrentUser.UserCode, CurrentUser.LocationCode.GetValueOrDefault());
             ViewBag.UserAuthorities = authorities.Response;
 
             if (Request.IsAjaxRequest())
@@ -231,7 +231,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         [HttpPost]
         public async Task<JsonResult> GetDecisionSerial(int decisionTypeCode, byte decisionYear)
         {
-            var apiResult = await _apiService.GetNextDecisionSerial(decisionTypeCode, decisionYear, CurrentUser.LocationCode);
+            var apiResult = await _apiService.GetNextDecisionSerial(decisionTypeCode, decisionYear, CurrentUser.LocationCode.GetValueOrDefault());
             var result = apiResult.Response;
             return Json(result);
         }

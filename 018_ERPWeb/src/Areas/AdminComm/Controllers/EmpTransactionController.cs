@@ -88,7 +88,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             else
             {
                 model = new EmpTransactionModel();
-                model.LocationCode = CurrentUser.LocationCode;
+                model.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
                 model.TransactionDate = clientDateTime;
                 model.TransactionDateHijri = DateUtilities.ConvertDateToHijri(clientDateTime);
                 model.CreatedBy = CurrentUser.UserCode;

@@ -35,7 +35,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                 return View("_ShowMessage", new WindowMessage { Message = ValidationMessageRes.MsgUserAuthorityUndefined });
 
 
-            var response = await _apiService.GetPrepareEmpTransactionReferral(id, CurrentUser.LocationCode);
+            var response = await _apiService.GetPrepareEmpTransactionReferral(id, CurrentUser.LocationCode.GetValueOrDefault());
             var prepareEmpTransactionReferral = response.Response;
 
 
@@ -44,7 +44,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             var model = new TransactionModel
             {
                 AuthorityCode = CurrentUser.UserAuthorities.First().AuthorityCode,
-                LocationCode = CurrentUser.LocationCode,
+                LocationCode = CurrentUser.LocationCode.GetValueOrDefault(),
                 TransactionDate = currentDateTime,
                 TransactionDateHijri = currentDateTime.ConvertDateToHijri(),
                 CreatedBy = CurrentUser.UserCode,

@@ -56,7 +56,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             var search = new TransactionSearch
             {
                 MyAuthoritiesIdz = myAuthorities,
-                LocationCode = CurrentUser.LocationCode,
+                LocationCode = CurrentUser.LocationCode.GetValueOrDefault(),
                 SrchACMode = AppSettings.ACMode,
             };
             var statistics = (await _apiService.GetIncomingStatistics(search)).Response
@@ -78,7 +78,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
             search.MyAuthoritiesIdz = CurrentUser.UserAuthorities.Select(p => (int?)p.AuthorityCode);
             search.UserAuthorityCode = CurrentUser.UserAuthorityCode;
-            search.LocationCode = CurrentUser.LocationCode;
+            search.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
             search.SrchACMode = AppSettings.ACMode;
             search.PagingRequest = ConvertDataSourceRequestToPagingRequest(request);
 
@@ -94,7 +94,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                 search = new TransactionSearch();
 
             search.MyAuthoritiesIdz = CurrentUser.UserAuthorities.Select(p => (int?)p.AuthorityCode);
-            search.LocationCode = CurrentUser.LocationCode;
+            search.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
             search.SrchACMode = AppSettings.ACMode;
 
             var transactionsList = (await _apiService.GetIncomingTransactionList(search)).Response
@@ -217,7 +217,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                 search = new TransactionSearch();
 
             search.MyAuthoritiesIdz = CurrentUser.UserAuthorities.Select(p => (int?)p.AuthorityCode);
-            search.LocationCode = CurrentUser.LocationCode;
+            search.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
             search.SrchACMode = AppSettings.ACMode;
             search.IsForRelated = true;
             search.UserAuthorityCode = CurrentUser.UserAuthorityCode;
@@ -233,7 +233,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         {
             var search = new TransactionFlowSearch();
             search.UserAuthorities = CurrentUser.UserAuthorities.Select(p => (int?)p.AuthorityCode).ToList();
-            search.LocationCode = CurrentUser.LocationCode;
+            search.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
             search.SrchACMode = AppSettings.ACMode;
             search.UserAuthorityCode = CurrentUser.UserAuthorityCode;
             search.TransactionCode = transactionCode;

@@ -94,7 +94,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
             var clientDateTime = GetClientDateTime(DateTime.UtcNow);
 
-            var transactionObject = (await _apiService.GetOutgoingTransactionPrepareForSave(id, CurrentUser.LocationCode)).Response ?? new OutgoingTransactionPrepareSaveModel();
+            var transactionObject = (await _apiService.GetOutgoingTransactionPrepareForSave(id, CurrentUser.LocationCode.GetValueOrDefault())).Response ?? new OutgoingTransactionPrepareSaveModel();
             var model = transactionObject.TransactionGetByIdDto;
 
             if (id != null)
@@ -312,7 +312,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             var authorityM = CurrentUser.UserAuthorities.First();
             var clientDateTime = GetClientDateTime(DateTime.UtcNow);
 
-            var transactionsObject = (await _apiService.GetOutgoingTransactionPrepareForSaveAC(id, CurrentUser.LocationCode, isExternal, authorityM.AuthorityCode)).Response ?? new OutgoingTransactionPrepareSaveModel();
+            var transactionsObject = (await _apiService.GetOutgoingTransactionPrepareForSaveAC(id, CurrentUser.LocationCode.GetValueOrDefault(), isExternal, authorityM.AuthorityCode)).Response ?? new OutgoingTransactionPrepareSaveModel();
             var model = transactionsObject.TransactionGetByIdDto;
 
             if (id != null)

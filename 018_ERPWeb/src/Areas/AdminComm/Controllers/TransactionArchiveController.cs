@@ -40,7 +40,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             if (search == null) search = new TransactionSearch();
 
             search.MyAuthoritiesIdz = CurrentUser.UserAuthorities.Select(p => (int?)p.AuthorityCode);
-            search.LocationCode = CurrentUser.LocationCode;
+            search.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
             search.SrchACMode = AppSettings.ACMode;
 
             search.PagingRequest = ConvertDataSourceRequestToPagingRequest(request);

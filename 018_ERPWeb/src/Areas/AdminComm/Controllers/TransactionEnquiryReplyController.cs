@@ -93,7 +93,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         {
             search.MyAuthoritiesIdz = CurrentUser.UserAuthorities.Select(p => (int?)p.AuthorityCode);
             search.IsAcAuthority = CurrentUser.UserAuthorities.Any(p => p.AuthorityKind == (int)AuthorityKinds.AdminComm);
-            search.LocationCode = this.CurrentUser.LocationCode;
+            search.LocationCode = this.CurrentUser.LocationCode.GetValueOrDefault();
             search.PagingRequest = ConvertDataSourceRequestToPagingRequest(request);
             var dt = (await _apiService.GetTransactionEnquirySearch(search)).Response ?? new DALTATOArchitectureBase.Paging.PagingResult<TransactionEnquiryModel>();
             return Json(ConvertPagingResultToDataSourceResult(dt), JsonRequestBehavior.AllowGet);

@@ -118,7 +118,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         {
             try
             {
-                var response = await _apiService.SendTransactionImageToAuthorities(transactionAuthorities, CurrentUser.LocationCode);
+                var response = await _apiService.SendTransactionImageToAuthorities(transactionAuthorities, CurrentUser.LocationCode.GetValueOrDefault());
                 var successfulMessage = response.IsSucceded ? ValidationMessageRes.SaveSuccess : ValidationMessageRes.SaveFailed;
 
                 return Json(new { status = response.IsSucceded, message = successfulMessage, data = response.Response }, JsonRequestBehavior.AllowGet);
@@ -251,7 +251,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             {
                 TransactionCode = transactionCode,
                 TransSource = transSource,
-                LocationCode = CurrentUser.LocationCode,
+                LocationCode = CurrentUser.LocationCode.GetValueOrDefault(),
                 ACAuthorityCode = CurrentUser.ACAuthorityCode,
                 UserAuthorities = CurrentUser.UserAuthorities,
                 ACMode = AppSettings.ACMode
@@ -315,7 +315,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             /*If This Page Open From Transaction Flow It Has True Value*/
             ViewBag.IsTransactionFlow = isTransactionFlow;
 
-            var authority = (await _apiService.GetPrepareReferralToMainCompany(id, AppSettings.MainLocationCode, CurrentUser.LocationCode)).Response;
+            var authority = (await _apiService.GetPrepareReferralToMainCompany(id, AppSettings.MainLocationCode, CurrentUser.LocationCode.GetValueOrDefault())).Response;
             ViewBag.AuthorityCode = authority.AuthorityCode;
             ViewBag.Authorities = authority.LocationAuthorityList;
             ViewBag.MyAuthorities = authority.UserAuthorities;

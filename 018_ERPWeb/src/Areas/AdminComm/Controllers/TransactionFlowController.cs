@@ -35,7 +35,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 		{
 			TransactionFlowSearch search = new TransactionFlowSearch()
 			{
-				LocationCode = CurrentUser.LocationCode,
+				LocationCode = CurrentUser.LocationCode.GetValueOrDefault(),
 				TransactionCode = transactionCode,
 				SrchACMode = AppSettings.ACMode,
 				UserAuthorityCode = CurrentUser.UserAuthorityCode,
@@ -182,7 +182,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 				return PartialView("_ShowMessage", new WindowMessage { Message = TransactionReplyRes.MsgCannotAddReply, WindowName = "SaveTransactionReplyWindow", IsPopup = true });
 			}
 
-			var preareSaveResponse = (await _apiService.GetTransactionFlowPrepareForSave(transactionCode, id, CurrentUser.LocationCode)).Response;
+			var preareSaveResponse = (await _apiService.GetTransactionFlowPrepareForSave(transactionCode, id, CurrentUser.LocationCode.GetValueOrDefault())).Response;
 			if (preareSaveResponse == null) preareSaveResponse = new TransactionFlowPrepareSaveModel();
 			ViewBag.PendingAuthorities = preareSaveResponse.PendingAuthorities;
 
@@ -252,7 +252,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 			try
 			{
 				model.IsMainLocation = CurrentUser.IsMainLocation;
-				model.LocationCode = CurrentUser.LocationCode;
+				model.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
 				model.MainLocationCode = AppSettings.MainLocationCode;
 				model.AuthorityExportCode = CurrentUser.ACAuthorityCode;
 				model.UserAuthorityCode = CurrentUser.UserAuthorityCode;
@@ -413,7 +413,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 			if (CurrentUser.UserAuthorities == null)
 				return View("_ShowMessage", new WindowMessage { Message = ValidationMessageRes.MsgUserAuthorityUndefined });
 
-			var preareSaveResponse = (await _apiService.GetTransactionFlowPrepareReferralReply(id, CurrentUser.LocationCode, CurrentUser.IsMainLocation)).Response;
+			var preareSaveResponse = (await _apiService.GetTransactionFlowPrepareReferralReply(id, CurrentUser.LocationCode.GetValueOrDefault(), CurrentUser.IsMainLocation)).Response;
 			if (preareSaveResponse == null) preareSaveResponse = new TransFlowPrepareReferralReplyModel();
 
 			var repleyDto = preareSaveResponse.TransactionReplyDto;
@@ -535,7 +535,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 				return PartialView("_ShowMessage", new WindowMessage { Message = TransactionReplyRes.MsgCannotAddReply, WindowName = "SaveTransactionReplyWindow", IsPopup = true });
 			}
 
-			var preareSaveResponse = (await _apiService.GetTransactionFlowPrepareSaveAC(transactionCode, id, CurrentUser.LocationCode, CurrentUser.UserAuthorityCode)).Response;
+			var preareSaveResponse = (await _apiService.GetTransactionFlowPrepareSaveAC(transactionCode, id, CurrentUser.LocationCode.GetValueOrDefault(), CurrentUser.UserAuthorityCode)).Response;
 			if (preareSaveResponse == null) preareSaveResponse = new TransactionFlowPrepareSaveModel();
 			ViewBag.PendingAuthorities = preareSaveResponse.PendingAuthorities;
 
@@ -608,7 +608,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 			{
 				model.ACAuthorityCode = CurrentUser.ACAuthorityCode;
 				model.IsMainLocation = CurrentUser.IsMainLocation;
-				model.LocationCode = CurrentUser.LocationCode;
+				model.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
 				model.NotificationUrl = Url.Action("Index", "TransactionFlow", new { area = AreaNames.AdminComm }) + "?SrchTransactionCode=" + EncryptionManager.EncryptUrl(model.TransactionCode.ToString());
 
 				DALTATO.Integration.Dto.WebApiResponse<bool> response = new DALTATO.Integration.Dto.WebApiResponse<bool>();

@@ -42,7 +42,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                 SourcePage = sourcePage,
                 CreatedBy = CurrentUser.UserCode,
                 CreationDate = creationDate,
-                CreationDateHijri = Helper.DateUtilities.ConvertDateToHijri(creationDate)
+                CreationDateHijri = ERPWeb.Helper.DateUtilities.ConvertDateToHijri(creationDate)
             };
 
 
@@ -110,7 +110,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                     SourcePage = sourcePage.GetValueOrDefault(),
                     CreatedBy = CurrentUser.UserCode,
                     CreationDate = creationDate,
-                    CreationDateHijri = Helper.DateUtilities.ConvertDateToHijri(creationDate)
+                    CreationDateHijri = ERPWeb.Helper.DateUtilities.ConvertDateToHijri(creationDate)
                 };
 
             }

@@ -5,6 +5,7 @@ using DALTATOArchitectureBase.Paging;
 using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;
+using Models.Base;
 
 namespace ERPWeb.Areas.AdminComm.Controllers
 {
@@ -19,7 +20,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         {
             _apiService = adminCommService;
         }
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new SecurityPrivilege[] { SecurityPrivilege.Api_Admin_View })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilege.Api_Admin_View })]
         [Audit]
         public ActionResult Index()
         {
@@ -41,7 +42,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             // return JSON to a GET request.
             return Json(result, JsonRequestBehavior.AllowGet);
         }
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new SecurityPrivilege[] { SecurityPrivilege.Api_Admin_Add, SecurityPrivilege.Api_Admin_Edit })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilege.Api_Admin_Add, (int)SecurityPrivilege.Api_Admin_Edit })]
         public async Task<ActionResult> Save(int? id)
         {
             Models.AdminComm.TransactionTypeModel model;
@@ -64,7 +65,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             return View(model);
         }
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new SecurityPrivilege[] { SecurityPrivilege.Api_Admin_Save })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilege.Api_Admin_Save })]
         public async Task<ActionResult> Save(Models.AdminComm.TransactionTypeModel model)
         {
             if (!ModelState.IsValid)
@@ -100,7 +101,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
         }
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new SecurityPrivilege[] { SecurityPrivilege.Api_Admin_Delete })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilege.Api_Admin_Delete })]
         public async Task<ActionResult> Delete(int id)
         {
             try

@@ -38,7 +38,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         public async Task<ActionResult> TransPendingStatistics_Read([DataSourceRequest] DataSourceRequest request, int type, int? authorityCode)
         {
 
-            var tranpendingstatisticsrec = (await _apiService.GetTransactionModelsPending(authorityCode, CurrentUser.ACAuthorityCode, CurrentUser.CEOAuthorityCode, AppSettings.ACMode, type,CurrentUser.LocationCode)).Response ??
+            var tranpendingstatisticsrec = (await _apiService.GetTransactionModelsPending(authorityCode, CurrentUser.ACAuthorityCode, CurrentUser.CEOAuthorityCode, AppSettings.ACMode, type,CurrentUser.LocationCode.GetValueOrDefault())).Response ??
                                            new List<TransactionModel>();
 
             return Json(tranpendingstatisticsrec.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);

@@ -56,7 +56,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         /// </summary>
         public async Task<ActionResult> SecurityUserExportAuthority_Read([DataSourceRequest] DataSourceRequest request, int groupId, int? userId)
         {
-            var userExportAuthority = (await _apiService.GetUserExportAuthority(groupId, userId, CurrentUser.LocationCode)).Response;
+            var userExportAuthority = (await _apiService.GetUserExportAuthority(groupId, userId, CurrentUser.LocationCode.GetValueOrDefault())).Response;
             return Json(userExportAuthority.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
 
@@ -72,7 +72,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                 model.UserExportAuthorityLst = userExportAuthorityLst;
                 model.UserLevelLst = userLevelList;
                 model.UserTransTypeLst = userTransTypeLst;
-                model.LocationCode = CurrentUser.LocationCode;
+                model.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
                 var result = await _apiService.SaveUserAdminCommPrivilege(model);
                 return result.IsSucceded ? Json(new { success = true, Message = ValidationMessageRes.SaveSuccess })
                                          : ResponseFailedMessage(result.Message,result.StatusCode);

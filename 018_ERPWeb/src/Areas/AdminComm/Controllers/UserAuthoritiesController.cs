@@ -87,7 +87,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                 {
                     model.AuthorityCode = authorityCode.GetValueOrDefault();
                 }
-                model.LocationCode = CurrentUser.LocationCode;
+                model.LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
                 model.SecurityUserCode = CurrentUser.UserCode;
                 model.CreatedBy = CurrentUser.UserCode;
                 model.CreationDate = TodayDate;
@@ -190,7 +190,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
         public async Task<JsonResult> GetSecurityUserByLocation()
         {
-            var authorities = (await _apiService.GetSecurityUserByLocation(CurrentUser.LocationCode)).Response;
+            var authorities = (await _apiService.GetSecurityUserByLocation(CurrentUser.LocationCode.GetValueOrDefault())).Response;
             return Json(authorities, JsonRequestBehavior.AllowGet);
         }
 
@@ -204,7 +204,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             }
 
             // do not replace with user locations as redirected only to selected user with its corelated authorities
-            var authorities = (await _apiService.GetSecurityUserByLocationByFilter(CurrentUser.LocationCode,userCode)).Response;
+            var authorities = (await _apiService.GetSecurityUserByLocationByFilter(CurrentUser.LocationCode.GetValueOrDefault(),userCode)).Response;
             return Json(authorities, JsonRequestBehavior.AllowGet);
         }
 

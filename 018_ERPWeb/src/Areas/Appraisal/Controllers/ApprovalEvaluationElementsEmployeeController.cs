@@ -368,7 +368,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
                         , null, null, emailTemplate.Subject
                         , emailTemplate.Body, serverPath
                         , "PushEvaluationElementsEmployee",
-                        entityCode, 8, isWaitNotification: true);
+                        entityCode, 8, isThread: false);
                 }
             }
         }

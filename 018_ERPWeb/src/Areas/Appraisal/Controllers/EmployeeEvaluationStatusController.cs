@@ -175,7 +175,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
 
             var calcEvaluationByWeightElements = Convert.ToBoolean(CommonHelper.GetConfigParameter("APPrCalcEvaluationByWeightElements").ConfigValue);
             var totalAffectedRecords = 0;
-            var evaluationRepositry = new NotificationService.Appraisal.BLL.EvaluationRepositry(ConnectionString, Languages.Arabic, AppSettings.TimeZoneInfo, "");
+            var evaluationRepositry = new global::NotificationService.Appraisal.BLL.EvaluationRepositry(ConnectionString, Languages.Arabic, AppSettings.TimeZoneInfo, "");
 
 
             var employeeEvaluationCodeLst = lstEmployeeEvaluation.Select(x => x.EmployeeEvaluationCode).ToList();

@@ -124,7 +124,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
             try
             {
                 WebApiResponse<bool> result = await _apiAppraisalService.RemovePromotionStatus(id);
-                return GetJsonResultFromResponse(result, notifyMessage: true);
+                return GetJsonResultFromResponse(result, isDelete: true);
             }
             catch (Exception ex)
             {

@@ -75,7 +75,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
 
                 var lstEmployeesForUpdate = _employeeEvaluationAppService.GetByIdz(employeeCodes);
                 var clientDateTime = GetClientDateTime(DateTime.UtcNow);
-                var hijriDate = ConvertDateToHijri(clientDateTime);
+                var hijriDate = clientDateTime.ConvertDateToHijri();
 
                 List<EmployeeEvaluationModel> oldEntityLst = null;
                 if (AppSettings.AuditingDataEnabled)

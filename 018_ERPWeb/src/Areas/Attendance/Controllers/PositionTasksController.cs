@@ -5,6 +5,7 @@ using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Common;
 using Models.WorkFlow;
+using Models.WorkFlow.ApiDto;
 using OfficeOpenXml;
 using DALTATOArchitectureBase.Paging;
 using DALTATOWeb.Helper;

@@ -1,6 +1,7 @@
 using ERPWeb.Controllers;
 using Models.Base;
 using Models.Common;
+using BLL.Common;
 using System;
 using System.Collections.Generic;
 using System.Web;

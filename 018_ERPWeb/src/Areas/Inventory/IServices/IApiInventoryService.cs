@@ -394,5 +394,24 @@ namespace ERPWeb.Areas.Inventory.IServices
 
 
 
+            #region SupplierGroup
+        Task<WebApiResponse<PagingResult<SupplierGroupModel>>> GetSupplierGroup_Read(QuickSearchModel search);
+        Task<WebApiResponse<IList<SupplierGroupModel>>> GetSupplierGroup();
+        Task<WebApiResponse<SupplierGroupModel>> GetSupplierGroup(object key);
+        Task<WebApiResponse<IList<SupplierGroupModel>>> GetSupplierGroupByRowType(int rowType);
+        Task<WebApiResponse<SupplierGroupModel>> AddSupplierGroup(SupplierGroupModel model);
+        Task<WebApiResponse<SupplierGroupModel>> EditSupplierGroup(SupplierGroupModel model, object key);
+        Task<WebApiResponse<bool>> RemoveSupplierGroup(object key);
+        #endregion
+            #region Supplier
+        Task<WebApiResponse<PagingResult<SupplierModel>>> GetSupplier(SupplierSearch search);
+        Task<WebApiResponse<IList<SupplierModel>>> GetSupplier();
+        Task<WebApiResponse<SupplierModel>> GetSupplier(object key);
+        Task<WebApiResponse<string>> GetNextSupplierSerialNo();
+        Task<WebApiResponse<SupplierModel>> AddSupplier(SupplierModel model);
+        Task<WebApiResponse<SupplierModel>> EditSupplier(SupplierModel model, object key);
+        Task<WebApiResponse<bool>> RemoveSupplier(object key);
+        Task<WebApiResponse<IList<Models.ERP.GL.AccountsChartModel>>> GetAccountsChartNotMainByCategoryCode(int categoryCode);
+        #endregion
     }
 }

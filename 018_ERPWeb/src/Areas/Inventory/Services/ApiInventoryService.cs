@@ -912,5 +912,97 @@ namespace ERPWeb.Areas.Inventory.Services
                 "FinancialBranch", key);
         }
         #endregion
+            #region SupplierGroup
+        public async Task<WebApiResponse<PagingResult<SupplierGroupModel>>> GetSupplierGroup_Read(QuickSearchModel search)
+        {
+            return await _integrationManager.Post<QuickSearchModel, PagingResult<SupplierGroupModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "SupplierGroup/GetSupplierGroup_Read", search);
+        }
+
+        public async Task<WebApiResponse<IList<SupplierGroupModel>>> GetSupplierGroup()
+        {
+            return await _integrationManager.Get<IList<SupplierGroupModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "SupplierGroup");
+        }
+
+        public async Task<WebApiResponse<SupplierGroupModel>> GetSupplierGroup(object key)
+        {
+            return await _integrationManager.Get<SupplierGroupModel>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "SupplierGroup", key);
+        }
+
+        public async Task<WebApiResponse<IList<SupplierGroupModel>>> GetSupplierGroupByRowType(int rowType)
+        {
+            return await _integrationManager.Get<IList<SupplierGroupModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "SupplierGroup/GetSupplierGroupByRowType", rowType);
+        }
+
+        public async Task<WebApiResponse<SupplierGroupModel>> AddSupplierGroup(SupplierGroupModel model)
+        {
+            return await _integrationManager.Post<SupplierGroupModel, SupplierGroupModel>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "SupplierGroup", model);
+        }
+
+        public async Task<WebApiResponse<SupplierGroupModel>> EditSupplierGroup(SupplierGroupModel model, object key)
+        {
+            return await _integrationManager.Put<SupplierGroupModel, SupplierGroupModel>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "SupplierGroup", model, key);
+        }
+
+        public async Task<WebApiResponse<bool>> RemoveSupplierGroup(object key)
+        {
+            return await _integrationManager.Delete<bool>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "SupplierGroup", key);
+        }
+        #endregion
+            #region Supplier
+        public async Task<WebApiResponse<PagingResult<SupplierModel>>> GetSupplier(SupplierSearch search)
+        {
+            return await _integrationManager.Post<SupplierSearch, PagingResult<SupplierModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "Supplier/GetSupplierPaged", search);
+        }
+
+        public async Task<WebApiResponse<IList<SupplierModel>>> GetSupplier()
+        {
+            return await _integrationManager.Get<IList<SupplierModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "Supplier");
+        }
+
+        public async Task<WebApiResponse<SupplierModel>> GetSupplier(object key)
+        {
+            return await _integrationManager.Get<SupplierModel>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "Supplier", key);
+        }
+
+        public async Task<WebApiResponse<string>> GetNextSupplierSerialNo()
+        {
+            return await _integrationManager.Get<string>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "Supplier/GetNextSerialNo");
+        }
+
+        public async Task<WebApiResponse<SupplierModel>> AddSupplier(SupplierModel model)
+        {
+            return await _integrationManager.Post<SupplierModel, SupplierModel>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "Supplier", model);
+        }
+
+        public async Task<WebApiResponse<SupplierModel>> EditSupplier(SupplierModel model, object key)
+        {
+            return await _integrationManager.Put<SupplierModel, SupplierModel>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "Supplier", model, key);
+        }
+
+        public async Task<WebApiResponse<bool>> RemoveSupplier(object key)
+        {
+            return await _integrationManager.Delete<bool>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "Supplier", key);
+        }
+
+        public async Task<WebApiResponse<IList<Models.ERP.GL.AccountsChartModel>>> GetAccountsChartNotMainByCategoryCode(int categoryCode)
+        {
+            return await _integrationManager.Get<IList<Models.ERP.GL.AccountsChartModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP),
+                "AccountsChart/GetAccountsChartNotMainByCategoryCode", new Dictionary<string, object> { { "categoryCode", categoryCode } });
+        }
+        #endregion
     }
 }

@@ -19,7 +19,6 @@ using System.Web.Mvc;
 using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
-using ERPWeb.WebModels.Account;
 
 namespace ERPWeb.Areas.Personal.Controllers
 {

@@ -39,7 +39,7 @@ namespace ERPWeb.Areas.Personal.Controllers
     {
       var EmployeeCodes = string.Join(",", CurrentUser.UserEmployees);
       EmployeeStatisticsRepository repo = new EmployeeStatisticsRepository(ConnectionString, CurrentLanguage);
-      List<EmployeeDashboardModel> modelLst = repo.GetEmployeesByCityCode(cityCode, EmployeeCodes, CurrentCountry, CurrentUser.LocationCode);
+      List<EmployeeDashboardModel> modelLst = repo.GetEmployeesByCityCode(cityCode, EmployeeCodes, CurrentCountry, CurrentUser.LocationCode.GetValueOrDefault());
       return Json(modelLst.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
     }
     #endregion

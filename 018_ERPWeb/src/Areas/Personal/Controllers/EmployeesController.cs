@@ -10,7 +10,6 @@ using Models.Personal;
 using System.Linq;
 using System.Collections.Generic;
 using System.Web;
-using Models.Personal.Search;
 using Models.Base.Resources;
 using Models.Personal.Resources;
 using ERPWeb.Areas.Personal.IServices;
@@ -263,7 +262,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         public async Task<JsonResult> GetEmployeesBySectionAndFilter(string sectionCode, string filter)
         {
 
-            var res = await _apiServicePersonal.GetEmployeesBySectionAndFilter(CurrentUser.LocationCode, sectionCode, filter);
+            var res = await _apiServicePersonal.GetEmployeesBySectionAndFilter(CurrentUser.LocationCode.GetValueOrDefault(), sectionCode, filter);
             var employees = res.Response;
             return Json(employees, JsonRequestBehavior.AllowGet);
         }

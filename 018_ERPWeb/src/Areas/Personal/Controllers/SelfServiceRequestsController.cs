@@ -8,7 +8,6 @@ using Kendo.Mvc.Extensions;
 using Models.Dashboard;
 using BLL.Dashboard.Personnel;
 using Models.Recruitment;
-using Models.Recruitment.Enums;
 using Models.Dashboard.Personnel;
 
 namespace ERPWeb.Areas.Personal.Controllers

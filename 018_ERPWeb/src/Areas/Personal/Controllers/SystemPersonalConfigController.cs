@@ -6,7 +6,6 @@ using Models.Attendance;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Common;
-using Models.Common.Enums;
 using Models.Personal;
 using System;
 using System.Collections.Generic;

@@ -23,6 +23,7 @@ using System.Web;
 using System.Web.Mvc;
 using static BLL.Base.LogInterface;
 using LookupRepository = BLL.WorkFlow.LookupRepository;
+using RequestType = Models.Base.RequestType;
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
     [SuppressMessage("ReSharper", "InconsistentNaming")]

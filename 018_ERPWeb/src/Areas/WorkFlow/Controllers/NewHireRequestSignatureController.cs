@@ -23,6 +23,7 @@ using System.Threading;
 using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
+using EmailTemplateRepository = BLL.Common.EmailTemplateRepository;
 
 #endregion
 

@@ -27,6 +27,7 @@ using System.Net.Http.Headers;
 using Models.Common;
 using BLL.Common;
 using NodaTime;
+using TrackModel = Models.WorkFlow.TrackModel;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -1,5 +1,6 @@
 using BLL.Base;
 using Kendo.Mvc.UI;
+using Kendo.Mvc.Extensions;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Common;

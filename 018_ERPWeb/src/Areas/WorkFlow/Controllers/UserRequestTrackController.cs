@@ -177,7 +177,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 EmployeeTrackModel updatedRecord = null;
                 List<EmployeeTrackModel> deletedRecords = new List<EmployeeTrackModel>();
 
-                repository.Delete(id, out updatedRecord, out deletedRecords);
+                repository.Delete(id, ref updatedRecord, ref deletedRecords);
 
                 bool operationResult;
                 string message;

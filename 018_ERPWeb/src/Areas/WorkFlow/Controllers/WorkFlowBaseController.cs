@@ -57,6 +57,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         /// <summary>
+        /// The Hijri date of <paramref name="dateTime"/>, as DateUtilities gives it.
+        /// </summary>
+        protected string ConvertDateToHijri(DateTime dateTime)
+        {
+            return DateUtilities.ConvertDateToHijri(dateTime);
+        }
+
+        /// <summary>
         /// Despite the name, this method does not return a Task. It filters recipients by their
         /// notification preferences, then sends on a new thread and writes an email notification
         /// log entry. When no send is attempted, that entry is a failure record.

@@ -157,7 +157,7 @@ namespace ERPWeb.Areas.WorkFlow.SmartRequestHelpers
                 // accepted here.
                 if (Double.TryParse(message, out parsedAmount))
                 {
-                    _masterRequestModel.BonusesRequestNavigations.BonusAmount = parsedAmount;
+                    _masterRequestModel.BonusesRequestNavigations.BonusAmount = (decimal)parsedAmount;
                     List<LookUpModel> costCenterList =
                      DapperDataLayer.Query<LookUpModel>(connectionString, "select CostCenter as LookUpCodeStr , Name as Name , Arabic_Name as Arabic_Name from CostCenter",null).ToList();
                     if (costCenterList == null || costCenterList.Count == 0)

@@ -3,6 +3,10 @@ using Models.Base.Resources;
 using Models.WorkFlow;
 using Models.WorkFlow.Resources;
 using DALTATO.Integration.Dto;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 
 namespace ERPWeb.Areas.WorkFlow.SmartRequestHelpers.SmartRequestStrategy;
 

@@ -9,6 +9,10 @@ using Models.WorkFlow.Resources;
 using DALTATO.Integration.Dto;
 using DALTATOWeb.Helper;
 using static Models.WorkFlow.Resources.RenewContractRequestRes;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 namespace ERPWeb.Areas.WorkFlow.SmartRequestHelpers.SmartRequestStrategy;
 
 /// <summary>

@@ -1,0 +1,30 @@
+using CrystalDecisions.CrystalReports.Engine;
+using DALTATO.ExtensionMethods;
+using DALTATOWeb.Helper;
+
+namespace ERPWeb.Helper
+{
+    /// <summary>
+    /// Prepares a Crystal report inside a web request, on the database of the branch the user works in.
+    /// </summary>
+    public static class CrystalReportHelper
+    {
+        /// <summary>
+        /// Loads the report at reportPath on the selected branch's database, with its record selection
+        /// and the header values of formulaFields. The caller exports, closes and disposes it.
+        /// </summary>
+        public static ReportDocument ConfigureCrystalReport(string reportPath, string selectionFormula, FormulaFieldModel formulaFields)
+        {
+            var threadModel = new CrystalReportThreadModel
+            {
+                BranchNameAr = CommonHelper.BranchNameAr,
+                UserName = CommonHelper.CurrentUser.UserName,
+                BranchServerName = CommonHelper.BranchServerName,
+                BranchDatabaseName = CommonHelper.BranchDatabaseName,
+                PayrollServerName = CommonHelper.PayrollServerName,
+                PayrollDataBaseName = CommonHelper.PayrollDataBaseName
+            };
+            return CrystalReportHelperThread.ConfigureCrystalReport(reportPath, selectionFormula, formulaFields, threadModel, string.Empty, string.Empty, false);
+        }
+    }
+}

@@ -1,7 +1,0 @@
-namespace Models.Common
-{
-    public enum TreeViewItem
-    {
-
-    }
-}
