@@ -7,7 +7,7 @@ namespace ERPWeb.App_Start
     /// Mono's System.Web keeps HttpContext.Current in the thread's call context, which the continuation of an
     /// awaited task does not get back (ASP.NET's own synchronization context brings it back on IIS). This one does
     /// that for the async actions: each continuation runs with the request's context as HttpContext.Current and the
-    /// culture of the code that awaited. The request's execution context does not flow (Global.asax), so the
+    /// culture of the code that awaited. The execution context does not flow (Global.asax and here), so the
     /// continuation keeps what this sets.
     /// </summary>
     public class HttpContextSynchronizationContext : SynchronizationContext
@@ -35,6 +35,7 @@ namespace ERPWeb.App_Start
         {
             var previous = Current;
             var previousContext = HttpContext.Current;
+            var flow = ExecutionContext.IsFlowSuppressed() ? (AsyncFlowControl?)null : ExecutionContext.SuppressFlow();
             SetSynchronizationContext(this);
             HttpContext.Current = _context;
             try
@@ -45,6 +46,7 @@ namespace ERPWeb.App_Start
             {
                 HttpContext.Current = previousContext;
                 SetSynchronizationContext(previous);
+                flow?.Undo();
             }
         }
 
