@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Builds the whole solution, starts the database stand-in and runs the tests under Mono; ends with a line "N passed, N failed".
+# Builds the whole solution, starts the site with its stand-ins (scripts/start-web.sh) and runs the tests under Mono; ends with a line "N passed, N failed".
 set -uo pipefail
 cd "$(dirname "$0")/.."
 dotnet build ERP.sln -nologo -v:q -clp:NoSummary -m || { echo "0 passed, 1 failed"; exit 1; }
@@ -7,7 +7,7 @@ runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 mkdir -p .run
 rm -f .run/tests-*.xml
 rc=0
-bash scripts/start-db.sh start || rc=1
+bash scripts/start-web.sh >/dev/null || rc=1   # the site with the database and REST back-end stand-ins
 for dll in tests/*/bin/*.Tests.dll; do
   name=$(basename "$dll" .dll)
   # Mono now and then hangs a runner at its exit; a run that takes over five minutes is tried once more.
