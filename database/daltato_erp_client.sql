@@ -152,13 +152,13 @@ CREATE TABLE backgroundevent (
 );
 
 -- First data: client 1 (appSetting ClientCode) with one branch whose databases are on the SQL Server stand-in of
--- this machine, and every API key at the REST stand-in. No licence value is set: counts, module licences, the
+-- this machine, and every API key at the REST stand-in (<stand-in>/<key>/, as its paths begin with the key). No licence value is set: counts, module licences, the
 -- WhatsApp flag and the expiry date stay empty until a licence is loaded.
 INSERT INTO clients (clientcode, clientname, clientnamear, licensebyclient, sessionexpirenotificationminutes, exceededloginerrortryafterminutes, transfertonewhost)
 VALUES (1, 'ERP', 'ERP', false, 5, 15, false);
 
 INSERT INTO clientapis (clientcode, apiid, apiurl, isactive)
-SELECT 1, api, 'http://127.0.0.1:8095/', true FROM generate_series(1, 45) AS api;
+SELECT 1, api, 'http://127.0.0.1:8095/' || api || '/', true FROM generate_series(1, 45) AS api;
 
 INSERT INTO branches (clientcode, branchcode, name, namear, servername, databasename, logdatabasename, payrollservername, payrolldatabasename,
                       dcenterfoldername, isvisible, isdefault)

@@ -59,6 +59,8 @@ namespace Models.Personal
         /// Several names come in pairs, with an Ar suffix for the Arabic text.
         /// </summary>
         public string DepartmentNameAr { get; set; }
+        public string DepartmentNameEn { get { return DepartmentName; } set { DepartmentName = value; } }
+        public string Mobile { get; set; }
         public string SectionName { get; set; }
         public string SectionNameAr { get; set; }
         public byte? LocationCode { get; set; }

@@ -23,5 +23,6 @@ namespace Models.Personal
         public string SrchDivisionCode { get; set; }
         public List<string> SectionCode { get; set; }
         public List<int> UserEmployees { get; set; }
+        public string SrcCountry { get; set; }
     }
 }

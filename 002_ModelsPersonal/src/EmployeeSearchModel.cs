@@ -9,6 +9,7 @@ namespace Models.Personal
         public int? SchFingerArea { get; set; }
         public string SrchDepartmentCode { get; set; }
         public string SrchDivisionCode { get; set; }
+        public string SrchSectionCode { get; set; }
         public int SrchFingerAreaStatus { get; set; }
         public int? SrchLocationCode { get; set; }
         public List<string> SrchSectionCodeLst { get; set; }

@@ -8,5 +8,8 @@ namespace Models.Personal
         public int ApplyForJobCode { get; set; }
         public int ForeignerUserCode { get; set; }
         public string SectionCode { get; set; }
+        public string PositionCode { get; set; }
+        public string PositionName { get; set; }
+        public string ForeignerUserName { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Models.Personal
         public bool IsQuickSearch { get; set; }
         public string SrchQuickSearch { get; set; }
         public int? CurrentEmployeeCode { get; set; }
-        public string CurrentEmpSectionCode { get; set; }
+        public List<string> CurrentEmpSectionCode { get; set; }
         public bool IsClosed { get; set; }
         public int EmployeeStatus { get; set; }
         public int? SchEmployeeCode { get; set; }
@@ -18,6 +18,9 @@ namespace Models.Personal
         public string SrchTrackRequestNameEn { get; set; }
         public int? SrchUserTypeCode { get; set; }
         public List<int> CurrentEmpUserEmployees { get; set; }
+        public List<int> CurrentUserEmployeesFullOption { get; set; }
+        public byte? LocationCode { get; set; }
+        public bool IsFromSearchButton { get; set; }
         public List<string> SchSectionCodes { get; set; }
     }
 }

@@ -50,6 +50,7 @@ namespace Models.Base
         CompensationForADayOfRestFinal = CompensationFromAdministration,
         CompensationRequestFinalDayRest = CompensationFromAdministration,
         NewJobRequest = 23,
+        مطالبة_طلب_تحويل_فرع_الى_قسم = 25,
         MonthlyEffectsRequest = 27,
         MonthlyEffects = MonthlyEffectsRequest,
         StoreRequest = 28,

@@ -16,6 +16,14 @@ namespace Models.Base
         RecruitCv = 8,
         RecruitmentClient = 9,
         OnlineRec = 10,
-        AbpPortal = 11
+        AbpPortal = 11,
+        Appraisal = 12,
+        Integration = 13,
+        Assets = 14,
+        Personnel = 15,
+        ConsolidatedDashboard = 16,
+        Sales = 17,
+        Recurring_Billing = 18,
+        Archive = 19
     }
 }

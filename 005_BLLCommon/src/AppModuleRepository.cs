@@ -46,6 +46,17 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The modules whose transactions post to the general ledger (AppModules.IntegrateWithLedger), by code.
+        /// </summary>
+        public List<AppModuleModel> GetAppModuleIntegrateWithLedger()
+        {
+            return DapperDataLayer.Query<AppModuleModel>(ConnectionString,
+                    "SELECT [AppModuleCode], [Name], [Arabic_Name], [IsLicensed] FROM [dbo].[AppModules] WHERE [IntegrateWithLedger] = 1 ORDER BY [AppModuleCode]",
+                    new Dictionary<string, object>())
+                .ToList();
+        }
+
+        /// <summary>
         /// Throws when no module has this code.
         /// </summary>
         public AppModuleModel GetById(int appModuleCode)

@@ -20,6 +20,22 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// True when a target request (WF_TargetRequest) was made on any of these measure setting
+        /// assignations, so they can no longer be taken back.
+        /// </summary>
+        public bool CheckMeasureSettingAssHaveTargetRequest(List<int> measureSettingAssignationCodes)
+        {
+            if (measureSettingAssignationCodes == null || measureSettingAssignationCodes.Count == 0)
+            {
+                return false;
+            }
+            return DapperDataLayer.Query<int>(ConnectionString,
+                       "SELECT COUNT(1) FROM [dbo].[WF_TargetRequest] WHERE [MeasureSettingAssignationCode] IN @Codes",
+                       new Dictionary<string, object> { { "Codes", measureSettingAssignationCodes } })
+                   .FirstOrDefault() > 0;
+        }
+
+        /// <summary>
         /// The last closed payroll month: the latest year of the payroll database's Closing and its
         /// latest period. With isGetStartPeriodTransaction, also the branch's start day of the
         /// transaction period (WFStartPeriodTransaction) and the close date it gives in that month.

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 using BLL.Base;
+using DAL.Base45;
 using DAL.License;
 using Models.Base;
 using Models.DALTATOWebClients;
@@ -91,6 +93,44 @@ namespace BLL.Common
                         LicenseNumber = p.LicenseNumber
                     }).ToList()
             };
+        }
+
+        /// <summary>
+        /// The codes of the modules licensed in the branch database this repository reads
+        /// (AppModules.IsLicensed), as the branch keeps them.
+        /// </summary>
+        public List<int> GetAppModuleLicence(int clientCode)
+        {
+            return DapperDataLayer.Query<int>(ConnectionString,
+                "SELECT [AppModuleCode] FROM [dbo].[AppModules] WHERE [IsLicensed] = 1 ORDER BY [AppModuleCode]").ToList();
+        }
+
+        /// <summary>
+        /// The client's address for each API key (ClientAPIs of the client database).
+        /// </summary>
+        public List<ClientAPIWithURLModel> GetAllAPIsWithURL(int clientCode)
+        {
+            return DapperDataLayer.Query<ClientAPIWithURLModel>(ConnectionString,
+                    "SELECT [ApiId], [ApiUrl], [IsActive] FROM [dbo].[ClientAPIs] WHERE [ClientCode] = @ClientCode ORDER BY [ApiId]",
+                    new Dictionary<string, object> { { "ClientCode", clientCode } })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The published API packages (APIs): each one's package file and port.
+        /// </summary>
+        public List<ClientAPIModel> GetAllAPIs()
+        {
+            return DapperDataLayer.Query<ClientAPIModel>(ConnectionString,
+                "SELECT [ApiId], [FileName], [PortNo] FROM [dbo].[APIs] ORDER BY [ApiId]").ToList();
+        }
+
+        public ClientAPIModel GetAPIById(int apiId)
+        {
+            return DapperDataLayer.Query<ClientAPIModel>(ConnectionString,
+                    "SELECT [ApiId], [FileName], [PortNo] FROM [dbo].[APIs] WHERE [ApiId] = @ApiId",
+                    new Dictionary<string, object> { { "ApiId", apiId } })
+                .FirstOrDefault();
         }
 
         protected virtual void Dispose(bool disposing)

@@ -79,12 +79,56 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The HR statuses of an employee (HRStatus), named in the user's language.
+        /// </summary>
+        public List<LookupModel> GetHRStatuses()
+        {
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                       "SELECT [HRStatusCode] AS [LookupCode], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [LookupName] FROM [dbo].[HRStatus] ORDER BY [HRStatusCode]",
+                       new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } })
+                   .ToList();
+        }
+
+        /// <summary>
         /// The data sources a request form field may take its values from, named in the user's language.
         /// </summary>
         public List<FieldsDataSourceModel> GetFieldsDataSource()
         {
             return DapperDataLayer.Query<FieldsDataSourceModel>(ConnectionString,
                        "SELECT [DataSourceId], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [DataSourceName] FROM [dbo].[FieldsDataSource] ORDER BY [DataSourceId]",
+                       new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } })
+                   .ToList();
+        }
+
+        /// <summary>
+        /// The nationalities, named in the user's language.
+        /// </summary>
+        public List<LookupModel> GetNationality()
+        {
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                       "SELECT [NationalityCode] AS [LookupCode], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [LookupName] FROM [dbo].[Nationality] ORDER BY [NationalityCode]",
+                       new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } })
+                   .ToList();
+        }
+
+        /// <summary>
+        /// The languages of the system (SystemLanguage); a language has one name, kept in both name fields.
+        /// </summary>
+        public List<LookupModel> GetLanguages()
+        {
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                       "SELECT [LanguageCode] AS [LookupCode], [Name] AS [LookupName], [Name] AS [LookupNameAr] FROM [dbo].[SystemLanguage] ORDER BY [LanguageCode]",
+                       new Dictionary<string, object>())
+                   .ToList();
+        }
+
+        /// <summary>
+        /// The religions, named in the user's language.
+        /// </summary>
+        public List<LookupModel> GetReligion()
+        {
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                       "SELECT [ReligionCode] AS [LookupCode], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [LookupName] FROM [dbo].[Religion] ORDER BY [ReligionCode]",
                        new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } })
                    .ToList();
         }
@@ -98,6 +142,58 @@ namespace BLL.Common
                        "SELECT [AccountsChartCode], [Name], [Arabic_Name], [ParentId], [CategoryCode], [IsClassified], [IsRelatedToTaxes], [IsVisible] FROM [dbo].[AccountsChart] AS a WHERE NOT EXISTS (SELECT 1 FROM [dbo].[AccountsChart] AS c WHERE c.[ParentId] = a.[AccountsChartCode]) ORDER BY [AccountsChartCode]",
                        new Dictionary<string, object>())
                    .ToList();
+        }
+
+        /// <summary>
+        /// The marital statuses, named in the user's language.
+        /// </summary>
+        public List<LookupModel> GetMaritalStatus()
+        {
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                       "SELECT [MaritalCode] AS [LookupCode], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [LookupName] FROM [dbo].[MaritalStatus] ORDER BY [MaritalCode]",
+                       new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } })
+                   .ToList();
+        }
+
+        /// <summary>
+        /// The military service statuses, named in the user's language.
+        /// </summary>
+        public List<LookupModel> GetMilitary()
+        {
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                       "SELECT [MilitaryCode] AS [LookupCode], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [LookupName] FROM [dbo].[Military] ORDER BY [MilitaryCode]",
+                       new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } })
+                   .ToList();
+        }
+
+        /// <summary>
+        /// The education statuses (graduated, studying, ...), named in the user's language.
+        /// </summary>
+        public List<LookupModel> GetEducationStatus()
+        {
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                       "SELECT [EducationStatusCode] AS [LookupCode], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [LookupName] FROM [dbo].[EducationStatus] ORDER BY [EducationStatusCode]",
+                       new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } })
+                   .ToList();
+        }
+
+        /// <summary>
+        /// The grades of a qualification, named in the user's language.
+        /// </summary>
+        public List<LookupModel> GetGrades()
+        {
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                       "SELECT [GradeCode] AS [LookupCode], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [LookupName] FROM [dbo].[Grade] ORDER BY [GradeCode]",
+                       new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } })
+                   .ToList();
+        }
+
+        /// <summary>
+        /// The branch's currencies (as CurrencyRepository.GetCurrencies).
+        /// </summary>
+        public List<CurrencyModel> GetCurriences()
+        {
+            return new CurrencyRepository(ConnectionString, LanguageId).GetCurrencies();
         }
 
         /// <summary>

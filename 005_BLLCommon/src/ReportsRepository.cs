@@ -39,6 +39,25 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The reports of a module (ReportsAppModule), each with the users and groups allowed to see it.
+        /// </summary>
+        public List<ReportsModel> GetReports(int appModuleCode)
+        {
+            return _dbContext.Set<Reports>().Where(p => p.ReportsAppModules.Any(m => m.AppModuleCode == appModuleCode)).OrderBy(p => p.ReportCode)
+                .Select(p => new ReportsModel
+                {
+                    ReportCode = p.ReportCode,
+                    ReportName = p.ReportName,
+                    ReportNameEn = p.ReportNameEn,
+                    AllClient = p.AllClient,
+                    FixedFormula = p.FixedFormula,
+                    ShowMonthAndYear = p.ShowMonthAndYear,
+                    ReportSecurityUsers = p.ReportSecurityUsers.Select(u => new ReportSecurityUserModel { SecurityUserCode = u.SecurityUserCode }).ToList(),
+                    ReportSecurityGroups = p.ReportSecurityGroups.Select(g => new ReportSecurityGroupModel { SecurityGroupCode = g.SecurityGroupCode }).ToList()
+                }).ToList();
+        }
+
+        /// <summary>
         /// The parameters of a report, named in the user's language.
         /// </summary>
         public List<LookupModel> GetReportParameters(int reportCode)

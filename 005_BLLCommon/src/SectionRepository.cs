@@ -30,6 +30,21 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The open sections of the location, of the department when one is given. A section with a
+        /// MandatoryLocation belongs to that location only, one without it to every location (no
+        /// location given: every open section).
+        /// </summary>
+        public List<Models.Appraisal.SectionModel> GetSections(byte? locationCode, string departmentCode = null)
+        {
+            return DapperDataLayer.Query<Models.Appraisal.SectionModel>(ConnectionString,
+                       "SELECT [SectionCode], [Name], [Arabic_Name], [DepartmentCode], [MandatoryLocation] FROM [dbo].[Sections] " +
+                       "WHERE ([Closed] IS NULL OR [Closed] = 0) AND (@LocationCode IS NULL OR [MandatoryLocation] IS NULL OR [MandatoryLocation] = @LocationCode) " +
+                       "AND (@DepartmentCode IS NULL OR [DepartmentCode] = @DepartmentCode) ORDER BY [SectionCode]",
+                       new Dictionary<string, object> { { "LocationCode", (int?)locationCode }, { "DepartmentCode", string.IsNullOrEmpty(departmentCode) ? null : departmentCode } })
+                   .ToList();
+        }
+
+        /// <summary>
         /// The codes of the department's sections.
         /// </summary>
         public List<string> GetSectionCodes(string departmentCode)

@@ -885,6 +885,88 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// Takes the privilege from the user's own privileges; a code that is not a number is ignored.
+        /// </summary>
+        public void ClearUserPrivilage(string privilegeCode, int securityUserCode)
+        {
+            if (!int.TryParse(privilegeCode, out int privilegeId))
+            {
+                return;
+            }
+            var details = _dbContext.SecurityUserDetails.Where(p => p.SecurityUserID == securityUserCode && p.PrivilegeID == privilegeId).ToList();
+            _dbContext.SecurityUserDetails.RemoveRange(details);
+            OperationResult = _dbContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// Gives the privilege to the user unless the user or the user's group has it; a code that
+        /// is not a number is ignored.
+        /// </summary>
+        public void AddUserPrivilege(int securityGroupCode, string privilegeCode, int securityUserCode, DateTime creationDate, int createdBy)
+        {
+            if (!int.TryParse(privilegeCode, out int privilegeId)
+                || _dbContext.SecurityGroupDetails.Any(p => p.SecurityGroupID == securityGroupCode && p.PrivilegeID == privilegeId)
+                || _dbContext.SecurityUserDetails.Any(p => p.SecurityUserID == securityUserCode && p.PrivilegeID == privilegeId))
+            {
+                return;
+            }
+            _dbContext.SecurityUserDetails.Add(new SecurityUserDetail
+            {
+                SecurityUserID = securityUserCode,
+                PrivilegeID = privilegeId,
+                CreationDate = creationDate,
+                CreatedBy = createdBy
+            });
+            OperationResult = _dbContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// The privileges the group holds (SecurityGroupDetail), with the group's name.
+        /// </summary>
+        public List<SecurityGroupDetailModel> GetSecurityGroupDetail(int securityGroupCode)
+        {
+            return _dbContext.SecurityGroupDetails.Where(p => p.SecurityGroupID == securityGroupCode)
+                .Select(p => new SecurityGroupDetailModel { SecurityGroupID = p.SecurityGroupID, PrivilegeID = p.PrivilegeID, GroupName = p.SecurityGroup.Name })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The privileges the group holds, with their pages.
+        /// </summary>
+        public List<SecurityPrivilegeModel> GetSecurityGroupPrivileges(int securityGroupCode)
+        {
+            List<int> privileges = _dbContext.SecurityGroupDetails.Where(p => p.SecurityGroupID == securityGroupCode).Select(p => p.PrivilegeID).ToList();
+            return GetAllSecurityPrivileges().Where(p => privileges.Contains(p.ID)).ToList();
+        }
+
+        /// <summary>
+        /// The privileges the user holds: the user's own and those of the group.
+        /// </summary>
+        public List<SecurityPrivilegeModel> GetSecurityUserPrivileges(int securityUserCode, int securityGroupCode)
+        {
+            List<int> privileges = _dbContext.SecurityUserDetails.Where(p => p.SecurityUserID == securityUserCode).Select(p => p.PrivilegeID)
+                .Union(_dbContext.SecurityGroupDetails.Where(p => p.SecurityGroupID == securityGroupCode).Select(p => p.PrivilegeID))
+                .ToList();
+            return GetAllSecurityPrivileges().Where(p => privileges.Contains(p.ID)).ToList();
+        }
+
+        /// <summary>
+        /// The main menus (modules) of the screens the user may open, to choose whose privileges to set.
+        /// </summary>
+        public List<SystemMenuModel> GetSystemMenusForPrivilege(int securityUserCode)
+        {
+            return Mapper.Map<List<SystemMenu>, List<SystemMenuModel>>(GetUserMenus(securityUserCode).Where(p => p.ParentID == null).OrderBy(p => p.Sequence).ToList());
+        }
+
+        public SecurityGroupModel GetSecurityGroup(int securityGroupCode)
+        {
+            using (var securityGroupRepository = new SecurityGroupRepository(ConnectionString, LanguageId))
+            {
+                return securityGroupRepository.GetById(securityGroupCode);
+            }
+        }
+
+        /// <summary>
         /// The visible pages (sub menus) in their order, to filter the audit log by page.
         /// </summary>
         public List<SystemMenuModel> GetSystemMenusForSearch()

@@ -72,6 +72,40 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The users of the search's locations (SrchLocationCodeList), narrowed by its user name, employee,
+        /// group and active state, among those without an employee or whose employee is in the searching
+        /// user's sections or employees; with their group's and employee's names in the user's language.
+        /// </summary>
+        public List<SecurityUserModel> GetAllByLocationList(SecurityUserSearch search)
+        {
+            List<byte> locations = search.SrchLocationCodeList ?? new List<byte>();
+            List<string> sections = search.SrchUserSections ?? new List<string>();
+            List<int?> employees = search.SrchUserEmployees ?? new List<int?>();
+            bool arabic = LanguageId == Languages.Arabic;
+            var users = _dbContext.SecurityUsers
+                .Where(p => p.SecurityUserLocations.Any(l => locations.Contains(l.LocationCode))
+                    && (p.EmployeeCode == null || sections.Contains(p.Employee.SectionCode) || employees.Contains(p.EmployeeCode))
+                    && (string.IsNullOrEmpty(search.SrchUserName) || p.UserName.Contains(search.SrchUserName))
+                    && (search.SrchEmpCode == null || p.EmployeeCode == search.SrchEmpCode)
+                    && (search.SrchSecurityGroupCode == null || p.SecurityGroupCode == search.SrchSecurityGroupCode)
+                    && (search.SrchIsActive == null || p.IsActive == (search.SrchIsActive == 1)))
+                .OrderBy(p => p.SecurityUserCode)
+                .Select(p => new SecurityUserModel
+                {
+                    SecurityUserCode = p.SecurityUserCode,
+                    UserName = p.UserName,
+                    Name = arabic ? p.Arabic_Name : p.Name,
+                    EmployeeCode = p.EmployeeCode,
+                    SecurityGroupCode = p.SecurityGroupCode,
+                    SecurityGroupName = arabic ? p.SecurityGroup.Arabic_Name : p.SecurityGroup.Name,
+                    EmployeeName = arabic ? p.Employee.Arabic_Name : p.Employee.Name,
+                    IsActive = p.IsActive
+                })
+                .ToList();
+            return users;
+        }
+
+        /// <summary>
         /// The codes of the active users of the group that work at the location.
         /// </summary>
         public List<int> GetUsersByGroup(int locationCode, int securityGroupCode)
@@ -99,6 +133,30 @@ namespace BLL.Common
             List<int?> codes = (employeeCodes ?? new List<int?>()).Where(p => p.HasValue).Distinct().ToList();
             return Mapper.Map<List<SecurityUser>, List<SecurityUserModel>>(
                 _dbContext.SecurityUsers.Where(p => p.IsActive && codes.Contains(p.EmployeeCode)).ToList());
+        }
+
+        /// <summary>
+        /// The active users of the location other than the calling user, of the group when one is given,
+        /// without the stored passwords.
+        /// </summary>
+        public List<SecurityUserModel> FindUsersByGroup(int locationCode, int userCode, int? groupCode = null)
+        {
+            var users = Mapper.Map<List<SecurityUser>, List<SecurityUserModel>>(_dbContext.SecurityUsers
+                .Where(p => p.IsActive && p.SecurityUserCode != userCode && (groupCode == null || p.SecurityGroupCode == groupCode)
+                    && p.SecurityUserLocations.Any(l => l.LocationCode == locationCode))
+                .OrderBy(p => p.SecurityUserCode).ToList());
+            users.ForEach(p => p.Password = null);
+            return users;
+        }
+
+        /// <summary>
+        /// The employee's code and hiring date, or null when there is no such employee.
+        /// </summary>
+        public Models.Personal.EmployeeModel GetHiringDate(int employeeCode)
+        {
+            return DapperDataLayer.Query<Models.Personal.EmployeeModel>(ConnectionString,
+                "SELECT [EmployeeCode], [HiringDate] FROM [dbo].[Employees] WHERE [EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
         }
 
         /// <summary>

@@ -36,6 +36,24 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The code of the employee's own user, or null when the employee has none.
+        /// </summary>
+        public int? GetSecurityUserForEmp(int employeeCode)
+        {
+            return _dbContext.SecurityUsers.Where(p => p.EmployeeCode == employeeCode)
+                .Select(p => (int?)p.SecurityUserCode).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Whether the user has the full option on the employee (at any location).
+        /// </summary>
+        public bool CheckIfSecUserHaveEmployeeFullOption(int securityUserCode, int employeeCode)
+        {
+            return _dbContext.Set<SecurityUserEmployee>()
+                .Any(p => p.SecurityUserCode == securityUserCode && p.EmployeeCode == employeeCode && p.FullOption);
+        }
+
+        /// <summary>
         /// The employees the user may see at the location with the full option.
         /// </summary>
         public List<int> GetUserEmployeesFullOption(int securityUserCode, byte locationCode)
@@ -80,6 +98,94 @@ namespace BLL.Common
                 .Where(p => p.SecurityUserCode == securityUserCode && p.LocationCode == locationCode)
                 .Select(p => new SecurityUserEmployeeModel { EmployeeCode = p.EmployeeCode, FullOption = p.FullOption, UserName = p.SecurityUser.UserName })
                 .ToList();
+        }
+
+        /// <summary>
+        /// The codes of the sections the user may see at the location.
+        /// </summary>
+        public List<string> GetUserSections(int securityUserCode, byte locationCode)
+        {
+            return GetSectionsByUser(securityUserCode, locationCode).Select(p => p.SectionCode).ToList();
+        }
+
+        /// <summary>
+        /// The open sections of the divisions (every division when none is given), only those in
+        /// userSections when that list is not empty; each marked IsSelected when the user
+        /// (userId) has it at the location. sectionStatus 1 keeps only the selected, 0 only the
+        /// others.
+        /// </summary>
+        public List<SecurityUserSectionModel> GetSecurityUserSections(byte locationCode, int? userId, List<string> divisionCodes, List<string> userSections, int? sectionStatus, int currentUserCode)
+        {
+            var query = _dbContext.Set<Section>().Where(p => p.Closed != true);
+            if (divisionCodes != null && divisionCodes.Any())
+            {
+                query = query.Where(p => divisionCodes.Contains(p.Department.DivisionCode));
+            }
+            if (userSections != null && userSections.Any())
+            {
+                query = query.Where(p => userSections.Contains(p.SectionCode));
+            }
+            List<string> selected = userId.HasValue
+                ? _dbContext.Set<SecurityUserSection>().Where(p => p.SecurityUserCode == userId.Value && (p.LocationCode == null || p.LocationCode == locationCode)).Select(p => p.SectionCode).ToList()
+                : new List<string>();
+            var sections = query.OrderBy(p => p.SectionCode).Select(p => p.SectionCode).ToList()
+                .Select(p => new SecurityUserSectionModel { SectionCode = p, IsSelected = selected.Contains(p) });
+            if (sectionStatus.HasValue)
+            {
+                sections = sections.Where(p => p.IsSelected == (sectionStatus.Value == 1));
+            }
+            return sections.ToList();
+        }
+
+        /// <summary>
+        /// The active employees of the location in the sections, each marked IsSelected (with its
+        /// full option) when the user (userId) has it there.
+        /// </summary>
+        public List<SecurityUserEmployeeModel> GetSecurityUserEmployees(byte locationCode, int? userId, List<string> sectionCodes, string countryCode, bool isDALTATO)
+        {
+            var given = userId.HasValue
+                ? _dbContext.Set<SecurityUserEmployee>().Where(p => p.SecurityUserCode == userId.Value && p.LocationCode == locationCode).ToList()
+                : new List<SecurityUserEmployee>();
+            return _dbContext.Employees
+                .Where(p => p.LocationCode == locationCode && p.Active != false && sectionCodes.Contains(p.SectionCode))
+                .OrderBy(p => p.EmployeeCode).Select(p => p.EmployeeCode).ToList()
+                .Select(p => new SecurityUserEmployeeModel
+                {
+                    EmployeeCode = p,
+                    IsSelected = given.Any(g => g.EmployeeCode == p),
+                    FullOption = given.Any(g => g.EmployeeCode == p && g.FullOption)
+                })
+                .ToList();
+        }
+
+        /// <summary>
+        /// Replaces the user's sections at the location among the listed ones by the selected
+        /// ones (given for no location unless the location is mandatory), and the user's
+        /// employees at the location by the selected ones. OperationResult is the rows written.
+        /// </summary>
+        public void SaveUserSectionsNew(List<SecurityUserSectionModel> userSectionsList, int securityUserCode, byte locationCode, List<SecurityUserEmployeeModel> userEmployeesList,
+            List<string> divisionCodes, string countryCode, bool locationMandatory, bool isDALTATO, int currentTab)
+        {
+            if (userSectionsList != null)
+            {
+                var sections = _dbContext.Set<SecurityUserSection>();
+                List<string> listed = userSectionsList.Select(p => p.SectionCode).ToList();
+                sections.RemoveRange(sections.Where(p => p.SecurityUserCode == securityUserCode && (p.LocationCode == null || p.LocationCode == locationCode) && listed.Contains(p.SectionCode)).ToList());
+                foreach (var section in userSectionsList.Where(p => p.IsSelected))
+                {
+                    sections.Add(new SecurityUserSection { SecurityUserCode = securityUserCode, SectionCode = section.SectionCode, LocationCode = locationMandatory ? (byte?)locationCode : null });
+                }
+            }
+            if (userEmployeesList != null)
+            {
+                var employees = _dbContext.Set<SecurityUserEmployee>();
+                employees.RemoveRange(employees.Where(p => p.SecurityUserCode == securityUserCode && p.LocationCode == locationCode).ToList());
+                foreach (var employee in userEmployeesList.Where(p => p.IsSelected))
+                {
+                    employees.Add(new SecurityUserEmployee { SecurityUserCode = securityUserCode, EmployeeCode = employee.EmployeeCode, LocationCode = locationCode, FullOption = employee.FullOption });
+                }
+            }
+            OperationResult = _dbContext.SaveChanges();
         }
 
         /// <summary>

@@ -7,8 +7,11 @@ namespace Models.AdminComm
     {
         public int? TransactionCode { get; set; }
         public string NotificationUrl { get; set; }
-        public int PenaltyDepartmentCode { get; set; }
+        public string PenaltyDepartmentCode { get; set; }
         public int ModifiedBy { get; set; }
+        public int CreatedBy { get; set; }
+        public DateTime? CreationDate { get; set; }
+        public string CreationDateHijri { get; set; }
         public DateTime? ModificationDate { get; set; }
         public string ModificationDateHijri { get; set; }
     }

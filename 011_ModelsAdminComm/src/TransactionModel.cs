@@ -38,5 +38,9 @@ namespace Models.AdminComm
         public string LocationName { get; set; }
         public string TransactionStatusName { get; set; }
         public string Comment { get; set; }
+        public List<TransactionHistoryModel> TransactionHistories { get; set; }
+        public int ModifiedBy { get; set; }
+        public DateTime? ModificationDate { get; set; }
+        public string ModificationDateHijri { get; set; }
     }
 }

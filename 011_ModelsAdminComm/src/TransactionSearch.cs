@@ -11,7 +11,7 @@ namespace Models.AdminComm
         public int SrchACMode { get; set; }
         public List<int> srchUserLocations { get; set; }
         public long? SrchTransactionSerial { get; set; }
-        public string SrchTransactionSerialRelated { get; set; }
+        public long? SrchTransactionSerialRelated { get; set; }
         public string SrchSubject { get; set; }
         public string SrchSubjectRelated { get; set; }
         public DateTime? SrchTransactionDate { get; set; }
@@ -21,7 +21,7 @@ namespace Models.AdminComm
         public int? SrchTransactionStatusCode { get; set; }
         public int SrchTransactionRelatedStatusCode { get; set; }
         public int? SrchIsExternal { get; set; }
-        public string SrchIsExternalRelated { get; set; }
+        public int? SrchIsExternalRelated { get; set; }
         public bool IsForRelated { get; set; }
         public int UserAuthorityCode { get; set; }
         public DALTATOArchitectureBase.Paging.PagingRequest PagingRequest { get; set; }

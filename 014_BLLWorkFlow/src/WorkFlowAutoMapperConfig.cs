@@ -18,7 +18,7 @@ namespace BLL.WorkFlow
             cfg.CreateMap<Models.Base.BonusTypePenaltyModel, DAL.WorkFlow.WF_BonusTypePenalty>();
             cfg.CreateMap<Models.WorkFlow.CasualRequestModel, DAL.WorkFlow.WF_CasualRequest>();
             cfg.CreateMap<Models.WorkFlow.CasualRequestSectionModel, DAL.WorkFlow.WF_CasualRequestSection>();
-            cfg.CreateMap<Models.WorkFlow.ChangeDayoffRequestModel, DAL.WorkFlow.WF_ChangeDayoffRequest>();
+            cfg.CreateMap<Models.WorkFlow.ChangeDayoffRequestModel, DAL.WorkFlow.WF_ChangeDayoffRequest>().ForMember(d => d.WF_Track, o => o.Ignore());
             cfg.CreateMap<Models.WorkFlow.ChangeDayoffRequestSignatureModel, DAL.WorkFlow.WF_ChangeDayoffRequestSignature>();
             cfg.CreateMap<DAL.WorkFlow.CloseAttendance, Models.Personal.AttendanceApi.CloseAttendanceModel>();
             cfg.CreateMap<Models.Personal.AttendanceApi.CloseAttendanceDetailModel, DAL.WorkFlow.CloseAttendanceDetail>();
@@ -170,6 +170,7 @@ namespace BLL.WorkFlow
             cfg.CreateMap<DAL.WorkFlow.WF_SendEmailSetup, Models.WorkFlow.SendEmailSetupModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_TaskForceDirection, Models.WorkFlow.TaskForceDirectionModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_Track, Models.WorkFlow.TrackModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_Track, Models.WorkFlow.ApiDto.ApiTrackModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_TrackMaxDays, Models.WorkFlow.TrackMaxDaysModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_TypeResidencyFees, Models.WorkFlow.TypeResidencyFeesModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_UserTrackNotification, Models.WorkFlow.UserTrackNotificationModel>();

@@ -22,6 +22,37 @@ namespace ERPWeb
             SecurityPrivilegeIDs = securityPrivilegeIDs;
         }
 
+        /// <summary>
+        /// The privileges of the action by their screen names, any one of which grants it.
+        /// </summary>
+        public DALTATOPermissionActionAttribute(params PermissionListView[] permissions)
+        {
+            SecurityPrivilegeIDs = permissions.Select(p => (int)p).ToArray();
+        }
+
+        /// <summary>
+        /// Privilege ids of the attendance screens (from 3001).
+        /// </summary>
+        public enum PermissionListView
+        {
+            ShiftType = 3001,
+            AddShiftType = 3002,
+            EditShiftType = 3003,
+            DeleteShiftType = 3004,
+            PolicyLeaveEarly = 3005,
+            PolicyLeaveEarlyAdd = 3006,
+            PolicyLeaveEarlyUpdate = 3007,
+            PolicyLeaveEarlyDelete = 3008,
+            PolicyOverTime = 3009,
+            PolicyOverTimeAdd = 3010,
+            PolicyOverTimeUpdate = 3011,
+            PolicyOverTimeDelete = 3012,
+            ReOpenAttendance = 3013,
+            ReOpenAttendanceFunctionality = 3014,
+            ChangeInOutAttendanceSreach = 3015,
+            DailyAttendanceDetailsReportMain = 3016
+        }
+
         public override void OnActionExecuting(ActionExecutingContext filterContext)
         {
             // Access is granted when the user holds any one of the listed privileges.

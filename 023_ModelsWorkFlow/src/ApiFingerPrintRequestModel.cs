@@ -29,5 +29,7 @@ namespace Models.WorkFlow
         public byte MainType { get; set; }
         public int? FingerPrintTypeCode { get; set; }
         public byte Direction { get; set; }
+        public string FingerPrintTypeName { get; set; }
+        public List<ApiDto.ApiFingerPrintRequestSignatureModel> FingerPrintRequestSignature { get; set; }
     }
 }

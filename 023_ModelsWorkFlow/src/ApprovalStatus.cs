@@ -7,6 +7,7 @@ namespace Models.WorkFlow
     {
         Pending = 0,
         CurrentRequest = Pending,
+        Waiting = Pending,
         Approved = 1,
         Refuse = 2,
         Rejected = Refuse,

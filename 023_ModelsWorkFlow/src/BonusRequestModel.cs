@@ -10,5 +10,7 @@ namespace Models.WorkFlow
         public int? BonusTypeCode { get; set; }
         public string BonusTypeName { get; set; }
         public int BonusYear { get; set; }
+        public int MasterRequestCode { get; set; }
+        public bool IsFromAppraisal { get; set; }
     }
 }

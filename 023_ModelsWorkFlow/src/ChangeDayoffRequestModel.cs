@@ -26,5 +26,7 @@ namespace Models.WorkFlow
         public string RecordAddBy { get; set; }
         public string RequestDateHijri { get; set; }
         public string UserPendingName { get; set; }
+        public ApiDto.ApiTrackModel WF_Track { get; set; }
+        public List<ChangeDayoffRequestSignatureModel> ChangeDayoffRequestSignatureCodeNavigation { get; set; }
     }
 }

@@ -10,6 +10,7 @@ namespace Models.WorkFlow
         public long ChangeDayoffRequestId { get; set; }
         public long ChangeDayoffRequestSignatureId { get; set; }
         public int UserId { get; set; }
+        public int StepNumber { get; set; }
         public string ApprovalName { get; set; }
         public string EmployeeName { get; set; }
         public string SignatureComment { get; set; }

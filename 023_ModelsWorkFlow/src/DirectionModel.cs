@@ -5,7 +5,7 @@ namespace Models.WorkFlow
 {
     public class DirectionModel
     {
-        public int DirectionCode { get; set; }
+        public int? DirectionCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
     }

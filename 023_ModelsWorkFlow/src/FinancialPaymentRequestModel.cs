@@ -5,6 +5,7 @@ namespace Models.WorkFlow
 {
     public class FinancialPaymentRequestModel
     {
+        public int MasterRequestCode { get; set; }
         public int CostCenterCode { get; set; }
         public string CostCenterName { get; set; }
         public int FinancialPaymentTypeCode { get; set; }

@@ -5,8 +5,12 @@ namespace Models.WorkFlow
 {
     public class LetterAuthorityModel
     {
-        public int LetterAuthorityCode { get; set; }
+        public int? LetterAuthorityCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
+        public int? Audit_CreatedBy { get; set; }
+        public DateTime? Audit_CreationDate { get; set; }
+        public int? Audit_ModifiedBy { get; set; }
+        public DateTime? Audit_ModificationDate { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace Models.WorkFlow
 {
     public class LoanRequestApiModel
     {
-        public long LoanRequestId { get; set; }
+        public long? LoanRequestId { get; set; }
         public int PYear { get; set; }
         public string TrackName { get; set; }
         public List<RequestsFileModel> RequestsFiles { get; set; }
@@ -21,8 +21,13 @@ namespace Models.WorkFlow
         public string RequestDateHijri { get; set; }
         public int DepartmentApproval { get; set; }
         public int HRApproval { get; set; }
-        public string RecordAddBy { get; set; }
+        public int RecordAddBy { get; set; }
         public DateTime? RecordAddDate { get; set; }
         public string AddDateHijri { get; set; }
+        public bool HaveAnyApproval { get; set; }
+        public bool TrackIsOrdered { get; set; }
+        public double TotalSalary { get; set; }
+        public List<LoanRequestSignatureApiModel> LoanRequestSignatures { get; set; }
+        public ApiDto.ApiTrackModel TrackCodeNavigation { get; set; }
     }
 }

@@ -6,11 +6,13 @@ namespace Models.WorkFlow
     public class LoanTypeModel
     {
         public LoanTypeDetialsModel LoanTypeDetialNavigation { get; set; }
-        public int LoanTypeCode { get; set; }
+        public int? LoanTypeCode { get; set; }
+        public int LoanCategoryCode { get; set; }
+        public List<LoanTypeDetialsModel> LoanTypeDetialsNavigation { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
         public bool IsSplitLoan { get; set; }
         public int LoanBandCode { get; set; }
-        public ICollection<Models.Common.LoanTypeSplitModel> LoanTypeSplitNavigation { get; set; }
+        public List<Models.Common.LoanTypeSplitModel> LoanTypeSplitNavigation { get; set; }
     }
 }

@@ -12,6 +12,7 @@ namespace Models.WorkFlow
         public int UserCode { get; set; }
         public int MasterRequestSignatureCode { get; set; }
         public string SignatureComment { get; set; }
+        public string SignatureCommentInverse { get; set; }
         public DateTime? SignatureDate { get; set; }
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }

@@ -9,6 +9,7 @@ namespace Models.WorkFlow
         public int MissionPlaceCode { get; set; }
         public decimal Amount { get; set; }
         public int LevelCode { get; set; }
+        public int BandCode { get; set; }
         public string LevelName { get; set; }
         public int MissionPlaceLevelCode { get; set; }
     }

@@ -5,12 +5,18 @@ namespace Models.WorkFlow
 {
     public class MonthlyEffectsRequestModel
     {
-        public decimal Amount { get; set; }
+        public double Amount { get; set; }
         public int BandCode { get; set; }
         public int CalculatedByCode { get; set; }
         public string CalculatedByName { get; set; }
         public bool IsFixed { get; set; }
-        public string Period { get; set; }
-        public string PYear { get; set; }
+        public byte? MonthlyEffectTypeCode { get; set; }
+        public byte? CurrencyCode { get; set; }
+        public byte? ClosingNumber { get; set; }
+        public DateTime? RequestDate { get; set; }
+        public string Notes { get; set; }
+        public List<ApiDto.ApiMasterRequestsFileModel> WfMasterRequestsFiles { get; set; }
+        public byte Period { get; set; }
+        public short PYear { get; set; }
     }
 }

@@ -28,5 +28,6 @@ namespace Models.WorkFlow
         public int RequiredNumber { get; set; }
         public string TrackName { get; set; }
         public List<StaffReplacementModel> StaffReplacements { get; set; }
+        public ApiDto.ApiTrackModel TrackCodeNavigation { get; set; }
     }
 }

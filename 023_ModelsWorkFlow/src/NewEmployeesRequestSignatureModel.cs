@@ -18,5 +18,20 @@ namespace Models.WorkFlow
         public int? Turn { get; set; }
         public string SignatureCommentInverse { get; set; }
         public string UserName { get; set; }
+        public int StepNumber { get; set; }
+        public bool IsOverloadBudget { get; set; }
+        public int RequestTypeCode { get; set; }
+
+        /// <summary>
+        /// Stamps the signature with the signing user, the request type and the client date and time before it is saved.
+        /// </summary>
+        public void SetFactorBeforeSaveSig(DateTime clientDateTime, string clientHijriDate, int userCode, int requestTypeCode)
+        {
+            SignatureDate = clientDateTime;
+            SignatureDateHijri = clientHijriDate;
+            SignatureTime = clientDateTime.ToString("HH:mm:ss");
+            UserCode = userCode;
+            RequestTypeCode = requestTypeCode;
+        }
     }
 }

@@ -5,5 +5,6 @@ namespace Models.WorkFlow
 {
     public class ReimbursementDocumentModel
     {
+        public int? MasterRequestCode { get; set; }
     }
 }

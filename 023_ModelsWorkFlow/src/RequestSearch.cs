@@ -6,6 +6,7 @@ namespace Models.WorkFlow
 {
     public class RequestSearch : Models.Base.QuickSearchModel
     {
+        public int? SrcGeneralTypeCode { get; set; }
         public bool DeptAccepted { get; set; }
         public bool DeptPending { get; set; }
         public bool DeptRefused { get; set; }

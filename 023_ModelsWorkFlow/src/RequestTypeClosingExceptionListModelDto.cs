@@ -6,6 +6,6 @@ namespace Models.WorkFlow
     public class RequestTypeClosingExceptionListModelDto
     {
         public int RequestTypeId { get; set; }
-        public string EmployeeClosingExceptions { get; set; }
+        public List<Models.Personal.EmployeeClosingExceptionModel> EmployeeClosingExceptions { get; set; }
     }
 }

@@ -10,5 +10,6 @@ namespace Models.WorkFlow
         public decimal? QuantitySupplied { get; set; }
         public int StoreTransactionRequestDetailCode { get; set; }
         public string ItemName { get; set; }
+        public StoreTransactionRequestsModel WF_StoreTransactionRequests { get; set; }
     }
 }

@@ -7,5 +7,6 @@ namespace Models.WorkFlow
     {
         public int FromStoreCode { get; set; }
         public int StoreCode { get; set; }
+        public List<StoreTransactionRequestsDetailsModel> StoreTransactionRequestsDetailsNavigation { get; set; }
     }
 }

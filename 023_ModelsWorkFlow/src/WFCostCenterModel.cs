@@ -5,6 +5,13 @@ namespace Models.WorkFlow
 {
     public class WFCostCenterModel
     {
-        public int CostCenterCode { get; set; }
+        public int? CostCenterCode { get; set; }
+        public int FinancailPaymentRealated { get; set; }
+        public string Arabic_Name { get; set; }
+        public string Name { get; set; }
+        public int? CreatedBy { get; set; }
+        public DateTime? CreationDate { get; set; }
+        public int? ModifiedBy { get; set; }
+        public DateTime? ModificationDate { get; set; }
     }
 }

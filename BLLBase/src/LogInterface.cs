@@ -129,6 +129,41 @@ namespace BLL.Base
         }
 
         /// <summary>
+        /// Writes an entry and, with sendMail, also mails it to the address of the setting
+        /// "LogMailTo" (none set: no mail) through the SMTP settings of the configuration.
+        /// </summary>
+        public static void WriteLog(string message, LogCategory category, string subject, bool sendMail, bool withRequestInfo = true)
+        {
+            WriteLog(message, category, subject, withRequestInfo);
+            var to = System.Configuration.ConfigurationManager.AppSettings["LogMailTo"];
+            if (!sendMail || string.IsNullOrEmpty(to))
+            {
+                return;
+            }
+            try
+            {
+                using (var smtp = new System.Net.Mail.SmtpClient())
+                using (var mail = new System.Net.Mail.MailMessage { Subject = subject ?? category.ToString(), Body = message })
+                {
+                    mail.To.Add(to);
+                    smtp.Send(mail);
+                }
+            }
+            catch (Exception ex) when (ex is System.Net.Mail.SmtpException || ex is InvalidOperationException || ex is FormatException)
+            {
+                Trace.WriteLine("The log entry could not be mailed: " + ex.Message, "ERP");
+            }
+        }
+
+        /// <summary>
+        /// Writes an entry whose category is given by its name (a LogCategory name, else Error).
+        /// </summary>
+        public static void WriteLog(string message, string category, string subject, bool sendMail, bool withRequestInfo = true)
+        {
+            WriteLog(message, Enum.TryParse(category, out LogCategory parsed) ? parsed : LogCategory.Error, subject, sendMail, withRequestInfo);
+        }
+
+        /// <summary>
         /// Writes an entry from a background thread, which has no web request: the branch's
         /// connection, the branch and the user are given by the caller and recorded with it.
         /// </summary>

@@ -97,6 +97,11 @@ namespace BLL.Logging
                 where.Append(" AND AuditType = @AuditType");
                 parameters.Add("AuditType", (int)search.AuditType.Value);
             }
+            if (!string.IsNullOrWhiteSpace(search?.Text))
+            {
+                where.Append(" AND (UserDescription LIKE @Text OR MenuDescription LIKE @Text OR Remarks LIKE @Text)");
+                parameters.Add("Text", "%" + search.Text.Trim() + "%");
+            }
 
             var sql = new StringBuilder("SELECT " + Columns + " FROM [dbo].[AuditingData]").Append(where).Append(OrderBy(pagingRequest?.Sort));
             if (pagingRequest != null && pagingRequest.PageSize > 0)

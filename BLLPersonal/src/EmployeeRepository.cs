@@ -68,7 +68,7 @@ namespace BLL.Personal
         public EmployeeModel GetEmployeeInfo(int employeeCode, string country = null)
         {
             return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
-                "SELECT TOP 1 " + EmployeeColumns + ", e.[Name] AS [English_Name], e.[ContractExpireDate], e.[TotalSalary], " +
+                "SELECT TOP 1 " + EmployeeColumns + ", e.[Name] AS [English_Name], e.[ContractExpireDate], e.[TotalSalary], e.[Mobile], " +
                 "d.[Name] AS [DepartmentName], d.[Arabic_Name] AS [DepartmentNameAr], s.[Name] AS [SectionName], s.[Arabic_Name] AS [SectionNameAr], " +
                 "p.[Name] AS [PositionName], p.[Arabic_Name] AS [PositionNameAr] " +
                 "FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
@@ -77,6 +77,14 @@ namespace BLL.Personal
                 "LEFT JOIN [dbo].[Positions] p ON p.[PositionCode] = e.[PositionCode] " +
                 "WHERE e.[EmployeeCode] = @EmployeeCode",
                 new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The employee as request e-mails show them (GetEmployeeInfo); null when not found.
+        /// </summary>
+        public EmployeeModel GetEmpInfoForEmailTemplate(int? employeeCode)
+        {
+            return GetEmployeeInfo(employeeCode.GetValueOrDefault());
         }
 
         /// <summary>
@@ -122,6 +130,26 @@ namespace BLL.Personal
         }
 
         /// <summary>
+        /// The employees of the sections, narrowed to the positions and levels when any are given.
+        /// The country of the client is taken for callers that pass it; the data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesByPositionsAndLevel(List<string> sectionCodes, List<string> positionCodes, List<byte> levelCodes, string country = null)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[SectionCode] IN @SectionCodes" +
+                (positionCodes?.Count > 0 ? " AND e.[PositionCode] IN @PositionCodes" : "") +
+                (levelCodes?.Count > 0 ? " AND e.[LevelCode] IN @LevelCodes" : "") +
+                " ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "SectionCodes", sectionCodes ?? new List<string>() },
+                    { "PositionCodes", positionCodes ?? new List<string>() },
+                    { "LevelCodes", levelCodes ?? new List<byte>() }
+                }).ToList();
+        }
+
+        /// <summary>
         /// The employees with these codes.
         /// </summary>
         public List<EmployeeModel> GetByIdz(List<int> employeeCodes)
@@ -130,6 +158,42 @@ namespace BLL.Personal
                 "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
                 "WHERE e.[EmployeeCode] IN @EmployeeCodes",
                 new Dictionary<string, object> { { "EmployeeCodes", employeeCodes ?? new List<int>() } }).ToList();
+        }
+
+        /// <summary>
+        /// The employees with these codes (their names among the rest), as GetByIdz.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeeNameByIdz(List<int> employeeCodes)
+        {
+            return GetByIdz(employeeCodes);
+        }
+
+        /// <summary>
+        /// The employees of the location a measure can be set for: those in any of the divisions,
+        /// departments, sections, positions and levels given; a list that is empty or not given
+        /// does not narrow. The country is taken for callers that pass it; the data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesForMeasureSetting(byte? locationCode, string country, List<string> divisionCodes, List<string> departmentCodes,
+            List<string> sectionCodes, List<string> positionCodes, List<byte> levelCodes)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[LocationCode] = @LocationCode" +
+                (divisionCodes?.Count > 0 ? " AND e.[DivisionCode] IN @DivisionCodes" : "") +
+                (departmentCodes?.Count > 0 ? " AND e.[DepartmentCode] IN @DepartmentCodes" : "") +
+                (sectionCodes?.Count > 0 ? " AND e.[SectionCode] IN @SectionCodes" : "") +
+                (positionCodes?.Count > 0 ? " AND e.[PositionCode] IN @PositionCodes" : "") +
+                (levelCodes?.Count > 0 ? " AND e.[LevelCode] IN @LevelCodes" : "") +
+                " ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "LocationCode", locationCode },
+                    { "DivisionCodes", divisionCodes ?? new List<string>() },
+                    { "DepartmentCodes", departmentCodes ?? new List<string>() },
+                    { "SectionCodes", sectionCodes ?? new List<string>() },
+                    { "PositionCodes", positionCodes ?? new List<string>() },
+                    { "LevelCodes", levelCodes ?? new List<byte>() }
+                }).ToList();
         }
 
         /// <summary>
@@ -157,6 +221,82 @@ namespace BLL.Personal
         }
 
         /// <summary>
+        /// The employees matching every filter of the search that is set (division, department,
+        /// section, employee code).
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesFilteres(EmployeeSearchModel search)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE (@DivisionCode IS NULL OR e.[DivisionCode] = @DivisionCode) AND (@DepartmentCode IS NULL OR e.[DepartmentCode] = @DepartmentCode) " +
+                "AND (@SectionCode IS NULL OR e.[SectionCode] = @SectionCode) AND (@EmployeeCode IS NULL OR e.[EmployeeCode] = @EmployeeCode)",
+                new Dictionary<string, object>
+                {
+                    { "DivisionCode", search.SrchDivisionCode }, { "DepartmentCode", search.SrchDepartmentCode },
+                    { "SectionCode", search.SrchSectionCode }, { "EmployeeCode", search.EmpCode }
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The employee with the division, department and section they sit in, or null.
+        /// </summary>
+        public EmployeeModel GetHirarchyEmployeeInfo(int employeeCode)
+        {
+            return GetById(employeeCode);
+        }
+
+        /// <summary>
+        /// The employees of the division, department and section of the search (each when set), of its
+        /// location, within the sections and employees the user may see (when given); with
+        /// ActiveOnly, only those in service.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesByHierarchy(EmployeeSearch search)
+        {
+            var sql = "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE (@DivisionCode IS NULL OR e.[DivisionCode] = @DivisionCode) AND (@DepartmentCode IS NULL OR e.[DepartmentCode] = @DepartmentCode) " +
+                "AND (@SectionCode IS NULL OR e.[SectionCode] = @SectionCode) AND (@EmployeeCode IS NULL OR e.[EmployeeCode] = @EmployeeCode) " +
+                "AND (@LocationCode IS NULL OR e.[LocationCode] = @LocationCode)";
+            var parameters = new Dictionary<string, object>
+            {
+                { "DivisionCode", search.SrchDivisionCode }, { "DepartmentCode", search.SrchDepartmentCode },
+                { "SectionCode", search.SrchSectionCode }, { "EmployeeCode", search.EmpCode }, { "LocationCode", search.LocationCode }
+            };
+            if (search.ActiveOnly)
+            {
+                sql += " AND e.[Active] = 1";
+            }
+            if (search.SectionCode != null)
+            {
+                sql += " AND e.[SectionCode] IN @SectionCodes";
+                parameters.Add("SectionCodes", search.SectionCode);
+            }
+            if (search.UserEmployees != null)
+            {
+                sql += " AND e.[EmployeeCode] IN @UserEmployees";
+                parameters.Add("UserEmployees", search.UserEmployees);
+            }
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString, sql, parameters).ToList();
+        }
+
+        /// <summary>
+        /// The cost center code of the employee, or null.
+        /// </summary>
+        public string GetEmployeeCostCenter(int employeeCode)
+        {
+            return DapperDataLayer.Query<string>(ConnectionString, "SELECT [CostCenter] FROM [dbo].[Employees] WHERE [EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The name of the cost center in the user's language, or null.
+        /// </summary>
+        public string GetEmployeeCostCenterName(string costCenter)
+        {
+            return DapperDataLayer.Query<string>(ConnectionString, "SELECT " + NameColumn("c") + " FROM [dbo].[CostCenter] c WHERE c.[CostCenter1] = @CostCenter",
+                new Dictionary<string, object> { { "CostCenter", costCenter } }).FirstOrDefault();
+        }
+
+        /// <summary>
         /// The employees of the location whose column (DivisionCode, DepartmentCode or SectionCode) holds the code.
         /// </summary>
         private List<EmployeeModel> GetEmployeesOfLocationBy(string column, byte? locationCode, string code)
@@ -165,6 +305,191 @@ namespace BLL.Personal
                 "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
                 "WHERE e.[LocationCode] = @LocationCode AND e.[" + column + "] = @Code",
                 new Dictionary<string, object> { { "LocationCode", locationCode }, { "Code", code } }).ToList();
+        }
+
+        /// <summary>
+        /// The active employees of the location in these sections (none without sections). The
+        /// country is taken for callers that pass it; the data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesBySectionList(byte? locationCode, List<string> sectionCodes, string country)
+        {
+            if (sectionCodes == null || sectionCodes.Count == 0)
+            {
+                return new List<EmployeeModel>();
+            }
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[LocationCode] = @LocationCode AND e.[Active] = 1 AND e.[SectionCode] IN @SectionCodes ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object> { { "LocationCode", locationCode }, { "SectionCodes", sectionCodes } }).ToList();
+        }
+
+        /// <summary>
+        /// The active employees of the location, of every location when none is given. The country is
+        /// taken for callers that pass it; the data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesByLocation(byte? locationCode, string country)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[Active] = 1 AND (@LocationCode IS NULL OR e.[LocationCode] = @LocationCode) ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object> { { "LocationCode", locationCode } }).ToList();
+        }
+
+        /// <summary>
+        /// The active employees of the locations given (else of the user's location) that are in
+        /// any of the divisions, departments, sections, positions and levels given; a list that is
+        /// empty or not given does not narrow. The country is taken for callers that pass it; the
+        /// data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesList(byte? userLocationCode, List<byte?> locationCodes, List<string> divisionCodes, List<string> departmentCodes,
+            List<string> sectionCodes, List<string> positionCodes, List<byte?> levelCodes, string country)
+        {
+            var locations = locationCodes?.Where(p => p.HasValue).Select(p => (int)p.Value).ToList() ?? new List<int>();
+            if (locations.Count == 0 && userLocationCode.HasValue)
+            {
+                locations.Add(userLocationCode.Value);
+            }
+            var levels = levelCodes?.Where(p => p.HasValue).Select(p => (int)p.Value).ToList() ?? new List<int>();
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + ", e.[GeneralTypeCode] FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[Active] = 1" +
+                (locations.Count > 0 ? " AND e.[LocationCode] IN @LocationCodes" : "") +
+                (divisionCodes?.Count > 0 ? " AND e.[DivisionCode] IN @DivisionCodes" : "") +
+                (departmentCodes?.Count > 0 ? " AND e.[DepartmentCode] IN @DepartmentCodes" : "") +
+                (sectionCodes?.Count > 0 ? " AND e.[SectionCode] IN @SectionCodes" : "") +
+                (positionCodes?.Count > 0 ? " AND e.[PositionCode] IN @PositionCodes" : "") +
+                (levels.Count > 0 ? " AND e.[LevelCode] IN @LevelCodes" : "") +
+                " ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "LocationCodes", locations },
+                    { "DivisionCodes", divisionCodes ?? new List<string>() },
+                    { "DepartmentCodes", departmentCodes ?? new List<string>() },
+                    { "SectionCodes", sectionCodes ?? new List<string>() },
+                    { "PositionCodes", positionCodes ?? new List<string>() },
+                    { "LevelCodes", levels }
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The general types (table GeneralType) of these codes.
+        /// </summary>
+        public List<Models.Payroll.GeneralTypeModel> GetGeneralTypeByCode(List<int> generalTypeCodes)
+        {
+            if (generalTypeCodes == null || generalTypeCodes.Count == 0)
+            {
+                return new List<Models.Payroll.GeneralTypeModel>();
+            }
+            return DapperDataLayer.Query<Models.Payroll.GeneralTypeModel>(ConnectionString,
+                "SELECT [GeneralTypeCode], [Name], [Arabic_Name] FROM [dbo].[GeneralType] WHERE [GeneralTypeCode] IN @GeneralTypeCodes",
+                new Dictionary<string, object> { { "GeneralTypeCodes", generalTypeCodes } }).ToList();
+        }
+
+        /// <summary>
+        /// The employees the search asks for: of its location, division, department and section
+        /// (SrchSectionCode, or any of SectionCode), of its employee or its users' employees, in
+        /// service only with ActiveOnly. The country is taken for callers that pass it; the data
+        /// read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetAll(EmployeeSearch search)
+        {
+            search = search ?? new EmployeeSearch();
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + ", e.[LocationCode] FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE (@LocationCode IS NULL OR e.[LocationCode] = @LocationCode)" +
+                (search.ActiveOnly ? " AND e.[Active] = 1" : "") +
+                (search.EmpCode.HasValue ? " AND e.[EmployeeCode] = @EmpCode" : "") +
+                (!string.IsNullOrEmpty(search.SrchDivisionCode) ? " AND e.[DivisionCode] = @DivisionCode" : "") +
+                (!string.IsNullOrEmpty(search.SrchDepartmentCode) ? " AND e.[DepartmentCode] = @DepartmentCode" : "") +
+                (!string.IsNullOrEmpty(search.SrchSectionCode) ? " AND e.[SectionCode] = @SectionCode" : "") +
+                (search.SectionCode?.Count > 0 ? " AND e.[SectionCode] IN @SectionCodes" : "") +
+                (search.UserEmployees?.Count > 0 ? " AND e.[EmployeeCode] IN @UserEmployees" : "") +
+                " ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "LocationCode", (int?)search.LocationCode },
+                    { "EmpCode", search.EmpCode },
+                    { "DivisionCode", search.SrchDivisionCode },
+                    { "DepartmentCode", search.SrchDepartmentCode },
+                    { "SectionCode", search.SrchSectionCode },
+                    { "SectionCodes", search.SectionCode ?? new List<string>() },
+                    { "UserEmployees", search.UserEmployees ?? new List<int>() }
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The department code of the employee, or null when there is no such employee.
+        /// </summary>
+        public string GetDepartmentCodeEmpCode(int employeeCode)
+        {
+            return DapperDataLayer.Query<string>(ConnectionString, "SELECT [DepartmentCode] FROM [dbo].[Employees] WHERE [EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// True when the employee manages a department (Departments.ManagerCode).
+        /// </summary>
+        public bool IsDepartmentManager(int employeeCode)
+        {
+            return DapperDataLayer.Query<int>(ConnectionString,
+                "SELECT COUNT(1) FROM [dbo].[Departments] WHERE [ManagerCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault() > 0;
+        }
+
+        /// <summary>
+        /// Of the employees given, those the evaluator evaluates in an evaluation category of this
+        /// type (Appraisal.CategoryType): 1 the employees they manage (as direct manager, or as
+        /// manager of the employee's department or section), 2 their own managers, 3 the colleagues
+        /// of their department (activeDepartment when given), 4 the employees of the related
+        /// sections; another type none. activeDepartment and activeSection, when given, stand for
+        /// the evaluator's own department and section. The country is taken for callers that pass
+        /// it; the data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetTargetEmployeeForEvaluation(List<int> employeeCodes, int categoryTypeCode, int evaluatorCode,
+            List<string> relatedSections, string country, string activeDepartment = null, string activeSection = null)
+        {
+            if (employeeCodes == null || employeeCodes.Count == 0)
+            {
+                return new List<EmployeeModel>();
+            }
+            string condition;
+            switch (categoryTypeCode)
+            {
+                case 1:
+                    condition = "(x.[ManagerCode] = @EvaluatorCode OR d.[ManagerCode] = @EvaluatorCode OR s.[ManagerCode] = @EvaluatorCode)";
+                    break;
+                case 2:
+                    condition = "(e.[EmployeeCode] IN (SELECT ex.[ManagerCode] FROM [dbo].[EmployeesExtend] ex WHERE ex.[EmployeeExtendCode] = @EvaluatorCode) " +
+                                "OR e.[EmployeeCode] IN (SELECT dd.[ManagerCode] FROM [dbo].[Departments] dd WHERE dd.[DepartmentCode] = ISNULL(@ActiveDepartment, (SELECT ee.[DepartmentCode] FROM [dbo].[Employees] ee WHERE ee.[EmployeeCode] = @EvaluatorCode))) " +
+                                "OR e.[EmployeeCode] IN (SELECT ss.[ManagerCode] FROM [dbo].[Sections] ss WHERE ss.[SectionCode] = ISNULL(@ActiveSection, (SELECT ee.[SectionCode] FROM [dbo].[Employees] ee WHERE ee.[EmployeeCode] = @EvaluatorCode))))";
+                    break;
+                case 3:
+                    condition = "e.[EmployeeCode] <> @EvaluatorCode AND e.[DepartmentCode] = ISNULL(@ActiveDepartment, (SELECT ee.[DepartmentCode] FROM [dbo].[Employees] ee WHERE ee.[EmployeeCode] = @EvaluatorCode))";
+                    break;
+                case 4:
+                    if (relatedSections == null || relatedSections.Count == 0)
+                    {
+                        return new List<EmployeeModel>();
+                    }
+                    condition = "e.[EmployeeCode] <> @EvaluatorCode AND e.[SectionCode] IN @RelatedSections";
+                    break;
+                default:
+                    return new List<EmployeeModel>();
+            }
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "LEFT JOIN [dbo].[EmployeesExtend] x ON x.[EmployeeExtendCode] = e.[EmployeeCode] " +
+                "LEFT JOIN [dbo].[Departments] d ON d.[DepartmentCode] = e.[DepartmentCode] " +
+                "LEFT JOIN [dbo].[Sections] s ON s.[SectionCode] = e.[SectionCode] " +
+                "WHERE e.[EmployeeCode] IN @EmployeeCodes AND " + condition + " ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "EmployeeCodes", employeeCodes },
+                    { "EvaluatorCode", evaluatorCode },
+                    { "ActiveDepartment", string.IsNullOrEmpty(activeDepartment) ? null : activeDepartment },
+                    { "ActiveSection", string.IsNullOrEmpty(activeSection) ? null : activeSection },
+                    { "RelatedSections", relatedSections ?? new List<string>() }
+                }).ToList();
         }
 
         /// <summary>

@@ -9,11 +9,11 @@ namespace DAL.WorkFlow
         public int FactorTypeCode { get; set; }
         public int MonthlyEffectTypeCode { get; set; }
         public virtual WF_FactorType WF_FactorType { get; set; }
-        public decimal Amount { get; set; }
+        public double Amount { get; set; }
         public int BandCode { get; set; }
         public int CalculatedByCode { get; set; }
         public bool IsFixed { get; set; }
-        public string Period { get; set; }
-        public string PYEAR { get; set; }
+        public byte Period { get; set; }
+        public short PYEAR { get; set; }
     }
 }

@@ -3,7 +3,7 @@ namespace Models.Attendance
     /// <summary>
     /// A fingerprint machine; a MachineCode marks an existing machine.
     /// </summary>
-    public class MachineModel
+    public class MachineModel : global::Models.Base.IAuditModel
     {
         public int? MachineCode { get; set; }
 

@@ -9,7 +9,7 @@ namespace Models.Common
         public List<string> DepartmentCodeList { get; set; }
         public List<string> DivisionCodeList { get; set; }
         public List<byte?> LevelCodeList { get; set; }
-        public int LocationCode { get; set; }
+        public byte? LocationCode { get; set; }
         public List<byte?> LocationCodeList { get; set; }
         public List<string> PositionCodeList { get; set; }
         public List<string> SectionCodeList { get; set; }

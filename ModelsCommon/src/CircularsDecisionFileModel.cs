@@ -5,6 +5,7 @@ namespace Models.Common
 {
     public class CircularsDecisionFileModel
     {
+        public byte[] FileContent { get; set; }
         public string FilePath { get; set; }
     }
 }

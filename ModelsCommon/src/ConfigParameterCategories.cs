@@ -4,6 +4,11 @@ namespace Models.Common
     {
         AdminComm = 1,
         NotificationService = 2,
-        SmtpConfiguration = 3
+        SmtpConfiguration = 3,
+        SyncServiceConfig = 4,
+        // Settings of the workflow request types (RequestTypeId set on each row).
+        RequestType = 19,
+        // Settings of the academic request types; the repository reads them as category 20.
+        AcaRequestType = 20
     }
 }

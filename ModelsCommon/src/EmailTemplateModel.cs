@@ -17,6 +17,6 @@ namespace Models.Common
         public string Name { get; set; }
         public int RequestTypeCode { get; set; }
         public string Subject { get; set; }
-        public string SubjectAppendCode { get; set; }
+        public byte? SubjectAppendCode { get; set; }
     }
 }

@@ -12,6 +12,7 @@ namespace Models.Common
         public bool IsActive { get; set; }
         public string Name { get; set; }
         public string PersonalPhoto { get; set; }
+        public string PhoneNumber { get; set; }
         public string UserName { get; set; }
     }
 }

@@ -8,6 +8,7 @@ namespace Models.Common
     {
         public int EmployeeCode { get; set; }
         public bool FullOption { get; set; }
+        public bool IsSelected { get; set; }
         public string UserName { get; set; }
     }
 }

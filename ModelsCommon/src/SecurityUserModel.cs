@@ -37,5 +37,7 @@ namespace Models.Common
         public string Skin { get; set; }
         public string UserImage { get; set; }
         public string UserName { get; set; }
+        public string SecurityGroupName { get; set; }
+        public string EmployeeName { get; set; }
     }
 }

@@ -10,13 +10,13 @@ namespace Models.Common
         public int? SrchEmpCode { get; set; }
         public int? SrchIsActive { get; set; }
         public int SrchIsAdmin { get; set; }
-        public int? SrchLocationCode { get; set; }
+        public byte? SrchLocationCode { get; set; }
         public List<byte> SrchLocationCodeList { get; set; }
         public byte SrchRandomPasswordStatus { get; set; }
         public int? SrchSecurityGroupCode { get; set; }
         public int SrchUserCode { get; set; }
-        public string SrchUserEmployees { get; set; }
+        public List<int?> SrchUserEmployees { get; set; }
         public string SrchUserName { get; set; }
-        public string SrchUserSections { get; set; }
+        public List<string> SrchUserSections { get; set; }
     }
 }

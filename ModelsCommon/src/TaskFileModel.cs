@@ -5,6 +5,7 @@ namespace Models.Common
 {
     public class TaskFileModel
     {
+        public string FileBase64 { get; set; }
         public string FileName { get; set; }
     }
 }

@@ -1,3 +1,6 @@
+using System.Linq;
+using Models.Dashboard.Resources;
+
 namespace Models.Dashboard
 {
     /// <summary>
@@ -21,5 +24,14 @@ namespace Models.Dashboard
         public int? SecurityPrivilegeID { get; set; }
         public bool IsVisable { get; set; }
         public int BootstrapColumnsCount { get; set; }
+
+        /// <summary>
+        /// The texts of ResourceKeys (keys of GoogleDashboardRes, comma separated) in the reader's
+        /// language, to be put into Options' placeholders ({0}, {1}, ...); a key without a text stays
+        /// as it is. Null without keys.
+        /// </summary>
+        public string[] ResourcesArray => string.IsNullOrWhiteSpace(ResourceKeys)
+            ? null
+            : ResourceKeys.Split(',').Select(key => key.Trim()).Select(key => GoogleDashboardRes.ResourceManager.GetString(key, GoogleDashboardRes.Culture) ?? key).ToArray();
     }
 }

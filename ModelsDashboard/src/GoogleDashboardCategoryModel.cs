@@ -13,5 +13,19 @@ namespace Models.Dashboard
         public bool IsVisable { get; set; }
         public List<DashboardCategoryLabelModel> Labels { get; set; }
         public List<DashboardChartModel> Charts { get; set; }
+
+        /// <summary>
+        /// The location (0: all), year and month the category's charts are drawn for.
+        /// </summary>
+        public byte LocationCode { get; private set; }
+        public int Year { get; private set; }
+        public int Month { get; private set; }
+
+        public void SetLocationYearMonth(byte locationCode, int year, int month)
+        {
+            LocationCode = locationCode;
+            Year = year;
+            Month = month;
+        }
     }
 }

@@ -17,5 +17,10 @@ namespace Models.Logging
         public int? MenuCode { get; set; }
 
         public AuditTypes? AuditType { get; set; }
+
+        /// <summary>
+        /// Text that the user, menu or remarks of an entry must contain.
+        /// </summary>
+        public string Text { get; set; }
     }
 }

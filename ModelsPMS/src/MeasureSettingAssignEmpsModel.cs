@@ -8,5 +8,6 @@ namespace Models.PMS
         public List<MeasureSettingAssignationModel> MeasureSettingAssignations { get; set; }
         public bool IsDateValue { get; set; }
         public int HowToMeasureCode { get; set; }
+        public MeasureSettingModel MeasureSetting { get; set; }
     }
 }

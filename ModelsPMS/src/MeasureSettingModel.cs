@@ -6,7 +6,7 @@ namespace Models.PMS
     public class MeasureSettingModel
     {
         public int? MeasureSettingCode { get; set; }
-        public int MeasureType { get; set; }
+        public MeasureTypeModel MeasureType { get; set; }
         public DateTime? DefaultLowerValueDate { get; set; }
         public string DefaultLowerValue { get; set; }
         public DateTime? DefaultUpperValueDate { get; set; }

@@ -3,5 +3,7 @@ namespace Models.PMS
     public class MeasureTypeModel
     {
         public int? MeasureTypeCode { get; set; }
+        public int TargetValueTypeCode { get; set; }
+        public int HowToMeasureCode { get; set; }
     }
 }

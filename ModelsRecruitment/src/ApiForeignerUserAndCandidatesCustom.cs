@@ -2,5 +2,7 @@ namespace Models.Recruitment
 {
     public class ApiForeignerUserAndCandidatesCustom
     {
+        public Models.Common.ForeignerUserModel ForeignerUserNavigation { get; set; }
+        public ApiRecruitEmployeeModel RecruitEmployeeNavigation { get; set; }
     }
 }

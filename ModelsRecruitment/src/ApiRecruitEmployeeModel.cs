@@ -5,5 +5,7 @@ namespace Models.Recruitment
         public int RecruitEmployeeCode { get; set; }
 
         public string ForeignerUserPassword { get; set; }
+
+        public int? CountryCode { get; set; }
     }
 }

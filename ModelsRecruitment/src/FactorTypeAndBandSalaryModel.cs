@@ -5,5 +5,7 @@ namespace Models.Recruitment
 {
     public class FactorTypeAndBandSalaryModel
     {
+        public List<BandSalaryModel> BandSalary { get; set; }
+        public List<FactorTypeLookupModel> FactorType { get; set; }
     }
 }

@@ -9,5 +9,10 @@ namespace Models.Recruitment
         public int? SrchRecruitJobCode { get; set; }
 
         public PagingRequest PagingRequest { get; set; }
+
+        /// <summary>
+        /// The code of the user who reads the candidates (as text).
+        /// </summary>
+        public string StrUserCode { get; set; }
     }
 }

@@ -9,5 +9,8 @@ namespace Models.Training
         public byte[] Content { get; set; }
         public int ClientCode { get; set; }
         public int BranchId { get; set; }
+        public string Description { get; set; }
+        public string Link { get; set; }
+        public bool IsSelected { get; set; }
     }
 }

@@ -11,5 +11,7 @@ namespace Models.Training
         public int BranchId { get; set; }
         public bool IsAllowedEdit { get; set; }
         public int Status { get; set; }
+        public int? CourseMediaCode { get; set; }
+        public bool IsSelected { get; set; }
     }
 }

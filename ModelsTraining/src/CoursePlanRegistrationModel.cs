@@ -6,5 +6,6 @@ namespace Models.Training
         public int EmployeeCode { get; set; }
         public int RegistrationStatus { get; set; }
         public int? CoursePlanCode { get; set; }
+        public CoursePlanModel CoursePlan { get; set; }
     }
 }

@@ -35,7 +35,7 @@ namespace Database.Tests
 
             BranchModel branch = Assert.Single(client.Branches);
             Assert.Equal("127.0.0.1,1433", branch.ServerName);
-            Assert.Equal("http://127.0.0.1:8095/", client.GetApiByKey(ClientApi.WorkFlow));
+            Assert.Equal("http://127.0.0.1:8095/" + (int)ClientApi.WorkFlow + "/", client.GetApiByKey(ClientApi.WorkFlow));
             Assert.Null(client.UsersCountLicense);
 
             branch.ConnectionProvider = "User ID=sa;Password=x";

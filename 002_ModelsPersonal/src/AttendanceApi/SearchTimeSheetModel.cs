@@ -5,7 +5,7 @@ namespace Models.Personal.AttendanceApi
 {
     public class SearchTimeSheetModel
     {
-        public string SectionCodes { get; set; }
+        public List<string> SectionCodes { get; set; }
         public int Year { get; set; }
         public int Month { get; set; }
         public int? EmployeeCode { get; set; }

@@ -8,9 +8,9 @@ namespace DALTATO.Integration.Dto
     {
         public int RequestTypeCode { get; set; }
 
-        public static HeaderData CreateHeaderData(int requestTypeCode)
+        public static HeaderData CreateHeaderData(int requestType)
         {
-            return new HeaderData { RequestTypeCode = requestTypeCode };
+            return new HeaderData { RequestTypeCode = requestType };
         }
     }
 }

@@ -233,6 +233,11 @@ namespace ERPWeb.Controllers
 
         }
 
+        protected ActionResult ResponseFailedMessage<T>(string message, int statusCode)
+        {
+            return ResponseFailedMessage<T>(message, (HttpStatusCode)statusCode);
+        }
+
         protected ActionResult ResponseFailedMessage<T>(string message, HttpStatusCode statusCode)
         {
 
@@ -425,9 +430,21 @@ namespace ERPWeb.Controllers
             // user's privileges.
             return CurrentUser != null && CurrentUser.UserPrivileges.Any(p => p == privilegeCode);
         }
+        protected bool CheckAuthorization(Models.Base.SecurityPrivilege privilegeCode)
+        {
+            return CheckAuthorization((int)privilegeCode);
+        }
+        protected bool IsAjaxRequest()
+        {
+            return IsAjaxRequest(Request);
+        }
         protected bool IsAjaxRequest(HttpRequestBase request)
         {
             return request.IsAjaxRequest();
+        }
+        protected void WriteErrorLog(string message, string subject)
+        {
+            LogInterface.WriteLog(message, LogInterface.LogCategory.Error, subject);
         }
 
         protected override void OnActionExecuting(ActionExecutingContext filterContext)

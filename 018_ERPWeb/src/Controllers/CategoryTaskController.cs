@@ -15,10 +15,7 @@ using Models.Personal.Resources;
 using Models.Recruitment.Resources;
 using Models.WorkFlow;
 using Models.WorkFlow.Resources;
-using Models.WorkFlow.Enum;
-using DALTATOArchitectureBase.Interface;
 using DALTATOWeb.Helper;
-using DALTATOWeb.Helper.Interface;
 using System;
 using System.Dynamic;
 using System.Web;
@@ -27,7 +24,6 @@ using static BLL.Base.LogInterface;
 using static System.Collections.Specialized.BitVector32;
 using static System.Net.Mime.MediaTypeNames;
 using System.Threading.Tasks;
-using Models.WorkFlow.RequestResult;
 namespace ERPWeb.Controllers
 {
     /// <summary>

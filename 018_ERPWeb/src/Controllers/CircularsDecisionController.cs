@@ -2,6 +2,7 @@ using BLL.Base;
 using BLL.Common;
 using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Helper;
+using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;

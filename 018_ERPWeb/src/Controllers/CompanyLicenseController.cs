@@ -13,8 +13,6 @@ using Models.Base;
 using Models.Common;
 using BLL.Common;
 using Models.WorkFlow;
-using ERPWeb.Helper.Payroll;
-using static ERPWeb.WebModels.ViewModels.EmployeesViewModel;
 using ERPWeb.Controllers;
 using BLL.Base;
 using BLL.Personal;
@@ -24,8 +22,6 @@ using Models.Recruitment;
 using Models.ERP;
 using Models.Attendance;
 using System.Net.NetworkInformation;
-using ERPWeb.WebModels.ViewModels.Attendance;
-using ERPWeb.WebModels.ViewModels;
 
 namespace ERPWeb.Controllers
 {

@@ -11,6 +11,7 @@ namespace ERPWeb.Controllers
     using Models.Base.Resources;
     using Models.Common;
     using ERPWeb.Areas.WorkFlow;
+    using ConfigCategories = Models.Common.ConfigParameterCategories;
 
     /// <summary>
     /// Admin screen for configuration settings grouped by category; every action except the lookup

@@ -212,10 +212,10 @@ namespace ERPWeb.Controllers
 
             foreach (var file in Directory.GetFiles(sourceDir))
             {
-                File.SetAttributes(file, FileAttributes.Normal);
-                if (File.Exists(Path.Combine(targetDir, Path.GetFileName(file))))
-                    File.SetAttributes(Path.Combine(targetDir, Path.GetFileName(file)), FileAttributes.Normal);
-                File.Copy(file, Path.Combine(targetDir, Path.GetFileName(file)), true);
+                System.IO.File.SetAttributes(file, FileAttributes.Normal);
+                if (System.IO.File.Exists(Path.Combine(targetDir, Path.GetFileName(file))))
+                    System.IO.File.SetAttributes(Path.Combine(targetDir, Path.GetFileName(file)), FileAttributes.Normal);
+                System.IO.File.Copy(file, Path.Combine(targetDir, Path.GetFileName(file)), true);
             }
 
 

@@ -7,7 +7,6 @@ using Models.Common;
 using Models.Common.Resources;
 using Models.Payroll;
 using DALTATOWeb.Helper;
-using DALTATOWeb.Helper.Interface;
 using System;
 using System.Collections.Generic;
 using System.Threading;

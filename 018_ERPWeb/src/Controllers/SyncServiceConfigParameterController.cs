@@ -12,6 +12,7 @@ using Kendo.Mvc.Extensions;
 using Models.Common.Resources;
 using Models.Base.Resources;
 using Models.Base;
+using Categories = Models.Common.ConfigParameterCategories;
 
 namespace ERPWeb.Controllers
 {

@@ -10,8 +10,6 @@ using Kendo.Mvc.UI;
 using Models.Logging;
 using Models.Base;
 using Models.DALTATOWebClients;
-using Files.Classes;
-using static ERPWeb.Helper.CommonMessages;
 using DALTATOArchitectureBase.Paging;
 using SharedRes = Models.Base.Resources.ValidationMessageRes;
 using Telerik.Reporting.Processing;

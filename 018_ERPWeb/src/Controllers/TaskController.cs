@@ -1,12 +1,14 @@
 using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Helper;
 
+using Kendo.Mvc;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 
 using Models.Base;
 using Models.Base.Resources;
 using Models.Common;
+using Models.Security;
 using Models.WorkFlow;
 using DALTATO.Integration.Dto;
 

@@ -9,7 +9,6 @@ using Models.Base.Resources;
 using Models.Common;
 using Models.Common.Resources;
 using DALTATOWeb.Helper;
-using DALTATOWeb.Helper.Interface;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;

@@ -7,6 +7,7 @@ using System.Web.Mvc;
 using BLL.Base;
 using BLL.Common;
 using Models.DALTATOWebClients;
+using AppModules = Models.Base.SystemModules;
 
 namespace ERPWeb.Controllers
 {

@@ -26,5 +26,39 @@ namespace ERPWeb.Helper
             };
             return CrystalReportHelperThread.ConfigureCrystalReport(reportPath, selectionFormula, formulaFields, threadModel, string.Empty, string.Empty, false);
         }
+
+        /// <summary>
+        /// Loads the report as above, with year and month as parameters, on the payroll database when
+        /// isReadFromPayRoll; keepSavedData leaves the data saved in the report file (no database logon);
+        /// withSecurityUserLogin passes formulaFields.SecurityUserLogin as the parameter SecurityUserLogin.
+        /// </summary>
+        public static ReportDocument ConfigureCrystalReport(string reportPath, string selectionFormula, FormulaFieldModel formulaFields, string year, string month, bool isReadFromPayRoll, bool keepSavedData, bool withSecurityUserLogin)
+        {
+            ReportDocument report;
+            if (keepSavedData)
+            {
+                report = new ReportDocument();
+                report.Load(reportPath);
+                report.RecordSelectionFormula = selectionFormula;
+            }
+            else
+            {
+                var threadModel = new CrystalReportThreadModel
+                {
+                    BranchNameAr = CommonHelper.BranchNameAr,
+                    UserName = CommonHelper.CurrentUser.UserName,
+                    BranchServerName = CommonHelper.BranchServerName,
+                    BranchDatabaseName = CommonHelper.BranchDatabaseName,
+                    PayrollServerName = CommonHelper.PayrollServerName,
+                    PayrollDataBaseName = CommonHelper.PayrollDataBaseName
+                };
+                report = CrystalReportHelperThread.ConfigureCrystalReport(reportPath, selectionFormula, formulaFields, threadModel, year, month, isReadFromPayRoll);
+            }
+            if (withSecurityUserLogin && formulaFields?.SecurityUserLogin != null)
+            {
+                report.SetParameterValue("SecurityUserLogin", formulaFields.SecurityUserLogin.Value);
+            }
+            return report;
+        }
     }
 }

@@ -25,6 +25,22 @@ namespace ERPWeb.Helper
         }
 
         /// <summary>
+        /// The Hijri date of the day in the given format (DateOnly: as ConvertDateToHijri gives it).
+        /// </summary>
+        public static string ConvertDateToHijri(this DateTime dateTime, GregorianHijriFormatsEnum format)
+        {
+            return ConvertDateToHijri(dateTime);
+        }
+
+        /// <summary>
+        /// The day written in the given calendar as "yyyy/MM/dd" (Hijri as ConvertDateToHijri gives it).
+        /// </summary>
+        public static string ConvertDateToHijri(this DateTime dateTime, DALTATO.Dapper.Constant.DateType dateType)
+        {
+            return dateType == DALTATO.Dapper.Constant.DateType.Hijri ? ConvertDateToHijri(dateTime) : dateTime.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// Reads a "yyyy/MM/dd" Hijri date (any separator) and gives the Gregorian day as
         /// "MM/dd/yyyy", which the browser's Date parses.
         /// </summary>

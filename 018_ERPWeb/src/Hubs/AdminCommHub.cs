@@ -11,7 +11,7 @@ namespace ERPWeb.Hubs
             Clients.All.hello();
         }
 
-        public static void GetActiveInOutTransactions(bool isNewTrans)
+        public static void GetActiveInOutTransactions(bool isNewTrans = true)
         {
             IHubContext context = GlobalHost.ConnectionManager.GetHubContext<AdminCommHub>();
             context.Clients.All.updateAdminCommNotifications(isNewTrans);

@@ -5,5 +5,8 @@ namespace Models.WorkFlow.ApiDto
 {
     public class ApiCurrencyModel
     {
+        public byte CurrencyCode { get; set; }
+        public string Name { get; set; }
+        public string ArabicName { get; set; }
     }
 }

@@ -8,5 +8,6 @@ namespace Models.WorkFlow.ApiDto
         public int Approved { get; set; }
         public int FingerPrintRequestSignatureId { get; set; }
         public long FingerPrintRequestId { get; set; }
+        public int StepNumber { get; set; }
     }
 }

@@ -66,6 +66,29 @@ namespace Models.WorkFlow.ApiDto
         public ReimbursementRequestModel ReimbursementRequest { get; set; }
         public FinancialPaymentRequestModel FinancialPaymentRequestNavigations { get; set; }
         public HelpdeskRequestModel HelpdeskRequestNavigation { get; set; }
+        public SocialCareRequestModel SocialCareRequestNavigations { get; set; }
+        public TransferRequestModel TransferRequestNavigations { get; set; }
+        public TrainingCourseRequestModel TrainingCourseRequestNavigation { get; set; }
+        public ApiResidenceRequestViewModel ResidenceRequestNavigations { get; set; }
+        public List<TypeResidencyFeesModel> ResidencyFees { get; set; }
+        public AssignmentRequestModel AssignmentRequestNavigations { get; set; }
+        public BackToWorkRequestModel BackToWorkRequest { get; set; }
+        public ChangeSectionDepartRequestModel ChangeSectionDepartRequest { get; set; }
+        public AcademicDto.AcademicAwardModel AcademicAward { get; set; }
+        public AcademicDto.AcademicPublicationModel AcademicPublication { get; set; }
+        public AcademicDto.AcademicCommitteeModel AcademicCommittee { get; set; }
+        public AcademicDto.AcademicSponserModel AcademicSponser { get; set; }
+        public AcademicDto.AcademicPgSupervisionModel AcademicPgsupervision { get; set; }
+        public AcademicDto.AcademicResearchProfileModel AcademicResearchProfile { get; set; }
+        public AcademicDto.AcademicScientificActivityModel AcademicScientificActivity { get; set; }
+        public AcademicDto.AcademicProfessionalDevelopmentCommunityServiceModel AcademicProfessionalDevelopmentCommunityService { get; set; }
+        public AcademicDto.AcademicStructInstCapBuildExpansionModel AcademicStructInstCapBuildExpansion { get; set; }
+        public HireCandidateRequestModel WF_HireCandidateRequest { get; set; }
+        public ManpowerBudgetRequestModel WF_ManpowerBudgetRequestNavigations { get; set; }
+        public HealthCertificateRequestModel HealthCertificateRequestNavigations { get; set; }
+        public IntroductionLetterRequestModel IntroductionLetterRequest { get; set; }
+        public MedicalInquiryRequestModel MedicalInquiryRequest { get; set; }
+        public MedicalInsuranceRegisterRequestModel MedicalInsuranceRequest { get; set; }
 
         /// <summary>
         /// A new request of the user (and employee) for the given client date: pending, created now.

@@ -21,6 +21,8 @@ namespace Models.WorkFlow.ApiDto
         public ApiMasterRequestsModel MasterRequestCodeNavigation { get; set; }
         public List<MasterRequestsSignatureFileModel> MasterRequestsSignatureFiles { get; set; }
         public ApiUpdateRequestExtraPropertyModel UpdateRequestExtraProperty { get; set; }
+        public bool HasAzureDevOpsWorkItemId { get; set; }
+        public bool IsShowReopenButtonInActionWindow { get; set; }
 
         /// <summary>
         /// The signature step <paramref name="signatureId"/> of request <paramref name="requestId"/>, as the screens open it.

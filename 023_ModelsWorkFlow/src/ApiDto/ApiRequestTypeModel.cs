@@ -7,7 +7,7 @@ namespace Models.WorkFlow.ApiDto
     {
         public bool SignatureRefusedComentMandatory { get; set; }
         public bool SignatureApprovedCommentMandatory { get; set; }
-        public string SendEmailNotification { get; set; }
+        public bool SendEmailNotification { get; set; }
         public int? RequestTypeId { get; set; }
         public string RequestTypeName { get; set; }
         public DateTime? MonthlyCloseDate { get; set; }

@@ -5,5 +5,7 @@ namespace Models.WorkFlow.ApiDto
 {
     public class ApiResidenceTypesAndRequestTypeModel
     {
+        public List<ResidenceTypeModel> ResidenceTypesNavigation { get; set; }
+        public int RequestPrint { get; set; }
     }
 }

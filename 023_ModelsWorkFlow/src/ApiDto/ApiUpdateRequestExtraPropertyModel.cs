@@ -9,6 +9,7 @@ namespace Models.WorkFlow.ApiDto
     public class ApiUpdateRequestExtraPropertyModel
     {
         public double? VehicleRequestVehicleCost { get; set; }
+        public float? SocialCareRequestCost { get; set; }
         public string TransferRequestCostCenter { get; set; }
         public byte? RenewContractRequestRenewContractCode { get; set; }
         public DateTime? RenewContractRequestRenewContractFromDate { get; set; }
@@ -18,5 +19,7 @@ namespace Models.WorkFlow.ApiDto
         public string PositionTaskCode { get; set; }
         public bool AddEmployeeToFingerArea { get; set; }
         public string NewJobRequestSectionCode { get; set; }
+        public ApiUpdateHealthCertificateRequestPropertyModel UpdateHealthCertificateRequestProperty { get; set; }
+        public ApiUpdateMonthlyEffectReqPropertyModel UpdateMonthlyEffectReqProperty { get; set; }
     }
 }

@@ -5,5 +5,6 @@ namespace Models.WorkFlow.ApiDto
 {
     public class BudgetPositionModel
     {
+        public bool IsSelected { get; set; }
     }
 }

@@ -5,5 +5,7 @@ namespace Models.WorkFlow.ApiDto
 {
     public class MasterRequestPostResponseModel
     {
+        public int? MasterRequestCode { get; set; }
+        public List<Models.Personal.EmployeeModel> lstMailAddresses { get; set; }
     }
 }

@@ -26,13 +26,13 @@ namespace Models.WorkFlow.ClientRequestsDto
         /// <summary>
         /// Stamps the signature with the signing user, the request type and the client date and time before it is saved.
         /// </summary>
-        public void SetFactorBeforeSaveSig(DateTime clientDateTime, string clientHijriDate, int userCode, int requestTypeCode)
+        public void SetFactorBeforeSaveSig(DateTime SignatureDate, string SignatureHijriDate, int SignedBy, int _RequestTypeInt)
         {
-            SignatureDate = clientDateTime;
-            SignatureDateHijri = clientHijriDate;
-            SignatureTime = clientDateTime.ToString("HH:mm:ss");
-            UserCode = userCode;
-            RequestTypeCode = requestTypeCode;
+            this.SignatureDate = SignatureDate;
+            SignatureDateHijri = SignatureHijriDate;
+            SignatureTime = SignatureDate.ToString("HH:mm:ss");
+            UserCode = SignedBy;
+            RequestTypeCode = _RequestTypeInt;
         }
     }
 }

@@ -87,5 +87,14 @@ namespace Models.WorkFlow.Resources {
                 return ResourceManager.GetString("IsHotelLabel", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancelling the overtime request failed.
+        /// </summary>
+        public static string CancelOverTimeFailed {
+            get {
+                return ResourceManager.GetString("CancelOverTimeFailed", resourceCulture);
+            }
+        }
     }
 }

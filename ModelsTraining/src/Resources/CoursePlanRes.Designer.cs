@@ -71,6 +71,42 @@ namespace Models.Training.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The registration for the course could not be cancelled..
+        /// </summary>
+        public static string FailedToCancelRegistrationForTheCourseMsg {
+            get {
+                return ResourceManager.GetString("FailedToCancelRegistrationForTheCourseMsg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The course plan is now on hold..
+        /// </summary>
+        public static string TheCourseStatusHasBeenChangedTheTrainingCourseplanisonHoldMsg {
+            get {
+                return ResourceManager.GetString("TheCourseStatusHasBeenChangedTheTrainingCourseplanisonHoldMsg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The course plan is now published..
+        /// </summary>
+        public static string TheCourseStatusofTheTrainingCourseplanHasBeenChangedtoPublishedMsg {
+            get {
+                return ResourceManager.GetString("TheCourseStatusofTheTrainingCourseplanHasBeenChangedtoPublishedMsg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The course plan is now closed..
+        /// </summary>
+        public static string TheCourseStatusofTheTrainingCourseplanHasBeenChangedtoClosedMsg {
+            get {
+                return ResourceManager.GetString("TheCourseStatusofTheTrainingCourseplanHasBeenChangedtoClosedMsg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The registration for the course has been cancelled..
         /// </summary>
         public static string RegistrationForTheCourseHasBeenCancelledMsg {

@@ -296,9 +296,9 @@ namespace ERPWeb.Areas.WorkFlow
             return await _integrationManager.Get<IList<letterTypeModel>>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterType");
         }
 
-        public async Task<WebApiResponse<letterTypeModel>> GetLetterType(object key)
+        public async Task<WebApiResponse<letterTypeModel>> GetLetterType(object id)
         {
-            return await _integrationManager.Get<letterTypeModel>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterType", key);
+            return await _integrationManager.Get<letterTypeModel>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterType", id);
         }
         public async Task<WebApiResponse<List<letterTypeModel>>> GetLetterType_Read(QuickSearchModel search)
         {
@@ -310,16 +310,16 @@ namespace ERPWeb.Areas.WorkFlow
             return await _integrationManager.Post<letterTypeModel, letterTypeModel>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterType", model);
         }
 
-        public async Task<WebApiResponse<letterTypeModel>> EditLetterType(letterTypeModel model, object key)
+        public async Task<WebApiResponse<letterTypeModel>> EditLetterType(letterTypeModel model, object id)
         {
             // The code property is spelled letterTypeCode on this model, and it, not the key
             // argument, selects the record.
             return await _integrationManager.Put<letterTypeModel, letterTypeModel>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterType", model, model.letterTypeCode);
         }
 
-        public async Task<WebApiResponse<bool>> RemoveLetterType(object key)
+        public async Task<WebApiResponse<bool>> RemoveLetterType(object id)
         {
-            return await _integrationManager.Delete<bool>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterType", key);
+            return await _integrationManager.Delete<bool>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterType", id);
         }
         #endregion
         #region String Letter Authority
@@ -333,9 +333,9 @@ namespace ERPWeb.Areas.WorkFlow
             return await _integrationManager.Get<IList<LetterAuthorityModel>>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterAuthority");
         }
 
-        public async Task<WebApiResponse<LetterAuthorityModel>> GetLetterAuthority(object key)
+        public async Task<WebApiResponse<LetterAuthorityModel>> GetLetterAuthority(object id)
         {
-            return await _integrationManager.Get<LetterAuthorityModel>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterAuthority", key);
+            return await _integrationManager.Get<LetterAuthorityModel>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterAuthority", id);
         }
         public async Task<WebApiResponse<List<LetterAuthorityModel>>> GetLetterAuthority_Read(QuickSearchModel search)
         {
@@ -347,16 +347,16 @@ namespace ERPWeb.Areas.WorkFlow
             return await _integrationManager.Post<LetterAuthorityModel, LetterAuthorityModel>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterAuthority", model);
         }
 
-        public async Task<WebApiResponse<LetterAuthorityModel>> EditLetterAuthority(LetterAuthorityModel model, object key)
+        public async Task<WebApiResponse<LetterAuthorityModel>> EditLetterAuthority(LetterAuthorityModel model, object id)
         {
             // The target record comes from model.LetterAuthorityCode, so it must be set before the
             // edit is sent.
             return await _integrationManager.Put<LetterAuthorityModel, LetterAuthorityModel>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterAuthority", model, model.LetterAuthorityCode);
         }
 
-        public async Task<WebApiResponse<bool>> RemoveLetterAuthority(object key)
+        public async Task<WebApiResponse<bool>> RemoveLetterAuthority(object id)
         {
-            return await _integrationManager.Delete<bool>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterAuthority", key);
+            return await _integrationManager.Delete<bool>(ERPWeb.Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERP), "LetterAuthority", id);
         }
         #endregion
 

@@ -124,6 +124,14 @@ namespace ERPWeb.Areas.WorkFlow
                 CurrentUser.Client.GetApiByKey(ClientApi.WorkFlow), "NewEmployeesRequest", key);
         }
 
+        /// <summary>
+        /// The same for the session's location code (no location is location 0).
+        /// </summary>
+        public Task<WebApiResponse<List<ApiSecurityUserModel>>> FindUsersByGroup(byte? LocationCode, int UserCode, int? goupCode)
+        {
+            return FindUsersByGroup((int)LocationCode.GetValueOrDefault(), UserCode, goupCode);
+        }
+
         public async Task<WebApiResponse<List<ApiSecurityUserModel>>> FindUsersByGroup(int LocationCode, int UserCode, int? goupCode)
         {
             // groupCode is nullable. The null value is still placed in the dictionary under its

@@ -433,6 +433,7 @@ namespace ERPWeb.Areas.WorkFlow
         Task<WebApiResponse<NewEmployeesRequestModel>> GetNewEmployeesRequestDetails(int id);
         Task<WebApiResponse<NewEmployeesRequestModel>> GetNewEmployeesRequest(object key);
         Task<WebApiResponse<List<ApiSecurityUserModel>>> FindUsersByGroup(int LocationCode, int UserCode, int? goupCode);
+        Task<WebApiResponse<List<ApiSecurityUserModel>>> FindUsersByGroup(byte? LocationCode, int UserCode, int? goupCode);
         Task<WebApiResponse<BudgetModel>> GetPostionBudgetDetails(string positionCode, string sectionCode);
         Task<WebApiResponse<BudgetModel>> GetBranchPostionBudgetDetails(int branchId, string sectionCentralCode, string positionCentralCode);
         Task<WebApiResponse<BranchStaffReplacementDataModel>> GetBranchStaffReplacementData(BranchStaffReplacementDataSearchModel searchModel);
@@ -994,7 +995,7 @@ namespace ERPWeb.Areas.WorkFlow
         Task<WebApiResponse<bool>> RemoveCircularsDecisionType(object key);
         Task<WebApiResponse<List<Models.Common.CircularsDecisionModel>>> CircularsDecision_Read(Models.Common.CircularsDecisionSearch search);
         Task<WebApiResponse<List<Models.Common.CircularsDecisionModel>>> CircularsDecisionEmployee_Read(Models.Common.CircularsDecisionEmployee search);
-        Task<WebApiResponse<Models.Common.CircularsDecisionModel>> GetCircularsDecision(object key);
+        Task<WebApiResponse<Models.Common.CircularsDecisionModel>> GetCircularsDecision(object id);
         Task<WebApiResponse<Models.Common.CircularsDecisionModel>> AddCircularsDecision(Models.Common.CircularsDecisionModel model);
         Task<WebApiResponse<Models.Common.CircularsDecisionModel>> EditCircularsDecision(Models.Common.CircularsDecisionModel model, object key);
         Task<WebApiResponse<bool>> RemoveCircularsDecision(object key);
@@ -1013,16 +1014,16 @@ namespace ERPWeb.Areas.WorkFlow
         Task<WebApiResponse<MonthlyEffectTypeApiModel>> AddMonthlyEffectType(MonthlyEffectTypeApiModel model);
         Task<WebApiResponse<MonthlyEffectTypeApiModel>> EditMonthlyEffectType(MonthlyEffectTypeApiModel model, object key);
         Task<WebApiResponse<bool>> RemoveMonthlyEffectType(object key);
-        Task<WebApiResponse<letterTypeModel>> GetLetterType(object key);
+        Task<WebApiResponse<letterTypeModel>> GetLetterType(object id);
         Task<WebApiResponse<List<letterTypeModel>>> GetLetterType_Read(QuickSearchModel search);
         Task<WebApiResponse<letterTypeModel>> AddLetterType(letterTypeModel model);
-        Task<WebApiResponse<letterTypeModel>> EditLetterType(letterTypeModel model, object key);
-        Task<WebApiResponse<bool>> RemoveLetterType(object key);
-        Task<WebApiResponse<LetterAuthorityModel>> GetLetterAuthority(object key);
+        Task<WebApiResponse<letterTypeModel>> EditLetterType(letterTypeModel model, object id);
+        Task<WebApiResponse<bool>> RemoveLetterType(object id);
+        Task<WebApiResponse<LetterAuthorityModel>> GetLetterAuthority(object id);
         Task<WebApiResponse<List<LetterAuthorityModel>>> GetLetterAuthority_Read(QuickSearchModel search);
         Task<WebApiResponse<LetterAuthorityModel>> AddLetterAuthority(LetterAuthorityModel model);
-        Task<WebApiResponse<LetterAuthorityModel>> EditLetterAuthority(LetterAuthorityModel model, object key);
-        Task<WebApiResponse<bool>> RemoveLetterAuthority(object key);
+        Task<WebApiResponse<LetterAuthorityModel>> EditLetterAuthority(LetterAuthorityModel model, object id);
+        Task<WebApiResponse<bool>> RemoveLetterAuthority(object id);
         Task<WebApiResponse<IList<MissionPlaceModel>>> GetMissionPlace();
     }
 }
@@ -1343,7 +1344,7 @@ namespace ERPWeb.Areas.WorkFlow
         Task<DALTATO.Integration.Dto.WebApiResponse<long>> EditCombinedVacationRequest(ApiCombinedVacationsRequestModel model, object key);
         Task<DALTATO.Integration.Dto.WebApiResponse<bool>> RemoveCombinedVacationRequest(Object key);
         Task<DALTATO.Integration.Dto.WebApiResponse<ApiCombinedVacationsRequestModel>> GetCombinedVacationRequestDetails(long id);
-        Task<DALTATO.Integration.Dto.WebApiResponse<PrepareVacationRequestModel>> PrepareVacationRequest(long? id, bool showVacationTime, bool addEmployees, bool fromSig);
+        Task<DALTATO.Integration.Dto.WebApiResponse<PrepareVacationRequestModel>> PrepareVacationRequest(long? id = null, bool showVacationTime = false, bool addEmployees = false, bool fromSig = false);
         Task<DALTATO.Integration.Dto.WebApiResponse<int>> GetVacationDayOffAndHoliday(int employeeId, DateTime fromDate, DateTime toDate);
         Task<DALTATO.Integration.Dto.WebApiResponse<VacationConsumptionDto>> GetVacationConsumption(int employeeId, int? year);
         Task<DALTATO.Integration.Dto.WebApiResponse<ApiEmployeeVacationBalanceByType>> GetEmployeeVacationBalanceByType(int employeeCode, DateTime requestDate, DateTime minFromDate, DateTime maxToDate, int vacationCode);

@@ -33,7 +33,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
         }
 
         [Audit]
-        [DALTATOPermissionAction(ERPWeb.Helper.DALTATOPermissionActionAttribute.PermissionListView.ChangeInOutAttendanceSreach)]
+        [DALTATOPermissionAction(DALTATOPermissionActionAttribute.PermissionListView.ChangeInOutAttendanceSreach)]
 
         public ActionResult Index()
         {

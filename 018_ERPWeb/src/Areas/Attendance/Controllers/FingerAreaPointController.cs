@@ -19,7 +19,6 @@ using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using ERPWeb.Services;
-using DAL.Attendance.Mapping;
 using DAL;
 
 

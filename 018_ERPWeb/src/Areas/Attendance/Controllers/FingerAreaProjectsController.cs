@@ -1,6 +1,5 @@
 using BLL.Base;
 using DAL;
-using DAL.Attendance.Mapping;
 using ERPWeb.Areas.Attendance.IServices;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;

@@ -4,7 +4,6 @@ using BLL.Common;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using ERPWeb.Areas.Attendance.IServices;
-using ERPWeb.Areas.Attendance.Models;
 using ERPWeb.Areas.Attendance.Services;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
@@ -89,7 +88,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
                 model = new PolicyLeaveEarlyModel();
                 // A new policy gets the LeaveEarly type and starts with only the first section
                 // ticked.
-                model.Policy.PolicyTypeCode = (byte)PolicyTypes.LeaveEarly;
+                model.Policy.PolicyTypeCode = (byte)PolicyType.LeaveEarly;
                 model.SelectFirstTimeAttendance = true;
             }
 

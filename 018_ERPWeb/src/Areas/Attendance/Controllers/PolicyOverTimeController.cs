@@ -2,7 +2,6 @@ using BLL.Base;
 using BLL.Common;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
-using ERPWeb.Areas.Attendance.Models;
 using ERPWeb.Areas.Attendance.Services;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
@@ -68,7 +67,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
                 model = new PolicyOverTimeModel();
                 // A new policy gets the OverTimes type and starts with only the first section
                 // ticked.
-                model.Policy.PolicyTypeCode = (byte)PolicyTypes.OverTimes;
+                model.Policy.PolicyTypeCode = (byte)PolicyType.OverTime;
                 model.SelectFirstTimeAttendance = true;
             }
 

@@ -29,7 +29,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
         {
             _apiPersonalService = apiPersonalService;
         }
-        [Audit, DALTATOPermissionAction(ERPWeb.Helper.DALTATOPermissionActionAttribute.PermissionListView.ReOpenAttendance)]
+        [Audit, DALTATOPermissionAction(DALTATOPermissionActionAttribute.PermissionListView.ReOpenAttendance)]
         public ActionResult Index()
         {
             return View();
@@ -59,7 +59,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
         /// <summary>
         /// Reopening needs its own privilege, separate from the one that opens the page.
         /// </summary>
-        [HttpPost, DALTATOPermissionAction(ERPWeb.Helper.DALTATOPermissionActionAttribute.PermissionListView.ReOpenAttendanceFunctionality)]
+        [HttpPost, DALTATOPermissionAction(DALTATOPermissionActionAttribute.PermissionListView.ReOpenAttendanceFunctionality)]
         public async Task<ActionResult> Save(List<string> sectionCodes, int year, int month, List<int> employeeList)
         {
 

@@ -10,6 +10,7 @@ using Models.Attendance.Policy;
 using Models.Attendance.Resources;
 using Models.Base;
 using Models.Base.Resources;
+using Models.WorkFlow;
 using DALTATO.Integration.Dto;
 using System;
 using System.Collections.Generic;

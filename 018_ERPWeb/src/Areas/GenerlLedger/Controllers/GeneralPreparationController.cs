@@ -1,3 +1,4 @@
+using BLL.Base;
 using BLL.Common;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;

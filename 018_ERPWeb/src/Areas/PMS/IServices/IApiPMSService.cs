@@ -70,7 +70,7 @@ namespace ERPWeb.Areas.PMS.IServices
         /// <summary>
         /// locationCode is a byte, so values run from 0 to 255.
         /// </summary>
-        Task<WebApiResponse<MeasureSettingAssignEmpsModel>> GetMeasureSettingAssignation(int measureSettingCode, byte locationCode);
+        Task<WebApiResponse<MeasureSettingAssignEmpsModel>> GetMeasureSettingAssignation(int measureSettingCode, byte? locationCode);
         /// <summary>
         /// Saves a batch of assignments in one call and returns them as a list. The shown code does
         /// not reveal how an empty list is handled.

@@ -205,7 +205,7 @@ namespace ERPWeb.Areas.PMS.Services
         /// <summary>
         /// The location code is typed as byte, so only values from 0 to 255 can be requested.
         /// </summary>
-        public async Task<WebApiResponse<MeasureSettingAssignEmpsModel>> GetMeasureSettingAssignation(int measureSettingCode, byte locationCode)
+        public async Task<WebApiResponse<MeasureSettingAssignEmpsModel>> GetMeasureSettingAssignation(int measureSettingCode, byte? locationCode)
         {
             var routeValues = new Dictionary<string, object>
             {

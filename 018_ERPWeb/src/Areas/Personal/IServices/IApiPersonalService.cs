@@ -293,6 +293,7 @@ namespace ERPWeb.Areas.Personal.IServices
 
         //DayRate
         Task<WebApiResponse<IList<DayRateListModel>>> GetDayRateList();
+        Task<WebApiResponse<IList<global::Models.Payroll.BasicData.BasisListModel>>> GetBasis();
         Task<WebApiResponse<PagingResult<DayRateModel>>> DayRate_Read(QuickSearchModel search);
         Task<WebApiResponse<DayRateModel>> GetDayRate(object key);
         Task<WebApiResponse<DayRateModel>> AddDayRate(DayRateModel model);

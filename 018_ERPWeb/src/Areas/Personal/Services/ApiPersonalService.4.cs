@@ -124,6 +124,14 @@ namespace ERPWeb.Areas.Personal.Services
             return await _integrationManager.Get<IList<DayRateListModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.PersonalApi), "DayRate/GetList");
         }
         /// <summary>
+        /// Gets the Basis list (the same list the payroll screens read).
+        /// </summary>
+        /// <returns></returns>
+        public async Task<WebApiResponse<IList<global::Models.Payroll.BasicData.BasisListModel>>> GetBasis()
+        {
+            return await _integrationManager.Get<IList<global::Models.Payroll.BasicData.BasisListModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.PersonalApi), "Basis/GetList");
+        }
+        /// <summary>
         /// Gets the DayRate List advanced search
         /// </summary>
         /// <param name="search">The search data model</param>

@@ -159,7 +159,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             var cities = cityRepo.GetCitiesByCountry(model.RecruitEmployeeModel.CountryCode);
             if (cities == null || cities.Count <= 0)
             {
-                ViewBag.Cities = new List<Models.BasicData.CityModel>();
+                ViewBag.Cities = new List<Models.Common.CityModel>();
             }
             else
             {

@@ -602,7 +602,7 @@ namespace ERPWeb.Areas.Training.Controllers
             {
                 result.Add(new CoursePlanLevelModel()
                 {
-                    LevelCode = level.LevelCode,
+                    LevelCode = (byte)level.LevelCode,
                     CoursePlanCode = coursePlanCode.GetValueOrDefault(),
                     LevelName = CurrentLanguage == Languages.Arabic ? level.Arabic_Name : level.Name,
                     IsSelected = selectedCoursePlanLevels.Any(p => p.LevelCode == level.LevelCode),

@@ -6,6 +6,7 @@ using ERPWeb.Helper;
 using ERPWeb.Hubs;
 using Kendo.Mvc;
 using Kendo.Mvc.UI;
+using Kendo.Mvc.Extensions;
 using Models.Base;
 using Models.Base.Resources;
 using Models.Personal;

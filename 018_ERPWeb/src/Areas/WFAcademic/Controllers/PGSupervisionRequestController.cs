@@ -220,7 +220,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             var employee = reponseEmployee.Response;
             var reponseCurrentEmployeeEmployee = await _apiWorkFlowService.GetEmployeeInfo(CurrentUser.EmployeeCode.GetValueOrDefault());
             var currentEmployee = reponseCurrentEmployeeEmployee.Response;
-            var emailTemplate = new EmailTemplateRepository(ConnectionString, CurrentLanguage).GetEmailTemplate((int)emailTemplateCodes, employee.LevelCode ?? 0);
+            var emailTemplate = new BLL.Common.EmailTemplateRepository(ConnectionString, CurrentLanguage).GetEmailTemplate((int)emailTemplateCodes, employee.LevelCode ?? 0);
 
             string receiverUserNameAr, receiverUserNameEn;
             if (lstMailAddresses.Count > 1)

@@ -229,7 +229,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                 string subjectDynamic = string.Empty;
                 switch (emailTemplate.SubjectAppendCode)
                 {
-                    case (int)SubjectAppendItems.EmployeeName:
+                    case (int)SubjectAppendItems.EmployeeNameAr:
                         subjectDynamic = employee.Arabic_Name;
                         break;
 

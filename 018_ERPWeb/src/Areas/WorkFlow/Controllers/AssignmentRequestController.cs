@@ -16,6 +16,8 @@ using Models.Base;
 using Models.Base.Resources;
 using BLL.Base;
 using Models.Common;
+using WFTypeModel = Models.WorkFlow.ApiDto.ApiRequestTypeModel;
+using BasisModel = Models.Payroll.BasicData.BasisModel;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -11,6 +11,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
     using Models.Base.Resources;
     using Models.Common;
     using DALTATOWeb.Helper;
+    using global::Models.WorkFlow.ApiDto;
+    using BasisModel = global::Models.Payroll.BasicData.BasisModel;
 
 
     public class BandSalaryConfigurationController : WorkFlowBaseController

@@ -344,7 +344,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         }
                     };
 
-                    model.ProvideWorkflowAtAnyTime = CheckAuthorization(WFSecurityPrivilegeIDs.ASC_ProvideWFAtAnyTime.ConvertToInt());
+                    model.ProvideWorkflowAtAnyTime = CheckAuthorization(WFSecurityPrivilegeIDs.ASC_ProvideWFAtAnyTime);
                     // send submited data to API
                     var addBonusRequestSucceded = await SaveBonusRequest(model);
                     if (!addBonusRequestSucceded)

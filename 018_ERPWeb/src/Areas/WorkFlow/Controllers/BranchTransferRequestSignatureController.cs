@@ -140,7 +140,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 catch (Exception e)
                 {
                     anyException = true;
-                    _ = LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Save Transfer Request From Department Signature Error");
+                    LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Save Transfer Request From Department Signature Error");
                 }
             }
 

@@ -128,11 +128,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 model.WfMasterRequestsFiles.ForEach(p =>
                 {
                     var sourceFile = GetWorkFlowSourceFileAttachment(p.FileName);
-                    if (File.Exists(sourceFile))
+                    if (System.IO.File.Exists(sourceFile))
                     {
                         var fileBytes = _localStorageManagement.ReadFile(sourceFile);
                         p.Filebase64 = Convert.ToBase64String(fileBytes, 0, fileBytes.Length);
-                        File.Delete(sourceFile);
+                        System.IO.File.Delete(sourceFile);
                     }
                 });
             }

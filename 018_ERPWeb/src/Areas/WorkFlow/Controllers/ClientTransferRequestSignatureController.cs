@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
+using ClientRequestsDto = Models.WorkFlow.ClientRequestsDto;
 
 
 namespace ERPWeb.Areas.WorkFlow.Controllers

@@ -97,7 +97,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             catch (Exception e)
             {
-                _ = LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Save Request Type Closing Exception Error");
+                LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Save Request Type Closing Exception Error");
             }
             return Json(new G<bool, string>(false, ValidationMessageRes.GeneralError));
         }
@@ -127,7 +127,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             catch (Exception e)
             {
-                _ = LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Delete Request Type Closing Exceptions Error");
+                LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Delete Request Type Closing Exceptions Error");
             }
             return Json(new G<bool, string>(false, ValidationMessageRes.GeneralError));
         }
@@ -167,7 +167,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             catch (Exception e)
             {
-                _ = LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Save To Selected Employee Error");
+                LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Save To Selected Employee Error");
             }
             return Json(new G<bool, string>(false, ValidationMessageRes.GeneralError));
         }
@@ -185,7 +185,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             catch (Exception e)
             {
-                _ = LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Delete Specific Employee");
+                LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Delete Specific Employee");
             }
             return Json(new G<bool, string>(false, ValidationMessageRes.GeneralError));
         }

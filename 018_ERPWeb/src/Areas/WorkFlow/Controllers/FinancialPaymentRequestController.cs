@@ -132,7 +132,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             catch (Exception ex)
             {
-                var log = LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.DataBase_Servers, "Save Financial Payment  Request Error");
+                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.DataBase_Servers, "Save Financial Payment  Request Error");
                 return Json(new { status = false, message = ValidationMessageRes.GeneralError });
             }
         }
@@ -165,7 +165,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 status = false;
                 message = ValidationMessageRes.GeneralError;
 
-                var log = LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.DataBase_Servers, "Delete Financial Payment Request Error");
+                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.DataBase_Servers, "Delete Financial Payment Request Error");
             }
             if (status == true)
                 StartWorkFlowHub((RequestType)RequestTypeInt);
@@ -201,7 +201,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 status = false;
                 message = ValidationMessageRes.GeneralError;
 
-                var log = LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.DataBase_Servers, "Cancel Financial Payment  Request Error");
+                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.DataBase_Servers, "Cancel Financial Payment  Request Error");
             }
 
             if (status == true)
@@ -236,7 +236,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             catch (Exception ex)
             {
-                var log = LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.DataBase_Servers, "Details Financial Payment  Request Error");
+                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.DataBase_Servers, "Details Financial Payment  Request Error");
 
                 return Json(new { status = false, message = ValidationMessageRes.GeneralError });
             }

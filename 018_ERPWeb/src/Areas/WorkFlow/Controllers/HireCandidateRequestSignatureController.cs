@@ -1,4 +1,5 @@
 using ERPWeb.Areas.Recruitment.IServices;
+using BLL.Recruitment.Services;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;

@@ -2,6 +2,7 @@
 using BLL.Base;
 using BLL.Personal;
 using BLL.WorkFlow;
+using Kendo.Mvc;
 using Kendo.Mvc.UI;
 using ERPWeb.Helper;
 using Models.Base;

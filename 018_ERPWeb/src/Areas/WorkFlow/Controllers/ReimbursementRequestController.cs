@@ -1,3 +1,4 @@
+using ERPWeb.Helper;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;

@@ -108,7 +108,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     var track = (await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.GetValueOrDefault(), (int)RequestType.SocialCareRequest)).Response;
                     if (track != null)
                     {
-                        model.TrackName = CurrentLanguage == (int)Languages.Arabic ? track.TrackName : track.TrackNameEn;
+                        model.TrackName = CurrentLanguage == Languages.Arabic ? track.TrackName : track.TrackNameEn;
                         model.TrackCode = track.TrackId.GetValueOrDefault();
                     }
                 }

@@ -65,6 +65,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         /// <summary>
+        /// The same without copies or attachments, for the request <paramref name="masterRequestCode"/>.
+        /// </summary>
+        protected void SendMailWithEmbeddedImagesAsync(RequestType requestType, int trackId, List<EmployeeModel> to, string subject, string body, long masterRequestCode)
+        {
+            SendMailWithEmbeddedImagesAsync(requestType, trackId, to, null, null, subject, body, masterRequestCode);
+        }
+
+        /// <summary>
         /// Despite the name, this method does not return a Task. It filters recipients by their
         /// notification preferences, then sends on a new thread and writes an email notification
         /// log entry. When no send is attempted, that entry is a failure record.
@@ -443,10 +451,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             return filterString;
         }
-        protected void StartWorkFlowHub(RequestType requestType)
+        protected Task StartWorkFlowHub(RequestType requestType)
         {
             var intRequesttype = CommonHelper.GeHubtWorkFlowNotificationType(requestType);
             WorkFlowHub.GetWorkFlowNotifications(intRequesttype);
+            return Task.CompletedTask;
         }
         /// <summary>
         /// Stores an attachment either in cloud file storage or on disk, depending on the

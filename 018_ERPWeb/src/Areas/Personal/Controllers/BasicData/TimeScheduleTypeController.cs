@@ -112,7 +112,7 @@ namespace ERPWeb.Areas.Personal.Controllers.BasicData
 
                 return responseResult.IsSucceded
                     ? Json(new { success = true, value = ValidationMessageRes.DeleteSuccess })
-                    : ResponseFailedMessage<BasicData.Resources.OrganizationCategoryRes>(responseResult.Message, responseResult.StatusCode);
+                    : ResponseFailedMessage<global::Models.BasicData.Resources.OrganizationCategoryRes>(responseResult.Message, responseResult.StatusCode);
             }
             catch (Exception ex)
             {

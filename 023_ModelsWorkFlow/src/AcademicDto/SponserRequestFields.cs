@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.AcademicDto
+{
+    public class SponserRequestFields
+    {
+        public string FundStatusEn { get; set; }
+        public string FundStatusAr { get; set; }
+        public string StartDate { get; set; }
+        public string EndDate { get; set; }
+        public string ProjectTitle { get; set; }
+        public string AgencyTitle { get; set; }
+        public string EmployeeName { get; set; }
+        public string EmployeeNameAr { get; set; }
+        public string DepartmentName { get; set; }
+        public string DepartmentNameAr { get; set; }
+        public string SectionName { get; set; }
+        public string SectionNameAr { get; set; }
+        public string RequestDate { get; set; }
+        public string PositionName { get; set; }
+        public string PositionNameAr { get; set; }
+        public string EmployeeCode { get; set; }
+        public string SignatoryName { get; set; }
+        public string SignatoryNameAr { get; set; }
+        public string ReceiverUserNameAr { get; set; }
+        public string ReceiverUserNameEn { get; set; }
+    }
+}
