@@ -1157,6 +1157,9 @@ CREATE TABLE wf_requesttype (
     requesttypenameen text,
     asyncwhatsappmessage text,
     displayusername tinyint NOT NULL DEFAULT 0,
+    iseditable boolean NOT NULL DEFAULT false,
+    workedbydefaultcontract boolean NOT NULL DEFAULT false,
+    workedbyassignmentcontract boolean NOT NULL DEFAULT false,
     ismasterrequest boolean NOT NULL DEFAULT false,
     ismobile boolean NOT NULL DEFAULT false,
     notifsigncountaction text,
@@ -3798,7 +3801,7 @@ CREATE TABLE emailtemplate (
     subject text,
     body text,
     isdefault boolean NOT NULL DEFAULT false,
-    subjectappendcode text,
+    subjectappendcode smallint,
     PRIMARY KEY (emailtemplatecode)
 );
 

@@ -13,8 +13,8 @@ namespace Models.Personal
         public bool IsDefault { get; set; }
         public int? LetterAuthenticationCode { get; set; }
         public int RequestTypeId { get; set; }
-        public int TimePermissionCode { get; set; }
+        public byte? TimePermissionCode { get; set; }
         public byte VacationCode { get; set; }
-        public string SkippSendEmailAfterTrack { get; set; }
+        public bool SkippSendEmailAfterTrack { get; set; }
     }
 }

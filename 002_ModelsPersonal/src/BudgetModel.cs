@@ -5,7 +5,7 @@ namespace Models.Personal
 {
     public class BudgetModel
     {
-        public string Actual { get; set; }
-        public string Budget1 { get; set; }
+        public int? Actual { get; set; }
+        public int? Budget1 { get; set; }
     }
 }

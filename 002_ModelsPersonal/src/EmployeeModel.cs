@@ -41,12 +41,14 @@ namespace Models.Personal
         /// </summary>
         public bool? Sex { get; set; }
         public DateTime? ContractExpireDate { get; set; }
+        public DateTime? ContractDate { get; set; }
         /// <summary>
         /// UI selection state, not stored data.
         /// </summary>
         public bool IsSelected { get; set; }
         public double? TotalSalary { get; set; }
         public bool OutofattendanceMachine { get; set; }
+        public double? AttendWorkingHours { get; set; }
         /// <summary>
         /// Nullable byte rather than bool, so more than two states fit.
         /// </summary>

@@ -23,6 +23,12 @@ namespace Models.Personal
         public string SrchDivisionCode { get; set; }
         public List<string> SectionCode { get; set; }
         public List<int> UserEmployees { get; set; }
+        public List<byte> SrchUserLocations { get; set; }
         public string SrcCountry { get; set; }
+        public int? SrchLevelCode { get; set; }
+        public List<string> DepartmentCode { get; set; }
+        public string SrcPositionCode { get; set; }
+        public bool IsQuickSearch { get; set; }
+        public string SrchQuickSearch { get; set; }
     }
 }

@@ -6,6 +6,7 @@ namespace Models.Personal
     public class SerchEmpTrackModel
     {
         public bool IsQuickSearch { get; set; }
+        public DALTATOArchitectureBase.Paging.PagingRequest PagingRequest { get; set; }
         public string SrchQuickSearch { get; set; }
         public int? CurrentEmployeeCode { get; set; }
         public List<string> CurrentEmpSectionCode { get; set; }

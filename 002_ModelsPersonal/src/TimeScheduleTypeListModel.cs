@@ -6,7 +6,7 @@ namespace Models.Personal
     public class TimeScheduleTypeListModel
     {
         public int? TimeScheduleTypeCode { get; set; }
-        public string DayoffNumber1 { get; set; }
-        public string DayoffNumber2 { get; set; }
+        public int? DayoffNumber1 { get; set; }
+        public int? DayoffNumber2 { get; set; }
     }
 }

@@ -14,6 +14,8 @@ namespace Models.Base
 
         public int EmployeeCode { get; set; }
 
+        public string SectionCode { get; set; }
+
         /// <summary>
         /// Null when the employee has no sheet row for the month yet.
         /// </summary>

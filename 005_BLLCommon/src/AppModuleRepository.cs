@@ -46,6 +46,15 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The licensed modules that have e-mail types, for choosing the level templates by module.
+        /// </summary>
+        public List<AppModuleModel> GetLicensedAppModulesForEmailTemplate(int securityUserCode)
+        {
+            List<int> modules = DapperDataLayer.Query<int>(ConnectionString, "SELECT DISTINCT [AppModuleCode] FROM [dbo].[EmailTemplateType]").ToList();
+            return GetLicensedAppModules().Where(p => modules.Contains(p.AppModuleCode)).ToList();
+        }
+
+        /// <summary>
         /// The modules whose transactions post to the general ledger (AppModules.IntegrateWithLedger), by code.
         /// </summary>
         public List<AppModuleModel> GetAppModuleIntegrateWithLedger()

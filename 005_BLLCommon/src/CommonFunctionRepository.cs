@@ -38,8 +38,8 @@ namespace BLL.Common
         /// <summary>
         /// The last closed payroll month: the latest year of the payroll database's Closing and its
         /// latest period. With isGetStartPeriodTransaction, also the branch's start day of the
-        /// transaction period (WFStartPeriodTransaction) and the close date it gives in that month.
-        /// Null when it can't be read (a close date that is no valid day included).
+        /// transaction period (WFStartPeriodTransaction) and the close date it gives in that month
+        /// (none while no month is closed). Null when it can't be read.
         /// </summary>
         public ClosingModel GetMaxClosingYearMonthByConfig(bool isGetStartPeriodTransaction = false)
         {
@@ -56,7 +56,7 @@ namespace BLL.Common
                     model.StartPeriodTransaction = DapperDataLayer.Query<int>(ConnectionString,
                         "SELECT [ConfigValue] FROM [dbo].[ConfigParameter] WHERE [ConfigKey] = @ConfigKey",
                         new Dictionary<string, object> { { "ConfigKey", "WFStartPeriodTransaction" } }).FirstOrDefault();
-                    model.CloseDate = new DateTime(year, month, model.StartPeriodTransaction);
+                    model.FillCloseDate();
                 }
                 return model;
             }

@@ -89,6 +89,14 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The departments of these codes, with their names as textKind says (as GetUserDepartments).
+        /// </summary>
+        public List<DepartmentModel> GetDepartmentsByCodes(List<string> departmentCodes, DropDownTextKinds textKind = DropDownTextKinds.NameOnly)
+        {
+            return GetUserDepartments(departmentCodes, null, textKind);
+        }
+
+        /// <summary>
         /// The departments among the user's (a comma separated list of codes) whose manager is the
         /// employee.
         /// </summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using BLL.Base;
@@ -12,7 +13,7 @@ namespace BLL.Common
     /// (EmailTemplateType): one is the type's default, others may be kept for job levels or level
     /// groups (EmailTemplateLevel).
     /// </summary>
-    public class EmailTemplateRepository : BaseRepository
+    public class EmailTemplateRepository : BaseRepository, IDisposable
     {
         private const string Columns =
             "t.[EmailTemplateCode], t.[Name], t.[Arabic_Name], t.[EmailTemplateTypeCode], t.[Subject], t.[Body], t.[IsDefault], t.[SubjectAppendCode], " +
@@ -84,6 +85,80 @@ namespace BLL.Common
                     "WHERE [AppModuleCode] = @AppModuleCode ORDER BY [EmailTemplateTypeCode]",
                     new Dictionary<string, object> { { "AppModuleCode", appModuleCode } })
                 .ToList();
+        }
+
+        /// <summary>
+        /// The e-mail types of the module, by code.
+        /// </summary>
+        public List<EmailTemplateTypeModel> GetEmailTemplateTypes(int appModuleCode, int securityUserCode)
+        {
+            return GetEmailTemplateTypesByModule((byte)appModuleCode);
+        }
+
+        /// <summary>
+        /// The templates the job level uses for the e-mail types of the module.
+        /// </summary>
+        public List<EmailTemplateLevelModel> GetEmailTemplatesByLevel(byte levelCode, int appModuleCode)
+        {
+            return DapperDataLayer.Query<EmailTemplateLevelModel>(ConnectionString,
+                    LevelSelect + "WHERE l.[LevelCode] = @LevelCode AND tt.[AppModuleCode] = @AppModuleCode",
+                    new Dictionary<string, object> { { "LevelCode", levelCode }, { "AppModuleCode", appModuleCode } })
+                .ToList();
+        }
+
+        /// <summary>
+        /// Every template the job level uses.
+        /// </summary>
+        public List<EmailTemplateLevelModel> GetEmailTemplateLevels(byte levelCode)
+        {
+            return DapperDataLayer.Query<EmailTemplateLevelModel>(ConnectionString,
+                    LevelSelect + "WHERE l.[LevelCode] = @LevelCode",
+                    new Dictionary<string, object> { { "LevelCode", levelCode } })
+                .ToList();
+        }
+
+        /// <summary>
+        /// Every template as a look-up list (code and names) for drop-downs.
+        /// </summary>
+        public List<LookupModel> GetEmailTemplatesDropDown()
+        {
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                "SELECT [EmailTemplateCode] AS [LookupCode], [Name] AS [LookupName], [Arabic_Name] AS [LookupNameAr] FROM [dbo].[EmailTemplate] ORDER BY " +
+                (LanguageId == Languages.Arabic ? "[Arabic_Name]" : "[Name]")).ToList();
+        }
+
+        /// <summary>
+        /// Saves the templates of a job level from the posted form: "LevelCode" names the level and
+        /// every other key that is an e-mail type code gives the template chosen for that type
+        /// (0 or empty: none, the type's default applies). OperationResult is 1 when saved.
+        /// </summary>
+        public void Save(Dictionary<string, string> model)
+        {
+            byte levelCode = Convert.ToByte(model["LevelCode"]);
+            foreach (var item in model.Where(p => p.Key != "LevelCode"))
+            {
+                if (!int.TryParse(item.Key, out int emailTemplateTypeCode))
+                {
+                    continue;
+                }
+                int.TryParse(item.Value, out int emailTemplateCode);
+                DapperDataLayer.Execute(ConnectionString,
+                    "DELETE l FROM [dbo].[EmailTemplateLevel] l INNER JOIN [dbo].[EmailTemplate] t ON t.[EmailTemplateCode] = l.[EmailTemplateCode] " +
+                    "WHERE l.[LevelCode] = @LevelCode AND t.[EmailTemplateTypeCode] = @EmailTemplateTypeCode; " +
+                    "INSERT INTO [dbo].[EmailTemplateLevel] ([EmailTemplateCode], [LevelCode]) " +
+                    "SELECT [EmailTemplateCode], @LevelCode FROM [dbo].[EmailTemplate] WHERE [EmailTemplateCode] = @EmailTemplateCode AND [EmailTemplateTypeCode] = @EmailTemplateTypeCode",
+                    new Dictionary<string, object> { { "LevelCode", levelCode }, { "EmailTemplateTypeCode", emailTemplateTypeCode }, { "EmailTemplateCode", emailTemplateCode } });
+            }
+            OperationResult = 1;
+        }
+
+        private const string LevelSelect =
+            "SELECT l.[EmailTemplateLevelCode], l.[EmailTemplateCode], t.[EmailTemplateTypeCode], l.[LevelCode] " +
+            "FROM [dbo].[EmailTemplateLevel] l INNER JOIN [dbo].[EmailTemplate] t ON t.[EmailTemplateCode] = l.[EmailTemplateCode] " +
+            "INNER JOIN [dbo].[EmailTemplateType] tt ON tt.[EmailTemplateTypeCode] = t.[EmailTemplateTypeCode] ";
+
+        public void Dispose()
+        {
         }
 
         private Dictionary<string, object> Parameters(Dictionary<string, object> parameters)

@@ -211,5 +211,16 @@ namespace BLL.Common
                        new Dictionary<string, object> { { "CurrencyCode", currencyCode }, { "RateDate", date } })
                    .FirstOrDefault();
         }
+
+        /// <summary>
+        /// The user types with these codes (UserType), by code.
+        /// </summary>
+        public List<UserTypeModel> GetUserTypesAvailable(int[] userTypeCodes)
+        {
+            return DapperDataLayer.Query<UserTypeModel>(ConnectionString,
+                    "SELECT [UserTypeCode], [Name], [Arabic_Name] FROM [dbo].[UserType] WHERE [UserTypeCode] IN @UserTypeCodes ORDER BY [UserTypeCode]",
+                    new Dictionary<string, object> { { "UserTypeCodes", userTypeCodes } })
+                .ToList();
+        }
     }
 }

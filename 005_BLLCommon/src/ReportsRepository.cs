@@ -72,6 +72,17 @@ namespace BLL.Common
                 }).ToList();
         }
 
+        /// <summary>
+        /// The tables of the branch database a drop-down filter can take its choices from.
+        /// </summary>
+        public List<string> GetAllLookupTable()
+        {
+            using (var securityRepository = new SecurityRepository(ConnectionString, LanguageId))
+            {
+                return securityRepository.GetTableNames();
+            }
+        }
+
         public void Dispose()
         {
             _dbContext.Dispose();

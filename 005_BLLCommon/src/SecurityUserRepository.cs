@@ -106,6 +106,30 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The users of the search's location (SrchLocationCode), active or not as SrchIsActive says
+        /// (1 active), that have an employee: their picture, and their employee's sex and picture
+        /// folder (EmployeeGuide).
+        /// </summary>
+        public List<SecurityUserModel> GetAllImageForUser(SecurityUserSearch search)
+        {
+            return DapperDataLayer.Query(ConnectionString,
+                    "SELECT u.[SecurityUserCode], u.[UserName], u.[EmployeeCode], u.[UserImage], e.[Sex], e.[EmployeeGuide], e.[Name], e.[Arabic_Name] " +
+                    "FROM [dbo].[SecurityUser] u INNER JOIN [dbo].[Employees] e ON e.[EmployeeCode] = u.[EmployeeCode] " +
+                    "WHERE (@LocationCode IS NULL OR EXISTS (SELECT 1 FROM [dbo].[SecurityUserLocation] l WHERE l.[SecurityUserCode] = u.[SecurityUserCode] AND l.[LocationCode] = @LocationCode)) " +
+                    "AND (@IsActive IS NULL OR u.[IsActive] = @IsActive) ORDER BY u.[SecurityUserCode]",
+                    new Dictionary<string, object> { { "LocationCode", (int?)search.SrchLocationCode }, { "IsActive", search.SrchIsActive.HasValue ? (object)(search.SrchIsActive == 1) : null } })
+                .Select(row => new SecurityUserModel
+                {
+                    SecurityUserCode = row.SecurityUserCode,
+                    UserName = row.UserName,
+                    EmployeeCode = row.EmployeeCode,
+                    UserImage = row.UserImage,
+                    Employee = new EmployeeLookupModel { EmployeeCode = row.EmployeeCode, Sex = row.Sex, EmployeeGuide = row.EmployeeGuide, Name = row.Name, Arabic_Name = row.Arabic_Name }
+                })
+                .ToList();
+        }
+
+        /// <summary>
         /// The codes of the active users of the group that work at the location.
         /// </summary>
         public List<int> GetUsersByGroup(int locationCode, int securityGroupCode)

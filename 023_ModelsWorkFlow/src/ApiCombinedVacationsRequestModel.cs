@@ -9,7 +9,11 @@ namespace Models.WorkFlow
         public DateTime? ToDate { get; set; }
         public int UnitNumber { get; set; }
         public bool IsCombined { get; set; }
-        public long VacationRequestId { get; set; }
+        public long? VacationRequestId { get; set; }
+        public bool DisplayFromSig { get; set; }
+        public DateTime? AddDate { get; set; }
+        public int DepartmentApproval { get; set; }
+        public string DepartmentApprovalName { get; set; }
         public int EmployeeId { get; set; }
         public int DaysCount { get; set; }
         public List<ApiCombinedVacationsRequestDetailModel> CombinedVacationsRequestDetails { get; set; } = new List<ApiCombinedVacationsRequestDetailModel>();

@@ -6,7 +6,7 @@ namespace Models.WorkFlow
     public class ApiCombinedVacationsRequestSignatureModel
     {
         public int Approved { get; set; }
-        public string FromSaveIndex { get; set; }
+        public bool FromSaveIndex { get; set; }
         public DateTime? SignatureDate { get; set; }
         public string SignatureTime { get; set; }
         public string SignatureDateHijri { get; set; }
@@ -14,10 +14,10 @@ namespace Models.WorkFlow
         public int Turn { get; set; }
         public bool IsFromBridge { get; set; }
         public long VacationRequestSignatureId { get; set; }
-        public int UnitNumber { get; set; }
+        public long UnitNumber { get; set; }
         public string RepacementName { get; set; }
         public int StepNumber { get; set; }
-        public string AddTrackDisclaimer { get; set; }
+        public bool AddTrackDisclaimer { get; set; }
         public long VacationRequestId { get; set; }
     }
 }

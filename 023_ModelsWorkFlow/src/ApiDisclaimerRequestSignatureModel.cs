@@ -8,10 +8,10 @@ namespace Models.WorkFlow
         public int Approved { get; set; }
         public int StepNumber { get; set; }
         public bool TrackIsOrdered { get; set; }
-        public string EmployeeInfo { get; set; }
+        public Models.Personal.EmployeeModel EmployeeInfo { get; set; }
         public string ResignationRequestNavigation { get; set; }
-        public string VacationRequestNavigation { get; set; }
-        public int RequestType { get; set; }
+        public CombinedVacationsRequestModel VacationRequestNavigation { get; set; }
+        public RequestTypeModel RequestType { get; set; }
         public DateTime? DisclaimerDate { get; set; }
         public string RequestSignaturesFiles { get; set; }
         public DateTime? IsVaildDisclaimerDate { get; set; }

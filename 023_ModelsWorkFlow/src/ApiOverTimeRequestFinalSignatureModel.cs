@@ -13,6 +13,6 @@ namespace Models.WorkFlow
         public string SignatureDateHijri { get; set; }
         public int UserId { get; set; }
         public int Turn { get; set; }
-        public string FromSaveIndex { get; set; }
+        public bool FromSaveIndex { get; set; }
     }
 }

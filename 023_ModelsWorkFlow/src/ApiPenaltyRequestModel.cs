@@ -5,10 +5,14 @@ namespace Models.WorkFlow
 {
     public class ApiPenaltyRequestModel
     {
-        public int PenaltyRequestCode { get; set; }
+        public int? PenaltyRequestCode { get; set; }
         public int TrackCode { get; set; }
         public string TrackName { get; set; }
         public Models.WorkFlow.ApiDto.ApiTrackModel TrackCodeNavigation { get; set; }
+        public bool TrackIsOrdered { get; set; }
+        public List<Models.WorkFlow.ApiDto.ApiPenaltyRequestSignatureModel> WFPenaltyRequestSignature { get; set; }
+        public decimal? AmountValue { get; set; }
+        public string MessageCheckDiscount { get; set; }
         public List<RequestsFileModel> RequestsFiles { get; set; }
         public DateTime PenaltyDate { get; set; }
         public string PenaltyDateHijri { get; set; }

@@ -15,5 +15,9 @@ namespace Models.WorkFlow
         public int? TotalMinutes { get; set; }
         public List<int> EmployeeCodesList { get; set; }
         public int EmployeeId { get; set; }
+        public short? PYear { get; set; }
+        public byte? Period { get; set; }
+        public Models.WorkFlow.ApiDto.ApiTrackModel TrackCodeNavigation { get; set; }
+        public List<Models.WorkFlow.ApiDto.ApiPermissionRequestSignatureModel> PermissionRequestSignatures { get; set; }
     }
 }

@@ -39,5 +39,7 @@ namespace Models.WorkFlow
         public bool IsFromAppraisal { get; set; }
         public byte? PromotionReasonCode { get; set; }
         public string PromotionRequestDetailNavigation { get; set; }
+        public List<ApiPromotionRequestSignatureModel> PromotionRequestSignatureNavigation { get; set; }
+        public Models.WorkFlow.ApiDto.ApiTrackModel TrackCodeNavgation { get; set; }
     }
 }

@@ -30,6 +30,7 @@ namespace Models.WorkFlow
         public bool VisaRequired { get; set; }
         public string? AttachementFilePath { get; set; }
         public string Comment { get; set; }
+        public List<ApiResignationRequestSignatureModel> ResignationRequestSignatures { get; set; }
         public List<RequestSignaturesFileModel> DisclaimerRequestSignatureFils { get; set; }
         public int DepartmentApproval { get; set; }
         public int DisclaimerDepartmentApproval { get; set; }

@@ -5,6 +5,7 @@ namespace Models.WorkFlow
     /// </summary>
     public enum CasualRequestMainType
     {
+        Normal = 0,
         Cancellation = 1
     }
 }

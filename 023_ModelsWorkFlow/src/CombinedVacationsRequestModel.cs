@@ -6,7 +6,7 @@ namespace Models.WorkFlow
     public class CombinedVacationsRequestModel
     {
         public int EmployeeId { get; set; }
-        public string CombinedVacationsRequestDetails { get; set; }
+        public List<CombinedVacationsRequestDetailModel> CombinedVacationsRequestDetails { get; set; }
         public int UnitNumber { get; set; }
         public DateTime AddDate { get; set; }
         public long VacationRequestId { get; set; }

@@ -5,5 +5,7 @@ namespace Models.WorkFlow
 {
     public class CustomWfTrackAndUserTypeModel
     {
+        public Models.Personal.ApiCompleteTrackModel TrackNavigation { get; set; }
+        public List<UserTypeModel> usertTypeNavigation { get; set; }
     }
 }

@@ -13,5 +13,11 @@ namespace Models.WorkFlow
         public List<FingerAreaPointModel> FingerAreaPoints { get; set; }
         public List<FingerAreaProjectDetailModel> FingerAreaProjectDetails { get; set; }
         public List<int> ListRemovedEmployeesFromArea { get; set; }
+        public List<Models.Personal.EmployeeModel> ListAreaEmployees { get; set; }
+        public bool IsVisible { get; set; }
+        public string AreaCode { get; set; }
+        public string CostCenter { get; set; }
+        public int SerialNo { get; set; }
+        public string ShortName { get; set; }
     }
 }

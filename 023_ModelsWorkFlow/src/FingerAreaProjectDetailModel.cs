@@ -5,5 +5,6 @@ namespace Models.WorkFlow
 {
     public class FingerAreaProjectDetailModel
     {
+        public int? FingerAreaProjectsCode { get; set; }
     }
 }

@@ -8,7 +8,9 @@ namespace Models.WorkFlow
         public int? SrchHistoryResultStatus { get; set; }
         public int HistoryEmployeeId { get; set; }
         public DateTime? SrchHistoryFromDate { get; set; }
-        public int? SrchUserId { get; set; }
+        public int SrchUserId { get; set; }
         public DateTime? SrchHistoryToDate { get; set; }
+        public int RequestType { get; set; }
+        public int? HistoryBranchId { get; set; }
     }
 }

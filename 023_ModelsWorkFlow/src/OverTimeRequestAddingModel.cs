@@ -10,7 +10,7 @@ namespace Models.WorkFlow
         public string Sections { get; set; }
         public string Positions { get; set; }
         public string OverTimeTypes { get; set; }
-        public string OvertimeRequestEmployees { get; set; }
+        public List<OvertimeRequestEmployeeModel> OvertimeRequestEmployees { get; set; }
         public int HRApproval { get; set; }
         public byte MainType { get; set; }
         public int DepartmentApproval { get; set; }

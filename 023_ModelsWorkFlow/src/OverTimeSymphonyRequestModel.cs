@@ -6,14 +6,14 @@ namespace Models.WorkFlow
 {
     public class OverTimeSymphonyRequestModel : IAuditModel
     {
-        public long OverTimeRequestId { get; set; }
+        public long? OverTimeRequestId { get; set; }
         public int EmployeeId { get; set; }
         public DateTime? RequestDate { get; set; }
         public int TrackCode { get; set; }
         public int OvertimeTypeCode { get; set; }
         public string RequestDateHijri { get; set; }
         public int? CancelRequestNumber { get; set; }
-        public byte GenderCode { get; set; }
+        public int GenderCode { get; set; }
         public int PYear { get; set; }
         public byte Period { get; set; }
         public DateTime? RecordAddDate { get; set; }

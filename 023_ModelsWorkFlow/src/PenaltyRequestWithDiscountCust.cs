@@ -7,8 +7,8 @@ namespace Models.WorkFlow
     {
         public bool SignatureApprovedCommentMandatory { get; set; }
         public bool SignatureRefusedComentMandatory { get; set; }
-        public string PenaltyRequestNavigation { get; set; }
-        public string PenaltyAmountNavigation { get; set; }
-        public string EmployeeInfo { get; set; }
+        public ApiPenaltyRequestModel PenaltyRequestNavigation { get; set; }
+        public Models.WorkFlow.ApiDto.PenaltyAmount PenaltyAmountNavigation { get; set; }
+        public Models.Personal.EmployeeModel EmployeeInfo { get; set; }
     }
 }

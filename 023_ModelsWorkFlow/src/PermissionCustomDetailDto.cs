@@ -7,9 +7,9 @@ namespace Models.WorkFlow
     {
         public bool SignatureRefusedComentMandatory { get; set; }
         public bool SignatureApprovedCommentMandatory { get; set; }
-        public string PermissionRequestNavigation { get; set; }
+        public ApiPermissionRequestModel PermissionRequestNavigation { get; set; }
         public string TimeAttendance { get; set; }
-        public string EmployeeInfo { get; set; }
+        public Models.Personal.EmployeeModel EmployeeInfo { get; set; }
         public int? ShiftType { get; set; }
         public int? PermissionCountPerMonth { get; set; }
     }

@@ -5,7 +5,9 @@ namespace Models.WorkFlow
 {
     public class PromotionRequestCustomDetailsModel
     {
-        public string EmployeeInfo { get; set; }
-        public string PromotionRequest { get; set; }
+        public Models.Personal.EmployeeModel EmployeeInfo { get; set; }
+        public ApiPromotionRequestModel PromotionRequest { get; set; }
+        public Models.Personal.PositionModel Position { get; set; }
+        public RequestTypeModel RequestType { get; set; }
     }
 }

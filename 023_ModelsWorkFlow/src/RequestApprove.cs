@@ -6,6 +6,7 @@ namespace Models.WorkFlow
     public enum RequestApprove
     {
         Awaiting = 0,
+        SelectAction = Awaiting,
         Approved = 1,
         Refused = 2,
         Modify = 3

@@ -7,6 +7,7 @@ namespace Models.WorkFlow
     public class RequestSearch : Models.Base.QuickSearchModel
     {
         public int? SrcGeneralTypeCode { get; set; }
+        public List<string> SrchUserSections { get; set; }
         public bool DeptAccepted { get; set; }
         public bool DeptPending { get; set; }
         public bool DeptRefused { get; set; }
@@ -42,6 +43,10 @@ namespace Models.WorkFlow
         public List<int> SrchStoreIdz { get; set; }
         public int? srchCostCenterCode { get; set; }
         public bool RequestNotForEmployee { get; set; }
+        public bool? SrchSalaryAdvanceRequired { get; set; }
+        public byte? SrchRequestStatus { get; set; }
+        public int? SrchBranchId { get; set; }
+        public string IsFinal { get; set; }
 
         /// <summary>
         /// Sorts the page by the given column when the grid asked for no sort of its own.

@@ -23,6 +23,12 @@ namespace Models.WorkFlow
         public string AsyncWhatsAppMessage { get; set; }
         public bool IsMasterRequest { get; set; }
         public bool IsMobile { get; set; }
+        public byte DisplayUserName { get; set; }
+        public bool IsEditable { get; set; }
+        public int CategoryCode { get; set; }
+        public string TestSendEmailTo { get; set; }
+        public bool WorkedByDefaultContract { get; set; }
+        public bool WorkedByAssignmentContract { get; set; }
         public string NotifSignCountAction { get; set; }
         public string NotifSignCountArea { get; set; }
         public string NotifSignCountController { get; set; }

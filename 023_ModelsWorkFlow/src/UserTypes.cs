@@ -5,6 +5,10 @@ namespace Models.WorkFlow
     /// </summary>
     public enum UserTypes
     {
-        Employee = 1
+        Employee = 1,
+        Admin = 2,
+        Principal = 3,
+        EmployeeManager = 4,
+        HREmployee = 5
     }
 }

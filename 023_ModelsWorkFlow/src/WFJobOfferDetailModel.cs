@@ -16,8 +16,8 @@ namespace Models.WorkFlow
         public string ParameterValue { get; set; }
         public string ParameterName { get; set; }
         public string ParameterNameAr { get; set; }
-        public byte ParameterType { get; set; }
-        public int OrderNo { get; set; }
+        public byte? ParameterType { get; set; }
+        public int? OrderNo { get; set; }
         public string ParameterValue2 { get; set; }
         public string ParameterValueEn { get; set; }
     }

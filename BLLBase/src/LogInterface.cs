@@ -156,6 +156,15 @@ namespace BLL.Base
         }
 
         /// <summary>
+        /// Writes an entry as the first overload does; every entry is written, so forceLog asks for
+        /// nothing more.
+        /// </summary>
+        public static void WriteLog(string message, LogCategory category, string subject, bool? forceLog)
+        {
+            WriteLog(message, category, subject);
+        }
+
+        /// <summary>
         /// Writes an entry whose category is given by its name (a LogCategory name, else Error).
         /// </summary>
         public static void WriteLog(string message, string category, string subject, bool sendMail, bool withRequestInfo = true)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BLL.Base;
 using DAL.Base45;
+using DALTATOArchitectureBase.Paging;
 using Models.Base;
 using Models.Attendance;
 using Models.Common;
@@ -424,6 +425,150 @@ namespace BLL.Personal
         {
             return DapperDataLayer.Query<string>(ConnectionString, "SELECT [DepartmentCode] FROM [dbo].[Employees] WHERE [EmployeeCode] = @EmployeeCode",
                 new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// A page of the employees of the user's sections (SecurityUserSection) that the search asks for:
+        /// of its location, department, section, employee, level and position, in service only with
+        /// ActiveOnly; a quick search matches the code or either name. With their attendance working hours.
+        /// </summary>
+        public PagingResult<EmployeeModel> GetAllEmployeesBySecUser(EmployeeSearch search, int securityUserCode, PagingRequest pagingRequest)
+        {
+            var employees = DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + ", e.[AttendWorkingHours] FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[SectionCode] IN (SELECT s.[SectionCode] FROM [dbo].[SecurityUserSection] s WHERE s.[SecurityUserCode] = @SecurityUserCode) " +
+                "AND (@LocationCode IS NULL OR e.[LocationCode] = @LocationCode)" +
+                (search.ActiveOnly ? " AND e.[Active] = 1" : "") +
+                " AND (@EmpCode IS NULL OR e.[EmployeeCode] = @EmpCode) AND (@DepartmentCode IS NULL OR e.[DepartmentCode] = @DepartmentCode)" +
+                " AND (@SectionCode IS NULL OR e.[SectionCode] = @SectionCode) AND (@LevelCode IS NULL OR e.[LevelCode] = @LevelCode)" +
+                " AND (@PositionCode IS NULL OR e.[PositionCode] = @PositionCode)" +
+                (search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch)
+                    ? " AND (CAST(e.[EmployeeCode] AS nvarchar(20)) LIKE @QuickSearch OR e.[Name] LIKE @QuickSearch OR e.[Arabic_Name] LIKE @QuickSearch)"
+                    : "") +
+                " ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "SecurityUserCode", securityUserCode },
+                    { "LocationCode", (int?)search.LocationCode },
+                    { "EmpCode", search.EmpCode },
+                    { "DepartmentCode", string.IsNullOrEmpty(search.SrchDepartmentCode) ? null : search.SrchDepartmentCode },
+                    { "SectionCode", string.IsNullOrEmpty(search.SrchSectionCode) ? null : search.SrchSectionCode },
+                    { "LevelCode", search.SrchLevelCode },
+                    { "PositionCode", string.IsNullOrEmpty(search.SrcPositionCode) ? null : search.SrcPositionCode },
+                    { "QuickSearch", "%" + search.SrchQuickSearch + "%" }
+                });
+            return employees.AsQueryable().ToPagingResult(pagingRequest);
+        }
+
+        /// <summary>
+        /// Sets the attendance working hours of each employee of the list; returns the rows written.
+        /// </summary>
+        public int UpdateAttendWorkingHours(List<EmployeeModel> employees)
+        {
+            int rows = 0;
+            foreach (var employee in employees ?? new List<EmployeeModel>())
+            {
+                rows += DapperDataLayer.Execute(ConnectionString,
+                    "UPDATE [dbo].[Employees] SET [AttendWorkingHours] = @AttendWorkingHours WHERE [EmployeeCode] = @EmployeeCode",
+                    new Dictionary<string, object> { { "AttendWorkingHours", employee.AttendWorkingHours }, { "EmployeeCode", employee.EmployeeCode } });
+            }
+            OperationResult = rows;
+            return rows;
+        }
+
+        /// <summary>
+        /// Of these employees, those whose picture folder has no guide name yet (EmployeeGuide).
+        /// </summary>
+        public List<int> GetEmployeesCode(List<int> employeeCodes)
+        {
+            if (employeeCodes == null || employeeCodes.Count == 0)
+            {
+                return new List<int>();
+            }
+            return DapperDataLayer.Query<int>(ConnectionString,
+                "SELECT [EmployeeCode] FROM [dbo].[Employees] WHERE [EmployeeCode] IN @EmployeeCodes AND [EmployeeGuide] IS NULL",
+                new Dictionary<string, object> { { "EmployeeCodes", employeeCodes } }).ToList();
+        }
+
+        /// <summary>
+        /// Of these employees, the men (Sex 1).
+        /// </summary>
+        public List<int> GetMalesEmployeesCode(List<int> employeeCodes)
+        {
+            if (employeeCodes == null || employeeCodes.Count == 0)
+            {
+                return new List<int>();
+            }
+            return DapperDataLayer.Query<int>(ConnectionString,
+                "SELECT [EmployeeCode] FROM [dbo].[Employees] WHERE [EmployeeCode] IN @EmployeeCodes AND [Sex] = 1",
+                new Dictionary<string, object> { { "EmployeeCodes", employeeCodes } }).ToList();
+        }
+
+        /// <summary>
+        /// The section code of the employee (as GetEmployeeSectionCode).
+        /// </summary>
+        public string GetSectionCodeEmpCode(int employeeCode)
+        {
+            return GetEmployeeSectionCode(employeeCode);
+        }
+
+        /// <summary>
+        /// Of the employees given, the active ones other than the evaluator: an evaluator the
+        /// evaluation type allows evaluates them all. The country is taken for callers that pass
+        /// it; the data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetAllowedEvaluateForEvaluation(List<int> employeeCodes, string country, int evaluatorCode)
+        {
+            if (employeeCodes == null || employeeCodes.Count == 0)
+            {
+                return new List<EmployeeModel>();
+            }
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[EmployeeCode] IN @EmployeeCodes AND e.[EmployeeCode] <> @EvaluatorCode AND e.[Active] = 1 ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object> { { "EmployeeCodes", employeeCodes }, { "EvaluatorCode", evaluatorCode } }).ToList();
+        }
+
+        /// <summary>
+        /// Of the employees given, the department managers (Departments.ManagerCode) other than the
+        /// evaluator. The country is taken for callers that pass it; the data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetDepartmentMangerForEvaluation(List<int> employeeCodes, int evaluatorCode, string country)
+        {
+            if (employeeCodes == null || employeeCodes.Count == 0)
+            {
+                return new List<EmployeeModel>();
+            }
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[EmployeeCode] IN @EmployeeCodes AND e.[EmployeeCode] <> @EvaluatorCode " +
+                "AND EXISTS (SELECT 1 FROM [dbo].[Departments] d WHERE d.[ManagerCode] = e.[EmployeeCode]) ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object> { { "EmployeeCodes", employeeCodes }, { "EvaluatorCode", evaluatorCode } }).ToList();
+        }
+
+        /// <summary>
+        /// Of the employees given, those a holder of the level sees: of that level or a lower one
+        /// (a higher LevelCode, levels numbered from the top), every level without one; of the
+        /// section and department when given. The country is taken for callers that pass it; the
+        /// data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetAllowedEvaluateByLevelCode(List<int> employeeCodes, string country, int? levelCode, string sectionCode = null, string departmentCode = null)
+        {
+            if (employeeCodes == null || employeeCodes.Count == 0)
+            {
+                return new List<EmployeeModel>();
+            }
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[EmployeeCode] IN @EmployeeCodes AND (@LevelCode IS NULL OR e.[LevelCode] >= @LevelCode) " +
+                "AND (@SectionCode IS NULL OR e.[SectionCode] = @SectionCode) AND (@DepartmentCode IS NULL OR e.[DepartmentCode] = @DepartmentCode) ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "EmployeeCodes", employeeCodes },
+                    { "LevelCode", levelCode },
+                    { "SectionCode", string.IsNullOrEmpty(sectionCode) ? null : sectionCode },
+                    { "DepartmentCode", string.IsNullOrEmpty(departmentCode) ? null : departmentCode }
+                }).ToList();
         }
 
         /// <summary>

@@ -28,6 +28,27 @@ namespace BLL.Personal
         }
 
         /// <summary>
+        /// Every position, by code, named as the drop-down kind asks: the kinds that show the code put
+        /// "code - " before both names.
+        /// </summary>
+        public List<PositionModel> GetAllPositions(DropDownTextKinds textKind = DropDownTextKinds.NameOnly)
+        {
+            var positions = DapperDataLayer.Query<PositionModel>(ConnectionString,
+                "SELECT [PositionCode], [Name], [Arabic_Name], ISNULL([MinimumSalary], 0) AS [MinimumSalary], ISNULL([MaximumSalary], 0) AS [MaximumSalary] FROM [dbo].[Positions] ORDER BY [PositionCode]",
+                new Dictionary<string, object>()).ToList();
+            var withCode = new[] { DropDownTextKinds.WithCode, DropDownTextKinds.CodeAndName, DropDownTextKinds.WithCodeFully, DropDownTextKinds.NameWithCode, DropDownTextKinds.WithCodes };
+            if (withCode.Contains(textKind))
+            {
+                positions.ForEach(p =>
+                {
+                    p.Name = p.PositionCode + " - " + p.Name;
+                    p.Arabic_Name = p.PositionCode + " - " + p.Arabic_Name;
+                });
+            }
+            return positions;
+        }
+
+        /// <summary>
         /// The positions held by employees of these sections, by code.
         /// </summary>
         public List<PositionModel> GetPositionsBySections(List<string> sectionCodes)
@@ -36,6 +57,80 @@ namespace BLL.Personal
                 "SELECT p.[PositionCode], p.[Name], p.[Arabic_Name], ISNULL(p.[MinimumSalary], 0) AS [MinimumSalary], ISNULL(p.[MaximumSalary], 0) AS [MaximumSalary] FROM [dbo].[Positions] p " +
                 "WHERE EXISTS (SELECT 1 FROM [dbo].[Employees] e WHERE e.[PositionCode] = p.[PositionCode] AND e.[SectionCode] IN @SectionCodes) ORDER BY p.[PositionCode]",
                 new Dictionary<string, object> { { "SectionCodes", sectionCodes ?? new List<string>() } }).ToList();
+        }
+
+        /// <summary>
+        /// The positions held by employees of the section.
+        /// </summary>
+        public List<PositionModel> GetPositionsBySection(string sectionCode)
+        {
+            return GetPositionsBySections(new List<string> { sectionCode });
+        }
+
+        /// <summary>
+        /// The positions held by employees of these sections (as GetPositionsBySections).
+        /// </summary>
+        public List<PositionModel> GetAllPositionsBySectionsCode(List<string> sectionCodes)
+        {
+            return GetPositionsBySections(sectionCodes);
+        }
+
+        /// <summary>
+        /// Whether a total salary is above the position's maximum salary (a position without a maximum
+        /// has no budget to overload); overloadAmount is by how much, else 0.
+        /// </summary>
+        public bool CheckIsOverloadBudget(string positionCode, double totalSalary, out int overloadAmount)
+        {
+            var position = GetById(positionCode);
+            overloadAmount = 0;
+            if (position == null || position.MaximumSalary <= 0 || totalSalary <= (double)position.MaximumSalary)
+            {
+                return false;
+            }
+            overloadAmount = (int)System.Math.Ceiling(totalSalary - (double)position.MaximumSalary);
+            return true;
+        }
+
+        /// <summary>
+        /// The position of the employee, or null.
+        /// </summary>
+        public PositionModel GetPositionsByEmpCode(int employeeCode)
+        {
+            return DapperDataLayer.Query<PositionModel>(ConnectionString,
+                "SELECT p.[PositionCode], p.[Name], p.[Arabic_Name], ISNULL(p.[MinimumSalary], 0) AS [MinimumSalary], ISNULL(p.[MaximumSalary], 0) AS [MaximumSalary] FROM [dbo].[Positions] p INNER JOIN [dbo].[Employees] e ON e.[PositionCode] = p.[PositionCode] WHERE e.[EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The positions of these position groups (every position when none are given).
+        /// </summary>
+        public List<PositionModel> GetAllPositionsByGroupCode(List<int?> positionGroupCodes)
+        {
+            var codes = (positionGroupCodes ?? new List<int?>()).Where(p => p.HasValue).Select(p => p.Value).ToList();
+            return DapperDataLayer.Query<PositionModel>(ConnectionString,
+                "SELECT p.[PositionCode], p.[Name], p.[Arabic_Name], ISNULL(p.[MinimumSalary], 0) AS [MinimumSalary], ISNULL(p.[MaximumSalary], 0) AS [MaximumSalary] FROM [dbo].[Positions] p" + (codes.Count > 0 ? " WHERE p.[PositionGroupCode] IN @Codes" : "") + " ORDER BY p.[PositionCode]",
+                new Dictionary<string, object> { { "Codes", codes } }).ToList();
+        }
+
+        /// <summary>
+        /// The position groups, named in the user's language.
+        /// </summary>
+        public List<LookupModel> GetPositionsGroupList()
+        {
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                "SELECT [PositionGroupCode] AS [LookupCode], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [LookupName] FROM [dbo].[PositionGroup] ORDER BY [PositionGroupCode]",
+                new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } }).ToList();
+        }
+
+        /// <summary>
+        /// The positions of these levels (every position when none are given).
+        /// </summary>
+        public List<PositionModel> GetAllPositionsByLevelCode(List<byte?> levelCodes)
+        {
+            var codes = (levelCodes ?? new List<byte?>()).Where(p => p.HasValue).Select(p => (int)p.Value).ToList();
+            return DapperDataLayer.Query<PositionModel>(ConnectionString,
+                "SELECT p.[PositionCode], p.[Name], p.[Arabic_Name], ISNULL(p.[MinimumSalary], 0) AS [MinimumSalary], ISNULL(p.[MaximumSalary], 0) AS [MaximumSalary] FROM [dbo].[Positions] p" + (codes.Count > 0 ? " WHERE p.[LevelCode] IN @Codes" : "") + " ORDER BY p.[PositionCode]",
+                new Dictionary<string, object> { { "Codes", codes } }).ToList();
         }
     }
 }

@@ -31,6 +31,9 @@ namespace DAL.WorkFlow
         public byte DisplayUserName { get; set; }
         public bool IsMasterRequest { get; set; }
         public bool IsMobile { get; set; }
+        public bool IsEditable { get; set; }
+        public bool WorkedByDefaultContract { get; set; }
+        public bool WorkedByAssignmentContract { get; set; }
         public string NotifSignCountAction { get; set; }
         public string NotifSignCountArea { get; set; }
         public string NotifSignCountController { get; set; }

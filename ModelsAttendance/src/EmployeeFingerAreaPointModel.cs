@@ -15,7 +15,7 @@ namespace Models.Attendance
         public string FingerAreaNameEn { get; set; }
         public string ProjectNameAr { get; set; }
         public string ProjectNameEn { get; set; }
-        public DateTime? CheckDateTime { get; set; }
+        public DateTime CheckDateTime { get; set; }
         public string CheckTimeFormatted { get; set; }
         public int? DirectionType { get; set; }
         public string DeviceMacAddress { get; set; }

@@ -5,6 +5,6 @@ namespace Models.Attendance
 {
     public class EmployeeFingerAreaPointSearch
     {
-        public string PagingRequest { get; set; }
+        public DALTATOArchitectureBase.Paging.PagingRequest PagingRequest { get; set; }
     }
 }

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 
 namespace Models.Common
 {
-    public class CountryModel
+    public class CountryModel : global::Models.Base.IAuditModel
     {
         public int? CountryCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

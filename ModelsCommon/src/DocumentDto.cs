@@ -8,6 +8,7 @@ namespace Models.Common
         public int DocumentTypeCode { get; set; }
         public int EmployeeCode { get; set; }
         public string FileDescription { get; set; }
+        public string FileDesc => FileDescription;
         public string FileExtension { get; set; }
         public string FileName { get; set; }
         public int? PageNumber { get; set; }

@@ -9,6 +9,7 @@ namespace Models.Common
         public DateTime ChatLastMessageDate { get; set; }
         public int ChatUnreadMessagesCount { get; set; }
         public int EmployeeCode { get; set; }
+        public string EmployeeGuide { get; set; }
         public string ImagePath { get; set; }
         public int LocationCode { get; set; }
         public string Name { get; set; }

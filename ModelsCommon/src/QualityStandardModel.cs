@@ -1,10 +1,16 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
 
 namespace Models.Common
 {
-    public class QualityStandardModel
+    /// <summary>
+    /// A quality standard (QualityStandard) that candidates are rated on.
+    /// </summary>
+    public class QualityStandardModel : IAuditModel
     {
         public int? QualityStandardCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace Models.Common
     public class SqlInterfaceHistoryModel
     {
         public string Quary { get; set; }
-        public string RunBy { get; set; }
+        public int RunBy { get; set; }
         public DateTime RunDate { get; set; }
     }
 }

@@ -28,6 +28,10 @@ namespace Models.Dashboard
         public int TransactionTypeCode { get; set; }
         public int? RequestTypeId { get; set; }
         public int UserCode { get; set; }
+        public bool DeptPending { get; set; }
+        public bool DeptAccepted { get; set; }
+        public bool DeptRefused { get; set; }
+        public bool HaveEmployee { get; set; }
         public List<string> PenaltyCodes { get; set; }
         public List<string> VacationCodes { get; set; }
     }

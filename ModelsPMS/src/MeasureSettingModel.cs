@@ -13,9 +13,9 @@ namespace Models.PMS
         public string DefaultUpperValue { get; set; }
         public DateTime? DefaultTargetDate { get; set; }
         public string DefaultTargetValue { get; set; }
-        public double NumberDefaultLowerValue { get; set; }
-        public double NumberDefaultUpperValue { get; set; }
-        public double NumberDefaultTargetValue { get; set; }
+        public double? NumberDefaultLowerValue { get; set; }
+        public double? NumberDefaultUpperValue { get; set; }
+        public double? NumberDefaultTargetValue { get; set; }
         public List<MeasureSettingEmployeeModel> MeasureSettingEmployees { get; set; }
         public decimal? DefaultContributionRate { get; set; }
         public List<MeasureSettingDivisionModel> MeasureSettingDivisions { get; set; }

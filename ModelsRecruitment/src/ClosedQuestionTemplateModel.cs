@@ -1,6 +1,6 @@
 namespace Models.Recruitment
 {
-    public class ClosedQuestionTemplateModel
+    public class ClosedQuestionTemplateModel : QuestionTemplateModel
     {
     }
 }

@@ -7,6 +7,6 @@ namespace Models.Recruitment
     {
         public int SrchUserId { get; set; }
         public int? SrchRequestType { get; set; }
-        public string PagingRequest { get; set; }
+        public DALTATOArchitectureBase.Paging.PagingRequest PagingRequest { get; set; }
     }
 }

@@ -1,6 +1,6 @@
 namespace Models.Recruitment
 {
-    public class MultiChoiceQuestionTemplateModel
+    public class MultiChoiceQuestionTemplateModel : QuestionTemplateModel
     {
     }
 }

@@ -3,12 +3,8 @@ namespace Models.Recruitment
     /// <summary>
     /// A question answered with a number; the answer is right when it lies in FromNumber..ToNumber.
     /// </summary>
-    public class NumRangeQuestionTemplateModel
+    public class NumRangeQuestionTemplateModel : QuestionTemplateModel
     {
-        public int? QuestionTemplateCode { get; set; }
-
-        public int QuestionTypeCode { get; set; }
-
         public decimal? FromNumber { get; set; }
 
         public decimal? ToNumber { get; set; }

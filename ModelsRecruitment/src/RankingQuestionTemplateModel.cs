@@ -1,6 +1,6 @@
 namespace Models.Recruitment
 {
-    public class RankingQuestionTemplateModel
+    public class RankingQuestionTemplateModel : QuestionTemplateModel
     {
     }
 }

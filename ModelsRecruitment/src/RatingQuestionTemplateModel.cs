@@ -1,6 +1,6 @@
 namespace Models.Recruitment
 {
-    public class RatingQuestionTemplateModel
+    public class RatingQuestionTemplateModel : QuestionTemplateModel
     {
     }
 }

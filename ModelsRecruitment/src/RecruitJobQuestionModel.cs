@@ -23,6 +23,11 @@ namespace Models.Recruitment
 
         public decimal? Grade { get; set; }
 
+        /// <summary>
+        /// The grade under the name the question screens use (Grade).
+        /// </summary>
+        public decimal? QuestionGrade { get => Grade; set => Grade = value; }
+
         public int? OrderNo { get; set; }
     }
 }

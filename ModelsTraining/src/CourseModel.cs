@@ -6,5 +6,10 @@ namespace Models.Training
     {
         public int? CourseCode { get; set; }
         public List<CourseOutLineModel> CourseOutLines { get; set; }
+        public int ClientCode { get; set; }
+        public int BranchId { get; set; }
+        public string BranchName { get; set; }
+        public string CoverPhotoFileName { get; set; }
+        public byte[] CoverPhotoContent { get; set; }
     }
 }

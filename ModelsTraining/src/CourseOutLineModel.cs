@@ -11,5 +11,7 @@ namespace Models.Training
         public Guid? ParentCode { get; set; }
         public string Name { get; set; }
         public string Arabic_Name { get; set; }
+        public string NameTree { get; set; }
+        public string Arabic_NameTree { get; set; }
     }
 }

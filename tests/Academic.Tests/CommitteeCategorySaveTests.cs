@@ -1,3 +1,4 @@
+using TestSupport;
 using ERPWeb.Areas.WFAcademic;
 using ERPWeb.Areas.WFAcademic.Controllers;
 using Models.WorkFlow.AcademicDto;

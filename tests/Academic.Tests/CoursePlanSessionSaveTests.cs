@@ -1,3 +1,4 @@
+using TestSupport;
 using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;

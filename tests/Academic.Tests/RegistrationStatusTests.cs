@@ -1,3 +1,4 @@
+using TestSupport;
 using System.Web.Mvc;
 using ERPWeb.Areas.Training.Controllers;
 using ERPWeb.Areas.Training.IServices;

@@ -317,6 +317,14 @@ namespace BLL.Dashboard.Personnel
         }
 
         /// <summary>
+        /// As GetEmployeesCities for the location, for a user whose location may be unset (then location 0).
+        /// </summary>
+        public List<ChartModel> GetEmployeesCities(string empCodes, byte? locCode)
+        {
+            return GetEmployeesCities(empCodes, locCode.GetValueOrDefault());
+        }
+
+        /// <summary>
         /// Counts active staff per city for one location and turns the counts into rounded shares
         /// for a pie chart.
         /// </summary>

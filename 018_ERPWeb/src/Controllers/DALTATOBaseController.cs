@@ -334,6 +334,17 @@ namespace ERPWeb.Controllers
                 requestType + "_" + requestID + "_" + mailType, requestID, 0, isOnline: isOnline, isThread: false);
         }
 
+        /// <summary>
+        /// The first form, with its cache key, transaction and module named as the mail's attachment
+        /// entity, record and entry form.
+        /// </summary>
+        protected bool SendMailWithEmbeddedImagesAsync(string connectionString, List<MailAddress> to, List<MailAddress> cc, List<Attachment> attachments,
+            string subject, string mailBody, string imagePhysicalPath, string attachmentEntityCode, long attachmentRecordCode, int attachmentEntryFormCode)
+        {
+            return SendMailWithEmbeddedImagesAsync(connectionString, to, cc, attachments, subject, mailBody, imagePhysicalPath,
+                attachmentEntityCode, attachmentRecordCode, attachmentEntryFormCode, bcc: null);
+        }
+
         protected bool SendMailRandomPasswordAsync(string connectionString
             , List<MailAddress> to
             , List<MailAddress> cc

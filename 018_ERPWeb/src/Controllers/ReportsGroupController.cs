@@ -7,7 +7,6 @@ using System.Web.Mvc;
 using BLL.Base;
 using BLL.Common;
 using BLL.Logging;
-using ERPWeb.Helpers;
 using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;

@@ -15,7 +15,6 @@ using BLL.Logging;
 using System.Threading;
 using Models.DALTATOWebClients;
 using DALTATOArchitectureBase.Paging;
-using Models.Logging.Resources;
 using SharedRes = Models.Base.Resources.ValidationMessageRes;
 namespace ERPWeb.Controllers
 {

@@ -6,6 +6,10 @@ namespace ERPWeb.Helper
     public enum DepartmentApproval
     {
         NonApproved = 0,
+        NotConfirmed = NonApproved,
+        // Accepted: the track is done and its after-track recipients are mailed.
+        Show = 1,
+        TrackReplay = Show,
         NA = 3
     }
 }

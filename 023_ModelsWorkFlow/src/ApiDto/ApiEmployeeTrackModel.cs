@@ -5,8 +5,9 @@ namespace Models.WorkFlow.ApiDto
 {
     public class ApiEmployeeTrackModel
     {
-        public string isAdd { get; set; }
+        public bool isAdd { get; set; }
         public int? TrackId { get; set; }
         public string TrackName { get; set; }
+        public bool IsOverloadBudget { get; set; }
     }
 }

@@ -27,7 +27,7 @@ namespace Models.WorkFlow.ApiDto
         public int? MasterRequestCode { get; set; }
         public int? CancelRequestNumber { get; set; }
         public bool? Canceled { get; set; }
-        public DateTime ModificationDate { get; set; }
+        public DateTime? ModificationDate { get; set; }
         public string ModificationDateHijri { get; set; }
         public int? ModifiedBy { get; set; }
         public string Notes { get; set; }
@@ -37,7 +37,7 @@ namespace Models.WorkFlow.ApiDto
         public int RequestTypeCode { get; set; }
         public double TimeSheetAmount { get; set; }
         public short TimeSheetCalculatedByCode { get; set; }
-        public string TimeSheetTotalAmount { get; set; }
+        public double TimeSheetTotalAmount { get; set; }
         public int TrackCode { get; set; }
         public string TrackName { get; set; }
         public List<ApiMasterRequestsFileModel> WfMasterRequestsFiles { get; set; }
@@ -46,6 +46,7 @@ namespace Models.WorkFlow.ApiDto
         public RequestTypeModel RequestTypeCodeNavigation { get; set; }
         public SecurityUserModel CreatedByNavigation { get; set; }
         public EmployeeModel EmployeeInfo { get; set; }
+        public EmployeeModel EmployeeCodeNavigation { get; set; }
         public List<ApiMasterRequestsSignatureModel> WfMasterRequestsSignatures { get; set; }
         public List<MasterRequestsSignatureFileModel> MasterRequestsSignatureFiles { get; set; }
         public MonthlyEffectsRequestModel MonthlyEffectsRequestNavigations { get; set; }
@@ -71,9 +72,11 @@ namespace Models.WorkFlow.ApiDto
         public TrainingCourseRequestModel TrainingCourseRequestNavigation { get; set; }
         public ApiResidenceRequestViewModel ResidenceRequestNavigations { get; set; }
         public List<TypeResidencyFeesModel> ResidencyFees { get; set; }
+        public TimeSheetRequestDetailModel TimeSheetRequestDetail { get; set; }
         public AssignmentRequestModel AssignmentRequestNavigations { get; set; }
         public BackToWorkRequestModel BackToWorkRequest { get; set; }
         public ChangeSectionDepartRequestModel ChangeSectionDepartRequest { get; set; }
+        public FinancialPaymentHrRequestModel FinancialPaymentHrRequestNavigations { get; set; }
         public AcademicDto.AcademicAwardModel AcademicAward { get; set; }
         public AcademicDto.AcademicPublicationModel AcademicPublication { get; set; }
         public AcademicDto.AcademicCommitteeModel AcademicCommittee { get; set; }
@@ -83,12 +86,14 @@ namespace Models.WorkFlow.ApiDto
         public AcademicDto.AcademicScientificActivityModel AcademicScientificActivity { get; set; }
         public AcademicDto.AcademicProfessionalDevelopmentCommunityServiceModel AcademicProfessionalDevelopmentCommunityService { get; set; }
         public AcademicDto.AcademicStructInstCapBuildExpansionModel AcademicStructInstCapBuildExpansion { get; set; }
+        public AcademicDto.AcademicCoExtraCurricularActivityModel AcademicCoExtraCurricularActivity { get; set; }
         public HireCandidateRequestModel WF_HireCandidateRequest { get; set; }
         public ManpowerBudgetRequestModel WF_ManpowerBudgetRequestNavigations { get; set; }
         public HealthCertificateRequestModel HealthCertificateRequestNavigations { get; set; }
         public IntroductionLetterRequestModel IntroductionLetterRequest { get; set; }
         public MedicalInquiryRequestModel MedicalInquiryRequest { get; set; }
         public MedicalInsuranceRegisterRequestModel MedicalInsuranceRequest { get; set; }
+        public JobOfferRequestModel JobOfferRequest { get; set; }
 
         /// <summary>
         /// A new request of the user (and employee) for the given client date: pending, created now.

@@ -11,7 +11,7 @@ namespace Models.WorkFlow.ApiDto
         public string SignatureDateHijri { get; set; }
         public int UserCode { get; set; }
         public int Turn { get; set; }
-        public string FromSaveIndex { get; set; }
+        public bool FromSaveIndex { get; set; }
         public int StepNumber { get; set; }
         public int PenaltyRequestSignatureCode { get; set; }
         public int PenaltyRequestCode { get; set; }

@@ -21,5 +21,6 @@ namespace Models.WorkFlow.ApiDto
         public string NewJobRequestSectionCode { get; set; }
         public ApiUpdateHealthCertificateRequestPropertyModel UpdateHealthCertificateRequestProperty { get; set; }
         public ApiUpdateMonthlyEffectReqPropertyModel UpdateMonthlyEffectReqProperty { get; set; }
+        public System.Collections.Generic.List<ApiUpdateTimeSheetRequestDetailReqPropertyModel> TimeSheetRequestDetailReqProperty { get; set; }
     }
 }

@@ -6,9 +6,9 @@ namespace Models.WorkFlow.ApiDto
     public class CustomSaveOtherEmployeeTrackModel
     {
         public int? employeeCode { get; set; }
-        public string isAdd { get; set; }
+        public bool isAdd { get; set; }
         public string sectionCodes { get; set; }
         public int? statusId { get; set; }
-        public string OtherEmployeeTrackList { get; set; }
+        public List<ApiOtherEmployeeTrackModel> OtherEmployeeTrackList { get; set; }
     }
 }

@@ -5,5 +5,7 @@ namespace Models.WorkFlow.ApiDto
 {
     public class CustomTrackMaxDaysAndUserTypeModel
     {
+        public TrackMaxDaysModel WfTrackMaxDayNavigation { get; set; }
+        public List<UserTypeModel> WfTrackMaxDaysDetailNavigation { get; set; }
     }
 }

@@ -5,8 +5,8 @@ namespace Models.WorkFlow.ApiDto
 {
     public class EmpSearchAndemployeeTracksLst
     {
-        public string EmpSearch { get; set; }
-        public string employeeTracks { get; set; }
+        public Models.Personal.EmployeeSearch EmpSearch { get; set; }
+        public List<ApiEmployeeTrackModel> employeeTracks { get; set; }
         public int? statusId { get; set; }
     }
 }

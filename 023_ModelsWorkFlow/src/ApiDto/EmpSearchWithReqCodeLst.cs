@@ -5,7 +5,7 @@ namespace Models.WorkFlow.ApiDto
 {
     public class EmpSearchWithReqCodeLst
     {
-        public string EmpSearch { get; set; }
-        public string RequestTypes { get; set; }
+        public Models.Personal.EmployeeSearch EmpSearch { get; set; }
+        public List<int> RequestTypes { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace Models.WorkFlow.ApiDto
     public class FollowRequestAirTicketModel
     {
         public string AirTicketAttachment { get; set; }
-        public string FileContent { get; set; }
+        public byte[] FileContent { get; set; }
     }
 }

@@ -13,6 +13,6 @@ namespace Models.WorkFlow.ApiDto
         public string AirTicketAttachment { get; set; }
         public int? AirTicketSerial { get; set; }
         public string SalaryAdvanceAttachment { get; set; }
-        public int DepartmentApproval { get; set; }
+        public int? DepartmentApproval { get; set; }
     }
 }

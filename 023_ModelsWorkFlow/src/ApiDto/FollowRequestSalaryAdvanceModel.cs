@@ -6,8 +6,8 @@ namespace Models.WorkFlow.ApiDto
     public class FollowRequestSalaryAdvanceModel
     {
         public string SalaryAdvanceAttachment { get; set; }
-        public string FileContent { get; set; }
-        public string AddReportToAttachement { get; set; }
+        public byte[] FileContent { get; set; }
+        public bool AddReportToAttachement { get; set; }
         public int? FollowRequestCode { get; set; }
     }
 }

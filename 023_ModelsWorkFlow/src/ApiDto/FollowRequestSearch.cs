@@ -6,6 +6,6 @@ namespace Models.WorkFlow.ApiDto
     public class FollowRequestSearch
     {
         public int SrchUserId { get; set; }
-        public string PagingRequest { get; set; }
+        public DALTATOArchitectureBase.Paging.PagingRequest PagingRequest { get; set; }
     }
 }

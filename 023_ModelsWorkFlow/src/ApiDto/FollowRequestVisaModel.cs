@@ -6,6 +6,6 @@ namespace Models.WorkFlow.ApiDto
     public class FollowRequestVisaModel
     {
         public string VisaAttachment { get; set; }
-        public string FileContent { get; set; }
+        public byte[] FileContent { get; set; }
     }
 }

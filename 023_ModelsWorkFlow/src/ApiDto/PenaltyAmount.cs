@@ -7,5 +7,6 @@ namespace Models.WorkFlow.ApiDto
     {
         public decimal? AmountValue { get; set; }
         public string Message { get; set; }
+        public bool? status { get; set; }
     }
 }

@@ -60,5 +60,10 @@ namespace Models.WorkFlow.Resources {
                 return ResourceManager.GetString("DirectOut", resourceCulture);
             }
         }
+        public static string MsgFingerPrintRequestNotAvailable {
+            get {
+                return ResourceManager.GetString("MsgFingerPrintRequestNotAvailable", resourceCulture);
+            }
+        }
     }
 }

@@ -60,5 +60,23 @@ namespace Models.WorkFlow.Resources {
                 return ResourceManager.GetString("FromUsers", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The request type is used by an employee track and cannot be deleted.
+        /// </summary>
+        public static string MsgRequestTypeRelatedToEmpTrack {
+            get {
+                return ResourceManager.GetString("MsgRequestTypeRelatedToEmpTrack", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The request type is used by a track and cannot be deleted.
+        /// </summary>
+        public static string MsgRequestTypeRelatedToTrack {
+            get {
+                return ResourceManager.GetString("MsgRequestTypeRelatedToTrack", resourceCulture);
+            }
+        }
     }
 }

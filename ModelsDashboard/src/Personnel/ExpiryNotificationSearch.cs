@@ -13,5 +13,10 @@ namespace Models.Dashboard.Personnel
         public string EmployeeCodes { get; set; }
         public string EmployeeCodesFullOption { get; set; }
         public int? ExpiryNotificationCode { get; set; }
+
+        /// <summary>
+        /// Which chart is asked for (an ExpiryNotificationType).
+        /// </summary>
+        public int SearchType { get; set; }
     }
 }

@@ -10,5 +10,10 @@ namespace Models.Dashboard.Personnel
         public DateTime FromPenaltyTypeDate { get; set; }
         public DateTime ToPenaltyTypeDate { get; set; }
         public string UserDepartment { get; set; }
+
+        /// <summary>
+        /// The departments as the screens post them; the same value as UserDepartment.
+        /// </summary>
+        public string SrchDepartment { get => UserDepartment; set => UserDepartment = value; }
     }
 }

@@ -3,6 +3,8 @@ namespace Kendo.Mvc.UI
 {
     public class SpreadsheetSheetRowCell
     {
+        public int? Index { get; set; }
+
         public object Value { get; set; }
 
         public string Formula { get; set; }

@@ -462,7 +462,7 @@ RequestSearch searchModel)
         /// 0 to 255.
         /// </summary>
         public async Task<WebApiResponse<CasualRequestAndSectionPositionSecurityUsersCustomModel>> GetCasualRequestAndSectionPositionSecurityUsers(
-           int SecurityUser, byte locationCode, int requestCode)
+           int SecurityUser, byte? locationCode, int requestCode)
         {
             var parameters = new System.Collections.Generic.Dictionary<string, object>
             {

@@ -322,7 +322,7 @@ namespace ERPWeb.Areas.WorkFlow
         Task<WebApiResponse<List<MasterRequestsModel>>> GetConslidatedPurchasesRequests(int? constConslidatedPurchasesRequestCode);
         Task<WebApiResponse<bool>> GetHasPurchasesOrderForConslidatedPurchasesRequest(int conslidatedPurchasesRequestCode);
         Task<WebApiResponse<List<MasterRequestsModel>>> GetMasterRequestNumbersByIdz(List<int> masterRequestCodes);
-        Task<WebApiResponse<EmployeeModel>> GetEmployeeByUserType(int? employeeTypeId, int userType, int? userId);
+        Task<WebApiResponse<EmployeeModel>> GetEmployeeByUserType(int? employeeTypeId, int userType, int? userId = null);
         Task<WebApiResponse<PagingResult<EmployeeFingerAreaPointModel>>> GetFingerPrintInOutProject(RequestSearch searchModel);
         Task<WebApiResponse<int>> SaveFingerPrintInProject(FingerPrintInProjectModel model);
         Task<WebApiResponse<int>> SaveFingerPrintOutProject(FingerPrintOutProjectModel model);
@@ -518,7 +518,7 @@ namespace ERPWeb.Areas.WorkFlow
         Task<WebApiResponse<ApiCasualRequestModel>> EditCasualRequest(ApiCasualRequestModel model, object key);
         Task<WebApiResponse<bool>> RemoveCasualRequest(object key);
         Task<WebApiResponse<System.Collections.Generic.List<global::Models.Personal.EmployeeModel>>> CancelCasualRequest(ApiCasualRequestModel model);
-        Task<WebApiResponse<CasualRequestAndSectionPositionSecurityUsersCustomModel>> GetCasualRequestAndSectionPositionSecurityUsers(int SecurityUser, byte locationCode, int requestCode);
+        Task<WebApiResponse<CasualRequestAndSectionPositionSecurityUsersCustomModel>> GetCasualRequestAndSectionPositionSecurityUsers(int SecurityUser, byte? locationCode, int requestCode);
         Task<WebApiResponse<PagingResult<CasualRequestSignatureGridModel>>> GetCasualRequestSignaturesByUser(RequestSearch searchModel);
         Task<WebApiResponse<int>> SaveCasualRequestSignature(ApiCasualRequestSignatureModel Model);
         Task<WebApiResponse<System.Collections.Generic.List<ApiCasualRequestSignatureModel>>> GetCasualRequestsSignatures(long id);

@@ -434,7 +434,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
                         Name = fd.FDetailsList.FirstOrDefault().FingerAreaNameEn,
                         Arabic_Name = fd.FDetailsList.FirstOrDefault().FingerAreaNameAr,
                         AreaCode = fd.FDetailsList.FirstOrDefault().AreaCode,
-                        CreatedBy = CurrentUser.UserCode,
+                        CreatedBy = CurrentUser.UserCode.ToString(),
                         CreationDate = clientDateTime,
                         IsVisible = true,
                         ShortName = fd.FDetailsList.FirstOrDefault().ShortName,
@@ -490,7 +490,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
                         Name = fd.FingerAreaNameEn,
                         Arabic_Name = fd.FingerAreaNameAr,
                         AreaCode = fd.AreaCode,
-                        CreatedBy = CurrentUser.UserCode,
+                        CreatedBy = CurrentUser.UserCode.ToString(),
                         CreationDate = clientDateTime,
                         IsVisible = true,
                         ShortName = fd.ShortName

@@ -12,7 +12,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using ERPWeb.Controllers;
-using static ERPWeb.Helper.DataExtentions;
 using static ERPWeb.Helper.ExtentionMethods;
 
 namespace ERPWeb.Areas.Personal.Controllers

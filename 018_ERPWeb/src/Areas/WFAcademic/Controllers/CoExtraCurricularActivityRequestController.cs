@@ -212,7 +212,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             #endregion
 
             #region Sent Mail
-            WebApiResponse<RequestTypeModel> webResponseRequestType = await _apiWorkFlowService.GetRequestType(RequestTypeInt);
+            var webResponseRequestType = await _apiWorkFlowService.GetRequestType(RequestTypeInt);
             var requestType = webResponseRequestType.Response;
             if (requestType.SendEmailNotification)
             {

@@ -15,6 +15,7 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.UI.HtmlControls;
+using ConvertOption = ERPWeb.Helper.GregorianHijriFormatsEnum;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
@@ -184,7 +185,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         DateTime dtTime = GetClientDateTime(DateTime.UtcNow);
                         requestSignatureModel.SignatureDate = dtTime;
                         requestSignatureModel.SignatureTime = dtTime.ToString("HH:mm:ss");
-                        requestSignatureModel.SignatureDateHijri = DateUtilities.ConvertDateToHijri(dtTime, (byte)ConvertOption.DateOnly);
+                        requestSignatureModel.SignatureDateHijri = DateUtilities.ConvertDateToHijri(dtTime, ConvertOption.DateOnly);
                         requestSignatureModel.UserCode = CurrentUser.UserCode;
 
                         // Turn is always posted as 1 for signatures saved from this screen.

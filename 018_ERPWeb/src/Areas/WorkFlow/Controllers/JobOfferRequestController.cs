@@ -474,7 +474,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             var reportName = @"Areas/Recruitment/Reports/Rpt/Custom/" + CommonHelper.SelectedBranch.DatabaseName + "/RecruitmentOffers.rpt";
             var physicalReportPath = Path.Combine(CommonHelper.ApplicationPath, reportName);
-            if (!File.Exists(physicalReportPath))
+            if (!System.IO.File.Exists(physicalReportPath))
             {
                 reportName = @"Areas/Recruitment/Reports/Rpt/RecruitmentOffers.rpt";
                 physicalReportPath = Path.Combine(CommonHelper.ApplicationPath, reportName);

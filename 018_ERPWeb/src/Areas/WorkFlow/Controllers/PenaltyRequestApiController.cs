@@ -177,7 +177,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 isSucceeded = false;
                 message = ValidationMessageRes.GeneralError;
-                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.EventLog, server: "Delete Penalty Request Error");
+                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.EventLog, subject: "Delete Penalty Request Error");
             }
             if (isSucceeded)
             {
@@ -206,7 +206,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 Issucceded = false;
                 message = ValidationMessageRes.GeneralError;
-                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.EventLog, server: "Cancel Penalty Request Error");
+                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.EventLog, subject: "Cancel Penalty Request Error");
             }
             if (Issucceded) return Json(new
             {

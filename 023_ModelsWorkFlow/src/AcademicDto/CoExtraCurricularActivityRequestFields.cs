@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models.WorkFlow.AcademicDto
+{
+    public class CoExtraCurricularActivityRequestFields
+    {
+        public string LogisticAr { get; set; }
+        public string LogisticEn { get; set; }
+        public string SemesterAr { get; set; }
+        public string SemesterEn { get; set; }
+        public decimal? DirectBudget { get; set; }
+        public int? StudentsCount { get; set; }
+        public decimal? TotalContactHours { get; set; }
+        public string EmployeeName { get; set; }
+        public string EmployeeNameAr { get; set; }
+        public string DepartmentName { get; set; }
+        public string DepartmentNameAr { get; set; }
+        public string SectionName { get; set; }
+        public string SectionNameAr { get; set; }
+        public string RequestDate { get; set; }
+        public string PositionName { get; set; }
+        public string PositionNameAr { get; set; }
+        public string EmployeeCode { get; set; }
+        public string SignatoryName { get; set; }
+        public string SignatoryNameAr { get; set; }
+        public string ReceiverUserNameAr { get; set; }
+        public string ReceiverUserNameEn { get; set; }
+    }
+}

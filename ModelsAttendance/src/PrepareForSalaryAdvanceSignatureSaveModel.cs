@@ -1,9 +1,0 @@
-using System;
-using System.Collections.Generic;
-
-namespace Models.Attendance
-{
-    public class PrepareForSalaryAdvanceSignatureSaveModel
-    {
-    }
-}

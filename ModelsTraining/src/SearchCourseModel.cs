@@ -1,0 +1,8 @@
+using Models.Base;
+
+namespace Models.Training
+{
+    public class SearchCourseModel : QuickSearchModel
+    {
+    }
+}

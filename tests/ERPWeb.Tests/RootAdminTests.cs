@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using System.Web.SessionState;
+using ERPWeb.Controllers;
+using ERPWeb.Helper;
+using Models.Base.Resources;
+using Models.Common;
+using Xunit;
+
+namespace ERPWeb.Tests
+{
+    /// <summary>
+    /// Rules of the administration screens: who may open or post them, and the mail a privilege
+    /// change sends.
+    /// </summary>
+    public class RootAdminTests
+    {
+        private sealed class Request : HttpRequestBase
+        {
+            private readonly string _method;
+            public Request(string method) { _method = method; }
+            public override string HttpMethod => _method;
+        }
+
+        // Only the members the controllers and filters read: the session and the request's method.
+        private sealed class Context : HttpContextBase
+        {
+            private readonly HttpRequestBase _request;
+            public Context(string method) { _request = new Request(method); }
+            public override HttpSessionStateBase Session => new HttpSessionStateWrapper(HttpContext.Current.Session);
+            public override HttpRequestBase Request => _request;
+        }
+
+        /// <summary>
+        /// Signs the user in for this thread's request, as the log-in leaves it in the session.
+        /// </summary>
+        private static Context SignIn(LoggedUser user, string method = "GET")
+        {
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(
+                "test", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true,
+                HttpCookieMode.UseUri, SessionStateMode.InProc, false));
+            HttpContext.Current.Session["LoggedUser"] = user;
+            return new Context(method);
+        }
+
+        private static T Controller<T>(T controller, Context context) where T : Controller
+        {
+            controller.ControllerContext = new ControllerContext(context, new RouteData(), controller);
+            return controller;
+        }
+
+        [Fact]
+        public void TheSettingsScreenNeedsTheDALTATOFlagBesideItsPrivilege()
+        {
+            var user = new LoggedUser { UserPrivileges = new List<int> { (int)Screens.ConfigParameters }, IsDALTATO = false };
+            var controller = Controller(new ConfigParameterController(null), SignIn(user));
+
+            var result = Assert.IsType<ViewResult>(controller.Index());
+
+            Assert.Equal(CommonView.UnAuthorized, result.ViewName);
+        }
+
+        [Fact]
+        public void TermsAreNotSavedByAUserWithoutTheirPrivilege()
+        {
+            var user = new LoggedUser { UserPrivileges = new List<int> { (int)Privilege.ViewTermAndCondition } };
+            var controller = Controller(new TermAndConditionController(), SignIn(user, "POST"));
+
+            var result = Assert.IsType<ViewResult>(controller.Save(new TermAndConditionModel { TermsAndConditions = "Terms" }));
+
+            Assert.Equal(CommonView.UnAuthorized, result.ViewName);
+        }
+
+        [Fact]
+        public void TheTermsPrivilegeLetsTheFormThroughToItsValidation()
+        {
+            var user = new LoggedUser { UserPrivileges = new List<int> { (int)Privilege.CreateAndEditTermAndCondition } };
+            var controller = Controller(new TermAndConditionController(), SignIn(user, "POST"));
+            controller.ModelState.AddModelError("TermsAndConditions", "The terms are required.");
+
+            var result = Assert.IsType<JsonResult>(controller.Save(new TermAndConditionModel()));
+
+            Assert.Equal("{ success = False, message = The terms are required. }", result.Data.ToString());
+        }
+
+        [Fact]
+        public void APostToAnActionWithoutItsPrivilegeIsRefusedAsJson()
+        {
+            var filter = typeof(CategoryTaskController).GetMethods()
+                .Where(m => m.Name == "Delete")
+                .SelectMany(m => m.GetCustomAttributes(typeof(DALTATOPermissionActionAttribute), true).Cast<DALTATOPermissionActionAttribute>())
+                .Single();
+            var user = new LoggedUser { UserPrivileges = new List<int> { (int)Privilege.ViewCategoryTask } };
+            var context = new ActionExecutingContext { HttpContext = SignIn(user, "POST") };
+
+            filter.OnActionExecuting(context);
+
+            var result = Assert.IsType<JsonResult>(context.Result);
+            Assert.Equal("{ success = False, errorMessage = " + ValidationMessageRes.MsgUnauthorizedAccess + " }", result.Data.ToString());
+        }
+
+        [Fact]
+        public void ThePrivilegeChangeMailNamesWhoChangedWhoseRights()
+        {
+            var fields = new SendMailAfterPrivilageFields { ChangePrivilageByName = "Admin", UserOrGroupName = "Payroll & HR" };
+
+            var body = "<p>@Model.ChangePrivilageByName changed the rights of @(Model.UserOrGroupName).</p>".RazorParse(fields);
+
+            Assert.Equal("<p>Admin changed the rights of Payroll &amp; HR.</p>", body);
+        }
+    }
+}

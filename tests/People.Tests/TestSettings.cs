@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests set the static HttpContext.Current and application state, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading.Tasks;
+using System.Web.Mvc;
+using BLL.Base;
+using ERPWeb.Areas.WorkFlow;
+using ERPWeb.Areas.WorkFlow.Controllers;
+using Models.Base.Resources;
+using Models.WorkFlow;
+using Models.WorkFlow.ClientRequestsDto;
+using Xunit;
+
+namespace WorkFlow.Tests
+{
+    /// <summary>
+    /// Rules the request and set-up screens hold before they reach the workflow back end: what they refuse to
+    /// post, and what they post to it.
+    /// </summary>
+    public class WorkFlowRequestsATests
+    {
+        [Fact]
+        public async Task ClosingExceptionsWithNoEmployeeSelectedAreRefused()
+        {
+            var api = new Api();
+
+            var result = await new ClosingExceptionsController(api.Service).Save(new RequestTypeClosingExceptionModel());
+
+            var answer = (G<bool, string>)((JsonResult)result).Data;
+            Assert.False(answer.IsSucceeded);
+            Assert.Equal(CommonRes.MsgSelectAtLeastOneRecord, answer.Msg);
+            Assert.Empty(api.Calls);
+        }
+
+        [Fact]
+        public async Task ClientTransferSignaturesWithARowNotDecidedAreRefused()
+        {
+            var api = new Api();
+            var rows = new List<ApiClientMasterRequestsSignatureModel>
+            {
+                new ApiClientMasterRequestsSignatureModel { MasterRequestSignatureCode = 1, Approved = 1 },
+                new ApiClientMasterRequestsSignatureModel { MasterRequestSignatureCode = 2, Approved = 0 }
+            };
+
+            var result = await new ClientTransferRequestSignatureController(api.Service).Save(rows);
+
+            Assert.Equal(false, Answer(result, "IsSucceeded"));
+            Assert.Equal(ValidationMessageRes.SelectAnotherOption, Answer(result, "Message"));
+            Assert.DoesNotContain(api.Calls, c => (string)c[0] == "SaveClientMasterRequestSignature");
+        }
+
+        [Fact]
+        public async Task APaymentTypeNotRelatedToItsOwnTrackIsSavedWithoutATrack()
+        {
+            var api = new Api();
+            var model = new FinancialPaymentTypeModel { RelatedTo = 1, TrackId = 4, Name = "Advance" };
+
+            await new FinancialPaymentTypeController(api.Service).Save(model);
+
+            var call = Assert.Single(api.Calls);
+            Assert.Equal("AddFinancialPaymentType", call[0]);
+            Assert.Null(((FinancialPaymentTypeModel)call[1]).TrackId);
+        }
+
+        [Fact]
+        public async Task ADirectionWithACodeIsEditedUnderThatCode()
+        {
+            var api = new Api();
+            var model = new DirectionModel { DirectionCode = 6, Name = "North" };
+
+            await new DirectionController(api.Service).Save(model);
+
+            var call = Assert.Single(api.Calls);
+            Assert.Equal("EditDirection", call[0]);
+            Assert.Equal(6, call[2]);
+        }
+
+        [Fact]
+        public async Task AVacationRequestBeingEditedIsSentUnderItsUnitNumber()
+        {
+            var api = new Api();
+            var request = new ApiCombinedVacationsRequestModel { VacationRequestId = 40, UnitNumber = 77, EmployeeId = 5 };
+
+            var result = await new CombinedVacationsRequestApiController(api.Service).SaveRequest(request);
+
+            var call = Assert.Single(api.Calls, c => (string)c[0] == "EditCombinedVacationRequest");
+            Assert.Equal(77, call[2]);
+            Assert.Equal(true, Answer(result, "success"));
+        }
+
+        [Fact]
+        public async Task AFingerPrintRequestNotLinkedToProjectAndTasksIsSavedWithoutItsFingerArea()
+        {
+            var api = new Api();
+            var request = new ApiFingerPrintRequestModel
+            {
+                FingerPrintRequestId = 12,
+                IsUserAttendanceByProject = true,
+                IsAttendanceLinkedToProjectAndTasks = false,
+                FingerAreaCode = 3,
+                FingerAreaProjectsCode = 4,
+                OutFingerPrintTime = "17:00"
+            };
+
+            await new FingerPrintRequestApiController(api.Service).Save(request);
+
+            var call = Assert.Single(api.Calls, c => (string)c[0] == "EditFingerPrintRequest");
+            var saved = (ApiFingerPrintRequestModel)call[1];
+            Assert.Null(saved.FingerAreaCode);
+            Assert.Null(saved.FingerAreaProjectsCode);
+            Assert.Null(saved.OutFingerPrintTime);
+        }
+
+        private static object Answer(ActionResult result, string name)
+        {
+            var data = ((JsonResult)result).Data;
+            return data.GetType().GetProperty(name).GetValue(data);
+        }
+
+        /// <summary>
+        /// Stands in for the workflow back end's service: records each call (name and arguments) and answers it as
+        /// succeeded; a property that is itself a service (the integration manager) gets its own stand-in.
+        /// </summary>
+        private sealed class Api : RealProxy
+        {
+            public List<object[]> Calls { get; }
+
+            public Api() : this(typeof(IApiWorkFlowService), new List<object[]>()) { }
+
+            private Api(Type service, List<object[]> calls) : base(service)
+            {
+                Calls = calls;
+            }
+
+            public IApiWorkFlowService Service => (IApiWorkFlowService)GetTransparentProxy();
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                var method = (MethodInfo)call.MethodBase;
+                object reply = null;
+                if (method.IsSpecialName && (method.Name.StartsWith("get_") || method.Name.StartsWith("set_")))
+                {
+                    if (method.ReturnType.IsInterface)
+                        reply = new Api(method.ReturnType, new List<object[]>()).GetTransparentProxy();
+                }
+                else
+                {
+                    var record = new List<object> { method.Name };
+                    record.AddRange(call.Args);
+                    Calls.Add(record.ToArray());
+                    if (method.ReturnType.IsGenericType && method.ReturnType.GetGenericTypeDefinition() == typeof(Task<>))
+                    {
+                        Type envelope = method.ReturnType.GetGenericArguments()[0];
+                        object value = Activator.CreateInstance(envelope);
+                        envelope.GetProperty("IsSucceded")?.SetValue(value, true);
+                        reply = typeof(Task).GetMethod("FromResult").MakeGenericMethod(envelope).Invoke(null, new[] { value });
+                    }
+                }
+                return new ReturnMessage(reply, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}

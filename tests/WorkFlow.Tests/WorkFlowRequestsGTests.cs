@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading.Tasks;
+using System.Web.Mvc;
+using ERPWeb.Areas.WorkFlow;
+using ERPWeb.Areas.WorkFlow.Controllers;
+using Models.Base.Resources;
+using Models.WorkFlow;
+using Models.WorkFlow.ApiDto;
+using Models.WorkFlow.Resources;
+using Xunit;
+
+namespace WorkFlow.Tests
+{
+    /// <summary>
+    /// Rules the request, signature and set-up screens (G to O) hold before they reach the workflow back end:
+    /// what they refuse to post, and how they post the rest.
+    /// </summary>
+    public class WorkFlowRequestsGTests
+    {
+        [Fact]
+        public async Task MonthlyEffectSignaturesWithARowNotDecidedAreRefused()
+        {
+            var api = new Api();
+            var rows = new List<ApiMasterRequestsSignatureModel>
+            {
+                new ApiMasterRequestsSignatureModel { MasterRequestSignatureCode = 1, MasterRequestCode = 9, Approved = 1 },
+                new ApiMasterRequestsSignatureModel { MasterRequestSignatureCode = 2, MasterRequestCode = 9, Approved = 0 }
+            };
+
+            var result = await new MonthlyEffectsRequestSignatureApiController(api.Service).Save(rows, null, false);
+
+            Assert.Equal(false, Answer(result, "Success"));
+            Assert.Equal(ValidationMessageRes.SelectAnotherOption, Answer(result, "message"));
+            Assert.Empty(api.Calls);
+        }
+
+        [Fact]
+        public async Task HealthCertificateSignaturesStillWaitingForApprovalAreRefused()
+        {
+            var api = new Api();
+            var rows = new List<ApiMasterRequestsSignatureModel>
+            {
+                new ApiMasterRequestsSignatureModel { MasterRequestSignatureCode = 4, Approved = (byte)ApprovedType.WaitingApproval }
+            };
+
+            var result = await new HealthCertificateRequestSignatureController(api.Service).Save(rows, new HealthCertificateRequestModel());
+
+            Assert.Equal(false, Answer(result, "success"));
+            Assert.Equal(ValidationMessageRes.SelectAnotherOption, Answer(result, "message"));
+            Assert.Empty(api.Calls);
+        }
+
+        [Fact]
+        public async Task FamilyMembersSharingAnIdNumberAreRefusedForAnInsuranceRegistration()
+        {
+            var api = new Api();
+            var model = new ApiMasterRequestsModel
+            {
+                MedicalInsuranceRequest = new MedicalInsuranceRegisterRequestModel
+                {
+                    MedicalInsuranceRequestStatusCode = 3,
+                    MedicalInsuranceRequestFamilyMembers = new List<MedicalInsuranceRequestFamilyMemberModel>
+                    {
+                        new MedicalInsuranceRequestFamilyMemberModel { Name = "Sara", Arabic_Name = "سارة", IdNumber = "1020" },
+                        new MedicalInsuranceRequestFamilyMemberModel { Name = "Omar", Arabic_Name = "عمر", IdNumber = "1020" }
+                    }
+                }
+            };
+
+            var result = await new MedicalInsuranceRegisterRequestController(api.Service).Save(model);
+
+            Assert.Equal(false, Answer(result, "success"));
+            Assert.Equal(MedicalInsuranceRegisterRequestRes.MsgCantAddMoreThanFamilyMembersBysameIdNumber, Answer(result, "resultMessage"));
+            Assert.Empty(api.Calls);
+        }
+
+        [Fact]
+        public async Task ALetterAuthorityWithACodeIsEditedUnderThatCode()
+        {
+            var api = new Api();
+            var model = new LetterAuthorityModel { LetterAuthorityCode = 5, Name = "Manager" };
+
+            var result = await new LetterAuthorityController(api.Service).Save(model);
+
+            var call = Assert.Single(api.Calls);
+            Assert.Equal("EditLetterAuthority", call[0]);
+            Assert.Same(model, call[1]);
+            Assert.Equal(5, call[2]);
+            Assert.Equal(ValidationMessageRes.SaveSuccess, Answer(result, "message"));
+        }
+
+        private static object Answer(ActionResult result, string name)
+        {
+            var data = ((JsonResult)result).Data;
+            return data.GetType().GetProperty(name).GetValue(data);
+        }
+
+        /// <summary>
+        /// Stands in for the workflow back end's service: records each call (name and arguments) and answers it as
+        /// succeeded; a property that is itself a service (the integration manager) gets its own stand-in.
+        /// </summary>
+        private sealed class Api : RealProxy
+        {
+            public List<object[]> Calls { get; }
+
+            public Api() : this(typeof(IApiWorkFlowService), new List<object[]>()) { }
+
+            private Api(Type service, List<object[]> calls) : base(service)
+            {
+                Calls = calls;
+            }
+
+            public IApiWorkFlowService Service => (IApiWorkFlowService)GetTransparentProxy();
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                var method = (MethodInfo)call.MethodBase;
+                object reply = null;
+                if (method.IsSpecialName && (method.Name.StartsWith("get_") || method.Name.StartsWith("set_")))
+                {
+                    if (method.ReturnType.IsInterface)
+                        reply = new Api(method.ReturnType, new List<object[]>()).GetTransparentProxy();
+                }
+                else
+                {
+                    var record = new List<object> { method.Name };
+                    record.AddRange(call.Args);
+                    Calls.Add(record.ToArray());
+                    if (method.ReturnType.IsGenericType && method.ReturnType.GetGenericTypeDefinition() == typeof(Task<>))
+                    {
+                        Type envelope = method.ReturnType.GetGenericArguments()[0];
+                        object value = Activator.CreateInstance(envelope);
+                        envelope.GetProperty("IsSucceded")?.SetValue(value, true);
+                        reply = typeof(Task).GetMethod("FromResult").MakeGenericMethod(envelope).Invoke(null, new[] { value });
+                    }
+                }
+                return new ReturnMessage(reply, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}
