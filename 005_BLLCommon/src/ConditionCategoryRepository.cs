@@ -49,6 +49,17 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The categories with these codes.
+        /// </summary>
+        public List<ConditionCategoryModel> GetByConditionCategoryIdz(List<int> conditionCategoryCodes)
+        {
+            if (conditionCategoryCodes == null || conditionCategoryCodes.Count == 0)
+                return new List<ConditionCategoryModel>();
+            return DapperDataLayer.Query<ConditionCategoryModel>(ConnectionString, $"SELECT {Columns} FROM [dbo].[ConditionCategory] WHERE [ConditioncategoryCode] IN @Codes ORDER BY [ConditioncategoryCode]",
+                new Dictionary<string, object> { { "Codes", conditionCategoryCodes } }).ToList();
+        }
+
+        /// <summary>
         /// Adds the category and returns its new code; OperationResult is the rows written.
         /// </summary>
         public int Add(ConditionCategoryModel model)

@@ -32,6 +32,19 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The contract types a new hire of the project may get: those linked to it (ProjectContract),
+        /// all of them when no project is given.
+        /// </summary>
+        public List<Models.WorkFlow.ApiDto.ContractModel> GetNewHireContracts(int? projectCode)
+        {
+            return DapperDataLayer.Query<Models.WorkFlow.ApiDto.ContractModel>(ConnectionString,
+                    "SELECT c.[ContractCode], c.[Name], c.[Arabic_Name] AS [ArabicName], c.[Period], c.[Serial] FROM [dbo].[CentralContract] AS c " +
+                    "WHERE @ProjectCode IS NULL OR EXISTS (SELECT 1 FROM [dbo].[ProjectContract] AS p WHERE p.[ContractCode] = c.[ContractCode] AND p.[ProjectCode] = @ProjectCode) ORDER BY c.[ContractCode]",
+                    new Dictionary<string, object> { { "ProjectCode", projectCode } })
+                .ToList();
+        }
+
+        /// <summary>
         /// The employee levels, with LevelName as the kind asks: the code alone (Code), the code and
         /// the name (WithCode, WithCodeFully, CodeAndName), both names (ArabicEnglishName), else the
         /// name in the language.
@@ -221,6 +234,17 @@ namespace BLL.Common
                     "SELECT [UserTypeCode], [Name], [Arabic_Name] FROM [dbo].[UserType] WHERE [UserTypeCode] IN @UserTypeCodes ORDER BY [UserTypeCode]",
                     new Dictionary<string, object> { { "UserTypeCodes", userTypeCodes } })
                 .ToList();
+        }
+
+        /// <summary>
+        /// The cost center of the chart of cost centers with this code, or null.
+        /// </summary>
+        public Models.WorkFlow.ApiDto.ChartOfCostCenterModel GetChartOfCostCentersByID(int costCenterChartCode)
+        {
+            return DapperDataLayer.Query<Models.WorkFlow.ApiDto.ChartOfCostCenterModel>(ConnectionString,
+                    "SELECT TOP 1 [CostCenterChartCode], [Name], [Arabic_Name] FROM [dbo].[CostCenterChart] WHERE [CostCenterChartCode] = @CostCenterChartCode",
+                    new Dictionary<string, object> { { "CostCenterChartCode", costCenterChartCode } })
+                .FirstOrDefault();
         }
     }
 }

@@ -5,7 +5,7 @@ namespace Models.WorkFlow
 {
     public class NewHireRequestCustomDetailsModel
     {
-        public string NewHireRequest { get; set; }
+        public ApiNewHireRequestModel NewHireRequest { get; set; }
         public string Basis { get; set; }
         public string ConditionCategory { get; set; }
         public string CurrenciesRate { get; set; }

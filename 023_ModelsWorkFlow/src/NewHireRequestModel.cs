@@ -42,7 +42,7 @@ namespace Models.WorkFlow
         public List<NewHireRequestSignatureModel> NewHireRequestSignatures { get; set; }
         public string Org4Code { get; set; }
         public int Org5Code { get; set; }
-        public int PositionCode { get; set; }
+        public string PositionCode { get; set; }
         public string PositionName { get; set; }
         public int? ProjectCode { get; set; }
         public List<Models.Common.SalaryDetailModel> SalaryDetails { get; set; }

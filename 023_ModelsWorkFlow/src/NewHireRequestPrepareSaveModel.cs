@@ -5,7 +5,7 @@ namespace Models.WorkFlow
 {
     public class NewHireRequestPrepareSaveModel
     {
-        public string NewHireRequest { get; set; }
+        public ApiNewHireRequestModel NewHireRequest { get; set; }
         public string BasisList { get; set; }
         public string CurrenciesRateList { get; set; }
         public string CurrencyList { get; set; }

@@ -9,7 +9,7 @@ namespace Models.WorkFlow
         public DateTime CreationDate { get; set; }
         public int EmployeeCode { get; set; }
         public string EmployeeName { get; set; }
-        public int? NewHireRequestCode { get; set; }
+        public int NewHireRequestCode { get; set; }
         public int TrackCode { get; set; }
         public string Section { get; set; }
         public string Actual { get; set; }
@@ -60,5 +60,8 @@ namespace Models.WorkFlow
         public string UserNameSig7 { get; set; }
         public string Department { get; set; }
         public string Division { get; set; }
+        public byte[] ImageLogo { get; set; }
+        public byte[] ImageState { get; set; }
+        public byte[] EmployeeImageReport { get; set; }
     }
 }

@@ -89,6 +89,16 @@ namespace BLL.Personal
         }
 
         /// <summary>
+        /// The employee code of a user account, 0 when the account has no employee.
+        /// </summary>
+        public int GetEmployeeCodeByUserId(int? securityUserCode)
+        {
+            return DapperDataLayer.Query<int?>(ConnectionString,
+                "SELECT TOP 1 [EmployeeCode] FROM [dbo].[SecurityUser] WHERE [SecurityUserCode] = @SecurityUserCode",
+                new Dictionary<string, object> { { "SecurityUserCode", securityUserCode } }).FirstOrDefault() ?? 0;
+        }
+
+        /// <summary>
         /// The employee of a user account, with that account as UserId, or null.
         /// </summary>
         public EmployeeModel GetEmployeeTargetByUser(int securityUserCode)

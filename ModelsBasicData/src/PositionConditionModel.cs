@@ -5,10 +5,14 @@ namespace Models.BasicData
     /// </summary>
     public class PositionConditionModel
     {
-        public int? PositionCode { get; set; }
+        public string PositionCode { get; set; }
 
         public int? ConditionCode { get; set; }
 
         public int? ConditionCategoryCode { get; set; }
+
+        public string ConditionName { get; set; }
+
+        public bool IsMandatory { get; set; }
     }
 }

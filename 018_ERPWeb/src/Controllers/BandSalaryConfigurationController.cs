@@ -5,6 +5,8 @@ using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Common;
+using BasisModel = Models.Payroll.BasicData.BasisModel;
+using Resources = Models.Base.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;

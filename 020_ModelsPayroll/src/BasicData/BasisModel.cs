@@ -9,7 +9,7 @@ namespace Models.Payroll.BasicData
     /// property's type range passes. Display labels are looked up by key in the resource classes,
     /// so renaming a key here without renaming it in the resources breaks the label.
     /// </summary>
-    public class BasisModel
+    public class BasisModel : Models.Base.IAuditModel
     {
         /// <summary>
         /// BandCode is nullable only so that Required can report a missing value. A non-nullable

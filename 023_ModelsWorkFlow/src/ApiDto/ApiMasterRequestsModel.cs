@@ -22,7 +22,7 @@ namespace Models.WorkFlow.ApiDto
         public string EmployeeCodes { get; set; }
         public string FileName { get; set; }
         public bool HaveAnyApproval { get; set; }
-        public int LocationCode { get; set; }
+        public int? LocationCode { get; set; }
         public int MainType { get; set; }
         public int? MasterRequestCode { get; set; }
         public int? CancelRequestNumber { get; set; }

@@ -51,5 +51,14 @@ namespace Models.Recruitment.Resources {
                 return ResourceManager.GetString("JobConditionsLabel", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Saved successfully; the data related to the deleted items was deleted too..
+        /// </summary>
+        public static string SaveSuccessWithDeletedItemRelatedData {
+            get {
+                return ResourceManager.GetString("SaveSuccessWithDeletedItemRelatedData", resourceCulture);
+            }
+        }
     }
 }

@@ -6,6 +6,7 @@ using ERPWeb.Controllers;
 using Kendo.Mvc.UI;
 using Models.Base;
 using Models.Base.Resources;
+using Models.BasicData;
 using Models.BasicData.Resources;
 using Models.Common;
 using Models.Recruitment;

@@ -109,7 +109,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             // Codes are de-duplicated so that each item card is fetched once.
             List<int?> ItemCardCodesList = convertedToPurDetails.Select(x => x.ItemCardCode).Distinct().ToList();
 
-            WebApiResponse<IEnumerable<ItemCardModel>> itemCardsResponse = await _apiInventoryService.GetItemCardsByCodesList(ItemCardCodesList);
+            WebApiResponse<IList<ItemCardModel>> itemCardsResponse = await _apiInventoryService.GetItemCardsByCodesList(ItemCardCodesList);
             List<ItemCardModel> itemCardsList = itemCardsResponse.Response.ToList();
            
             FillConslidatedPurchasesRequestItemList(convertedToPurDetails, itemCardsList);

@@ -20,6 +20,8 @@ using Models.Base;
 using DALTATOArchitectureBase.Paging;
 using DALTATO.Integration.Dto;
 using System.Threading.Tasks;
+using LookupRepository = BLL.Common.LookupRepository;
+using ContractModel = Models.WorkFlow.ApiDto.ContractModel;
 
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
@@ -83,7 +85,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         [HttpGet, DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivileges.WF_NewHireRequestList, (int)SecurityPrivileges.WF_NewHireRequestAdd })]
         public async Task<ActionResult> Save(int? id, string pageRef)
         {
-            NewHireRequestPrepareSaveModel result = (await _apiWFService.GetNewHireRequestPrepareSave(id, CurrentUser.LocationCode)).Response;
+            NewHireRequestPrepareSaveModel result = (await _apiWFService.GetNewHireRequestPrepareSave(id, CurrentUser.LocationCode.GetValueOrDefault())).Response;
             ApiNewHireRequestModel model = result.NewHireRequest;
             ViewBag.PageRef = string.IsNullOrEmpty(pageRef) ? "R" : pageRef;
             ViewBag.Basis = result.BasisList;

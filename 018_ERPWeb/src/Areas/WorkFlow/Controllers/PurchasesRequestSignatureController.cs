@@ -24,6 +24,7 @@ using Models.Personal;
 using Models.WorkFlow.ApiDto;
 using DALTATO.Integration.Dto;
 using DALTATO.Integration.Interface;
+using DALTATOArchitectureBase.Paging;
 
 #endregion
 
