@@ -237,6 +237,15 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The chart of cost centers.
+        /// </summary>
+        public List<Models.WorkFlow.ApiDto.ChartOfCostCenterModel> GetChartOfCostCenters()
+        {
+            return DapperDataLayer.Query<Models.WorkFlow.ApiDto.ChartOfCostCenterModel>(ConnectionString,
+                    "SELECT [CostCenterChartCode], [Name], [Arabic_Name] FROM [dbo].[CostCenterChart] ORDER BY [CostCenterChartCode]").ToList();
+        }
+
+        /// <summary>
         /// The cost center of the chart of cost centers with this code, or null.
         /// </summary>
         public Models.WorkFlow.ApiDto.ChartOfCostCenterModel GetChartOfCostCentersByID(int costCenterChartCode)

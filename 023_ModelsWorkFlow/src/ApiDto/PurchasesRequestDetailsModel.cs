@@ -10,6 +10,7 @@ namespace Models.WorkFlow.ApiDto
         public string ItemName { get; set; }
         public string UnitName { get; set; }
         public decimal Quantity { get; set; }
+        public int PurchasesRequestCode { get; set; }
         public string PurchasesRequestCodeNavigation { get; set; }
     }
 }
