@@ -171,6 +171,17 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The newest notification of one of the types about the entity, 0 when there is none.
+        /// </summary>
+        public int GetNotificationCodeByEntityCodeAndType(int entityCode, int[] notificationTypeCodes)
+        {
+            return DapperDataLayer.Query<int?>(ConnectionString,
+                    "SELECT MAX([NotificationCode]) FROM [dbo].[Notification] WHERE [EntityCode] = @EntityCode AND [NotificationTypeCode] IN @NotificationTypeCodes",
+                    new Dictionary<string, object> { { "EntityCode", entityCode }, { "NotificationTypeCodes", notificationTypeCodes } })
+                .FirstOrDefault() ?? 0;
+        }
+
+        /// <summary>
         /// The newest of the notifications that was sent to the user, or null when none was.
         /// </summary>
         public int? GetNotificationCodeFromNotificationUsers(List<int> notificationCodes, int userCode)

@@ -24,6 +24,10 @@ namespace Models.WorkFlow
         public string Notes { get; set; }
         public string AddByName { get; set; }
         public string RecordAddBy { get; set; }
+        public int? RecordLastChangeBy { get; set; }
+        public DateTime? RecordChangeDate { get; set; }
+        public string AddDateHijri { get; set; }
+        public bool CantEdit { get; set; }
         public string RequestDateHijri { get; set; }
         public string UserPendingName { get; set; }
         public ApiDto.ApiTrackModel WF_Track { get; set; }

@@ -5,6 +5,8 @@ namespace Models.Common
 {
     public class EventSectionModel
     {
-        public int SectionCode { get; set; }
+        public string SectionCode { get; set; }
+        public string SectionName { get; set; }
+        public bool IsChecked { get; set; }
     }
 }

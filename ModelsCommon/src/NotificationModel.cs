@@ -8,7 +8,7 @@ namespace Models.Common
         public string Body { get; set; }
         public int CreatedBy { get; set; }
         public DateTime CreationDate { get; set; }
-        public int EntityCode { get; set; }
+        public int? EntityCode { get; set; }
         public int NotificationCode { get; set; }
         public int NotificationTypeCode { get; set; }
         public bool IsReaded { get; set; }

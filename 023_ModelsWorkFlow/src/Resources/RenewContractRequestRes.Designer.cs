@@ -53,6 +53,15 @@ namespace Models.WorkFlow.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The signatures were removed and added again.
+        /// </summary>
+        public static string RemoveAndAddSignatureSaveSuccess {
+            get {
+                return ResourceManager.GetString("RemoveAndAddSignatureSaveSuccess", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The contract is marked as documented.
         /// </summary>
         public static string DocumentContractSaveSuccess {

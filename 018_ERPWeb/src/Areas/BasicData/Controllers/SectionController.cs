@@ -4,6 +4,7 @@ using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Models.Base;
 using Models.Common;
+using Models.BasicData;
 using DALTATOArchitectureBase.Paging;
 using System.Collections.Generic;
 using System.Web;

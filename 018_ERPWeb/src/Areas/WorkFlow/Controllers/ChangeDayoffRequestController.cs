@@ -12,6 +12,7 @@ using BLL.Base;
 using Models.WorkFlow.Resources;
 using Models.WorkFlow.ApiDto;
 using DALTATO.Integration.Dto;
+using ApprovalStatusType = Models.WorkFlow.ApprovalStatus;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
@@ -83,7 +84,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 var workFlowRequestDto = resultDetails.Response;
                 changeDayoffRequestDto.TrackName = CurrentLanguage == Languages.Arabic ? workFlowRequestDto.WF_Track.TrackName : workFlowRequestDto.WF_Track.TrackNameEn;
 
-                if (workFlowRequestDto.HaveAnyApproval == true || workFlowRequestDto.MainType != (int)ApprovalStatusType.Pending || workFlowRequestDto.RecordAddBy != CurrentUser.UserCode)
+                if (workFlowRequestDto.HaveAnyApproval == true || workFlowRequestDto.MainType != (int)ApprovalStatusType.Pending || workFlowRequestDto.RecordAddBy != CurrentUser.UserCode.ToString())
                     changeDayoffRequestDto.CantEdit = true;
             }
             else
@@ -92,7 +93,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 changeDayoffRequestDto.MainType = (int)ApprovalStatusType.Pending;
                 changeDayoffRequestDto.RequestDateHijri = DateUtilities.ConvertDateToHijri(clientDateTime, 0);
                 changeDayoffRequestDto.DepartmentApproval = (byte)ApprovalStatusType.Pending;
-                changeDayoffRequestDto.RecordAddBy = CurrentUser.UserCode;
+                changeDayoffRequestDto.RecordAddBy = CurrentUser.UserCode.ToString();
                 changeDayoffRequestDto.RecordAddDate = clientDateTime;
                 changeDayoffRequestDto.AddDateHijri = DateUtilities.ConvertDateToHijri(clientDateTime, 0);
 

@@ -15,9 +15,9 @@ using System.Threading.Tasks;
 using System.Web.Mvc;
 using Models.Payroll;
 using Models.Base.Resources;
-using ControlName = Models.WorkFlow.Resources.ControlName;
 using Models.WorkFlow.Resources;
-using CommonHelper = BLL.Base.CommonHelper;
+using CommonHelper = ERPWeb.Helper.CommonHelper;
+using SectionModel = Models.BasicData.SectionModel;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
