@@ -42,6 +42,9 @@ namespace Models.Personal
         public bool? Sex { get; set; }
         public DateTime? ContractExpireDate { get; set; }
         public DateTime? ContractDate { get; set; }
+        public byte? ContractCode { get; set; }
+        public string ContractName { get; set; }
+        public int? ManagerCode { get; set; }
         /// <summary>
         /// UI selection state, not stored data.
         /// </summary>

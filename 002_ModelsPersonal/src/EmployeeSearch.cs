@@ -27,6 +27,8 @@ namespace Models.Personal
         public string SrcCountry { get; set; }
         public int? SrchLevelCode { get; set; }
         public List<string> DepartmentCode { get; set; }
+        public List<string> DivisionCode { get; set; }
+        public List<int> UserEmployeesFullOption { get; set; }
         public string SrcPositionCode { get; set; }
         public bool IsQuickSearch { get; set; }
         public string SrchQuickSearch { get; set; }

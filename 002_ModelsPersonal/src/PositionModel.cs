@@ -8,6 +8,7 @@ namespace Models.Personal
         public string PositionCode { get; set; }
         public decimal MinimumSalary { get; set; }
         public decimal MaximumSalary { get; set; }
+        public decimal? BudgetSalary { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
     }

@@ -5,7 +5,7 @@ namespace Models.Base
     /// </summary>
     public class LocationModel
     {
-        public int LocationCode { get; set; }
+        public byte LocationCode { get; set; }
 
         public string Name { get; set; }
 

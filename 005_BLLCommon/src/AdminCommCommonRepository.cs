@@ -7,7 +7,8 @@ using Models.Base;
 namespace BLL.Common
 {
     /// <summary>
-    /// What the common layer reads of the administrative communication's authorities (AC_Authority).
+    /// What the common layer reads of the administrative communication's authorities (AC_Authority),
+    /// and the clearing of its transactions.
     /// </summary>
     public class AdminCommCommonRepository : BaseRepository
     {
@@ -25,6 +26,17 @@ namespace BLL.Common
                     "SELECT TOP 1 [AuthorityCode] FROM [dbo].[AC_Authority] WHERE [LocationCode] = @LocationCode AND [AuthorityKind] = @AuthorityKind ORDER BY [AuthorityCode]",
                     new Dictionary<string, object> { { "LocationCode", locationCode }, { "AuthorityKind", authorityKind } })
                 .FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Removes every transaction with its authorities, and the employees' transactions (a reboot of
+        /// the module); OperationResult holds the rows removed.
+        /// </summary>
+        public void DeleteAllTransactions()
+        {
+            OperationResult = DapperDataLayer.Execute(ConnectionString, "DELETE FROM [dbo].[AC_TransactionAuthority]")
+                              + DapperDataLayer.Execute(ConnectionString, "DELETE FROM [dbo].[AC_EmpTransaction]")
+                              + DapperDataLayer.Execute(ConnectionString, "DELETE FROM [dbo].[AC_Transaction]");
         }
     }
 }

@@ -93,5 +93,37 @@ namespace BLL.Common
             {
             }
         }
+    
+
+        /// <summary>
+        /// The health insurance types (HealthInsuranceType).
+        /// </summary>
+        public List<HealthInsuranceTypeModel> GetHealthInsuranceTypes()
+        {
+            return DapperDataLayer.Query<HealthInsuranceTypeModel>(ConnectionString,
+                       "SELECT [HealthInsuranceTypeCode], [Name], [Arabic_Name] FROM [dbo].[HealthInsuranceType] ORDER BY [HealthInsuranceTypeCode]")
+                   .ToList();
+        }
+
+        /// <summary>
+        /// The establishments (Establishment).
+        /// </summary>
+        public List<LookUpModel> GetEstablishment()
+        {
+            return DapperDataLayer.Query<LookUpModel>(ConnectionString,
+                       "SELECT [EstablishmentCode] AS [LookUpCode], [Name], [Arabic_Name] FROM [dbo].[Establishment] ORDER BY [EstablishmentCode]")
+                   .ToList();
+        }
+
+        /// <summary>
+        /// The residence types (ResidenceTypes) of the database the connection string names, not
+        /// the one the repository holds.
+        /// </summary>
+        public List<ResidenceTypeFromPayrollModel> GetResidenceTypes(string connectionString)
+        {
+            return DapperDataLayer.Query<ResidenceTypeFromPayrollModel>(connectionString,
+                       "SELECT [ResidenceTypeCode], [Name], [Arabic_Name] FROM [dbo].[ResidenceTypes] ORDER BY [ResidenceTypeCode]")
+                   .ToList();
+        }
     }
 }

@@ -209,7 +209,7 @@ namespace BLL.Common
             return configParameter.ConfigKey;
         }
 
-        public void Edit(ConfigParameterModel model)
+        public int Edit(ConfigParameterModel model)
         {
             // Throws when the key does not exist. SetValues copies only the model properties whose
             // names match the entity's.
@@ -222,6 +222,7 @@ namespace BLL.Common
             {
                 OperationResult = 1;
             }
+            return OperationResult;
         }
 
         public void Delete(string configKey)

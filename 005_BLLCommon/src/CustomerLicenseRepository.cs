@@ -27,6 +27,16 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// Every customer (Company), code and names, by code.
+        /// </summary>
+        public List<ClientModel> GetAllClients()
+        {
+            return _dbContext.Companies.OrderBy(p => p.CustomerCode).ToList()
+                .Select(p => new ClientModel { ClientCode = p.CustomerCode, ClientName = p.CompanyName, ClientNameAr = p.CompanyArabicName })
+                .ToList();
+        }
+
+        /// <summary>
         /// The customer's licence counts and module licences; null for an unknown customer.
         /// </summary>
         public ClientModel GetCustomerLicenses(int customerCode)

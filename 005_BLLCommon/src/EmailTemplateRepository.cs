@@ -76,6 +76,22 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The template of the type for the job level, as GetEmailTemplate picks it.
+        /// </summary>
+        public EmailTemplateModel GetEmailTemplate(int emailTemplateTypeCode, byte leveltype)
+        {
+            return GetEmailTemplate(emailTemplateTypeCode, leveltype, null);
+        }
+
+        /// <summary>
+        /// The body of the type's template (as GetEmailTemplate picks it); null when the type has none.
+        /// </summary>
+        public string GetEmailTemplateBodyById(int emailTemplateTypeCode)
+        {
+            return GetEmailTemplate(emailTemplateTypeCode)?.Body;
+        }
+
+        /// <summary>
         /// The e-mail types of the module, by name.
         /// </summary>
         public List<EmailTemplateTypeModel> GetEmailTemplateTypesByModule(byte appModuleCode)

@@ -111,6 +111,29 @@ namespace BLL.Common
                 new Dictionary<string, object> { { "EmployeeCandidacyCode", employeeCandidacyCode } });
         }
 
+        /// <summary>
+        /// The employees that may be nominated in the round: the active employees of the search's
+        /// sections (the section given, else the search's), of its location and of the user's
+        /// employees when listed, not yet nominated in the round. The candidacy type and the country
+        /// are taken for callers that pass them; the data read do not depend on them.
+        /// </summary>
+        public List<Models.Personal.EmployeeModel> GetEmployeeForCandidacy(Models.Personal.EmployeeSearch search, CandidacyTypeModel candidacyType, int candidacySetupCode, string sectionCode, string country)
+        {
+            List<string> sections = !string.IsNullOrEmpty(sectionCode) ? new List<string> { sectionCode } : (search.SectionCode ?? new List<string>());
+            return DapperDataLayer.Query<Models.Personal.EmployeeModel>(ConnectionString,
+                    "SELECT e.[EmployeeCode], e.[Name], e.[Arabic_Name], e.[SectionCode], e.[DepartmentCode], e.[DivisionCode] FROM [dbo].[Employees] e " +
+                    "WHERE e.[Active] = 1 AND (@LocationCode IS NULL OR e.[LocationCode] = @LocationCode) AND e.[SectionCode] IN @SectionCodes " +
+                    (search.UserEmployees?.Count > 0 ? "AND e.[EmployeeCode] IN @UserEmployees " : "") +
+                    "AND NOT EXISTS (SELECT 1 FROM [dbo].[EmployeeCandidacy] c WHERE c.[EmployeeCode] = e.[EmployeeCode] AND c.[CandidacySetupCode] = @CandidacySetupCode) " +
+                    "ORDER BY e.[EmployeeCode]",
+                    new Dictionary<string, object>
+                    {
+                        { "LocationCode", (int?)search.LocationCode }, { "SectionCodes", sections.Count == 0 ? new List<string> { string.Empty } : sections },
+                        { "UserEmployees", search.UserEmployees ?? new List<int>() }, { "CandidacySetupCode", candidacySetupCode }
+                    })
+                .ToList();
+        }
+
         private int Validate(EmployeeCandidacyModel model)
         {
             var others = Query("c.[CandidacySetupCode] = @CandidacySetupCode", new Dictionary<string, object> { { "CandidacySetupCode", model.CandidacySetupCode } })

@@ -45,6 +45,17 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The resignation reasons (ResignationReasons) with their names in both languages.
+        /// </summary>
+        public List<ResignationReasonModel> GetResignationReasons()
+        {
+            return DapperDataLayer.Query<ResignationReasonModel>(ConnectionString,
+                    "SELECT [ResignationCode], [Name], [Arabic_Name], [HaveDifferentTrack] FROM [dbo].[ResignationReasons] ORDER BY [ResignationCode]",
+                    new Dictionary<string, object>())
+                .ToList();
+        }
+
+        /// <summary>
         /// The employee levels, with LevelName as the kind asks: the code alone (Code), the code and
         /// the name (WithCode, WithCodeFully, CodeAndName), both names (ArabicEnglishName), else the
         /// name in the language.
@@ -110,6 +121,17 @@ namespace BLL.Common
             return DapperDataLayer.Query<FieldsDataSourceModel>(ConnectionString,
                        "SELECT [DataSourceId], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [DataSourceName] FROM [dbo].[FieldsDataSource] ORDER BY [DataSourceId]",
                        new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } })
+                   .ToList();
+        }
+
+        /// <summary>
+        /// The mapping resources (MappingResource) of every mapping table.
+        /// </summary>
+        public List<Models.Common.MappingResourcesModel> GetAllMappingResources()
+        {
+            return DapperDataLayer.Query<Models.Common.MappingResourcesModel>(ConnectionString,
+                       "SELECT [MappingResourceCode], [TableCode], [Name], [Arabic_Name] FROM [dbo].[MappingResource] ORDER BY [TableCode], [MappingResourceCode]",
+                       new Dictionary<string, object>())
                    .ToList();
         }
 
@@ -254,6 +276,190 @@ namespace BLL.Common
                     "SELECT TOP 1 [CostCenterChartCode], [Name], [Arabic_Name] FROM [dbo].[CostCenterChart] WHERE [CostCenterChartCode] = @CostCenterChartCode",
                     new Dictionary<string, object> { { "CostCenterChartCode", costCenterChartCode } })
                 .FirstOrDefault();
+        }
+    
+
+        /// <summary>
+        /// The items of a look-up table (its code column and Name / Arabic_Name), by code, named in
+        /// the user's language; with withCodes the code comes before the name.
+        /// </summary>
+        private List<LookupModel> GetLookups(string table, string codeColumn, bool withCodes = false, string where = null)
+        {
+            var items = DapperDataLayer.Query<LookupModel>(ConnectionString,
+                    "SELECT [" + codeColumn + "] AS [LookupCode], [Name] AS [LookupName], [Arabic_Name] AS [LookupNameAr] FROM [dbo].[" + table + "] " +
+                    (where == null ? "" : "WHERE " + where + " ") + "ORDER BY [" + codeColumn + "]",
+                    new Dictionary<string, object>())
+                .ToList();
+            foreach (var item in items)
+            {
+                string name = LanguageId == Languages.Arabic ? item.LookupNameAr : item.LookupName;
+                item.LookupName = withCodes ? item.LookupCode + " - " + name : name;
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// Every user type (UserType), by code: the employee's own, the organization's and the others.
+        /// </summary>
+        public List<UserTypeModel> GetAllUserTypesAndOrg()
+        {
+            return DapperDataLayer.Query<UserTypeModel>(ConnectionString,
+                    "SELECT [UserTypeCode], [Name], [Arabic_Name] FROM [dbo].[UserType] ORDER BY [UserTypeCode]",
+                    new Dictionary<string, object>())
+                .ToList();
+        }
+
+        /// <summary>
+        /// The user types a notification may be sent to: those with these codes (GetUserTypesAvailable).
+        /// </summary>
+        public List<UserTypeModel> GetUserTypesNotification(int[] userTypeCodes)
+        {
+            return GetUserTypesAvailable(userTypeCodes);
+        }
+
+        /// <summary>
+        /// The promotion reasons (PromotionReasons).
+        /// </summary>
+        public List<LookupModel> GetPromotionResons()
+        {
+            return GetLookups("PromotionReasons", "PromotionReasonCode");
+        }
+
+        /// <summary>
+        /// The time permission types of the payroll (TimePermissionsTypes).
+        /// </summary>
+        public List<LookupModel> GetPermissionTypesFromPayroll()
+        {
+            return GetLookups("TimePermissionsTypes", "TimePermissionCode");
+        }
+
+        /// <summary>
+        /// The cities (Cities).
+        /// </summary>
+        public List<LookupModel> GetCities()
+        {
+            return GetLookups("Cities", "CityCode");
+        }
+
+        /// <summary>
+        /// The banks (Banks).
+        /// </summary>
+        public List<LookupModel> GetBanks()
+        {
+            return GetLookups("Banks", "BankCode");
+        }
+
+        /// <summary>
+        /// The nationalities, the code before the name.
+        /// </summary>
+        public List<LookupModel> GetNationalityWithCodes()
+        {
+            return GetLookups("Nationality", "NationalityCode", true);
+        }
+
+        /// <summary>
+        /// The general types of employee (GeneralType).
+        /// </summary>
+        public List<LookupModel> GetGeneralTypes()
+        {
+            return GetLookups("GeneralType", "GeneralTypeCode");
+        }
+
+        /// <summary>
+        /// The ways vacations are calculated (VacationCalculationWay): each named after its two
+        /// month periods, "Months1 - Months2".
+        /// </summary>
+        public List<LookupModel> GetVacationCalculationWays()
+        {
+            return DapperDataLayer.Query(ConnectionString,
+                    "SELECT [VacationCalcCode], [Months1], [Months2] FROM [dbo].[VacationCalculationWay] ORDER BY [VacationCalcCode]",
+                    new Dictionary<string, object>())
+                .Select(p => new LookupModel { LookupCode = (int)p.VacationCalcCode, LookupName = p.Months1 + " - " + p.Months2, LookupNameAr = p.Months1 + " - " + p.Months2 })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The kinds of identity document, the passport among them (IDType).
+        /// </summary>
+        public List<LookupModel> GetPassportIdType()
+        {
+            return GetLookups("IDType", "IDTypeCode");
+        }
+
+        /// <summary>
+        /// The insurance types (InsuranceType).
+        /// </summary>
+        public List<LookupModel> GetInsuranceTypes()
+        {
+            return GetLookups("InsuranceType", "InsuranceTypeCode");
+        }
+
+        /// <summary>
+        /// The insurance types, the code before the name.
+        /// </summary>
+        public List<LookupModel> GetInsuranceWithCodes()
+        {
+            return GetLookups("InsuranceType", "InsuranceTypeCode", true);
+        }
+
+        /// <summary>
+        /// The insurers (Insurer).
+        /// </summary>
+        public List<LookupModel> GetInsurers()
+        {
+            return GetLookups("Insurer", "InsurerCode");
+        }
+
+        /// <summary>
+        /// The setup types (SetUpType).
+        /// </summary>
+        public List<LookupModel> GetSetUpType()
+        {
+            return GetLookups("SetUpType", "SetUpTypeCode");
+        }
+
+        /// <summary>
+        /// The training courses (Courses).
+        /// </summary>
+        public List<LookupModel> GetTrainingCourses()
+        {
+            return GetLookups("Courses", "CourseCode");
+        }
+
+        /// <summary>
+        /// The qualifications (Qualifications).
+        /// </summary>
+        public List<LookupModel> GetQualifications()
+        {
+            return GetLookups("Qualifications", "QualificationCode");
+        }
+
+        /// <summary>
+        /// The consolidated reports (ConsolidatedReport).
+        /// </summary>
+        public List<LookupModel> GetConsolidatedReport()
+        {
+            return GetLookups("ConsolidatedReport", "ReportCode");
+        }
+
+        /// <summary>
+        /// The consolidated reports that run over all the branches at once (ForAllBranchs).
+        /// </summary>
+        public List<LookupModel> GetConsolidatedReportForAllBranchs()
+        {
+            return GetLookups("ConsolidatedReport", "ReportCode", false, "[ForAllBranchs] = 1");
+        }
+
+        /// <summary>
+        /// The active foreigner users (applicants) marked as hired (IsHired). The user code is taken
+        /// for callers that pass it; the data read do not depend on it.
+        /// </summary>
+        public List<Models.Common.ForeignerUserModel> GetIsHiredForeignerUser(int securityUserCode)
+        {
+            return DapperDataLayer.Query<Models.Common.ForeignerUserModel>(ConnectionString,
+                    "SELECT [ForeignerUserCode], [Name], [Arabic_Name], [UserName], [Email], [IsActive] FROM [dbo].[ForeignerUser] WHERE [IsHired] = 1 AND [IsActive] = 1 ORDER BY [ForeignerUserCode]",
+                    new Dictionary<string, object>())
+                .ToList();
         }
     }
 }

@@ -20,6 +20,17 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The section with this code and its names, or null.
+        /// </summary>
+        public SectionModel GetSectionByCode(string sectionCode, DropDownTextKinds kind)
+        {
+            return DapperDataLayer.Query<SectionModel>(ConnectionString,
+                       "SELECT [SectionCode], [Name], [Arabic_Name] FROM [dbo].[Sections] WHERE [SectionCode] = @SectionCode",
+                       new Dictionary<string, object> { { "SectionCode", sectionCode } })
+                   .FirstOrDefault();
+        }
+
+        /// <summary>
         /// Every section, by code.
         /// </summary>
         public List<SectionModel> GetAllSections()
@@ -202,6 +213,41 @@ namespace BLL.Common
             {
                 return dbContext.Set<Section>().Where(p => p.DepartmentCode == departmentCode).Select(p => p.SectionCode).ToList();
             }
+        }
+    
+
+        /// <summary>
+        /// The open sections of every location whose code or name contains the filter; code before name.
+        /// </summary>
+        public List<SectionModel> GetFilterAllSections(string filter)
+        {
+            return GetSectionsByFilter(null, filter, null, null);
+        }
+
+        /// <summary>
+        /// The open sections of the location whose code or name contains the filter; code before name.
+        /// </summary>
+        public List<SectionModel> GetSectionsFilter(byte? locationCode, string filter)
+        {
+            return GetSectionsByFilter(locationCode, filter, null, null);
+        }
+
+        /// <summary>
+        /// The sections of these codes (comma separated), as a multi-select shows them; code before name.
+        /// </summary>
+        public List<SectionModel> GetSectionUsersByCode(string sectionCodes)
+        {
+            List<string> codes = (sectionCodes ?? string.Empty).Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries).ToList();
+            return Query("[SectionCode] IN @SectionCodes", new Dictionary<string, object> { { "SectionCodes", codes } }, DropDownTextKinds.WithCode);
+        }
+
+        /// <summary>
+        /// The open sections the employee manages; code before name.
+        /// </summary>
+        public List<SectionModel> GetEmpSectionManger(int employeeCode)
+        {
+            return Query(OpenAtLocation + "AND [ManagerCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "LocationCode", null }, { "EmployeeCode", employeeCode } }, DropDownTextKinds.WithCode);
         }
     }
 }

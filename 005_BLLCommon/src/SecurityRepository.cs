@@ -188,6 +188,18 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// Those of the users who have a registered mobile device (a notification token).
+        /// </summary>
+        public List<int> GetUsersFromMobileToken(List<int> securityUserCodes)
+        {
+            if (securityUserCodes == null || securityUserCodes.Count == 0)
+                return new List<int>();
+            return DapperDataLayer.Query<int>(ConnectionString,
+                    "SELECT DISTINCT [SecurityUserCode] FROM [dbo].[MobileToken] WHERE [SecurityUserCode] IN @SecurityUserCodes",
+                    new Dictionary<string, object> { { "SecurityUserCodes", securityUserCodes } }).ToList();
+        }
+
+        /// <summary>
         /// The employees linked to the user with full option (all their data, salaries included).
         /// </summary>
         public List<int> GetAllUserEmployeesFullOption(int securityUserCode)
@@ -195,6 +207,43 @@ namespace BLL.Common
             return DapperDataLayer.Query<int>(ConnectionString,
                     "SELECT DISTINCT [EmployeeCode] FROM [dbo].[SecurityUserEmployee] WHERE [SecurityUserCode] = @SecurityUserCode AND [FullOption] = 1",
                     new Dictionary<string, object> { { "SecurityUserCode", securityUserCode } }).ToList();
+        }
+
+        /// <summary>
+        /// The active employees under the employee in the organization structure: those of the
+        /// sections, departments and divisions the employee manages.
+        /// </summary>
+        public List<int> GetUserEmployeePrivilage(int employeeCode)
+        {
+            return DapperDataLayer.Query<int>(ConnectionString,
+                    "SELECT DISTINCT e.[EmployeeCode] FROM [dbo].[Employees] e " +
+                    "INNER JOIN [dbo].[Sections] s ON s.[SectionCode] = e.[SectionCode] " +
+                    "LEFT JOIN [dbo].[Departments] d ON d.[DepartmentCode] = s.[DepartmentCode] " +
+                    "LEFT JOIN [dbo].[Divisions] v ON v.[DivisionCode] = d.[DivisionCode] " +
+                    "WHERE (e.[Active] IS NULL OR e.[Active] = 1) AND (s.[ManagerCode] = @EmployeeCode OR d.[ManagerCode] = @EmployeeCode OR v.[ManagerCode] = @EmployeeCode)",
+                    new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).ToList();
+        }
+
+        /// <summary>
+        /// The employees and sections the user may see when privileges follow the organization
+        /// structure: the employees under the user's employee, less those excluded for the user and
+        /// with those added to the user from outside (SecurityUserEmployeeOrganization), and their sections.
+        /// </summary>
+        public EmployeePrivilage GetUserSectionsEmployeePrivilage(LoggedUser user)
+        {
+            var organization = DapperDataLayer.Query<UserEmployeeOrganizationModel>(ConnectionString,
+                    "SELECT [EmployeeCode], [IsExcluded] FROM [dbo].[SecurityUserEmployeeOrganization] WHERE [SecurityUserCode] = @SecurityUserCode",
+                    new Dictionary<string, object> { { "SecurityUserCode", user.UserCode } }).ToList();
+            List<int> employees = GetUserEmployeePrivilage(user.EmployeeCode.GetValueOrDefault())
+                .Except(organization.Where(p => p.IsExcluded).Select(p => p.EmployeeCode))
+                .Union(organization.Where(p => !p.IsExcluded).Select(p => p.EmployeeCode))
+                .ToList();
+            List<string> sections = employees.Count == 0
+                ? new List<string>()
+                : DapperDataLayer.Query<string>(ConnectionString,
+                    "SELECT DISTINCT [SectionCode] FROM [dbo].[Employees] WHERE [SectionCode] IS NOT NULL AND [EmployeeCode] IN @EmployeeCodes",
+                    new Dictionary<string, object> { { "EmployeeCodes", employees } }).ToList();
+            return new EmployeePrivilage { UserEmployees = employees, UserSections = sections };
         }
 
         /// <summary>
@@ -244,6 +293,65 @@ namespace BLL.Common
         {
             var menu = _dbContext.SystemMenus.SingleOrDefault(p => p.SystemMenuCode == systemMenuCode);
             return menu == null ? null : Mapper.Map<SystemMenu, SystemMenuModel>(menu);
+        }
+
+        /// <summary>
+        /// The menu when the user may open it (see GetSystemMenusForBoard); null otherwise.
+        /// </summary>
+        public SystemMenuModel GetSystemMenu(int securityUserCode, int systemMenuCode)
+        {
+            var menu = GetUserMenus(securityUserCode).FirstOrDefault(p => p.SystemMenuCode == systemMenuCode);
+            return menu == null ? null : Mapper.Map<SystemMenu, SystemMenuModel>(menu);
+        }
+
+        /// <summary>
+        /// The menu's privileges (1: the page itself, 2: an action on it), by ID.
+        /// </summary>
+        public List<SecurityPrivilegeModel> GetPrivilegeByMenuCode(int systemMenuCode)
+        {
+            return _dbContext.SecurityPrivileges.Where(p => p.SystemMenuCode == systemMenuCode).OrderBy(p => p.ID).ToList()
+                .Select(p => new SecurityPrivilegeModel
+                {
+                    ID = p.ID,
+                    DescriptionAR = p.DescriptionAR,
+                    DescriptionEN = p.DescriptionEN,
+                    SystemMenuCode = p.SystemMenuCode.GetValueOrDefault(),
+                    PrivilegeType = p.PrivilegeType.GetValueOrDefault()
+                }).ToList();
+        }
+
+        public List<SecurityPrivilegeModel> GetSecurityPrivilegesBySystemMenuCode(int systemMenuCode)
+        {
+            return GetPrivilegeByMenuCode(systemMenuCode);
+        }
+
+        /// <summary>
+        /// Renames the privilege.
+        /// </summary>
+        public void UpdateSecurityPrivilege(SecurityPrivilegeModel model)
+        {
+            var privilege = _dbContext.SecurityPrivileges.Single(p => p.ID == model.ID);
+            privilege.DescriptionEN = model.DescriptionEN;
+            privilege.DescriptionAR = model.DescriptionAR;
+            _dbContext.SaveChanges();
+            OperationResult = 1;
+        }
+
+        /// <summary>
+        /// Adds the privilege under the next free ID, which the model takes.
+        /// </summary>
+        public void AddSecurityPrivilege(SecurityPrivilegeModel model)
+        {
+            model.ID = (_dbContext.SecurityPrivileges.Select(p => (int?)p.ID).Max() ?? 0) + 1;
+            _dbContext.SecurityPrivileges.Add(new DAL.Common.SecurityPrivilege
+            {
+                ID = model.ID,
+                DescriptionAR = model.DescriptionAR,
+                DescriptionEN = model.DescriptionEN,
+                SystemMenuCode = model.SystemMenuCode,
+                PrivilegeType = (byte)model.PrivilegeType
+            });
+            OperationResult = _dbContext.SaveChanges();
         }
 
         /// <summary>
@@ -401,6 +509,24 @@ namespace BLL.Common
         {
             var policy = _dbContext.SecurityUsers.Where(p => p.UserName == userName).Select(p => p.SecurityGroup.PasswordPolicy).FirstOrDefault();
             return policy == null ? null : Mapper.Map<PasswordPolicy, PasswordPolicyModel>(policy);
+        }
+
+        /// <summary>
+        /// The password rules of the security group: its password policy, else the branch settings
+        /// (SecurityPassword*).
+        /// </summary>
+        public PasswordPolicyModel GetUserPasswordPolicyToChangePassword(int securityGroupCode)
+        {
+            var policy = _dbContext.SecurityGroups.Where(p => p.SecurityGroupCode == securityGroupCode).Select(p => p.PasswordPolicy).FirstOrDefault();
+            PasswordRules rules = GetPasswordRules(policy);
+            return new PasswordPolicyModel
+            {
+                PasswordPolicyCode = policy?.PasswordPolicyCode,
+                SecurityPasswordCount = rules.Count,
+                SecurityPasswordNumber = rules.Number,
+                SecurityPasswordCharacters = rules.Characters,
+                SecurityPasswordSymbols = rules.Symbols
+            };
         }
 
         /// <summary>
@@ -566,6 +692,71 @@ namespace BLL.Common
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Whether the user name exists and is active; message says why not.
+        /// </summary>
+        public bool IsUserNameValid(string userName, out string message, out SecurityUserModel securityUser)
+        {
+            message = string.Empty;
+            securityUser = GetUserByUserName(userName);
+            if (securityUser == null)
+            {
+                message = Models.Base.Resources.ValidationMessageRes.MsgInvalidUserNameOrPassword;
+                return false;
+            }
+            if (!securityUser.IsActive)
+            {
+                message = Models.Base.Resources.ValidationMessageRes.MsgUserNameNotActive;
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A random password of ten characters with a lower-case and an upper-case letter, a digit and
+        /// a symbol.
+        /// </summary>
+        public string GetRandomString()
+        {
+            const string lower = "abcdefghijklmnopqrstuvwxyz", upper = "ABCDEFGHIJKLMNOPQRSTUVWXYZ", digits = "0123456789", symbols = "!@#$%^&*?_~";
+            string[] sets = { lower, upper, digits, symbols, lower + upper + digits };
+            using (var generator = System.Security.Cryptography.RandomNumberGenerator.Create())
+            {
+                byte[] bytes = new byte[20];
+                generator.GetBytes(bytes);
+                var chars = new char[10];
+                for (int i = 0; i < chars.Length; i++)
+                {
+                    string set = sets[Math.Min(i, sets.Length - 1)];
+                    chars[i] = set[bytes[i] % set.Length];
+                }
+                // shuffle so that the kinds of character do not stand in a fixed order
+                for (int i = chars.Length - 1; i > 0; i--)
+                {
+                    int j = bytes[10 + i] % (i + 1);
+                    (chars[i], chars[j]) = (chars[j], chars[i]);
+                }
+                return new string(chars);
+            }
+        }
+
+        /// <summary>
+        /// Stores the random password (user.Password) sent to the user, the e-mail it went to when
+        /// given, and the state of the sending; returns the rows written.
+        /// </summary>
+        public int RandomPassword(SecurityUserModel securityUser, byte randomPasswordStatus)
+        {
+            var user = _dbContext.SecurityUsers.Single(p => p.SecurityUserCode == securityUser.SecurityUserCode);
+            user.Password = EncryptionManager.Encrypt(securityUser.Password);
+            user.RandomPasswordStatus = randomPasswordStatus;
+            if (!string.IsNullOrWhiteSpace(securityUser.Email))
+            {
+                user.Email = securityUser.Email;
+            }
+            OperationResult = _dbContext.SaveChanges();
+            return OperationResult;
         }
 
         /// <summary>
@@ -1147,5 +1338,16 @@ namespace BLL.Common
         }
 
         #endregion
+    
+
+        /// <summary>
+        /// Every user type (UserType), by code.
+        /// </summary>
+        public List<Models.WorkFlow.UserTypeModel> GetAllUserType()
+        {
+            return DapperDataLayer.Query<Models.WorkFlow.UserTypeModel>(ConnectionString,
+                    "SELECT [UserTypeCode], [Name], [Arabic_Name] FROM [dbo].[UserType] ORDER BY [UserTypeCode]",
+                    new Dictionary<string, object>()).ToList();
+        }
     }
 }

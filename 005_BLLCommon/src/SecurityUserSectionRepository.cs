@@ -78,6 +78,50 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The sections the user may see at the location (GetSectionsByUser) with their names as
+        /// textKind says, of the division and department when given, whose code or name contains
+        /// the filter.
+        /// </summary>
+        public List<Models.BasicData.SectionModel> GetSectionsByUser(int securityUserCode, byte? locationCode, DropDownTextKinds textKind, string filter, string divisionCode = "", string departmentCode = "")
+        {
+            return GetSectionsByUserBylistDivistion(securityUserCode, locationCode, textKind, filter, departmentCode,
+                string.IsNullOrEmpty(divisionCode) ? null : new List<string> { divisionCode });
+        }
+
+        /// <summary>
+        /// The sections the user may see at the location with their names as textKind says, of any
+        /// of the divisions (every division when none is given) and of the department when given,
+        /// whose code or name contains the filter.
+        /// </summary>
+        public List<Models.BasicData.SectionModel> GetSectionsByUserBylistDivistion(int securityUserCode, byte? locationCode, DropDownTextKinds textKind, string filter, string departmentCode, List<string> divisionCodeList)
+        {
+            bool allDivisions = divisionCodeList == null || divisionCodeList.Count == 0;
+            var sections = DAL.Base45.DapperDataLayer.Query<Models.BasicData.SectionModel>(ConnectionString,
+                    "SELECT DISTINCT s.[SectionCode], s.[Name], s.[Arabic_Name] FROM [dbo].[SecurityUserSection] us " +
+                    "INNER JOIN [dbo].[Sections] s ON s.[SectionCode] = us.[SectionCode] LEFT JOIN [dbo].[Departments] d ON d.[DepartmentCode] = s.[DepartmentCode] " +
+                    "WHERE us.[SecurityUserCode] = @SecurityUserCode AND (us.[LocationCode] IS NULL OR us.[LocationCode] = @LocationCode) " +
+                    "AND (@DepartmentCode IS NULL OR s.[DepartmentCode] = @DepartmentCode) AND (@AllDivisions = 1 OR d.[DivisionCode] IN @DivisionCodes) " +
+                    "AND (@Filter = '' OR s.[SectionCode] LIKE @Like OR s.[Name] LIKE @Like OR s.[Arabic_Name] LIKE @Like) ORDER BY s.[SectionCode]",
+                    new Dictionary<string, object>
+                    {
+                        { "SecurityUserCode", securityUserCode }, { "LocationCode", (int?)locationCode },
+                        { "DepartmentCode", string.IsNullOrEmpty(departmentCode) ? null : departmentCode },
+                        { "AllDivisions", allDivisions ? 1 : 0 }, { "DivisionCodes", allDivisions ? new List<string> { string.Empty } : divisionCodeList },
+                        { "Filter", filter ?? string.Empty }, { "Like", "%" + filter + "%" }
+                    })
+                .ToList();
+            if (textKind == DropDownTextKinds.WithCode || textKind == DropDownTextKinds.CodeAndName || textKind == DropDownTextKinds.NameWithCode || textKind == DropDownTextKinds.WithCodeFully)
+            {
+                sections.ForEach(p =>
+                {
+                    p.Name = p.SectionCode + " - " + p.Name;
+                    p.Arabic_Name = p.SectionCode + " - " + p.Arabic_Name;
+                });
+            }
+            return sections;
+        }
+
+        /// <summary>
         /// The sections given to the user at the location, with the user's name.
         /// </summary>
         public List<SecurityUserSectionModel> GetSecurityUserSectionsByUser(byte locationCode, int securityUserCode)

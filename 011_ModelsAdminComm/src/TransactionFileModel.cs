@@ -8,5 +8,6 @@ namespace Models.AdminComm
     {
         public string FilePath { get; set; }
         public byte[] Content { get; set; }
+        public bool FromEmpTrans { get; set; }
     }
 }

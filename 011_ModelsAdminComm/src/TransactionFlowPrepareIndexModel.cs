@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Models.Common;
+
 namespace Models.AdminComm
 {
     public class TransactionFlowPrepareIndexModel
@@ -8,5 +11,7 @@ namespace Models.AdminComm
         public bool IsThereTransactionRelated { get; set; }
         public bool IsHaveTransactionImage { get; set; }
         public bool CanExportTransaction { get; set; }
+        public TransactionModel TransactionDetailDto { get; set; }
+        public List<DepartmentModel> Departments { get; set; }
     }
 }

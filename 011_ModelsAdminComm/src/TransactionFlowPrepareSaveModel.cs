@@ -1,6 +1,12 @@
+using System.Collections.Generic;
+
 namespace Models.AdminComm
 {
     public class TransactionFlowPrepareSaveModel
     {
+        public TransactionReplyModel TransactionReplyDto { get; set; }
+        public List<AuthorityModel> PendingAuthorities { get; set; }
+        public List<AuthorityModel> ReplyAuthorities { get; set; }
+        public List<TransactionHistoryModel> TransactionReplyHistories { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace Models.AdminComm
         public int ACAuthorityCode { get; set; }
         public int TransactionStatusCode { get; set; }
         public int? AuthorityCode { get; set; }
-        public int LocationCode { get; set; }
+        public int? LocationCode { get; set; }
         public DateTime TransactionDate { get; set; }
         public string TransactionDateHijri { get; set; }
         public int CreatedBy { get; set; }
@@ -18,7 +18,7 @@ namespace Models.AdminComm
         public string Body { get; set; }
         public string Subject { get; set; }
         public int PriorityDegreeCode { get; set; }
-        public int EmpTransactionCode { get; set; }
+        public int? EmpTransactionCode { get; set; }
         public bool IsExternal { get; set; }
         public string AuthoritySerial { get; set; }
         public int TransactionYear { get; set; }

@@ -19,5 +19,12 @@ namespace Models.AdminComm
         public int ReplyStatusCode { get; set; }
         public string Comment { get; set; }
         public int ACAuthorityCode { get; set; }
+        public int CreatedBy { get; set; }
+        public DateTime? CreationDate { get; set; }
+        public string CreationDateHijri { get; set; }
+        public int ModifiedBy { get; set; }
+        public DateTime? ModificationDate { get; set; }
+        public string ModificationDateHijri { get; set; }
+        public List<TransactionHistoryModel> TransactionReplyHistories { get; set; }
     }
 }

@@ -7,6 +7,8 @@ namespace BLL.WorkFlow
     {
         Pending = 0,
         Accept = 1,
-        Refuse = 2
+        Refuse = 2,
+        Refused = Refuse,
+        InverseApprove = 3
     }
 }

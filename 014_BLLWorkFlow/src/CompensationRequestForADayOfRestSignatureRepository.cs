@@ -4,8 +4,11 @@ using System.Data.Entity;
 using System.Linq;
 using AutoMapper;
 using BLL.Base;
+using BLL.Personal;
 using DAL.WorkFlow;
 using Models.Base;
+using Models.Base.Resources;
+using Models.Personal;
 using Models.WorkFlow;
 
 namespace BLL.WorkFlow
@@ -187,6 +190,191 @@ namespace BLL.WorkFlow
                     LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Error, "Save Auto Approved Signature CompensationRequestForADayOfRestSignatureRepository Error", false);
                 }
             }
+        }
+
+        /// <summary>
+        /// Starts the final approval of an approved request: one final signature a step of its final
+        /// approval track (steps of the employee's own user type left out, a step without a user skipped
+        /// when the track allows it). In an ordered track the first step has the turn and the others wait;
+        /// otherwise every step has it. The users whose turn it is go into lstMailAddresses and userIdz.
+        /// False with errorMessage when a step has no active user.
+        /// </summary>
+        public bool SaveCompensationRequestFinalSignatures(CompensationRequestForADayOfRestModel model, bool isAdd, ref string errorMessage, ref List<EmployeeModel> lstMailAddresses, ref List<int> userIdz)
+        {
+            var trackId = model.FinalApprovalTrackCode.GetValueOrDefault();
+            var track = _dbContext.WF_Track.Include(p => p.WF_TrackDetail).Single(p => p.TrackId == trackId);
+            var employeeRepository = new EmployeeRepository(ConnectionString, LanguageId);
+            var requestId = model.CompensationRequestForADayOfRestId.GetValueOrDefault();
+            if (!isAdd)
+                _dbContext.WF_CompensationRequestFinalDayRestSignature.RemoveRange(_dbContext.WF_CompensationRequestFinalDayRestSignature.Where(p => p.CompensationRequestForADayOfRestId == requestId));
+
+            var skippedUsersCount = 0;
+            var firstStep = true;
+            foreach (var detail in track.WF_TrackDetail.Where(p => p.UserTypeId != (int)UserTypes.Employee).OrderBy(p => p.StepNumber))
+            {
+                var user = employeeRepository.GetEmployeeByUserType(model.EmployeeCode, detail.UserTypeId, detail.UserId);
+                if (user == null || user.UserId == 0 || user.Active == (int)StatusType.Inactive)
+                {
+                    if (detail.Skippable)
+                    {
+                        skippedUsersCount++;
+                        continue;
+                    }
+                    errorMessage = string.Format(user == null || user.UserId == 0 ? ValidationMessageRes.EmployeeInTrackNotFound : ValidationMessageRes.MsgUserNotActive, detail.UserType?.Name);
+                    return false;
+                }
+
+                var hasTurn = !track.IsOrdered || firstStep;
+                _dbContext.WF_CompensationRequestFinalDayRestSignature.Add(new WF_CompensationRequestFinalDayRestSignature
+                {
+                    CompensationRequestForADayOfRestId = requestId,
+                    StepNumber = detail.StepNumber - skippedUsersCount,
+                    UserId = user.UserId,
+                    Approved = (int)ApprovalStatus.Pending,
+                    Turn = hasTurn ? (int)RequestPermitSignatureTurn.CurrentTurn : (int)RequestPermitSignatureTurn.AnotherUserTurn,
+                    ChangeDate = DateTime.Now
+                });
+                if (hasTurn)
+                {
+                    lstMailAddresses.Add(user);
+                    userIdz.Add(user.UserId);
+                }
+                firstStep = false;
+            }
+
+            _dbContext.ChangeTracker.DetectChanges();
+            OperationResult += _dbContext.SaveChanges();
+            return true;
+        }
+
+        /// <summary>
+        /// Stores the new signatures of a request (the request of the first one) in place of its stored
+        /// signatures, in one save.
+        /// </summary>
+        public void AddRange(List<CompensationRequestForADayOfRestSignatureModel> signatures)
+        {
+            var requestId = signatures[0].CompensationRequestForADayOfRestId;
+            _dbContext.WF_CompensationRequestForADayOfRestSignature.RemoveRange(_dbContext.WF_CompensationRequestForADayOfRestSignature.Where(p => p.CompensationRequestForADayOfRestId == requestId));
+            var entities = Mapper.Map<List<CompensationRequestForADayOfRestSignatureModel>, List<WF_CompensationRequestForADayOfRestSignature>>(signatures);
+            entities.ForEach(p => p.ChangeDate = DateTime.Now);
+            _dbContext.WF_CompensationRequestForADayOfRestSignature.AddRange(entities);
+            OperationResult = _dbContext.SaveChanges();
+        }
+
+        #endregion
+
+        #region Reading
+
+        /// <summary>
+        /// The signatures of the user (SrchUserId) whose turn it is or that they took, with their requests,
+        /// filtered as the signature screen's search asks; the newest first.
+        /// </summary>
+        public List<CompensationRequestForADayOfRestModel> GetCompensationRequestForADayOfRestByUser(RequestSearch searchModel)
+        {
+            var signatures = _dbContext.WF_CompensationRequestForADayOfRestSignature
+                .Where(p => p.UserId == searchModel.SrchUserId && (p.Turn == (int)RequestPermitSignatureTurn.CurrentTurn || p.Turn == (int)RequestPermitSignatureTurn.Taken));
+            if (!searchModel.IsQuickSearch)
+            {
+                signatures = signatures
+                    .Where(p => searchModel.SrchMainType == null || p.WF_CompensationRequestForADayOfRest.MainType == searchModel.SrchMainType)
+                    .Where(p => searchModel.SrchFromDate == null || p.WF_CompensationRequestForADayOfRest.RecordAddDate >= searchModel.SrchFromDate)
+                    .Where(p => searchModel.SrchToDate == null || p.WF_CompensationRequestForADayOfRest.RecordAddDate <= searchModel.SrchToDate)
+                    .Where(p => searchModel.SrchEmployeeId == null || p.WF_CompensationRequestForADayOfRest.EmployeeCode == searchModel.SrchEmployeeId)
+                    .Where(p => (searchModel.DeptPending && p.WF_CompensationRequestForADayOfRest.DepartmentApproval == 0) ||
+                                (searchModel.DeptAccepted && p.WF_CompensationRequestForADayOfRest.DepartmentApproval == 1) ||
+                                (searchModel.DeptRefused && p.WF_CompensationRequestForADayOfRest.DepartmentApproval == 2))
+                    .Where(p => (searchModel.SignaturePending && p.Approved == 0) ||
+                                (searchModel.SignatureAccepted && p.Approved == 1) ||
+                                (searchModel.SignatureRefused && p.Approved == 2))
+                    .Where(p => searchModel.SrchMasterRequestCode <= 0 || p.CompensationRequestForADayOfRestId == searchModel.SrchMasterRequestCode);
+            }
+
+            var arabic = LanguageId == Languages.Arabic;
+            return signatures.OrderByDescending(p => p.CompensationRequestForADayOfRestSignatureId).Select(p => new CompensationRequestForADayOfRestModel
+            {
+                CompensationRequestForADayOfRestId = p.CompensationRequestForADayOfRestId,
+                CompensationRequestForADayOfRestSignatureId = p.CompensationRequestForADayOfRestSignatureId,
+                EmployeeCode = p.WF_CompensationRequestForADayOfRest.EmployeeCode ?? 0,
+                EmployeeName = arabic ? p.WF_CompensationRequestForADayOfRest.Employees.Arabic_Name : p.WF_CompensationRequestForADayOfRest.Employees.Name,
+                MainType = p.WF_CompensationRequestForADayOfRest.MainType,
+                TrackCode = p.WF_CompensationRequestForADayOfRest.TrackCode,
+                DepartmentApproval = p.WF_CompensationRequestForADayOfRest.DepartmentApproval,
+                DepartmentApprovalName = _dbContext.WF_RequestStatus.Where(s => s.RequestStatusCode == p.WF_CompensationRequestForADayOfRest.DepartmentApproval)
+                    .Select(s => arabic ? s.RequestStatusName : s.RequestStatusNameEn).FirstOrDefault(),
+                RecordAddDate = p.WF_CompensationRequestForADayOfRest.RecordAddDate,
+                RequestDate = p.WF_CompensationRequestForADayOfRest.RequestDate ?? p.WF_CompensationRequestForADayOfRest.RecordAddDate,
+                RequestReason = p.WF_CompensationRequestForADayOfRest.RequestReason,
+                Factor = p.WF_CompensationRequestForADayOfRest.Factor,
+                FactorTypeCode = p.WF_CompensationRequestForADayOfRest.FactorTypeCode,
+                AllowanceType = p.WF_CompensationRequestForADayOfRest.AllowanceType
+            }).ToList();
+        }
+
+        /// <summary>
+        /// The request with this id; Single throws when there is none.
+        /// </summary>
+        public CompensationRequestForADayOfRestModel GetCompensationRequestForADayOfRestById(long requestId)
+        {
+            return Mapper.Map<WF_CompensationRequestForADayOfRest, CompensationRequestForADayOfRestModel>(_dbContext.WF_CompensationRequestForADayOfRest.Single(p => p.CompensationRequestForADayOfRestId == requestId));
+        }
+
+        /// <summary>
+        /// The request with its signatures; null when there is none.
+        /// </summary>
+        public CompensationRequestForADayOfRestModel GetRequestWithSigById(long? requestId)
+        {
+            return new CompensationRequestForADayOfRestRepository(ConnectionString, LanguageId).GetRequestWithSignByRequestIdz(new List<long> { requestId.GetValueOrDefault() }).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The signature with this id, or null.
+        /// </summary>
+        public CompensationRequestForADayOfRestSignatureModel GetById(int signatureId)
+        {
+            return Mapper.Map<WF_CompensationRequestForADayOfRestSignature, CompensationRequestForADayOfRestSignatureModel>(_dbContext.WF_CompensationRequestForADayOfRestSignature.FirstOrDefault(p => p.CompensationRequestForADayOfRestSignatureId == signatureId));
+        }
+
+        /// <summary>
+        /// The signatures of the request in step order.
+        /// </summary>
+        public List<CompensationRequestForADayOfRestSignatureModel> GetAllByCompensationRequest(long id)
+        {
+            return Mapper.Map<List<WF_CompensationRequestForADayOfRestSignature>, List<CompensationRequestForADayOfRestSignatureModel>>(
+                _dbContext.WF_CompensationRequestForADayOfRestSignature.Where(p => p.CompensationRequestForADayOfRestId == id).OrderBy(p => p.StepNumber).ToList());
+        }
+
+        /// <summary>
+        /// The final approval signatures of the request in step order.
+        /// </summary>
+        public List<CompensationRequestFinalDayRestSignatureModel> GetAllByCompensationRequestFinal(long id)
+        {
+            return Mapper.Map<List<WF_CompensationRequestFinalDayRestSignature>, List<CompensationRequestFinalDayRestSignatureModel>>(
+                _dbContext.WF_CompensationRequestFinalDayRestSignature.Where(p => p.CompensationRequestForADayOfRestId == id).OrderBy(p => p.StepNumber).ToList());
+        }
+
+        /// <summary>
+        /// Every signature of these requests.
+        /// </summary>
+        public List<CompensationRequestForADayOfRestSignatureModel> GetAllByIdz(List<long> requestIdz)
+        {
+            return Mapper.Map<List<WF_CompensationRequestForADayOfRestSignature>, List<CompensationRequestForADayOfRestSignatureModel>>(_dbContext.WF_CompensationRequestForADayOfRestSignature.Where(p => requestIdz.Contains(p.CompensationRequestForADayOfRestId)).ToList());
+        }
+
+        /// <summary>
+        /// The signature of step 1 of the request, 0 when it has none.
+        /// </summary>
+        public int GetSignatureIdForNotificationFirstSign(long requestId)
+        {
+            return _dbContext.WF_CompensationRequestForADayOfRestSignature.Where(p => p.CompensationRequestForADayOfRestId == requestId && p.StepNumber == 1)
+                .Select(p => p.CompensationRequestForADayOfRestSignatureId).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The step number of the signature, 0 when there is none.
+        /// </summary>
+        public int GetSignatureStepNumber(long signatureId)
+        {
+            return _dbContext.WF_CompensationRequestForADayOfRestSignature.Where(p => p.CompensationRequestForADayOfRestSignatureId == signatureId).Select(p => p.StepNumber).FirstOrDefault();
         }
 
         #endregion

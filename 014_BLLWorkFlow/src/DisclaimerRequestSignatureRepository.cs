@@ -714,6 +714,11 @@ namespace BLL.WorkFlow
         /// <returns>DisclaimerRequestSignatureModel</returns>
         public DisclaimerRequestSignatureModel GetById(int disclaimerRequestSignatureCode)
         {
+            return GetById((long)disclaimerRequestSignatureCode);
+        }
+
+        public DisclaimerRequestSignatureModel GetById(long disclaimerRequestSignatureCode)
+        {
             // Throws NullReferenceException on the next line if the code is unknown.
             var disclaimerRequestSignature = dbContext.WF_DisclaimerRequestSignature.FirstOrDefault(p => p.DisclaimerRequestSignatureCode == disclaimerRequestSignatureCode);
 

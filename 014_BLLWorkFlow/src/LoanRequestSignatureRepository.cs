@@ -458,7 +458,7 @@ p.LoanRequestId == model.LoanRequestId && p.UserId == userId && p.Approved == (i
                     p => new LoanRequestModel
                     {
                         LoanRequestId = p.LoanRequestId,
-                        EmployeeId = p.WF_LoanRequest.EmployeeId,
+                        EmployeeId = p.WF_LoanRequest.EmployeeId ?? 0,
                         EmployeeName = (int)LanguageId == (int)Languages.Arabic ? p.WF_LoanRequest.Employee.Arabic_Name : p.WF_LoanRequest.Employee.Name,
                         LoanType = (int)LanguageId == (int)Languages.Arabic ? p.WF_LoanRequest.WF_LoanType.Arabic_Name : p.WF_LoanRequest.WF_LoanType.Name,
                         DepartmentApproval = p.WF_LoanRequest.DepartmentApproval,
@@ -468,7 +468,7 @@ p.LoanRequestId == model.LoanRequestId && p.UserId == userId && p.Approved == (i
                         LoanTypeCode = p.WF_LoanRequest.LoanTypeCode,
 
                         RecordAddDate = p.WF_LoanRequest.RecordAddDate,
-                        RequestDate = p.WF_LoanRequest.RequestDate,
+                        RequestDate = p.WF_LoanRequest.RequestDate ?? p.WF_LoanRequest.RecordAddDate,
 
                         RequestReason = p.WF_LoanRequest.RequestReason,
                         NumberOfInstallments = p.WF_LoanRequest.NumberOfInstallments,
@@ -523,7 +523,7 @@ p.LoanRequestId == model.LoanRequestId && p.UserId == userId && p.Approved == (i
                 .Select(p =>
                     new LoanRequestModel
                     {
-                        EmployeeId = p.WF_LoanRequest.EmployeeId,
+                        EmployeeId = p.WF_LoanRequest.EmployeeId ?? 0,
                         LoanTypeCode = p.WF_LoanRequest.WF_LoanType.LoanTypeCode
                     }).ToList();
         }

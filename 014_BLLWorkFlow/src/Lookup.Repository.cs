@@ -49,6 +49,15 @@ namespace BLL.WorkFlow
             return dbContext.VacationTypes.Single(a => a.VacationCode == vacationTypeCode).AttachedFileMandatory.GetValueOrDefault();
         }
 
+        /// <summary>
+        /// All the user types a track step can be given, in code order.
+        /// </summary>
+        public List<UserTypeModel> GetAllUserTypesAndOrg()
+        {
+            return dbContext.UserTypes.OrderBy(p => p.UserTypeCode)
+                .Select(p => new UserTypeModel { UserTypeCode = p.UserTypeCode, Name = p.Name, Arabic_Name = p.Arabic_Name }).ToList();
+        }
+
         public List<LookUpModel> GetFaculties()
         {
             return dbContext.Faculties.Select(s => new LookUpModel
@@ -93,11 +102,11 @@ namespace BLL.WorkFlow
             return relativeTypes.FirstOrDefault();
         }
 
-        public List<VacationTypeModel> GetVacationTypeSearch(bool notMandatory, bool requestSystem, bool showVacationTime)
+        public List<VacationTypeModel> GetVacationTypeSearch(bool excludeSplit, bool showInVacationClaim, bool showInLeavesClaim = false)
         {
             // Each WhereIf adds its filter only when its flag is true; with both flags false every
             // vacation type is returned.
-            return dbContext.VacationTypes.WhereIf(requestSystem, a => a.RequestSystem == true).WhereIf(showVacationTime, a => a.ShowVacationTime == true).Select(s => new VacationTypeModel
+            return dbContext.VacationTypes.WhereIf(showInVacationClaim, a => a.RequestSystem == true).WhereIf(showInLeavesClaim, a => a.ShowVacationTime == true).Select(s => new VacationTypeModel
             {
                 VacationCode = s.VacationCode,
                 Name = s.Name,
@@ -412,7 +421,7 @@ namespace BLL.WorkFlow
                      ShiftColor = s.ShiftColor,
                      ShiftTimeFrom = s.ShiftTimeFrom,
                      ShiftTimeTo = s.ShiftTimeTo,
-                     WorkingHours = s.WorkingHours,
+                     WorkingHours = (double?)s.WorkingHours,
                      ShiftTimeTypeCode = s.ShiftTimeTypeCode
                  }).FirstOrDefault();
         }

@@ -25,6 +25,15 @@ namespace BLL.WorkFlow
         {
         }
 
+        /// <summary>
+        /// The signature of the request's first step (0 when it has none), the one the first notification opens.
+        /// </summary>
+        public long GetSignatureIdForNotificationFirstSign(long requestId)
+        {
+            return WF_Context.WF_MasterRequestsSignature.Where(p => p.MasterRequestCode == requestId && p.StepNumber == 1)
+                .Select(p => p.MasterRequestSignatureCode).FirstOrDefault();
+        }
+
         #region Request staging
 
         /// <summary>

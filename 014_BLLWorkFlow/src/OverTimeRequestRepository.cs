@@ -36,7 +36,9 @@ namespace BLL.WorkFlow
         /// </summary>
         public OverTimeRequestModel GetById(long id)
         {
-            return Mapper.Map<WF_OverTimeRequest, OverTimeRequestModel>(_dbContext.WF_OverTimeRequest.Single(p => p.OverTimeRequestId == id));
+            var model = Mapper.Map<WF_OverTimeRequest, OverTimeRequestModel>(_dbContext.WF_OverTimeRequest.Single(p => p.OverTimeRequestId == id));
+            model.OvertimeRequestSignatures = Mapper.Map<List<WF_OverTimeRequestSignature>, List<OverTimeRequestSignatureModel>>(_dbContext.WF_OverTimeRequestSignature.Where(p => p.OverTimeRequestId == id).ToList());
+            return model;
         }
 
         /// <summary>

@@ -4,8 +4,11 @@ using System.Data.Entity;
 using System.Linq;
 using AutoMapper;
 using BLL.Base;
+using BLL.Personal;
 using DAL.WorkFlow;
 using Models.Base;
+using Models.Base.Resources;
+using Models.Personal;
 using Models.WorkFlow;
 
 namespace BLL.WorkFlow
@@ -189,7 +192,129 @@ namespace BLL.WorkFlow
             }
         }
 
+        /// <summary>
+        /// SaveSignature that also gives the step number of the signature holding the turn afterwards (0 when none).
+        /// </summary>
+        public int SaveSignature(OverTimeRequestSignatureModel model, out long nextSignId, out int stepNumber)
+        {
+            var userCode = SaveSignature(model, out nextSignId);
+            var signId = nextSignId;
+            stepNumber = _dbContext.WF_OverTimeRequestSignature.Where(p => p.OverTimeRequestSignatureId == signId).Select(p => p.StepNumber).FirstOrDefault();
+            return userCode;
+        }
+
         #endregion
+
+        /// <summary>
+        /// Starts the final approval of an approved request: one final signature a step of its final
+        /// approval track (steps of the employee's own user type left out, a step without a user skipped
+        /// when the track allows it). In an ordered track the first step has the turn and the others wait;
+        /// otherwise every step has it. The users whose turn it is go into lstMailAddresses and userIdz.
+        /// False with errorMessage when a step has no active user.
+        /// </summary>
+        public bool SaveOverTimeFinalSignatures(OverTimeRequestModel model, bool isAdd, ref string errorMessage, ref List<EmployeeModel> lstMailAddresses, ref List<int> userIdz)
+        {
+            var trackId = model.FinalApprovalTrackCode.GetValueOrDefault();
+            var track = _dbContext.WF_Track.Include(p => p.WF_TrackDetail).Single(p => p.TrackId == trackId);
+            var employeeRepository = new EmployeeRepository(ConnectionString, LanguageId);
+            var requestId = model.OverTimeRequestId.GetValueOrDefault();
+            if (!isAdd)
+                _dbContext.WF_OverTimeRequestFinalSignature.RemoveRange(_dbContext.WF_OverTimeRequestFinalSignature.Where(p => p.OverTimeRequestId == requestId));
+
+            var skippedUsersCount = 0;
+            var firstStep = true;
+            foreach (var detail in track.WF_TrackDetail.Where(p => p.UserTypeId != (int)UserTypes.Employee).OrderBy(p => p.StepNumber))
+            {
+                var user = employeeRepository.GetEmployeeByUserType(model.EmployeeId, detail.UserTypeId, detail.UserId);
+                if (user == null || user.UserId == 0 || user.Active == (int)StatusType.Inactive)
+                {
+                    if (detail.Skippable)
+                    {
+                        skippedUsersCount++;
+                        continue;
+                    }
+                    errorMessage = string.Format(user == null || user.UserId == 0 ? ValidationMessageRes.EmployeeInTrackNotFound : ValidationMessageRes.MsgUserNotActive, detail.UserType?.Name);
+                    return false;
+                }
+
+                var hasTurn = !track.IsOrdered || firstStep;
+                _dbContext.WF_OverTimeRequestFinalSignature.Add(new WF_OverTimeRequestFinalSignature
+                {
+                    OverTimeRequestId = requestId,
+                    StepNumber = detail.StepNumber - skippedUsersCount,
+                    UserId = user.UserId,
+                    Approved = (int)ApprovalStatus.Pending,
+                    Turn = hasTurn ? (int)RequestPermitSignatureTurn.CurrentTurn : (int)RequestPermitSignatureTurn.AnotherUserTurn,
+                    ChangeDate = DateTime.Now
+                });
+                if (hasTurn)
+                {
+                    lstMailAddresses.Add(user);
+                    userIdz.Add(user.UserId);
+                }
+                firstStep = false;
+            }
+
+            _dbContext.ChangeTracker.DetectChanges();
+            OperationResult += _dbContext.SaveChanges();
+            return true;
+        }
+
+        public OverTimeRequestSignatureModel GetById(int id)
+        {
+            return Mapper.Map<WF_OverTimeRequestSignature, OverTimeRequestSignatureModel>(_dbContext.WF_OverTimeRequestSignature.Single(p => p.OverTimeRequestSignatureId == id));
+        }
+
+        /// <summary>
+        /// The signatures of these requests.
+        /// </summary>
+        public List<OverTimeRequestSignatureModel> GetAllByIdz(List<long> requestIdz)
+        {
+            return Mapper.Map<List<WF_OverTimeRequestSignature>, List<OverTimeRequestSignatureModel>>(_dbContext.WF_OverTimeRequestSignature.Where(p => requestIdz.Contains(p.OverTimeRequestId)).ToList());
+        }
+
+        /// <summary>
+        /// These requests, each with its signatures.
+        /// </summary>
+        public List<OverTimeRequestModel> GetRequestWithSigByRequestIdz(List<long> requestIdz)
+        {
+            var requests = Mapper.Map<List<WF_OverTimeRequest>, List<OverTimeRequestModel>>(_dbContext.WF_OverTimeRequest.Where(p => requestIdz.Contains(p.OverTimeRequestId)).ToList());
+            var signatures = GetAllByIdz(requestIdz);
+            requests.ForEach(r => r.OvertimeRequestSignatures = signatures.Where(p => p.OverTimeRequestId == r.OverTimeRequestId).ToList());
+            return requests;
+        }
+
+        /// <summary>
+        /// The signer's worklist: the requests whose signature of the user is open (turn 0) or signed
+        /// (turn 1), filtered by the decision on that signature (pending, accepted, refused); newest first.
+        /// </summary>
+        public List<OverTimeRequestModel> GetOverTimeRequestByUser(RequestSearch searchModel)
+        {
+            return _dbContext.WF_OverTimeRequestSignature
+                .Where(h => (h.Turn == 0 || h.Turn == 1) && h.UserId == searchModel.SrchUserId &&
+                            (!searchModel.SrchMainType.HasValue || h.WF_OverTimeRequest.MainType == searchModel.SrchMainType) &&
+                            (!searchModel.SrchFromDate.HasValue || h.WF_OverTimeRequest.RecordAddDate >= searchModel.SrchFromDate) &&
+                            (!searchModel.SrchToDate.HasValue || h.WF_OverTimeRequest.RecordAddDate <= searchModel.SrchToDate) &&
+                            (!searchModel.SrchEmployeeId.HasValue || h.WF_OverTimeRequest.EmployeeId == searchModel.SrchEmployeeId) &&
+                            ((searchModel.DeptPending && h.Approved == 0) || (searchModel.DeptAccepted && h.Approved == 1) || (searchModel.DeptRefused && h.Approved == 2)))
+                .OrderByDescending(p => p.OverTimeRequestSignatureId)
+                .Select(p => new OverTimeRequestModel
+                {
+                    OverTimeRequestId = p.OverTimeRequestId,
+                    EmployeeId = p.WF_OverTimeRequest.EmployeeId,
+                    RequestDate = p.WF_OverTimeRequest.RequestDate,
+                    TrackCode = p.WF_OverTimeRequest.TrackCode,
+                    DepartmentApproval = (byte)p.WF_OverTimeRequest.DepartmentApproval,
+                    OvertimeTypeCode = p.WF_OverTimeRequest.OvertimeTypeCode ?? 0,
+                    OvertimeEffectCode = p.WF_OverTimeRequest.OvertimeEffectCode ?? 0,
+                    TimeFrom = p.WF_OverTimeRequest.TimeFrom,
+                    TimeTo = p.WF_OverTimeRequest.TimeTo,
+                    HoursCount = p.WF_OverTimeRequest.HoursCount,
+                    MinutesCount = p.WF_OverTimeRequest.MinutesCount,
+                    Cost = p.WF_OverTimeRequest.Cost,
+                    CostCenter = p.WF_OverTimeRequest.CostCenter
+                }).ToList();
+        }
 
         public void Dispose()
         {

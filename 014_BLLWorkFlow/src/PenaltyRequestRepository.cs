@@ -463,6 +463,14 @@ namespace BLL.WorkFlow
 		/// Checks the written discount against the default amounts of the penalty.
 		/// </summary>
 		/// <returns></returns>
+		/// <summary>
+		/// CheckDiscount for a penalty code held as an int.
+		/// </summary>
+		public bool CheckDiscount(decimal? DiscountByDay, decimal? DiscountByValue, int? PenaltyCode, int? PenaltyRepeatType, ref string msg, ref double AmountValue)
+		{
+			return CheckDiscount(DiscountByDay, DiscountByValue, (short?)PenaltyCode, PenaltyRepeatType, ref msg, ref AmountValue);
+		}
+
 		public bool CheckDiscount(decimal? DiscountByDay, decimal? DiscountByValue, short? PenaltyCode, int? PenaltyRepeatType, ref string msg, ref double AmountValue)
 		{
 

@@ -189,6 +189,93 @@ namespace BLL.WorkFlow
             }
         }
 
+        /// <summary>
+        /// Stores the new signatures of a request (the request of the first one) in place of its stored
+        /// signatures, in one save.
+        /// </summary>
+        public void AddRange(List<PermissionRequestSignatureModel> signatures)
+        {
+            var requestId = signatures[0].PermissionRequestId;
+            _dbContext.WF_PermissionRequestSignature.RemoveRange(_dbContext.WF_PermissionRequestSignature.Where(p => p.PermissionRequestId == requestId));
+            var entities = Mapper.Map<List<PermissionRequestSignatureModel>, List<WF_PermissionRequestSignature>>(signatures);
+            entities.ForEach(p => p.ChangeDate = DateTime.Now);
+            _dbContext.WF_PermissionRequestSignature.AddRange(entities);
+            OperationResult = _dbContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// Sets the mission place a signer chose on the request.
+        /// </summary>
+        public void UdatetRequestMissionPlace(long permissionRequestId, int missionPlaceCode)
+        {
+            var request = _dbContext.WF_PermissionRequest.Single(p => p.PermissionRequestId == permissionRequestId);
+            request.MissionPlaceCode = missionPlaceCode;
+            OperationResult = _dbContext.SaveChanges();
+        }
+
+        #endregion
+
+        #region Reading
+
+        /// <summary>
+        /// The signatures of the request in step order.
+        /// </summary>
+        public List<PermissionRequestSignatureModel> GetAllByPermissionRequest(long id)
+        {
+            return Mapper.Map<List<WF_PermissionRequestSignature>, List<PermissionRequestSignatureModel>>(
+                _dbContext.WF_PermissionRequestSignature.Where(p => p.PermissionRequestId == id).OrderBy(p => p.StepNumber).ToList());
+        }
+
+        /// <summary>
+        /// Every signature of these requests.
+        /// </summary>
+        public List<PermissionRequestSignatureModel> GetAllByIdz(List<long> requestIdz)
+        {
+            return Mapper.Map<List<WF_PermissionRequestSignature>, List<PermissionRequestSignatureModel>>(
+                _dbContext.WF_PermissionRequestSignature.Where(p => requestIdz.Contains(p.PermissionRequestId)).ToList());
+        }
+
+        /// <summary>
+        /// The signature with this id, or null.
+        /// </summary>
+        public PermissionRequestSignatureModel GetById(long signatureId)
+        {
+            return Mapper.Map<WF_PermissionRequestSignature, PermissionRequestSignatureModel>(
+                _dbContext.WF_PermissionRequestSignature.FirstOrDefault(p => p.PermissionRequestSignatureId == signatureId));
+        }
+
+        /// <summary>
+        /// The requests with these ids, each with its signatures (PermissionRequestSignatures).
+        /// </summary>
+        public List<PermissionRequestModel> GetListRequestWithSigByRequestIdz(List<long> requestIdz)
+        {
+            var signatures = GetAllByIdz(requestIdz);
+            return _dbContext.WF_PermissionRequest.Where(p => requestIdz.Contains(p.PermissionRequestId)).ToList()
+                .Select(p =>
+                {
+                    var request = PermissionRequestRepository.ToModel(p);
+                    request.PermissionRequestSignatures = signatures.Where(s => s.PermissionRequestId == p.PermissionRequestId).ToList();
+                    return request;
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The signature of step 1 of the request, 0 when it has none.
+        /// </summary>
+        public int GetSignatureIdForNotificationFirstSign(long requestId)
+        {
+            return _dbContext.WF_PermissionRequestSignature.Where(p => p.PermissionRequestId == requestId && p.StepNumber == 1)
+                .Select(p => p.PermissionRequestSignatureId).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The step number of the signature, 0 when there is none.
+        /// </summary>
+        public int GetSignatureStepNumber(long signatureId)
+        {
+            return _dbContext.WF_PermissionRequestSignature.Where(p => p.PermissionRequestSignatureId == signatureId).Select(p => p.StepNumber).FirstOrDefault();
+        }
+
         #endregion
 
         public void Dispose()

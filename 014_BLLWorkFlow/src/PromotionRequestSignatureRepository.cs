@@ -211,10 +211,10 @@ namespace BLL.WorkFlow
                                                                  PromotionRequestCode = p.PromotionRequestCode,
                                                                  PromotionRequestSignatureCode = p.PromotionRequestSignatureCode,
                                                                  SignatureApprove = p.Approved,
-                                                                 EmployeeCode = p.WF_PromotionRequest.EmployeeCode,
+                                                                 EmployeeCode = p.WF_PromotionRequest.EmployeeCode ?? 0,
                                                                  EmployeeName = LanguageId == Languages.Arabic ? p.WF_PromotionRequest.Employees.Arabic_Name : p.WF_PromotionRequest.Employees.Name,
                                                                  CreationDate = p.WF_PromotionRequest.CreationDate,
-                                                                 EffectDate = p.WF_PromotionRequest.EffectDate,
+                                                                 EffectDate = p.WF_PromotionRequest.EffectDate ?? p.WF_PromotionRequest.CreationDate, // a request without an effect date shows its creation day
                                                                  PromotionName =
                                                                      LanguageId == Languages.Arabic
                                                                          ? p.WF_PromotionRequest.PromotionReasons.Arabic_Name

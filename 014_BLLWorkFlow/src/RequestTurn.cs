@@ -7,6 +7,8 @@ namespace BLL.WorkFlow
     {
         NotSeen = 0,
         Seen = 1,
-        Returned = 2
+        Returned = 2,
+        SignatureActionTaken = Seen,
+        SignaturePendingNotYourTurn = Returned
     }
 }

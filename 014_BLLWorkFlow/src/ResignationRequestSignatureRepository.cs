@@ -181,7 +181,7 @@ namespace BLL.WorkFlow
                 SignatureApprove = p.Approved,
                 EmployeeCode = p.WF_ResignationRequest.EmployeeCode,
                 EmployeeName = (LanguageId == Languages.Arabic ? p.WF_ResignationRequest.Employees.Arabic_Name : p.WF_ResignationRequest.Employees.Name),
-                ResignationDate = p.WF_ResignationRequest.ResignationDate,
+                ResignationDate = p.WF_ResignationRequest.ResignationDate ?? p.WF_ResignationRequest.CreationDate, // a request without a resignation date shows its creation day
                 CreationDate = p.WF_ResignationRequest.CreationDate,
                 PostingDate = p.WF_ResignationRequest.PostingDate,
                 ResignationName = (LanguageId == Languages.Arabic ? p.WF_ResignationRequest.ResignationReasons.Arabic_Name : p.WF_ResignationRequest.ResignationReasons.Name),
@@ -706,12 +706,22 @@ namespace BLL.WorkFlow
         /// </summary>
         public bool SaveDisclaimerRequestSignatures(ResignationRequestModel model, bool isAdd, ref string errorMessage, ref List<EmployeeModel> lstMailAddresses, ref List<int> userIdz)
         {
+            return SaveDisclaimerRequestSignatures(model.DisclaimerTrackCode, model.EmployeeCode, model.CreationDate, model.ResignationRequestCode.GetValueOrDefault(), RequestType.ResignationRequest,
+                isAdd, ref errorMessage, ref lstMailAddresses, ref userIdz);
+        }
+
+        /// <summary>
+        /// The disclaimer signatures of a request of requestType (requestCode) from its disclaimer track, as above.
+        /// </summary>
+        internal bool SaveDisclaimerRequestSignatures(int? disclaimerTrackCode, int employeeCode, DateTime creationDate, int requestCode, RequestType requestType,
+            bool isAdd, ref string errorMessage, ref List<EmployeeModel> lstMailAddresses, ref List<int> userIdz)
+        {
             bool success;
             try
             {
 
                 TrackRepository trackRepository = new TrackRepository(ConnectionString, LanguageId);
-                TrackModel track = trackRepository.GetById(model.DisclaimerTrackCode.GetValueOrDefault());
+                TrackModel track = trackRepository.GetById(disclaimerTrackCode.GetValueOrDefault());
 
                 EmployeeRepository employeeRepository = new EmployeeRepository(ConnectionString, LanguageId);
                 EmployeeDelegationRepositry employeeDelegationRepositry = new EmployeeDelegationRepositry(ConnectionString, LanguageId);
@@ -723,7 +733,7 @@ namespace BLL.WorkFlow
                     // In an ordered track the first step cannot be skipped; a missing or inactive
                     // signer or delegate fails the whole call.
                     TrackDetailModel trackDetail = track.WF_TrackDetail.OrderBy(p => p.StepNumber).First();
-                    EmployeeModel employee = employeeRepository.GetEmployeeByUserType(model.EmployeeCode, trackDetail.UserTypeId, trackDetail.UserId);
+                    EmployeeModel employee = employeeRepository.GetEmployeeByUserType(employeeCode, trackDetail.UserTypeId, trackDetail.UserId);
 
                     if (employee == null || employee.UserId == 0)
                     {
@@ -732,7 +742,7 @@ namespace BLL.WorkFlow
                     }
 
                     //Delegator
-                    EmployeeModel delegator = employeeDelegationRepositry.GetDelegatorId(model.CreationDate, employee.EmployeeCode, RequestType.DisclaimerRequest, model.EmployeeCode);
+                    EmployeeModel delegator = employeeDelegationRepositry.GetDelegatorId(creationDate, employee.EmployeeCode, RequestType.DisclaimerRequest, employeeCode);
                     // A delegate found with UserId 0 has no user account to sign with.
                     if (delegator != null && delegator.UserId == 0)
                     {
@@ -764,8 +774,8 @@ namespace BLL.WorkFlow
                         {
                             UserCode = delegator?.UserId ?? employee.UserId,
                             StepNumber = trackDetail.StepNumber,
-                            RequestCode = model.ResignationRequestCode.GetValueOrDefault(),
-                            RequestTypeId = (int)RequestType.ResignationRequest,
+                            RequestCode = requestCode,
+                            RequestTypeId = (int)requestType,
                             Turn = (int)ApprovalTurn.Pending,
                             Approved = (byte)ApprovalStatus.Pending,
                             UserTypeCode = trackDetail.UserTypeId,
@@ -778,7 +788,7 @@ namespace BLL.WorkFlow
                             // Later ordered steps are checked only when adding, and without
                             // delegation. They are stored with Turn Interrupt, so they wait until
                             // the chain reaches them.
-                            EmployeeModel emp = employeeRepository.GetEmployeeByUserType(model.EmployeeCode, trackDtl.UserTypeId, trackDtl.UserId);
+                            EmployeeModel emp = employeeRepository.GetEmployeeByUserType(employeeCode, trackDtl.UserTypeId, trackDtl.UserId);
                             if (emp == null || emp.UserId == 0)
                             {
                                 if (trackDtl.Skippable)
@@ -812,8 +822,8 @@ namespace BLL.WorkFlow
                                 {
                                     UserCode = emp.UserId,
                                     StepNumber = trackDtl.StepNumber - skipped,
-                                    RequestCode = model.ResignationRequestCode.GetValueOrDefault(),
-                                    RequestTypeId = (int)RequestType.ResignationRequest,
+                                    RequestCode = requestCode,
+                                    RequestTypeId = (int)requestType,
                                     Turn = (int)ApprovalTurn.Interrupt,
                                     Approved = (byte)ApprovalStatus.Pending,
                                     UserTypeCode = trackDtl.UserTypeId,
@@ -830,7 +840,7 @@ namespace BLL.WorkFlow
                     // of failing the call.
                     foreach (var trackDetail in track.WF_TrackDetail)
                     {
-                        EmployeeModel employee = employeeRepository.GetEmployeeByUserType(model.EmployeeCode, trackDetail.UserTypeId, trackDetail.UserId);
+                        EmployeeModel employee = employeeRepository.GetEmployeeByUserType(employeeCode, trackDetail.UserTypeId, trackDetail.UserId);
 
                         if (employee == null || employee.UserId == 0)
                         {
@@ -844,7 +854,7 @@ namespace BLL.WorkFlow
                         }
 
                         //Delegator
-                        EmployeeModel delegator = employeeDelegationRepositry.GetDelegatorId(model.CreationDate, employee.EmployeeCode, RequestType.DisclaimerRequest, model.EmployeeCode);
+                        EmployeeModel delegator = employeeDelegationRepositry.GetDelegatorId(creationDate, employee.EmployeeCode, RequestType.DisclaimerRequest, employeeCode);
                         if (delegator != null && delegator.UserId == 0)
                         {
                             if (trackDetail.Skippable)
@@ -885,8 +895,8 @@ namespace BLL.WorkFlow
                             {
                                 UserCode = delegator?.UserId ?? employee.UserId,
                                 StepNumber = trackDetail.StepNumber - skipped,
-                                RequestCode = model.ResignationRequestCode.GetValueOrDefault(),
-                                RequestTypeId = (int)RequestType.ResignationRequest,
+                                RequestCode = requestCode,
+                                RequestTypeId = (int)requestType,
                                 Approved = (byte)ApprovalStatus.Pending,
                                 Turn = (byte)ApprovalTurn.Pending,
                                 UserTypeCode = trackDetail.UserTypeId,

@@ -121,6 +121,11 @@ namespace BLL.WorkFlow
         }
 
         //اخر رصيد متاح للموظف من جرد الاجازات 
+        public double GetEmployeeBalanceByVacationDue(int? employeeCode, DateTime requestDate, string requestDateHijri, DateTime? vacationFrom, string vacationFromHijri)
+        {
+            return GetEmployeeBalanceByVacationDue(employeeCode.GetValueOrDefault(), requestDate, requestDateHijri, vacationFrom.GetValueOrDefault(), vacationFromHijri);
+        }
+
         public double GetEmployeeBalanceByVacationDue(int employeeCode, DateTime requestDate, string requestDateHijri, DateTime vacationFrom, string vacationFromHijri)
         {
             int year, currentMonth;

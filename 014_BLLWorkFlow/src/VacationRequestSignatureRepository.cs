@@ -344,6 +344,7 @@ namespace BLL.WorkFlow
                     HRApprovalName =
                                         LanguageId == Languages.Arabic ? p.WF_VacationRequest.HRApprovalStatus.RequestStatusName : p.WF_VacationRequest.HRApprovalStatus.RequestStatusNameEn,
                     AddDate = p.WF_VacationRequest.AddDate,
+                    AddDateHijri = p.WF_VacationRequest.AddDateHijri,
                     Comment = p.SignatureComment,
                     HaveAnyApproval = (p.Approved != 0 ? true : false),
                     SignatureApprove = p.Approved,

@@ -1,3 +1,4 @@
+using System;
 using AutoMapper;
 
 namespace BLL.WorkFlow
@@ -25,6 +26,8 @@ namespace BLL.WorkFlow
             cfg.CreateMap<Models.Personal.AttendanceApi.CloseAttendanceModel, DAL.WorkFlow.CloseAttendance>();
             cfg.CreateMap<Models.WorkFlow.CompensationAllowanceLevelsModel, DAL.WorkFlow.WF_CompensationAllowanceLevels>();
             cfg.CreateMap<Models.WorkFlow.CompensationAllowanceTypesModel, DAL.WorkFlow.WF_CompensationAllowanceTypes>();
+            cfg.CreateMap<Models.WorkFlow.CompensationRequestForADayOfRestModel, DAL.WorkFlow.WF_CompensationRequestForADayOfRest>();
+            cfg.CreateMap<Models.WorkFlow.CompensationRequestForADayOfRestSignatureModel, DAL.WorkFlow.WF_CompensationRequestForADayOfRestSignature>();
             cfg.CreateMap<Models.WorkFlow.DirectionModel, DAL.WorkFlow.WF_Direction>();
             cfg.CreateMap<Models.WorkFlow.DisclaimerRequestSignatureModel, DAL.WorkFlow.WF_DisclaimerRequestSignature>();
             cfg.CreateMap<Models.WorkFlow.EmailNotificationModel, DAL.WorkFlow.WF_EmailNotification>();
@@ -70,6 +73,9 @@ namespace BLL.WorkFlow
             cfg.CreateMap<Models.WorkFlow.NewHireRequestSignatureModel, DAL.WorkFlow.WF_NewHireRequestSignature>();
             cfg.CreateMap<Models.WorkFlow.NewJobRequestConditionModel, DAL.WorkFlow.WF_NewJobRequestCondition>();
             cfg.CreateMap<Models.WorkFlow.OverTimeRequestFinalSignatureModel, DAL.WorkFlow.WF_OverTimeRequestFinalSignature>();
+            cfg.CreateMap<Models.WorkFlow.OverTimeSymphonyRequestModel, DAL.WorkFlow.WF_OverTimeSymphonyRequest>();
+            cfg.CreateMap<Models.WorkFlow.OverTimeSymphonyRequestSignatureModel, DAL.WorkFlow.WF_OverTimeSymphonyRequestSignature>();
+            cfg.CreateMap<Models.WorkFlow.OverTimeSymphonyRequestModel, Models.WorkFlow.OverTimeRequestAddModel>();
             cfg.CreateMap<Models.WorkFlow.OvertimeEventTypeModel, DAL.WorkFlow.WF_OvertimeEventType>();
             cfg.CreateMap<Models.WorkFlow.OvertimeTypeModel, DAL.WorkFlow.WF_OvertimeType>();
             cfg.CreateMap<DAL.WorkFlow.PenaltiesList, Models.Base.PenaltiesListModel>();
@@ -85,6 +91,7 @@ namespace BLL.WorkFlow
             cfg.CreateMap<Models.WorkFlow.RequestTypeSubContractGroupModel, DAL.WorkFlow.WF_RequestTypeSubContractGroups>();
             cfg.CreateMap<Models.WorkFlow.RequestsFileModel, DAL.WorkFlow.WF_RequestsFile>();
             cfg.CreateMap<Models.WorkFlow.ResidenceTypeModel, DAL.WorkFlow.WF_ResidenceTypes>();
+            cfg.CreateMap<Models.WorkFlow.ResignationRequestModel, DAL.WorkFlow.WF_ResignationRequest>();
             cfg.CreateMap<Models.WorkFlow.ResignationRequestSignatureModel, DAL.WorkFlow.WF_ResignationRequestSignature>();
             cfg.CreateMap<Models.Common.SalaryDetailModel, DAL.WorkFlow.WF_SalaryDetail>();
             cfg.CreateMap<Models.WorkFlow.SendEmailSetupModel, DAL.WorkFlow.WF_SendEmailSetup>();
@@ -122,6 +129,8 @@ namespace BLL.WorkFlow
             cfg.CreateMap<DAL.WorkFlow.WF_ChangeDayoffRequestSignature, Models.WorkFlow.ChangeDayoffRequestSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_CompensationAllowanceTypes, Models.WorkFlow.CompensationAllowanceTypesModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_CompensationRequestForADayOfRestSignature, Models.WorkFlow.CompensationRequestForADayOfRestSignatureModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_CompensationRequestForADayOfRest, Models.WorkFlow.CompensationRequestForADayOfRestModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_CompensationRequestFinalDayRestSignature, Models.WorkFlow.CompensationRequestFinalDayRestSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_CostCenter, Models.WorkFlow.WFCostCenterModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_Customer, Models.WorkFlow.CustomerModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_Direction, Models.WorkFlow.DirectionModel>();
@@ -131,6 +140,19 @@ namespace BLL.WorkFlow
             cfg.CreateMap<DAL.WorkFlow.WF_FactorType, Models.WorkFlow.FactorTypeModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_FinancialPaymentType, Models.WorkFlow.FinancialPaymentTypeModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_FingerPrintRequestSignature, Models.WorkFlow.FingerPrintRequestSignatureModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_FingerPrintRequest, Models.WorkFlow.FingerPrintRequestModel>()
+                .ForMember(d => d.RequestDate, o => o.MapFrom(s => s.RequestDate ?? s.RecordAddDate))
+                .ForMember(d => d.RequestTime, o => o.MapFrom(s => s.RequestTime.HasValue ? s.RequestTime.Value.TimeOfDay : TimeSpan.Zero))
+                .ForMember(d => d.FingerPrintRequestSignatures, o => o.Ignore());
+            cfg.CreateMap<Models.WorkFlow.FingerPrintRequestModel, DAL.WorkFlow.WF_FingerPrintRequest>()
+                .ForMember(d => d.RequestTime, o => o.MapFrom(s => s.RequestDate.Date.Add(s.RequestTime)))
+                .ForMember(d => d.RecordAddDate, o => o.MapFrom(s => s.RecordAddDate ?? DateTime.Now))
+                .ForMember(d => d.WF_FingerPrintRequestSignature, o => o.Ignore())
+                .ForMember(d => d.WF_Track, o => o.Ignore())
+                .ForMember(d => d.Employee, o => o.Ignore());
+            cfg.CreateMap<Models.WorkFlow.FingerPrintRequestSignatureModel, DAL.WorkFlow.WF_FingerPrintRequestSignature>()
+                .ForMember(d => d.WF_FingerPrintRequest, o => o.Ignore())
+                .ForMember(d => d.SecurityUser, o => o.Ignore());
             cfg.CreateMap<DAL.WorkFlow.WF_FingerPrintType, Models.WorkFlow.FingerPrintTypeModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_GeneralRequestType, Models.WorkFlow.GeneralRequestTypeModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_KeepingTypes, Models.WorkFlow.KeepingTypesModel>();
@@ -153,11 +175,15 @@ namespace BLL.WorkFlow
             cfg.CreateMap<DAL.WorkFlow.WF_OverTimeRequest, Models.WorkFlow.OverTimeRequestModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_OverTimeRequestFinalSignature, Models.WorkFlow.OverTimeRequestFinalSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_OverTimeRequestSignature, Models.WorkFlow.OverTimeRequestSignatureModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_OverTimeSymphonyRequest, Models.WorkFlow.OverTimeSymphonyRequestModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_OverTimeSymphonyRequestSignature, Models.WorkFlow.OverTimeSymphonyRequestSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_OvertimeEventType, Models.WorkFlow.OvertimeEventTypeModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_OvertimeType, Models.WorkFlow.OvertimeTypeModel>();
-            cfg.CreateMap<DAL.WorkFlow.WF_PenaltyRequest, Models.WorkFlow.PenaltyRequestModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_PenaltyRequest, Models.WorkFlow.PenaltyRequestModel>()
+                .ForMember(d => d.PenaltyRequestSignatures, o => o.MapFrom(s => s.WF_PenaltyRequestSignature));
             cfg.CreateMap<DAL.WorkFlow.WF_PenaltyRequestSignature, Models.WorkFlow.PenaltyRequestSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_PermissionRequestSignature, Models.WorkFlow.PermissionRequestSignatureModel>();
+            cfg.CreateMap<Models.WorkFlow.PermissionRequestSignatureModel, DAL.WorkFlow.WF_PermissionRequestSignature>();
             cfg.CreateMap<DAL.WorkFlow.WF_PromotionRequest, Models.WorkFlow.PromotionRequestModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_PromotionRequestSignature, Models.WorkFlow.PromotionRequestSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_ReimbursementDocument, Models.WorkFlow.ReimbursementDocumentModel>();
@@ -175,7 +201,10 @@ namespace BLL.WorkFlow
             cfg.CreateMap<DAL.WorkFlow.WF_TypeResidencyFees, Models.WorkFlow.TypeResidencyFeesModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_UserTrackNotification, Models.WorkFlow.UserTrackNotificationModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_VacationRequest, Models.WorkFlow.VacationRequestModel>();
-            cfg.CreateMap<DAL.WorkFlow.WF_VacationRequestSignature, Models.WorkFlow.CombinedVacationsRequestSignatureModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_VacationRequest, Models.WorkFlow.CombinedVacationsRequestModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_VacationRequest, Models.WorkFlow.CombinedVacationsRequestDetailModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_VacationRequestSignature, Models.WorkFlow.CombinedVacationsRequestSignatureModel>()
+                .ForMember(d => d.UnitNumber, o => o.MapFrom(s => s.WF_VacationRequest.UnitNumber));
             cfg.CreateMap<DAL.WorkFlow.WF_VacationRequestSignature, Models.WorkFlow.VacationRequestSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_VehicleType, Models.WorkFlow.VehicleTypeModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_Vendor, Models.WorkFlow.VendorModel>();

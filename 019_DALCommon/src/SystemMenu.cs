@@ -19,6 +19,7 @@ namespace DAL.Common
         public string ControllerName { get; set; }
         public string ActionName { get; set; }
         public string ImageURL { get; set; }
+        public string HTTPMethod { get; set; }
         public int Sequence { get; set; }
         public bool IsVisible { get; set; }
         public bool ShowInPrivilegePage { get; set; }

@@ -7,5 +7,6 @@ namespace Models.WorkFlow
     {
         public int AirTicketOfferCode { get; set; }
         public string FilePath { get; set; }
+        public string Filebase64 { get; set; }
     }
 }

@@ -5,7 +5,10 @@ namespace Models.WorkFlow
 {
     public class AirTicketOfferModel
     {
-        public int AirTicketOfferCode { get; set; }
+        public int? AirTicketOfferCode { get; set; }
+        public int AirTicketRequestCode { get; set; }
+        public int? OfferGoingAirlineCode { get; set; }
+        public int AirTicketConditionCode { get; set; }
         public bool IsRecommended { get; set; }
         public bool IsSelected { get; set; }
         public byte MainType { get; set; }

@@ -19,5 +19,10 @@ namespace Models.WorkFlow
         public int? Turn { get; set; }
         public string SignatureCommentInverse { get; set; }
         public string UserName { get; set; }
+        public int AirTicketConditionCode { get; set; }
+        public int StepNumber { get; set; }
+        public SaveAirTicketModel ConsumedAirTicket { get; set; }
+        public decimal AmountBalance { get; set; }
+        public decimal? AmountAgreement { get; set; }
     }
 }

@@ -6,11 +6,15 @@ namespace Models.WorkFlow
     public enum ApprovalStatus
     {
         Pending = 0,
+        Undetermined = Pending,
         CurrentRequest = Pending,
         Waiting = Pending,
         Approved = 1,
         Refuse = 2,
         Rejected = Refuse,
-        Interrupt = 3
+        Refused = Refuse,
+        Interrupt = 3,
+        Inversed = Interrupt,
+        NeedInverse = Interrupt
     }
 }

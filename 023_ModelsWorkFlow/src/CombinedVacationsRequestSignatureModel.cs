@@ -12,7 +12,12 @@ namespace Models.WorkFlow
         public string SignatureTime { get; set; }
         public int UserId { get; set; }
         public long VacationRequestSignatureId { get; set; }
-        public int Approved { get; set; }
+        public byte Approved { get; set; }
         public int Turn { get; set; }
+        public long VacationRequestId { get; set; }
+        public double UnitNumber { get; set; }
+        public int StepNumber { get; set; }
+        public string RepacementName { get; set; }
+        public bool AddTrackDisclaimer { get; set; }
     }
 }

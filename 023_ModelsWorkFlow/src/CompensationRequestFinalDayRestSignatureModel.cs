@@ -12,12 +12,15 @@ namespace Models.WorkFlow
     {
         public int CompensationRequestFinalDayRestSignatureId { get; set; }
         public long CompensationRequestForADayOfRestId { get; set; }
-        public int Approved { get; set; }
+        public byte Approved { get; set; }
         public int StepNumber { get; set; }
         public int? Turn { get; set; }
         public int UserId { get; set; }
         public string SignatureComment { get; set; }
         public DateTime? SignatureDate { get; set; }
+        public string SignatureDateHijri { get; set; }
+        public string SignatureTime { get; set; }
+        public string CostCenter { get; set; }
         public double? CompensationDayAfterFactor { get; set; }
         public double? CompensationBalanceAfterFactor { get; set; }
         public double? CompensationMoneyAfterFactor { get; set; }

@@ -7,12 +7,15 @@ namespace Models.WorkFlow
     public class CompensationRequestForADayOfRestSignatureModel : IAuditModel
     {
         public int CompensationRequestForADayOfRestSignatureId { get; set; }
+        public long CompensationRequestForADayOfRestId { get; set; }
+        public int StepNumber { get; set; }
         public string SignatureComment { get; set; }
         public DateTime? SignatureDate { get; set; }
         public int UserId { get; set; }
-        public int Approved { get; set; }
+        public byte Approved { get; set; }
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
         public int? Turn { get; set; }
+        public int? UserTypeCode { get; set; }
     }
 }

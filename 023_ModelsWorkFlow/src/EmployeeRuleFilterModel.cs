@@ -5,9 +5,9 @@ namespace Models.WorkFlow
 {
     public class EmployeeRuleFilterModel
     {
-        public int EmployeeRuleFilterId { get; set; }
+        public int? EmployeeRuleFilterId { get; set; }
         public string LocationCodes { get; set; }
-        public string LocationCodeLst { get; set; }
+        public List<byte> LocationCodeLst { get; set; }
         public string DivisionCodes { get; set; }
         public List<string> DivisionCodeLst { get; set; }
         public string DepartmentCodes { get; set; }
@@ -21,7 +21,7 @@ namespace Models.WorkFlow
         public string PositionCodes { get; set; }
         public List<string> PositionCodeLst { get; set; }
         public string LevelCodes { get; set; }
-        public string LevelCodeLst { get; set; }
+        public List<byte> LevelCodeLst { get; set; }
         public bool IsActive { get; set; }
     }
 }

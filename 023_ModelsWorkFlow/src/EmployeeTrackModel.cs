@@ -22,5 +22,22 @@ namespace Models.WorkFlow
         public int? HRStatusCode { get; set; }
         public string SectionCode { get; set; }
         public string SectionName { get; set; }
+
+        /// <summary>
+        /// The track of an employee for another code (vacation, general request ...) read as an employee track.
+        /// </summary>
+        public static implicit operator EmployeeTrackModel(Models.Personal.OtherEmployeeTrackModel other)
+        {
+            if (other == null)
+                return null;
+            return new EmployeeTrackModel
+            {
+                EmployeeId = other.EmployeeId,
+                RequestTypeId = other.RequestTypeId,
+                TrackId = other.TrackId,
+                TrackName = other.TrackName,
+                EmployeeName = other.EmployeeName
+            };
+        }
     }
 }

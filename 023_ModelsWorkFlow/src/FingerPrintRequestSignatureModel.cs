@@ -6,7 +6,7 @@ namespace Models.WorkFlow
 {
     public class FingerPrintRequestSignatureModel : IAuditModel
     {
-        public int Approved { get; set; }
+        public byte Approved { get; set; }
         public long FingerPrintRequestId { get; set; }
         public int FingerPrintRequestSignatureId { get; set; }
         public string SignatureComment { get; set; }

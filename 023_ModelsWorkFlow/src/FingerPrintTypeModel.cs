@@ -9,6 +9,7 @@ namespace Models.WorkFlow
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
         public int RequestMaxNumberInMonth { get; set; }
+        public int? RequestMaxNumberPeDay { get; set; }
         public bool FingerPrintByProject { get; set; }
         /// <summary>
         /// The sections the type is limited to; the form binds their codes as a list and as a comma-joined string.

@@ -6,7 +6,7 @@ namespace Models.WorkFlow
 {
     public class FirebaseNotificationCommenModel
     {
-        public string AddBy { get; set; }
+        public int? AddBy { get; set; }
         public string ConnectionString { get; set; }
         public int? CurrentEmployeeCode { get; set; }
         public Models.Base.Languages CurrentLanguage { get; set; }
@@ -18,11 +18,11 @@ namespace Models.WorkFlow
         public MobileNotificationTemplateModel MobileNotificationTemplateModel { get; set; }
         public int NextUserId { get; set; }
         public int NotificationTemplateCode { get; set; }
-        public DateTime RequestDate { get; set; }
+        public DateTime? RequestDate { get; set; }
         public int RequestType { get; set; }
         public string SignatureLink { get; set; }
         public int TrackCode { get; set; }
-        public string UserIdZAfterTrack { get; set; }
+        public List<int> UserIdZAfterTrack { get; set; }
         public List<int> UserIdz { get; set; }
     }
 }

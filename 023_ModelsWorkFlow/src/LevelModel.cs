@@ -8,6 +8,6 @@ namespace Models.WorkFlow
         public string Arabic_Name { get; set; }
         public string LevelName { get; set; }
         public string Name { get; set; }
-        public int LevelCode { get; set; }
+        public byte LevelCode { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Models.WorkFlow
     {
         public bool HaveAnyApproval { get; set; }
         public int TrackCode { get; set; }
-        public long LoanRequestId { get; set; }
+        public long? LoanRequestId { get; set; }
         public long LoanRequestSignatureId { get; set; }
         public int MainType { get; set; }
         public byte SignatureApprove { get; set; }
@@ -16,14 +16,18 @@ namespace Models.WorkFlow
         public string DepartmentApprovalName { get; set; }
         public string EmployeeName { get; set; }
         public string HRApprovalName { get; set; }
-        public int LoanTypeCode { get; set; }
-        public int? EmployeeId { get; set; }
+        public int? LoanTypeCode { get; set; }
+        public int EmployeeId { get; set; }
         public string LoanType { get; set; }
-        public DateTime? RecordAddDate { get; set; }
-        public DateTime? RequestDate { get; set; }
+        public DateTime RecordAddDate { get; set; }
+        public int RecordAddBy { get; set; }
+        public DateTime RequestDate { get; set; }
+        public string RequestDateHijri { get; set; }
         public string RequestReason { get; set; }
-        public decimal LoanAmount { get; set; }
+        public decimal? LoanAmount { get; set; }
         public string NumberOfInstallments { get; set; }
         public int HRApproval { get; set; }
+        public List<LoanRequestSplitDetailModel> LoanRequestSplitDetail { get; set; }
+        public List<LoanRequestSignatureModel> LoanRequestSignatures { get; set; }
     }
 }

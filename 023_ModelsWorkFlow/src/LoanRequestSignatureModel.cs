@@ -9,6 +9,9 @@ namespace Models.WorkFlow
         public byte Approved { get; set; }
         public long LoanRequestId { get; set; }
         public long LoanRequestSignatureId { get; set; }
+        public int StepNumber { get; set; }
+        public DateTime RecordAddDate { get; set; }
+        public string RequestDateHijri { get; set; }
         public int UserId { get; set; }
         public string ApprovalName { get; set; }
         public string SignatureComment { get; set; }

@@ -8,7 +8,8 @@ namespace Models.WorkFlow
         public int? LoanRequestSplitDetailCode { get; set; }
         public int PYear { get; set; }
         public byte Period { get; set; }
-        public string LoanPercentage { get; set; }
+        public decimal LoanPercentage { get; set; }
+        public decimal DiscountValue { get; set; }
         public byte CalculateNumber { get; set; }
         public bool IsInstallment { get; set; }
         public int MaxInstallmentsCount { get; set; }

@@ -8,5 +8,6 @@ namespace Models.WorkFlow
         public int MonthlyEffectTypeCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
+        public int RelatedRequestId { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace Models.WorkFlow
         public bool TrackCanceledExist { get; set; }
         public int TrackCode { get; set; }
         public byte MainType { get; set; }
-        public int NewEmployeesRequestCode { get; set; }
+        public int? NewEmployeesRequestCode { get; set; }
         public int NewEmployeesRequestSignatureCode { get; set; }
         public int SignatureApprove { get; set; }
         public int CreatedBy { get; set; }
@@ -29,5 +29,15 @@ namespace Models.WorkFlow
         public string TrackName { get; set; }
         public List<StaffReplacementModel> StaffReplacements { get; set; }
         public ApiDto.ApiTrackModel TrackCodeNavigation { get; set; }
+        public int HRApproval { get; set; }
+        public bool CantEdit { get; set; }
+        public string RequestDateHijri { get; set; }
+        public int? ModifiedBy { get; set; }
+        public DateTime? ModificationDate { get; set; }
+        public string ModificationDateHijri { get; set; }
+        public int? BranchId { get; set; }
+        public decimal? BudgetSalary { get; set; }
+        public Models.Personal.PositionModel PositionCodeNavigation { get; set; }
+        public List<StaffReplacementModel> StaffReplacementNavigation { get; set; }
     }
 }

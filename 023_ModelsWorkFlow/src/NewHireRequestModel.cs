@@ -21,7 +21,7 @@ namespace Models.WorkFlow
         public string DepartmentApprovalName { get; set; }
         public int DepartmentCode { get; set; }
         public int DivisionCode { get; set; }
-        public int EmployeeCode { get; set; }
+        public int? EmployeeCode { get; set; }
         public string EmployeeImage { get; set; }
         public string FileName { get; set; }
         public int? ForeignerUserCode { get; set; }

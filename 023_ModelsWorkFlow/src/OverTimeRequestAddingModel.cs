@@ -11,9 +11,9 @@ namespace Models.WorkFlow
         public string Positions { get; set; }
         public string OverTimeTypes { get; set; }
         public List<OvertimeRequestEmployeeModel> OvertimeRequestEmployees { get; set; }
-        public int HRApproval { get; set; }
+        public byte HRApproval { get; set; }
         public byte MainType { get; set; }
-        public int DepartmentApproval { get; set; }
+        public byte DepartmentApproval { get; set; }
         public string EventLocation { get; set; }
         public string EventName { get; set; }
         public string SectionCodeRequest { get; set; }
@@ -23,9 +23,10 @@ namespace Models.WorkFlow
         public string ExpectedRevenue { get; set; }
         public string FileName { get; set; }
         public int? GuestCount { get; set; }
-        public string RecordAddBy { get; set; }
+        public int RecordAddBy { get; set; }
         public DateTime? RecordAddDate { get; set; }
         public decimal? RequiredHours { get; set; }
         public int? RequiredStaffCount { get; set; }
+        public double? TotalCost { get; set; }
     }
 }

@@ -7,38 +7,41 @@ namespace Models.WorkFlow
     public class OverTimeSymphonyRequestModel : IAuditModel
     {
         public long? OverTimeRequestId { get; set; }
-        public int EmployeeId { get; set; }
-        public DateTime? RequestDate { get; set; }
+        public int? EmployeeId { get; set; }
+        public DateTime RequestDate { get; set; }
         public int TrackCode { get; set; }
-        public int OvertimeTypeCode { get; set; }
+        public int? OvertimeTypeCode { get; set; }
         public string RequestDateHijri { get; set; }
-        public int? CancelRequestNumber { get; set; }
-        public int GenderCode { get; set; }
+        public long? CancelRequestNumber { get; set; }
+        public int? GenderCode { get; set; }
+        public string GenderName { get; set; }
         public int PYear { get; set; }
         public byte Period { get; set; }
         public DateTime? RecordAddDate { get; set; }
         public string EventLocation { get; set; }
         public string Comment { get; set; }
         public string FileName { get; set; }
-        public string RecordLastChangeBy { get; set; }
+        public int? RecordLastChangeBy { get; set; }
         public DateTime? RecordChangeDate { get; set; }
         public bool CantEdit { get; set; }
         public string TrackName { get; set; }
         public int RequestTypeCode { get; set; }
-        public string SalaryForHour { get; set; }
-        public string Factor { get; set; }
+        public string RequestTypeName { get; set; }
+        public double SalaryForHour { get; set; }
+        public double? Factor { get; set; }
         public string OverTimeTypeName { get; set; }
-        public int RequesStatus { get; set; }
-        public string RecordAddBy { get; set; }
-        public int DepartmentApproval { get; set; }
+        public byte RequesStatus { get; set; }
+        public int RecordAddBy { get; set; }
+        public byte DepartmentApproval { get; set; }
         public bool Closed { get; set; }
-        public int HRApproval { get; set; }
+        public byte HRApproval { get; set; }
         public byte MainType { get; set; }
         public string AddDateHijri { get; set; }
         public string EventName { get; set; }
         public string SectionCodeRequest { get; set; }
         public string RequestReason { get; set; }
-        public int EventTypeCode { get; set; }
+        public int? EventTypeCode { get; set; }
+        public string EventTypeName { get; set; }
         public string ExpectedRevenue { get; set; }
         public int? GuestCount { get; set; }
         public decimal? RequiredHours { get; set; }
@@ -53,6 +56,11 @@ namespace Models.WorkFlow
         public double? MinutesCountAfterFactor { get; set; }
         public string TimeTo { get; set; }
         public string PositionCode { get; set; }
-        public int UnitNumber { get; set; }
+        public double UnitNumber { get; set; }
+        public string EmployeeName { get; set; }
+        public string DepartmentApprovalName { get; set; }
+        public bool? HaveAnyApproval { get; set; }
+        public long? OverTimeRequestSignatureId { get; set; }
+        public byte Approved { get; set; }
     }
 }

@@ -10,5 +10,6 @@ namespace Models.WorkFlow
         public int OvertimeTypeCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
+        public bool? IsClose { get; set; }
     }
 }

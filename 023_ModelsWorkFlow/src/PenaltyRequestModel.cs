@@ -30,10 +30,10 @@ namespace Models.WorkFlow
         public string SignatureComment { get; set; }
         public bool TrackIsOrdered { get; set; }
         public string TrackName { get; set; }
-        public DateTime? CreationDate { get; set; }
+        public DateTime CreationDate { get; set; }
         public string Comment { get; set; }
         public string PendingUserName { get; set; }
-        public string CreatedBy { get; set; }
+        public int CreatedBy { get; set; }
         public string CreationDateHijri { get; set; }
         public string CreatorName { get; set; }
         public int DiscountByValueNextMonth { get; set; }
@@ -45,5 +45,14 @@ namespace Models.WorkFlow
         public string PenaltyDateHijri { get; set; }
         public int? PenaltyRepeat { get; set; }
         public List<RequestsFileModel> RequestsFiles { get; set; }
+        public byte HRApproval { get; set; }
+        public int? CancelRequestNumber { get; set; }
+        public bool CantEdit { get; set; }
+        public int? ModifiedBy { get; set; }
+        public DateTime? ModificationDate { get; set; }
+        public string ModificationDateHijri { get; set; }
+        public double AmountValue { get; set; }
+        public string MessageCheckDiscount { get; set; }
+        public List<PenaltyRequestSignatureModel> PenaltyRequestSignatures { get; set; }
     }
 }

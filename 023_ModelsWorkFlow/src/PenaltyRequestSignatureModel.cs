@@ -6,7 +6,7 @@ namespace Models.WorkFlow
 {
     public class PenaltyRequestSignatureModel : IAuditModel
     {
-        public int Approved { get; set; }
+        public byte Approved { get; set; }
         public int PenaltyRequestCode { get; set; }
         public int PenaltyRequestSignatureCode { get; set; }
         public int UserCode { get; set; }
@@ -24,5 +24,7 @@ namespace Models.WorkFlow
         public int DiscountByValueNextMonth { get; set; }
         public int? PenaltyCode { get; set; }
         public int? PenaltyRepeat { get; set; }
+        public int StepNumber { get; set; }
+        public int? UserTypeCode { get; set; }
     }
 }

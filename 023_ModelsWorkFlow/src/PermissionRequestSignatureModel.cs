@@ -14,5 +14,9 @@ namespace Models.WorkFlow
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
         public int? Turn { get; set; }
+        public long PermissionRequestId { get; set; }
+        public int StepNumber { get; set; }
+        public int? UserTypeCode { get; set; }
+        public int? MissionPlaceCode { get; set; }
     }
 }

@@ -16,9 +16,14 @@ namespace Models.WorkFlow
         public string EmployeeName { get; set; }
         public string HRApprovalName { get; set; }
         public string SignatureComment { get; set; }
-        public DateTime? CreationDate { get; set; }
-        public int? EmployeeCode { get; set; }
-        public DateTime? EffectDate { get; set; }
+        public DateTime CreationDate { get; set; }
+        public int EmployeeCode { get; set; }
+        public DateTime EffectDate { get; set; }
         public string PromotionName { get; set; }
+        public int CreatedBy { get; set; }
+        public string PositionName { get; set; }
+        public DateTime? HiringDate { get; set; }
+        public string HiringDateHijri { get; set; }
+        public List<PromotionRequestSignatureModel> PromotionRequestSignatures { get; set; }
     }
 }

@@ -6,10 +6,11 @@ namespace Models.WorkFlow
 {
     public class PromotionRequestSignatureModel : IAuditModel
     {
-        public int Approved { get; set; }
+        public byte Approved { get; set; }
         public int PromotionRequestCode { get; set; }
         public int PromotionRequestSignatureCode { get; set; }
         public int? Turn { get; set; }
+        public int StepNumber { get; set; }
         public int UserCode { get; set; }
         public string ApprovalName { get; set; }
         public string SignatureComment { get; set; }

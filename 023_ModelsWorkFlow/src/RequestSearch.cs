@@ -47,6 +47,25 @@ namespace Models.WorkFlow
         public byte? SrchRequestStatus { get; set; }
         public int? SrchBranchId { get; set; }
         public string IsFinal { get; set; }
+        public int? CurrentUserEmployeeCode { get; set; }
+        public byte? SrchAirTicketRequired { get; set; }
+
+        /// <summary>
+        /// The search of the employee's approved requests of the type (accepted by the department),
+        /// as the user sees them, one page at a time.
+        /// </summary>
+        public static RequestSearch CreateSerchToGetApprovedRequestForEmp(int userId, int employeeCode, int requestType, PagingRequest pagingRequest)
+        {
+            return new RequestSearch
+            {
+                DeptAccepted = true,
+                SrchUserId = userId,
+                SrchEmployeeId = employeeCode,
+                SrchMainType = 0,
+                SrchRequestType = requestType,
+                PagingRequest = pagingRequest
+            };
+        }
 
         /// <summary>
         /// Sorts the page by the given column when the grid asked for no sort of its own.

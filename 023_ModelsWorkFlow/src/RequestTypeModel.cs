@@ -20,7 +20,7 @@ namespace Models.WorkFlow
         public int SenderPort { get; set; }
         public string SenderUserName { get; set; }
         public string RequestTypeNameEn { get; set; }
-        public string AsyncWhatsAppMessage { get; set; }
+        public bool AsyncWhatsAppMessage { get; set; }
         public bool IsMasterRequest { get; set; }
         public bool IsMobile { get; set; }
         public byte DisplayUserName { get; set; }
@@ -37,7 +37,7 @@ namespace Models.WorkFlow
         public bool SignatureRefusedComentMandatory { get; set; }
         public int? SubmitAfterRequestDate { get; set; }
         public int? SubmitBeforRequestDate { get; set; }
-        public string SendEmailNotification { get; set; }
+        public bool SendEmailNotification { get; set; }
         public List<RequestTypeSubContractGroupModel> WF_RequestTypeSubContractGroups { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace Models.WorkFlow
     {
         public string FileName { get; set; }
         public int RequestFileCode { get; set; }
-        public int RequestId { get; set; }
+        public long RequestId { get; set; }
         public int RequestTypeCode { get; set; }
     }
 }

@@ -22,9 +22,27 @@ namespace Models.WorkFlow
         public string HRApprovalName { get; set; }
         public string SignatureComment { get; set; }
         public DateTime CreationDate { get; set; }
-        public DateTime? ResignationDate { get; set; }
+        public DateTime ResignationDate { get; set; }
         public int? DisclaimerTrackCode { get; set; }
         public DateTime? PostingDate { get; set; }
         public string ResignationName { get; set; }
+        public int CreatedBy { get; set; }
+        public bool HaveAnyApproval { get; set; }
+        public string TrackName { get; set; }
+        public bool TrackIsOrdered { get; set; }
+        public string AttachementFilePath { get; set; }
+        public List<ResignationRequestSignatureModel> ResignationRequestSignatures { get; set; }
+        public int? ModifiedBy { get; set; }
+        public DateTime? ModificationDate { get; set; }
+        public string ModificationDateHijri { get; set; }
+        public bool CantEdit { get; set; }
+        public byte DisclaimerDepartmentApproval { get; set; }
+        public int HRApproval { get; set; }
+        public string CreationDateHijri { get; set; }
+        public string ResignationDateHijri { get; set; }
+        public string PostingDateHijri { get; set; }
+        public DateTime? DisclaimerDate { get; set; }
+        public int? CancelRequestNumber { get; set; }
+        public bool Closed { get; set; }
     }
 }

@@ -6,6 +6,7 @@ namespace Models.WorkFlow
 {
     public class ResignationRequestSignatureModel : IAuditModel
     {
+        public int StepNumber { get; set; }
         public byte Approved { get; set; }
         public int ResignationRequestCode { get; set; }
         public int ResignationRequestSignatureCode { get; set; }
@@ -19,5 +20,6 @@ namespace Models.WorkFlow
         public byte? Turn { get; set; }
         public string SignatureCommentInverse { get; set; }
         public string UserName { get; set; }
+        public int UserTypeCode { get; set; }
     }
 }

@@ -13,6 +13,6 @@ namespace Models.WorkFlow
         public string ShiftTimeFrom { get; set; }
         public string ShiftTimeTo { get; set; }
         public int ShiftTimeTypeCode { get; set; }
-        public decimal WorkingHours { get; set; }
+        public double? WorkingHours { get; set; }
     }
 }

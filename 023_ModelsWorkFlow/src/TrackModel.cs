@@ -29,6 +29,9 @@ namespace Models.WorkFlow
         public int? VacationCode { get; set; }
         public string SendEmailAfterTrack { get; set; }
         public string SendEmailAfterTrackToUserTypes { get; set; }
+        public List<int> SendEmailToUserTypes { get; set; }
         public bool SkippSendEmailAfterTrack { get; set; }
+        public int? EmailUserTypeAfterTrackTemplateCode { get; set; }
+        public int? EmailUserTypeRefusedAfterTrackTemplateCode { get; set; }
     }
 }

@@ -9,6 +9,10 @@ namespace Models.WorkFlow
         Admin = 2,
         Principal = 3,
         EmployeeManager = 4,
-        HREmployee = 5
+        DirectManager = EmployeeManager,
+        HREmployee = 5,
+        Client = 6, // value not given by the first commit
+        Manager = 7, // value not given by the first commit
+        MyProfile = 8 // value not given by the first commit
     }
 }

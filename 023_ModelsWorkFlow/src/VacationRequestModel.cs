@@ -35,5 +35,7 @@ namespace Models.WorkFlow
         public string VacationTypeName { get; set; }
         public int HRApproval { get; set; }
         public int? DisclaimerTrackCode { get; set; }
+        public string AddDateHijri { get; set; }
+        public double CurrentBalance { get; set; }
     }
 }

@@ -17,7 +17,7 @@ namespace Models.WorkFlow
         public bool? AttachedFileMandatory { get; set; }
         public int CalcVacationYearlyFromTypeCode { get; set; }
         public bool CanSplitVacation { get; set; }
-        public string CantAddRequestForEmpHaveFingerPrint { get; set; }
+        public bool CantAddRequestForEmpHaveFingerPrint { get; set; }
         public int FixedNumberOfDays { get; set; }
         public string ForShowOnlyInAttendanceSystem { get; set; }
         public int GenderTypeCode { get; set; }
@@ -32,7 +32,7 @@ namespace Models.WorkFlow
         public string Name { get; set; }
         public int RepeatVacationTypeCode { get; set; }
         public int RepeatVacationYearlyCount { get; set; }
-        public string ReplacementEmployeeRequired { get; set; }
+        public bool ReplacementEmployeeRequired { get; set; }
         public bool ShowAirTicketRequired { get; set; }
         public bool ShowSalaryAdvanceRequired { get; set; }
         public bool ShowVisaRequired { get; set; }

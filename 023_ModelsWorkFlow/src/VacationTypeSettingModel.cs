@@ -13,7 +13,7 @@ namespace Models.WorkFlow
         public bool WF_IsMultiSelect { get; set; }
         public int CalcVacationYearlyFromTypeCode { get; set; }
         public bool CanSplitVacation { get; set; }
-        public string CantAddRequestForEmpHaveFingerPrint { get; set; }
+        public bool CantAddRequestForEmpHaveFingerPrint { get; set; }
         public int GenderTypeCode { get; set; }
         public string HaveDifferentTrack { get; set; }
         public string HiringFromMonths { get; set; }
@@ -23,7 +23,7 @@ namespace Models.WorkFlow
         public bool MustRequestBeforeDays { get; set; }
         public int RepeatVacationTypeCode { get; set; }
         public int RepeatVacationYearlyCount { get; set; }
-        public string ReplacementEmployeeRequired { get; set; }
+        public bool ReplacementEmployeeRequired { get; set; }
         public bool ShowAirTicketRequired { get; set; }
         public bool ShowSalaryAdvanceRequired { get; set; }
         public bool ShowVisaRequired { get; set; }

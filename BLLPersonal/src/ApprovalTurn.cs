@@ -7,6 +7,8 @@ namespace BLL.Personal
     {
         Pending = 0,
         Same = 1,
-        Interrupt = 2
+        Interrupt = 2,
+        Taken = Same,
+        NotYourTurn = 3 // value not given by the first commit
     }
 }

@@ -10,6 +10,8 @@ using Models.Common;
 using Models.Personal;
 using Models.WorkFlow.ApiDto;
 
+using Models.WorkFlow;
+
 namespace BLL.Personal
 {
     /// <summary>
@@ -24,6 +26,14 @@ namespace BLL.Personal
         /// </summary>
         private const int EmployeeUserType = 1;
 
+        /// <summary>
+        /// The user types callers look an employee up by.
+        /// </summary>
+        public enum UserType
+        {
+            Employee = UserTypes.Employee
+        }
+
         private const string EmployeeColumns =
             "e.[EmployeeCode], e.[Name], e.[Arabic_Name], e.[EMail], e.[Active], e.[LevelCode], e.[PositionCode], " +
             "e.[DivisionCode], e.[DepartmentCode], e.[SectionCode], e.[HiringDate], ISNULL(u.[SecurityUserCode], 0) AS [UserId], u.[UserName]";
@@ -34,12 +44,16 @@ namespace BLL.Personal
         }
 
         /// <summary>
-        /// The employee with the user account linked to them (UserId 0 without one), or null.
+        /// The employee with the user account linked to them (UserId 0 without one), their direct
+        /// manager (EmployeesExtend) and contract type, or null.
         /// </summary>
         public EmployeeModel GetById(int employeeCode)
         {
             return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
-                "SELECT TOP 1 " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "SELECT TOP 1 " + EmployeeColumns + ", x.[ManagerCode], e.[ContractCode], " + NameColumn("c") + " AS [ContractName] " +
+                "FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "LEFT JOIN [dbo].[EmployeesExtend] x ON x.[EmployeeExtendCode] = e.[EmployeeCode] " +
+                "LEFT JOIN [dbo].[CentralContract] c ON c.[ContractCode] = e.[ContractCode] " +
                 "WHERE e.[EmployeeCode] = @EmployeeCode",
                 new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
         }
@@ -126,6 +140,43 @@ namespace BLL.Personal
                 : DapperDataLayer.Query<string>(ConnectionString, "SELECT [SectionCode] FROM [dbo].[Employees] WHERE [EmployeeCode] = @EmployeeCode",
                     new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
             return GetEmployeeTypeBySection(sectionCode, userTypeId, null);
+        }
+
+        /// <summary>
+        /// GetEmployeeByUserType for callers that name the user type first: the user's employee when
+        /// userId is set, else the holder of the user type for the employee.
+        /// </summary>
+        public EmployeeModel GetEmployeeByUserType(int userType, int? userId = null, int? employeeCode = null)
+        {
+            return GetEmployeeByUserType(employeeCode.GetValueOrDefault(), userType, userId);
+        }
+
+        /// <summary>
+        /// The employee with their user account (GetById); null when not found.
+        /// </summary>
+        public EmployeeModel GetEmpMiniInfo(int? employeeCode)
+        {
+            return GetById(employeeCode.GetValueOrDefault());
+        }
+
+        /// <summary>
+        /// The employee's basic salary, 0 when none is recorded.
+        /// </summary>
+        public double GetEmployeeBasicSalary(int employeeCode)
+        {
+            return DapperDataLayer.Query<double?>(ConnectionString,
+                "SELECT [BasicSalary] FROM [dbo].[Employees] WHERE [EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault() ?? 0;
+        }
+
+        /// <summary>
+        /// The user account of an employee, null when they have none.
+        /// </summary>
+        public int? GetUserIdByEmployeeCode(int? employeeCode)
+        {
+            return DapperDataLayer.Query<int?>(ConnectionString,
+                "SELECT TOP 1 [SecurityUserCode] FROM [dbo].[SecurityUser] WHERE [EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
         }
 
         /// <summary>
@@ -347,6 +398,32 @@ namespace BLL.Personal
         }
 
         /// <summary>
+        /// The active employees of the locations given. The country is taken for callers that pass it;
+        /// the data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesByLocations(List<byte?> locationCodes, string country)
+        {
+            var locations = (locationCodes ?? new List<byte?>()).Where(p => p.HasValue).Select(p => (int)p.Value).Distinct().ToList();
+            if (locations.Count == 0)
+            {
+                return new List<EmployeeModel>();
+            }
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[Active] = 1 AND e.[LocationCode] IN @LocationCodes ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object> { { "LocationCodes", locations } }).ToList();
+        }
+
+        /// <summary>
+        /// The name of the employee's picture folder (EmployeeGuide), or null when it has none.
+        /// </summary>
+        public string GetEmployeeGuideByEmpCode(int employeeCode)
+        {
+            return DapperDataLayer.Query<string>(ConnectionString, "SELECT [EmployeeGuide] FROM [dbo].[Employees] WHERE [EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
+        }
+
+        /// <summary>
         /// The active employees of the locations given (else of the user's location) that are in
         /// any of the divisions, departments, sections, positions and levels given; a list that is
         /// empty or not given does not narrow. The country is taken for callers that pass it; the
@@ -402,7 +479,7 @@ namespace BLL.Personal
         /// service only with ActiveOnly. The country is taken for callers that pass it; the data
         /// read do not depend on it.
         /// </summary>
-        public List<EmployeeModel> GetAll(EmployeeSearch search)
+        public List<EmployeeModel> GetAll(EmployeeSearch search = null)
         {
             search = search ?? new EmployeeSearch();
             return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
@@ -425,6 +502,170 @@ namespace BLL.Personal
                     { "SectionCode", search.SrchSectionCode },
                     { "SectionCodes", search.SectionCode ?? new List<string>() },
                     { "UserEmployees", search.UserEmployees ?? new List<int>() }
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The employees of the search (GetAll); the country is taken for callers that pass it, the
+        /// data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetEmployees(EmployeeSearch search, string country)
+        {
+            return GetAll(search);
+        }
+
+        /// <summary>
+        /// The end of the employee's contract as "yyyy/MM/dd"; null without one.
+        /// </summary>
+        public string GetEmployeesContractExpireDate(int employeeCode)
+        {
+            var date = DapperDataLayer.Query<DateTime?>(ConnectionString,
+                "SELECT TOP 1 [ContractExpireDate] FROM [dbo].[Employees] WHERE [EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
+            return date?.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The employee as the employee screen shows them: GetEmployeeInfo with the hiring and
+        /// contract dates, cost center and short names; null when not found.
+        /// </summary>
+        public EmployeeModel GetDetails(int employeeCode)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT TOP 1 " + EmployeeColumns + ", e.[HiringDateHijri], e.[ContractDate], e.[ContractExpireDate], e.[CostCenter], e.[Mobile], e.[ShortName], e.[ShortNameAr], " +
+                "d.[Name] AS [DepartmentName], d.[Arabic_Name] AS [DepartmentNameAr], s.[Name] AS [SectionName], s.[Arabic_Name] AS [SectionNameAr], " +
+                "p.[Name] AS [PositionName], p.[Arabic_Name] AS [PositionNameAr] " +
+                "FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "LEFT JOIN [dbo].[Sections] s ON s.[SectionCode] = e.[SectionCode] " +
+                "LEFT JOIN [dbo].[Departments] d ON d.[DepartmentCode] = e.[DepartmentCode] " +
+                "LEFT JOIN [dbo].[Positions] p ON p.[PositionCode] = e.[PositionCode] " +
+                "WHERE e.[EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode } }).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Sets the short names of the employee; OperationResult holds the rows written.
+        /// </summary>
+        public void UpdateEmployee(EmployeeUpdateModel model)
+        {
+            OperationResult = DapperDataLayer.Execute(ConnectionString,
+                "UPDATE [dbo].[Employees] SET [ShortName] = @ShortName, [ShortNameAr] = @ShortNameAr WHERE [EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "ShortName", model.ShortName }, { "ShortNameAr", model.ShortNameAr }, { "EmployeeCode", model.EmployeeCode } });
+        }
+
+        /// <summary>
+        /// The active employees of the location (of every location when none is given) whose code or
+        /// either name holds the filter. The country is taken for callers that pass it; the data read
+        /// do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesByFilter(byte? locationCode, string country, string filter)
+        {
+            return GetEmployeesBySecEmpAndFilter(null, locationCode, country, filter);
+        }
+
+        /// <summary>
+        /// GetEmployeesByFilter narrowed to the employees the user may see, when the list is given.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesBySecEmpAndFilter(List<int> userEmployees, byte? locationCode, string country, string filter)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[Active] = 1 AND (@LocationCode IS NULL OR e.[LocationCode] = @LocationCode)" +
+                (userEmployees != null ? " AND e.[EmployeeCode] IN @UserEmployees" : "") +
+                (!string.IsNullOrEmpty(filter)
+                    ? " AND (CAST(e.[EmployeeCode] AS nvarchar(20)) LIKE @Filter OR e.[Name] LIKE @Filter OR e.[Arabic_Name] LIKE @Filter)"
+                    : "") +
+                " ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "LocationCode", (int?)locationCode }, { "UserEmployees", userEmployees ?? new List<int>() }, { "Filter", "%" + filter + "%" }
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The active employees of the location that the user may see.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesBySecEmp(List<int> userEmployees, byte? locationCode, string country)
+        {
+            return GetEmployeesBySecEmpAndFilter(userEmployees ?? new List<int>(), locationCode, country, null);
+        }
+
+        /// <summary>
+        /// The active employees of the departments of the search, of its location or the user's
+        /// locations, and of the user's employees when given.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesByDepartments(EmployeeSearch search)
+        {
+            var departments = search.DepartmentCode ?? new List<string>();
+            var locations = (search.SrchUserLocations ?? new List<byte>()).Select(p => (int)p).ToList();
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + ", e.[LocationCode] FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[DepartmentCode] IN @DepartmentCodes" +
+                (search.ActiveOnly ? " AND e.[Active] = 1" : "") +
+                (locations.Count > 0 ? " AND (e.[LocationCode] = @LocationCode OR e.[LocationCode] IN @LocationCodes)" : " AND (@LocationCode IS NULL OR e.[LocationCode] = @LocationCode)") +
+                (search.UserEmployees?.Count > 0 ? " AND e.[EmployeeCode] IN @UserEmployees" : "") +
+                " ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "DepartmentCodes", departments }, { "LocationCode", (int?)search.LocationCode }, { "LocationCodes", locations },
+                    { "UserEmployees", search.UserEmployees ?? new List<int>() }
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The employee of the search and the employees of its sections (of its location), with the
+        /// code before the names for WithCode(s).
+        /// </summary>
+        public List<EmployeeModel> GetEmployeeAndSectionEmployees(EmployeeSearch search, DropDownTextKinds kind)
+        {
+            var employees = DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[EmployeeCode] = @EmpCode OR (e.[SectionCode] IN @SectionCodes AND (@LocationCode IS NULL OR e.[LocationCode] = @LocationCode)" +
+                (search.ActiveOnly ? " AND e.[Active] = 1" : "") + ") ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "EmpCode", search.EmpCode }, { "SectionCodes", search.SectionCode ?? new List<string>() }, { "LocationCode", (int?)search.LocationCode }
+                }).ToList();
+            if (kind == DropDownTextKinds.WithCode || kind == DropDownTextKinds.WithCodes)
+            {
+                foreach (var employee in employees)
+                {
+                    employee.Name = employee.EmployeeCode + " - " + employee.Name;
+                    employee.Arabic_Name = employee.EmployeeCode + " - " + employee.Arabic_Name;
+                }
+            }
+            return employees;
+        }
+
+        /// <summary>
+        /// The employees the user may see (all, when no list is given) whose code or either name holds
+        /// the filter, of every location.
+        /// </summary>
+        public List<EmployeeModel> GetAllFilter(List<int> userEmployees, string filter)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + ", e.[LocationCode] FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE (CAST(e.[EmployeeCode] AS nvarchar(20)) LIKE @Filter OR e.[Name] LIKE @Filter OR e.[Arabic_Name] LIKE @Filter)" +
+                (userEmployees != null ? " AND e.[EmployeeCode] IN @UserEmployees" : "") + " ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object> { { "Filter", "%" + filter + "%" }, { "UserEmployees", userEmployees ?? new List<int>() } }).ToList();
+        }
+
+        /// <summary>
+        /// The employees of the location in the section (in any of the user's sections when none is
+        /// given, SecurityUserSection) whose code or either name holds the filter.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesBySectionAndFilter(byte? locationCode, string sectionCode, int securityUserCode, string filter)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE (@LocationCode IS NULL OR e.[LocationCode] = @LocationCode) " +
+                (string.IsNullOrEmpty(sectionCode)
+                    ? "AND e.[SectionCode] IN (SELECT s.[SectionCode] FROM [dbo].[SecurityUserSection] s WHERE s.[SecurityUserCode] = @SecurityUserCode) "
+                    : "AND e.[SectionCode] = @SectionCode ") +
+                "AND (CAST(e.[EmployeeCode] AS nvarchar(20)) LIKE @Filter OR e.[Name] LIKE @Filter OR e.[Arabic_Name] LIKE @Filter) ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "LocationCode", (int?)locationCode }, { "SectionCode", sectionCode }, { "SecurityUserCode", securityUserCode }, { "Filter", "%" + filter + "%" }
                 }).ToList();
         }
 
@@ -684,6 +925,226 @@ namespace BLL.Personal
         }
 
         /// <summary>
+        /// The employee's position, hiring dates and nationality (names in the user's language); an
+        /// empty model when not found.
+        /// </summary>
+        public EmployeeModel GetEmpInfoBasedOnNationality(int employeeCode)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT TOP 1 e.[EmployeeCode], e.[HiringDate], e.[HiringDateHijri], " + NameColumn("p") + " AS [PositionName], " + NameColumn("n") + " AS [NationalityName] " +
+                "FROM [dbo].[Employees] e LEFT JOIN [dbo].[Positions] p ON p.[PositionCode] = e.[PositionCode] " +
+                "LEFT JOIN [dbo].[Nationality] n ON n.[NationalityCode] = e.[NationalityCode] WHERE e.[EmployeeCode] = @EmployeeCode",
+                Employee(employeeCode)).FirstOrDefault() ?? new EmployeeModel();
+        }
+
+        /// <summary>
+        /// The NationalityType of the employee's nationality (see NationalityType); 0 when the employee
+        /// or the nationality is not found.
+        /// </summary>
+        public int GetNationalityTypeForEmp(int employeeCode)
+        {
+            return DapperDataLayer.ExecuteScalar<int>(ConnectionString,
+                "SELECT ISNULL(MAX(n.[NationalityType]), 0) FROM [dbo].[Employees] e " +
+                "INNER JOIN [dbo].[Nationality] n ON n.[NationalityCode] = e.[NationalityCode] WHERE e.[EmployeeCode] = @EmployeeCode",
+                Employee(employeeCode));
+        }
+
+        /// <summary>
+        /// True when the user may see the employee's data: the employee is the user's own, or one of
+        /// the user's employees (userEmployees) when withUserEmployees. The country is taken for
+        /// callers that pass it; the data read do not depend on it.
+        /// </summary>
+        public bool CheckEmployeePrivilageRequest(int securityUserCode, int employeeCode, List<int> userEmployees, string country, bool withUserEmployees)
+        {
+            if (withUserEmployees && userEmployees != null && userEmployees.Contains(employeeCode))
+            {
+                return true;
+            }
+            return DapperDataLayer.ExecuteScalar<int>(ConnectionString,
+                "SELECT COUNT(1) FROM [dbo].[SecurityUser] WHERE [SecurityUserCode] = @SecurityUserCode AND [EmployeeCode] = @EmployeeCode",
+                new Dictionary<string, object> { { "SecurityUserCode", securityUserCode }, { "EmployeeCode", employeeCode } }) > 0;
+        }
+
+        private const string EmployeeLookupColumns =
+            "e.[EmployeeCode], e.[Name], e.[Arabic_Name], e.[Sex], e.[EmployeeGuide], ISNULL(e.[LocationCode], 0) AS [LocationCode], e.[DivisionCode], e.[DepartmentCode], " +
+            "e.[SectionCode], e.[ResignationDate], e.[Active], e.[HRStatusCode] AS [HrstatusCode]";
+
+        /// <summary>
+        /// The employee as a one-item list for the employee drop-downs; empty when not found.
+        /// </summary>
+        public List<EmployeeLookupModel> GetCurrentEmployees(int employeeCode)
+        {
+            return DapperDataLayer.Query<EmployeeLookupModel>(ConnectionString,
+                "SELECT " + EmployeeLookupColumns + " FROM [dbo].[Employees] e WHERE e.[EmployeeCode] = @EmployeeCode",
+                Employee(employeeCode)).ToList();
+        }
+
+        /// <summary>
+        /// The employee of the user with the user account, as a one-item list; empty when the user
+        /// has no employee.
+        /// </summary>
+        public List<EmployeeModel> GetCurrentUser(int securityUserCode)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + " FROM [dbo].[SecurityUser] u INNER JOIN [dbo].[Employees] e ON e.[EmployeeCode] = u.[EmployeeCode] " +
+                "WHERE u.[SecurityUserCode] = @SecurityUserCode",
+                new Dictionary<string, object> { { "SecurityUserCode", securityUserCode } }).ToList();
+        }
+
+        /// <summary>
+        /// The employee's unit at the level the guarantor is taken from (WFGuarantor): the division
+        /// (56), the department (57) or the section (58); null at another level or for no employee.
+        /// </summary>
+        public string GetEmpInfoByWFGuarantor(int? employeeCode, byte guarantorWho)
+        {
+            string column = guarantorWho == 56 ? "DivisionCode" : guarantorWho == 57 ? "DepartmentCode" : guarantorWho == 58 ? "SectionCode" : null;
+            if (column == null || !employeeCode.HasValue)
+            {
+                return null;
+            }
+            return DapperDataLayer.Query<string>(ConnectionString,
+                "SELECT [" + column + "] FROM [dbo].[Employees] WHERE [EmployeeCode] = @EmployeeCode",
+                Employee(employeeCode.Value)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The locations of the employee's user (SecurityUserLocation) with the given location.
+        /// </summary>
+        public List<byte> GetEmpLocations(int employeeCode, byte locationCode)
+        {
+            return DapperDataLayer.Query<byte>(ConnectionString,
+                "SELECT l.[LocationCode] FROM [dbo].[SecurityUserLocation] l INNER JOIN [dbo].[SecurityUser] u ON u.[SecurityUserCode] = l.[SecurityUserCode] " +
+                "WHERE u.[EmployeeCode] = @EmployeeCode",
+                Employee(employeeCode)).Union(new[] { locationCode }).ToList();
+        }
+
+        /// <summary>
+        /// The employees who may stand guarantor for the search's employee (EmpCode): the other
+        /// active employees of any of its divisions, departments or sections (all when none is
+        /// given), of its location, or of its locations (SrchUserLocations) with isAdminForMultiLocation.
+        /// The country is taken for callers that pass it; the data read do not depend on it.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesGuarantor(EmployeeSearch search, string country, bool isAdminForMultiLocation)
+        {
+            var divisions = search.DivisionCode ?? new List<string>();
+            var departments = search.DepartmentCode ?? new List<string>();
+            var sections = search.SectionCode ?? new List<string>();
+            bool anyUnit = divisions.Count > 0 || departments.Count > 0 || sections.Count > 0;
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + ", e.[LocationCode] FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[Active] = 1 AND (@EmpCode IS NULL OR e.[EmployeeCode] <> @EmpCode) " +
+                (isAdminForMultiLocation ? "AND e.[LocationCode] IN @Locations " : "AND (@LocationCode IS NULL OR e.[LocationCode] = @LocationCode) ") +
+                (anyUnit ? "AND (e.[DivisionCode] IN @Divisions OR e.[DepartmentCode] IN @Departments OR e.[SectionCode] IN @Sections) " : "") +
+                "ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "EmpCode", search.EmpCode }, { "LocationCode", (int?)search.LocationCode },
+                    { "Locations", (search.SrchUserLocations ?? new List<byte>()).Select(p => (int)p).DefaultIfEmpty(-1).ToList() },
+                    { "Divisions", divisions.DefaultIfEmpty(string.Empty).ToList() }, { "Departments", departments.DefaultIfEmpty(string.Empty).ToList() },
+                    { "Sections", sections.DefaultIfEmpty(string.Empty).ToList() }
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The employees of the search (GetAll).
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesBySection(EmployeeSearch search)
+        {
+            return GetAll(search);
+        }
+
+        /// <summary>
+        /// The employees of the section at every location.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesBySectionCode(string sectionCode)
+        {
+            return GetEmployeesBySection(null, sectionCode);
+        }
+
+        /// <summary>
+        /// The employees of the search (GetAll) for the drop-downs, each marked isFinancial when the
+        /// user has the full option on them (UserEmployeesFullOption). The country is taken for
+        /// callers that pass it; the data read do not depend on it.
+        /// </summary>
+        public List<EmployeeLookupModel> GetEmployeesBySearch(EmployeeSearch search, string country)
+        {
+            var fullOption = search.UserEmployeesFullOption ?? new List<int>();
+            return GetAll(search).Select(p => new EmployeeLookupModel
+            {
+                EmployeeCode = p.EmployeeCode,
+                Name = p.Name,
+                Arabic_Name = p.Arabic_Name,
+                LocationCode = p.LocationCode.GetValueOrDefault(),
+                DivisionCode = p.DivisionCode,
+                DepartmentCode = p.DepartmentCode,
+                SectionCode = p.SectionCode,
+                Active = p.Active,
+                isFinancial = fullOption.Contains(p.EmployeeCode)
+            }).ToList();
+        }
+
+        /// <summary>
+        /// The active employees of the search's location whose users hold one of the user's
+        /// authorities of the administrative communications (SecurityUserAuthority, not deleted),
+        /// whose code or either name holds the filter.
+        /// </summary>
+        public List<EmployeeModel> GetEmpsFilterForAdminCommByAuthourtyPriv(EmployeeSearch search, int securityUserCode, string filter)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT DISTINCT " + EmployeeColumns + " FROM [dbo].[Employees] e INNER JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "INNER JOIN [dbo].[SecurityUserAuthority] a ON a.[SecurityUserCode] = u.[SecurityUserCode] AND a.[IsDeleted] = 0 " +
+                "WHERE e.[Active] = 1 AND (@LocationCode IS NULL OR e.[LocationCode] = @LocationCode) " +
+                "AND a.[AuthorityCode] IN (SELECT m.[AuthorityCode] FROM [dbo].[SecurityUserAuthority] m WHERE m.[SecurityUserCode] = @SecurityUserCode AND m.[IsDeleted] = 0) " +
+                "AND (@Filter = '' OR CAST(e.[EmployeeCode] AS varchar(20)) LIKE @Like OR e.[Name] LIKE @Like OR e.[Arabic_Name] LIKE @Like) ORDER BY e.[EmployeeCode]",
+                new Dictionary<string, object>
+                {
+                    { "LocationCode", (int?)search.LocationCode }, { "SecurityUserCode", securityUserCode },
+                    { "Filter", filter ?? string.Empty }, { "Like", "%" + filter + "%" }
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The entitlement bands of the salary (Basis with SystemEffect 1), by code.
+        /// </summary>
+        public List<LookupModel> GetAllBandSalary()
+        {
+            return GetBands("[SystemEffect] = 1", null);
+        }
+
+        /// <summary>
+        /// Every band of the salary (Basis), by code.
+        /// </summary>
+        public List<LookupModel> GetAllBandSalaryWithoutFilter()
+        {
+            return GetBands(null, null);
+        }
+
+        /// <summary>
+        /// The deduction bands of the salary (Basis with SystemEffect -1), by code.
+        /// </summary>
+        public List<LookupModel> GetAllDeductionsBandSalary()
+        {
+            return GetBands("[SystemEffect] = -1", null);
+        }
+
+        /// <summary>
+        /// The entitlement bands of the salary other than those listed, for the budget.
+        /// </summary>
+        public List<LookupModel> GetBandSalaryForBudget(List<int> excludedBandCodes)
+        {
+            return GetBands("[SystemEffect] = 1", excludedBandCodes);
+        }
+
+        private List<LookupModel> GetBands(string where, List<int> excludedBandCodes)
+        {
+            bool exclude = excludedBandCodes != null && excludedBandCodes.Count > 0;
+            return DapperDataLayer.Query<LookupModel>(ConnectionString,
+                "SELECT [BandCode] AS [LookupCode], " + NameColumn("b") + " AS [LookupName], b.[Arabic_Name] AS [LookupNameAr] FROM [dbo].[Basis] b WHERE 1 = 1" +
+                (where == null ? "" : " AND " + where) + (exclude ? " AND [BandCode] NOT IN @Excluded" : "") + " ORDER BY [BandCode]",
+                new Dictionary<string, object> { { "Excluded", excludedBandCodes ?? new List<int>() } }).ToList();
+        }
+
+        /// <summary>
         /// True when the day is a day off in the employee's time schedule.
         /// </summary>
         public bool CheckDayOffByTimeSchedule(int employeeCode, DateTime date)
@@ -694,6 +1155,36 @@ namespace BLL.Personal
         }
 
         /// <summary>
+        /// The employee's punch in and out on the day and the minutes between them, from the attendance table of the
+        /// period that holds the day (periods start on startDay of the month; 1: the calendar month).
+        /// </summary>
+        public EmployeeWorkMinuteDto GetEmployeeWorkMinutes(int employeeCode, DateTime date, int startDay)
+        {
+            var day = GetAttendanceDay(employeeCode, date, startDay);
+            var result = new EmployeeWorkMinuteDto { AcTimeIn = day?.AcTimeIn, AcTimeOut = day?.AcTimeOut };
+            if (TimeSpan.TryParse(result.AcTimeIn, out TimeSpan timeIn) && TimeSpan.TryParse(result.AcTimeOut, out TimeSpan timeOut))
+            {
+                result.WorkMinutes = (timeOut - timeIn).TotalMinutes;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// True when the employee's attendance marks the day as a day off (periods as in GetEmployeeWorkMinutes).
+        /// </summary>
+        public bool CheckDayOffAttendance(int employeeCode, DateTime date, int startDay)
+        {
+            var day = GetAttendanceDay(employeeCode, date, startDay);
+            return day != null && day.DayOff;
+        }
+
+        private EmployeeAttendanceModel GetAttendanceDay(int employeeCode, DateTime date, int startDay)
+        {
+            var period = date.Day > startDay && startDay != 1 ? date.AddMonths(1) : date;
+            return GetAttendance(employeeCode, period.Year, period.Month, date.Date, date.Date).FirstOrDefault();
+        }
+
+        /// <summary>
         /// True when the day falls in a public holiday.
         /// </summary>
         public bool CheckHoliday(DateTime date)
@@ -701,6 +1192,20 @@ namespace BLL.Personal
             return DapperDataLayer.ExecuteScalar<int>(ConnectionString,
                 "SELECT COUNT(1) FROM [dbo].[Holidays] WHERE @Day BETWEEN CAST([FromDate] AS date) AND CAST([ToDate] AS date)",
                 new Dictionary<string, object> { { "Day", date.Date } }) > 0;
+        }
+
+        /// <summary>
+        /// The days from fromDate to toDate that are a day off in the employee's time schedule or a public holiday.
+        /// </summary>
+        public int? GetDayOffandHolidayCount(DateTime fromDate, DateTime toDate, int employeeCode)
+        {
+            int count = 0;
+            for (var day = fromDate.Date; day <= toDate.Date; day = day.AddDays(1))
+            {
+                if (CheckDayOffByTimeSchedule(employeeCode, day) || CheckHoliday(day))
+                    count++;
+            }
+            return count;
         }
             #region The employee's profile
 

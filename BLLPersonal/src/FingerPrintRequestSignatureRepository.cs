@@ -5,6 +5,7 @@ using System.Linq;
 using AutoMapper;
 using BLL.Base;
 using DAL.WorkFlow;
+using DALTATOArchitectureBase.ExtensionMethods;
 using Models.Base;
 using Models.WorkFlow;
 
@@ -21,6 +22,125 @@ namespace BLL.Personal
             : base(connectionString, language)
         {
             _dbContext = new WorkFlowEntities(connectionString);
+        }
+
+        /// <summary>
+        /// Replaces the signatures of the request (the one of the first item) with the list.
+        /// </summary>
+        public void AddRange(List<FingerPrintRequestSignatureModel> lstRequestSignatures)
+        {
+            long requestId = lstRequestSignatures[0].FingerPrintRequestId;
+            if (requestId > 0)
+            {
+                _dbContext.WF_FingerPrintRequestSignature.RemoveRange(_dbContext.WF_FingerPrintRequestSignature.Where(x => x.FingerPrintRequestId == requestId).ToList());
+            }
+            var entities = Mapper.Map<List<FingerPrintRequestSignatureModel>, List<WF_FingerPrintRequestSignature>>(lstRequestSignatures);
+            entities.ForEach(p => p.ChangeDate = DateTime.Now);
+            _dbContext.WF_FingerPrintRequestSignature.AddRange(entities);
+            OperationResult = _dbContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// The signatures of the request in step order.
+        /// </summary>
+        public List<FingerPrintRequestSignatureModel> GetAllByFingerPrintRequest(long fingerPrintRequestId)
+        {
+            var entities = _dbContext.WF_FingerPrintRequestSignature.Where(p => p.FingerPrintRequestId == fingerPrintRequestId).OrderBy(p => p.StepNumber).ToList();
+            return Mapper.Map<List<WF_FingerPrintRequestSignature>, List<FingerPrintRequestSignatureModel>>(entities);
+        }
+
+        /// <summary>
+        /// The step 1 signature of the request, or 0.
+        /// </summary>
+        public long GetSignatureIdForNotificationFirstSign(long requestId)
+        {
+            return _dbContext.WF_FingerPrintRequestSignature.Where(p => p.FingerPrintRequestId == requestId && p.StepNumber == 1)
+                .Select(p => p.FingerPrintRequestSignatureId).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The requests the user signs (turn 0 now, or 1 already signed), filtered as the
+        /// signature screen searches, newest signature first.
+        /// </summary>
+        public List<FingerPrintRequestModel> GetFingerPrintRequestByUser(RequestSearch searchModel)
+        {
+            var result = _dbContext.WF_FingerPrintRequestSignature.AsQueryable();
+            if (!searchModel.IsQuickSearch)
+            {
+                result = result.WhereIf(searchModel.SrchMainType.HasValue, p => (int?)p.WF_FingerPrintRequest.MainType == searchModel.SrchMainType)
+                    .WhereIf(searchModel.SrchFromDate.HasValue, p => p.WF_FingerPrintRequest.RecordAddDate >= searchModel.SrchFromDate)
+                    .WhereIf(searchModel.SrchToDate.HasValue, p => p.WF_FingerPrintRequest.RecordAddDate <= searchModel.SrchToDate)
+                    .WhereIf(searchModel.SrchEmployeeId.HasValue, p => p.WF_FingerPrintRequest.EmployeeId == searchModel.SrchEmployeeId)
+                    .Where(p => (searchModel.DeptPending && p.WF_FingerPrintRequest.DepartmentApproval == 0)
+                                || (searchModel.DeptAccepted && p.WF_FingerPrintRequest.DepartmentApproval == 1)
+                                || (searchModel.DeptRefused && p.WF_FingerPrintRequest.DepartmentApproval == 2))
+                    .Where(p => (searchModel.SignaturePending && p.Approved == 0 && p.WF_FingerPrintRequest.DepartmentApproval == 0)
+                                || (searchModel.SignatureAccepted && p.Approved == 1)
+                                || (searchModel.SignatureRefused && p.Approved == 2))
+                    .WhereIf(searchModel.SrchSignatureFromDate.HasValue, p => p.SignatureDate >= searchModel.SrchSignatureFromDate)
+                    .WhereIf(searchModel.SrchSignatureToDate.HasValue, p => p.SignatureDate <= searchModel.SrchSignatureToDate)
+                    .WhereIf(searchModel.SrchMasterRequestCode > 0, p => p.FingerPrintRequestId == searchModel.SrchMasterRequestCode);
+            }
+            else if (!string.IsNullOrEmpty(searchModel.SrchQuickSearch))
+            {
+                DateTime? date = CommonFunctions.TryParseStringToDate(searchModel.SrchQuickSearch);
+                result = result.Where(p => p.WF_FingerPrintRequest.Employee.Arabic_Name.Contains(searchModel.SrchQuickSearch)
+                                           || p.WF_FingerPrintRequest.Employee.Name.Contains(searchModel.SrchQuickSearch)
+                                           || p.WF_FingerPrintRequest.EmployeeId.ToString() == searchModel.SrchQuickSearch
+                                           || p.SignatureComment.Contains(searchModel.SrchQuickSearch)
+                                           || DbFunctions.TruncateTime(p.WF_FingerPrintRequest.RequestDate) == date);
+            }
+            result = result.Where(p => (p.Turn == 0 || p.Turn == 1) && p.UserId == searchModel.SrchUserId);
+
+            return result.Select(p => new FingerPrintRequestModel
+            {
+                FingerPrintRequestId = p.FingerPrintRequestId,
+                FingerPrintRequestSignatureId = p.FingerPrintRequestSignatureId,
+                SignatureApprove = (byte)p.Approved,
+                EmployeeId = p.WF_FingerPrintRequest.EmployeeId ?? 0,
+                EmployeeName = LanguageId == Languages.Arabic ? p.WF_FingerPrintRequest.Employee.Arabic_Name : p.WF_FingerPrintRequest.Employee.Name,
+                FingerPrintTypeCode = p.WF_FingerPrintRequest.FingerPrintTypeCode,
+                FingerPrintTypeName = _dbContext.WF_FingerPrintType.Where(t => t.FingerPrintTypeCode == p.WF_FingerPrintRequest.FingerPrintTypeCode)
+                    .Select(t => LanguageId == Languages.Arabic ? t.Arabic_Name : t.Name).FirstOrDefault(),
+                RequestDate = p.WF_FingerPrintRequest.RequestDate ?? p.WF_FingerPrintRequest.RecordAddDate,
+                RecordAddDate = p.WF_FingerPrintRequest.RecordAddDate,
+                DepartmentApproval = (byte)p.WF_FingerPrintRequest.DepartmentApproval,
+                MainType = p.WF_FingerPrintRequest.MainType,
+                TrackCode = p.WF_FingerPrintRequest.TrackCode
+            }).OrderByDescending(p => p.FingerPrintRequestSignatureId).ToList();
+        }
+
+        /// <summary>
+        /// The request as the signature screen shows it.
+        /// </summary>
+        public FingerPrintRequestModel GetFingerPrintRequestById(long fingerPrintRequestId)
+        {
+            var entity = _dbContext.WF_FingerPrintRequest.Include(p => p.WF_Track).Single(p => p.FingerPrintRequestId == fingerPrintRequestId);
+            var model = Mapper.Map<WF_FingerPrintRequest, FingerPrintRequestModel>(entity);
+            model.TrackName = LanguageId == Languages.Arabic ? entity.WF_Track.TrackName : entity.WF_Track.TrackNameEn;
+            return model;
+        }
+
+        public FingerPrintRequestSignatureModel GetById(int fingerPrintRequestSignatureId)
+        {
+            return Mapper.Map<WF_FingerPrintRequestSignature, FingerPrintRequestSignatureModel>(_dbContext.WF_FingerPrintRequestSignature.Single(p => p.FingerPrintRequestSignatureId == fingerPrintRequestSignatureId));
+        }
+
+        /// <summary>
+        /// All the signatures of the listed requests.
+        /// </summary>
+        public List<FingerPrintRequestSignatureModel> GetAllByIdz(List<long> fingerPrintRequestIdz)
+        {
+            var entities = _dbContext.WF_FingerPrintRequestSignature.Where(p => fingerPrintRequestIdz.Contains(p.FingerPrintRequestId)).ToList();
+            return Mapper.Map<List<WF_FingerPrintRequestSignature>, List<FingerPrintRequestSignatureModel>>(entities);
+        }
+
+        /// <summary>
+        /// The step of the signature, or 0 when there is none.
+        /// </summary>
+        public int GetSignatureStepNumber(long signatureId)
+        {
+            return _dbContext.WF_FingerPrintRequestSignature.Where(p => p.FingerPrintRequestSignatureId == signatureId).Select(p => p.StepNumber).FirstOrDefault();
         }
 
         #region Signing

@@ -3,6 +3,7 @@ using System.Linq;
 using BLL.Base;
 using DAL.Base45;
 using Models.Base;
+using Models.Common;
 using Models.Personal;
 
 namespace BLL.Personal
@@ -25,6 +26,11 @@ namespace BLL.Personal
             return DapperDataLayer.Query<PositionModel>(ConnectionString,
                 "SELECT [PositionCode], [Name], [Arabic_Name], ISNULL([MinimumSalary], 0) AS [MinimumSalary], ISNULL([MaximumSalary], 0) AS [MaximumSalary] FROM [dbo].[Positions] WHERE [PositionCode] = @PositionCode",
                 new Dictionary<string, object> { { "PositionCode", positionCode } }).FirstOrDefault();
+        }
+
+        public List<PositionModel> GetAll()
+        {
+            return GetAllPositions();
         }
 
         /// <summary>
@@ -113,13 +119,13 @@ namespace BLL.Personal
         }
 
         /// <summary>
-        /// The position groups, named in the user's language.
+        /// The position groups, by code.
         /// </summary>
-        public List<LookupModel> GetPositionsGroupList()
+        public List<PositionsGroupModel> GetPositionsGroupList()
         {
-            return DapperDataLayer.Query<LookupModel>(ConnectionString,
-                "SELECT [PositionGroupCode] AS [LookupCode], CASE WHEN @Arabic = 1 THEN [Arabic_Name] ELSE [Name] END AS [LookupName] FROM [dbo].[PositionGroup] ORDER BY [PositionGroupCode]",
-                new Dictionary<string, object> { { "Arabic", LanguageId == Languages.Arabic } }).ToList();
+            return DapperDataLayer.Query<PositionsGroupModel>(ConnectionString,
+                "SELECT [PositionGroupCode], [Name], [Arabic_Name] FROM [dbo].[PositionGroup] ORDER BY [PositionGroupCode]",
+                new Dictionary<string, object>()).ToList();
         }
 
         /// <summary>

@@ -1,11 +1,14 @@
 namespace BLL.Personal
 {
     /// <summary>
-    /// The Turn of a signature row: StartRound is the step whose turn it is now, WaitEmployee a later step that waits for the earlier ones.
+    /// The Turn of a signature row: StartRound is the step whose turn it is now, Signature a signed step, PendingSignature
+    /// (and WaitEmployee) a later step that waits for the earlier ones.
     /// </summary>
     public enum Turn
     {
         StartRound = 0,
+        Signature = 1,
+        PendingSignature = 2,
         WaitEmployee = 4
     }
 }

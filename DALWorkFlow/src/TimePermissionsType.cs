@@ -19,5 +19,9 @@ namespace DAL.WorkFlow
         public string Name { get; set; }
         public string ReasonRequired { get; set; }
         public int VacationAffectionCode { get; set; }
+        public int MaxPermissionsPerDay { get; set; }
+        public int MaxPermissionsPerMonth { get; set; }
+        public int MaxMinutes { get; set; }
+        public int MinMinutes { get; set; }
     }
 }

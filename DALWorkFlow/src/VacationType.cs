@@ -19,7 +19,7 @@ namespace DAL.WorkFlow
         public Nullable<bool> AttachedFileMandatory { get; set; }
         public int CalcVacationYearlyFromTypeCode { get; set; }
         public bool CanSplitVacation { get; set; }
-        public string CantAddRequestForEmpHaveFingerPrint { get; set; }
+        public bool CantAddRequestForEmpHaveFingerPrint { get; set; }
         public int FixedNumberOfDays { get; set; }
         public string ForShowOnlyInAttendanceSystem { get; set; }
         public int GenderTypeCode { get; set; }
@@ -34,7 +34,7 @@ namespace DAL.WorkFlow
         public string Name { get; set; }
         public int RepeatVacationTypeCode { get; set; }
         public int RepeatVacationYearlyCount { get; set; }
-        public string ReplacementEmployeeRequired { get; set; }
+        public bool ReplacementEmployeeRequired { get; set; }
         public bool ShowAirTicketRequired { get; set; }
         public bool ShowSalaryAdvanceRequired { get; set; }
         public bool ShowVisaRequired { get; set; }

@@ -18,10 +18,10 @@ namespace DAL.WorkFlow
         public int AllowanceType { get; set; }
         public virtual ICollection<WF_CompensationAllowanceLevels> WF_CompensationAllowanceLevels { get; set; }
         public string Arabic_Name { get; set; }
-        public string BalanceFactor { get; set; }
+        public Nullable<double> BalanceFactor { get; set; }
         public int BalanceFactorTypeCode { get; set; }
         public int CalculationNumber { get; set; }
-        public Nullable<System.DateTime> DeserveOverTime { get; set; }
+        public bool DeserveOverTime { get; set; }
         public string Factor { get; set; }
         public int FactorTypeCode { get; set; }
         public int ItemNumber { get; set; }

@@ -18,5 +18,11 @@ namespace DAL.WorkFlow
         public virtual SecurityUser SecurityUser { get; set; }
         public string SignatureComment { get; set; }
         public Nullable<System.DateTime> SignatureDate { get; set; }
+        public string SignatureDateHijri { get; set; }
+        public string SignatureTime { get; set; }
+        public Nullable<double> CompensationDayAfterFactor { get; set; }
+        public Nullable<double> CompensationBalanceAfterFactor { get; set; }
+        public Nullable<double> CompensationMoneyAfterFactor { get; set; }
+        public Nullable<double> CompensationOverTimeAfterFactor { get; set; }
     }
 }

@@ -5,6 +5,17 @@ namespace DAL.WorkFlow
 
     public partial class WF_FingerPrintRequest
     {
+        public WF_FingerPrintRequest()
+        {
+            this.WF_FingerPrintRequestSignature = new HashSet<WF_FingerPrintRequestSignature>();
+        }
+
+        public Nullable<long> CancelRequestNumber { get; set; }
+        public Nullable<bool> Closed { get; set; }
+        public Nullable<int> RecordAddBy { get; set; }
+        public string AddDateHijri { get; set; }
+        public string RequestDateHijri { get; set; }
+        public virtual ICollection<WF_FingerPrintRequestSignature> WF_FingerPrintRequestSignature { get; set; }
         public long FingerPrintRequestId { get; set; }
         public int FingerPrintTypeCode { get; set; }
         public int DepartmentApproval { get; set; }

@@ -9,5 +9,6 @@ namespace DAL.WorkFlow
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
         public int RequestMaxNumberInMonth { get; set; }
+        public Nullable<int> RequestMaxNumberPeDay { get; set; }
     }
 }

@@ -29,6 +29,8 @@ namespace DAL.WorkFlow
         public int HRApproval { get; set; }
         public decimal LoanAmount { get; set; }
         public string NumberOfInstallments { get; set; }
+        public int RecordAddBy { get; set; }
+        public string RequestDateHijri { get; set; }
         public virtual ICollection<WF_LoanRequestSignature> WF_LoanRequestSignature { get; set; }
     }
 }

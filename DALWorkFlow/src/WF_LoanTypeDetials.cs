@@ -8,5 +8,6 @@ namespace DAL.WorkFlow
         public int LoanTypeDetialsId { get; set; }
         public int LoanTypeCode { get; set; }
         public bool IsAttachmentRequired { get; set; }
+        public string SalaryItems { get; set; }
     }
 }

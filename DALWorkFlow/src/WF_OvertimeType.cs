@@ -12,5 +12,6 @@ namespace DAL.WorkFlow
         public Nullable<System.TimeSpan> ToTime { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
+        public Nullable<bool> IsClose { get; set; }
     }
 }

@@ -32,7 +32,7 @@ namespace DAL.WorkFlow
         public System.DateTime CreationDate { get; set; }
         public Nullable<int> PenaltyCode { get; set; }
         public string Comment { get; set; }
-        public string CreatedBy { get; set; }
+        public int CreatedBy { get; set; }
         public string CreationDateHijri { get; set; }
         public int DiscountByValueNextMonth { get; set; }
         public string HRApprovalComment { get; set; }

@@ -20,6 +20,20 @@ namespace DAL.WorkFlow
         public virtual WF_Track WF_Track { get; set; }
         public string TimeFrom { get; set; }
         public string TimeTo { get; set; }
+        public bool IsNextDay { get; set; }
         public int TrackCode { get; set; }
+        public Nullable<int> MissionPlaceCode { get; set; }
+        public int HRApproval { get; set; }
+        public int AddBy { get; set; }
+        public string AddDateHijri { get; set; }
+        public string PermissionsDateHijri { get; set; }
+        public Nullable<int> LastChangeBy { get; set; }
+        public Nullable<System.DateTime> ChangeDate { get; set; }
+        public byte Period { get; set; }
+        public short PYear { get; set; }
+        public Nullable<long> CancelRequestNumber { get; set; }
+        public Nullable<bool> Closed { get; set; }
+        public string AttachementFilePath { get; set; }
+        public Nullable<int> TotalMinutes { get; set; }
     }
 }

@@ -21,5 +21,6 @@ namespace DAL.WorkFlow
         public Nullable<System.DateTime> SignatureDate { get; set; }
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
+        public Nullable<int> UserTypeCode { get; set; }
     }
 }

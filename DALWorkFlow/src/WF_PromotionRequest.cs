@@ -21,6 +21,7 @@ namespace DAL.WorkFlow
         public virtual Employee Employees { get; set; }
         public virtual WF_RequestStatus HRApprovalStatus { get; set; }
         public System.DateTime CreationDate { get; set; }
+        public int CreatedBy { get; set; }
         public Nullable<int> EmployeeCode { get; set; }
         public string Comment { get; set; }
         public string DivisionCode { get; set; }

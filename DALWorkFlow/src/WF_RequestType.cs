@@ -27,7 +27,7 @@ namespace DAL.WorkFlow
         public int SenderPort { get; set; }
         public string SenderUserName { get; set; }
         public string RequestTypeNameEn { get; set; }
-        public string AsyncWhatsAppMessage { get; set; }
+        public bool AsyncWhatsAppMessage { get; set; }
         public byte DisplayUserName { get; set; }
         public bool IsMasterRequest { get; set; }
         public bool IsMobile { get; set; }
@@ -42,7 +42,7 @@ namespace DAL.WorkFlow
         public bool SignatureRefusedComentMandatory { get; set; }
         public Nullable<int> SubmitAfterRequestDate { get; set; }
         public Nullable<int> SubmitBeforRequestDate { get; set; }
-        public string SendEmailNotification { get; set; }
+        public bool SendEmailNotification { get; set; }
         public virtual ICollection<WF_EmployeeTrack> WF_EmployeeTrack { get; set; }
         public virtual ICollection<WF_Track> WF_Track { get; set; }
     }

@@ -27,6 +27,7 @@ namespace DAL.WorkFlow
         public virtual WF_RequestStatus HRApprovalStatus { get; set; }
         public int TrackCode { get; set; }
         public System.DateTime CreationDate { get; set; }
+        public int CreatedBy { get; set; }
         public Nullable<System.DateTime> ResignationDate { get; set; }
         public virtual WF_Track WF_Track { get; set; }
         public int HRApproval { get; set; }

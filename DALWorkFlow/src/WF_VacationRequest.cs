@@ -40,5 +40,16 @@ namespace DAL.WorkFlow
         public string HRApprovalComment { get; set; }
         public string ToDateHijri { get; set; }
         public bool IsBridge { get; set; }
+        public int AddBy { get; set; }
+        public string AddDateHijri { get; set; }
+        public int? ReplacementEmployeeCode { get; set; }
+        public bool IsHaveDisclaimer { get; set; }
+        public bool SalaryAdvanceRequired { get; set; }
+        public bool AirTicketRequired { get; set; }
+        public int? MissionPlaceCode { get; set; }
+        public byte? Period { get; set; }
+        public int? PYear { get; set; }
+        public int? EffectDaysCount { get; set; }
+        public long? CancelRequestNumber { get; set; }
     }
 }

@@ -22,5 +22,6 @@ namespace DAL.WorkFlow
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
         public int Turn { get; set; }
+        public bool AddTrackDisclaimer { get; set; }
     }
 }

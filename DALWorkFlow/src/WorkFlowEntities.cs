@@ -164,6 +164,7 @@ namespace DAL.WorkFlow
         public DbSet<WF_BonusesRequest> WF_BonusesRequest { get; set; }
         public DbSet<PenaltyCategory> PenaltyCategories { get; set; }
         public DbSet<WF_OverTimeSymphonyRequest> WF_OverTimeSymphonyRequest { get; set; }
+        public DbSet<WF_RequestStatus> WF_RequestStatus { get; set; }
         public DbSet<WF_Customer> WF_Customer { get; set; }
         public DbSet<HealthInsuranceType> HealthInsuranceTypes { get; set; }
         public DbSet<Establishment> Establishments { get; set; }

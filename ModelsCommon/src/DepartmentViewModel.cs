@@ -5,7 +5,7 @@ namespace Models.Common
 {
     public class DepartmentViewModel
     {
-        public int DepartmentCode { get; set; }
+        public string DepartmentCode { get; set; }
         public string DepartmentName { get; set; }
         public bool IsSelected { get; set; }
     }

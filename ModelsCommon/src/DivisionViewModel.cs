@@ -5,7 +5,7 @@ namespace Models.Common
 {
     public class DivisionViewModel
     {
-        public int DivisionCode { get; set; }
+        public string DivisionCode { get; set; }
         public string DivisionName { get; set; }
         public bool IsSelected { get; set; }
     }

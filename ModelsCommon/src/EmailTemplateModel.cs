@@ -8,7 +8,7 @@ namespace Models.Common
         public int AppModuleCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Body { get; set; }
-        public string EmailTemplateCode { get; set; }
+        public int? EmailTemplateCode { get; set; }
         public string EmailTemplateType { get; set; }
         public int EmailTemplateTypeCode { get; set; }
         public bool IsDefault { get; set; }

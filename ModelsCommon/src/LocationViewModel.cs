@@ -6,7 +6,7 @@ namespace Models.Common
     public class LocationViewModel
     {
         public bool IsSelected { get; set; }
-        public int LocationCode { get; set; }
+        public byte LocationCode { get; set; }
         public string LocationName { get; set; }
     }
 }

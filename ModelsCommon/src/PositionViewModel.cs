@@ -6,7 +6,7 @@ namespace Models.Common
     public class PositionViewModel
     {
         public bool IsSelected { get; set; }
-        public int PositionCode { get; set; }
+        public string PositionCode { get; set; }
         public string PositionName { get; set; }
     }
 }

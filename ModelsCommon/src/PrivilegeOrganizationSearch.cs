@@ -8,7 +8,7 @@ namespace Models.Common
         public int EmployeeCode { get; set; }
         public List<int> UserEmployees { get; set; }
         public int? UserId { get; set; }
-        public string UserLocations { get; set; }
+        public List<byte> UserLocations { get; set; }
         public string search { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace Models.Common
 {
     public class ReportGroupTableModel
     {
-
+        public int ReportGroupTableCode { get; set; }
+        public string Name { get; set; }
     }
 }

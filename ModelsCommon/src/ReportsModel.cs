@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Models.Common
 {
-    public class ReportsModel
+    public class ReportsModel : global::Models.Base.IAuditModel
     {
         public bool AllClient { get; set; }
         public string FixedFormula { get; set; }

@@ -6,7 +6,7 @@ namespace Models.Common
     public class SectionViewModel
     {
         public bool IsSelected { get; set; }
-        public int SectionCode { get; set; }
+        public string SectionCode { get; set; }
         public string SectionName { get; set; }
     }
 }

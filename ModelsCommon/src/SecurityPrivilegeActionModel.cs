@@ -10,7 +10,7 @@ namespace Models.Common
         public string AreaName { get; set; }
         public string ControllerName { get; set; }
         public string HTTPMethod { get; set; }
-        public string ID { get; set; }
+        public int ID { get; set; }
         public int SecurityPrivilegeID { get; set; }
     }
 }

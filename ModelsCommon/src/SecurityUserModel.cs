@@ -10,7 +10,7 @@ namespace Models.Common
         public string AppConnectionString { get; set; }
         public string Arabic_Name { get; set; }
         public int? ClientUserCode { get; set; }
-        public int DefaultBranchId { get; set; }
+        public int? DefaultBranchId { get; set; }
         public string Email { get; set; }
         public int? EmployeeCode { get; set; }
         public EmployeeLookupModel Employee { get; set; }

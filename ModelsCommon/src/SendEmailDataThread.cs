@@ -23,5 +23,7 @@ namespace Models.Common
         public string ApplicationPath { get; set; }
         public bool CanWorkBy465 { get; set; }
         public string AternateReceiveEmail { get; set; }
+        public bool HasWhatsAppService { get; set; }
+        public bool VacationRequestAttachment { get; set; }
     }
 }

@@ -20,7 +20,7 @@ namespace Models.Common
         public string Name { get; set; }
         public int? ParentID { get; set; }
         public int RequestTypeGroupCode { get; set; }
-        public int Sequence { get; set; }
+        public int? Sequence { get; set; }
         public bool ShowInPrivilegePage { get; set; }
         public int? SystemMenuCode { get; set; }
         public List<SystemMenuModuleModel> SystemMenuModules { get; set; }

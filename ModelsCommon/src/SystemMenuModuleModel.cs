@@ -6,5 +6,6 @@ namespace Models.Common
     public class SystemMenuModuleModel
     {
         public int AppModuleCode { get; set; }
+        public int SystemMenuCode { get; set; }
     }
 }

@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
 
 namespace Models.Common
 {
-    public class TrackDetailModel
+    public class TrackDetailModel : IAuditModel
     {
         public bool Skippable { get; set; }
         public int StepNumber { get; set; }

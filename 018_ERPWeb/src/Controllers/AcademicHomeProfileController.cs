@@ -23,6 +23,7 @@ using Models.Base;
 
 using BLL.Common;
 using Models.Login;
+using Models.Security;
 
 using DALTATOArchitectureBase.Paging;
 using Models.Base.ERP;

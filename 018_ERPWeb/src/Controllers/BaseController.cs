@@ -91,6 +91,11 @@ namespace ERPWeb.Controllers
             // The view is rendered whether or not the call succeeded.
             return View(response.Response);
         }
+        public DataTable GetLogo(byte? locationCode)
+        {
+            return GetLogo((int)locationCode.GetValueOrDefault());
+        }
+
         public DataTable GetLogo(int locationCode)
         {
             DataTable dt = new DataTable("Logo");
@@ -754,7 +759,21 @@ namespace ERPWeb.Controllers
                 ClientCode = CurrentUser.SelectedBranch.ClientCode,
                 EmailFilesFolder = CommonHelper.SelectedBranch.EmailFilesFolder,
                 ApplicationPath = CommonHelper.ApplicationPath,
-                CanWorkBy465 = Convert.ToBoolean(CommonHelper.GetConfigParameter("WorkByPort465").ConfigValue)
+                CanWorkBy465 = Convert.ToBoolean(CommonHelper.GetConfigParameter("WorkByPort465").ConfigValue),
+                HasWhatsAppService = !string.IsNullOrEmpty(CurrentUser.Client.HasWhatsAppService) && Convert.ToBoolean(EncryptionManager.Decrypt(CurrentUser.Client.HasWhatsAppService)),
+                VacationRequestAttachment = Convert.ToBoolean(CommonHelper.GetConfigParameter("WFVacationRequestAttachment").ConfigValue)
+            };
+        }
+        public LogDataThread GetLogDataThread()
+        {
+            return new LogDataThread()
+            {
+                HttpContext = Request,
+                UserCode = CurrentUser.UserCode,
+                ConnectionString = ConnectionString,
+                LoggingConnectionString = LoggingConnectionString,
+                AppConnectionString = AppConnectionString,
+                BranchId = CurrentUser.SelectedBranchId
             };
         }
         protected void StartWorkFlowHub(RequestType requestType)

@@ -34,6 +34,8 @@ using DALTATOArchitectureBase.ExtensionMethods;
 using DALTATOArchitectureBase.Paging;
 
 using HealthInsuranceTypeModel = Models.WorkFlow.HealthInsuranceTypeModel;
+using SectionModel = Models.BasicData.SectionModel;
+using VacationTypeModel = Models.WorkFlow.VacationTypeModel;
 
 #endregion
 
@@ -431,7 +433,7 @@ namespace ERPWeb.Controllers
                 managerName = manageName,
                 minSalary = position.MinimumSalary,
                 maxSalary = position.MaximumSalary,
-                middleSalary = Math.Round(((position.MaximumSalary.GetValueOrDefault() + position.MinimumSalary.GetValueOrDefault()) / 2), 2)
+                middleSalary = Math.Round(((position.MaximumSalary + position.MinimumSalary) / 2), 2)
             };
 
             return Json(data, JsonRequestBehavior.AllowGet);
@@ -818,7 +820,7 @@ namespace ERPWeb.Controllers
                 VacationCode = 0,
                 Name = "Attandance",
                 Arabic_Name = "الحضور",
-                MYColor = 0,
+                MYColor = "0",
                 Abbreviation = "P"
             };
             data.Add(vacationAttendance);
@@ -1743,7 +1745,7 @@ namespace ERPWeb.Controllers
         [HttpGet]
         public ActionResult SearchEmployee()
         {
-            int LocationCode = CurrentUser.LocationCode;
+            int LocationCode = CurrentUser.LocationCode.GetValueOrDefault();
             ViewBag.LocationCode = LocationCode;
             if (Request.IsAjaxRequest()) return PartialView("_EmployeeSelect");
             return View("_EmployeeSelect");
@@ -1816,7 +1818,7 @@ namespace ERPWeb.Controllers
         {
             var list = (await _apiWorkFlowService.GetOrg4()).Response;
 
-            var CostCenters = list.Where(p => p.FatherCode == fatherCode).ToList();
+            var CostCenters = list.Where(p => p.FatherCode.ToString() == fatherCode).ToList();
             return Json(CostCenters, JsonRequestBehavior.AllowGet);
         }
         public async Task<JsonResult> GetOrg5()
@@ -1835,7 +1837,7 @@ namespace ERPWeb.Controllers
         {
             var list = (await _apiWorkFlowService.GetOrg5()).Response;
 
-            var CostCenters = list.Where(p => p.FatherCode == fatherCode).ToList();
+            var CostCenters = list.Where(p => p.FatherCode.ToString() == fatherCode).ToList();
 
             return Json(CostCenters, JsonRequestBehavior.AllowGet);
         }

@@ -14,6 +14,7 @@ using BLL.Personal;
 using Models.Base;
 using Models.Common;
 using Models.Personal;
+using SectionModel = Models.BasicData.SectionModel;
 
 namespace ERPWeb.Controllers
 {

@@ -3,6 +3,7 @@ using BLL.Archive.Services;
 using BLL.Base;
 using BLL.Common;
 using BLL.Recruitment.Services;
+using BLL.WorkFlow;
 using ERPWeb.Helper;
 using Models.Base;
 using Models.Base.Resources;

@@ -49,7 +49,7 @@ namespace ERPWeb.Controllers
         {
             var securityUserRepository = new SecurityUserRepository(ConnectionString, CurrentLanguage);
             securityUserSearch.SrchUserCode = CurrentUser.UserCode;
-            securityUserSearch.SrchIsAdmin = (int)CurrentUser.IsAdmin;
+            securityUserSearch.SrchIsAdmin = Convert.ToInt32(CurrentUser.IsAdmin);
             securityUserSearch.SrchIsActive = securityUserSearch.SrchIsActive ?? YesNo.Yes;
 
             securityUserSearch.SrchLocationCodeList = new List<byte>();
@@ -1127,7 +1127,7 @@ namespace ERPWeb.Controllers
             {
                 var securityUserRepository = new SecurityUserRepository(ConnectionString, CurrentLanguage);
                 securityUserSearch.SrchUserCode = CurrentUser.UserCode;
-                securityUserSearch.SrchIsAdmin = (int)CurrentUser.IsAdmin;
+                securityUserSearch.SrchIsAdmin = Convert.ToInt32(CurrentUser.IsAdmin);
                 securityUserSearch.SrchIsActive = securityUserSearch.SrchIsActive ?? YesNo.Yes;
 
                 securityUserSearch.SrchLocationCodeList = securityUserSearch.SrchLocationCode.HasValue ? new List<byte>() { securityUserSearch.SrchLocationCode.Value } : CurrentUser.UserLocations.Select(loc => loc.LocationCode).ToList();

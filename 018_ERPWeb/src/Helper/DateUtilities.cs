@@ -33,6 +33,22 @@ namespace ERPWeb.Helper
         }
 
         /// <summary>
+        /// The Hijri date of the day taken from the given source, as ConvertDateToHijri gives it.
+        /// </summary>
+        public static string ConvertDateToHijri(this DateTime dateTime, DateSource source)
+        {
+            return ConvertDateToHijri(dateTime);
+        }
+
+        /// <summary>
+        /// The Hijri date of the day for the given language, as ConvertDateToHijri gives it.
+        /// </summary>
+        public static string ConvertDateToHijri(this DateTime dateTime, Lang language)
+        {
+            return ConvertDateToHijri(dateTime);
+        }
+
+        /// <summary>
         /// The day written in the given calendar as "yyyy/MM/dd" (Hijri as ConvertDateToHijri gives it).
         /// </summary>
         public static string ConvertDateToHijri(this DateTime dateTime, DALTATO.Dapper.Constant.DateType dateType)

@@ -7,9 +7,12 @@ namespace ERPWeb.Helper
     {
         NonApproved = 0,
         NotConfirmed = NonApproved,
+        InProgress = NonApproved,
         // Accepted: the track is done and its after-track recipients are mailed.
         Show = 1,
         TrackReplay = Show,
+        Approved = Show,
+        Reject = 2,
         NA = 3
     }
 }

@@ -28,12 +28,17 @@ namespace ERPWeb.Helper
             return Razor.Parse("@model " + model.GetType().FullName + Environment.NewLine + body, model);
         }
 
+        public static string RazorParse<T>(this string body, T model)
+        {
+            return body.RazorParse((object)model);
+        }
+
         /// <summary>
         /// The lazy pattern removes everything from a '&lt;' to the nearest following '&gt;'. Only
         /// "&amp;nbsp;" is decoded, and other entities stay as they are. For example,
         /// "&lt;b&gt;A&lt;/b&gt;&amp;nbsp;B" becomes "A B".
         /// </summary>
-        public static string HTMLStripper(string body)
+        public static string HTMLStripper(this string body)
         {
             string noHTML = Regex.Replace(body, "<.*?>", string.Empty);
             return noHTML.Replace("&nbsp;", " ");

@@ -1,11 +1,12 @@
 namespace ERPWeb.Helper
 {
     /// <summary>
-    /// The user type of a track step that stands for the employee the request is about, as
-    /// Models.WorkFlow.UserTypes.
+    /// User types of a track step: the employee the request is about (as Models.WorkFlow.UserTypes)
+    /// and the postgraduate supervisor.
     /// </summary>
     public enum UserType
     {
-        Employee = Models.WorkFlow.UserTypes.Employee
+        Employee = Models.WorkFlow.UserTypes.Employee,
+        PGSupervisor = 7 // value not given by the first commit
     }
 }

@@ -8,6 +8,6 @@ namespace Models.WorkFlow.AcademicDto
         public int ResearchProfileTypeCode { get; set; }
         public int TotalNoOfPublishedJournals { get; set; }
         public int TotalNoOfPublishedConferences { get; set; }
-        public decimal TotalImpactTactors { get; set; }
+        public double TotalImpactTactors { get; set; }
     }
 }

@@ -50,6 +50,7 @@ namespace Models.WorkFlow.ApiDto
         public List<ApiMasterRequestsSignatureModel> WfMasterRequestsSignatures { get; set; }
         public List<MasterRequestsSignatureFileModel> MasterRequestsSignatureFiles { get; set; }
         public MonthlyEffectsRequestModel MonthlyEffectsRequestNavigations { get; set; }
+        public EmployeeDelegationRequestModel EmployeeDelegationRequestNavigations { get; set; }
         public List<MonthlyEffectTypeApiModel> MonthlyEffectTypeList { get; set; }
         public BonusRequestModel BonusesRequestNavigations { get; set; }
         public List<BonusTypeModel> BonusTypeList { get; set; }
@@ -90,6 +91,7 @@ namespace Models.WorkFlow.ApiDto
         public HireCandidateRequestModel WF_HireCandidateRequest { get; set; }
         public ManpowerBudgetRequestModel WF_ManpowerBudgetRequestNavigations { get; set; }
         public HealthCertificateRequestModel HealthCertificateRequestNavigations { get; set; }
+        public List<TargetRequestModel> TargetRequestNavigations { get; set; }
         public IntroductionLetterRequestModel IntroductionLetterRequest { get; set; }
         public MedicalInquiryRequestModel MedicalInquiryRequest { get; set; }
         public MedicalInsuranceRegisterRequestModel MedicalInsuranceRequest { get; set; }

@@ -16,6 +16,7 @@ namespace Models.WorkFlow.ApiDto
         public string GroupName { get; set; }
         public int? GroupNo { get; set; }
         public bool IsGroup { get; set; }
-        public string LastLoop { get; set; }
+        public bool LastLoop { get; set; }
+        public bool IsSaveOther { get; set; }
     }
 }

@@ -5,5 +5,7 @@ namespace Models.WorkFlow.ApiDto
 {
     public class CustomVacationAndAirlineModel
     {
+        public List<ApiCombinedVacationsRequestModel> CombinedVacationRequests { get; set; }
+        public int? AirlineCode { get; set; }
     }
 }

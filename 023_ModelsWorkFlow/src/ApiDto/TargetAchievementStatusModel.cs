@@ -8,6 +8,6 @@ namespace Models.WorkFlow.ApiDto
         public int? TargetAchievementStatusCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
-        public string Factor { get; set; }
+        public decimal Factor { get; set; }
     }
 }

@@ -65,5 +65,41 @@ namespace Models.WorkFlow.Resources {
                 return ResourceManager.GetString("MsgFingerPrintRequestNotAvailable", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The employee already has a finger print request at this time.
+        /// </summary>
+        public static string MsgEmployeeHaveOverlappedRequests {
+            get {
+                return ResourceManager.GetString("MsgEmployeeHaveOverlappedRequests", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A finger print request cannot be added in a closed month.
+        /// </summary>
+        public static string CanNotAddFingerPrintInClosingMonth {
+            get {
+                return ResourceManager.GetString("CanNotAddFingerPrintInClosingMonth", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The finger print requests of a day cannot be more than {0}.
+        /// </summary>
+        public static string MsgFingerPrintRequestMaxNumberPeDay {
+            get {
+                return ResourceManager.GetString("MsgFingerPrintRequestMaxNumberPeDay", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The finger print requests of this period have reached the maximum number.
+        /// </summary>
+        public static string MsgFingerPrintRequestMaxNumber {
+            get {
+                return ResourceManager.GetString("MsgFingerPrintRequestMaxNumber", resourceCulture);
+            }
+        }
     }
 }

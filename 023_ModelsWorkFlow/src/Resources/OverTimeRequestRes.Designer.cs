@@ -96,5 +96,41 @@ namespace Models.WorkFlow.Resources {
                 return ResourceManager.GetString("CancelOverTimeFailed", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The employee has another overtime request at the same time.
+        /// </summary>
+        public static string MsgEmployeeHaveOverlappedRequestsTime {
+            get {
+                return ResourceManager.GetString("MsgEmployeeHaveOverlappedRequestsTime", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The employee has reached the number of overtime requests allowed a day.
+        /// </summary>
+        public static string MsgEmployeeHaveOverlappedRequests {
+            get {
+                return ResourceManager.GetString("MsgEmployeeHaveOverlappedRequests", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Employee {0} already has an overtime request on that day.
+        /// </summary>
+        public static string EmployeeHasRequestSameDay {
+            get {
+                return ResourceManager.GetString("EmployeeHasRequestSameDay", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The overtime request has no final approval track.
+        /// </summary>
+        public static string MsgOverTimeRequestFinalApprovalTrack {
+            get {
+                return ResourceManager.GetString("MsgOverTimeRequestFinalApprovalTrack", resourceCulture);
+            }
+        }
     }
 }

@@ -63,6 +63,11 @@ namespace ERPWeb.Areas.WorkFlow
             return await _integrationManager.Get<IList<CompensationAllowanceTypeCustomModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.OTAApi), "CompensationAllowanceType/CompensationAllowanceTypes", parameters, true, true);
         }
 
+        public Task<WebApiResponse<IList<CompensationAllowanceTypeCustomModel>>> CompensationAllowanceTypes(int levelCode, DateTime? dayOfWeek)
+        {
+            return CompensationAllowanceTypes((byte)levelCode, dayOfWeek);
+        }
+
         public async Task<WebApiResponse<FactorTypeModel>> GetFactorTypeById(int factorTypeCode)
         {
             return await this._integrationManager.Get<FactorTypeModel>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.OTAApi), "WfCommon/GetFactorTypeById", factorTypeCode, true, true);

@@ -1115,6 +1115,7 @@ namespace ERPWeb.Areas.WorkFlow
         Task<WebApiResponse<bool>> RemoveCompensationAllowanceType(object key);
         Task<WebApiResponse<IList<FactorTypeModel>>> GetFactorTypes();
         Task<WebApiResponse<IList<CompensationAllowanceTypeCustomModel>>> CompensationAllowanceTypes(byte levelCode, DateTime? dayOfWeek);
+        Task<WebApiResponse<IList<CompensationAllowanceTypeCustomModel>>> CompensationAllowanceTypes(int levelCode, DateTime? dayOfWeek);
         Task<WebApiResponse<FactorTypeModel>> GetFactorTypeById(int factorTypeCode);
         Task<WebApiResponse<IList<LoanTypeModel>>> GetLoanTypeList();
         Task<WebApiResponse<PagingResult<LoanTypeModel>>> LoanType_Read(QuickSearchModel search);

@@ -20,7 +20,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
-using static ERPWeb.Areas.Attendance.Controllers.VacationTypeController;
+using TrackModel = Models.AdminComm.TrackModel;
 namespace ERPWeb.Areas.AdminComm.Controllers
 {
     public class ACTrackController : BaseController
@@ -104,7 +104,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             return userTypes.Select(p => new TrackDetailModel()
             {
                 UserTypeName = (CurrentLanguage == Languages.Arabic ? p.Arabic_Name : p.Name),
-                UserTypeCode = p.UserTypeCode ?? 0
+                UserTypeCode = p.UserTypeCode
             });
         }
         [HttpPost]

@@ -345,7 +345,7 @@ namespace ERPWeb.Areas.AdminComm.IServices
         /// transAuthorityCode and transactionCode are both nullable, so either may be omitted.
         /// isDelegate is required.
         /// </summary>
-        Task<WebApiResponse<List<TransactionAuthorityModel>>> GetUserExportAuthorities(byte locationCode, int? transAuthorityCode, int? transactionCode, bool isDelegate);
+        Task<WebApiResponse<List<TransactionAuthorityModel>>> GetUserExportAuthorities(int locationCode, int? transAuthorityCode, int? transactionCode, bool isDelegate);
         Task<WebApiResponse<FeaturePrepareReferralMainCompanyModel>> GetPrepareReferralToMainCompany(int id, byte mainLocationCode, byte locationCode);
         Task<WebApiResponse<bool>> SaveReferralToMainCompany(FeatureReferralMainCompanySaveModel dto);
         #endregion

@@ -1248,7 +1248,7 @@ namespace ERPWeb.Areas.AdminComm.Services
             return await _integrationManager.Post<TransFeatureSendEmailSaveModel, bool>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.ERPApi), "TransactionFeature/SaveSendEmail", dto, true, true, false, null, false);
         }
         // Get User Export Authorities
-        public async Task<WebApiResponse<List<TransactionAuthorityModel>>> GetUserExportAuthorities(byte locationCode, int? transAuthorityCode, int? transactionCode, bool isDelegate)
+        public async Task<WebApiResponse<List<TransactionAuthorityModel>>> GetUserExportAuthorities(int locationCode, int? transAuthorityCode, int? transactionCode, bool isDelegate)
         {
             // The two nullable codes are always added, even when null. isDelegate is always sent.
             var parameters = new Dictionary<string, object>();

@@ -167,7 +167,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         {
             var searchModel = new EmployeeSearch(true)
             {
-                DepartmentCode = (departments != null && departments.Any()) ? departments : CurrentUser.UserDepartments,
+                DepartmentCode = (departments != null && departments.Any()) ? departments : CurrentUser.UserDepartments?.Split(',').ToList(),
                 UserEmployees = CurrentUser.UserEmployees,
                 LocationCode = CurrentUser.LocationCode,
                 SrchUserLocations = CurrentUser.UserLocations.Select(x => x.LocationCode).ToList()

@@ -1,6 +1,7 @@
 using BLL.Base;
 using ERPWeb.Areas.WFAcademic;
 using ERPWeb.Areas.WorkFlow;
+using ERPWeb.Areas.WorkFlow.Controllers;
 using ERPWeb.Controllers;
 using ERPWeb.Helper;
 using Kendo.Mvc.UI;

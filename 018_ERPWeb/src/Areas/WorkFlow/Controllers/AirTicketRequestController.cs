@@ -31,7 +31,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         const int RequestTypeInt = (int)RequestTypeEnum;
 
         [Audit]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { User.Privileges.AirTicketViewRequest })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.AirTicketViewRequest })]
         public async Task<ActionResult> Index()
         {
             if (await _apiWFService.GetRequestType(RequestTypeInt) == null)
@@ -55,7 +55,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(ConvertPagingResultToDataSourceResult(objData), JsonRequestBehavior.AllowGet);
         }
 
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { User.Privileges.AirTicketAddRequest, User.Privileges.AirTicketEditRequest })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.AirTicketAddRequest, (int)Privileges.AirTicketEditRequest })]
         public async Task<ActionResult> Save(string strId, string strUnitNumber, string strEmployeeId)
         {
             var id = Convert.ToInt32(EncryptionManager.DecryptUrl(strId));
@@ -190,7 +190,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { User.Privileges.AirTicketCancelRequest })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.AirTicketCancelRequest })]
         public async Task<ActionResult> Cancel(int id)
         {
             var result = false;
@@ -249,7 +249,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return View(data);
         }
 
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { User.Privileges.AirTicketDeleteRequest })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.AirTicketDeleteRequest })]
         [HttpPost]
         public async Task<ActionResult> Delete(int id)
         {

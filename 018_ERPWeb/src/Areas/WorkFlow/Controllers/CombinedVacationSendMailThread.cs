@@ -13,9 +13,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public CombinedVacationsRequestModel VacationRequest { get; set; }
         public CombinedVacationsRequestSignatureModel RequestSignatureModel { get; set; }
         public int NextUserId { get; set; }
-        public int NextSignId { get; set; }
+        public long NextSignId { get; set; }
         public int StepNumber { get; set; }
         public string SignatureLink { get; set; }
+        public string NextUserSignatureLink { get; set; }
         public List<EmployeeModel> DisclaimerMailingList { get; set; }
         public List<int> UserIdzForDisclaimer { get; set; }
         public List<int> UserIdZAfterTrack { get; set; }

@@ -22,6 +22,8 @@ using System.Threading;
 using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
+using VacationTypeModel = Models.WorkFlow.VacationTypeModel;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using System.Text;

@@ -27,6 +27,7 @@ using System.Threading.Tasks;
 using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
 

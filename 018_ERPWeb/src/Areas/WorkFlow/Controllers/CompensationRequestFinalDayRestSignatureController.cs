@@ -189,7 +189,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             var repo = new CompensationAllowanceTypeRepository(ConnectionString, CurrentLanguage);
             CompensationAllowanceTypesModel compensationAllowanceType = repo.GetById(compensationRequestModel.CompensationAllowanceTypeCode);
             double dailyWorkingHoursCalculated = dailyWorkingHours;
-            var repoLookup = new LookupRepository(ConnectionString, CurrentLanguage);
+            var repoLookup = new BLL.WorkFlow.LookupRepository(ConnectionString, CurrentLanguage);
             if (compensationAllowanceType.ShiftCode.HasValue)
                 if (compensationAllowanceType.ShiftCode.GetValueOrDefault() > 0)
                     dailyWorkingHoursCalculated = repoLookup.GetShiftType(compensationAllowanceType.ShiftCode.GetValueOrDefault()).WorkingHours.GetValueOrDefault();

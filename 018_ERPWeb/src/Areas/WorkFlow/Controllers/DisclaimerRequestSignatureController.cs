@@ -23,6 +23,7 @@ using System.Web;
 using System.Web.Mvc;
 using System.Threading.Tasks;
 using WFRes = Models.WorkFlow.Resources.WFCommonRes;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
 
 
 namespace ERPWeb.Areas.WorkFlow.Controllers

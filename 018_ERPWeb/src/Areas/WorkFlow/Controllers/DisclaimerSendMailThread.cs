@@ -14,7 +14,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public CombinedVacationsRequestModel vacationRequestModel { get; set; }
         public DisclaimerRequestSignatureModel RequestSignatureModel { get; set; }
         public int NextUserId { get; set; }
-        public int NextSignId { get; set; }
+        public long NextSignId { get; set; }
         public int StepNumber { get; set; }
         public string SignatureLink { get; set; }
     }

@@ -18,6 +18,8 @@ using System.Collections.Generic;
 using System.Linq;
 using DALTATOArchitectureBase.ExtensionMethods;
 using System.Threading;
+using Language = BLL.WorkFlow.Enums.Language;
+using NotificationTemplateCodeTypes = Models.Common.MobileNotificationTemplateCodes;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
@@ -229,7 +231,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 if (requestType.SendEmailNotification)
                 {
                     var emailTemplateModel = GetEmailTemplateForRequest(fingerPrintRequest, EmailTemplateCodes.FingerPrintRequestAdd, lstMailAddresses);
-                    SendMailWithEmbeddedImagesAsync(RequestType.FingerPrintRequest, fingerPrintRequest.TrackCode, lstMailAddresses, urlReferrer: null, result: null, subject: emailTemplateModel.Subject, body: emailTemplateModel.Body, itemId: fingerPrintRequest.FingerPrintRequestId.GetValueOrDefault());
+                    SendMailWithEmbeddedImagesAsync(RequestType.FingerPrintRequest, fingerPrintRequest.TrackCode, lstMailAddresses, cc: null, attachments: null, subject: emailTemplateModel.Subject, mailBody: emailTemplateModel.Body, transactionCode: fingerPrintRequest.FingerPrintRequestId.GetValueOrDefault());
                 }
                 message = ValidationMessageRes.SaveSuccessWithSendingEmail;
 
@@ -706,7 +708,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 if (isSucess)
                 {
                     var emailTemplateModel = GetEmailTemplateForRequest(model, EmailTemplateCodes.FingerPrintRequestCancel, lstEmail);
-                    SendMailWithEmbeddedImagesAsync(RequestType.FingerPrintRequest, model.TrackCode, lstEmail, urlReferrer: null, result: null, subject: emailTemplateModel.Subject, body: emailTemplateModel.Body, itemId: model.FingerPrintRequestId.GetValueOrDefault());
+                    SendMailWithEmbeddedImagesAsync(RequestType.FingerPrintRequest, model.TrackCode, lstEmail, cc: null, attachments: null, subject: emailTemplateModel.Subject, mailBody: emailTemplateModel.Body, transactionCode: model.FingerPrintRequestId.GetValueOrDefault());
 
                     message = WFCommonRes.RequestCancelSaveSuccessWithSendingEmail;
                     //log

@@ -21,6 +21,8 @@ using Telerik.Reporting;
 using CrystalDecisions.CrystalReports.Engine;
 using ERPWeb.Areas.AdminComm.Controllers;
 using LookupRepository = BLL.WorkFlow.LookupRepository;
+using NotificationTypee = Models.Common.MobileNotificationTemplateCodes;
+using EmailTemplateNames = Models.Base.EmailTemplateCodes;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
@@ -497,7 +499,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         string signatureLink = item.SignatureLink;
 
                         //Get For Each Notification
-                        EmployeeModel signatoryEmployee = empRepo.GetEmployeeByUserType(0, (int)UserTypes.Client, userCode: request.RecordAddBy);
+                        EmployeeModel signatoryEmployee = empRepo.GetEmployeeByUserType(0, (int)UserTypes.Client, userId: request.RecordAddBy);
 
                         // Recipients from the after-track user types and the track's external
                         // address get mail only when the request is approved by Personnel.
@@ -543,7 +545,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         // The next signer gets a Pending-style mail only when the chain continues.
                         if (item.NextUserId != 0)
                         {
-                            var nextSignatoryEmployee = empRepo.GetEmployeeByUserType(0, (int)UserTypes.Client, userCode: item.NextUserId);
+                            var nextSignatoryEmployee = empRepo.GetEmployeeByUserType(0, (int)UserTypes.Client, userId: item.NextUserId);
                             var emailTemplate = MailBody(signatureLink, request, (int)Approval.Pending, TodayUser, nextSignatoryEmployee, empRepo, emailTemplateRepo, commonManager);
                             SendMail(nextSignatoryEmployee, emailTemplate, request.TrackCode, request.FingerPrintRequestId ?? 0, dataThread);
                         }
@@ -729,7 +731,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             // The mail helper takes a list, so the single recipient is wrapped in one.
             List<EmployeeModel> employeeLst = new List<EmployeeModel> { employee };
 
-            SendMailWithEmbeddedImagesAsync((int)RequestTypeEnum, trackId, employeeLst, null, null, emailTemplate.Subject, emailTemplate.Body, FingerPrintRequestId, dataThread);
+            SendMailWithEmbeddedImagesAsync(RequestTypeEnum, trackId, employeeLst, null, null, emailTemplate.Subject, emailTemplate.Body, FingerPrintRequestId, dataThread);
 
         }
 

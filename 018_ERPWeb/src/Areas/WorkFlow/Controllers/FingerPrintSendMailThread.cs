@@ -13,7 +13,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public FingerPrintRequestModel FingerPrintRequest { get; set; }
         public FingerPrintRequestSignatureModel RequestSignatureModel { get; set; }
         public int NextUserId { get; set; }
-        public int NextSignId { get; set; }
+        public long NextSignId { get; set; }
         public int StepNumber { get; set; }
         public string SignatureLink { get; set; }
     }

@@ -820,7 +820,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             new Thread(t =>
             {
-                byte notificationTemplateCode = 0;
+                int notificationTemplateCode = 0;
                 foreach (var loanSendMail in loanSendMailThread)
                 {
                     firebaseNotification.NextUserId = loanSendMail.NextUserId;

@@ -51,11 +51,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             if (!CheckAuthorization((int)privileges))
                 return View(UnAuthorized);
             var lookup = new LookupRepository(ConnectionString, CurrentLanguage);
-            List<VacationTypeModel> vacationLst = lookup.GetVacationTypesNotMultiSelect();
+            List<Models.WorkFlow.VacationTypeModel> vacationLst = lookup.GetVacationTypesNotMultiSelect();
             List<LookUpModel> generalRequestLst = new GeneralRequestTypeRepository(ConnectionString, CurrentLanguage).GetRequestTypeTrack();
-            List<LookUpModel> residenceLst = new ResidenceTypeRepository(ConnectionString, CurrentLanguage).GetResidenceTypesThatHaveDifferentTrack(onlyCustom: true);
-            List<LookUpModel> financialTypeLst = new FinancialPaymentTypeRepository(ConnectionString, CurrentLanguage).GetFinancialPaymentTypeThatHaveDifferentTrack(onlyCustom: true);
-            List<TimePermissionsTypeModel> permissionLst = lookup.GetPermissionTypes(onlyHavingDifferentTracks: true);
+            List<LookUpModel> residenceLst = new ResidenceTypeRepository(ConnectionString, CurrentLanguage).GetResidenceTypesThatHaveDifferentTrack(haveDifferentTrack: true);
+            List<LookUpModel> financialTypeLst = new FinancialPaymentTypeRepository(ConnectionString, CurrentLanguage).GetFinancialPaymentTypeThatHaveDifferentTrack(haveDifferentTrack: true);
+            List<TimePermissionsTypeModel> permissionLst = lookup.GetPermissionTypes(haveDifferentTrack: true);
             List<MonthlyEffectTypeModel> monthlyEffectsLst = new MonthlyEffectTypeRepository(ConnectionString, CurrentLanguage).GetMonthlyEffectType(true);
             OtherEmployeeTrackRepository repo = new OtherEmployeeTrackRepository(ConnectionString, CurrentLanguage);
             List<OtherEmployeeTrackModel> vacationTrackList = new List<OtherEmployeeTrackModel>();

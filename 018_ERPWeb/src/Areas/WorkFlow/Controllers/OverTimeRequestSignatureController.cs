@@ -18,6 +18,8 @@ using System.Threading.Tasks;
 using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
+using Resources = Models.WorkFlow.Resources;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -22,6 +22,7 @@ using System.Threading;
 using Models.Base;
 using Models.Logging;
 using System.Threading.Tasks;
+using SectionModel = Models.BasicData.SectionModel;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

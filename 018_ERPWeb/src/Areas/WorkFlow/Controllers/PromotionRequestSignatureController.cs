@@ -18,6 +18,10 @@ using BLL.WorkFlow;
 using Models.Common;
 using BLL.Common;
 using BLL.Base;
+using PositionModel = Models.Personal.PositionModel;
+using MobileNotificationTemplateENItems = Models.Common.MobileNotificationTemplateCodes;
+using MenuSettingdUserTypeENItems = Models.WorkFlow.UserTypes;
+using EmailTemplateENItems = Models.Base.EmailTemplateCodes;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

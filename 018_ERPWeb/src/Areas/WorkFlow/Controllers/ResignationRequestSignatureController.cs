@@ -24,6 +24,9 @@ using System.Threading.Tasks;
 using System.IO;
 using System.Web;
 using NodaTime;
+using LookupRepository = BLL.WorkFlow.LookupRepository;
+using NotificationTemplates = Models.Common.MobileNotificationTemplateCodes;
+using Calender = DALTATO.Dapper.Constant.DateType;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
@@ -133,7 +136,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                 var repoTrack = new TrackRepository(ConnectionString, CurrentLanguage);
                 var repoEmployee = new EmployeeRepository(ConnectionString, CurrentLanguage);
-                var currentEmployee = repoEmployee.GetEmployeeByUserType(context: (byte)UserTypes.Employee, userId: CurrentUser.UserCode);
+                var currentEmployee = repoEmployee.GetEmployeeByUserType(userType: (byte)UserTypes.Employee, userId: CurrentUser.UserCode);
 
                 var lstResignationSendMail = new List<ResignationSendMailThread>();
                 var mailingList = new List<EmployeeModel>();
@@ -325,7 +328,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             var AddDisclaimerRequest = Convert.ToBoolean(CommonHelper.GetConfigParameter("WFAddDisclaimerRequestAfterResignationApproval").ConfigValue);
 
             var repoEmployee = new EmployeeRepository(ConnectionString, CurrentLanguage);
-            var currentEmployee = repoEmployee.GetEmployeeByUserType(context: (byte)UserTypes.Employee, userId: CurrentUser.UserCode);
+            var currentEmployee = repoEmployee.GetEmployeeByUserType(userType: (byte)UserTypes.Employee, userId: CurrentUser.UserCode);
             var repo = new ResignationRequestSignatureRepository(ConnectionString, CurrentLanguage);
             var oldSignatures = new List<ResignationRequestSignatureModel>();
             var nextUserId = 0;
@@ -538,7 +541,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 {
                     var repo = new EmployeeRepository(dataThread.ConnectionString, dataThread.CurrentLanguage);
                     var repoEmailTemplate = new EmailTemplateRepository(dataThread.ConnectionString, dataThread.CurrentLanguage);
-                    var currentEmployee = repo.GetEmployeeByUserType(context: (byte)UserTypes.Employee, userId: dataThread.UserCode);
+                    var currentEmployee = repo.GetEmployeeByUserType(userType: (byte)UserTypes.Employee, userId: dataThread.UserCode);
                     var repoTrack = new TrackRepository(dataThread.ConnectionString, dataThread.CurrentLanguage);
                     var lookup = new LookupRepository(dataThread.ConnectionString, dataThread.CurrentLanguage);
                     foreach (var thread in resignationSendMailLst)
@@ -546,7 +549,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         ResignationRequestModel request = thread.ResignationRequest;
                         ResignationRequestSignatureModel sigModel = thread.RequestSignatureModel;
                         var signatureLink = thread.SignatureLink;
-                        var requestor = repo.GetEmployeeByUserType(context: (byte)UserTypes.Employee, userId: request.CreatedBy);
+                        var requestor = repo.GetEmployeeByUserType(userType: (byte)UserTypes.Employee, userId: request.CreatedBy);
                         EmployeeModel receiverEmployee;
                         EmailTemplateModel emailTemplate;
 
@@ -586,7 +589,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                         if (thread.NextUserId != 0)
                         {
-                            receiverEmployee = repo.GetEmployeeByUserType(context: (byte)UserTypes.Employee, userId: thread.NextUserId);
+                            receiverEmployee = repo.GetEmployeeByUserType(userType: (byte)UserTypes.Employee, userId: thread.NextUserId);
                             emailTemplate = MailBody(signatureLink, request, 0, currentEmployee, receiverEmployee, repo, repoEmailTemplate);
                             SendMail(receiverEmployee, emailTemplate, request.TrackCode, request.ResignationRequestCode ?? 0, dataThread);
                         }
@@ -719,7 +722,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                             LogAsyncThread(logDataThread.HttpContext, logDataThread.UserCode,
                                 SystemMenus.ResignationRequestSignature, logLst,
                                 logDataThread.ConnectionString, logDataThread.LoggingConnectionString,
-                                dataConnectionString: logDataThread.AppConnectionString,
+                                appConnectionString: logDataThread.AppConnectionString,
                                 branchId: logDataThread.BranchId);
                     }
 
@@ -893,7 +896,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             var repo = new EmployeeRepository(firebaseNotification.ConnectionString, firebaseNotification.CurrentLanguage);
             var requestorEmployee = repo.GetEmpInfoForEmailTemplate(resignationRequest.EmployeeCode);
-            var currentEmployee = repo.GetEmployeeByUserType(context: (byte)UserTypes.Employee, userId: firebaseNotification.CurrentUserCode);
+            var currentEmployee = repo.GetEmployeeByUserType(userType: (byte)UserTypes.Employee, userId: firebaseNotification.CurrentUserCode);
 
             var receiverEmp = repo.GetEmpMiniInfo(resignationRequest.EmployeeCode);
             var notTemplateModel = new MobileNotificationTemplateRepository(firebaseNotification.ConnectionString, firebaseNotification.CurrentLanguage)
@@ -903,7 +906,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             if (firebaseNotification.NextUserId != 0)
             {
-                nextEmployee = repo.GetEmployeeByUserType(context: (byte)UserTypes.Employee, userId: firebaseNotification.NextUserId);
+                nextEmployee = repo.GetEmployeeByUserType(userType: (byte)UserTypes.Employee, userId: firebaseNotification.NextUserId);
             }
             else
             {

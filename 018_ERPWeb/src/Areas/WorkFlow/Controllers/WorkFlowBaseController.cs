@@ -57,6 +57,70 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         /// <summary>
+        /// The signature link for the user: a general (client) user among clientUsers signs a vacation
+        /// request on the client vacation signature screen; everyone else gets GetSignatureLink above.
+        /// </summary>
+        protected string GetSignatureLink(int requestType, double requestId, int userId, List<SecurityUserModel> clientUsers)
+        {
+            if (requestType == (int)RequestType.CombinedVacationRequest && clientUsers != null && clientUsers.Any(p => p.SecurityUserCode == userId))
+                return Request.Url.GetLeftPart(UriPartial.Authority) + Url.Action("Index", "ClientVacationsRequestSignature", new { area = "WorkFlow", requestId = (long)requestId });
+            return GetSignatureLink(requestType, requestId);
+        }
+
+        /// <summary>
+        /// Pushes a request's mobile notification to the devices of the users in UserIdz: the
+        /// template the model carries, else the request type's template for NotificationTemplateCode,
+        /// in the language each device registered. Nothing is sent without users or template; a
+        /// failure is logged.
+        /// </summary>
+        protected void SendFirebaseNotification(FirebaseNotificationCommenModel firebaseNotification)
+        {
+            try
+            {
+                if (firebaseNotification.UserIdz == null || !firebaseNotification.UserIdz.Any())
+                    return;
+                var connectionString = string.IsNullOrEmpty(firebaseNotification.ConnectionString) ? ConnectionString : firebaseNotification.ConnectionString;
+                var template = firebaseNotification.MobileNotificationTemplateModel
+                               ?? new MobileNotificationTemplateRepository(connectionString, firebaseNotification.CurrentLanguage).GetTemplateByNotificationTypeForRequest(firebaseNotification.NotificationTemplateCode, firebaseNotification.RequestType);
+                if (template == null)
+                    return;
+                List<Models.NotificationService.UserTokenDto> userTokens;
+                using (var connection = new SqlConnection(connectionString))
+                {
+                    userTokens = Dapper.SqlMapper.Query<Models.NotificationService.UserTokenDto>(connection, "select SecurityUserCode, Token, MobileLang from MobileToken where SecurityUserCode in @userIdz", new { userIdz = firebaseNotification.UserIdz.Distinct().ToList() }).ToList();
+                }
+                var notifications = userTokens.GroupBy(p => p.SecurityUserCode).Select(g => new DALTATO.Firebase.Models.FirebaseNotificationModel
+                {
+                    Title = template.MobileNotificationType,
+                    Message = string.Equals(g.First().MobileLang, "ar", StringComparison.OrdinalIgnoreCase) ? template.Arabic_Body : template.Body,
+                    Status = firebaseNotification.RequestType,
+                    UserFcmTokenLst = g.Select(p => p.Token).ToList()
+                }).ToList();
+                DALTATO.Firebase.FirebaseNotification.SendNotification(notifications).GetAwaiter().GetResult();
+            }
+            catch (Exception ex)
+            {
+                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Exceptions, "Send Firebase Notification Error");
+            }
+        }
+
+        /// <summary>
+        /// A signature's mobile notification (SendFirebaseNotification): to the next signer, or when
+        /// there is none (the track is done) to the user account of the request's employee.
+        /// </summary>
+        protected void SendFirebaseNotificationSig(FirebaseNotificationCommenModel firebaseNotification)
+        {
+            var connectionString = string.IsNullOrEmpty(firebaseNotification.ConnectionString) ? ConnectionString : firebaseNotification.ConnectionString;
+            int? userId = firebaseNotification.NextUserId != 0
+                ? firebaseNotification.NextUserId
+                : new EmployeeRepository(connectionString, firebaseNotification.CurrentLanguage).GetUserIdByEmployeeCode(firebaseNotification.EmployeeCode);
+            if (!userId.HasValue)
+                return;
+            firebaseNotification.UserIdz = new List<int> { userId.Value };
+            SendFirebaseNotification(firebaseNotification);
+        }
+
+        /// <summary>
         /// The Hijri date of <paramref name="dateTime"/>, as DateUtilities gives it.
         /// </summary>
         protected string ConvertDateToHijri(DateTime dateTime)
@@ -67,9 +131,71 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// <summary>
         /// The same without copies or attachments, for the request <paramref name="masterRequestCode"/>.
         /// </summary>
+        /// <summary>
+        /// Notifies the recipients of a request as its request type asks: by mail when the type sends e-mail
+        /// notifications, by WhatsApp when the client has the service and the type sends WhatsApp messages.
+        /// </summary>
+        protected void SendRequestNotification(RequestTypeModel requestTypeModel, RequestType requestType, int trackId, List<EmployeeModel> to, List<EmployeeModel> cc, List<Attachment> attachments, EmailTemplateModel emailTemplate, long requestCode)
+        {
+            SendSignatureNotification(requestTypeModel.SendEmailNotification, HasWhatsAppService && requestTypeModel.AsyncWhatsAppMessage, requestType, trackId, to, cc, attachments, emailTemplate, requestCode);
+        }
+
+        /// <summary>
+        /// Notifies the recipients of a signature: by mail when sendEmail, by WhatsApp (the template's
+        /// message text) when sendWhatsApp.
+        /// </summary>
+        protected void SendSignatureNotification(bool sendEmail, bool sendWhatsApp, RequestType requestType, int trackId, List<EmployeeModel> to, List<EmployeeModel> cc, List<Attachment> attachments, EmailTemplateModel emailTemplate, long requestCode, SendEmailDataThread dataThread = null)
+        {
+            if (sendEmail)
+                SendMailWithEmbeddedImagesAsync(requestType, trackId, to, cc, attachments, emailTemplate.Subject, emailTemplate.Body, requestCode, dataThread);
+            if (sendWhatsApp)
+                SendWhatsAppMessage(requestType, trackId, to, emailTemplate.MessageTemplate, requestCode, dataThread);
+        }
+
+        /// <summary>
+        /// Sends the message by WhatsApp to each recipient with a mobile number through the branch's
+        /// gateway (setting SendWhatsAppMessageSetting) and logs each answer; a failure is logged.
+        /// </summary>
+        protected void SendWhatsAppMessage(RequestType requestType, int trackId, List<EmployeeModel> to, string message, long requestCode, SendEmailDataThread dataThread = null)
+        {
+            var connectionString = dataThread != null ? dataThread.ConnectionString : ConnectionString;
+            var userCode = dataThread != null ? dataThread.UserCode : CurrentUser.UserCode;
+            try
+            {
+                var sendSetting = Convert.ToInt32(CommonHelper.GetConfigParameter("SendWhatsAppMessageSetting").ConfigValue);
+                var clientCode = dataThread != null ? dataThread.ClientCode : CurrentUser.SelectedBranch.ClientCode;
+                var commonRepository = new BLL.WorkFlow.CommonRepository(connectionString, dataThread != null ? dataThread.CurrentLanguage : CurrentLanguage);
+                foreach (var employee in to.Where(e => e != null && !string.IsNullOrEmpty(e.Mobile)))
+                {
+                    var response = WhatsAppNotificationHandler.SendWhatsAppMessage(sendSetting, employee.Mobile, message, clientCode).Result;
+                    commonRepository.SaveWhatsAppNotificationLog(new WhatsAppNotificationLogDto
+                    {
+                        TransactionCode = (int)requestCode,
+                        Mobile = employee.Mobile,
+                        Status = !string.IsNullOrEmpty(response),
+                        ResponseMessage = response,
+                        RequestTypeId = (int)requestType,
+                        CreatedBy = userCode.ToString()
+                    });
+                }
+            }
+            catch (Exception ex)
+            {
+                LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Error, "Send WhatsApp Message Error", false);
+            }
+        }
+
         protected void SendMailWithEmbeddedImagesAsync(RequestType requestType, int trackId, List<EmployeeModel> to, string subject, string body, long masterRequestCode)
         {
             SendMailWithEmbeddedImagesAsync(requestType, trackId, to, null, null, subject, body, masterRequestCode);
+        }
+
+        /// <summary>
+        /// SendMailWithEmbeddedImagesAsync below for the callers that name the request code vacationRequestId.
+        /// </summary>
+        protected void SendMailWithEmbeddedImagesAsync(RequestType requestType, int trackId, List<EmployeeModel> to, List<EmployeeModel> cc, List<Attachment> attachments, string subject, string mailBody, long? vacationRequestId, SendEmailDataThread dataThread = null)
+        {
+            SendMailWithEmbeddedImagesAsync(requestType, trackId, to, cc, attachments, subject, mailBody, vacationRequestId.GetValueOrDefault(), dataThread);
         }
 
         /// <summary>
@@ -253,6 +379,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 AppModuleCode = 1,
                 CreatedBy = actionBy
             };
+        }
+        /// <summary>
+        /// The academic mail to the employees, without copies or attachments; its callers pass no
+        /// portal or discount type (null).
+        /// </summary>
+        protected void SendMailWithEmbeddedImageWFAcademic(RequestType RequestType, int trackId, List<EmployeeModel> employees,
+            object requestPortal, object discountType, string subject, string body)
+        {
+            SendMailWithEmbeddedImageWFAcademic(RequestType, trackId, employees, null, null, subject, body);
         }
         /// <summary>
         /// Unlike SendMailWithEmbeddedImagesAsync, this method writes no log entry. It reports
