@@ -11,6 +11,8 @@ namespace Models.Personal
         public int GeneralRequestTypeCode { get; set; }
         public bool IsBridge { get; set; }
         public bool IsDefault { get; set; }
+        public bool IsOverloadBudget { get; set; }
+        public List<Models.Common.TrackDetailModel> WfTrackDetails { get; set; }
         public int? LetterAuthenticationCode { get; set; }
         public int RequestTypeId { get; set; }
         public byte? TimePermissionCode { get; set; }

@@ -50,6 +50,7 @@ namespace Models.Personal
         /// </summary>
         public bool IsSelected { get; set; }
         public double? TotalSalary { get; set; }
+        public double? StandardNet { get; set; }
         public bool OutofattendanceMachine { get; set; }
         public double? AttendWorkingHours { get; set; }
         /// <summary>

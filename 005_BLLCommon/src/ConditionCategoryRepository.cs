@@ -95,5 +95,13 @@ namespace BLL.Common
             }
             OperationResult = DapperDataLayer.Execute(ConnectionString, "DELETE FROM [dbo].[ConditionCategory] WHERE [ConditioncategoryCode] = @Code", parameters);
         }
+
+        /// <summary>
+        /// Every condition category, unpaged.
+        /// </summary>
+        public List<ConditionCategoryModel> GetAll()
+        {
+            return GetConditionsCategorys();
+        }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 using BLL.Base;
+using Dapper;
 using DAL.Base45;
 using Models.Base;
 using Models.Common;
@@ -15,9 +17,12 @@ namespace BLL.Common
     /// </summary>
     public class EmailTemplateRepository : BaseRepository, IDisposable
     {
+        // The template's columns, then (from the second EmailTemplateTypeCode on) its type's, which
+        // Query maps onto EmailTemplateType.
         private const string Columns =
-            "t.[EmailTemplateCode], t.[Name], t.[Arabic_Name], t.[EmailTemplateTypeCode], t.[Subject], t.[Body], t.[IsDefault], t.[SubjectAppendCode], " +
-            "tt.[AppModuleCode], tt.[RequestTypeCode], CASE WHEN @Arabic = 1 THEN tt.[Arabic_Name] ELSE tt.[Name] END AS [EmailTemplateType]";
+            "t.[EmailTemplateCode], t.[Name], t.[Arabic_Name], t.[EmailTemplateTypeCode], t.[Subject], t.[Body], t.[IsDefault], t.[SubjectAppendCode], t.[JobTypeCode], " +
+            "tt.[AppModuleCode], tt.[RequestTypeCode], " +
+            "tt.[EmailTemplateTypeCode], tt.[Name], tt.[Arabic_Name], tt.[IsEditable], tt.[AppModuleCode], tt.[RequestTypeCode]";
 
         private const string From =
             " FROM [dbo].[EmailTemplate] t INNER JOIN [dbo].[EmailTemplateType] tt ON tt.[EmailTemplateTypeCode] = t.[EmailTemplateTypeCode] ";
@@ -37,9 +42,9 @@ namespace BLL.Common
 
         public EmailTemplateModel GetById(int emailTemplateCode)
         {
-            return DapperDataLayer.Query<EmailTemplateModel>(ConnectionString,
+            return Query(
                     "SELECT " + Columns + From + "WHERE t.[EmailTemplateCode] = @EmailTemplateCode",
-                    Parameters(new Dictionary<string, object> { { "EmailTemplateCode", emailTemplateCode } }))
+                    new Dictionary<string, object> { { "EmailTemplateCode", emailTemplateCode } })
                 .FirstOrDefault();
         }
 
@@ -49,13 +54,13 @@ namespace BLL.Common
         /// </summary>
         public EmailTemplateModel GetEmailTemplate(int emailTemplateTypeCode, byte? levelCode = null, int? LevelGroupCode = null)
         {
-            var parameters = Parameters(new Dictionary<string, object> { { "EmailTemplateTypeCode", emailTemplateTypeCode } });
+            var parameters = new Dictionary<string, object> { { "EmailTemplateTypeCode", emailTemplateTypeCode } };
 
             if (levelCode.HasValue || LevelGroupCode.HasValue)
             {
                 parameters.Add("LevelCode", levelCode);
                 parameters.Add("LevelGroupCode", LevelGroupCode);
-                var leveled = DapperDataLayer.Query<EmailTemplateModel>(ConnectionString,
+                var leveled = Query(
                         "SELECT TOP 1 " + Columns + From +
                         "INNER JOIN [dbo].[EmailTemplateLevel] l ON l.[EmailTemplateCode] = t.[EmailTemplateCode] " +
                         "WHERE t.[EmailTemplateTypeCode] = @EmailTemplateTypeCode " +
@@ -69,7 +74,7 @@ namespace BLL.Common
                 }
             }
 
-            return DapperDataLayer.Query<EmailTemplateModel>(ConnectionString,
+            return Query(
                     "SELECT TOP 1 " + Columns + From + "WHERE t.[EmailTemplateTypeCode] = @EmailTemplateTypeCode ORDER BY t.[IsDefault] DESC, t.[EmailTemplateCode]",
                     parameters)
                 .FirstOrDefault();
@@ -173,14 +178,184 @@ namespace BLL.Common
             "FROM [dbo].[EmailTemplateLevel] l INNER JOIN [dbo].[EmailTemplate] t ON t.[EmailTemplateCode] = l.[EmailTemplateCode] " +
             "INNER JOIN [dbo].[EmailTemplateType] tt ON tt.[EmailTemplateTypeCode] = t.[EmailTemplateTypeCode] ";
 
-        public void Dispose()
+        /// <summary>
+        /// The templates of the grid, narrowed by module, e-mail type and request type where given.
+        /// </summary>
+        public List<EmailTemplateModel> GetAll(int? appModuleCode, int? emailTemplateTypeCode, int? requestTypeCode)
         {
+            return Query("SELECT " + Columns + From +
+                    "WHERE (@AppModuleCode IS NULL OR tt.[AppModuleCode] = @AppModuleCode) " +
+                    "AND (@EmailTemplateTypeCode IS NULL OR t.[EmailTemplateTypeCode] = @EmailTemplateTypeCode) " +
+                    "AND (@RequestTypeCode IS NULL OR tt.[RequestTypeCode] = @RequestTypeCode) ORDER BY t.[EmailTemplateCode]",
+                    new Dictionary<string, object> { { "AppModuleCode", appModuleCode }, { "EmailTemplateTypeCode", emailTemplateTypeCode }, { "RequestTypeCode", requestTypeCode } })
+                .ToList();
         }
 
-        private Dictionary<string, object> Parameters(Dictionary<string, object> parameters)
+        /// <summary>
+        /// The templates of the type kept for the job type.
+        /// </summary>
+        public List<EmailTemplateModel> GetEmailTemplateJobType(int emailTemplateTypeCode, int jobTypeCode)
         {
-            parameters.Add("Arabic", LanguageId == Languages.Arabic);
-            return parameters;
+            return Query("SELECT " + Columns + From + "WHERE t.[EmailTemplateTypeCode] = @EmailTemplateTypeCode AND t.[JobTypeCode] = @JobTypeCode",
+                    new Dictionary<string, object> { { "EmailTemplateTypeCode", emailTemplateTypeCode }, { "JobTypeCode", jobTypeCode } })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The template of the type for the job's general type and job type: one kept for both
+        /// before one kept for either, before the type's default; null when the type has none.
+        /// </summary>
+        public EmailTemplateModel GetEmailTemplateByJobType(int emailTemplateTypeCode, int? generalTypeCode, int? jobTypeCode)
+        {
+            return Query("SELECT TOP 1 " + Columns + From + "WHERE t.[EmailTemplateTypeCode] = @EmailTemplateTypeCode " +
+                    "AND (t.[JobTypeCode] IS NULL OR t.[JobTypeCode] = @JobTypeCode) AND (t.[GeneralTypeCode] IS NULL OR t.[GeneralTypeCode] = @GeneralTypeCode) " +
+                    "ORDER BY CASE WHEN t.[JobTypeCode] = @JobTypeCode THEN 0 ELSE 1 END, CASE WHEN t.[GeneralTypeCode] = @GeneralTypeCode THEN 0 ELSE 1 END, t.[IsDefault] DESC, t.[EmailTemplateCode]",
+                    new Dictionary<string, object> { { "EmailTemplateTypeCode", emailTemplateTypeCode }, { "GeneralTypeCode", generalTypeCode }, { "JobTypeCode", jobTypeCode } })
+                .FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The templates of the type.
+        /// </summary>
+        public List<EmailTemplateModel> GetEmailTemplateByType(int? emailTemplateTypeCode)
+        {
+            return Query("SELECT " + Columns + From + "WHERE t.[EmailTemplateTypeCode] = @EmailTemplateTypeCode ORDER BY t.[EmailTemplateCode]",
+                    new Dictionary<string, object> { { "EmailTemplateTypeCode", emailTemplateTypeCode } })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The templates of the request type's e-mail types, one of which a track may send after it.
+        /// </summary>
+        public List<EmailTemplateModel> GetEmailTemplateAfterTrack(int requestTypeCode)
+        {
+            return Query("SELECT " + Columns + From + "WHERE tt.[RequestTypeCode] = @RequestTypeCode ORDER BY t.[EmailTemplateCode]",
+                    new Dictionary<string, object> { { "RequestTypeCode", requestTypeCode } })
+                .ToList();
+        }
+
+        /// <summary>
+        /// As GetEmailTemplateAfterTrack, with the templates of the general request types
+        /// (EmailTemplateTypeGeneral) that such requests send.
+        /// </summary>
+        public List<EmailTemplateModel> GetEmailTemplateGeneralType(int requestTypeCode)
+        {
+            return Query("SELECT " + Columns + From +
+                    "WHERE tt.[RequestTypeCode] = @RequestTypeCode OR t.[EmailTemplateTypeCode] IN @GeneralTypes ORDER BY t.[EmailTemplateCode]",
+                    new Dictionary<string, object>
+                    {
+                        { "RequestTypeCode", requestTypeCode },
+                        { "GeneralTypes", Enum.GetValues(typeof(EmailTemplateTypeGeneral)).Cast<int>().ToList() }
+                    })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The e-mail types of the module (every module when none is given), of the request type
+        /// when one is given, by code.
+        /// </summary>
+        public List<EmailTemplateTypeModel> GetEmailTemplateTypes(int? appModuleCode, int securityUserCode, int? requestTypeCode = null)
+        {
+            return DapperDataLayer.Query<EmailTemplateTypeModel>(ConnectionString,
+                    "SELECT [EmailTemplateTypeCode], [Name], [Arabic_Name], [IsEditable], [AppModuleCode], [RequestTypeCode] FROM [dbo].[EmailTemplateType] " +
+                    "WHERE (@AppModuleCode IS NULL OR [AppModuleCode] = @AppModuleCode) AND (@RequestTypeCode IS NULL OR [RequestTypeCode] = @RequestTypeCode) " +
+                    "ORDER BY [EmailTemplateTypeCode]",
+                    new Dictionary<string, object> { { "AppModuleCode", appModuleCode }, { "RequestTypeCode", requestTypeCode } })
+                .ToList();
+        }
+
+        /// <summary>
+        /// Adds the template and returns its code; a default template takes the default from the
+        /// type's others. OperationResult is 1 when added.
+        /// </summary>
+        public int Add(EmailTemplateModel model)
+        {
+            int code = DapperDataLayer.ExecuteScalar<int>(ConnectionString,
+                "INSERT INTO [dbo].[EmailTemplate] ([Name], [Arabic_Name], [EmailTemplateTypeCode], [Subject], [Body], [IsDefault], [SubjectAppendCode], [JobTypeCode]) " +
+                "VALUES (@Name, @Arabic_Name, @EmailTemplateTypeCode, @Subject, @Body, @IsDefault, @SubjectAppendCode, @JobTypeCode); SELECT CAST(SCOPE_IDENTITY() AS int)",
+                SaveParameters(model));
+            ClearOtherDefaults(model, code);
+            OperationResult = 1;
+            return code;
+        }
+
+        /// <summary>
+        /// Saves the template's fields; a default template takes the default from the type's others.
+        /// OperationResult is the rows changed (0: no such template).
+        /// </summary>
+        public void Edit(EmailTemplateModel model)
+        {
+            var parameters = SaveParameters(model);
+            parameters.Add("EmailTemplateCode", model.EmailTemplateCode);
+            OperationResult = DapperDataLayer.Execute(ConnectionString,
+                "UPDATE [dbo].[EmailTemplate] SET [Name] = @Name, [Arabic_Name] = @Arabic_Name, [EmailTemplateTypeCode] = @EmailTemplateTypeCode, [Subject] = @Subject, " +
+                "[Body] = @Body, [IsDefault] = @IsDefault, [SubjectAppendCode] = @SubjectAppendCode, [JobTypeCode] = @JobTypeCode WHERE [EmailTemplateCode] = @EmailTemplateCode",
+                parameters);
+            if (OperationResult > 0)
+            {
+                ClearOtherDefaults(model, model.EmailTemplateCode.Value);
+            }
+        }
+
+        /// <summary>
+        /// Deletes the template. OperationResult is AlreadyUsed for the type's default template,
+        /// ReferenceToChildRecords while a job level uses it, else the rows deleted.
+        /// </summary>
+        public void Delete(int emailTemplateCode)
+        {
+            var parameters = new Dictionary<string, object> { { "EmailTemplateCode", emailTemplateCode } };
+            if (DapperDataLayer.ExecuteScalar<int>(ConnectionString,
+                    "SELECT COUNT(*) FROM [dbo].[EmailTemplate] WHERE [EmailTemplateCode] = @EmailTemplateCode AND [IsDefault] = 1", parameters) > 0)
+            {
+                OperationResult = (int)BLL.Base.OperationResult.AlreadyUsed;
+                return;
+            }
+            if (DapperDataLayer.ExecuteScalar<int>(ConnectionString,
+                    "SELECT COUNT(*) FROM [dbo].[EmailTemplateLevel] WHERE [EmailTemplateCode] = @EmailTemplateCode", parameters) > 0)
+            {
+                OperationResult = (int)BLL.Base.OperationResult.ReferenceToChildRecords;
+                return;
+            }
+            OperationResult = DapperDataLayer.Execute(ConnectionString,
+                "DELETE FROM [dbo].[EmailTemplate] WHERE [EmailTemplateCode] = @EmailTemplateCode", parameters);
+        }
+
+        private static Dictionary<string, object> SaveParameters(EmailTemplateModel model)
+        {
+            return new Dictionary<string, object>
+            {
+                { "Name", model.Name }, { "Arabic_Name", model.Arabic_Name }, { "EmailTemplateTypeCode", model.EmailTemplateTypeCode },
+                { "Subject", model.Subject }, { "Body", model.Body }, { "IsDefault", model.IsDefault },
+                { "SubjectAppendCode", model.SubjectAppendCode }, { "JobTypeCode", model.JobTypeCode }
+            };
+        }
+
+        private void ClearOtherDefaults(EmailTemplateModel model, int emailTemplateCode)
+        {
+            if (model.IsDefault)
+            {
+                DapperDataLayer.Execute(ConnectionString,
+                    "UPDATE [dbo].[EmailTemplate] SET [IsDefault] = 0 WHERE [EmailTemplateTypeCode] = @EmailTemplateTypeCode AND [EmailTemplateCode] <> @EmailTemplateCode",
+                    new Dictionary<string, object> { { "EmailTemplateTypeCode", model.EmailTemplateTypeCode }, { "EmailTemplateCode", emailTemplateCode } });
+            }
+        }
+
+        /// <summary>
+        /// Rows of the template query (Columns) with each template's type filled in.
+        /// </summary>
+        private List<EmailTemplateModel> Query(string sql, Dictionary<string, object> parameters)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            {
+                return connection.Query<EmailTemplateModel, EmailTemplateTypeModel, EmailTemplateModel>(sql,
+                        (template, type) => { template.EmailTemplateType = type; return template; },
+                        new DynamicParameters(parameters), splitOn: "EmailTemplateTypeCode")
+                    .ToList();
+            }
+        }
+
+        public void Dispose()
+        {
         }
     }
 }

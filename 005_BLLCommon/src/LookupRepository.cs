@@ -326,6 +326,17 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The promotion reason given to the promotions calculated from the appraisal (PromotionReasons.IsFromAppraisal).
+        /// </summary>
+        public Models.Personal.PromotionReasonModel GetPromotionResonForApparisal()
+        {
+            return DapperDataLayer.Query<Models.Personal.PromotionReasonModel>(ConnectionString,
+                    "SELECT TOP 1 [PromotionReasonCode] FROM [dbo].[PromotionReasons] WHERE [IsFromAppraisal] = 1 ORDER BY [PromotionReasonCode]",
+                    new Dictionary<string, object>())
+                .FirstOrDefault();
+        }
+
+        /// <summary>
         /// The time permission types of the payroll (TimePermissionsTypes).
         /// </summary>
         public List<LookupModel> GetPermissionTypesFromPayroll()
@@ -460,6 +471,24 @@ namespace BLL.Common
                     "SELECT [ForeignerUserCode], [Name], [Arabic_Name], [UserName], [Email], [IsActive] FROM [dbo].[ForeignerUser] WHERE [IsHired] = 1 AND [IsActive] = 1 ORDER BY [ForeignerUserCode]",
                     new Dictionary<string, object>())
                 .ToList();
+        }
+
+        /// <summary>
+        /// The salary bands (Basis) that add to the salary when isAdd, the deductions otherwise, in code order.
+        /// </summary>
+        public List<Models.Payroll.BasicData.BasisModel> GetSalaryBasis(bool isAdd)
+        {
+            return DapperDataLayer.Query<Models.Payroll.BasicData.BasisModel>(ConnectionString,
+                "SELECT [BandCode], [Name], [Arabic_Name], [SystemEffect], [ShowInAssignmentRequest] FROM [dbo].[Basis] WHERE [IsAdd] = @IsAdd ORDER BY [BandCode]",
+                new Dictionary<string, object> { { "IsAdd", isAdd } }).ToList();
+        }
+
+        /// <summary>
+        /// Today's rate of each of the branch's currencies (GetCurriencyRate), by currency code.
+        /// </summary>
+        public Dictionary<int, double?> GetCurriencesRates()
+        {
+            return GetCurriences().ToDictionary(p => (int)p.CurrencyCode.GetValueOrDefault(), p => GetCurriencyRate(p.CurrencyCode.GetValueOrDefault(), DateTime.Today));
         }
     }
 }

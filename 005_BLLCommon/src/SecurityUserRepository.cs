@@ -790,5 +790,13 @@ namespace BLL.Common
             Dispose(true);
             GC.SuppressFinalize(this);
         }
+
+        /// <summary>
+        /// The active users of the location other than the calling user, of any group.
+        /// </summary>
+        public List<SecurityUserModel> FindUsersByGroup(byte? locationCode, int userCode)
+        {
+            return FindUsersByGroup(locationCode, userCode, null);
+        }
     }
 }

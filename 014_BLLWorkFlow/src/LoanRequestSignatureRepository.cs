@@ -472,7 +472,7 @@ p.LoanRequestId == model.LoanRequestId && p.UserId == userId && p.Approved == (i
 
                         RequestReason = p.WF_LoanRequest.RequestReason,
                         NumberOfInstallments = p.WF_LoanRequest.NumberOfInstallments,
-                        LoanAmount = p.WF_LoanRequest.LoanAmount,
+                        LoanAmount = (double)p.WF_LoanRequest.LoanAmount,
                         HaveAnyApproval = p.Approved != (byte)RequestStatus.Pending,
                         SignatureApprove = p.Approved,
                         LoanRequestSignatureId = p.LoanRequestSignatureId,

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
+using AutoMapper;
 using BLL.Base;
 using DAL.WorkFlow;
 using DALTATOArchitectureBase.ExtensionMethods;
@@ -294,6 +295,74 @@ namespace BLL.WorkFlow
             }
 
             return relatedUserCode;
+        }
+
+        /// <summary>
+        /// Records a decision on one signature, as SaveSignature with the request type's number.
+        /// </summary>
+        public int SaveSignature(MasterRequestsSignatureModel model, RequestType requestType, out int nextSignId)
+        {
+            return SaveSignature(model, (int)requestType, out nextSignId);
+        }
+
+        /// <summary>
+        /// The signature of the request's first step (0 when it has none), for a request code given as int.
+        /// </summary>
+        public int GetSignatureIdForNotificationFirstSign(int requestId)
+        {
+            return (int)GetSignatureIdForNotificationFirstSign((long)requestId);
+        }
+
+        /// <summary>
+        /// The signature with this code; Single throws when there is none.
+        /// </summary>
+        public MasterRequestsSignatureModel GetSignaturesById(int masterRequestSignatureCode)
+        {
+            return Mapper.Map<WF_MasterRequestsSignature, MasterRequestsSignatureModel>(
+                WF_Context.WF_MasterRequestsSignature.Single(p => p.MasterRequestSignatureCode == masterRequestSignatureCode));
+        }
+
+        /// <summary>
+        /// Every signature of the requests with these codes.
+        /// </summary>
+        public List<MasterRequestsSignatureModel> GetAllByIdz(List<int> masterRequestCodes)
+        {
+            return Mapper.Map<List<WF_MasterRequestsSignature>, List<MasterRequestsSignatureModel>>(
+                WF_Context.WF_MasterRequestsSignature.Where(p => masterRequestCodes.Contains(p.MasterRequestCode)).ToList());
+        }
+
+        /// <summary>
+        /// The signatures of the request in step order, as its signatures screen lists them.
+        /// </summary>
+        public List<MasterRequestsSignatureModel> GetMasterRequestsSignatures(int masterRequestCode)
+        {
+            return Mapper.Map<List<WF_MasterRequestsSignature>, List<MasterRequestsSignatureModel>>(
+                WF_Context.WF_MasterRequestsSignature.Where(p => p.MasterRequestCode == masterRequestCode).OrderBy(p => p.StepNumber).ToList());
+        }
+
+        /// <summary>
+        /// The request with its signatures only; Single throws when there is none.
+        /// </summary>
+        public MasterRequestsModel GetMasterRequestWithSigOnly(int masterRequestCode)
+        {
+            return MapMasterRequestEntityToModel(WF_Context.WF_MasterRequests.Include(p => p.WF_MasterRequestsSignature).Single(p => p.MasterRequestCode == masterRequestCode));
+        }
+
+        /// <summary>
+        /// The requests with these codes, each with its signatures only.
+        /// </summary>
+        public List<MasterRequestsModel> GetMasterRequestWithSigOnlyByListIds(List<int> masterRequestCodes)
+        {
+            return WF_Context.WF_MasterRequests.Include(p => p.WF_MasterRequestsSignature).Where(p => masterRequestCodes.Contains(p.MasterRequestCode))
+                .ToList().Select(MapMasterRequestEntityToModel).ToList();
+        }
+
+        /// <summary>
+        /// The step number of the signature (0 when there is none, e.g. no next signature).
+        /// </summary>
+        public int GetSignatureStepNumber(int masterRequestSignatureCode)
+        {
+            return WF_Context.WF_MasterRequestsSignature.Where(p => p.MasterRequestSignatureCode == masterRequestSignatureCode).Select(p => p.StepNumber).FirstOrDefault();
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace BLL.WorkFlow
     /// <summary>
     /// The Class NewHireRequestRepository.
     /// </summary>
-    public class NewHireRequestRepository : BaseRepository, IRepository<NewHireRequestModel, int>
+    public class NewHireRequestRepository : BaseRepository, IRepository<NewHireRequestModel, int>, IDisposable
     {
         private bool _disposed;
         private readonly WorkFlowEntities _dbContext;

@@ -110,7 +110,7 @@ namespace BLL.WorkFlow
 
                                        OverTimeRequestId = x.overTimeRequest.OverTimeRequestId,
                                        OverTimeRequestFinalSignatureId = x.overTimeRequestFinal.OverTimeRequestFinalSignatureId,
-                                       Approved = x.overTimeRequestFinal.Approved,
+                                       Approved = (byte)x.overTimeRequestFinal.Approved,
                                        EmployeeCode = x.overTimeRequest.EmployeeId,
                                        FinalApproval = x.overTimeRequest.FinalApproval,
                                        EmployeeName = LanguageId == Languages.Arabic ? x.overTimeRequest.Employee.Arabic_Name : x.overTimeRequest.Employee.Name,
@@ -142,7 +142,7 @@ namespace BLL.WorkFlow
 
                     OverTimeRequestId = p.OverTimeRequestId,
                     OverTimeRequestFinalSignatureId = p.OverTimeRequestFinalSignatureId,
-                    Approved = p.Approved,
+                    Approved = (byte)p.Approved,
                     EmployeeCode = p.WF_OverTimeRequest.EmployeeId,
                     FinalApproval = p.WF_OverTimeRequest.FinalApproval,
                     EmployeeName = LanguageId == Languages.Arabic ? p.WF_OverTimeRequest.Employee.Arabic_Name : p.WF_OverTimeRequest.Employee.Name,

@@ -42,6 +42,40 @@ namespace BLL.WorkFlow
         }
 
         /// <summary>
+        /// The overtime request with its signatures (GetById), and whether any signer has acted on it.
+        /// </summary>
+        public OverTimeRequestModel GetDetailsById(long id)
+        {
+            var model = GetById(id);
+            model.HaveAnyApproval = _dbContext.WF_OverTimeRequestSignature.Any(p => p.OverTimeRequestId == id && p.Approved != 0);
+            return model;
+        }
+
+        /// <summary>
+        /// The overtime request as the audit log records it (without its signatures); Single throws when there is none.
+        /// </summary>
+        public OverTimeRequestModel GetByIdForLog(long id)
+        {
+            return Mapper.Map<WF_OverTimeRequest, OverTimeRequestModel>(_dbContext.WF_OverTimeRequest.Single(p => p.OverTimeRequestId == id));
+        }
+
+        /// <summary>
+        /// The overtime requests with these ids (without their signatures).
+        /// </summary>
+        public List<OverTimeRequestModel> GetByIdz(List<long> idz)
+        {
+            return Mapper.Map<List<WF_OverTimeRequest>, List<OverTimeRequestModel>>(_dbContext.WF_OverTimeRequest.Where(p => idz.Contains(p.OverTimeRequestId)).ToList());
+        }
+
+        /// <summary>
+        /// The overtime request the final approval screen details: the request with its signatures (GetById).
+        /// </summary>
+        public OverTimeRequestModel GetFinalDetailsById(long id)
+        {
+            return GetById(id);
+        }
+
+        /// <summary>
         /// The employee's overtime requests on that day become day-off overtime (overtime type 2),
         /// as the day became the employee's day off.
         /// </summary>

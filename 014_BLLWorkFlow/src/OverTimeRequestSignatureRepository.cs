@@ -307,13 +307,40 @@ namespace BLL.WorkFlow
                     DepartmentApproval = (byte)p.WF_OverTimeRequest.DepartmentApproval,
                     OvertimeTypeCode = p.WF_OverTimeRequest.OvertimeTypeCode ?? 0,
                     OvertimeEffectCode = p.WF_OverTimeRequest.OvertimeEffectCode ?? 0,
-                    TimeFrom = p.WF_OverTimeRequest.TimeFrom,
-                    TimeTo = p.WF_OverTimeRequest.TimeTo,
+                    TimeFrom = p.WF_OverTimeRequest.TimeFrom.Value,
+                    TimeTo = p.WF_OverTimeRequest.TimeTo.Value,
                     HoursCount = p.WF_OverTimeRequest.HoursCount,
                     MinutesCount = p.WF_OverTimeRequest.MinutesCount,
                     Cost = p.WF_OverTimeRequest.Cost,
                     CostCenter = p.WF_OverTimeRequest.CostCenter
                 }).ToList();
+        }
+
+        /// <summary>
+        /// The signatures of the request, by step.
+        /// </summary>
+        public List<OverTimeRequestSignatureModel> GetAllByOverTimeRequest(long overTimeRequestId)
+        {
+            return Mapper.Map<List<WF_OverTimeRequestSignature>, List<OverTimeRequestSignatureModel>>(_dbContext.WF_OverTimeRequestSignature
+                .Where(p => p.OverTimeRequestId == overTimeRequestId).OrderBy(p => p.StepNumber).ToList());
+        }
+
+        /// <summary>
+        /// The final approval signatures of the request, by step.
+        /// </summary>
+        public List<OverTimeRequestFinalSignatureModel> GetAllByOverTimeRequestFinal(long overTimeRequestId)
+        {
+            return Mapper.Map<List<WF_OverTimeRequestFinalSignature>, List<OverTimeRequestFinalSignatureModel>>(_dbContext.WF_OverTimeRequestFinalSignature
+                .Where(p => p.OverTimeRequestId == overTimeRequestId).OrderBy(p => p.StepNumber).ToList());
+        }
+
+        /// <summary>
+        /// The first signature of the request, the one a new request's notification opens; 0 when none.
+        /// </summary>
+        public long GetSignatureIdForNotificationFirstSign(long overTimeRequestId)
+        {
+            return _dbContext.WF_OverTimeRequestSignature.Where(p => p.OverTimeRequestId == overTimeRequestId).OrderBy(p => p.StepNumber)
+                .Select(p => p.OverTimeRequestSignatureId).FirstOrDefault();
         }
 
         public void Dispose()

@@ -55,6 +55,14 @@ namespace BLL.WorkFlow
         }
 
         /// <summary>
+        /// GetOverTimeFactor for a span that ends on the same day.
+        /// </summary>
+        public OvertimeTypeModel GetOverTimeFactor(int? employeecode, DateTime? overtimeDate, TimeSpan? timeFrom, TimeSpan? timeTo)
+        {
+            return GetOverTimeFactor(employeecode, overtimeDate, timeFrom, timeTo, false);
+        }
+
+        /// <summary>
         /// method get Overtime Factor ( Like: Payment: Overtime Hours Mechanism )
         /// 
         /// </summary>

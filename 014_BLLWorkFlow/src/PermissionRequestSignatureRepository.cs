@@ -4,8 +4,10 @@ using System.Data.Entity;
 using System.Linq;
 using AutoMapper;
 using BLL.Base;
+using BLL.Personal;
 using DAL.WorkFlow;
 using Models.Base;
+using Models.Common;
 using Models.WorkFlow;
 
 namespace BLL.WorkFlow
@@ -216,6 +218,73 @@ namespace BLL.WorkFlow
         #endregion
 
         #region Reading
+
+        /// <summary>
+        /// The signatures of the user (SrchUserId) whose turn it is or that they took, with their requests,
+        /// filtered as the signature screen's search asks; the newest first.
+        /// </summary>
+        public List<PermissionRequestModel> GetPermissionRequestByUser(RequestSearch searchModel)
+        {
+            var signatures = _dbContext.WF_PermissionRequestSignature
+                .Where(p => p.UserId == searchModel.SrchUserId && (p.Turn == (int)RequestPermitSignatureTurn.CurrentTurn || p.Turn == (int)RequestPermitSignatureTurn.Taken));
+            if (!searchModel.IsQuickSearch)
+            {
+                signatures = signatures
+                    .Where(p => searchModel.SrchMainType == null || p.WF_PermissionRequest.MainType == searchModel.SrchMainType)
+                    .Where(p => searchModel.SrchFromDate == null || p.WF_PermissionRequest.AddDate >= searchModel.SrchFromDate)
+                    .Where(p => searchModel.SrchToDate == null || p.WF_PermissionRequest.AddDate <= searchModel.SrchToDate)
+                    .Where(p => searchModel.SrchEmployeeId == null || p.WF_PermissionRequest.EmployeeId == searchModel.SrchEmployeeId)
+                    .Where(p => (searchModel.DeptPending && p.WF_PermissionRequest.DepartmentApproval == 0) ||
+                                (searchModel.DeptAccepted && p.WF_PermissionRequest.DepartmentApproval == 1) ||
+                                (searchModel.DeptRefused && p.WF_PermissionRequest.DepartmentApproval == 2))
+                    .Where(p => (searchModel.SignaturePending && p.Approved == 0) ||
+                                (searchModel.SignatureAccepted && p.Approved == 1) ||
+                                (searchModel.SignatureRefused && p.Approved == 2))
+                    .Where(p => searchModel.SrchMasterRequestCode <= 0 || p.PermissionRequestId == searchModel.SrchMasterRequestCode);
+            }
+
+            var arabic = LanguageId == Languages.Arabic;
+            return signatures.OrderByDescending(p => p.PermissionRequestSignatureId).Select(p => new
+            {
+                p.PermissionRequestSignatureId,
+                Request = p.WF_PermissionRequest,
+                EmployeeName = arabic ? p.WF_PermissionRequest.Employee.Arabic_Name : p.WF_PermissionRequest.Employee.Name,
+                TimePermissionName = arabic ? p.WF_PermissionRequest.TimePermissionsType.Arabic_Name : p.WF_PermissionRequest.TimePermissionsType.Name,
+                DepartmentApprovalName = _dbContext.WF_RequestStatus.Where(s => s.RequestStatusCode == p.WF_PermissionRequest.DepartmentApproval)
+                    .Select(s => arabic ? s.RequestStatusName : s.RequestStatusNameEn).FirstOrDefault()
+            }).ToList().Select(p =>
+            {
+                var model = PermissionRequestRepository.ToModel(p.Request);
+                model.PermissionRequestSignatureId = p.PermissionRequestSignatureId;
+                model.EmployeeName = p.EmployeeName;
+                model.TimePermissionName = p.TimePermissionName;
+                model.DepartmentApprovalName = p.DepartmentApprovalName;
+                return model;
+            }).ToList();
+        }
+
+        /// <summary>
+        /// How many of the employee's permission requests (new ones, not refused) fall in the work period of the day;
+        /// periods start on startDay of the month.
+        /// </summary>
+        public int GetPermissionCountPerMonth(int employeeId, int startDay, DateTime date)
+        {
+            var from = CommonFunctions.GetFromToDateByPeriod(date, startDay, out DateTime to);
+            from = from.Date;
+            to = to.Date.AddDays(1);
+            return _dbContext.WF_PermissionRequest.Count(p => p.EmployeeId == employeeId && p.MainType == 0 && p.DepartmentApproval != (int)RequestStatus.Refused
+                                                              && p.PermissionsDate >= from && p.PermissionsDate < to);
+        }
+
+        /// <summary>
+        /// The employee's punch in and out on the day of the permission request, from the attendance of the work
+        /// period that holds it (WFStartPeriodTransaction).
+        /// </summary>
+        public EmployeeWorkMinuteDto GetEmployeeAttendance(int employeeId, DateTime permissionDate, long permissionRequestId)
+        {
+            var startDay = Convert.ToInt32(_dbContext.ConfigParameters.Where(p => p.ConfigKey == "WFStartPeriodTransaction").Select(p => p.ConfigValue).FirstOrDefault() ?? "1");
+            return new EmployeeRepository(ConnectionString, LanguageId).GetEmployeeWorkMinutes(employeeId, permissionDate, startDay);
+        }
 
         /// <summary>
         /// The signatures of the request in step order.

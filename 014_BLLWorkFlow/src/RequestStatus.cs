@@ -17,6 +17,7 @@ namespace BLL.WorkFlow
         Refused = 2,
         RefusedApproved = Refused,
         Returned = 3,
-        SignatureNotificationOnly = 3
+        SignatureNotificationOnly = 3,
+        Draft = 4 // value not given by the first commit
     }
 }

@@ -25,6 +25,14 @@ namespace BLL.WorkFlow
         {
             this.dbContext = new WorkFlowEntities(this.ConnectionString);
         }
+
+        /// <summary>
+        /// For callers that read no names: the names come in Arabic.
+        /// </summary>
+        public TrackRepository(string connectionString)
+            : this(connectionString, Languages.Arabic)
+        {
+        }
         protected virtual void Dispose(bool disposing)
         {
             if (!this.disposed)

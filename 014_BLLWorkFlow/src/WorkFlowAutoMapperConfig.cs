@@ -50,6 +50,7 @@ namespace BLL.WorkFlow
             cfg.CreateMap<Models.WorkFlow.GeneralRequestTypeModel, DAL.WorkFlow.WF_GeneralRequestType>();
             cfg.CreateMap<DAL.WorkFlow.INV_Items, Models.WorkFlow.InvItemsModel>();
             cfg.CreateMap<DAL.WorkFlow.INV_Stores, Models.WorkFlow.InvStoresModel>();
+            cfg.CreateMap<DAL.WorkFlow.INV_ItemUnits, Models.WorkFlow.InvItemUnitsModel>();
             cfg.CreateMap<Models.Common.KeepingModel, DAL.WorkFlow.WF_Keeping>();
             cfg.CreateMap<Models.WorkFlow.KeepingTypesModel, DAL.WorkFlow.WF_KeepingTypes>();
             cfg.CreateMap<Models.WorkFlow.LetterAuthorityModel, DAL.WorkFlow.WF_LetterAuthority>();
@@ -59,7 +60,8 @@ namespace BLL.WorkFlow
             cfg.CreateMap<Models.WorkFlow.MaintenanceTypeModel, DAL.WorkFlow.WF_MaintenanceType>();
             cfg.CreateMap<Models.WorkFlow.MasterRequestsConditionModel, DAL.WorkFlow.WF_MasterRequestsCondition>();
             cfg.CreateMap<Models.WorkFlow.MasterRequestsFileModel, DAL.WorkFlow.WF_MasterRequestsFiles>();
-            cfg.CreateMap<Models.WorkFlow.MasterRequestsModel, DAL.WorkFlow.WF_MasterRequests>();
+            cfg.CreateMap<Models.WorkFlow.MasterRequestsModel, DAL.WorkFlow.WF_MasterRequests>().ForMember(d => d.WF_Track, o => o.Ignore());
+            cfg.CreateMap<Models.WorkFlow.MonthlyEffectsRequestModel, DAL.WorkFlow.WF_MonthlyEffectsRequest>();
             cfg.CreateMap<Models.WorkFlow.MasterRequestsSignatureModel, DAL.WorkFlow.WF_MasterRequestsSignature>();
             cfg.CreateMap<Models.WorkFlow.MissionPlaceLevelModel, DAL.WorkFlow.WF_MissionPlaceLevel>();
             cfg.CreateMap<Models.WorkFlow.MissionPlaceModel, DAL.WorkFlow.WF_MissionPlace>();
@@ -115,6 +117,7 @@ namespace BLL.WorkFlow
             cfg.CreateMap<Models.WorkFlow.UserTypeModel, DAL.WorkFlow.UserType>();
             cfg.CreateMap<Models.WorkFlow.VacationPlanModel, DAL.WorkFlow.WF_VacationPlan>();
             cfg.CreateMap<Models.WorkFlow.VacationRequestModel, DAL.WorkFlow.WF_VacationRequest>();
+            cfg.CreateMap<Models.WorkFlow.CombinedVacationsRequestModel, DAL.WorkFlow.WF_VacationRequest>();
             cfg.CreateMap<Models.WorkFlow.VacationRequestSignatureModel, DAL.WorkFlow.WF_VacationRequestSignature>();
             cfg.CreateMap<DAL.WorkFlow.VacationType, Models.WorkFlow.VacationTypeModel>();
             cfg.CreateMap<Models.WorkFlow.VehicleTypeModel, DAL.WorkFlow.WF_VehicleType>();
@@ -157,13 +160,30 @@ namespace BLL.WorkFlow
             cfg.CreateMap<DAL.WorkFlow.WF_GeneralRequestType, Models.WorkFlow.GeneralRequestTypeModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_KeepingTypes, Models.WorkFlow.KeepingTypesModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_LetterAuthority, Models.WorkFlow.LetterAuthorityModel>();
-            cfg.CreateMap<DAL.WorkFlow.WF_LoanRequest, Models.WorkFlow.LoanRequestModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_LoanRequest, Models.WorkFlow.LoanRequestModel>()
+                .ForMember(d => d.LoanAmount, o => o.MapFrom(s => (double)s.LoanAmount));
+            cfg.CreateMap<Models.WorkFlow.LoanRequestModel, DAL.WorkFlow.WF_LoanRequest>()
+                .ForMember(d => d.LoanRequestId, o => o.MapFrom(s => s.LoanRequestId ?? 0))
+                .ForMember(d => d.LoanTypeCode, o => o.MapFrom(s => s.LoanTypeCode ?? 0))
+                .ForMember(d => d.LoanAmount, o => o.MapFrom(s => (decimal)(s.LoanAmount ?? 0)))
+                .ForMember(d => d.DepartmentApprovalStatus, o => o.Ignore())
+                .ForMember(d => d.HRApprovalStatus, o => o.Ignore())
+                .ForMember(d => d.Employee, o => o.Ignore())
+                .ForMember(d => d.WF_LoanType, o => o.Ignore())
+                .ForMember(d => d.WF_Track, o => o.Ignore())
+                .ForMember(d => d.WF_LoanRequestSignature, o => o.Ignore());
+            cfg.CreateMap<DAL.WorkFlow.WF_LoanRequestSplitDetail, Models.WorkFlow.LoanRequestSplitDetailModel>();
+            cfg.CreateMap<Models.WorkFlow.LoanRequestSplitDetailModel, DAL.WorkFlow.WF_LoanRequestSplitDetail>()
+                .ForMember(d => d.LoanRequestSplitDetailCode, o => o.Ignore());
             cfg.CreateMap<DAL.WorkFlow.WF_LoanRequestSignature, Models.WorkFlow.LoanRequestSignatureModel>();
-            cfg.CreateMap<DAL.WorkFlow.WF_LoanType, Models.WorkFlow.LoanTypeModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_LoanType, Models.WorkFlow.LoanTypeModel>()
+                .ForMember(d => d.LoanTypeDetialsNavigation, o => o.MapFrom(s => s.WF_LoanTypeDetials))
+                .ForMember(d => d.LoanTypeSplitNavigation, o => o.MapFrom(s => s.WF_LoanTypeSplit));
             cfg.CreateMap<DAL.WorkFlow.WF_LoanTypeDetials, Models.WorkFlow.LoanTypeDetialsModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_LoanTypeSplit, Models.Common.LoanTypeSplitModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_MaintenanceType, Models.WorkFlow.MaintenanceTypeModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_MasterRequests, Models.WorkFlow.MasterRequestsModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_MonthlyEffectsRequest, Models.WorkFlow.MonthlyEffectsRequestModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_MasterRequestsSignature, Models.WorkFlow.MasterRequestsSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_MissionPlace, Models.WorkFlow.MissionPlaceModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_MissionPlaceLevel, Models.WorkFlow.MissionPlaceLevelModel>();

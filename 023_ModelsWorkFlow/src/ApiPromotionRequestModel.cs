@@ -5,7 +5,7 @@ namespace Models.WorkFlow
 {
     public class ApiPromotionRequestModel
     {
-        public int PromotionRequestCode { get; set; }
+        public int? PromotionRequestCode { get; set; }
         public int EmployeeCode { get; set; }
         public string TrackName { get; set; }
         public int TrackCode { get; set; }
@@ -13,7 +13,7 @@ namespace Models.WorkFlow
         public string LevelName { get; set; }
         public string GeneralTypeName { get; set; }
         public string LocationName { get; set; }
-        public int? OldSectionCode { get; set; }
+        public string OldSectionCode { get; set; }
         public DateTime? HiringDate { get; set; }
         public string HiringDateHijri { get; set; }
         public string PositionCode { get; set; }
@@ -26,20 +26,24 @@ namespace Models.WorkFlow
         public DateTime CreationDate { get; set; }
         public string CreationDateHijri { get; set; }
         public DateTime? EffectDate { get; set; }
-        public DateTime? EffectDateHijri { get; set; }
+        public string EffectDateHijri { get; set; }
         public bool IsOverloadBudgetTrack { get; set; }
-        public int? CurrentPositionCode { get; set; }
+        public string CurrentPositionCode { get; set; }
         public string SectionCode { get; set; }
-        public int LocationCode { get; set; }
-        public byte LevelCode { get; set; }
-        public byte GeneralTypeCode { get; set; }
+        public byte? LocationCode { get; set; }
+        public byte? LevelCode { get; set; }
+        public int? GeneralTypeCode { get; set; }
         public int? ModifiedBy { get; set; }
         public DateTime? ModificationDate { get; set; }
         public string ModificationDateHijri { get; set; }
+        public int? HRApprovalUserCode { get; set; }
+        public DateTime? HRApprovalDate { get; set; }
+        public string HRApprovalDateHijri { get; set; }
         public bool IsFromAppraisal { get; set; }
         public byte? PromotionReasonCode { get; set; }
-        public string PromotionRequestDetailNavigation { get; set; }
+        public List<PromotionRequestDetailModel> PromotionRequestDetailNavigation { get; set; }
         public List<ApiPromotionRequestSignatureModel> PromotionRequestSignatureNavigation { get; set; }
         public Models.WorkFlow.ApiDto.ApiTrackModel TrackCodeNavgation { get; set; }
+        public Models.Personal.EmployeeModel EmployeesCodeNavgation { get; set; }
     }
 }

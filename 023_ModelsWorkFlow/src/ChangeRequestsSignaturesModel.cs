@@ -43,12 +43,12 @@ namespace Models.WorkFlow
         public string MaintenanceType { get; set; }
         public MonthlyEffectsRequestModel MonthlyEffectsRequest { get; set; }
         public NewJobRequestModel NewJobRequest { get; set; }
-        public string NumberOfInstallments { get; set; }
+        public int? NumberOfInstallments { get; set; }
         public string PermissionStatus { get; set; }
         public string PermissionType { get; set; }
         public DateTime? PostingDate { get; set; }
         public string PromotionReasonName { get; set; }
-        public string RequestDateTo { get; set; }
+        public DateTime? RequestDateTo { get; set; }
         public DateTime? RequestTime { get; set; }
         public ResidenceRequestModel ResidenceRequest { get; set; }
         public string ResignationName { get; set; }

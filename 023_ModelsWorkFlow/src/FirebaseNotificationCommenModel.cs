@@ -11,7 +11,7 @@ namespace Models.WorkFlow
         public int? CurrentEmployeeCode { get; set; }
         public Models.Base.Languages CurrentLanguage { get; set; }
         public int CurrentUserCode { get; set; }
-        public int EmployeeCode { get; set; }
+        public int? EmployeeCode { get; set; }
         public FirebaseRequestDataModel FirebaseRequestDataModel { get; set; }
         public List<Models.Personal.EmployeeModel> MailingList { get; set; }
         public MobileNotificationTemplateModel MobileNotificationTemplateAfterTrackModel { get; set; }

@@ -5,5 +5,10 @@ namespace Models.WorkFlow
 {
     public class InvItemsModel
     {
+        public int ItemCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
+        public int? UnitCode { get; set; }
+        public string ItemNumber { get; set; }
     }
 }

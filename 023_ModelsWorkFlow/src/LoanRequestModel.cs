@@ -24,9 +24,23 @@ namespace Models.WorkFlow
         public DateTime RequestDate { get; set; }
         public string RequestDateHijri { get; set; }
         public string RequestReason { get; set; }
-        public decimal? LoanAmount { get; set; }
-        public string NumberOfInstallments { get; set; }
+        public double? LoanAmount { get; set; }
+        public int? NumberOfInstallments { get; set; }
         public int HRApproval { get; set; }
+        public bool CantEdit { get; set; }
+        public bool DisplayFromSig { get; set; }
+        public string AddDateHijri { get; set; }
+        public string TrackName { get; set; }
+        public int? PYear { get; set; }
+        public byte? Period { get; set; }
+        public int? GuarantorCode { get; set; }
+        public int LoanBandCode { get; set; }
+        public byte RequesStatus { get; set; }
+        public string LoanArabicAmount { get; set; }
+        public string LoanEnglishAmount { get; set; }
+        public long? CancelRequestNumber { get; set; }
+        public bool Closed { get; set; }
+        public List<RequestsFileModel> RequestsFiles { get; set; }
         public List<LoanRequestSplitDetailModel> LoanRequestSplitDetail { get; set; }
         public List<LoanRequestSignatureModel> LoanRequestSignatures { get; set; }
     }

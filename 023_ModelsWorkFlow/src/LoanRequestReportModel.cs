@@ -14,7 +14,7 @@ namespace Models.WorkFlow
         public string Department { get; set; }
         public string LoanType { get; set; }
         public decimal LoanAmount { get; set; }
-        public string NumberOfInstallments { get; set; }
+        public int? NumberOfInstallments { get; set; }
         public DateTime? RequestDate { get; set; }
         public string RequestDateHijri { get; set; }
         public string RequestReason { get; set; }

@@ -19,6 +19,7 @@ namespace Models.WorkFlow
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
         public byte? Turn { get; set; }
+        public int? UserTypeCode { get; set; }
         public string EmployeeName { get; set; }
         public string SignatureCommentInverse { get; set; }
         public string Email { get; set; }

@@ -7,10 +7,10 @@ namespace Models.WorkFlow
     {
         public int? LoanRequestSplitDetailCode { get; set; }
         public int PYear { get; set; }
-        public byte Period { get; set; }
-        public decimal LoanPercentage { get; set; }
-        public decimal DiscountValue { get; set; }
-        public byte CalculateNumber { get; set; }
+        public int Period { get; set; }
+        public double LoanPercentage { get; set; }
+        public double DiscountValue { get; set; }
+        public int CalculateNumber { get; set; }
         public bool IsInstallment { get; set; }
         public int MaxInstallmentsCount { get; set; }
         public int? InstallmentsCount { get; set; }

@@ -9,6 +9,7 @@ namespace Models.WorkFlow
         public int? LoanTypeCode { get; set; }
         public int LoanCategoryCode { get; set; }
         public List<LoanTypeDetialsModel> LoanTypeDetialsNavigation { get; set; }
+        public List<LoanTypeDetialsModel> LoanTypeDetials => LoanTypeDetialsNavigation;
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
         public bool IsSplitLoan { get; set; }

@@ -7,7 +7,7 @@ namespace Models.WorkFlow
     {
         public string FileName { get; set; }
         public int FileType { get; set; }
-        public int MasterRequestCode { get; set; }
+        public int? MasterRequestCode { get; set; }
         public int MasterRequestFileCode { get; set; }
     }
 }

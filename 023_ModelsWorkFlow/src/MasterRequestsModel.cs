@@ -44,5 +44,14 @@ namespace Models.WorkFlow
         public List<MasterRequestsFileModel> WF_MasterRequestsFiles { get; set; }
         public ReimbursementRequestModel WF_ReimbursementRequest { get; set; }
         public StoreTransactionRequestsModel WF_StoreTransactionRequests { get; set; }
+        public DateTime? ModificationDate { get; set; }
+        public string ModificationDateHijri { get; set; }
+        public string DepartmentName { get; set; }
+        public bool CantEdit { get; set; }
+        public TrackModel WF_Track { get; set; }
+        public string CostCenter { get; set; }
+        public string EmployeeCodes { get; set; }
+        public MonthlyEffectsRequestModel WF_MonthlyEffectsRequest { get; set; }
+        public List<MasterRequestsSignatureModel> WF_MasterRequestsSignature { get; set; }
     }
 }

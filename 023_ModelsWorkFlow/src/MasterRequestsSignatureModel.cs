@@ -8,7 +8,7 @@ namespace Models.WorkFlow
     {
         public byte Approved { get; set; }
         public int MasterRequestCode { get; set; }
-        public int Turn { get; set; }
+        public int? Turn { get; set; }
         public int UserCode { get; set; }
         public int MasterRequestSignatureCode { get; set; }
         public string SignatureComment { get; set; }

@@ -5,5 +5,8 @@ namespace Models.WorkFlow
 {
     public class MonthlyEffectEmployeesModel
     {
+        public int EmployeeCode { get; set; }
+        public string EmployeeName { get; set; }
+        public double Amount { get; set; }
     }
 }

@@ -18,5 +18,8 @@ namespace Models.WorkFlow
         public List<ApiDto.ApiMasterRequestsFileModel> WfMasterRequestsFiles { get; set; }
         public byte Period { get; set; }
         public short PYear { get; set; }
+        public int MasterRequestCode { get; set; }
+        public int FactorTypeCode { get; set; }
+        public List<MonthlyEffectEmployeesModel> monthlyEffectEmployees { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Models.WorkFlow
         public bool IsSelected { get; set; }
         public int NewHireRequestCode { get; set; }
         public bool IsMandatory { get; set; }
-        public int DocumentsTypeCode { get; set; }
+        public int? DocumentsTypeCode { get; set; }
         public string DocumentsTypeName { get; set; }
         public string FileName { get; set; }
         public int NewHireRequestFileCode { get; set; }

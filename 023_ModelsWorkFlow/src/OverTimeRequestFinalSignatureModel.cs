@@ -6,7 +6,7 @@ namespace Models.WorkFlow
 {
     public class OverTimeRequestFinalSignatureModel : IAuditModel
     {
-        public int Approved { get; set; }
+        public byte Approved { get; set; }
         public int FinalApproval { get; set; }
         public long OverTimeRequestFinalSignatureId { get; set; }
         public long OverTimeRequestId { get; set; }
@@ -29,11 +29,15 @@ namespace Models.WorkFlow
         public double? ActualMinutes { get; set; }
         public double? ActualMinutesEvening { get; set; }
         public double? ActualMinutesMorning { get; set; }
-        public int OvertimeEffectCode { get; set; }
-        public string RequestDateTo { get; set; }
+        public int? OvertimeEffectCode { get; set; }
+        public DateTime? RequestDateTo { get; set; }
         public DateTime? SignatureDate { get; set; }
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
         public string CostCenter { get; set; }
+        public int OvertimeTypeCode { get; set; }
+        public string OverTimeFromAttandance { get; set; }
+        public string OverTimeToAttandance { get; set; }
+        public bool CantEdit { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace Models.WorkFlow
         public string SignatureComment { get; set; }
         public DateTime? SignatureDate { get; set; }
         public int UserId { get; set; }
-        public int Approved { get; set; }
+        public byte Approved { get; set; }
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
         public int? Turn { get; set; }

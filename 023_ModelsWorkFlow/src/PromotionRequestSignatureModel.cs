@@ -21,5 +21,6 @@ namespace Models.WorkFlow
         public string SignatureCommentInverse { get; set; }
         public string UserName { get; set; }
         public string CostCenter { get; set; }
+        public int? UserTypeCode { get; set; }
     }
 }

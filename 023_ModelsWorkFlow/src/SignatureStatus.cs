@@ -7,5 +7,6 @@ namespace Models.WorkFlow
     {
         public const byte Approved = 1;
         public const byte Refused = 2;
+        public const byte NeedEditing = 3; // value not given by the first commit
     }
 }

@@ -5,7 +5,8 @@ namespace Models.WorkFlow
 {
     public class StoreTransactionRequestsModel
     {
-        public int FromStoreCode { get; set; }
+        public int MasterRequestCode { get; set; }
+        public int? FromStoreCode { get; set; }
         public int StoreCode { get; set; }
         public List<StoreTransactionRequestsDetailsModel> StoreTransactionRequestsDetailsNavigation { get; set; }
     }

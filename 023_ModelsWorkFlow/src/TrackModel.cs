@@ -32,6 +32,7 @@ namespace Models.WorkFlow
         public List<int> SendEmailToUserTypes { get; set; }
         public bool SkippSendEmailAfterTrack { get; set; }
         public int? EmailUserTypeAfterTrackTemplateCode { get; set; }
+        public int? EmailAfterTrackTemplateCode => EmailUserTypeAfterTrackTemplateCode;
         public int? EmailUserTypeRefusedAfterTrackTemplateCode { get; set; }
     }
 }

@@ -21,7 +21,7 @@ namespace BLL.AdminComm
                 .ForMember(p => p.PriorityDegree, o => o.MapFrom(s => s.PriorityDegreeName))
                 .ForMember(p => p.TransactionDate, o => o.MapFrom(s => s.TransactionDate.ToString("yyyy-MM-dd")));
 
-            cfg.CreateMap<NewUserAuthority, UserAuthorityFields>()
+            cfg.CreateMap<NewUserAuthority, SecurityUserAuthorityFields>()
                 .ForMember(p => p.StartDate, o => o.MapFrom(s => s.StartDate.HasValue ? s.StartDate.Value.ToString("yyyy-MM-dd") : string.Empty))
                 .ForMember(p => p.EndDate, o => o.MapFrom(s => s.EndDate.HasValue ? s.EndDate.Value.ToString("yyyy-MM-dd") : string.Empty));
         }

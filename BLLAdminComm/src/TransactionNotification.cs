@@ -54,7 +54,7 @@ namespace BLL.AdminComm
             {
                 var users = _notifier.Users(new List<int> { authority.SecurityUserCode });
                 _notifier.Notify((int)EmailTemplateTypes.SecurityEmployeeAuthority, authority.SecurityUserAuthorityCode,
-                    Mapper.Map<NewUserAuthority, UserAuthorityFields>(authority), Link("/AdminComm/UserAuthorities"), now, users);
+                    Mapper.Map<NewUserAuthority, SecurityUserAuthorityFields>(authority), Link("/AdminComm/UserAuthorities"), now, users);
                 using (IDbConnection db = new SqlConnection(ConnectionString))
                 {
                     db.Execute("UPDATE SecurityUserAuthority SET NotificationSent = 1 WHERE SecurityUserAuthorityCode = @code",

@@ -290,5 +290,21 @@ namespace BLL.Personal
         {
             _dbContext.Dispose();
         }
+
+        /// <summary>
+        /// GetDelegatorId for callers that name no requesting employee.
+        /// </summary>
+        public EmployeeModel GetDelegatorId(DateTime? date, int employeeCode, RequestType requestType)
+        {
+            return GetDelegatorId(date, employeeCode, requestType, null);
+        }
+
+        /// <summary>
+        /// GetDelegatorId for callers that give the request type by its id.
+        /// </summary>
+        public EmployeeModel GetDelegatorId(DateTime? date, int employeeCode, int requestType, int? requestEmployeeCode)
+        {
+            return GetDelegatorId(date, employeeCode, (RequestType)requestType, requestEmployeeCode);
+        }
     }
 }

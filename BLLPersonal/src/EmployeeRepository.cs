@@ -45,12 +45,12 @@ namespace BLL.Personal
 
         /// <summary>
         /// The employee with the user account linked to them (UserId 0 without one), their direct
-        /// manager (EmployeesExtend) and contract type, or null.
+        /// manager (EmployeesExtend), contract type and end, and salary (TotalSalary, StandardNet), or null.
         /// </summary>
         public EmployeeModel GetById(int employeeCode)
         {
             return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
-                "SELECT TOP 1 " + EmployeeColumns + ", x.[ManagerCode], e.[ContractCode], " + NameColumn("c") + " AS [ContractName] " +
+                "SELECT TOP 1 " + EmployeeColumns + ", x.[ManagerCode], e.[ContractCode], e.[ContractExpireDate], e.[TotalSalary], e.[StandardNet], " + NameColumn("c") + " AS [ContractName] " +
                 "FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
                 "LEFT JOIN [dbo].[EmployeesExtend] x ON x.[EmployeeExtendCode] = e.[EmployeeCode] " +
                 "LEFT JOIN [dbo].[CentralContract] c ON c.[ContractCode] = e.[ContractCode] " +
@@ -228,6 +228,17 @@ namespace BLL.Personal
         public List<EmployeeModel> GetEmployeeNameByIdz(List<int> employeeCodes)
         {
             return GetByIdz(employeeCodes);
+        }
+
+        /// <summary>
+        /// The employees with these codes, with their location and Hijri hiring date.
+        /// </summary>
+        public List<EmployeeModel> GetEmployeesByEmpCodesList(List<int> employeeCodes)
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT " + EmployeeColumns + ", e.[LocationCode], e.[HiringDateHijri] FROM [dbo].[Employees] e LEFT JOIN [dbo].[SecurityUser] u ON u.[EmployeeCode] = e.[EmployeeCode] " +
+                "WHERE e.[EmployeeCode] IN @EmployeeCodes",
+                new Dictionary<string, object> { { "EmployeeCodes", employeeCodes ?? new List<int>() } }).ToList();
         }
 
         /// <summary>
@@ -1178,6 +1189,40 @@ namespace BLL.Personal
             return day != null && day.DayOff;
         }
 
+        /// <summary>
+        /// The name of the shift the employee works (the shift of the employee's section), or null. The section's
+        /// shift holds on every day, so the day and the period's start day do not change it.
+        /// </summary>
+        public string GetEmployeeShiftType(int employeeCode, DateTime date, int startDay)
+        {
+            return DapperDataLayer.Query<string>(ConnectionString,
+                "SELECT TOP 1 " + NameColumn("s") + " FROM [dbo].[ShiftsType] s INNER JOIN [dbo].[ShiftSection] ss ON ss.[ShiftCode] = s.[ShiftCode] " +
+                "INNER JOIN [dbo].[Employees] e ON e.[SectionCode] = ss.[SectionCode] WHERE e.[EmployeeCode] = @EmployeeCode",
+                Employee(employeeCode)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The overtime the employee's attendance shows on the day: from the end of the section's shift to the punch
+        /// out (empty, with 0 minutes, when the day has no punch out after the shift's end), with the shift and the
+        /// punch in (periods as in GetEmployeeWorkMinutes).
+        /// </summary>
+        public EmployeeOverTimeAttandace GetEmployeeOverTimeMinutes(int employeeCode, DateTime? date, int startDay)
+        {
+            var result = DapperDataLayer.Query<EmployeeOverTimeAttandace>(ConnectionString,
+                "SELECT TOP 1 s.[ShiftCode], s.[ShiftTimeFrom], s.[ShiftTimeTo] FROM [dbo].[ShiftsType] s INNER JOIN [dbo].[ShiftSection] ss ON ss.[ShiftCode] = s.[ShiftCode] " +
+                "INNER JOIN [dbo].[Employees] e ON e.[SectionCode] = ss.[SectionCode] WHERE e.[EmployeeCode] = @EmployeeCode",
+                Employee(employeeCode)).FirstOrDefault() ?? new EmployeeOverTimeAttandace();
+            var day = GetAttendanceDay(employeeCode, date.GetValueOrDefault(), startDay);
+            result.AcTimeIn = day?.AcTimeIn;
+            if (TimeSpan.TryParse(result.ShiftTimeTo, out TimeSpan shiftEnd) && TimeSpan.TryParse(day?.AcTimeOut, out TimeSpan timeOut) && timeOut > shiftEnd)
+            {
+                result.overTimeFrom = shiftEnd.ToString(@"hh\:mm");
+                result.overTimeTo = timeOut.ToString(@"hh\:mm");
+                result.overMinutes = (timeOut - shiftEnd).TotalMinutes;
+            }
+            return result;
+        }
+
         private EmployeeAttendanceModel GetAttendanceDay(int employeeCode, DateTime date, int startDay)
         {
             var period = date.Day > startDay && startDay != 1 ? date.AddMonths(1) : date;
@@ -1192,6 +1237,39 @@ namespace BLL.Personal
             return DapperDataLayer.ExecuteScalar<int>(ConnectionString,
                 "SELECT COUNT(1) FROM [dbo].[Holidays] WHERE @Day BETWEEN CAST([FromDate] AS date) AND CAST([ToDate] AS date)",
                 new Dictionary<string, object> { { "Day", date.Date } }) > 0;
+        }
+
+        /// <summary>
+        /// The employee of the user account (GetEmployeeTargetByUser).
+        /// </summary>
+        public EmployeeModel GetEmployeeByUserId(int userId)
+        {
+            return GetEmployeeTargetByUser(userId);
+        }
+
+        /// <summary>
+        /// The week days (1 Saturday .. 7 Friday) that are days off in the employee's time schedule.
+        /// </summary>
+        public List<int> GetDayoffForEmp(int employeeCode)
+        {
+            return DapperDataLayer.Query<DateTime>(ConnectionString,
+                    "SELECT [TimeSheetDate] FROM [dbo].[TimeSheet] WHERE [EmployeeCode] = @EmployeeCode AND [IsDayOff] = 1",
+                    new Dictionary<string, object> { { "EmployeeCode", employeeCode } })
+                .Select(p => ((int)p.DayOfWeek + 1) % 7 + 1).Distinct().ToList();
+        }
+
+        /// <summary>
+        /// The days from fromDate to toDate that fall in a public holiday.
+        /// </summary>
+        public List<DateTime> GetHolidaysForVacation(DateTime fromDate, DateTime toDate)
+        {
+            var holidays = new List<DateTime>();
+            for (var day = fromDate.Date; day <= toDate.Date; day = day.AddDays(1))
+            {
+                if (CheckHoliday(day))
+                    holidays.Add(day);
+            }
+            return holidays;
         }
 
         /// <summary>
@@ -1547,5 +1625,22 @@ namespace BLL.Personal
         }
 
         #endregion
+
+        /// <summary>
+        /// The next free employee code: one above the highest in Employees, 1 when there is none.
+        /// </summary>
+        public int GetNextEmployeeCode()
+        {
+            return DapperDataLayer.ExecuteScalar<int>(ConnectionString, "SELECT ISNULL(MAX([EmployeeCode]), 0) + 1 FROM [dbo].[Employees]", new Dictionary<string, object>());
+        }
+
+        /// <summary>
+        /// GetEmployeeByUserType for a request whose signers follow its place in the organization
+        /// (hirarchy): the user type's holder is looked for in the request's section.
+        /// </summary>
+        public EmployeeModel GetEmployeeByUserTypeByHirirarcyTrack(int employeeCode, int userTypeId, int? userId, Models.WorkFlow.HierarchyRequestTrackModel hirarchy)
+        {
+            return GetEmployeeByUserType(employeeCode, userTypeId, userId, hirarchy.SectionCode.ToString());
+        }
     }
 }

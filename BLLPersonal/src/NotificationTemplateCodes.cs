@@ -14,6 +14,9 @@ namespace BLL.Personal
         NotificationRefusedDepartment = 7, // value not given by the first commit
         DisclaimerEmployeeInfoApproved = 8, // value not given by the first commit
         DisclaimerRequestSignatureApproved = 9, // value not given by the first commit
-        DisclaimerRequestSignatureRefused = 10 // value not given by the first commit
+        DisclaimerRequestSignatureRefused = 10, // value not given by the first commit
+        Approved = 11, // value not given by the first commit
+        NextUser = 12, // value not given by the first commit
+        RefusedUser = 13 // value not given by the first commit
     }
 }

@@ -149,5 +149,19 @@ namespace BLL.Personal
                 { "OtherCode", model.OtherCode }, { "TrackId", model.TrackId }
             };
         }
+
+        /// <summary>
+        /// The employee's track of the request type that is marked for requests over the budget
+        /// (WF_Track.IsOverloadBudget); an empty model when there is none.
+        /// </summary>
+        public Models.WorkFlow.EmployeeTrackModel GetEmployeeTrackOverLoadBudget(int employeeId, int requestTypeId)
+        {
+            return DapperDataLayer.Query<Models.WorkFlow.EmployeeTrackModel>(ConnectionString,
+                       "SELECT TOP 1 o.[EmployeeId], o.[RequestTypeId], o.[TrackId], " + (LanguageId == Languages.Arabic ? "t.[TrackName]" : "t.[TrackNameEn]") + " AS [TrackName], t.[IsOverloadBudget] " +
+                       "FROM [dbo].[WF_OtherEmployeeTrack] o INNER JOIN [dbo].[WF_Track] t ON t.[TrackId] = o.[TrackId] " +
+                       "WHERE o.[EmployeeId] = @EmployeeId AND o.[RequestTypeId] = @RequestTypeId AND t.[IsOverloadBudget] = 1 AND t.[IsClosed] = 0",
+                       new Dictionary<string, object> { { "EmployeeId", employeeId }, { "RequestTypeId", requestTypeId } })
+                   .FirstOrDefault() ?? new Models.WorkFlow.EmployeeTrackModel();
+        }
     }
 }

@@ -9,6 +9,8 @@ namespace BLL.Personal
         StartRound = 0,
         Signature = 1,
         PendingSignature = 2,
-        WaitEmployee = 4
+        WaitEmployee = 4,
+        Taken = Signature,
+        Later = PendingSignature
     }
 }

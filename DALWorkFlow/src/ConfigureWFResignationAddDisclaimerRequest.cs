@@ -5,6 +5,6 @@ namespace DAL.WorkFlow
     /// </summary>
     public enum ConfigureWFResignationAddDisclaimerRequest
     {
-        Hidden = 0
+        Hidden = 101 // the value ResignationRequestApiController compares with
     }
 }

@@ -6,5 +6,7 @@ namespace DAL.WorkFlow
     public partial class INV_ItemUnits
     {
         public int UnitCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

@@ -8,5 +8,6 @@ namespace DAL.WorkFlow
         public int PromotionReasonCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
+        public bool IsFromAppraisal { get; set; }
     }
 }

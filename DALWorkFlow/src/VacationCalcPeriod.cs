@@ -1,15 +1,15 @@
 namespace DAL.WorkFlow
 {
     /// <summary>
-    /// How the vacation balance period is counted (the vacation balance settings): the base modes are 1 to 5, and the combined, resignation and employee service settings take the same modes plus 10, 20 and 30.
+    /// How the vacation balance period is counted (the vacation balance settings): the base modes take the codes VacationDueRepository's VacBalanceCalcPeriod switch uses (8 closing month, 9 current month, 28 vacation start), and the combined, resignation and employee service settings take 11 to 15, 21 to 25 and 31 to 35.
     /// </summary>
     public enum VacationCalcPeriod
     {
-        AccordingToCurrentMonth = 1,
+        AccordingToCurrentMonth = 9,
         SystemMonth = AccordingToCurrentMonth,
-        AccordingToClosingMonth = 2,
+        AccordingToClosingMonth = 8,
         UnRelativeToCurrentMonthClosingMonthInYearPeriod = 3,
-        VacationFromDate = 4,
+        VacationFromDate = 28,
         UntilVacationFormDate = 5,
         AccordingToCurrentMonthCombined = 11,
         AccordingToClosingMonthCombined = 12,

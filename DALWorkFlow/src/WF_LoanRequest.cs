@@ -28,9 +28,17 @@ namespace DAL.WorkFlow
         public virtual WF_Track WF_Track { get; set; }
         public int HRApproval { get; set; }
         public decimal LoanAmount { get; set; }
-        public string NumberOfInstallments { get; set; }
+        public Nullable<int> NumberOfInstallments { get; set; }
         public int RecordAddBy { get; set; }
         public string RequestDateHijri { get; set; }
         public virtual ICollection<WF_LoanRequestSignature> WF_LoanRequestSignature { get; set; }
+        public Nullable<int> GuarantorCode { get; set; }
+        public Nullable<int> PYear { get; set; }
+        public Nullable<byte> Period { get; set; }
+        public int LoanBandCode { get; set; }
+        public byte RequesStatus { get; set; }
+        public string LoanArabicAmount { get; set; }
+        public string LoanEnglishAmount { get; set; }
+        public string AddDateHijri { get; set; }
     }
 }

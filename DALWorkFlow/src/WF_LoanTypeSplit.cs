@@ -7,5 +7,9 @@ namespace DAL.WorkFlow
     {
         public int LoanTypeSplitId { get; set; }
         public int LoanTypeCode { get; set; }
+        public double LoanPercentage { get; set; }
+        public int CalculateNumber { get; set; }
+        public bool IsInstallment { get; set; }
+        public int MaxInstallmentsCount { get; set; }
     }
 }

@@ -21,18 +21,19 @@ namespace DAL.WorkFlow
         public string RequestReason { get; set; }
         public virtual WF_Track WF_Track { get; set; }
         public Nullable<double> Cost { get; set; }
-        public int HoursCount { get; set; }
+        public double HoursCount { get; set; }
         public Nullable<double> HoursCountAfterFactor { get; set; }
-        public int MinutesCount { get; set; }
+        public double MinutesCount { get; set; }
         public Nullable<double> MinutesCountAfterFactor { get; set; }
         public Nullable<int> OvertimeEffectCode { get; set; }
         public Nullable<int> OvertimeTypeCode { get; set; }
-        public string RequestDateTo { get; set; }
+        public Nullable<System.DateTime> RequestDateTo { get; set; }
         public Nullable<System.TimeSpan> TimeFrom { get; set; }
         public Nullable<System.TimeSpan> TimeTo { get; set; }
-        public string UpdatedFromFinal { get; set; }
+        public bool UpdatedFromFinal { get; set; }
         public string CostCenter { get; set; }
-        public string DependOn { get; set; }
+        public int DependOn { get; set; }
+        public Nullable<long> PermissionRequestId { get; set; }
         public Nullable<System.DateTime> FinalApprovalDate { get; set; }
         public string FinalApprovalDateHijri { get; set; }
         public Nullable<double> FinalMinutes { get; set; }

@@ -33,5 +33,23 @@ namespace DAL.WorkFlow
         public bool IsFromAppraisal { get; set; }
         public virtual PromotionReasons PromotionReasons { get; set; }
         public string CostCenter { get; set; }
+        public string CreationDateHijri { get; set; }
+        public string EffectDateHijri { get; set; }
+        public Nullable<int> ModifiedBy { get; set; }
+        public Nullable<System.DateTime> ModificationDate { get; set; }
+        public string ModificationDateHijri { get; set; }
+        public Nullable<int> HRApprovalUserCode { get; set; }
+        public Nullable<System.DateTime> HRApprovalDate { get; set; }
+        public string HRApprovalDateHijri { get; set; }
+        public string SectionCode { get; set; }
+        public Nullable<byte> LocationCode { get; set; }
+        public string PositionCode { get; set; }
+        public Nullable<byte> LevelCode { get; set; }
+        public string CurrentPositionCode { get; set; }
+        public string OldSectionCode { get; set; }
+        public string OldDepartmentCode { get; set; }
+        public string OldDivisionCode { get; set; }
+        public byte OldLocationCode { get; set; }
+        public byte OldLevelCode { get; set; }
     }
 }

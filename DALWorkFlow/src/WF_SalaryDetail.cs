@@ -7,5 +7,8 @@ namespace DAL.WorkFlow
     {
         public int SalaryDetailId { get; set; }
         public int NewHireRequestCode { get; set; }
+        public Nullable<decimal> LocalAmount { get; set; }
+        public string LocalAmountNumberingAr { get; set; }
+        public string LocalAmountNumberingEn { get; set; }
     }
 }

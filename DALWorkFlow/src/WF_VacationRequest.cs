@@ -19,6 +19,8 @@ namespace DAL.WorkFlow
         public Nullable<System.DateTime> FromDate { get; set; }
         public virtual WF_RequestStatus HRApprovalStatus { get; set; }
         public Nullable<System.DateTime> ToDate { get; set; }
+        public Nullable<System.TimeSpan> TimeFrom { get; set; }
+        public Nullable<System.TimeSpan> TimeTo { get; set; }
         public int TrackCode { get; set; }
         public long VacationRequestId { get; set; }
         public virtual VacationType VacationType { get; set; }

@@ -47,6 +47,7 @@ namespace DAL.WorkFlow
         public DbSet<WF_NewHireRequestSignature> WF_NewHireRequestSignature { get; set; }
         public DbSet<WF_NewHireRequest> WF_NewHireRequest { get; set; }
         public DbSet<WF_PromotionRequestSignature> WF_PromotionRequestSignature { get; set; }
+        public DbSet<WF_PromotionRequestDetail> WF_PromotionRequestDetail { get; set; }
         public DbSet<WF_MasterRequests> WF_MasterRequests { get; set; }
         public DbSet<WF_ChangeDayoffRequest> WF_ChangeDayoffRequest { get; set; }
         public DbSet<WF_NewEmployeesRequest> WF_NewEmployeesRequest { get; set; }
@@ -130,6 +131,7 @@ namespace DAL.WorkFlow
         public DbSet<WF_CompensationAllowanceLevels> WF_CompensationAllowanceLevels { get; set; }
         public DbSet<WF_RequestSignaturesFile> WF_RequestSignaturesFile { get; set; }
         public DbSet<WF_LoanTypeSplit> WF_LoanTypeSplit { get; set; }
+        public DbSet<WF_LoanRequestSplitDetail> WF_LoanRequestSplitDetail { get; set; }
         public DbSet<ShiftsType> ShiftsTypes { get; set; }
         public DbSet<DocumentsType> DocumentsTypes { get; set; }
         public DbSet<WF_NewHireRequestFiles> WF_NewHireRequestFiles { get; set; }

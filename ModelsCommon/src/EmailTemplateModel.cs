@@ -1,15 +1,16 @@
 using System;
 using System.Collections.Generic;
+using Models.Base;
 
 namespace Models.Common
 {
-    public class EmailTemplateModel
+    public class EmailTemplateModel : IAuditModel
     {
         public int AppModuleCode { get; set; }
         public string Arabic_Name { get; set; }
         public string Body { get; set; }
         public int? EmailTemplateCode { get; set; }
-        public string EmailTemplateType { get; set; }
+        public EmailTemplateTypeModel EmailTemplateType { get; set; }
         public int EmailTemplateTypeCode { get; set; }
         public bool IsDefault { get; set; }
         public int? JobTypeCode { get; set; }

@@ -10,5 +10,6 @@ namespace Models.Common
         public string Arabic_Name { get; set; }
         public bool IsEditable { get; set; }
         public int AppModuleCode { get; set; }
+        public int RequestTypeCode { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Models.Common
         public int CalculateNumber { get; set; }
         public bool IsInstallment { get; set; }
         public int InstallmentCode { get; set; }
-        public string LoanPercentage { get; set; }
+        public double LoanPercentage { get; set; }
         public int MaxInstallmentsCount { get; set; }
     }
 }

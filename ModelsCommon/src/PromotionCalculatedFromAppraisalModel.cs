@@ -7,8 +7,8 @@ namespace Models.Common
     {
         public int EmployeeCode { get; set; }
         public List<PromotionCalculatedFromAppraisalModel> ListCalculatingAnnualIncreases { get; set; }
-        public string Salary { get; set; }
-        public string SalaryAfterBonus { get; set; }
+        public double? Salary { get; set; }
+        public double SalaryAfterBonus { get; set; }
         public int TrackCode { get; set; }
     }
 }

@@ -10,5 +10,7 @@ namespace Models.Recruitment
         public string Name { get; set; }
         public bool IsOnline { get; set; }
         public string UserCodeResponsibleEvaluation { get; set; }
+        public int? GeneralTypeCode { get; set; }
+        public int? JobTypeCode { get; set; }
     }
 }

@@ -68,7 +68,7 @@ namespace Database.Tests
             }
         }
 
-        private static async Task<string> LogIn(HttpClient client)
+        internal static async Task<string> LogIn(HttpClient client)
         {
             var page = await client.GetStringAsync(Site + "/Login");
             var token = Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
@@ -83,7 +83,7 @@ namespace Database.Tests
             }))).Content.ReadAsStringAsync();
         }
 
-        private static System.Collections.Generic.KeyValuePair<string, string> Field(string name, string value)
+        internal static System.Collections.Generic.KeyValuePair<string, string> Field(string name, string value)
             => new System.Collections.Generic.KeyValuePair<string, string>(name, value);
     }
 }

@@ -760,8 +760,8 @@ namespace ERPWeb.Controllers
                 EmailFilesFolder = CommonHelper.SelectedBranch.EmailFilesFolder,
                 ApplicationPath = CommonHelper.ApplicationPath,
                 CanWorkBy465 = Convert.ToBoolean(CommonHelper.GetConfigParameter("WorkByPort465").ConfigValue),
-                HasWhatsAppService = !string.IsNullOrEmpty(CurrentUser.Client.HasWhatsAppService) && Convert.ToBoolean(EncryptionManager.Decrypt(CurrentUser.Client.HasWhatsAppService)),
-                VacationRequestAttachment = Convert.ToBoolean(CommonHelper.GetConfigParameter("WFVacationRequestAttachment").ConfigValue)
+                HasWhatsAppService = !string.IsNullOrEmpty(CurrentUser.Client?.HasWhatsAppService) && Convert.ToBoolean(EncryptionManager.Decrypt(CurrentUser.Client.HasWhatsAppService)),
+                VacationRequestAttachment = Convert.ToBoolean(CommonHelper.GetConfigParameter("WFVacationRequestAttachment")?.ConfigValue)
             };
         }
         public LogDataThread GetLogDataThread()

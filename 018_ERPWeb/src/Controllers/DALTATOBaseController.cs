@@ -80,6 +80,11 @@ namespace ERPWeb.Controllers
             return TimeZoneInfo.ConvertTime(dateTime, timeZone);
         }
 
+        protected DateTime GetClientDateTime()
+        {
+            return GetClientDateTime(DateTime.UtcNow);
+        }
+
         protected void GetAppSettings(BranchModel branch)
         {
             AppSettings appSetting = new AppSettings();

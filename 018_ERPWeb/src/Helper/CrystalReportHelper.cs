@@ -28,6 +28,14 @@ namespace ERPWeb.Helper
         }
 
         /// <summary>
+        /// Loads the report as below, with year as its parameter and no month.
+        /// </summary>
+        public static ReportDocument ConfigureCrystalReport(string reportPath, string selectionFormula, FormulaFieldModel formulaFields, string year)
+        {
+            return ConfigureCrystalReport(reportPath, selectionFormula, formulaFields, year, string.Empty, false, false, false);
+        }
+
+        /// <summary>
         /// Loads the report as above, with year and month as parameters, on the payroll database when
         /// isReadFromPayRoll; keepSavedData leaves the data saved in the report file (no database logon);
         /// withSecurityUserLogin passes formulaFields.SecurityUserLogin as the parameter SecurityUserLogin.

@@ -37,5 +37,14 @@ namespace Models.ERP.INV
         public bool IsSalesOrder { get; set; }
         public bool IsSalesInvoice { get; set; }
         public bool IsDirect { get; set; }
+
+        // The state of the transaction as its receiver set it (0 pending, 1 accepted), with the receiver's comment.
+        public byte TransactionStatus { get; set; }
+        public string TransactionStatusComment { get; set; }
+        public bool IsSelected { get; set; }
+
+        // The workflow store request and signature step the transaction is opened from.
+        public int MasterRequestSignatureCode { get; set; }
+        public int? MasterRequestCode { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace Models.WorkFlow.ApiDto
 {
     public class ApiDepartmentModel
     {
-
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

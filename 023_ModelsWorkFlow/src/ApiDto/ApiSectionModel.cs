@@ -5,5 +5,7 @@ namespace Models.WorkFlow.ApiDto
 {
     public class ApiSectionModel
     {
+        public string Name { get; set; }
+        public string ArabicName { get; set; }
     }
 }

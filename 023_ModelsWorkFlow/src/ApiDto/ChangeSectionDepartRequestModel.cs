@@ -6,5 +6,11 @@ namespace Models.WorkFlow.ApiDto
     public class ChangeSectionDepartRequestModel
     {
         public int? MasterRequestCode { get; set; }
+        public string SectionCode { get; set; }
+        public ApiDivisionModel OldDivisionCodeNavigation { get; set; }
+        public ApiDivisionModel NewDivisionCodeNavigation { get; set; }
+        public ApiDepartmentModel OldDepartmentCodeNavigation { get; set; }
+        public ApiDepartmentModel NewDepartmentCodeNavigation { get; set; }
+        public ApiSectionModel SectionCodeNavigation { get; set; }
     }
 }

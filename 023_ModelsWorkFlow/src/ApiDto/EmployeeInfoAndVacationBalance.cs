@@ -5,16 +5,16 @@ namespace Models.WorkFlow.ApiDto
 {
     public class EmployeeInfoAndVacationBalance
     {
-        public string Annual { get; set; }
-        public string DayOff { get; set; }
-        public string Holiday { get; set; }
-        public string Other { get; set; }
-        public decimal? TotalVacationsBalance { get; set; }
-        public string PendingAnnual { get; set; }
-        public string PendingDayOff { get; set; }
-        public string PendingHoliday { get; set; }
-        public string PendingOther { get; set; }
-        public decimal? TotalPendingVacationsBalance { get; set; }
+        public double Annual { get; set; }
+        public double DayOff { get; set; }
+        public double Holiday { get; set; }
+        public double Other { get; set; }
+        public double TotalVacationsBalance { get; set; }
+        public double PendingAnnual { get; set; }
+        public double PendingDayOff { get; set; }
+        public double PendingHoliday { get; set; }
+        public double PendingOther { get; set; }
+        public double TotalPendingVacationsBalance { get; set; }
         public string PositionName { get; set; }
         public string LocationName { get; set; }
         public string DivisionName { get; set; }

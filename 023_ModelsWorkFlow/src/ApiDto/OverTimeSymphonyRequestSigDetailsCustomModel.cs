@@ -5,7 +5,7 @@ namespace Models.WorkFlow.ApiDto
 {
     public class OverTimeSymphonyRequestSigDetailsCustomModel
     {
-        public string OverTimeEmpRequests { get; set; }
+        public OverTimeRequestAddModel OverTimeEmpRequests { get; set; }
         public string PositionList { get; set; }
         public string SectionNameRequest { get; set; }
         public int? Budget { get; set; }

@@ -5,11 +5,11 @@ namespace Models.WorkFlow.ApiDto
 {
     public class OverTimeSymphonySigGetForSaveModel
     {
-        public string OverTimeRequest { get; set; }
+        public OverTimeSymphonyRequestModel OverTimeRequest { get; set; }
         public bool SignatureRefusedComentMandatory { get; set; }
         public string SignatureApprovedComentMandatory { get; set; }
         public string RequestFileName { get; set; }
-        public string Employee { get; set; }
-        public int EmployeeId { get; set; }
+        public Models.Personal.EmployeeModel Employee { get; set; }
+        public int? EmployeeId { get; set; }
     }
 }

@@ -186,5 +186,59 @@ namespace Models.WorkFlow.Resources {
                 return ResourceManager.GetString("SaveSuccessWithAttachementNotExist", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The employee has no approved compensation days left for this vacation.
+        /// </summary>
+        public static string MsgCompensationVacationWithoutBalance {
+            get {
+                return ResourceManager.GetString("MsgCompensationVacationWithoutBalance", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The employee's balance is not enough for the vacation.
+        /// </summary>
+        public static string MsgEmployeeBalanceNotEnough {
+            get {
+                return ResourceManager.GetString("MsgEmployeeBalanceNotEnough", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The employee has a fingerprint request in the vacation period.
+        /// </summary>
+        public static string MsgEmployeeHaveConflictRequestInDate {
+            get {
+                return ResourceManager.GetString("MsgEmployeeHaveConflictRequestInDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The request can't be submitted more than {0} days after the vacation starts.
+        /// </summary>
+        public static string MsgSubmitRequestAfterDays {
+            get {
+                return ResourceManager.GetString("MsgSubmitRequestAfterDays", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The request must be submitted at least {0} days before the vacation.
+        /// </summary>
+        public static string MsgSubmitRequestBeforeDays {
+            get {
+                return ResourceManager.GetString("MsgSubmitRequestBeforeDays", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This vacation type can be requested only {0} times a year.
+        /// </summary>
+        public static string MsgVacationTypeRepeatYearlyCount {
+            get {
+                return ResourceManager.GetString("MsgVacationTypeRepeatYearlyCount", resourceCulture);
+            }
+        }
     }
 }

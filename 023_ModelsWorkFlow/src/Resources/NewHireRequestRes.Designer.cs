@@ -82,5 +82,37 @@ namespace Models.WorkFlow.Resources {
                 return ResourceManager.GetString("MsgGood", resourceCulture);
             }
         }
+        /// <summary>
+        ///   Looks up a localized string similar to A request for this employee code already exists.
+        /// </summary>
+        public static string CannotRepeatedEmpCode {
+            get {
+                return ResourceManager.GetString("CannotRepeatedEmpCode", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to A request for this applicant already exists.
+        /// </summary>
+        public static string ForeignerUserDuplicateRequest {
+            get {
+                return ResourceManager.GetString("ForeignerUserDuplicateRequest", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to The contract end date must be after the contract date.
+        /// </summary>
+        public static string contractDateValidate {
+            get {
+                return ResourceManager.GetString("contractDateValidate", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Attach every mandatory document type.
+        /// </summary>
+        public static string MsgMustSelecteDocumentsTypeMandatory {
+            get {
+                return ResourceManager.GetString("MsgMustSelecteDocumentsTypeMandatory", resourceCulture);
+            }
+        }
     }
 }

@@ -24,6 +24,7 @@ using System.Web;
 using System.Web.Mvc;
 using LookupRepository = BLL.WorkFlow.LookupRepository;
 using VacationTypeModel = Models.WorkFlow.VacationTypeModel;
+using EmployeeInfoAndVacationBalance = Models.WorkFlow.ApiDto.EmployeeInfoAndVacationBalance;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using System.Text;

@@ -20,6 +20,8 @@ using ERPWeb.Helper;
 using BLL.Recruitment;
 using DAL.Base45;
 using ERPWeb.Areas.Recruitment.IServices;
+using BLL.Recruitment.Services;
+using SectionModel = Models.BasicData.SectionModel;
 using Models.WorkFlow.ApiDto;
 using NodaTime;
 using DALTATO.Integration.Dto;
@@ -383,7 +385,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             // used only when no branch-specific file exists.
             var reportPath = "Areas/Recruitment/Reports/Rpt/Custom/" + CommonHelper.SelectedBranch.DatabaseName + "/RecruitmentOffers.rpt";
             var reportFullPath = Path.Combine(CommonHelper.ApplicationPath, reportPath);
-            if (!File.Exists(reportFullPath))
+            if (!System.IO.File.Exists(reportFullPath))
             {
                 reportPath = "Areas/Recruitment/Reports/Rpt/RecruitmentOffers.rpt";
                 reportFullPath = Path.Combine(CommonHelper.ApplicationPath, reportPath);

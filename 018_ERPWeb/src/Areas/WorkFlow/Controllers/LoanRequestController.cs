@@ -15,6 +15,7 @@ using System.Linq;
 using System.Threading;
 using System.Transactions;
 using System.Web.Mvc;
+using RequestStatus = BLL.WorkFlow.RequestStatus;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

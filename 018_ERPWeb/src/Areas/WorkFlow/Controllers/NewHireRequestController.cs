@@ -24,6 +24,7 @@ using System.Web.Mvc;
 using System.Data;
 using static Models.WorkFlow.Resources.NewHireRequestRes;
 using System.Resources;
+using ContractModel = Models.WorkFlow.ApiDto.ContractModel;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -13,7 +13,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public OverTimeRequestModel OverTimeRequest { get; set; }
         public OverTimeRequestFinalSignatureModel RequestSignatureModel { get; set; }
         public int NextUserId { get; set; }
-        public int NextSignId { get; set; }
+        public long NextSignId { get; set; }
         public int StepNumber { get; set; }
         public string SignatureLink { get; set; }
     }

@@ -17,6 +17,7 @@ using System.Threading.Tasks;
 using ERPWeb.Helper;
 using ERPWeb.WebModels;
 using DALTATO.Integration.Dto;
+using PagingRequestSorting = DALTATOArchitectureBase.Paging.PagingRequest;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {

@@ -16,6 +16,7 @@ using System.Dynamic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
+using CommonFunctionRepository = BLL.WorkFlow.CommonRepository;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
@@ -364,7 +365,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             if (RequisitionFormRequestsDetailsList.ContainsKey(itemCode))
             {
                 RequisitionFormRequestsDetailsList[itemCode].AverageCost = cost;
-                RequisitionFormRequestsDetailsList[itemCode].Quantity += qty;
+                RequisitionFormRequestsDetailsList[itemCode].Quantity += (decimal)qty;
             }
             else
             {
@@ -379,7 +380,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     ItemCode = model.ItemCode,
                     ItemName = ViewBag.IsRTL ? model.Arabic_Name : model.Name,
                     UnitName = ViewBag.IsRTL ? unit.Arabic_Name : unit.Name,
-                    Quantity = qty,
+                    Quantity = (decimal)qty,
                     AverageCost = cost,
                     ItemNumber = model.ItemNumber
 

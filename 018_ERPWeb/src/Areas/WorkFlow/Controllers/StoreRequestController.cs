@@ -21,6 +21,8 @@ using static BLL.Base.LogInterface;
 using WF = Models.WorkFlow.Resources;
 using ERP = Models.ERP;
 using Resources = Models.Base.Resources;
+using CommonFunctionRepository = BLL.WorkFlow.CommonRepository;
+using MainRequestsType = ERPWeb.Helper.MainType;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
@@ -442,7 +444,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 if (StoreRequestDetailsList[itemCode].ItemUnitCode == unitCode)
                 {
                     StoreRequestDetailsList[itemCode].AverageCost = cost;
-                    StoreRequestDetailsList[itemCode].Quantity += qty;
+                    StoreRequestDetailsList[itemCode].Quantity += (decimal)qty;
                     return Json(true, JsonRequestBehavior.AllowGet);
                 }
                 else
@@ -450,7 +452,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     var ItemCardResponse = await _apiWorkFlowService.GetItemCard(itemCode);
                     var itemModel = ItemCardResponse.Response;
                     StoreRequestDetailsList[itemCode].AverageCost = cost;
-                    StoreRequestDetailsList[itemCode].Quantity += qty * itemModel.ItemCardUnit.FirstOrDefault(p => p.ItemUnitCode == unitCode).Factor;
+                    StoreRequestDetailsList[itemCode].Quantity += (decimal)(qty * itemModel.ItemCardUnit.FirstOrDefault(p => p.ItemUnitCode == unitCode).Factor);
                     return Json(true, JsonRequestBehavior.AllowGet);
                 }
             }
@@ -466,7 +468,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 ItemCode = item.ItemCardCode.GetValueOrDefault(),
                 ItemName = ViewBag.IsRTL ? item.Arabic_Name : item.Name,
                 UnitName = ViewBag.IsRTL ? unit.Arabic_Name : unit.Name,
-                Quantity = qty,
+                Quantity = (decimal)qty,
                 AverageCost = cost,
                 ItemUnitCode = unitCode
             });

@@ -45,6 +45,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// of <paramref name="requestType"/>: the signature screen of that type (the area, controller and
         /// action its request type row names), on this site. Without such a row the home page is given.
         /// </summary>
+        protected string GetSignatureLink(double requestType, double requestId)
+        {
+            return GetSignatureLink((int)requestType, requestId);
+        }
+
         protected string GetSignatureLink(int requestType, double requestId)
         {
             var type = new RequestTypeRepository(ConnectionString, CurrentLanguage).GetAllRequestTypesForNotifications()
@@ -591,6 +596,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             var intRequesttype = CommonHelper.GeHubtWorkFlowNotificationType(requestType);
             WorkFlowHub.GetWorkFlowNotifications(intRequesttype);
             return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// StartWorkFlowHub for callers that give the request type by its id.
+        /// </summary>
+        protected Task StartWorkFlowHub(int requestType)
+        {
+            return StartWorkFlowHub((RequestType)requestType);
         }
         /// <summary>
         /// Stores an attachment either in cloud file storage or on disk, depending on the

@@ -1,9 +1,9 @@
-namespace BLL.AdminComm
+namespace Models.AdminComm
 {
     /// <summary>
     /// The values the "authority given to you" mail template can show.
     /// </summary>
-    public class UserAuthorityFields
+    public class SecurityUserAuthorityFields
     {
         public string UserName { get; set; }
         public string AuthorityName { get; set; }

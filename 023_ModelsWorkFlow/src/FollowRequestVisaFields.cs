@@ -1,0 +1,9 @@
+namespace Models.WorkFlow
+{
+    /// <summary>
+    /// The values a follow request visa mail template can show.
+    /// </summary>
+    public class FollowRequestVisaFields
+    {
+    }
+}

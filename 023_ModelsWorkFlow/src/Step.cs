@@ -1,0 +1,9 @@
+namespace Models.WorkFlow
+{
+    /// <summary>
+    /// A work flow step; the signature screens name it by the alias step.
+    /// </summary>
+    public class Step
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Models.PMS
+{
+    /// <summary>
+    /// The values an approve appraisal objective detail mail template can show.
+    /// </summary>
+    public class ApproveAppraisalObjectiveDetailFields
+    {
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+using static Database.Tests.LogInThroughSiteTests;
+
+namespace Database.Tests
+{
+    /// <summary>
+    /// The root's upload handler and online-users registry, through the site started by scripts/start-web.sh.
+    /// </summary>
+    public class RootThroughSiteTests
+    {
+        private const string Site = "http://127.0.0.1:8080";
+
+        [Fact]
+        public async Task Chunks_posted_to_the_upload_handler_are_appended_into_one_file_of_the_users_temporary_folder()
+        {
+            var cookies = new CookieContainer();
+            using (var client = new HttpClient(new HttpClientHandler { CookieContainer = cookies }))
+            {
+                await LogIn(client);
+                var name = await (await client.PostAsync(Site + "/Handlers/UploadHandler.ashx", new FormUrlEncodedContent(new[]
+                {
+                    Field("action", "Create"), Field("fname", Guid.NewGuid().ToString("N") + ".tmp"), Field("ext", ".txt")
+                }))).Content.ReadAsStringAsync();
+                foreach (var chunk in new[] { "first chunk, ", "second chunk" })
+                {
+                    var appended = await client.PostAsync(Site + "/Handlers/UploadHandler.ashx", new FormUrlEncodedContent(new[]
+                    {
+                        Field("action", "append"), Field("name", name), Field("data", Convert.ToBase64String(Encoding.UTF8.GetBytes(chunk)))
+                    }));
+                    Assert.Equal(HttpStatusCode.OK, appended.StatusCode);
+                }
+
+                // the branch's temporary archive folder (~/_DC/<branch folder>/TempArchive/) of the administrator (user 1)
+                var file = Path.Combine(SiteRoot(), "_DC", "Main", "TempArchive", "0000001", name);
+                Assert.EndsWith(".txt", name);
+                Assert.Equal("first chunk, second chunk", File.ReadAllText(file));
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public async Task A_session_logged_out_from_the_online_users_screen_is_sent_to_the_log_in_page()
+        {
+            var cookies = new CookieContainer();
+            using (var client = new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false }))
+            {
+                await LogIn(client);
+                // a Home request enters the session in the online users; its layout carries the token posts send back
+                var layout = await client.GetStringAsync(Site + "/Home/MyProfile");
+                var token = Regex.Match(layout, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
+                var session = cookies.GetCookies(new Uri(Site)).Cast<Cookie>().First(c => c.Name == "ASP.NET_SessionId").Value;
+
+                var loggedOut = await (await client.PostAsync(Site + "/UsersOnline/LogOutOnline", new FormUrlEncodedContent(new[]
+                {
+                    Field("__RequestVerificationToken", token), Field("securityUserCode", "1"), Field("userSessionID", session)
+                }))).Content.ReadAsStringAsync();
+                var next = await client.GetAsync(Site + "/Home/MyProfile");
+
+                Assert.Contains("true", loggedOut);
+                Assert.Equal(HttpStatusCode.Redirect, next.StatusCode);
+                Assert.Contains("/login", next.Headers.Location.ToString(), StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
+        private static string SiteRoot()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "ERP.sln")))
+                dir = dir.Parent;
+            return Path.Combine(dir.FullName, "018_ERPWeb");
+        }
+    }
+}
