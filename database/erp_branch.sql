@@ -1444,7 +1444,9 @@ CREATE TABLE wf_vacationrequest (
     pyear integer,
     effectdayscount integer,
     cancelrequestnumber bigint,
-    PRIMARY KEY (vacationrequestid)
+    PRIMARY KEY (vacationrequestid),
+    timefrom time,
+    timeto time
 );
 
 CREATE TABLE wf_penaltyrequest (
@@ -1561,6 +1563,7 @@ CREATE TABLE wf_overtimetype (
     arabic_name text,
     name text,
     isclose boolean,
+    caneditcostcenter boolean NOT NULL DEFAULT false,
     PRIMARY KEY (overtimetypecode)
 );
 
@@ -1664,6 +1667,7 @@ CREATE TABLE wf_promotionrequestsignature (
     signaturetime text,
     oldusercode integer NOT NULL DEFAULT 0,
     signaturecommentinverse text,
+    usertypecode integer,
     PRIMARY KEY (promotionrequestsignaturecode)
 );
 
@@ -1898,18 +1902,18 @@ CREATE TABLE wf_overtimerequest (
     recordadddate timestamp,
     requestreason text,
     cost double precision,
-    hourscount integer NOT NULL DEFAULT 0,
+    hourscount double precision NOT NULL DEFAULT 0,
     hourscountafterfactor double precision,
-    minutescount integer NOT NULL DEFAULT 0,
+    minutescount double precision NOT NULL DEFAULT 0,
     minutescountafterfactor double precision,
     overtimeeffectcode integer,
     overtimetypecode integer,
-    requestdateto text,
+    requestdateto timestamp,
     timefrom time,
     timeto time,
-    updatedfromfinal text,
+    updatedfromfinal boolean NOT NULL DEFAULT false,
     costcenter text,
-    dependon text,
+    dependon integer NOT NULL DEFAULT 0,
     finalapprovaldate timestamp,
     finalapprovaldatehijri text,
     finalminutes double precision,
@@ -1918,7 +1922,16 @@ CREATE TABLE wf_overtimerequest (
     finalcost double precision,
     trackcode integer NOT NULL DEFAULT 0,
     hrapproval integer NOT NULL DEFAULT 0,
-    PRIMARY KEY (overtimerequestid)
+    requestdatehijri text,
+    requestdatetohijri text,
+    adddatehijri text,
+    cancelrequestnumber bigint,
+    pyear smallint,
+    period tinyint,
+    vacationcode tinyint,
+    recordaddby integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (overtimerequestid),
+    permissionrequestid bigint
 );
 
 CREATE TABLE fingerareaproject (
@@ -2303,6 +2316,7 @@ CREATE TABLE wf_overtimerequestsignature (
     signaturecomment text,
     signaturedatehijri text,
     signaturetime text,
+    usertypecode integer,
     PRIMARY KEY (overtimerequestsignatureid)
 );
 
@@ -2749,6 +2763,8 @@ CREATE TABLE shiftstype (
     shifttimeto text,
     shifttimetypecode integer NOT NULL DEFAULT 0,
     workinghours numeric NOT NULL DEFAULT 0,
+    shifflexible boolean NOT NULL DEFAULT false,
+    ignoreminutesbeforetimein boolean NOT NULL DEFAULT false,
     PRIMARY KEY (shiftcode)
 );
 

@@ -20,12 +20,21 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The section with this code, its names, department, division and manager, or null.
+        /// </summary>
+        public SectionModel GetSectionByCode(string sectionCode)
+        {
+            return GetSectionByCode(sectionCode, DropDownTextKinds.NameOnly);
+        }
+
+        /// <summary>
         /// The section with this code and its names, or null.
         /// </summary>
         public SectionModel GetSectionByCode(string sectionCode, DropDownTextKinds kind)
         {
             return DapperDataLayer.Query<SectionModel>(ConnectionString,
-                       "SELECT [SectionCode], [Name], [Arabic_Name] FROM [dbo].[Sections] WHERE [SectionCode] = @SectionCode",
+                       "SELECT s.[SectionCode], s.[Name], s.[Arabic_Name], s.[DepartmentCode], d.[DivisionCode], s.[ManagerCode] FROM [dbo].[Sections] s " +
+                       "LEFT JOIN [dbo].[Departments] d ON d.[DepartmentCode] = s.[DepartmentCode] WHERE s.[SectionCode] = @SectionCode",
                        new Dictionary<string, object> { { "SectionCode", sectionCode } })
                    .FirstOrDefault();
         }

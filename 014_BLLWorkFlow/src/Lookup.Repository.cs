@@ -653,5 +653,21 @@ namespace BLL.WorkFlow
                  }).ToList();
         }
 
+        /// <summary>
+        /// The salary bands that add to (isAdd) or deduct from the salary; the same list BLL.Common gives.
+        /// </summary>
+        public List<Models.Payroll.BasicData.BasisModel> GetSalaryBasis(bool isAdd)
+        {
+            return new BLL.Common.LookupRepository(ConnectionString, LanguageId).GetSalaryBasis(isAdd);
+        }
+
+        /// <summary>
+        /// The promotion reason used for promotions coming from the appraisal; the same one BLL.Common gives.
+        /// </summary>
+        public Models.Personal.PromotionReasonModel GetPromotionResonForApparisal()
+        {
+            return new BLL.Common.LookupRepository(ConnectionString, LanguageId).GetPromotionResonForApparisal();
+        }
+
     }
 }

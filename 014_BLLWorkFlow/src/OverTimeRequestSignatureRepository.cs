@@ -343,6 +343,16 @@ namespace BLL.WorkFlow
                 .Select(p => p.OverTimeRequestSignatureId).FirstOrDefault();
         }
 
+        /// <summary>
+        /// Stores the request's signatures in one save.
+        /// </summary>
+        public void AddRange(List<OverTimeRequestSignatureModel> lstRequestSignatures)
+        {
+            var signatures = Mapper.Map<List<OverTimeRequestSignatureModel>, List<WF_OverTimeRequestSignature>>(lstRequestSignatures);
+            _dbContext.WF_OverTimeRequestSignature.AddRange(signatures);
+            OperationResult = _dbContext.SaveChanges();
+        }
+
         public void Dispose()
         {
             _dbContext.Dispose();

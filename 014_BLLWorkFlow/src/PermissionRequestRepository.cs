@@ -220,6 +220,29 @@ namespace BLL.WorkFlow
                 .ToList();
         }
 
+        /// <summary>
+        /// The employee's approved, open permission request on the day whose permission type carries overtime
+        /// (HaveOverTime set), or null.
+        /// </summary>
+        public PermissionRequestModel CheckIfEmpHavePermissionHaveOverTime(int employeeCode, DateTime date)
+        {
+            var day = date.Date;
+            var request = _dbContext.WF_PermissionRequest
+                .Where(p => p.EmployeeId == employeeCode && p.DepartmentApproval == (int)RequestStatus.Approved && !(p.Closed ?? false)
+                            && p.TimePermissionsType.HaveOverTime != null && DbFunctions.TruncateTime(p.PermissionsDate) == day)
+                .FirstOrDefault();
+            return request == null ? null : ToModel(request);
+        }
+
+        /// <summary>
+        /// The time the permission request ends (zero when there is no such request).
+        /// </summary>
+        public TimeSpan GetPermissionRequestTimeTo(long permissionRequestId)
+        {
+            var timeTo = _dbContext.WF_PermissionRequest.Where(p => p.PermissionRequestId == permissionRequestId).Select(p => p.TimeTo).FirstOrDefault();
+            return TimeSpan.TryParse(timeTo, out var result) ? result : TimeSpan.Zero;
+        }
+
         #endregion
 
         #region Rules

@@ -75,6 +75,8 @@ namespace BLL.WorkFlow
             cfg.CreateMap<Models.WorkFlow.NewHireRequestSignatureModel, DAL.WorkFlow.WF_NewHireRequestSignature>();
             cfg.CreateMap<Models.WorkFlow.NewJobRequestConditionModel, DAL.WorkFlow.WF_NewJobRequestCondition>();
             cfg.CreateMap<Models.WorkFlow.OverTimeRequestFinalSignatureModel, DAL.WorkFlow.WF_OverTimeRequestFinalSignature>();
+            cfg.CreateMap<Models.WorkFlow.OverTimeRequestModel, DAL.WorkFlow.WF_OverTimeRequest>();
+            cfg.CreateMap<Models.WorkFlow.OverTimeRequestSignatureModel, DAL.WorkFlow.WF_OverTimeRequestSignature>();
             cfg.CreateMap<Models.WorkFlow.OverTimeSymphonyRequestModel, DAL.WorkFlow.WF_OverTimeSymphonyRequest>();
             cfg.CreateMap<Models.WorkFlow.OverTimeSymphonyRequestSignatureModel, DAL.WorkFlow.WF_OverTimeSymphonyRequestSignature>();
             cfg.CreateMap<Models.WorkFlow.OverTimeSymphonyRequestModel, Models.WorkFlow.OverTimeRequestAddModel>();
@@ -205,6 +207,9 @@ namespace BLL.WorkFlow
             cfg.CreateMap<DAL.WorkFlow.WF_PermissionRequestSignature, Models.WorkFlow.PermissionRequestSignatureModel>();
             cfg.CreateMap<Models.WorkFlow.PermissionRequestSignatureModel, DAL.WorkFlow.WF_PermissionRequestSignature>();
             cfg.CreateMap<DAL.WorkFlow.WF_PromotionRequest, Models.WorkFlow.PromotionRequestModel>();
+            cfg.CreateMap<Models.WorkFlow.PromotionRequestModel, DAL.WorkFlow.WF_PromotionRequest>();
+            cfg.CreateMap<DAL.WorkFlow.WF_PromotionRequestDetail, Models.WorkFlow.PromotionRequestDetailModel>();
+            cfg.CreateMap<Models.WorkFlow.PromotionRequestDetailModel, DAL.WorkFlow.WF_PromotionRequestDetail>();
             cfg.CreateMap<DAL.WorkFlow.WF_PromotionRequestSignature, Models.WorkFlow.PromotionRequestSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_ReimbursementDocument, Models.WorkFlow.ReimbursementDocumentModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_RequestSignaturesFile, Models.WorkFlow.RequestSignaturesFileModel>();

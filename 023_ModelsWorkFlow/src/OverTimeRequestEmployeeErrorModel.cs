@@ -5,9 +5,9 @@ namespace Models.WorkFlow
 {
     public class OverTimeRequestEmployeeErrorModel
     {
-        public int EmployeeId { get; set; }
+        public string EmployeeId { get; set; }
         public string ErrorMsg { get; set; }
         public DateTime? RequestDate { get; set; }
-        public int MinutesCount { get; set; }
+        public double MinutesCount { get; set; }
     }
 }

@@ -42,7 +42,7 @@ namespace Models.WorkFlow
         public string AddDateHijri { get; set; }
         public string SectionCode { get; set; }
         public string TrackName { get; set; }
-        public double Factor { get; set; }
+        public double? Factor { get; set; }
         public double SalaryForHour { get; set; }
         public string OverTimeTypeName { get; set; }
         public bool? HaveAnyApproval { get; set; }

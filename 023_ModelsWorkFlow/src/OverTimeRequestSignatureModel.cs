@@ -18,5 +18,6 @@ namespace Models.WorkFlow
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
         public int Turn { get; set; }
+        public int? UserTypeCode { get; set; }
     }
 }

@@ -13,5 +13,6 @@ namespace Models.WorkFlow
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
         public bool? IsClose { get; set; }
+        public bool CanEditCostCenter { get; set; }
     }
 }

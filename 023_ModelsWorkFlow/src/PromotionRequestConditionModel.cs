@@ -5,5 +5,9 @@ namespace Models.WorkFlow
 {
     public class PromotionRequestConditionModel
     {
+        public int PositionConditionCode { get; set; }
+        public string ConditionName { get; set; }
+        public bool IsMandatory { get; set; }
+        public int ConditionCategoryCode { get; set; }
     }
 }

@@ -165,6 +165,15 @@ namespace BLL.Base
         }
 
         /// <summary>
+        /// Writes an entry as the first overload does: entries go to the log files whichever connection the caller
+        /// names with gloabalConnectionString.
+        /// </summary>
+        public static void WriteLog(string message, LogCategory category, string subject, bool? gloabalConnectionString, bool withRequestInfo = true)
+        {
+            WriteLog(message, category, subject, withRequestInfo);
+        }
+
+        /// <summary>
         /// Writes an entry whose category is given by its name (a LogCategory name, else Error).
         /// </summary>
         public static void WriteLog(string message, string category, string subject, bool sendMail, bool withRequestInfo = true)

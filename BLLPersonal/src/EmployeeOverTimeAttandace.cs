@@ -2,7 +2,7 @@ namespace BLL.Personal
 {
     /// <summary>
     /// The overtime an employee's attendance shows on a day (EmployeeRepository.GetEmployeeOverTimeMinutes): the
-    /// section's shift, the punch in, and the span from the end of the shift to the punch out (times as HH:mm).
+    /// section's shift (flexible or not, its working hours), the punch in, the minutes worked, and the span from the end of the shift to the punch out (times as HH:mm).
     /// </summary>
     public class EmployeeOverTimeAttandace
     {
@@ -13,5 +13,9 @@ namespace BLL.Personal
         public string overTimeFrom { get; set; }
         public string overTimeTo { get; set; }
         public double overMinutes { get; set; }
+        public bool ShifFlexible { get; set; }
+        public double ShiftWorkingHours { get; set; }
+        public bool IgnoreMinutesBeforeTimeIn { get; set; }
+        public double WorkMinutes { get; set; }
     }
 }

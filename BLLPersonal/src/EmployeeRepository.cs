@@ -1209,11 +1209,13 @@ namespace BLL.Personal
         public EmployeeOverTimeAttandace GetEmployeeOverTimeMinutes(int employeeCode, DateTime? date, int startDay)
         {
             var result = DapperDataLayer.Query<EmployeeOverTimeAttandace>(ConnectionString,
-                "SELECT TOP 1 s.[ShiftCode], s.[ShiftTimeFrom], s.[ShiftTimeTo] FROM [dbo].[ShiftsType] s INNER JOIN [dbo].[ShiftSection] ss ON ss.[ShiftCode] = s.[ShiftCode] " +
+                "SELECT TOP 1 s.[ShiftCode], s.[ShiftTimeFrom], s.[ShiftTimeTo], s.[ShifFlexible], s.[WorkingHours] AS [ShiftWorkingHours], s.[IgnoreMinutesBeforeTimeIn] FROM [dbo].[ShiftsType] s INNER JOIN [dbo].[ShiftSection] ss ON ss.[ShiftCode] = s.[ShiftCode] " +
                 "INNER JOIN [dbo].[Employees] e ON e.[SectionCode] = ss.[SectionCode] WHERE e.[EmployeeCode] = @EmployeeCode",
                 Employee(employeeCode)).FirstOrDefault() ?? new EmployeeOverTimeAttandace();
             var day = GetAttendanceDay(employeeCode, date.GetValueOrDefault(), startDay);
             result.AcTimeIn = day?.AcTimeIn;
+            if (TimeSpan.TryParse(day?.AcTimeIn, out TimeSpan timeIn) && TimeSpan.TryParse(day?.AcTimeOut, out TimeSpan dayOut))
+                result.WorkMinutes = (dayOut - timeIn).TotalMinutes;
             if (TimeSpan.TryParse(result.ShiftTimeTo, out TimeSpan shiftEnd) && TimeSpan.TryParse(day?.AcTimeOut, out TimeSpan timeOut) && timeOut > shiftEnd)
             {
                 result.overTimeFrom = shiftEnd.ToString(@"hh\:mm");
@@ -1256,6 +1258,47 @@ namespace BLL.Personal
                     "SELECT [TimeSheetDate] FROM [dbo].[TimeSheet] WHERE [EmployeeCode] = @EmployeeCode AND [IsDayOff] = 1",
                     new Dictionary<string, object> { { "EmployeeCode", employeeCode } })
                 .Select(p => ((int)p.DayOfWeek + 1) % 7 + 1).Distinct().ToList();
+        }
+
+        /// <summary>
+        /// The days from fromDate to toDate that the employee's time schedule marks as days off.
+        /// </summary>
+        public int? GetEmpDayOffCount(DateTime fromDate, DateTime toDate, int employeeCode)
+        {
+            return DapperDataLayer.ExecuteScalar<int>(ConnectionString,
+                "SELECT COUNT(DISTINCT CAST([TimeSheetDate] AS date)) FROM [dbo].[TimeSheet] WHERE [EmployeeCode] = @EmployeeCode AND [IsDayOff] = 1 " +
+                "AND CAST([TimeSheetDate] AS date) BETWEEN @FromDate AND @ToDate",
+                new Dictionary<string, object> { { "EmployeeCode", employeeCode }, { "FromDate", fromDate.Date }, { "ToDate", toDate.Date } });
+        }
+
+        /// <summary>
+        /// The days from fromDate to toDate that fall in a public holiday (GetHolidaysForVacation; holidays are the
+        /// same for every employee).
+        /// </summary>
+        public int? GetEmpHolidayCount(DateTime fromDate, DateTime toDate, int employeeCode)
+        {
+            return GetHolidaysForVacation(fromDate, toDate).Count;
+        }
+
+        /// <summary>
+        /// Every employee with their section and cost center (the employees an upload file may name).
+        /// </summary>
+        public List<EmployeeModel> GetEmpDataLst()
+        {
+            return DapperDataLayer.Query<EmployeeModel>(ConnectionString,
+                "SELECT e.[EmployeeCode], e.[Name], e.[Arabic_Name], e.[SectionCode], e.[CostCenter] FROM [dbo].[Employees] e",
+                new Dictionary<string, object>()).ToList();
+        }
+
+        /// <summary>
+        /// The employee of the user account with the names GetEmployeeName gives, or null.
+        /// </summary>
+        public EmployeeModel GetEmployeeNameByUserCode(int userCode)
+        {
+            var employeeCode = DapperDataLayer.Query<int?>(ConnectionString,
+                "SELECT TOP 1 [EmployeeCode] FROM [dbo].[SecurityUser] WHERE [SecurityUserCode] = @SecurityUserCode",
+                new Dictionary<string, object> { { "SecurityUserCode", userCode } }).FirstOrDefault();
+            return employeeCode.HasValue ? GetEmployeeName(employeeCode.Value) : null;
         }
 
         /// <summary>
@@ -1415,6 +1458,25 @@ namespace BLL.Personal
                 "SELECT sd.[BandCode], sd.[Amount] AS [ItemValue] FROM [dbo].[Salary_Details] sd " +
                 "INNER JOIN [dbo].[Basis] b ON b.[BandCode] = sd.[BandCode] WHERE sd.[EmployeeCode] = @EmployeeCode AND b.[OutofTotal] = 0",
                 Employee(employeeCode)).ToList();
+        }
+
+        /// <summary>
+        /// The salary details of the employee; empty when no employee is given.
+        /// </summary>
+        public List<SalaryItemModel> GetEmployeeSalaryDetails(int? employeeCode)
+        {
+            return employeeCode.HasValue ? GetEmployeeSalaryDetails(employeeCode.Value) : new List<SalaryItemModel>();
+        }
+
+        /// <summary>
+        /// The salary details of every employee (Salary_Details), bands out of the total left out.
+        /// </summary>
+        public List<SalaryItemModel> GetAllSalaryDetails()
+        {
+            return DapperDataLayer.Query<SalaryItemModel>(ConnectionString,
+                "SELECT sd.[EmployeeCode], sd.[BandCode], sd.[Amount] AS [ItemValue] FROM [dbo].[Salary_Details] sd " +
+                "INNER JOIN [dbo].[Basis] b ON b.[BandCode] = sd.[BandCode] WHERE b.[OutofTotal] = 0",
+                new Dictionary<string, object>()).ToList();
         }
 
         /// <summary>

@@ -163,5 +163,16 @@ namespace BLL.Personal
                        new Dictionary<string, object> { { "EmployeeId", employeeId }, { "RequestTypeId", requestTypeId } })
                    .FirstOrDefault() ?? new Models.WorkFlow.EmployeeTrackModel();
         }
+
+        /// <summary>
+        /// True when the track is the one for requests over the budget (WF_Track.IsOverloadBudget).
+        /// </summary>
+        public bool IsOverloadBudget(int trackId)
+        {
+            return DapperDataLayer.Query<bool>(ConnectionString,
+                       "SELECT [IsOverloadBudget] FROM [dbo].[WF_Track] WHERE [TrackId] = @TrackId",
+                       new Dictionary<string, object> { { "TrackId", trackId } })
+                   .FirstOrDefault();
+        }
     }
 }

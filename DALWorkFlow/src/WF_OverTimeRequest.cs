@@ -41,5 +41,13 @@ namespace DAL.WorkFlow
         public bool IsNextDay { get; set; }
         public Nullable<double> FinalCost { get; set; }
         public int TrackCode { get; set; }
+        public string RequestDateHijri { get; set; }
+        public string RequestDateToHijri { get; set; }
+        public string AddDateHijri { get; set; }
+        public Nullable<long> CancelRequestNumber { get; set; }
+        public Nullable<short> PYear { get; set; }
+        public Nullable<byte> Period { get; set; }
+        public Nullable<byte> VacationCode { get; set; }
+        public int RecordAddBy { get; set; }
     }
 }

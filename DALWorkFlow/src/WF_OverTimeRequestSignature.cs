@@ -21,5 +21,6 @@ namespace DAL.WorkFlow
         public string SignatureComment { get; set; }
         public string SignatureDateHijri { get; set; }
         public string SignatureTime { get; set; }
+        public Nullable<int> UserTypeCode { get; set; }
     }
 }

@@ -13,5 +13,6 @@ namespace DAL.WorkFlow
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
         public Nullable<bool> IsClose { get; set; }
+        public bool CanEditCostCenter { get; set; }
     }
 }

@@ -22,5 +22,6 @@ namespace DAL.WorkFlow
         public virtual WF_RequestStatus WF_RequestStatus { get; set; }
         public int OldUserCode { get; set; }
         public string SignatureCommentInverse { get; set; }
+        public Nullable<int> UserTypeCode { get; set; }
     }
 }

@@ -8,5 +8,8 @@ namespace Models.BasicData
         public string Arabic_Name { get; set; }
         public string Name { get; set; }
         public string SectionCode { get; set; }
+        public string DepartmentCode { get; set; }
+        public string DivisionCode { get; set; }
+        public int? ManagerCode { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Web.Mvc;
+using Models.Base;
 
 namespace Models.Common
 {
@@ -11,5 +12,8 @@ namespace Models.Common
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
     public class Audit : ActionFilterAttribute
     {
+        public const AuditTypes Add = AuditTypes.Insert;
+        public const AuditTypes Modify = AuditTypes.Update;
+        public const AuditTypes Delete = AuditTypes.Delete;
     }
 }

@@ -35,7 +35,7 @@ namespace Models.Common
         EmployeeEnglishName = EmpEnglishName,
         EmployeeName = EmpEnglishName,
         EmployeeNameEn = EmpEnglishName,
-        EmployeeNameEnglish = EmpEnglishName,
+        EmployeeNameEnglish = 5, // value not given by the first commit
         EmployeeName_En = EmpEnglishName,
         Employee_Name_English = EmpEnglishName,
         English = EmpEnglishName,

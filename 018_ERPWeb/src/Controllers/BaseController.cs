@@ -619,6 +619,8 @@ namespace ERPWeb.Controllers
             {
             }
         }
+        protected void LogAsync(HttpRequestBase request, int userCode, SystemMenus menuCode, DateTime? datetimemodel, List<LoggingModel> loggings, string connectionString, string loggingConnectionString)
+            => LogAsync(request, userCode, menuCode, loggings, connectionString, loggingConnectionString, datetimemodel);
         protected void LogAsyncThread(HttpRequestBase request, int userCode, SystemMenus menuCode, 
             List<LoggingModel> logs, string connectionString, string loggingConnectionString,
             string appConnectionString, int branchId, DateTime? accessTime = null)

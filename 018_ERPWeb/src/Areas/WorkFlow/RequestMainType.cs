@@ -13,5 +13,6 @@ namespace ERPWeb.Areas.WorkFlow
         public const int FromCenter = Add;
         public const int Operation = Add;
         public const int Cancel = 1;
+        public const int CancelConfirm = Cancel;
     }
 }

@@ -1146,7 +1146,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 return View(UnAuthorized);
 
             var lookupRepository = new LookupRepository(ConnectionString, CurrentLanguage).GetPromotionResonForApparisal();
-            byte promotionReasonCode = lookupRepository.PromotionReasonCode;
+            byte promotionReasonCode = lookupRepository.PromotionReasonCode.GetValueOrDefault();
             int trackCode = promotionCalculatedFromAppraisalModel.TrackCode;
             List<PromotionCalculatedFromAppraisalModel> lstCalculatingAnnualIncreases = promotionCalculatedFromAppraisalModel.ListCalculatingAnnualIncreases;
             bool hasError = false;

@@ -609,9 +609,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// Stores an attachment either in cloud file storage or on disk, depending on the
         /// WFWorkedAzure setting, and returns whether the target file exists afterwards. If the
         /// source is missing in cloud mode, the result only reports whether an earlier upload is
-        /// already there.
+        /// already there. allowMultipleAttachmentTypes is given by screens that take any attachment
+        /// type; the file is stored the same way.
         /// </summary>
-        protected bool SaveRequestFile(string module, string middlePath, string folderCode, string attachementFilePath, string sourceFile, string destinationPath, bool copyFile = false, bool deleteUnnecessaryFile = true)
+        protected bool SaveRequestFile(string module, string middlePath, string folderCode, string attachementFilePath, string sourceFile, string destinationPath, bool copyFile = false, bool deleteUnnecessaryFile = true, bool allowMultipleAttachmentTypes = false)
         {
             var blobStorageSetting = Convert.ToBoolean(CommonHelper.GetConfigParameter("WFWorkedAzure").ConfigValue);
             bool fileExists = false;
