@@ -63,7 +63,7 @@ namespace BLL.Common
         public List<LevelModel> GetLevels(Languages language, DropDownTextKinds kind = DropDownTextKinds.NameOnly)
         {
             var levels = DapperDataLayer.Query<LevelModel>(ConnectionString,
-                    "SELECT [LevelCode], [Name], [Arabic_Name] FROM [dbo].[Level] ORDER BY [LevelCode]",
+                    "SELECT [LevelCode], [Name], [Arabic_Name] FROM [dbo].[Levels] ORDER BY [LevelCode]",
                     new Dictionary<string, object>())
                 .ToList();
             foreach (var level in levels)

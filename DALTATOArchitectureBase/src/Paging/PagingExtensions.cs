@@ -41,17 +41,20 @@ namespace DALTATOArchitectureBase.Paging
 
         /// <summary>
         /// Orders the query by the sort columns, the first with OrderBy and the rest with ThenBy.
-        /// Without sort columns an unordered database query is ordered by its first simple
-        /// property, since a database can only skip rows of a sorted query.
+        /// Without sort columns a database query not ending in OrderBy/ThenBy is ordered by its
+        /// [Key] property, else its first simple property, since a database can only skip rows of
+        /// a sorted query (an entity set itself is an IOrderedQueryable, yet unsorted).
         /// </summary>
         private static IQueryable<T> ApplySort<T>(this IQueryable<T> query, SortObject[] sorts)
         {
             var columns = (sorts ?? new SortObject[0]).Where(s => s != null && !string.IsNullOrWhiteSpace(s.ColumnName)).ToList();
             if (columns.Count == 0)
             {
-                if (typeof(IOrderedQueryable<T>).IsAssignableFrom(query.Expression.Type) || query is EnumerableQuery)
+                if (query.Expression is MethodCallExpression call && call.Method.DeclaringType == typeof(Queryable)
+                    && (call.Method.Name.StartsWith("OrderBy") || call.Method.Name.StartsWith("ThenBy")) || query is EnumerableQuery)
                     return query;
-                var first = typeof(T).GetProperties().FirstOrDefault(p => p.CanRead && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType));
+                var simple = typeof(T).GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType)).ToList();
+                var first = simple.FirstOrDefault(p => p.GetCustomAttributes(true).Any(a => a.GetType().Name == "KeyAttribute")) ?? simple.FirstOrDefault();
                 if (first == null)
                     return query;
                 columns.Add(new SortObject { ColumnName = first.Name, SortDirection = SortDirection.Asc });

@@ -120,16 +120,19 @@ namespace RestBackEndStandIn
 
         /// <summary>
         /// The items as a list, or as a page (Items and Count, as PagingResult) where the path or its parameters ask for
-        /// one: a path naming a page or a search, or a page number among the parameters or in the body.
+        /// one: a path naming a page or a search, or a page number or a paging request among the parameters or in the body, unless the body's
+        /// paging request is left empty.
         /// </summary>
         private static JToken List(List<JObject> items, string[] rest, System.Collections.Specialized.NameValueCollection query, string body)
         {
             var path = string.Join("/", rest);
             JObject request = null;
             try { request = JToken.Parse(string.IsNullOrWhiteSpace(body) ? "null" : body) as JObject; } catch (JsonException) { }
-            var asksPage = path.IndexOf("Page", StringComparison.OrdinalIgnoreCase) >= 0 || path.IndexOf("Search", StringComparison.OrdinalIgnoreCase) >= 0
+            // a search model whose paging request is left empty asks for the plain list
+            var pagingLeftEmpty = request?.Properties().Any(p => p.Name.IndexOf("Paging", StringComparison.OrdinalIgnoreCase) >= 0 && p.Value.Type == JTokenType.Null) ?? false;
+            var asksPage = !pagingLeftEmpty && (path.IndexOf("Page", StringComparison.OrdinalIgnoreCase) >= 0 || path.IndexOf("Search", StringComparison.OrdinalIgnoreCase) >= 0
                 || query.AllKeys.Any(k => k != null && k.IndexOf("page", StringComparison.OrdinalIgnoreCase) >= 0)
-                || (request?.Properties().Any(p => p.Name.IndexOf("page", StringComparison.OrdinalIgnoreCase) >= 0) ?? false);
+                || (request?.Properties().Any(p => p.Name.IndexOf("pag", StringComparison.OrdinalIgnoreCase) >= 0) ?? false));
             var list = new JArray(items);
             if (!asksPage)
             {
