@@ -29,7 +29,7 @@ namespace ERPWeb
                     // session "abc123", matching the key built below.
                     var userCode = Convert.ToInt32(item.Key.Split('_')[0]);
                     var userSessionID = item.Key.Split('_')[1];
-                    if (userCode == loggedUser.UserCode && item.Value.UserSessionID == userSessionID)
+                    if (userCode == loggedUser.UserCode && userSessionID == HttpContext.Current.Session.SessionID)
                     {
                         users.Remove(item.Key);
                         OnlineUsersHelper.SetOnlineUsers(users);
