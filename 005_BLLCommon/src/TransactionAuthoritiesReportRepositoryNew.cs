@@ -113,6 +113,28 @@ namespace BLL.Common
         }
 
         /// <summary>
+        /// The totals of the quarterly or half-yearly statistics (every authority together), one point
+        /// for each of the first monthsCount month columns, named as the statistics name them.
+        /// </summary>
+        public List<TransactionAuthoritiesMonthChartModel> GetTransactionAuthStatisticQuarterlyAndSemiAnnuallyChart(List<TransactionAuthoritiesMonthsReportModel> statistics, int monthsCount)
+        {
+            var first = statistics.FirstOrDefault();
+            if (first == null)
+            {
+                return new List<TransactionAuthoritiesMonthChartModel>();
+            }
+            var names = new[] { first.TransFirstMonthName, first.TransSecondMonthName, first.TransThirdMonthName, first.TransFourthtMonthName, first.TransFifthMonthName, first.TransSixthMonthName };
+            var totals = new[]
+            {
+                statistics.Sum(p => p.TransFirstMonthCount), statistics.Sum(p => p.TransSecondMonthCount), statistics.Sum(p => p.TransThirdMonthCount),
+                statistics.Sum(p => p.TransFourthtMonthCount), statistics.Sum(p => p.TransFifthMonthCount), statistics.Sum(p => p.TransSixthMonthCount)
+            };
+            return Enumerable.Range(0, Math.Min(monthsCount, names.Length))
+                .Select(index => new TransactionAuthoritiesMonthChartModel { MonthName = names[index], MonthCount = totals[index] })
+                .ToList();
+        }
+
+        /// <summary>
         /// For each authority (of those given, at the locations given when any), over the period: the
         /// correspondences referred to it and how many of them it replied to, the correspondences it
         /// exported and how many of them have every reply they need, and its share (in percent) of all

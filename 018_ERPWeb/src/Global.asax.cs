@@ -1,8 +1,12 @@
 using System.Configuration;
 using AutoMapper;
+using System.Linq;
+using System.Web;
 using System.Web.Http;
+using System.Web.Http.WebHost;
 using System.Web.Mvc;
 using System.Web.Routing;
+using System.Web.SessionState;
 
 namespace ERPWeb
 {
@@ -18,6 +22,12 @@ namespace ERPWeb
             GlobalFilters.Filters.Add(new OnlineUsersFilter());
             ModelBinders.Binders.Add(typeof(string), new TrimStringModelBinder());
             RouteConfig.RegisterRoutes(RouteTable.Routes);
+            // The Web API controllers (the report services among them) read the user's branch connection from the
+            // session too, which ASP.NET hands only to a handler that asks for it.
+            foreach (var route in RouteTable.Routes.OfType<Route>().Where(r => r.RouteHandler is HttpControllerRouteHandler))
+            {
+                route.RouteHandler = new SessionControllerRouteHandler();
+            }
             UnityConfig.RegisterComponents();
             GlobalConfiguration.Configuration.EnsureInitialized();
             Mapper.Initialize(cfg =>
@@ -41,6 +51,21 @@ namespace ERPWeb
                 System.Threading.ExecutionContext.SuppressFlow();
             }
             System.Threading.SynchronizationContext.SetSynchronizationContext(new App_Start.HttpContextSynchronizationContext(Context));
+        }
+    }
+
+    internal class SessionControllerRouteHandler : HttpControllerRouteHandler
+    {
+        protected override IHttpHandler GetHttpHandler(RequestContext requestContext)
+        {
+            return new SessionControllerHandler(requestContext.RouteData);
+        }
+    }
+
+    internal class SessionControllerHandler : HttpControllerHandler, IRequiresSessionState
+    {
+        public SessionControllerHandler(RouteData routeData) : base(routeData)
+        {
         }
     }
 }

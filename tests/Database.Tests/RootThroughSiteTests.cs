@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -67,6 +68,30 @@ namespace Database.Tests
                 Assert.Contains("true", loggedOut);
                 Assert.Equal(HttpStatusCode.Redirect, next.StatusCode);
                 Assert.Contains("/login", next.Headers.Location.ToString(), StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
+        [Fact]
+        public async Task A_report_service_reads_the_signed_in_users_branch()
+        {
+            int authorityCode;
+            using (var db = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=ERP_Branch;User ID=sa;Password=x"))
+            {
+                db.Open();
+                authorityCode = Convert.ToInt32(new SqlCommand("INSERT INTO AC_Authority (Name, Arabic_Name) VALUES ('Report service test', 'Report service test'); SELECT SCOPE_IDENTITY()", db).ExecuteScalar());
+            }
+            var report = "ReportServiceTest.trdx";
+            File.WriteAllText(Path.Combine(SiteRoot(), report), "<Report Name=\"ReportServiceTest\" />");
+            using (var client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }))
+            {
+                await LogIn(client);
+                // fields: authorities, year, locations, months, export type (1: the report's own data)
+                var answer = await client.GetAsync(Site + "/api/RereportTransAuthQuarterlyService?report=" +
+                    Uri.EscapeDataString(report + "?p=" + authorityCode + ",+2031++4,5,6,+1"));
+                File.Delete(Path.Combine(SiteRoot(), report));
+
+                Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+                Assert.Contains("Report service test", await answer.Content.ReadAsStringAsync());
             }
         }
 

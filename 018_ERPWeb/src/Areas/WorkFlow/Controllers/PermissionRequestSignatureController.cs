@@ -20,6 +20,7 @@ using System.Transactions;
 using System.Web.Configuration;
 using System.Web.Mvc;
 using LookupRepository = BLL.WorkFlow.LookupRepository;
+using Resources = Models.WorkFlow.Resources;
 
 namespace ERPWeb.Areas.WorkFlow.Controllers
 {
