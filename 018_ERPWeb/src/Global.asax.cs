@@ -17,7 +17,16 @@ namespace ERPWeb
     {
         protected void Application_Start()
         {
-            AreaRegistration.RegisterAllAreas();
+            try
+            {
+                AreaRegistration.RegisterAllAreas();
+            }
+            catch (System.TypeLoadException)
+            {
+                // Mono's System.Web has no HtmlIframe, the field type of the CrystalReport pages: the first type check
+                // that meets them fails once, and the second pass registers the areas.
+                AreaRegistration.RegisterAllAreas();
+            }
             GlobalFilters.Filters.Add(new App_Start.RouteValueCaseFilter());
             GlobalFilters.Filters.Add(new OnlineUsersFilter());
             ModelBinders.Binders.Add(typeof(string), new TrimStringModelBinder());
