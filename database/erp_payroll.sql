@@ -54,3 +54,40 @@ CREATE TABLE documents (
     PRIMARY KEY (documentcode)
 );
 
+-- The organisation and employees the consolidated statistics read from each branch's payroll database (the columns
+-- their statements read).
+CREATE TABLE centraldepartments (
+    departmentcode integer NOT NULL,
+    name text,
+    arabic_name text,
+    PRIMARY KEY (departmentcode)
+);
+
+CREATE TABLE departments (
+    departmentcode varchar(128) NOT NULL,
+    name text,
+    arabic_name text,
+    centralcode integer,
+    PRIMARY KEY (departmentcode)
+);
+
+CREATE TABLE levels (
+    levelcode tinyint NOT NULL,
+    name text,
+    arabic_name text,
+    manager boolean,
+    PRIMARY KEY (levelcode)
+);
+
+CREATE TABLE employees (
+    employeecode integer NOT NULL,
+    name text,
+    arabic_name text,
+    departmentcode varchar(128),
+    levelcode tinyint,
+    active boolean,
+    hiringdate timestamp,
+    resignationdate timestamp,
+    hirable boolean,
+    PRIMARY KEY (employeecode)
+);

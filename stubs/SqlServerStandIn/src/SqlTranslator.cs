@@ -127,6 +127,7 @@ namespace SqlServerStandIn
             RewriteRowCountSelect(tokens);
             RewriteRowCount(tokens);
             AddInsertIntoAndDeleteFrom(tokens);
+            AddAsBeforeDatePartAliases(tokens);
 
             var sb = new StringBuilder();
             foreach (var t in tokens)
@@ -857,6 +858,20 @@ namespace SqlServerStandIn
                 tokens.RemoveRange(start, end - start);
                 tokens.InsertRange(start, rewritten);
                 i = start + rewritten.Count - 1;
+            }
+        }
+
+        /// <summary>A column alias named like a date part and written without AS ("[CostYear] Year"): PostgreSQL
+        /// takes such a name as an alias only after AS.</summary>
+        private static void AddAsBeforeDatePartAliases(List<Token> tokens)
+        {
+            var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "year", "month", "day", "hour", "minute", "second" };
+            for (var i = 0; i < tokens.Count; i++)
+            {
+                var p = Prev(tokens, i);
+                if (tokens[i].Kind == Kind.Word && names.Contains(tokens[i].Text) && p >= 0
+                    && (tokens[p].Kind == Kind.Ident || tokens[p].Kind == Kind.QuotedIdent || tokens[p].Is(")")))
+                    tokens.Insert(i++, W("AS "));
             }
         }
 

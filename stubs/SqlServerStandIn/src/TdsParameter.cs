@@ -17,6 +17,8 @@ namespace SqlServerStandIn
         public object Value { get; private set; }
         NpgsqlDbType type;
 
+        public bool IsUntypedNull => Value == null && type == NpgsqlDbType.Text;
+
         /// <summary>Reads one parameter of an RPC request.</summary>
         public static TdsParameter Read(BinaryReader r)
         {

@@ -252,7 +252,7 @@ namespace SqlServerStandIn
                 bool typed = attempt > 0;
                 try
                 {
-                    RunStatements(sql, parameters, typed, response, doneToken, Spellings(text));
+                    RunStatements(typed ? InlineNulls(sql, parameters) : sql, parameters, typed, response, doneToken, Spellings(text));
                     return true;
                 }
                 catch (PostgresException e) when (!typed && parameters.Count > 0 && transaction == null && !response.Started
@@ -271,6 +271,15 @@ namespace SqlServerStandIn
                     return false;
                 }
             }
+        }
+
+        /// <summary>A null that SqlClient sends without a type of its own (as nvarchar) goes into the statement as NULL,
+        /// so that PostgreSQL takes it as the type its place needs ("@X IS NULL OR Flag = @X"), as SQL Server does.</summary>
+        static string InlineNulls(string sql, List<TdsParameter> parameters)
+        {
+            foreach (TdsParameter p in parameters)
+                if (p.IsUntypedNull) sql = Regex.Replace(sql, Regex.Escape(p.Name) + @"(?![\w@#$])", "NULL", RegexOptions.IgnoreCase);
+            return sql;
         }
 
         /// <summary>The names as the T-SQL spells them, by their lower-case form: PostgreSQL gives result columns back
