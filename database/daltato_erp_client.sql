@@ -175,3 +175,14 @@ INSERT INTO appsettings (appsettingid, keysetting, keyhint) VALUES
 INSERT INTO appmoduleclient (appmodulecode, clientcode, islicensed, licensenumber)
 SELECT module, 1, false, NULL FROM generate_series(1, 11) AS module;
 
+
+-- The client's API programs (the licence screen), and where the branch's back-ups go (BranchPath: the Back-up screen
+-- writes <BranchPath><database><date>.Bak there).
+CREATE TABLE apis (
+    apiid integer NOT NULL,
+    filename text,
+    portno integer,
+    PRIMARY KEY (apiid)
+);
+
+INSERT INTO branchappsettings (branchid, appsettingid, valuesetting) VALUES (1, 6, '/var/tmp/erp-backup/');

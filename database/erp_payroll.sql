@@ -89,5 +89,229 @@ CREATE TABLE employees (
     hiringdate timestamp,
     resignationdate timestamp,
     hirable boolean,
+    contractcode integer,
+    positioncode integer,
     PRIMARY KEY (employeecode)
 );
+
+-- The payroll system's contracts and month tables (it writes them; nothing in this project does): the central
+-- contracts and each branch's contracts, the employees as they stood at each month's close (X_Employees<yyyymm>),
+-- the month's salary lines (Results<yyyymm>: Type 120 the employee's insurance share, 128 the company's) and the
+-- year's net salaries by period (ResultNet<yyyy>).
+CREATE TABLE centralcontract (
+    contractcode integer NOT NULL,
+    name text,
+    arabic_name text,
+    PRIMARY KEY (contractcode)
+);
+
+CREATE TABLE contract (
+    contractcode integer NOT NULL,
+    name text,
+    arabic_name text,
+    centralcode integer,
+    PRIMARY KEY (contractcode)
+);
+
+-- The positions (each branch's and the central ones), the employees' current salaries by department and position,
+-- and the company the consolidated report heads with.
+CREATE TABLE positions (
+    positioncode integer NOT NULL,
+    name text,
+    arabic_name text,
+    minimumsalary numeric(18, 2),
+    maximumsalary numeric(18, 2),
+    averagesalary numeric(18, 2),
+    PRIMARY KEY (positioncode)
+);
+
+CREATE TABLE centralpositions (
+    positioncode integer NOT NULL,
+    name text,
+    arabic_name text,
+    PRIMARY KEY (positioncode)
+);
+
+CREATE TABLE employeesdayrateandsalaries (
+    employeecode integer NOT NULL,
+    departmentcode varchar(128),
+    positioncode integer,
+    total_salary numeric(18, 2),
+    PRIMARY KEY (employeecode)
+);
+
+CREATE TABLE company (
+    companyname text,
+    companyarabicname text
+);
+
+CREATE TABLE x_employees202611 (
+    employeecode integer NOT NULL,
+    name text,
+    arabic_name text,
+    departmentcode varchar(128),
+    levelcode tinyint,
+    contractcode integer,
+    active boolean,
+    PRIMARY KEY (employeecode)
+);
+
+CREATE TABLE x_employees202612 (LIKE x_employees202611 INCLUDING ALL);
+
+CREATE TABLE results202611 (
+    employeecode integer NOT NULL,
+    type integer NOT NULL,
+    linevalue numeric(18, 2),
+    PRIMARY KEY (employeecode, type)
+);
+
+CREATE TABLE results202612 (LIKE results202611 INCLUDING ALL);
+
+CREATE TABLE resultnet2026 (
+    employeecode integer NOT NULL,
+    period integer NOT NULL,
+    departmentcode varchar(128),
+    totalsalary numeric(18, 2),
+    basiccompanyshare numeric(18, 2),
+    PRIMARY KEY (employeecode, period)
+);
+
+-- The first payroll data: two departments, four employees (one a manager, one hired and one resigned in December
+-- 2026) and the payroll months November and December 2026. Not resigned: the resignation date 2112-12-12.
+INSERT INTO centraldepartments (departmentcode, name, arabic_name) VALUES
+    (1, 'Administration', 'الإدارة'),
+    (2, 'Finance', 'المالية');
+
+INSERT INTO departments (departmentcode, name, arabic_name, centralcode) VALUES
+    ('10', 'Administration', 'الإدارة', 1),
+    ('20', 'Finance', 'المالية', 2);
+
+INSERT INTO levels (levelcode, name, arabic_name, manager) VALUES
+    (1, 'Staff', 'موظف', false),
+    (2, 'Manager', 'مدير', true);
+
+INSERT INTO positions (positioncode, name, arabic_name, minimumsalary, maximumsalary, averagesalary) VALUES
+    (1, 'Manager', 'مدير', 12000, 20000, 15000),
+    (2, 'Accountant', 'محاسب', 6000, 10000, 8000);
+
+INSERT INTO centralpositions (positioncode, name, arabic_name) VALUES
+    (1, 'Manager', 'مدير'),
+    (2, 'Accountant', 'محاسب');
+
+INSERT INTO company (companyname, companyarabicname) VALUES ('Main company', 'الشركة الرئيسية');
+
+INSERT INTO centralcontract (contractcode, name, arabic_name) VALUES
+    (1, 'Permanent', 'دائم'),
+    (2, 'Fixed term', 'محدد المدة');
+
+INSERT INTO contract (contractcode, name, arabic_name, centralcode) VALUES
+    (1, 'Permanent', 'دائم', 1),
+    (2, 'Fixed term', 'محدد المدة', 2);
+
+INSERT INTO employees (employeecode, name, arabic_name, departmentcode, levelcode, contractcode, positioncode, active, hiringdate, resignationdate, hirable) VALUES
+    (1001, 'Lina Saleh', 'لينا صالح', '10', 2, 1, 1, true, '2019-03-01', '2112-12-12', true),
+    (1002, 'Omar Haddad', 'عمر حداد', '10', 1, 1, 2, true, '2024-06-15', '2112-12-12', true),
+    (1003, 'Sami Nasser', 'سامي ناصر', '20', 1, 2, 2, true, '2026-12-01', '2112-12-12', true),
+    (1004, 'Rana Khalil', 'رنا خليل', '20', 1, 2, 2, false, '2025-01-05', '2026-12-10', false);
+
+INSERT INTO employeesdayrateandsalaries (employeecode, departmentcode, positioncode, total_salary) VALUES
+    (1001, '10', 1, 15000),
+    (1002, '10', 2, 7500),
+    (1003, '20', 2, 8200);
+
+INSERT INTO x_employees202611 (employeecode, name, arabic_name, departmentcode, levelcode, contractcode, active) VALUES
+    (1001, 'Lina Saleh', 'لينا صالح', '10', 2, 1, true),
+    (1002, 'Omar Haddad', 'عمر حداد', '10', 1, 1, true),
+    (1004, 'Rana Khalil', 'رنا خليل', '20', 1, 2, true);
+
+INSERT INTO x_employees202612 (employeecode, name, arabic_name, departmentcode, levelcode, contractcode, active) VALUES
+    (1001, 'Lina Saleh', 'لينا صالح', '10', 2, 1, true),
+    (1002, 'Omar Haddad', 'عمر حداد', '10', 1, 1, true),
+    (1003, 'Sami Nasser', 'سامي ناصر', '20', 1, 2, true),
+    (1004, 'Rana Khalil', 'رنا خليل', '20', 1, 2, false);
+
+INSERT INTO results202611 (employeecode, type, linevalue) VALUES
+    (1001, 120, 900), (1001, 128, 1200),
+    (1002, 120, 450), (1002, 128, 600),
+    (1004, 120, 400), (1004, 128, 540);
+
+INSERT INTO results202612 (employeecode, type, linevalue) VALUES
+    (1001, 120, 900), (1001, 128, 1200),
+    (1002, 120, 450), (1002, 128, 600),
+    (1003, 120, 500), (1003, 128, 660);
+
+INSERT INTO resultnet2026 (employeecode, period, departmentcode, totalsalary, basiccompanyshare) VALUES
+    (1001, 11, '10', 15000, 1200),
+    (1002, 11, '10', 7500, 600),
+    (1004, 11, '20', 6800, 540),
+    (1001, 12, '10', 15000, 1200),
+    (1002, 12, '10', 7500, 600),
+    (1003, 12, '20', 8200, 660),
+    (1004, 12, '20', 2200, 0);
+
+-- Tables and columns the code reads in the payroll database that the sections above lacked (listed by
+-- scripts/schema-gaps.py; the month tables are the payroll's own): the columns their readers name, typed as the
+-- branch database's conventions say.
+CREATE TABLE attachedfiles (
+    documenttypecode integer,
+    employeecode integer,
+    filedescription text,
+    filename text
+);
+
+CREATE TABLE centralsections (
+    arabic_name text,
+    sectioncode integer
+);
+
+CREATE TABLE documentstypes (
+    documenttypecode integer NOT NULL,
+    name text,
+    arabic_name text,
+    PRIMARY KEY (documenttypecode)
+);
+
+CREATE TABLE guest (
+    arabic_name text,
+    guestcode integer,
+    name text
+);
+
+CREATE TABLE handicapped (
+    employeecode integer,
+    handicappeddescription text,
+    handicappednumber text
+);
+
+CREATE TABLE socialinsurance (
+    basiccompanyshare numeric(18,2),
+    basicemployeeshare numeric(18,2),
+    employeecode integer,
+    insurancedate timestamp,
+    maxbasic numeric(18,2)
+);
+
+CREATE TABLE workquittypes (
+    arabic_name text,
+    name text,
+    workquittypecode integer
+);
+
+
+ALTER TABLE centralcontract ADD COLUMN period integer, ADD COLUMN serial integer;
+ALTER TABLE departments ADD COLUMN closed boolean;
+ALTER TABLE employees ADD COLUMN drivinglicenceexpiredate timestamp, ADD COLUMN employeeextendcode integer, ADD COLUMN expiredate timestamp, ADD COLUMN militaryexpiredate timestamp, ADD COLUMN qualificationcode integer, ADD COLUMN residenceexpiredate timestamp, ADD COLUMN specializationcode integer, ADD COLUMN workquittypecode integer;
+ALTER TABLE positions ADD COLUMN hrteam boolean;
+
+-- SQL Server's catalog views the code reads (sys.schemas, sys.tables: the Run SQL screen's lists, the month tables
+-- a report looks up), over PostgreSQL's catalog; dbo is the public schema (schema_id 1).
+CREATE SCHEMA sys;
+CREATE VIEW sys.schemas AS
+SELECT CASE WHEN n.nspname = 'public' THEN 1 ELSE CAST(CAST(n.oid AS bigint) AS integer) END AS schema_id,
+       CAST(CASE WHEN n.nspname = 'public' THEN 'dbo' ELSE n.nspname END AS text) AS name
+FROM pg_namespace n WHERE n.nspname NOT LIKE 'pg\_%' AND n.nspname NOT IN ('information_schema', 'sys');
+CREATE VIEW sys.tables AS
+SELECT CAST(CAST(c.oid AS bigint) AS integer) AS object_id, CAST(c.relname AS text) AS name, s.schema_id, CAST('U' AS text) AS type
+FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace
+JOIN sys.schemas s ON s.name = CASE WHEN n.nspname = 'public' THEN 'dbo' ELSE n.nspname END
+WHERE c.relkind IN ('r', 'p');

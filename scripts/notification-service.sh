@@ -25,6 +25,7 @@ stop() {
 
 start() {
   dpkg -s mono-complete >/dev/null 2>&1 || { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete >/dev/null; }
+  bash "$root/scripts/start-mail.sh"
   [ -f "$bin/NotificationService.exe" ] || dotnet build "$root/008_NotificationService/NotificationService.csproj" -nologo -v:q -clp:NoSummary
   stop
   # The loops write into these folders and do not create them.

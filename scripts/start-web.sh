@@ -12,6 +12,8 @@ stop() {
     [ -f "$run/$p.pid" ] && kill "$(cat "$run/$p.pid")" 2>/dev/null || true
     rm -f "$run/$p.pid"
   done
+  # the next start binds the same ports: wait until the old fastcgi server has let go of its port
+  for i in $(seq 1 20); do (echo >/dev/tcp/127.0.0.1/9000) 2>/dev/null || break; sleep 0.5; done
 }
 if [ "${1:-}" = "stop" ]; then stop; bash "$root/scripts/start-db.sh" stop; exit 0; fi
 port="${1:-8080}"
@@ -21,9 +23,10 @@ done
 [ -f "$root/018_ERPWeb/bin/ERPWeb.dll" ] || dotnet build "$root/ERP.sln" -nologo -v:q -clp:NoSummary -m
 stop
 bash "$root/scripts/start-db.sh" start
+bash "$root/scripts/start-mail.sh"   # the mail server's stand-in: mail the site sends lands in .run/mail
 web="$root/018_ERPWeb"
 export MONO_IOMAP=all
-mono "$root/stubs/RestBackEndStandIn/bin/RestBackEndStandIn.exe" 8095 >"$run/rest.log" 2>&1 &
+mono "$root/stubs/RestBackEndStandIn/bin/RestBackEndStandIn.exe" 8095 "$root/database/rest-backend" >"$run/rest.log" 2>&1 &
 echo $! > "$run/rest.pid"
 fastcgi-mono-server4 --applications=/:"$web" --socket=tcp:127.0.0.1:9000 --printlog=false \
   >"$run/fastcgi.log" 2>&1 &
@@ -46,6 +49,7 @@ http {
     root $web;
     location / {
       fastcgi_pass 127.0.0.1:9000;
+      fastcgi_buffering off;  # SignalR's server-sent events reach the browser as they are written
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
       fastcgi_param PATH_INFO "";

@@ -8,5 +8,9 @@ namespace Models.Personal
         public bool IsEdit { get; set; }
         public DateTime? ResignationDate { get; set; }
         public string ResignationDateHijri { get; set; }
+        public int? EmployeeCode { get; set; }
+        public byte? ResignationCode { get; set; }
+        public string ResignationComment { get; set; }
+        public bool? Hirable { get; set; }
     }
 }

@@ -7,5 +7,7 @@ namespace Models.Personal
     {
         public int? FineSpecializationCode { get; set; }
         public string Serial { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

@@ -5,5 +5,9 @@ namespace Models.Personal
 {
     public class InsuranceTypeAPiGridModel
     {
+        public byte? InsuranceCode { get; set; }
+        public string Serial { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

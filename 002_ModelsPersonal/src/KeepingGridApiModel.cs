@@ -5,5 +5,9 @@ namespace Models.Personal
 {
     public class KeepingGridApiModel
     {
+        public int? KeepingCode { get; set; }
+        public int? Serial { get; set; }
+        public int? EmployeeCode { get; set; }
+        public DateTime? FromDate { get; set; }
     }
 }

@@ -5,7 +5,9 @@ namespace Models.Personal
 {
     public class NationalityModel
     {
-        public int NationalityCode { get; set; }
+        public int? NationalityCode { get; set; }
         public string Serial { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

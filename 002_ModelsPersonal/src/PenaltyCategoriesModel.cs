@@ -7,5 +7,7 @@ namespace Models.Personal
     {
         public int? PenaltyCategoryCode { get; set; }
         public string PenaltyCategoriesSerial { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

@@ -6,5 +6,7 @@ namespace Models.Personal
     public class SubContractGroupsModel
     {
         public int? SubContractGroupCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

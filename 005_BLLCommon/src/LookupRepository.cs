@@ -91,15 +91,14 @@ namespace BLL.Common
         }
 
         /// <summary>
-        /// The number of the last database update applied to the branch (ConfigParameter
-        /// "UpdateNumber"), shown as the application's version; empty when not set.
+        /// The number of the last database update applied to the branch (ConfigurationUpdate, the
+        /// updates the latest-SQL-update screen runs and lists), shown as the application's version;
+        /// empty when none was applied.
         /// </summary>
         public string GetUpdateNumberConfigurationUpdate()
         {
-            return DapperDataLayer.Query<string>(ConnectionString,
-                       "SELECT [ConfigValue] FROM [dbo].[ConfigParameter] WHERE [ConfigKey] = @ConfigKey",
-                       new Dictionary<string, object> { { "ConfigKey", "UpdateNumber" } })
-                   .FirstOrDefault() ?? string.Empty;
+            return Convert.ToString(DapperDataLayer.Query<int?>(ConnectionString,
+                       "SELECT MAX([UpdateNumber]) FROM [dbo].[ConfigurationUpdate]").FirstOrDefault());
         }
 
         /// <summary>

@@ -132,9 +132,13 @@ namespace BLL.Common
             OperationResult = _dbContext.SaveChanges();
         }
 
+        /// <summary>
+        /// False only for a user name that exists and is deactivated (an unknown name is refused as a wrong user
+        /// name or password).
+        /// </summary>
         public bool IsActiveUser(string userName)
         {
-            return _dbContext.SecurityUsers.Any(p => p.UserName == userName && p.IsActive);
+            return !_dbContext.SecurityUsers.Any(p => p.UserName == userName && !p.IsActive);
         }
 
         public bool IsFirstLogin(string userName)
@@ -157,7 +161,16 @@ namespace BLL.Common
 
         #region Users
 
+        /// <summary>
+        /// The user of the name; for an unknown name an empty user (no employee, no locations), which the
+        /// sign-in reads on to its refusal.
+        /// </summary>
         public SecurityUserModel GetUserByUserName(string userName)
+        {
+            return FindUserByUserName(userName) ?? new SecurityUserModel { Employee = new EmployeeLookupModel(), SecurityUserLocations = new List<SecurityUserLocationModel>() };
+        }
+
+        private SecurityUserModel FindUserByUserName(string userName)
         {
             var user = _dbContext.SecurityUsers.Include(p => p.SecurityUserLocations).Include(p => p.Employee).SingleOrDefault(p => p.UserName == userName);
             return user == null ? null : ToModel(user);
@@ -670,7 +683,7 @@ namespace BLL.Common
         public bool IsUserNameAndEmailValid(string userName, string email, out string message, out SecurityUserModel securityUser)
         {
             message = string.Empty;
-            securityUser = GetUserByUserName(userName);
+            securityUser = FindUserByUserName(userName);
             if (securityUser == null)
             {
                 message = Models.Base.Resources.ValidationMessageRes.MsgInvalidUserNameOrPassword;
@@ -700,7 +713,7 @@ namespace BLL.Common
         public bool IsUserNameValid(string userName, out string message, out SecurityUserModel securityUser)
         {
             message = string.Empty;
-            securityUser = GetUserByUserName(userName);
+            securityUser = FindUserByUserName(userName);
             if (securityUser == null)
             {
                 message = Models.Base.Resources.ValidationMessageRes.MsgInvalidUserNameOrPassword;

@@ -4,5 +4,8 @@ namespace Models.AdminComm
     {
         public int? AuthorityCode { get; set; }
         public int LocationCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
+        public int? AuthorityKind { get; set; }
     }
 }

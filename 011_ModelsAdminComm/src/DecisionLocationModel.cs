@@ -3,5 +3,7 @@ namespace Models.AdminComm
     public class DecisionLocationModel
     {
         public byte LocationCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

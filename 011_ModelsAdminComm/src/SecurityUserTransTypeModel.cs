@@ -2,5 +2,7 @@ namespace Models.AdminComm
 {
     public class SecurityUserTransTypeModel
     {
+        public int SecurityUserCode { get; set; }
+        public int TransTypeCode { get; set; }
     }
 }

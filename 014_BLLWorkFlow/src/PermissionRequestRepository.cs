@@ -69,6 +69,9 @@ namespace BLL.WorkFlow
             {
                 pagingRequest.Sort = new SortObject[] { new SortObject { ColumnName = "AddDate", SortDirection = SortDirection.Descending } };
             }
+            // the page is sorted on the request's columns, which stand under Request in the rows read below
+            foreach (var sort in pagingRequest.Sort.Where(s => typeof(WF_PermissionRequest).GetProperty(s.ColumnName ?? "") != null))
+                sort.ColumnName = "Request." + sort.ColumnName;
             var requests = GetRequestQueryable(searchModel);
             int count = requests.Count();
             if (count == 0)
@@ -130,13 +133,15 @@ namespace BLL.WorkFlow
         }
 
         /// <summary>
-        /// The request with this id and the name of its track; Single throws when there is none.
+        /// The request with this id, the name of its track and its signatures; Single throws when there is none.
         /// </summary>
         public PermissionRequestModel GetById(long id)
         {
             var entity = _dbContext.WF_PermissionRequest.Include(p => p.WF_Track).Single(p => p.PermissionRequestId == id);
             var model = ToModel(entity);
             model.TrackName = entity.WF_Track == null ? null : LanguageId == Languages.Arabic ? entity.WF_Track.TrackName : entity.WF_Track.TrackNameEn;
+            model.PermissionRequestSignatures = _dbContext.WF_PermissionRequestSignature.Where(p => p.PermissionRequestId == id).ToList()
+                .Select(Mapper.Map<WF_PermissionRequestSignature, PermissionRequestSignatureModel>).ToList();
             return model;
         }
 

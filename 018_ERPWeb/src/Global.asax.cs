@@ -38,6 +38,8 @@ namespace ERPWeb
                 route.RouteHandler = new SessionControllerRouteHandler();
             }
             UnityConfig.RegisterComponents();
+            Microsoft.AspNet.SignalR.GlobalHost.DependencyResolver.Register(typeof(Microsoft.AspNet.SignalR.Hubs.IHubActivator),
+                () => new Hubs.UnityHubActivator(UnityConfig.Container));
             GlobalConfiguration.Configuration.EnsureInitialized();
             Mapper.Initialize(cfg =>
             {

@@ -9,5 +9,7 @@ namespace Models.Payroll
     {
         public byte? CurrencyCode { get; set; }
         public string Serial { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace Models.WorkFlow
 {
     public class ApiNewHireRequestModel
     {
-        public int NewHireRequestCode { get; set; }
+        public int? NewHireRequestCode { get; set; }
         public DateTime? BirthDate { get; set; }
     }
 }

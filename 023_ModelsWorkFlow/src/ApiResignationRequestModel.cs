@@ -5,7 +5,7 @@ namespace Models.WorkFlow
 {
     public class ApiResignationRequestModel
     {
-        public int ResignationRequestCode { get; set; }
+        public int? ResignationRequestCode { get; set; }
         public int TrackCode { get; set; }
         public Models.WorkFlow.ApiDto.ApiTrackModel TrackCodeNavigation { get; set; }
         public string TrackName { get; set; }

@@ -6,5 +6,6 @@ namespace Models.WorkFlow
     public class BlockedPasswordsModel
     {
         public int? BlockedPasswordCode { get; set; }
+        public string Password { get; set; }
     }
 }

@@ -5,6 +5,8 @@ namespace Models.WorkFlow
 {
     public class EmploymentStatusTypesSaveModel
     {
-        public int EmploymentStatusTypesCode { get; set; }
+        public int? EmploymentStatusTypesCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

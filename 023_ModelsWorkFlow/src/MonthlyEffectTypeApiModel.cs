@@ -5,7 +5,7 @@ namespace Models.WorkFlow
 {
     public class MonthlyEffectTypeApiModel
     {
-        public int MonthlyEffectTypeCode { get; set; }
+        public int? MonthlyEffectTypeCode { get; set; }
         public string Name { get; set; }
         public string Arabic_Name { get; set; }
         public int CalculatedByCode { get; set; }

@@ -5,5 +5,8 @@ namespace Models.WorkFlow
 {
     public class OverTimeRequestGridModel
     {
+        public long? OverTimeRequestId { get; set; }
+        public int? EmployeeId { get; set; }
+        public string FileName { get; set; }
     }
 }

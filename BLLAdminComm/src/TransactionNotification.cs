@@ -98,7 +98,7 @@ namespace BLL.AdminComm
                     "FROM AC_TransactionAuthority ta INNER JOIN AC_Transaction t ON t.TransactionCode = ta.TransactionCode " +
                     "LEFT JOIN AC_Authority ra ON ra.AuthorityCode = t.AuthorityCode LEFT JOIN AC_PriorityDegree pd ON pd.PriorityDegreeCode = t.PriorityDegreeCode " +
                     "WHERE ta.NeedReply = 1 AND ta.SentReply = 0 AND t.TransactionStatusCode NOT IN @finished",
-                    new { finished = new[] { (byte)TransactionStatuses.Draft, (byte)TransactionStatuses.Revoked, (byte)TransactionStatuses.Closed } }).ToList();
+                    new { finished = new List<int> { (int)TransactionStatuses.Draft, (int)TransactionStatuses.Revoked, (int)TransactionStatuses.Closed } }).ToList();
             }
 
             foreach (var reply in pending.Where(p => IsReminderDue(now, p.ExportDate, p.LastReplyDate, p.LastReminderDate, timer, durationDays, calculation)))

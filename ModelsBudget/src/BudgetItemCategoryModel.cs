@@ -7,5 +7,7 @@ namespace Models.Budget
     {
         public int? BudgetItemCategoryCode { get; set; }
         public global::Models.Base.CreateModifyModel Audit { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

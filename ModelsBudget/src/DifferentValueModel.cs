@@ -7,5 +7,9 @@ namespace Models.Budget
     {
         public int? DifferentValueCode { get; set; }
         public global::Models.Base.CreateModifyModel Audit { get; set; }
+        public int? BudgetItemCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
+        public decimal? Value { get; set; }
     }
 }

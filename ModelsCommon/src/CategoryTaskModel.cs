@@ -6,5 +6,7 @@ namespace Models.Common
     public class CategoryTaskModel
     {
         public int? CategoryTaskCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

@@ -6,5 +6,8 @@ namespace Models.Common
     public class CircularsDecisionEmployeeModel
     {
 
+        public int? EmployeeCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

@@ -4,7 +4,8 @@ namespace Models.Common
     {
         AdminComm = 1,
         NotificationService = 2,
-        SmtpConfiguration = 3,
+        // The mail settings (MailHost, MailUserName, ...) stand with the general ones, where the workflow's mail reads them.
+        SmtpConfiguration = 1,
         SyncServiceConfig = 4,
         // Settings of the workflow request types (RequestTypeId set on each row).
         RequestType = 19,

@@ -2,7 +2,7 @@ namespace Models.Recruitment
 {
     public class CompanySizeModel
     {
-        public int CompanySizeCode { get; set; }
+        public int? CompanySizeCode { get; set; }
 
         public string Name { get; set; }
 

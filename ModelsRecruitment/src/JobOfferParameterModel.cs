@@ -4,7 +4,7 @@ namespace Models.Recruitment
 {
     public class JobOfferParameterModel
     {
-        public int JobOfferParameterCode { get; set; }
+        public int? JobOfferParameterCode { get; set; }
 
         public string Name { get; set; }
 

@@ -11,5 +11,8 @@ namespace Models.Recruitment
         public int? SystemMenuCode { get; set; }
         public bool IsMandatoryQuestion { get; set; }
         public decimal? QuestionGrade { get; set; }
+        public string QuestionDescription { get; set; }
+        public string QuestionDescription_Arabic { get; set; }
+        public string QuestionTypeName { get; set; }
     }
 }

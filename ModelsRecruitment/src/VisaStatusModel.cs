@@ -2,7 +2,7 @@ namespace Models.Recruitment
 {
     public class VisaStatusModel
     {
-        public int VisaStatusCode { get; set; }
+        public int? VisaStatusCode { get; set; }
 
         public string Name { get; set; }
     }

@@ -7,5 +7,9 @@ namespace Models.Recruitment
         public int? CountryCode { get; set; }
 
         public byte? LocationCode { get; set; }
+
+        public string Name { get; set; }
+
+        public string Arabic_Name { get; set; }
     }
 }

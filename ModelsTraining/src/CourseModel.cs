@@ -11,5 +11,7 @@ namespace Models.Training
         public string BranchName { get; set; }
         public string CoverPhotoFileName { get; set; }
         public byte[] CoverPhotoContent { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

@@ -58,14 +58,12 @@ namespace Microsoft.Owin.Host.SystemWeb
     public class OwinHttpHandler : HttpTaskAsyncHandler
     {
         public const string Path = "signalr";
-        private static readonly Lazy<HubDispatcher> Dispatcher = new Lazy<HubDispatcher>(() =>
+        private static readonly Lazy<HubConfiguration> Configuration = new Lazy<HubConfiguration>(() =>
         {
             var resolver = GlobalHost.DependencyResolver;
             var provider = new DpapiDataProtectionProvider("ERPWeb");
             resolver.Register(typeof(IProtectedData), () => new ProtectedDataOverProvider(provider));
-            var dispatcher = new HubDispatcher(new HubConfiguration { Resolver = resolver });
-            dispatcher.Initialize(resolver);
-            return dispatcher;
+            return new HubConfiguration { Resolver = resolver };
         });
 
         public override async Task ProcessRequestAsync(HttpContext context)
@@ -109,7 +107,11 @@ namespace Microsoft.Owin.Host.SystemWeb
                 }
             });
             env["owin.ResponseBody"] = body;
-            await Dispatcher.Value.ProcessRequest(env);
+            // A dispatcher a request, as MapSignalR's middleware makes them: a dispatcher keeps the hubs its request
+            // names, so a shared one would subscribe a connection twice to each hub of the requests before.
+            var dispatcher = new HubDispatcher(Configuration.Value);
+            dispatcher.Initialize(Configuration.Value.Resolver);
+            await dispatcher.ProcessRequest(env);
             body.Flush();
         }
 

@@ -35,7 +35,7 @@ namespace Finance.Tests
             // The refusal is logged through Trace: its settings are read here, before a request context
             // exists, since Mono would look for them in a web configuration that a test doesn't have.
             _ = System.Diagnostics.Trace.UseGlobalLock;
-            var backEnd = new RestBackEnd($"http://127.0.0.1:{port}/");
+            var backEnd = new RestBackEnd($"http://127.0.0.1:{port}/", TestSupport.Site.ShapesFile, null);
             backEnd.Start();
             try
             {
@@ -43,7 +43,7 @@ namespace Finance.Tests
                 var session = new HttpSessionStateContainer("test", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
                 SessionStateUtility.AddHttpSessionStateToContext(context, session);
                 var client = new ClientModel();
-                client.Apis.Add(new ClientAPIWithURLModel { ApiId = (int)ClientApi.ERP, ApiUrl = $"http://127.0.0.1:{port}/ERP/", IsActive = true });
+                client.Apis.Add(new ClientAPIWithURLModel { ApiId = (int)ClientApi.ERP, ApiUrl = $"http://127.0.0.1:{port}/{(int)ClientApi.ERP}/", IsActive = true });
                 context.Session["LoggedUser"] = new LoggedUser { UserCode = 1, Client = client, SelectedBranch = new BranchModel { BranchId = 1 } };
                 context.Application["AppSettings"] = new AppSettings { TimeZoneInfo = System.TimeZoneInfo.Utc };
                 // The client registry: a closed port, so its licence can't be read.

@@ -31,6 +31,9 @@ namespace TestSupport
         public HttpContext Context { get; }
         public LoggedUser User { get; }
 
+        /// <summary>The REST stand-in's shapes, as the started site's stand-in reads them.</summary>
+        public static readonly string ShapesFile = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "stubs", "RestBackEndStandIn", "shapes.tsv");
+
         public Site(params int[] privileges)
         {
             var tcp = new TcpListener(IPAddress.Loopback, 0);
@@ -41,13 +44,13 @@ namespace TestSupport
             _ = System.Diagnostics.Trace.UseGlobalLock;
             // So does the URL id encryption, which reads its key from the application settings once.
             BLL.Base.EncryptionManager.EncryptUrl("0");
-            _backEnd = new RestBackEnd($"http://127.0.0.1:{port}/");
+            _backEnd = new RestBackEnd($"http://127.0.0.1:{port}/", ShapesFile, null);
             _backEnd.Start();
 
             var client = new ClientModel
             {
                 Apis = Enum.GetValues(typeof(ClientApi)).Cast<ClientApi>().Distinct()
-                    .Select(k => new ClientAPIWithURLModel { ApiId = (int)k, ApiUrl = $"http://127.0.0.1:{port}/{k}/", IsActive = true }).ToList()
+                    .Select(k => new ClientAPIWithURLModel { ApiId = (int)k, ApiUrl = $"http://127.0.0.1:{port}/{(int)k}/", IsActive = true }).ToList()
             };
             User = new LoggedUser
             {

@@ -5,5 +5,7 @@ namespace Models.Personal.PersonalApi
 {
     public class ChangeMaritalStatusGridApiModel
     {
+        public int? ChangeMaritalStatusCode { get; set; }
+        public DateTime? EffectDate { get; set; }
     }
 }

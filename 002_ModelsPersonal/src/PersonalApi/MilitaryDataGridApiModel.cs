@@ -5,5 +5,10 @@ namespace Models.Personal.PersonalApi
 {
     public class MilitaryDataGridApiModel
     {
+        public int? EmployeeCode { get; set; }
+        public int? MilitaryDataCode { get; set; }
+        public DateTime? MilitaryDate { get; set; }
+        public DateTime? MilitaryExpireDate { get; set; }
+        public DateTime? StandbyExpireDate { get; set; }
     }
 }

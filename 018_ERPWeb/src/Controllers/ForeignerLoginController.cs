@@ -192,6 +192,12 @@ namespace ERPWeb.Controllers
         [AllowAnonymous]
         public ActionResult TermsAndConditions()
         {
+            if (CommonHelper.CurrentForeignerSelectedBranch == null)
+            {
+                // No branch chosen yet: the client's first branch, as the log-in without a branch tries the client's branches.
+                var firstBranch = new ErpClientRepository(CommonHelper.AppConnectionString).GetBranchListByClientCode(ClientCode)[0];
+                FillForeignerBranch(EncryptionManagerNew.Encrypt(firstBranch.BranchId.ToString()));
+            }
             var termAndCondition = new ForeignerUserRepository(ConnectionString, CurrentLanguage).GetTermAndCondition() ?? new TermAndConditionModel(); 
             ViewBag.AppConnection = ConnectionString;
 

@@ -1076,7 +1076,7 @@ namespace ERPWeb.Controllers
                 if (!locationCode.HasValue || !securityUser.SecurityUserLocations.Any(x => x.LocationCode == locationCode))
                 {
                     locationCode = securityUser.SecurityUserLocations.FirstOrDefault(p => p.IsMainLocation)?.LocationCode ??
-                                   securityUser.SecurityUserLocations.FirstOrDefault().LocationCode;
+                                   securityUser.SecurityUserLocations.FirstOrDefault()?.LocationCode;
                 }
 
                 user = securityRepository.AuthenticateUser(user.UserName, user.Password, locationCode.GetValueOrDefault(), AppSettings.ModulesLicenses, AppConnectionString);

@@ -8,12 +8,16 @@ using System;
 using System.IO;
 using System.Web;
 using System.Web.Hosting;
+using System.Web.SessionState;
 
 using _LogCategory = BLL.Base.LogInterface.LogCategory;
 
 namespace ERPWeb.Handlers
 {
-    public class ImageAttachment : IHttpHandler
+    /// <summary>
+    /// Session state is required so the signed-in user's branch (its archive folder) can be read.
+    /// </summary>
+    public class ImageAttachment : IHttpHandler, IRequiresSessionState
     {
         public void ProcessRequest(HttpContext context)
         {

@@ -6,5 +6,7 @@ namespace Models.ERP.GL
     public class ExpensesCategoryModel
     {
         public dynamic ExpensesCategoryCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

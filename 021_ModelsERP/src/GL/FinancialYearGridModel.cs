@@ -5,5 +5,7 @@ namespace Models.ERP.GL
 {
     public class FinancialYearGridModel
     {
+        public DateTime? EndingYearDate { get; set; }
+        public DateTime? StartingYearDate { get; set; }
     }
 }

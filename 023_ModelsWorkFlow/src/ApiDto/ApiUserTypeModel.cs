@@ -5,7 +5,7 @@ namespace Models.WorkFlow.ApiDto
 {
     public class ApiUserTypeModel
     {
-        public int UserTypeCode { get; set; }
+        public int? UserTypeCode { get; set; }
         public bool? HaveEmployee { get; set; }
     }
 }

@@ -5,5 +5,24 @@ namespace Models.WorkFlow.ApiDto
 {
     public class CasualRequestGridDto
     {
+        public int? CasualRequestCode { get; set; }
+        public int? CreatedBy { get; set; }
+        public byte? MainType { get; set; }
+        public int? DepartmentApproval { get; set; }
+        public int? HRApproval { get; set; }
+        public DateTime? CreationDate { get; set; }
+        public string CreationDateHijri { get; set; }
+        public int? ModifiedBy { get; set; }
+        public DateTime? ModificationDate { get; set; }
+        public string ModificationDateHijri { get; set; }
+        public bool? HaveAnyApproval { get; set; }
+        public bool? CantEdit { get; set; }
+        public DateTime? EventDateFrom { get; set; }
+        public string EventDateFromHijri { get; set; }
+        public DateTime? EventDateTo { get; set; }
+        public string EventDateToHijri { get; set; }
+        public string TrackName { get; set; }
+        public int? TrackCode { get; set; }
+        public int? CancelRequestNumber { get; set; }
     }
 }

@@ -5,5 +5,20 @@ namespace Models.WorkFlow.ApiDto
 {
     public class OverTimeSymphonyRequestSignatureGridModel
     {
+        public int? OverTimeRequestSignatureId { get; set; }
+        public long? OverTimeRequestId { get; set; }
+        public int? UserId { get; set; }
+        public int? StepNumber { get; set; }
+        public int? Turn { get; set; }
+        public byte? Approved { get; set; }
+        public int? UserTypeCode { get; set; }
+        public DateTime? SignatureDate { get; set; }
+        public string SignatureTime { get; set; }
+        public string SignatureDateHijri { get; set; }
+        public string SignatureComment { get; set; }
+        public string RequestFileName { get; set; }
+        public int? EmployeeCode { get; set; }
+        public string UserName { get; set; }
+        public string ApprovalName { get; set; }
     }
 }

@@ -1,12 +1,14 @@
 // Plain stand-in for the REST back ends that the site reaches through IntegrationManager. Their servers are not in
-// this repository; this one keeps what the site sends and gives it back, and computes nothing else.
-// Paths are <ApiKey>/<Resource>[/<action or id>] (the seeded API list points every key at <base>/<ApiKey>/).
+// this repository; this one keeps what the site sends and gives it back in the shape its caller reads, and computes
+// nothing else. Paths are <ApiId>/<Resource>[/<action>][/<id>] (the seeded API list points every key at <base>/<ApiId>/).
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -17,10 +19,30 @@ namespace RestBackEndStandIn
     {
         private readonly HttpListener _listener = new HttpListener();
         private readonly Dictionary<string, List<JObject>> _resources = new Dictionary<string, List<JObject>>(StringComparer.OrdinalIgnoreCase);
+        private readonly List<string[]> _shapes = new List<string[]>();
+        private readonly Dictionary<string, string> _keys = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
-        public RestBackEnd(string prefix)
+        /// <summary>
+        /// shapesFile: what each path's callers read (shapes.tsv, made by scripts/rest-shapes.py); seedFolder: the
+        /// items each resource starts with, one JSON array a resource in &lt;Resource&gt;.json.
+        /// </summary>
+        public RestBackEnd(string prefix, string shapesFile, string seedFolder)
         {
             _listener.Prefixes.Add(prefix);
+            foreach (var cells in File.ReadAllLines(shapesFile).Where(l => !l.StartsWith("#")).Select(l => l.Split('\t')))
+            {
+                if (cells[0] == "key")
+                    _keys[cells[1]] = cells[2];
+                else
+                    _shapes.Add(cells);
+            }
+            if (Directory.Exists(seedFolder))
+            {
+                foreach (var file in Directory.GetFiles(seedFolder, "*.json"))
+                {
+                    _resources[Path.GetFileNameWithoutExtension(file)] = JArray.Parse(File.ReadAllText(file)).OfType<JObject>().ToList();
+                }
+            }
         }
 
         public void Start()
@@ -50,7 +72,7 @@ namespace RestBackEndStandIn
             {
                 body = reader.ReadToEnd();
             }
-            var segments = context.Request.Url.AbsolutePath.Trim('/').Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            var segments = context.Request.Url.AbsolutePath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToArray();
             JToken result;
             lock (_resources)
             {
@@ -58,6 +80,7 @@ namespace RestBackEndStandIn
             }
             var bytes = Encoding.UTF8.GetBytes(result.ToString(Formatting.None));
             context.Response.StatusCode = result.Type == JTokenType.Null ? 404 : 200;
+            Console.WriteLine($"{context.Request.HttpMethod} {context.Request.Url.PathAndQuery} {context.Response.StatusCode}");
             context.Response.ContentType = "application/json";
             context.Response.ContentLength64 = bytes.Length;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -65,9 +88,11 @@ namespace RestBackEndStandIn
         }
 
         /// <summary>
-        /// segments: the API key, the resource (the controller segment), then an action name or an id.
+        /// segments: the ApiId, the resource (the controller segment), then an action name and/or an id. A save (a post
+        /// or put of an item to the resource, or to its Add/Save/Edit/Update/Insert/Create action) stores the item and a
+        /// delete removes it; then the path's shape is answered.
         /// </summary>
-        private JToken Handle(string verb, string[] segments, System.Collections.Specialized.NameValueCollection query, string body)
+        private JToken Handle(string verb, string[] segments, NameValueCollection query, string body)
         {
             if (segments.Length >= 2 && segments[segments.Length - 2].Equals("WeatherForecast", StringComparison.OrdinalIgnoreCase)
                 && segments[segments.Length - 1].Equals("GetTrue", StringComparison.OrdinalIgnoreCase))
@@ -79,69 +104,105 @@ namespace RestBackEndStandIn
                 return JValue.CreateNull();
             }
             var resource = segments[1];
-            var rest = segments.Skip(2).ToArray();
             if (!_resources.TryGetValue(resource, out var items))
             {
                 _resources[resource] = items = new List<JObject>();
             }
-            var id = rest.Length > 0 && !IsActionName(rest[rest.Length - 1]) ? rest[rest.Length - 1] : query["id"] ?? query["key"];
-            var isRead = rest.Any(IsReadAction);
+            var id = segments.Length > 2 && !IsActionName(segments[segments.Length - 1]) ? segments[segments.Length - 1]
+                : new[] { query["id"], query["key"] }.FirstOrDefault(v => !string.IsNullOrEmpty(v));
+            JObject saved = null;
+            var removed = 0;
+            if ((verb == "POST" || verb == "PUT") && segments.Skip(2).All(x => !IsActionName(x) || Regex.IsMatch(x, "^(Add|Save|Edit|Update|Insert|Create)")))
+            {
+                try { saved = JToken.Parse(string.IsNullOrWhiteSpace(body) ? "null" : body) as JObject; } catch (JsonException) { }
+                if (saved != null)
+                    Save(resource, items, saved, id);
+            }
+            else if (verb == "DELETE")
+            {
+                removed = items.RemoveAll(x => IdOf(resource, x)?.ToString() == id);
+            }
+            var stored = saved == null ? new JArray(Asked(items, segments)) : new JArray();
+            switch (Shape(verb, segments))
+            {
+                case "bool":
+                    // whether something exists: nothing does; any other question or action: yes, done
+                    return segments.Last().IndexOf("Exist", StringComparison.OrdinalIgnoreCase) < 0;
+                case "number":
+                    return saved != null ? IdOf(resource, saved) : verb == "DELETE" ? removed
+                        : Regex.IsMatch(string.Join("/", segments), "Next|Serial", RegexOptions.IgnoreCase) ? NextSerial(resource, items) : 0;
+                case "list":
+                    return stored;
+                case "page":
+                    return new JObject { ["Items"] = stored, ["Count"] = stored.Count };
+                case "text":
+                    return "";
+                case "date":
+                    return DateTime.UtcNow.ToString("s");
+                default:
+                    // the item with the id (none: null), else the first; a form for a new item (an empty id) gets an empty one
+                    if (saved != null || id == null && query.AllKeys.Contains("id"))
+                        return saved ?? new JObject();
+                    if (id != null)
+                        return (JToken)items.FirstOrDefault(x => IdOf(resource, x)?.ToString() == id) ?? JValue.CreateNull();
+                    return (JToken)items.FirstOrDefault() ?? new JObject();
+            }
+        }
 
+        /// <summary>
+        /// The shape the path's callers read: shapes.tsv's row for it (the one with fewest wildcards), else DefaultShape.
+        /// </summary>
+        private string Shape(string verb, string[] segments)
+        {
+            var row = _shapes.Where(r => r[0].Equals(verb, StringComparison.OrdinalIgnoreCase) && Matches(r[1].Split('/'), segments))
+                .OrderBy(r => r[1].Count(c => c == '*')).FirstOrDefault();
+            return row?[2] ?? DefaultShape(verb, segments.Skip(1).ToArray());
+        }
+
+        private static bool Matches(string[] pattern, string[] segments) => pattern.Length == segments.Length
+            && pattern.Zip(segments, (p, s) => p.StartsWith("*") ? s.EndsWith(p.Substring(1), StringComparison.OrdinalIgnoreCase) : p.Equals(s, StringComparison.OrdinalIgnoreCase)).All(x => x);
+
+        /// <summary>
+        /// A delete answers a bool; a resource, or one item of it, an object (a read of the whole resource a list); an
+        /// action's read a list, a posted one a page. scripts/rest-shapes.py applies the same rule.
+        /// </summary>
+        private static string DefaultShape(string verb, string[] path)
+        {
+            var one = path.Length == 1 || path.Length == 2 && !IsActionName(path[1]);
             switch (verb)
             {
-                case "POST":
-                case "PUT":
-                    if (isRead)
-                    {
-                        return List(items, rest, query, body);
-                    }
-                    var token = string.IsNullOrWhiteSpace(body) ? null : JToken.Parse(body);
-                    if (!(token is JObject item))
-                    {
-                        return true;
-                    }
-                    Save(resource, items, item, id);
-                    return item;
-                case "DELETE":
-                    return items.RemoveAll(x => IdOf(resource, x)?.ToString() == id) > 0;
-                default:
-                    if (id != null)
-                    {
-                        return (JToken)items.FirstOrDefault(x => IdOf(resource, x)?.ToString() == id) ?? JValue.CreateNull();
-                    }
-                    return List(items, rest, query, body);
+                case "DELETE": return "bool";
+                case "GET": return path.Length == 1 || !one ? "list" : "object";
+                default: return one || verb == "PUT" ? "object" : "page";
             }
+        }
+
+        /// <summary>
+        /// The items a "...By&lt;Field&gt;/&lt;value&gt;" read asks for: those whose &lt;Field&gt; (or &lt;Field&gt;Code) holds the value;
+        /// any other read, all of them.
+        /// </summary>
+        private static IEnumerable<JObject> Asked(List<JObject> items, string[] segments)
+        {
+            var by = segments.Length > 3 ? Regex.Match(segments[segments.Length - 2], "By([A-Za-z]+)$") : Match.Empty;
+            if (!by.Success || IsActionName(segments[segments.Length - 1]))
+                return items;
+            var field = by.Groups[1].Value;
+            return items.Where(x => x.Properties().Any(p => (p.Name.Equals(field, StringComparison.OrdinalIgnoreCase) || p.Name.Equals(field + "Code", StringComparison.OrdinalIgnoreCase))
+                && p.Value.ToString() == segments[segments.Length - 1]));
         }
 
         private static bool IsActionName(string segment) => segment.Length > 0 && char.IsLetter(segment[0]);
 
-        private static bool IsReadAction(string segment) => segment.StartsWith("Get", StringComparison.OrdinalIgnoreCase)
-            || segment.IndexOf("Search", StringComparison.OrdinalIgnoreCase) >= 0 || segment.IndexOf("Read", StringComparison.OrdinalIgnoreCase) >= 0;
-
         /// <summary>
-        /// The items as a list, or as a page (Items and Count, as PagingResult) where the path or its parameters ask for
-        /// one: a path naming a page or a search, or a page number or a paging request among the parameters or in the body, unless the body's
-        /// paging request is left empty.
+        /// One more than the largest serial or key stored for the resource (1 when none).
         /// </summary>
-        private static JToken List(List<JObject> items, string[] rest, System.Collections.Specialized.NameValueCollection query, string body)
+        private long NextSerial(string resource, List<JObject> items)
         {
-            var path = string.Join("/", rest);
-            JObject request = null;
-            try { request = JToken.Parse(string.IsNullOrWhiteSpace(body) ? "null" : body) as JObject; } catch (JsonException) { }
-            // a search model whose paging request is left empty asks for the plain list
-            var pagingLeftEmpty = request?.Properties().Any(p => p.Name.IndexOf("Paging", StringComparison.OrdinalIgnoreCase) >= 0 && p.Value.Type == JTokenType.Null) ?? false;
-            var asksPage = !pagingLeftEmpty && (path.IndexOf("Page", StringComparison.OrdinalIgnoreCase) >= 0 || path.IndexOf("Search", StringComparison.OrdinalIgnoreCase) >= 0
-                || query.AllKeys.Any(k => k != null && k.IndexOf("page", StringComparison.OrdinalIgnoreCase) >= 0)
-                || (request?.Properties().Any(p => p.Name.IndexOf("pag", StringComparison.OrdinalIgnoreCase) >= 0) ?? false));
-            var list = new JArray(items);
-            if (!asksPage)
-            {
-                return list;
-            }
-            return new JObject { ["Items"] = list, ["Count"] = items.Count };
+            return items.SelectMany(x => x.Properties().Where(p => p.Name == IdProperty(resource, x) || p.Name.IndexOf("Serial", StringComparison.OrdinalIgnoreCase) >= 0))
+                .Select(p => long.TryParse(p.Value.ToString(), out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
         }
 
-        private static void Save(string resource, List<JObject> items, JObject item, string id)
+        private void Save(string resource, List<JObject> items, JObject item, string id)
         {
             var idProperty = IdProperty(resource, item);
             var value = item[idProperty];
@@ -156,20 +217,23 @@ namespace RestBackEndStandIn
             items.Add(item);
         }
 
-        private static JToken IdOf(string resource, JObject item) => item[IdProperty(resource, item)];
+        private JToken IdOf(string resource, JObject item) => item[IdProperty(resource, item)];
 
         /// <summary>
-        /// The key of a record: Id, else &lt;Resource&gt;Id or &lt;Resource&gt;Code, else Code, else the first property ending in
-        /// Id; "Id" where it has none.
+        /// The key of a record: the one shapes.tsv names for the resource (as its callers' models declare it), else
+        /// the item's &lt;Resource&gt;Code, &lt;Resource&gt;Id, Id or Code, else a new &lt;Resource&gt;Code.
         /// </summary>
-        private static string IdProperty(string resource, JObject item)
+        private string IdProperty(string resource, JObject item)
         {
+            if (_keys.TryGetValue(resource, out var key))
+            {
+                return key;
+            }
             var names = item.Properties().Select(p => p.Name).ToList();
-            return new[] { "Id", resource + "Id", resource + "Code", "Code" }
+            return new[] { resource + "Code", resource + "Id", "Id", "Code" }
                        .Select(n => names.FirstOrDefault(x => x.Equals(n, StringComparison.OrdinalIgnoreCase)))
                        .FirstOrDefault(x => x != null)
-                   ?? names.FirstOrDefault(x => x.EndsWith("Id", StringComparison.Ordinal))
-                   ?? "Id";
+                   ?? resource + "Code";
         }
     }
 }

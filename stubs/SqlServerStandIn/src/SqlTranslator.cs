@@ -12,7 +12,7 @@ namespace SqlServerStandIn
     /// only where PostgreSQL needs it), unquoted names are left for PostgreSQL to fold, the dbo
     /// schema (and a database before it) is dropped. Values: N'..' becomes '..', string + string
     /// becomes ||. Functions: GETDATE, SYSDATETIME, GETUTCDATE, ISNULL, LEN, CHARINDEX, NEWID,
-    /// SCOPE_IDENTITY/@@IDENTITY, YEAR/MONTH/DAY/DATEPART, DATEADD, DATEDIFF, CONVERT and CAST types
+    /// SCOPE_IDENTITY/@@IDENTITY, SERVERPROPERTY, YEAR/MONTH/DAY/DATEPART, DATEADD, DATEDIFF, CONVERT and CAST types
     /// (bit is boolean), COUNT (an integer) and COUNT_BIG. Statements: TOP n becomes LIMIT n,
     /// CROSS/OUTER APPLY become LATERAL joins, INSERT without INTO and DELETE without FROM get it,
     /// "change; SELECT @@ROWCOUNT" counts the change's rows, EF6's "SELECT .. WHERE @@ROWCOUNT > 0 AND .." after a change becomes RETURNING,
@@ -130,13 +130,18 @@ namespace SqlServerStandIn
             AddAsBeforeDatePartAliases(tokens);
 
             var sb = new StringBuilder();
-            foreach (var t in tokens)
+            for (var k = 0; k < tokens.Count; k++)
             {
+                var t = tokens[k];
                 switch (t.Kind)
                 {
                     case Kind.Ident:
                     case Kind.QuotedIdent:
-                        sb.Append(PgName(t.Text));
+                        // A bracketed name needs no space beside a word in T-SQL ("or[Name]in("); its bare form does.
+                        var name = PgName(t.Text);
+                        if (sb.Length > 0 && IsWordChar(sb[sb.Length - 1])) sb.Append(' ');
+                        sb.Append(name);
+                        if (k + 1 < tokens.Count && tokens[k + 1].Text.Length > 0 && IsWordChar(tokens[k + 1].Text[0])) sb.Append(' ');
                         break;
                     default:
                         sb.Append(t.Text);
@@ -146,6 +151,8 @@ namespace SqlServerStandIn
             var pg = sb.ToString().Trim();
             return pg.Length == 0 ? NoOperation : pg;
         }
+
+        private static bool IsWordChar(char c) => char.IsLetterOrDigit(c) || c == '_' || c == '@' || c == '$' || c == '#';
 
         /// <summary>
         /// The PostgreSQL form of a bracketed or quoted T-SQL name (already without its brackets).
@@ -512,6 +519,12 @@ namespace SqlServerStandIn
                             replacement = Convert(args);
                         }
                         break;
+                    case "SERVERPROPERTY":
+                        if (args.Count == 1)
+                        {
+                            replacement = Seq(ServerProperty(Text(args[0])));
+                        }
+                        break;
                     case "CAST":
                     case "TRY_CAST":
                         tokens[i] = W("CAST");
@@ -524,6 +537,28 @@ namespace SqlServerStandIn
                     tokens.InsertRange(i, replacement);
                     i--;
                 }
+            }
+        }
+
+        /// <summary>SERVERPROPERTY's answers of the SQL Server this stands for (13.0 SP1, Enterprise); NULL for a name it
+        /// doesn't know, as SQL Server gives.</summary>
+        private static string ServerProperty(string name)
+        {
+            switch (name.TrimStart('N', 'n').Trim('\'').ToLowerInvariant())
+            {
+                case "engineedition": return "3";
+                case "edition": return "'Enterprise Edition (64-bit)'";
+                case "editionid": return "1804890536";
+                case "productversion": return "'13.0.4001.0'";
+                case "productmajorversion": return "13";
+                case "productminorversion": return "0";
+                case "productbuild": return "4001";
+                case "productlevel": return "'SP1'";
+                case "servername": case "machinename": return "'" + Environment.MachineName.Replace("'", "''") + "'";
+                case "collation": return "'SQL_Latin1_General_CP1_CI_AS'";
+                case "isclustered": case "isfulltextinstalled": case "isintegratedsecurityonly": case "issingleuser":
+                case "ishadrenabled": case "isxtpsupported": case "islocaldb": return "0";
+                default: return "NULL";
             }
         }
 
@@ -861,7 +896,7 @@ namespace SqlServerStandIn
             }
         }
 
-        /// <summary>A column alias named like a date part and written without AS ("[CostYear] Year"): PostgreSQL
+        /// <summary>A column alias named like a date part and written without AS ("[CostYear] Year", "2026 Year"): PostgreSQL
         /// takes such a name as an alias only after AS.</summary>
         private static void AddAsBeforeDatePartAliases(List<Token> tokens)
         {
@@ -870,7 +905,8 @@ namespace SqlServerStandIn
             {
                 var p = Prev(tokens, i);
                 if (tokens[i].Kind == Kind.Word && names.Contains(tokens[i].Text) && p >= 0
-                    && (tokens[p].Kind == Kind.Ident || tokens[p].Kind == Kind.QuotedIdent || tokens[p].Is(")")))
+                    && (tokens[p].Kind == Kind.Ident || tokens[p].Kind == Kind.QuotedIdent || tokens[p].Kind == Kind.Number
+                        || tokens[p].Kind == Kind.String || tokens[p].Is(")")))
                     tokens.Insert(i++, W("AS "));
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
 using System.Reflection;
@@ -17,6 +18,7 @@ namespace SqlServerStandIn
         const byte SqlBatch = 1, Rpc = 3, Attention = 6, TransactionManager = 14, Login7 = 16, PreLogin = 18;
         const ushort ProcExecuteSql = 10;
         static readonly Regex Use = new Regex(@"^\s*use\s+\[?([^\]\s;]+)\]?\s*;?\s*$", RegexOptions.IgnoreCase);
+        static readonly Regex Backup = new Regex(@"^\s*backup\s+database\s+\[?([^\]\s]+)\]?\s+to\s+disk\s*=\s*N?'([^']+)'\s*;?\s*$", RegexOptions.IgnoreCase);
         static readonly Regex QuotedName = new Regex(@"\[([^\]]+)\]|""([^""]+)""");
         static readonly Regex BareName = new Regex(@"\b[A-Za-z_][A-Za-z0-9_]*\b");
         const BindingFlags Internal = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
@@ -26,7 +28,7 @@ namespace SqlServerStandIn
 
         readonly TcpClient client;
         readonly Stream stream;
-        readonly string postgres;
+        readonly string postgres, defaultDatabase, pgDump;
         NpgsqlConnection pg;
         NpgsqlTransaction transaction;
         HashSet<long> tinyintColumns;
@@ -34,17 +36,20 @@ namespace SqlServerStandIn
         string database, loginDatabase;
         int packetSize = 4096;
 
-        public TdsSession(TcpClient client, string postgres)
+        public TdsSession(TcpClient client, string postgres, string defaultDatabase, string pgDump)
         {
             this.client = client;
             this.postgres = postgres;
+            this.defaultDatabase = defaultDatabase;
+            this.pgDump = pgDump;
             stream = client.GetStream();
         }
 
         /// <summary>The PostgreSQL database of a SQL Server database name: lower case, other characters than
-        /// [a-z0-9_] as '_'.</summary>
+        /// [a-z0-9_] as '_'; SQL Server's own master is PostgreSQL's own postgres.</summary>
         public static string PostgresName(string database)
         {
+            if (database.Equals("master", StringComparison.OrdinalIgnoreCase)) return "postgres";
             return Regex.Replace(database.ToLowerInvariant(), "[^a-z0-9_]", "_");
         }
 
@@ -119,13 +124,15 @@ namespace SqlServerStandIn
         {
             int requested = BitConverter.ToInt32(login, 8);
             string name = LoginString(login, 68);
-            if (name.Length == 0) name = "master";
+            // A login that names no database goes to the login's default database.
+            if (name.Length == 0) name = defaultDatabase;
             try
             {
                 pg = Connect(name);
             }
             catch (Exception e)
             {
+                Console.WriteLine("login to database \"" + name + "\" refused: " + e.Message);
                 response.Error(4060, 11, "Cannot open database \"" + name + "\" requested by the login. The login failed. " + e.Message);
                 response.End(TdsResponse.Done, TdsResponse.DoneError);
                 return false;
@@ -246,6 +253,8 @@ namespace SqlServerStandIn
         {
             Match use = Use.Match(text);
             if (use.Success) return UseDatabase(use.Groups[1].Value, response, doneToken);
+            Match backup = Backup.Match(text);
+            if (backup.Success) return BackUp(backup.Groups[1].Value, backup.Groups[2].Value, response, doneToken);
             string sql = SqlTranslator.Translate(text);
             for (int attempt = 0; ; attempt++)
             {
@@ -365,6 +374,33 @@ namespace SqlServerStandIn
             }
             response.EnvChange(1, name, database);
             database = name;
+            response.DoneToken(doneToken, 0, 0, 0);
+            return true;
+        }
+
+        /// <summary>BACKUP DATABASE x TO DISK = 'file': PostgreSQL's dump of that database (pg_dump, custom format) into
+        /// the file, its Windows separators taken as '/'.</summary>
+        bool BackUp(string name, string disk, TdsResponse response, byte doneToken)
+        {
+            var server = new NpgsqlConnectionStringBuilder(postgres);
+            string file = disk.Replace('\\', '/');
+            var start = new ProcessStartInfo(pgDump, "-Fc -h " + server.Host + " -p " + server.Port + " -U " + server.Username
+                + " -d " + PostgresName(name) + " -f \"" + file.Replace("\"", "\\\"") + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardError = true
+            };
+            start.EnvironmentVariables["PGPASSWORD"] = server.Password;
+            using (Process dump = Process.Start(start))
+            {
+                string error = dump.StandardError.ReadToEnd();
+                dump.WaitForExit();
+                if (dump.ExitCode != 0)
+                {
+                    response.Error(3201, 16, "Cannot open backup device '" + disk + "'. " + error.Trim());
+                    return false;
+                }
+            }
             response.DoneToken(doneToken, 0, 0, 0);
             return true;
         }
