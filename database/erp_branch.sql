@@ -6409,11 +6409,13 @@ CREATE TABLE timeattend202611 (LIKE timeattend202612 INCLUDING ALL);
 INSERT INTO timeattend202611 (employeecode, date, vacationcode)
 SELECT e.employeecode, d, CASE WHEN e.employeecode = 1 AND extract(day FROM d) = 10 THEN 1 ELSE 0 END
 FROM (VALUES (1), (2)) AS e(employeecode), generate_series(timestamp '2026-11-01', timestamp '2026-11-30', interval '1 day') AS d;
+-- MYColor is the colour as one number, blue * 65536 + green * 256 + red, as the dashboards read it.
 INSERT INTO vacationtype (vacationcode, name, arabic_name, abbreviation, mycolor) VALUES
-    (0, 'Present', 'Present', 'P', '#59a14f'), (1, 'Absent', 'Absent', 'A', '#e15759'), (2, 'Annual vacation', 'Annual vacation', 'V', '#4e79a7')
+    (0, 'Present', 'Present', 'P', '5218649'), (1, 'Absent', 'Absent', 'A', '5855201'), (2, 'Annual vacation', 'Annual vacation', 'V', '10975566')
 ON CONFLICT DO NOTHING;
 
 -- First data of the screens and of the notification service, one file a subject.
 \ir erp_branch/first-data.sql
 \ir erp_branch/notification-data.sql
 \ir erp_branch/root-data.sql
+\ir erp_branch/screens.sql

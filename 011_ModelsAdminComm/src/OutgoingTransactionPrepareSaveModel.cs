@@ -4,7 +4,7 @@ namespace Models.AdminComm
 {
     public class OutgoingTransactionPrepareSaveModel
     {
-        public TransactionModel TransactionGetByIdDto { get; set; }
+        public TransactionModel TransactionGetByIdDto { get; set; } = new TransactionModel();
         public List<AuthorityModel> UserAuthorities { get; set; }
         public List<ActionTypeModel> ActionTypes { get; set; }
     }

@@ -4,6 +4,9 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
+// The site tests share the one running site and log in as the same administrator: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Database.Tests
 {
     /// <summary>

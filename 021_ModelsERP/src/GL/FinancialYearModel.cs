@@ -6,7 +6,7 @@ namespace Models.ERP.GL
     public class FinancialYearModel
     {
         public DateTime EndingYearDate { get; set; }
-        public dynamic FinancialYearCode { get; set; }
+        public int? FinancialYearCode { get; set; }
         public DateTime StartingYearDate { get; set; }
     }
 }

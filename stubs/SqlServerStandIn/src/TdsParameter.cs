@@ -19,6 +19,10 @@ namespace SqlServerStandIn
 
         public bool IsUntypedNull => Value == null && type == NpgsqlDbType.Text;
 
+        /// <summary>The PostgreSQL type of a number or date parameter, for a place that gives it none; null for the rest.</summary>
+        public string Cast => Value == null ? null : type == NpgsqlDbType.Integer ? "integer" : type == NpgsqlDbType.Bigint ? "bigint"
+            : type == NpgsqlDbType.Numeric ? "numeric" : type == NpgsqlDbType.Double ? "double precision" : type == NpgsqlDbType.Timestamp ? "timestamp" : null;
+
         /// <summary>Reads one parameter of an RPC request.</summary>
         public static TdsParameter Read(BinaryReader r)
         {

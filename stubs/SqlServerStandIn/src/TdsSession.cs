@@ -256,6 +256,10 @@ namespace SqlServerStandIn
             Match backup = Backup.Match(text);
             if (backup.Success) return BackUp(backup.Groups[1].Value, backup.Groups[2].Value, response, doneToken);
             string sql = SqlTranslator.Translate(text);
+            // A parameter selected as a column ("@p AS [C1]", as EF writes a constant) has no place that gives it a
+            // type, so PostgreSQL would answer text: it gets its own.
+            foreach (TdsParameter p in parameters)
+                if (p.Cast != null) sql = Regex.Replace(sql, Regex.Escape(p.Name) + @"(?![\w@#$])(?=\s+AS\s)", "CAST(" + p.Name + " AS " + p.Cast + ")", RegexOptions.IgnoreCase);
             for (int attempt = 0; ; attempt++)
             {
                 bool typed = attempt > 0;
