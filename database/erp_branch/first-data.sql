@@ -3303,3 +3303,36 @@ UPDATE configparameter SET configvalue = '25' WHERE configkey = 'MailPort';
 -- the menu of a request and the home page and the menu screen split it.
 UPDATE systemmenu SET controllername = '/' || COALESCE(NULLIF(areaname, '') || '/', '') || controllername
 WHERE controllername <> '' AND controllername NOT LIKE '/%';
+
+-- The look-ups the request screens and their reports start from: the city the employees live in, a penalty shown in
+-- requests, a visible loan type (instalment, with its details) and a compensation allowance type.
+INSERT INTO cities (citycode, name, arabic_name) VALUES (1, 'Main city', 'Main city') ON CONFLICT (citycode) DO NOTHING;
+SELECT setval(pg_get_serial_sequence('cities', 'citycode'), GREATEST(1, (SELECT max(citycode) FROM cities)));
+UPDATE employees SET citycode = 1 WHERE employeecode IN (1, 2) AND citycode IS NULL;
+INSERT INTO wf_loantype (loantypecode, name, arabic_name, isvisible, issplitloan, loanbandcode, loancategorycode)
+VALUES (1, 'Personal loan', 'Personal loan', true, false, 0, 1) ON CONFLICT (loantypecode) DO NOTHING;
+SELECT setval(pg_get_serial_sequence('wf_loantype', 'loantypecode'), GREATEST(1, (SELECT max(loantypecode) FROM wf_loantype)));
+INSERT INTO wf_loantypedetials (loantypecode, isattachmentrequired, salaryitems, loandependoncode, loanmonthlynumberpermonth,
+                                maxloanmonthlynumberperyear, maxnumberforinstallmentscount, loanmonthlypercentagefromsalary)
+SELECT 1, false, '', 1, 2, 4, 12, 100 WHERE NOT EXISTS (SELECT 1 FROM wf_loantypedetials WHERE loantypecode = 1);
+INSERT INTO wf_compensationallowancetypes (compensationallowancetypecode, name, arabic_name, isvisable)
+VALUES (1, 'Day of rest compensation', 'Day of rest compensation', true) ON CONFLICT (compensationallowancetypecode) DO NOTHING;
+SELECT setval(pg_get_serial_sequence('wf_compensationallowancetypes', 'compensationallowancetypecode'),
+              GREATEST(1, (SELECT max(compensationallowancetypecode) FROM wf_compensationallowancetypes)));
+INSERT INTO penaltycategories (penaltycategorycode, name, arabic_name) SELECT 1, 'Attendance', 'Attendance'
+WHERE NOT EXISTS (SELECT 1 FROM penaltycategories WHERE penaltycategorycode = 1);
+INSERT INTO penaltieslist (penaltycode, penaltycategorycode, name, arabic_name, showinrequest, isattachmentmandatory, amount1, amount2, amount3, amount4)
+VALUES (1, 1, 'Late arrival', 'Late arrival', true, false, 1, 2, 3, 4) ON CONFLICT (penaltycode) DO NOTHING;
+-- The last closed payroll month (the month before the seed's current one): the loan request screen offers the months
+-- after it to start deducting.
+INSERT INTO closing (pyear, period, closedate, notifissent) VALUES (2026, 11, '2026-11-30', false) ON CONFLICT (pyear, period) DO NOTHING;
+-- Appraisal: the category types and calculation methods an appraisal category is given (CategoryType and
+-- CalculationMethodType hold their codes).
+INSERT INTO appraisal.categorytype (categorytypecode, name, arabic_name)
+VALUES (1, 'Competency', 'Competency'), (2, 'Performance indicators', 'Performance indicators') ON CONFLICT (categorytypecode) DO NOTHING;
+INSERT INTO appraisal.calculationmethod (calculationmethodcode, name, arabic_name)
+VALUES (1, 'Attendance', 'Attendance'), (2, 'Productivity', 'Productivity'), (3, 'Staff incentive', 'Staff incentive')
+ON CONFLICT (calculationmethodcode) DO NOTHING;
+SELECT setval(pg_get_serial_sequence('appraisal.categorytype', 'categorytypecode'), (SELECT max(categorytypecode) FROM appraisal.categorytype));
+SELECT setval(pg_get_serial_sequence('appraisal.calculationmethod', 'calculationmethodcode'),
+              (SELECT max(calculationmethodcode) FROM appraisal.calculationmethod));

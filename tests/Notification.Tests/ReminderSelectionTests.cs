@@ -84,6 +84,27 @@ namespace Notification.Tests
         }
 
         [Fact]
+        public void AutoApprovalSignsPermissionRequestsPendingForTheSetDaysAndNotRecentOnes()
+        {
+            // Permission requests auto-approved after 3 days (the setup of request type 2): 9211 has waited 4 days on
+            // user 9201, 9212 one day.
+            Execute("DELETE FROM WF_PermissionRequestSignature WHERE PermissionRequestId IN (9211, 9212); DELETE FROM WF_PermissionRequest WHERE PermissionRequestId IN (9211, 9212)");
+            Execute("INSERT INTO WF_PermissionRequest (PermissionRequestId, EmployeeId, AddDate, DepartmentApproval, TrackCode) VALUES (9211, 9202, @late, 0, 2), (9212, 9202, @recent, 0, 2); " +
+                    "INSERT INTO WF_PermissionRequestSignature (PermissionRequestSignatureId, PermissionRequestId, UserId, StepNumber, Approved, Turn, ChangeDate) VALUES (9211, 9211, 9201, 1, 0, 0, @late), (9212, 9212, 9201, 1, 0, 0, @recent)",
+                new { late = DateTime.Now.AddDays(-4), recent = DateTime.Now.AddDays(-1) });
+            Execute("UPDATE WF_SendEmailSetup SET AutoApprovalRequest = 1, AutoApprovalDaysCount = 3 WHERE RequestTypeId = 2");
+
+            new WorkFlowNotificationRepository(BranchDatabase, Languages.enu, TimeZoneInfo.Utc).AutoApprovalRequest();
+
+            using (var db = new SqlConnection(BranchDatabase))
+            {
+                var approved = db.Query<(long, int)>("SELECT r.PermissionRequestId, r.DepartmentApproval FROM WF_PermissionRequest r INNER JOIN WF_PermissionRequestSignature s ON s.PermissionRequestId = r.PermissionRequestId " +
+                                                     "WHERE r.PermissionRequestId IN (9211, 9212) AND s.Approved = 1 AND s.Turn = 1").ToList();
+                Assert.Equal(new[] { (9211L, 1) }, approved);
+            }
+        }
+
+        [Fact]
         public void ReplyReminderGoesForCorrespondenceWhoseReplyPeriodIsOverAndNotForFinishedOrRecentOnes()
         {
             // The seeded settings: every day after a 3-day reply period counted from the export date. Authority 9201
