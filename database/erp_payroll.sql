@@ -315,3 +315,5 @@ SELECT CAST(CAST(c.oid AS bigint) AS integer) AS object_id, CAST(c.relname AS te
 FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace
 JOIN sys.schemas s ON s.name = CASE WHEN n.nspname = 'public' THEN 'dbo' ELSE n.nspname END
 WHERE c.relkind IN ('r', 'p');
+
+\ir erp_payroll/report-schema-b.sql

@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 """Lists the models added after the first commit that a screen's Save takes or its grid read (*_Read) lists
-and that hold only their key (members named ...Code/...Id/Serial, Audit) or nothing, and the keys that a
-controller tests against null while the model declares them not nullable.
+and that hold only their key (members named ...Code/...Id/Serial, Audit, with at most one other record's code) or
+nothing, and the keys that a controller tests against null while the model declares them not nullable.
 Run from the checkout's root: python3 scripts/key-only-models.py (exit code 1 when something is listed)."""
 import os, re, subprocess, sys
 
@@ -69,7 +69,14 @@ LINKS = {
 }
 
 def key_only(name, path=None):
-    return not any(not KEYISH.search(p) for p in all_props(name, path=path))
+    """Whether a model holds its own key (the XCode/XId its name ends with) and at most one other record's code: a
+    record that joins two or more others by their codes holds what its job stores (the ones picked for it)."""
+    props = all_props(name, path=path)
+    if any(not KEYISH.search(p) for p in props):
+        return False
+    own = re.sub(r'(Add|Save|Grid|Master)*Model$|Dto$', '', name)
+    others = [p for p in props if re.search(r'(Code|Id|ID)$', p) and not own.endswith(re.sub(r'(Code|Id|ID)$', '', p))]
+    return len(others) < 2
 
 # declared return types of every method in the web project (services, repositories)
 returns = {}

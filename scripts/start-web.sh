@@ -44,6 +44,7 @@ http {
   uwsgi_temp_path $run/nginx-uwsgi;
   scgi_temp_path $run/nginx-scgi;
   client_max_body_size 100m;
+  underscores_in_headers on;  # the ajax posts send their anti-forgery token in the __RequestVerificationToken header
   server {
     listen 127.0.0.1:$port;
     root $web;

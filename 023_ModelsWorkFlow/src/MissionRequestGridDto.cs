@@ -3,7 +3,11 @@ using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class MissionRequestGridDto
+    /// <summary>
+    /// A mission request as the mission grid lists it: the saved request itself, as the permission request grid lists
+    /// PermissionRequestModel; its id and request type open it again (Save(id, requestTypeId)).
+    /// </summary>
+    public class MissionRequestGridDto : MissionRequestModel
     {
     }
 }

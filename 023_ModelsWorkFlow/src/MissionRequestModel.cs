@@ -3,8 +3,13 @@ using System.Collections.Generic;
 
 namespace Models.WorkFlow
 {
-    public class MissionRequestModel
+    /// <summary>
+    /// A mission request: a permission request of an employee given a mission place, read back by its id and its
+    /// request type (MissionRequest/GetMissionRequest's missionRequestId and requestTypeId).
+    /// </summary>
+    public class MissionRequestModel : MissionPermissionRequestModel
     {
-        public int EmployeeId { get; set; }
+        public int? MissionRequestId { get; set; }
+        public int? RequestTypeId { get; set; }
     }
 }

@@ -9,5 +9,7 @@ namespace Models.PMS
         public List<CompetencyElementLevelModel> CompetencyElementLevels { get; set; }
         public List<CompetencyElementSectionModel> CompetencyElementSections { get; set; }
         public int? CompetencyElementCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

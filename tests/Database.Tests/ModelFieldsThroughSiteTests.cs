@@ -73,6 +73,36 @@ namespace Database.Tests
             });
         }
 
+        [Fact]
+        public async Task The_mission_grid_lists_the_requests_with_what_was_typed_and_an_edit_changes_only_its_request()
+        {
+            await WithSite(async post =>
+            {
+                var first = "Mission " + Guid.NewGuid().ToString("N");
+                var second = "Mission " + Guid.NewGuid().ToString("N");
+                KeyValuePair<string, string>[] Request(string reason, string place) => new[] { Field("RequestTypeId", "2"), Field("EmployeeId", "1"), Field("MissionPlaceCode", place),
+                    Field("PermissionsDate", "2026-12-22"), Field("TimeFrom", "08:00"), Field("TimeTo", "12:00"), Field("Reason", reason) };
+                await post("/WorkFlow/MissionRequest/Save", Request(first, "1"));
+                await post("/WorkFlow/MissionRequest/Save", Request(second, "2"));
+                var grid = await post("/WorkFlow/MissionRequest/MissionRequest_Read", new[] { Field("page", "1"), Field("pageSize", "1000") });
+                var id = Regex.Match(grid, "\"MissionRequestId\":(\\d+),\"RequestTypeId\":2,[^{}]*(\\{[^{}]*\\}[^{}]*)*\"Reason\":\"" + first + "\"").Groups[1].Value;
+
+                var edit = new List<KeyValuePair<string, string>>(Request(first + " edited", "1")) { Field("MissionRequestId", id) };
+                var saved = await post("/WorkFlow/MissionRequest/Save", edit.ToArray());
+                var mistake = await post("/WorkFlow/MissionRequest/Save", new[] { Field("RequestTypeId", "2"), Field("TimeFrom", "eight") });
+                var edited = await post("/WorkFlow/MissionRequest/MissionRequest_Read", new[] { Field("page", "1"), Field("pageSize", "1000") });
+
+                Assert.NotEqual("", id);
+                Assert.Contains("\"Reason\":\"" + second + "\"", grid);
+                Assert.Contains("\"result\":true", saved);
+                Assert.Contains("\"result\":false", mistake);
+                Assert.Contains("\"Reason\":\"" + first + " edited\"", edited);
+                Assert.DoesNotContain("\"Reason\":\"" + first + "\"", edited);
+                Assert.Contains("\"Reason\":\"" + second + "\"", edited);
+                Assert.Equal(Regex.Matches(grid, "\"MissionRequestId\"").Count, Regex.Matches(edited, "\"MissionRequestId\"").Count);
+            });
+        }
+
         /// <summary>
         /// Logs in as the administrator and hands the test a post that sends the layout's anti-forgery token.
         /// </summary>

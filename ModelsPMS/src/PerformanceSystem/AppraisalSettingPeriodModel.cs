@@ -9,5 +9,7 @@ namespace Models.PMS.PerformanceSystem
         public int? AppraisalSettingPeriodCode { get; set; }
         public List<AppraisalSettingPeriodDetailModel> AppraisalSettingPeriodDetails { get; set; }
         public int AppraisalSettingCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
     }
 }

@@ -19,6 +19,7 @@ namespace RestBackEndStandIn
     {
         private readonly HttpListener _listener = new HttpListener();
         private readonly Dictionary<string, List<JObject>> _resources = new Dictionary<string, List<JObject>>(StringComparer.OrdinalIgnoreCase);
+        private readonly HashSet<string> _listResources = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private readonly List<string[]> _shapes = new List<string[]>();
         private readonly Dictionary<string, string> _keys = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
@@ -89,8 +90,8 @@ namespace RestBackEndStandIn
 
         /// <summary>
         /// segments: the ApiId, the resource (the controller segment), then an action name and/or an id. A save (a post
-        /// or put of an item to the resource, or to its Add/Save/Edit/Update/Insert/Create action) stores the item and a
-        /// delete removes it; then the path's shape is answered.
+        /// or put of an item to the resource, or to its Add/Save/Edit/Update/Insert/Create action) stores the item (each
+        /// item of a posted list) and a delete removes it; then the path's shape is answered.
         /// </summary>
         private JToken Handle(string verb, string[] segments, NameValueCollection query, string body)
         {
@@ -104,6 +105,13 @@ namespace RestBackEndStandIn
                 return JValue.CreateNull();
             }
             var resource = segments[1];
+            // a list posted to Save<X> (Add..., Edit...) is kept as resource X, which a Get<X>[s] read then answers from
+            var named = segments.Length > 2 ? Regex.Match(segments[2], "^(?:Add|Save|Edit|Update|Insert|Create|Get)(\\w+?)s?$") : Match.Empty;
+            var posted = verb == "POST" || verb == "PUT" ? Parse(body) : null;
+            if (named.Success && posted is JArray)
+                _listResources.Add(named.Groups[1].Value);
+            if (named.Success && _listResources.Contains(named.Groups[1].Value))
+                resource = named.Groups[1].Value;
             if (!_resources.TryGetValue(resource, out var items))
             {
                 _resources[resource] = items = new List<JObject>();
@@ -114,9 +122,12 @@ namespace RestBackEndStandIn
             var removed = 0;
             if ((verb == "POST" || verb == "PUT") && segments.Skip(2).All(x => !IsActionName(x) || Regex.IsMatch(x, "^(Add|Save|Edit|Update|Insert|Create)")))
             {
-                try { saved = JToken.Parse(string.IsNullOrWhiteSpace(body) ? "null" : body) as JObject; } catch (JsonException) { }
+                saved = posted as JObject;
                 if (saved != null)
                     Save(resource, items, saved, id);
+                // a posted list: each of its items is stored
+                foreach (var each in (posted as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+                    Save(resource, items, each, null);
             }
             else if (verb == "DELETE")
             {
@@ -189,6 +200,11 @@ namespace RestBackEndStandIn
             var field = by.Groups[1].Value;
             return items.Where(x => x.Properties().Any(p => (p.Name.Equals(field, StringComparison.OrdinalIgnoreCase) || p.Name.Equals(field + "Code", StringComparison.OrdinalIgnoreCase))
                 && p.Value.ToString() == segments[segments.Length - 1]));
+        }
+
+        private static JToken Parse(string body)
+        {
+            try { return JToken.Parse(string.IsNullOrWhiteSpace(body) ? "null" : body); } catch (JsonException) { return null; }
         }
 
         private static bool IsActionName(string segment) => segment.Length > 0 && char.IsLetter(segment[0]);

@@ -13,7 +13,8 @@ namespace SqlServerStandIn
     /// schema (and a database before it) is dropped. Values: N'..' becomes '..', string + string
     /// becomes ||. Functions: GETDATE, SYSDATETIME, GETUTCDATE, ISNULL, LEN, CHARINDEX, NEWID,
     /// SCOPE_IDENTITY/@@IDENTITY, SERVERPROPERTY, YEAR/MONTH/DAY/DATEPART, DATEADD, DATEDIFF, CONVERT and CAST types
-    /// (bit is boolean), COUNT (an integer) and COUNT_BIG. Statements: TOP n becomes LIMIT n,
+    /// (bit is boolean), COUNT (an integer), COUNT_BIG and STUFF (overlay; over a FOR XML PATH('') list, string_agg).
+    /// Statements: TOP n becomes LIMIT n,
     /// CROSS/OUTER APPLY become LATERAL joins, INSERT without INTO and DELETE without FROM get it,
     /// "change; SELECT @@ROWCOUNT" counts the change's rows, EF6's "SELECT .. WHERE @@ROWCOUNT > 0 AND .." after a change becomes RETURNING,
     /// SET NOCOUNT / IDENTITY_INSERT / ANSI options are dropped, and statements T-SQL runs one after
@@ -517,6 +518,22 @@ namespace SqlServerStandIn
                         if (args.Count >= 2)
                         {
                             replacement = Convert(args);
+                        }
+                        break;
+                    case "STUFF":
+                        // STUFF((SELECT list FROM .. FOR XML PATH('')), from, count, text): the rows' list joined into one text.
+                        if (args.Count == 4)
+                        {
+                            var sub = Trimmed(args[0]);
+                            int sel = sub.FindIndex(x => x.Is("SELECT")), forXml = sub.FindIndex(x => x.Is("FOR")), from = -1;
+                            for (int j = sel + 1, depth = 0; sel > 0 && j < forXml && from < 0; j++)
+                            {
+                                depth += sub[j].Is("(") ? 1 : sub[j].Is(")") ? -1 : 0;
+                                if (depth == 0 && sub[j].Is("FROM")) from = j;
+                            }
+                            var value = from > 0 && sub[Next(sub, forXml)].Is("XML")
+                                ? Seq("(SELECT string_agg(", sub.GetRange(sel + 1, from - sel - 1), ", '') ", sub.GetRange(from, forXml - from), ")") : args[0];
+                            replacement = Seq("overlay(", value, " placing ", args[3], " from ", args[1], " for ", args[2], ")");
                         }
                         break;
                     case "SERVERPROPERTY":

@@ -6,8 +6,8 @@ using Telerik.Reporting.Services.Engine;
 namespace ERPWeb.Areas.Appraisal.Controllers
 {
     /// <summary>
-    /// The final appraisal sheet of one employee. Values: period+type+language+evaluated
-    /// employee+employee.
+    /// The final appraisal sheet of one employee. Values: period+type+language+evaluator
+    /// (empty: every evaluator)+employee.
     /// </summary>
     public class ResolverPerformanceFinalAppraisalService : IReportResolver
     {
