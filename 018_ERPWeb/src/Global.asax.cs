@@ -57,6 +57,7 @@ namespace ERPWeb
 
         protected void Application_BeginRequest()
         {
+            App_Start.HttpContextSynchronizationContext.ClearStaleAbort();
             if (!System.Threading.ExecutionContext.IsFlowSuppressed())
             {
                 System.Threading.ExecutionContext.SuppressFlow();

@@ -72,6 +72,35 @@ namespace Database.Tests
         }
 
         [Fact]
+        public async Task After_a_session_is_logged_out_the_pages_of_other_sessions_still_answer()
+        {
+            var answers = new System.Collections.Generic.List<HttpStatusCode>();
+            for (var round = 0; round < 3; round++)
+            {
+                var cookies = new CookieContainer();
+                using (var kicked = new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false }))
+                using (var other = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }))
+                {
+                    await LogIn(kicked);
+                    var token = Regex.Match(await kicked.GetStringAsync(Site + "/Home/MyProfile"), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
+                    var session = cookies.GetCookies(new Uri(Site)).Cast<Cookie>().First(c => c.Name == "ASP.NET_SessionId").Value;
+                    await kicked.PostAsync(Site + "/UsersOnline/LogOutOnline", new FormUrlEncodedContent(new[]
+                    {
+                        Field("__RequestVerificationToken", token), Field("securityUserCode", "1"), Field("userSessionID", session)
+                    }));
+                    // the logged-out session's next page is redirected by ending its request
+                    await kicked.GetAsync(Site + "/Home/MyProfile");
+
+                    await LogIn(other);
+                    for (var i = 0; i < 20; i++)
+                        answers.Add((await other.GetAsync(Site + "/Home/MyProfile")).StatusCode);
+                }
+            }
+
+            Assert.All(answers, a => Assert.Equal(HttpStatusCode.OK, a));
+        }
+
+        [Fact]
         public async Task A_report_service_reads_the_signed_in_users_branch()
         {
             int authorityCode;

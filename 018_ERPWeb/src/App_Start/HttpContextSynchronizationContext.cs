@@ -27,8 +27,26 @@ namespace ERPWeb.App_Start
             {
                 Thread.CurrentThread.CurrentCulture = culture;
                 Thread.CurrentThread.CurrentUICulture = uiCulture;
+                ClearStaleAbort();
                 Send(d, state);
             });
+        }
+
+        /// <summary>
+        /// Response.Redirect ends a request by aborting its thread. Mono then clears the pool thread's abort state but
+        /// keeps the abort's exception, which it raises again at the end of a catch block in whatever that thread runs
+        /// next (another user's request answering 500). A fresh abort, reset at once, clears it.
+        /// </summary>
+        public static void ClearStaleAbort()
+        {
+            try
+            {
+                Thread.CurrentThread.Abort();
+            }
+            catch (ThreadAbortException)
+            {
+                Thread.ResetAbort();
+            }
         }
 
         public override void Send(SendOrPostCallback d, object state)
