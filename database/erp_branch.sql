@@ -5,7 +5,7 @@
 
 -- What the program's T-SQL takes for granted and PostgreSQL lacks (the stand-in translates the rest):
 -- flags compared with 1/0 and given 1/0, the string list f_split returns compared with numbers, string + string,
--- and tinyint (a smallint that the stand-in can tell apart).
+-- tinyint (a smallint that the stand-in can tell apart) and SUM of whole numbers as T-SQL types it.
 SET client_min_messages = warning;
 
 CREATE DOMAIN tinyint AS smallint;
@@ -29,6 +29,15 @@ CREATE OPERATOR = (LEFTARG = text, RIGHTARG = integer, FUNCTION = text_eq_int, C
 
 -- String + string (the stand-in turns + next to a literal into ||; this covers column + column).
 CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
+
+-- T-SQL's SUM of an int, smallint or tinyint is an int, of a bigint a bigint (PostgreSQL's are bigint and numeric, which
+-- EF reads as the wrong type): these come first, as the database's search path puts public before pg_catalog.
+CREATE FUNCTION sum_int_step(integer, integer) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT CASE WHEN $2 IS NULL THEN $1 ELSE COALESCE($1, 0) + $2 END';
+CREATE FUNCTION sum_smallint_step(integer, smallint) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT CASE WHEN $2 IS NULL THEN $1 ELSE COALESCE($1, 0) + $2 END';
+CREATE AGGREGATE sum(integer) (SFUNC = sum_int_step, STYPE = integer);
+CREATE AGGREGATE sum(smallint) (SFUNC = sum_smallint_step, STYPE = integer);
+CREATE AGGREGATE sum(bigint) (SFUNC = int8pl, STYPE = bigint);
+DO $$ BEGIN EXECUTE format('ALTER DATABASE %I SET search_path = public, pg_catalog', current_database()); END $$;
 
 -- dbo.f_split(@list, @delimiter): one row a piece (val) with its place (seq).
 CREATE FUNCTION f_split(param text, delimiter text) RETURNS TABLE (val text, seq integer) LANGUAGE sql IMMUTABLE AS
@@ -1752,7 +1761,7 @@ CREATE TABLE vacationtype (
     calcvacationyearlyfromtypecode integer NOT NULL DEFAULT 0,
     cansplitvacation boolean NOT NULL DEFAULT false,
     cantaddrequestforemphavefingerprint boolean NOT NULL DEFAULT false,
-    fixednumberofdays integer NOT NULL DEFAULT 0,
+    fixednumberofdays integer,
     forshowonlyinattendancesystem text,
     gendertypecode integer NOT NULL DEFAULT 0,
     havedifferenttrack text,
@@ -1760,7 +1769,7 @@ CREATE TABLE vacationtype (
     includeworkinghour text,
     ismissionplace boolean NOT NULL DEFAULT false,
     mandatorycomment text,
-    maxdayspermonth integer NOT NULL DEFAULT 0,
+    maxdayspermonth integer,
     mustrequestbeforedays boolean NOT NULL DEFAULT false,
     mycolor text,
     name text,
@@ -5530,7 +5539,8 @@ INSERT INTO appmodules (appmodulecode, name, arabic_name, islicensed, licensenum
     (8, 'RecruitCv', 'RecruitCv', false, NULL),
     (9, 'RecruitmentClient', 'RecruitmentClient', false, NULL),
     (10, 'OnlineRec', 'OnlineRec', false, NULL),
-    (11, 'AbpPortal', 'AbpPortal', false, NULL);
+    (11, 'AbpPortal', 'AbpPortal', false, NULL),
+    (12, 'Appraisal', 'Appraisal', false, NULL);  -- the security users screen reads module 12's licence too
 
 -- DefualtPassword is the password new users are given ("Welcome@1", encrypted); a user still on it is asked to
 -- change it at log-in.
@@ -5721,6 +5731,14 @@ INSERT INTO configparameter (configkey, configvalue, name, arabic_name, configca
     ('WFOvertimeTable', '0', 'Overtime signatures follow delegations (1)', 'WFOvertimeTable', 1, 1, true, 179),
     ('WFPenaltyRepeatDuration', '0', 'Penalty repeat months', 'WFPenaltyRepeatDuration', 1, 1, true, 180)
 ON CONFLICT (configkey) DO NOTHING;
+
+-- The balance-month modes the vacation balance settings take (VacationDueRepository's VacBalanceCalcPeriod switch);
+-- the vacation request form shows the name of the mode each Vac*BalanceCalcPeriod setting holds.
+INSERT INTO configlookup (configlookupcode, configkey, name, arabic_name) VALUES
+    (8, 'VacBalanceCalcPeriod', 'Last closed period', 'تلقائيا بناء على الجرد (اخر فترة جرد مغلقة)'),
+    (9, 'VacBalanceCalcPeriod', 'Current month', 'تلقائيا بناء على الشهر الحالي'),
+    (10, 'VacBalanceCalcPeriod', 'Raise month', 'تلقائيا بناء على شهر العلاوة'),
+    (28, 'VacBalanceCalcPeriod', 'Vacation start', 'بداية الإجازة');
 
 
 -- The administrator's menu: screens of no module (so no licence is needed for them, as SecurityRepository filters

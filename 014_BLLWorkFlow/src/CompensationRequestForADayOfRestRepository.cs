@@ -150,6 +150,7 @@ namespace BLL.WorkFlow
         {
             var entity = _dbContext.WF_CompensationRequestForADayOfRest.Single(p => p.CompensationRequestForADayOfRestId == model.CompensationRequestForADayOfRestId);
             Mapper.Map(model, entity);
+            _dbContext.ChangeTracker.DetectChanges();
             OperationResult = _dbContext.SaveChanges();
             if (OperationResult == 0)
             {

@@ -230,6 +230,7 @@ namespace BLL.WorkFlow
         {
             var entity = _dbContext.WF_FingerPrintRequest.Single(p => p.FingerPrintRequestId == model.FingerPrintRequestId);
             Mapper.Map(model, entity);
+            _dbContext.ChangeTracker.DetectChanges();
             OperationResult = _dbContext.SaveChanges();
             if (OperationResult == 0)
             {

@@ -175,6 +175,7 @@ namespace BLL.WorkFlow
             var entity = _dbContext.WF_LoanRequest.Single(p => p.LoanRequestId == model.LoanRequestId);
             Mapper.Map(model, entity);
             _dbContext.WF_LoanRequestSplitDetail.RemoveRange(_dbContext.WF_LoanRequestSplitDetail.Where(p => p.LoanRequestId == entity.LoanRequestId));
+            _dbContext.ChangeTracker.DetectChanges();
             OperationResult = _dbContext.SaveChanges();
             AddSplitDetail(entity.LoanRequestId, model.LoanRequestSplitDetail);
             if (OperationResult == 0)

@@ -157,14 +157,17 @@ namespace BLL.WorkFlow
         }
 
         /// <summary>
-        /// Stores the model's values on the request and removes its signatures (the edited request gets its
-        /// signatures again); an edit that changes nothing still reports success.
+        /// Stores the model's values on the request and, where WFDeleteSignatureAndAddInRequestModified is set, removes its
+        /// signatures (the controller then gives the edited request its signatures again); an edit that changes nothing
+        /// still reports success.
         /// </summary>
         public void Edit(OverTimeRequestModel model)
         {
             var entity = _dbContext.WF_OverTimeRequest.Single(p => p.OverTimeRequestId == model.OverTimeRequestId);
             Mapper.Map(model, entity);
-            _dbContext.WF_OverTimeRequestSignature.RemoveRange(_dbContext.WF_OverTimeRequestSignature.Where(p => p.OverTimeRequestId == entity.OverTimeRequestId));
+            if (Convert.ToBoolean(new BLL.Common.ConfigParameterRepository(ConnectionString, LanguageId).GetById("WFDeleteSignatureAndAddInRequestModified").ConfigValue))
+                _dbContext.WF_OverTimeRequestSignature.RemoveRange(_dbContext.WF_OverTimeRequestSignature.Where(p => p.OverTimeRequestId == entity.OverTimeRequestId));
+            _dbContext.ChangeTracker.DetectChanges();
             OperationResult = _dbContext.SaveChanges();
             if (OperationResult == 0)
             {

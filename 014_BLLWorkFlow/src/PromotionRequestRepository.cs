@@ -35,11 +35,12 @@ namespace BLL.WorkFlow
         }
 
         /// <summary>
-        /// The request with this id; Single throws when there is none.
+        /// The request with this id and its salary bands (the edit form, the cancellation's copy and the audit log's old
+        /// entry read them); Single throws when there is none.
         /// </summary>
         public PromotionRequestModel GetById(int id)
         {
-            return Mapper.Map<WF_PromotionRequest, PromotionRequestModel>(_dbContext.WF_PromotionRequest.Single(p => p.PromotionRequestCode == id));
+            return GetByIdForLogData(id);
         }
 
         /// <summary>
@@ -242,6 +243,7 @@ namespace BLL.WorkFlow
             entity.HRApprovalUserCode = model.HRApprovalUserCode;
             entity.HRApprovalDate = model.HRApprovalDate;
             entity.HRApprovalDateHijri = model.HRApprovalDateHijri;
+            _dbContext.ChangeTracker.DetectChanges();
             OperationResult = _dbContext.SaveChanges();
         }
 

@@ -153,6 +153,7 @@ namespace BLL.WorkFlow
         {
             var entity = _dbContext.WF_ResignationRequest.Single(p => p.ResignationRequestCode == model.ResignationRequestCode);
             Mapper.Map(model, entity);
+            _dbContext.ChangeTracker.DetectChanges();
             OperationResult = _dbContext.SaveChanges();
             if (OperationResult == 0)
             {

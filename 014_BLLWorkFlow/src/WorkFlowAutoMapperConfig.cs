@@ -98,6 +98,7 @@ namespace BLL.WorkFlow
             cfg.CreateMap<Models.WorkFlow.ResignationRequestModel, DAL.WorkFlow.WF_ResignationRequest>();
             cfg.CreateMap<Models.WorkFlow.ResignationRequestSignatureModel, DAL.WorkFlow.WF_ResignationRequestSignature>();
             cfg.CreateMap<Models.Common.SalaryDetailModel, DAL.WorkFlow.WF_SalaryDetail>();
+            cfg.CreateMap<DAL.WorkFlow.WF_SalaryDetail, Models.Common.SalaryDetailModel>();
             cfg.CreateMap<Models.WorkFlow.SendEmailSetupModel, DAL.WorkFlow.WF_SendEmailSetup>();
             cfg.CreateMap<Models.WorkFlow.StaffReplacementModel, DAL.WorkFlow.WF_StaffReplacement>();
             cfg.CreateMap<DAL.WorkFlow.SubContractGroup, Models.WorkFlow.SubContractGroupModel>();
@@ -125,7 +126,8 @@ namespace BLL.WorkFlow
             cfg.CreateMap<Models.WorkFlow.VehicleTypeModel, DAL.WorkFlow.WF_VehicleType>();
             cfg.CreateMap<Models.WorkFlow.WFCostCenterModel, DAL.WorkFlow.WF_CostCenter>();
             cfg.CreateMap<DAL.WorkFlow.WF_AirTicketOffer, Models.WorkFlow.AirTicketOfferModel>();
-            cfg.CreateMap<DAL.WorkFlow.WF_AirTicketRequest, Models.WorkFlow.AirTicketRequestModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_AirTicketRequest, Models.WorkFlow.AirTicketRequestModel>()
+                .ForMember(d => d.AirTicketRequestSignatures, o => o.MapFrom(s => s.WF_AirTicketRequestSignature));
             cfg.CreateMap<DAL.WorkFlow.WF_AirTicketRequestSignature, Models.WorkFlow.AirTicketRequestSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_BonusType, Models.Base.BonusTypeModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_CasualRequest, Models.WorkFlow.CasualRequestModel>();
@@ -192,7 +194,9 @@ namespace BLL.WorkFlow
             cfg.CreateMap<DAL.WorkFlow.WF_MonthlyEffectType, Models.WorkFlow.MonthlyEffectTypeModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_NewEmployeesRequest, Models.WorkFlow.NewEmployeesRequestModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_NewEmployeesRequestSignature, Models.WorkFlow.NewEmployeesRequestSignatureModel>();
-            cfg.CreateMap<DAL.WorkFlow.WF_NewHireRequest, Models.WorkFlow.NewHireRequestModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_NewHireRequest, Models.WorkFlow.NewHireRequestModel>()
+                .ForMember(d => d.NewHireRequestSignatures, o => o.MapFrom(s => s.WF_NewHireRequestSignature))
+                .ForMember(d => d.SalaryDetails, o => o.MapFrom(s => s.WF_SalaryDetail));
             cfg.CreateMap<DAL.WorkFlow.WF_NewHireRequestSignature, Models.WorkFlow.NewHireRequestSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_OverTimeRequest, Models.WorkFlow.OverTimeRequestModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_OverTimeRequestFinalSignature, Models.WorkFlow.OverTimeRequestFinalSignatureModel>();
@@ -206,7 +210,8 @@ namespace BLL.WorkFlow
             cfg.CreateMap<DAL.WorkFlow.WF_PenaltyRequestSignature, Models.WorkFlow.PenaltyRequestSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_PermissionRequestSignature, Models.WorkFlow.PermissionRequestSignatureModel>();
             cfg.CreateMap<Models.WorkFlow.PermissionRequestSignatureModel, DAL.WorkFlow.WF_PermissionRequestSignature>();
-            cfg.CreateMap<DAL.WorkFlow.WF_PromotionRequest, Models.WorkFlow.PromotionRequestModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_PromotionRequest, Models.WorkFlow.PromotionRequestModel>()
+                .ForMember(d => d.PromotionRequestSignatures, o => o.MapFrom(s => s.WF_PromotionRequestSignature));
             cfg.CreateMap<Models.WorkFlow.PromotionRequestModel, DAL.WorkFlow.WF_PromotionRequest>();
             cfg.CreateMap<DAL.WorkFlow.WF_PromotionRequestDetail, Models.WorkFlow.PromotionRequestDetailModel>();
             cfg.CreateMap<Models.WorkFlow.PromotionRequestDetailModel, DAL.WorkFlow.WF_PromotionRequestDetail>();
@@ -216,7 +221,8 @@ namespace BLL.WorkFlow
             cfg.CreateMap<DAL.WorkFlow.WF_RequestType, Models.WorkFlow.RequestTypeModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_RequestTypeGroup, Models.WorkFlow.RequestTypeGroupModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_ResidenceTypes, Models.WorkFlow.ResidenceTypeModel>();
-            cfg.CreateMap<DAL.WorkFlow.WF_ResignationRequest, Models.WorkFlow.ResignationRequestModel>();
+            cfg.CreateMap<DAL.WorkFlow.WF_ResignationRequest, Models.WorkFlow.ResignationRequestModel>()
+                .ForMember(d => d.ResignationRequestSignatures, o => o.MapFrom(s => s.WF_ResignationRequestSignature));
             cfg.CreateMap<DAL.WorkFlow.WF_ResignationRequestSignature, Models.WorkFlow.ResignationRequestSignatureModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_SendEmailSetup, Models.WorkFlow.SendEmailSetupModel>();
             cfg.CreateMap<DAL.WorkFlow.WF_TaskForceDirection, Models.WorkFlow.TaskForceDirectionModel>();

@@ -18,7 +18,7 @@ namespace Models.WorkFlow
         public int CalcVacationYearlyFromTypeCode { get; set; }
         public bool CanSplitVacation { get; set; }
         public bool CantAddRequestForEmpHaveFingerPrint { get; set; }
-        public int FixedNumberOfDays { get; set; }
+        public int? FixedNumberOfDays { get; set; }
         public string ForShowOnlyInAttendanceSystem { get; set; }
         public int GenderTypeCode { get; set; }
         public string HaveDifferentTrack { get; set; }
@@ -26,7 +26,7 @@ namespace Models.WorkFlow
         public string IncludeWorkingHour { get; set; }
         public bool IsMissionPlace { get; set; }
         public string MandatoryComment { get; set; }
-        public int MaxDaysPerMonth { get; set; }
+        public int? MaxDaysPerMonth { get; set; }
         public bool MustRequestBeforeDays { get; set; }
         public string MYColor { get; set; }
         public string Name { get; set; }

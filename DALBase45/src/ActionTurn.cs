@@ -1,12 +1,13 @@
 namespace DAL.Base45
 {
     /// <summary>
-    /// The Turn of a request signature row beyond 0 (the signer's turn now): Complete is a step
-    /// already acted on, SendOnly a row that is only notified and never signs.
+    /// The Turn of a request signature row beyond 0 (the signer's turn now): a step already acted on, whether its
+    /// signer signed it (Complete) or it was filled in the same pass as another step of the same signer (SendOnly);
+    /// the signature screens read Turn 1 as already signed.
     /// </summary>
     public enum ActionTurn
     {
         Complete = 1,
-        SendOnly = 3
+        SendOnly = 1
     }
 }

@@ -3159,8 +3159,9 @@ INSERT INTO timepermissionskind (timepermissionskindcode, name, arabic_name, com
 ON CONFLICT (timepermissionskindcode) DO NOTHING;
 SELECT setval(pg_get_serial_sequence('timepermissionskind', 'timepermissionskindcode'), (SELECT max(timepermissionskindcode) FROM timepermissionskind));
 
--- The mail types the site's screens send (EmailTemplateCodes), each with one default template; the types the
--- notification service sends come with its own first data (notification-data.sql).
+-- The mail types the site's screens send (EmailTemplateCodes, and the penalty, new hire and disclaimer signature
+-- mails), each with one default template; the types the notification service sends come with its own first data
+-- (notification-data.sql).
 INSERT INTO emailtemplatetype (emailtemplatetypecode, name, arabic_name, iseditable)
 SELECT c, n, n, true FROM (VALUES
     (1, 'Revoke Transaction Will Not'),
@@ -3286,7 +3287,16 @@ SELECT c, n, n, true FROM (VALUES
     (127, 'Finger Print Request Other Approval'),
     (128, 'Promotion Notification To Creator'),
     (129, 'Promotion Notification To Apprived Employee'),
-    (130, 'Promotion Notification To Rejected Employee')
+    (130, 'Promotion Notification To Rejected Employee'),
+    (142, 'Penalty Pending'),
+    (143, 'Penalty Approved'),
+    (144, 'Penalty Refused'),
+    (148, 'New Hire Requester Submitted Transaction'),
+    (149, 'New Hire Requester Approved Transaction'),
+    (150, 'New Hire Requester Declined Approved Transaction'),
+    (701, 'Disclaimer Signatory Direct'),
+    (702, 'Disclaimer Signatory Supervisor'),
+    (703, 'Disclaimer Signatory Rejected')
 ) v(c, n)
 ON CONFLICT (emailtemplatetypecode) DO NOTHING;
 INSERT INTO emailtemplate (name, arabic_name, emailtemplatetypecode, subject, body, isdefault)
@@ -3326,6 +3336,14 @@ VALUES (1, 1, 'Late arrival', 'Late arrival', true, false, 1, 2, 3, 4) ON CONFLI
 -- The last closed payroll month (the month before the seed's current one): the loan request screen offers the months
 -- after it to start deducting.
 INSERT INTO closing (pyear, period, closedate, notifissent) VALUES (2026, 11, '2026-11-30', false) ON CONFLICT (pyear, period) DO NOTHING;
+-- The company whose name the request reports print (Company, first row).
+INSERT INTO company (companyname, companyarabicname) SELECT 'Main company', 'Main company' WHERE NOT EXISTS (SELECT 1 FROM company);
+-- The overtime kinds the overtime request form prices a request by (OvertimeTypeRepository.GetOverTimeFactor): 1 a
+-- working day, 2 a day off, 3 a holiday.
+INSERT INTO wf_overtimetype (overtimetypecode, name, arabic_name, factor, balancefactor) VALUES
+    (1, 'Working day', 'Working day', 1.5, 1.5), (2, 'Day off', 'Day off', 2, 2), (3, 'Holiday', 'Holiday', 2, 2)
+ON CONFLICT (overtimetypecode) DO NOTHING;
+SELECT setval(pg_get_serial_sequence('wf_overtimetype', 'overtimetypecode'), GREATEST(1, (SELECT max(overtimetypecode) FROM wf_overtimetype)));
 -- Appraisal: the category types and calculation methods an appraisal category is given (CategoryType and
 -- CalculationMethodType hold their codes).
 INSERT INTO appraisal.categorytype (categorytypecode, name, arabic_name)

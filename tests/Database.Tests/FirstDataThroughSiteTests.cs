@@ -41,6 +41,22 @@ namespace Database.Tests
         }
 
         [Fact]
+        public async Task The_request_forms_open_with_the_closed_payroll_month_the_overtime_kinds_and_the_balance_month_modes()
+        {
+            using (var client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }))
+            {
+                await LogIn(client);
+                foreach (var form in new[] { "/WorkFlow/PermissionRequest/Save", "/WorkFlow/OverTimeRequest/Save",
+                    "/WorkFlow/CombinedVacationsRequest/Save?showVacationTime=false" })
+                {
+                    var page = await client.GetAsync(Site + form);
+
+                    Assert.True(page.StatusCode == HttpStatusCode.OK, form + ": " + await page.Content.ReadAsStringAsync());
+                }
+            }
+        }
+
+        [Fact]
         public async Task A_permission_request_of_the_administrator_goes_to_the_manager_who_signs_it()
         {
             var reason = "First data " + Guid.NewGuid().ToString("N");
@@ -51,7 +67,10 @@ namespace Database.Tests
                 var token = await Token(admin);
                 var saved = await Post(admin, "/WorkFlow/PermissionRequest/Save", token, "EmployeeId=1", "TimePermissionCode=1", "TimePermissionsKindCode=1",
                     "PermissionsDate=" + day, "AddDate=" + day, "TrackCode=2", "AddBy=1", "TimeFrom=08:00", "TimeTo=09:00", "Reason=" + reason);
-                var listed = await Post(admin, "/WorkFlow/PermissionRequest/PermissionRequest_Read", token, "page=1", "pageSize=500", "DeptPending=true");
+                // the screen's grid, as its page reads it
+                var screen = await admin.GetStringAsync(Site + "/WorkFlow/PermissionRequest/Index");
+                var read = WebUtility.HtmlDecode(Regex.Match(screen, "<table data-read=\"([^\"]*)\"").Groups[1].Value);
+                var listed = await Post(admin, read, token, "page=1", "pageSize=500");
 
                 Assert.Contains("\"Result\":true", saved);
                 Assert.Contains(reason, listed);

@@ -36,5 +36,26 @@ namespace Database.Tests
             Assert.Contains(reader.GetDirections(), d => d.DirectionCode == code && d.Name == name);
             reader.Dispose();
         }
+
+        [Fact]
+        public void An_edited_resignation_request_keeps_what_the_edit_wrote()
+        {
+            // WorkFlowEntities detects no changes by itself, so the repository's edit must ask it to.
+            var writer = new ResignationRequestRepository(BranchDatabase, Languages.English);
+            int code = writer.Add(new ResignationRequestModel { EmployeeCode = 1, TrackCode = 2, Comment = "first", ResignationDate = new DateTime(2031, 1, 31),
+                CreationDate = DateTime.Now });
+            var request = writer.GetById(code);
+            request.Comment = "edited";
+            request.ResignationDate = new DateTime(2031, 2, 28);
+            writer.Edit(request);
+            writer.Dispose();
+
+            var reader = new ResignationRequestRepository(BranchDatabase, Languages.English);
+            ResignationRequestModel saved = reader.GetById(code);
+            reader.Delete(code);
+            reader.Dispose();
+            Assert.Equal("edited", saved.Comment);
+            Assert.Equal(new DateTime(2031, 2, 28), saved.ResignationDate);
+        }
     }
 }

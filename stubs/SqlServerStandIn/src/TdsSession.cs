@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
@@ -21,6 +22,9 @@ namespace SqlServerStandIn
         static readonly Regex Backup = new Regex(@"^\s*backup\s+database\s+\[?([^\]\s]+)\]?\s+to\s+disk\s*=\s*N?'([^']+)'\s*;?\s*$", RegexOptions.IgnoreCase);
         static readonly Regex QuotedName = new Regex(@"\[([^\]]+)\]|""([^""]+)""");
         static readonly Regex BareName = new Regex(@"\b[A-Za-z_][A-Za-z0-9_]*\b");
+        static readonly Regex Named = new Regex(@"\s+AS\s+\[(\w+)\]", RegexOptions.IgnoreCase);
+        static readonly Regex ColumnReference = new Regex(@"\]\.\[(\w+)\]");
+        static readonly Regex TinyintCast = new Regex(@"\bAS\s+tinyint\b", RegexOptions.IgnoreCase);
         const BindingFlags Internal = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         static readonly FieldInfo RowDescription = typeof(NpgsqlDataReader).GetField("RowDescription", Internal);
         static readonly PropertyInfo TableOid = typeof(Npgsql.BackendMessages.FieldDescription).GetProperty("TableOID", Internal);
@@ -32,6 +36,7 @@ namespace SqlServerStandIn
         NpgsqlConnection pg;
         NpgsqlTransaction transaction;
         HashSet<long> tinyintColumns;
+        HashSet<string> tinyintNames;
         long transactionId;
         string database, loginDatabase;
         int packetSize = 4096;
@@ -172,10 +177,15 @@ namespace SqlServerStandIn
             var connection = new NpgsqlConnection(builder.ConnectionString);
             connection.Open();
             tinyintColumns = new HashSet<long>();
-            const string tinyint = "SELECT a.attrelid::bigint, a.attnum FROM pg_attribute a JOIN pg_type t ON t.oid = a.atttypid WHERE t.typname = 'tinyint'";
+            tinyintNames = new HashSet<string>();
+            const string tinyint = "SELECT a.attrelid::bigint, a.attnum, a.attname::text FROM pg_attribute a JOIN pg_type t ON t.oid = a.atttypid WHERE t.typname = 'tinyint'";
             using (var command = new NpgsqlCommand(tinyint, connection))
             using (NpgsqlDataReader reader = command.ExecuteReader())
-                while (reader.Read()) tinyintColumns.Add((reader.GetInt64(0) << 16) | (ushort)reader.GetInt16(1));
+                while (reader.Read())
+                {
+                    tinyintColumns.Add((reader.GetInt64(0) << 16) | (ushort)reader.GetInt16(1));
+                    tinyintNames.Add(reader.GetString(2));
+                }
             return connection;
         }
 
@@ -265,7 +275,8 @@ namespace SqlServerStandIn
                 bool typed = attempt > 0;
                 try
                 {
-                    RunStatements(typed ? InlineNulls(sql, parameters) : sql, parameters, typed, response, doneToken, Spellings(text));
+                    RunStatements(typed ? InlineNulls(sql, parameters) : sql, parameters, typed, response, doneToken, Spellings(text),
+                        TinyintResults(text));
                     return true;
                 }
                 catch (PostgresException e) when (!typed && parameters.Count > 0 && transaction == null && !response.Started
@@ -310,8 +321,42 @@ namespace SqlServerStandIn
             return names;
         }
 
+        /// <summary>The result names that a statement gives to tinyint values other than a table's own column (EF's
+        /// "MAX([Extent1].[period]) AS [A1]", "CASE .. THEN CAST(0 AS tinyint) ELSE [Project1].[period] END AS [A1]",
+        /// "[GroupBy1].[A1] AS [C1]"): PostgreSQL answers them as the domain's base type, smallint.</summary>
+        HashSet<string> TinyintResults(string text)
+        {
+            var names = new HashSet<string>();
+            var named = new List<KeyValuePair<string, string>>();
+            foreach (Match m in Named.Matches(text))
+            {
+                int depth = 0, at = m.Index - 1;
+                for (; at >= 0; at--)
+                {
+                    char c = text[at];
+                    if (c == ')') depth++;
+                    else if (c == '(' && --depth < 0) break;
+                    else if (c == ',' && depth == 0) break;
+                }
+                named.Add(new KeyValuePair<string, string>(m.Groups[1].Value.ToLowerInvariant(), text.Substring(at + 1, m.Index - at - 1)));
+            }
+            for (bool changed = true; changed; )
+            {
+                changed = false;
+                foreach (var n in named)
+                    if (!names.Contains(n.Key) && n.Value.IndexOf("smallint", StringComparison.OrdinalIgnoreCase) < 0
+                        && (TinyintCast.IsMatch(n.Value) || ColumnReference.Matches(n.Value).Cast<Match>().Any(r =>
+                            tinyintNames.Contains(r.Groups[1].Value.ToLowerInvariant()) || names.Contains(r.Groups[1].Value.ToLowerInvariant()))))
+                    {
+                        names.Add(n.Key);
+                        changed = true;
+                    }
+            }
+            return names;
+        }
+
         void RunStatements(string sql, List<TdsParameter> parameters, bool typed, TdsResponse response, byte doneToken,
-            Dictionary<string, string> spellings)
+            Dictionary<string, string> spellings, HashSet<string> tinyintResults)
         {
             using (var command = new NpgsqlCommand(sql, pg, transaction))
             {
@@ -332,7 +377,8 @@ namespace SqlServerStandIn
                         {
                             string name = reader.GetName(i);
                             // Npgsql keeps a field's table and column number internal; PostgreSQL gives a domain's base type.
-                            bool isTinyint = tinyintColumns.Contains(((long)(uint)TableOid.GetValue(fields[i]) << 16) | (ushort)(short)ColumnNumber.GetValue(fields[i]));
+                            bool isTinyint = tinyintColumns.Contains(((long)(uint)TableOid.GetValue(fields[i]) << 16) | (ushort)(short)ColumnNumber.GetValue(fields[i]))
+                                || ((uint)TableOid.GetValue(fields[i]) == 0 && reader.GetDataTypeOID(i) == 21 && tinyintResults.Contains(name));
                             columns[i] = TdsColumn.For(reader, i, spellings.TryGetValue(name, out string spelled) ? spelled : name, isTinyint);
                             columns[i].WriteMetadata(response);
                         }

@@ -310,7 +310,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             List<long> vacationRequestIdz = new List<long>();
             List<SecurityUserModel> clientUserLst = new SecurityUserRepository(ConnectionString, Languages.English).GetClientUser(CommonHelper.AppConnectionString);
-            TransactionScope ts = new TransactionScope(TransactionScopeOption.Required, new TransactionOptions() { IsolationLevel = ISOLATION.ReadCommitted, Timeout = TransactionManager.MaximumTimeout }, TransactionScopeAsyncFlowOption.Enabled);
+            // Nothing in this scope awaits, so it needs no async flow (which Mono 6.8 does not implement).
+            TransactionScope ts = new TransactionScope(TransactionScopeOption.Required, new TransactionOptions() { IsolationLevel = ISOLATION.ReadCommitted, Timeout = TransactionManager.MaximumTimeout });
             try
             {
                 foreach (var empNumber in employeeCodeLst)
