@@ -3308,6 +3308,11 @@ WHERE t.emailtemplatetypecode NOT IN (3, 18, 19, 124, 125, 126, 461, 578)
 UPDATE configparameter SET configvalue = 'erp@erp.localhost' WHERE configkey IN ('MailUserName', 'FromAddress');
 UPDATE configparameter SET configvalue = '127.0.0.1' WHERE configkey = 'MailHost';
 UPDATE configparameter SET configvalue = '25' WHERE configkey = 'MailPort';
+-- The request types send their mails from the same sender (WF_RequestType.Sender*), and the administrator and the
+-- manager receive them (SecurityUser.RecieveEmailNotifications).
+UPDATE wf_requesttype SET senderhostname = '127.0.0.1', senderport = 25, senderfrom = 'erp@erp.localhost', senderusername = 'erp@erp.localhost',
+                          sendername = 'ERP' WHERE senderhostname IS NULL;
+UPDATE securityuser SET recieveemailnotifications = true WHERE securityusercode IN (1, 2);
 
 -- A screen's ControllerName is "/Area/Controller" or "/Controller": the form in which the base controller looks up
 -- the menu of a request and the home page and the menu screen split it.
