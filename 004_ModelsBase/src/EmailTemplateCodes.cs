@@ -63,9 +63,9 @@ namespace Models.Base
         TransactionReferralBody = 52,
         SendRequiredDocuments = 53,
         GivingDelegation = 54,
-        CompensationRequestForADayOfRest = 55,
-        CompensationRequestForADayOfRest2 = 56,
-        DisclaimerRequest_AfterTrackSignature = 57,
+        CompensationRequestForADayOfRest = 901, // value not given by the first commit (55 to 57 are the loan signature mails)
+        CompensationRequestForADayOfRest2 = 902, // value not given by the first commit
+        DisclaimerRequest_AfterTrackSignature = 903, // value not given by the first commit
         CombinedVacationsRequestAddEvent = 58,
         CombinedVacationsRequestApprovedEvent = 59,
         CombinedVacationsRequestRefusedEvent = 60,

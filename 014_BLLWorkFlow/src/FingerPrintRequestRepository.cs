@@ -166,15 +166,14 @@ namespace BLL.WorkFlow
         }
 
         /// <summary>
-        /// The month open for transactions in the year: 1 when nothing is closed, the month after
-        /// the last closed period, and 12 once 12 is closed.
+        /// The last closed period of the year (the request screen opens the month after it), 1 when nothing is closed.
         /// </summary>
         public int GetClosingMonth(int year)
         {
             byte? period = _dbContext.Closings.Where(p => p.PYear == year).Max(p => (byte?)p.period);
             if (!period.HasValue)
                 return 1;
-            return period == 12 ? 12 : period.Value + 1;
+            return period.Value;
         }
 
         /// <summary>

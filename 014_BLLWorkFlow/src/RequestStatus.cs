@@ -1,7 +1,7 @@
 namespace BLL.WorkFlow
 {
     /// <summary>
-    /// Values of the Approved and DepartmentApproval columns (pending, approved, refused, returned for modification) and of the Turn column (current, other, notification only).
+    /// Values of the Approved and DepartmentApproval columns (pending, approved, refused, returned for modification) and of the Turn column (current, other, acted on).
     /// </summary>
     public enum RequestStatus
     {
@@ -17,7 +17,7 @@ namespace BLL.WorkFlow
         Refused = 2,
         RefusedApproved = Refused,
         Returned = 3,
-        SignatureNotificationOnly = 3,
+        SignatureNotificationOnly = 1, // the turn of a step acted on, as the signature screens read Turn 1
         Draft = 4 // value not given by the first commit
     }
 }

@@ -8,8 +8,8 @@ namespace Models.WorkFlow
         public string Org4Code { get; set; }
         public int Org5Code { get; set; }
         public int SectionCode { get; set; }
-        public int DivisionCode { get; set; }
-        public int DepartmentCode { get; set; }
+        public string DivisionCode { get; set; }
+        public string DepartmentCode { get; set; }
         public int? LocationCode { get; set; }
         public int ProjectCode { get; set; }
     }

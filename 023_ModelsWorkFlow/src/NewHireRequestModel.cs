@@ -19,17 +19,17 @@ namespace Models.WorkFlow
         public string CreationDateHijri { get; set; }
         public byte DepartmentApproval { get; set; }
         public string DepartmentApprovalName { get; set; }
-        public int DepartmentCode { get; set; }
-        public int DivisionCode { get; set; }
+        public string DepartmentCode { get; set; }
+        public string DivisionCode { get; set; }
         public int? EmployeeCode { get; set; }
         public string EmployeeImage { get; set; }
         public string FileName { get; set; }
         public int? ForeignerUserCode { get; set; }
         public byte GenderCode { get; set; }
-        public byte HRApproval { get; set; }
+        public int HRApproval { get; set; }
         public string HRApprovalName { get; set; }
         public bool HaveAnyApproval { get; set; }
-        public List<Models.Common.KeepingModel> Keeping { get; set; }
+        public List<Models.Common.KeepingModel> Keeping { get; set; } = new List<Models.Common.KeepingModel>();
         public int? LocationCode { get; set; }
         public byte MainType { get; set; }
         public DateTime ModificationDate { get; set; }
@@ -37,7 +37,7 @@ namespace Models.WorkFlow
         public int? ModifiedBy { get; set; }
         public string Name { get; set; }
         public int? NewHireRequestCode { get; set; }
-        public List<NewHireRequestConditionModel> NewHireRequestCondition { get; set; }
+        public List<NewHireRequestConditionModel> NewHireRequestCondition { get; set; } = new List<NewHireRequestConditionModel>();
         public int NewHireRequestSignatureCode { get; set; }
         public List<NewHireRequestSignatureModel> NewHireRequestSignatures { get; set; }
         public string Org4Code { get; set; }
@@ -45,7 +45,7 @@ namespace Models.WorkFlow
         public string PositionCode { get; set; }
         public string PositionName { get; set; }
         public int? ProjectCode { get; set; }
-        public List<Models.Common.SalaryDetailModel> SalaryDetails { get; set; }
+        public List<Models.Common.SalaryDetailModel> SalaryDetails { get; set; } = new List<Models.Common.SalaryDetailModel>();
         public int SectionCode { get; set; }
         public byte SignatureApprove { get; set; }
         public string SignatureComment { get; set; }

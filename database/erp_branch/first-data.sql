@@ -3215,9 +3215,9 @@ SELECT c, n, n, true FROM (VALUES
     (52, 'Transaction Referral Body'),
     (53, 'Send Required Documents'),
     (54, 'Giving Delegation'),
-    (55, 'Compensation Request For A Day Of Rest'),
-    (56, 'Compensation Request For A Day Of Rest2'),
-    (57, 'Disclaimer Request After Track Signature'),
+    (55, 'Loan Request Signature Pending'),
+    (56, 'Loan Request Signature Approved'),
+    (57, 'Loan Request Signature Refused'),
     (58, 'Combined Vacations Request Add Event'),
     (59, 'Combined Vacations Request Approved Event'),
     (60, 'Combined Vacations Request Refused Event'),
@@ -3296,7 +3296,10 @@ SELECT c, n, n, true FROM (VALUES
     (150, 'New Hire Requester Declined Approved Transaction'),
     (701, 'Disclaimer Signatory Direct'),
     (702, 'Disclaimer Signatory Supervisor'),
-    (703, 'Disclaimer Signatory Rejected')
+    (703, 'Disclaimer Signatory Rejected'),
+    (901, 'Compensation Request For A Day Of Rest'),
+    (902, 'Compensation Request For A Day Of Rest2'),
+    (903, 'Disclaimer Request After Track Signature')
 ) v(c, n)
 ON CONFLICT (emailtemplatetypecode) DO NOTHING;
 INSERT INTO emailtemplate (name, arabic_name, emailtemplatetypecode, subject, body, isdefault)
