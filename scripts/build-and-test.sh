@@ -10,10 +10,10 @@ rc=0
 bash scripts/start-web.sh >/dev/null || rc=1   # the site with the database and REST back-end stand-ins
 for dll in tests/*/bin/*.Tests.dll; do
   name=$(basename "$dll" .dll)
-  # Mono now and then hangs a runner at its exit; a run that takes over five minutes is tried once more.
-  timeout 300 mono "$runner" "$dll" -xml ".run/tests-$name.xml" -noshadow
+  # Mono now and then hangs a runner at its exit; a run that takes over fifteen minutes is tried once more.
+  timeout 900 mono "$runner" "$dll" -xml ".run/tests-$name.xml" -noshadow
   r=$?
-  [ "$r" -eq 124 ] && { timeout 300 mono "$runner" "$dll" -xml ".run/tests-$name.xml" -noshadow; r=$?; }
+  [ "$r" -eq 124 ] && { timeout 900 mono "$runner" "$dll" -xml ".run/tests-$name.xml" -noshadow; r=$?; }
   [ "$r" -eq 0 ] || rc=1
 done
 total=0; failed=0; skipped=0

@@ -9,7 +9,9 @@
 
 shapes.tsv: "<verb> <path> <shape>", a path's segments with * for what the caller fills in (a trailing * is the key
 appended to the path), shape one of object, list, page, number, bool, text, date; and "key <Resource> <Property>":
-the key of a resource's items, as its callers' Put passes it (model.XCode) or its body's model declares it.
+the key of a resource's items, as its callers' Put passes it (model.XCode) or its body's model declares it;
+"enumkey <verb> <path> <Enum>": the site passes a member of that enum as the path's key (the back end binds its name
+as its value), and "enum <Enum> <name> <value>": the names of such an enum with their values.
 """
 import collections, json, os, re, socket, subprocess, sys, time, urllib.request, urllib.error
 
@@ -87,7 +89,7 @@ def const(name, depth=0):
     return None if None in values else ''.join(values)
 
 
-models = {}
+models, enums = {}, {}
 for dp, dirs, names in os.walk(root):
     dirs[:] = [d for d in dirs if d not in ('obj', 'bin', 'tests', 'stubs', '.git', '.run')]
     for n in names:
@@ -96,6 +98,54 @@ for dp, dirs, names in os.walk(root):
             for m in re.finditer(r'class (\w+)[^{;]*\{', s):
                 body = s[m.end():closing(s, m.end() - 1)]
                 models.setdefault(m.group(1), re.findall(r'public [\w<>?,. \[\]]+? (\w+) \{ get;', body))
+            for m in re.finditer(r'\benum (\w+)\s*(?::\s*\w+\s*)?\{', s):
+                ns = re.findall(r'\bnamespace ([\w.]+)', s[:m.start()])
+                outer = [c.group(1) for c in re.finditer(r'class (\w+)[^{;]*\{', s[:m.start()]) if closing(s, c.end() - 1) > m.start()]
+                enums['.'.join(ns[-1:] + outer + [m.group(1)])] = s[m.end():closing(s, m.end() - 1)]
+
+
+def members(name, depth=0):
+    """The names of an enum (its full name) with their values: literal, another member's or one more than the last."""
+    values, last = {}, -1
+    for part in split(re.sub(r'//[^\n]*|/\*.*?\*/|\[[^\]]*\]', '', enums[name], flags=re.S)):
+        m = re.fullmatch(r'(\w+)\s*(?:=\s*(.+))?', part.strip(), re.S)
+        if not m:
+            continue
+        expr = (m.group(2) or '').strip()
+        ref = expr.split('.')[-1]
+        other = [e for e in enums if e.endswith('.' + '.'.join(expr.split('.')[-2:-1]))] if '.' in expr and depth < 3 else []
+        value = last + 1 if not expr else int(expr, 0) if re.fullmatch(r'-?(0x[0-9a-fA-F]+|\d+)', expr) \
+            else values.get(ref) if ref in values else members(other[0], depth + 1).get(ref) if other else None
+        if value is None:
+            break
+        values[m.group(1)], last = value, value
+    return values
+
+
+def enum_of(typename, text):
+    """The full name of the enum a type name means in a file (through its namespace and using lines), else None."""
+    typename = typename.replace('global::', '')
+    scopes = [''] + re.findall(r'^\s*using ([\w.]+)\s*;', text, re.M)
+    for ns in re.findall(r'\bnamespace ([\w.]+)', text):
+        scopes += ['.'.join(ns.split('.')[:i]) for i in range(1, len(ns.split('.')) + 1)]
+    found = [(sc + '.' if sc else '') + typename for sc in scopes if (sc + '.' if sc else '') + typename in enums]
+    return found[0] if found else None
+
+
+def enum_passed(method, at):
+    """The enums whose members the site passes as a service method's parameter number at (an EnumType.Member, or a
+    field, constant or variable declared of an enum type)."""
+    found = set()
+    for f, t in texts.items():
+        for m in re.finditer(r'\.\s*' + re.escape(method) + r'\s*\(', t):
+            args = split(t[m.end():closing(t, m.end() - 1)])
+            arg = args[at].strip() if len(args) > at else ''
+            if re.fullmatch(r'[\w.]+\.\w+', arg) and enum_of(arg.rsplit('.', 1)[0], t):
+                found.add(enum_of(arg.rsplit('.', 1)[0], t))
+            elif re.fullmatch(r'\w+', arg):
+                typed = [enum_of(d, t) for d in re.findall(r'([\w.]+)\s+' + arg + r'\s*[=;,)]', t) if enum_of(d, t)]
+                found.update(typed[:1])
+    return found
 
 
 def path_of(expr):
@@ -194,7 +244,11 @@ def calls():
             model = types[0].split('.')[-1] if len(types) == 2 else None
             body = args[2] if verb in ('Post', 'Put') and len(args) > 2 else None
             key_property = key.split('.', 1)[1] if key and body and key.startswith(body + '.') and '.' not in key.split('.', 1)[1] else None
-            yield f[len(root) + 1:], s.count('\n', 0, m.start()) + 1, verb, api_of(args[0], s) + '/' + path, shape, model, key_property, reached(s, m.start())
+            # a key the service method is given: the enums whose members its callers pass as that parameter
+            method = list(declaration.finditer(s, 0, m.start()))[-1:] if key and re.fullmatch(r'\w+', key) else []
+            params = [p.split('=')[0].split()[-1] for p in split(s[method[0].end():closing(s, method[0].end() - 1)])] if method else []
+            passed = enum_passed(method[0].group(1), params.index(key)) if key in params else set()
+            yield f[len(root) + 1:], s.count('\n', 0, m.start()) + 1, verb, api_of(args[0], s) + '/' + path, shape, model, key_property, reached(s, m.start()), passed
 
 
 def key_of(model, resource):
@@ -220,7 +274,9 @@ def default(verb, segments):
 
 def write():
     shapes, keys = collections.defaultdict(collections.Counter), collections.defaultdict(collections.Counter)
-    for f, line, verb, path, shape, model, key, used in calls():
+    named = collections.defaultdict(set)
+    for f, line, verb, path, shape, model, key, used, passed in calls():
+        named[(verb, path)].update(passed)
         shapes[(verb, path)][shape] += 1000 if used else 1
         resource = path.split('/')[1]
         if verb in ('Post', 'Put') and model and resource != '*':
@@ -237,6 +293,12 @@ def write():
         for resource, c in sorted(keys.items()):
             if c.most_common(1)[0][0] != resource + 'Code':
                 o.write(f'key\t{resource}\t{c.most_common(1)[0][0]}\n')
+        for (verb, path), passed in sorted(named.items()):
+            for name in sorted(passed):
+                o.write(f'enumkey\t{verb}\t{path}\t{name}\n')
+        for name in sorted(set().union(*named.values())):
+            for member, value in members(name).items():
+                o.write(f'enum\t{name}\t{member}\t{value}\n')
 
 
 def fits(shape, text):
@@ -260,7 +322,7 @@ def check():
     try:
         time.sleep(2)
         bad = 0
-        for f, line, verb, path, shape, model, key, used in calls():
+        for f, line, verb, path, shape, model, key, used, passed in calls():
             if not used:
                 continue
             url = f'http://127.0.0.1:{port}/' + re.sub('^[*]', '0', path).replace('*', '1').replace(' ', '%20')

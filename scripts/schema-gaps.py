@@ -5,7 +5,10 @@ in the reports' queries (.trdx SelectCommand):
 tables after FROM/JOIN/INTO/UPDATE, columns qualified by a table or its alias, INSERT and UPDATE column lists, the
 bracketed names of a one-table statement; EF maps: ToTable (and [Table] on a class a context has a DbSet of) with the
 class's scalar auto-properties (HasColumnName/[Column] names, Ignore/[NotMapped] left out), and the store model
-(*.ssdl) of database-first contexts. Left out: names made at run time (TimeAttend<yyyymm>), tables the code looks up
+(*.ssdl) of database-first contexts. The month tables named at run time (TimeAttend<yyyymm>: a variable given
+"TimeAttend" + year + month, or an interpolated TimeAttend{..}{..}) count as one table, whose columns every month
+table the database files create must have; in their statements a column named without its table is theirs unless
+another table of the statement has it. Left out: other names made at run time, tables the code looks up
 before it uses them (INFORMATION_SCHEMA.TABLES), sys.* and temporary tables. Names compare in lower case, dbo and a
 database before the schema dropped; a table counts as created when any database file creates it.
   python3 scripts/schema-gaps.py      one line a gap: "table <name>  <file>" or "column <table>.<column>  <file>";
@@ -84,8 +87,19 @@ def literals(code):
     return out + [cur or '', ' '.join(built)]
 
 
+MONTHLY = 'timeattendyyyymm'  # the TimeAttend<yyyymm> tables, named at run time
+
+
+def month_tables(code):
+    """The code with each run-time TimeAttend name (a variable given "TimeAttend" + year + month, used as + name +)
+    written as the one name TimeAttendYYYYMM."""
+    for var in set(re.findall(r'\b(\w+)\s*=\s*"(?:\[dbo\]\.\[)?TimeAttend"', code)):
+        code = re.sub(r'(\+\s*)' + var + r'\b(?:\.Replace\("[^"]*",\s*"[^"]*"\))?', r'\1"TimeAttendYYYYMM"', code)
+    return code
+
+
 code_files = [f for f in glob.glob('**/*.cs', recursive=True) if not re.search(r'(^|/)(obj|bin|tests|stubs)/', f)]
-texts = [(path, text) for path in code_files for text in literals(open(path, encoding='utf-8-sig', errors='replace').read())]
+texts = [(path, text) for path in code_files for text in literals(month_tables(open(path, encoding='utf-8-sig', errors='replace').read()))]
 # the reports' own queries (<SelectCommand> of the .trdx report definitions)
 texts += [(path, html.unescape(q)) for path in glob.glob('*/**/*.trdx', recursive=True) if not re.search(r'(^|/)(obj|bin)/', path)
           for q in re.findall(r'<SelectCommand>(.*?)</SelectCommand>', open(path, encoding='utf-8-sig', errors='replace').read(), re.S)]
@@ -95,6 +109,7 @@ for path, text in texts:
             continue
         guarded.update(n.lower() for n in re.findall(r"TABLE_NAME\s*=\s*N?'(\w+)'", text, re.I))
         sql = re.sub(r"N?'(?:[^']|'')*'", "''", text)
+        sql = re.sub(r'TimeAttend\?+(?![\w?])', 'TimeAttendYYYYMM', sql)
         aliases, ctes = {}, {c.lower() for c in re.findall(r'(?:\bwith|,)\s*(\w+)\s+as\s*\(', sql, re.I)}
         ctes |= {a.lower() for a in re.findall(r'\b(?:from|join)\s+' + NAME + r'\s+(?:as\s+)?(\w+)', sql, re.I)}
         ctes -= SKIP_WORDS | {'where', 'order', 'group', 'left', 'right', 'full', 'union', 'having'}
@@ -127,6 +142,26 @@ for path, text in texts:
             table = aliases.get(m.group(1).strip('[]"').lower())
             if table and table not in ctes and not m.group(2).startswith(('@', '#')) and m.group(2) != '*':
                 use(table, m.group(2).strip('[]"'), path)
+
+# The columns a statement over the TimeAttend<yyyymm> tables names without a table: theirs, unless another table of the
+# statement has them (a statement: from one SELECT to the next; subqueries, aliases and table names left out).
+SQL_WORDS = {'select', 'distinct', 'top', 'from', 'as', 'inner', 'left', 'right', 'outer', 'full', 'cross', 'join', 'on',
+             'where', 'and', 'or', 'not', 'is', 'null', 'in', 'between', 'like', 'case', 'when', 'then', 'else', 'end',
+             'group', 'by', 'order', 'asc', 'desc', 'having', 'union', 'all', 'exists', 'date', 'time', 'datetime',
+             'varchar', 'nvarchar', 'int', 'bit', 'minute', 'hour', 'day', 'month', 'year', 'dbo', 'with', 'nolock'}
+for path, text in texts:
+    sql = re.sub(r"N?'(?:[^']|'')*'", "''", text)
+    sql = re.sub(r'TimeAttend\?+(?![\w?])', 'TimeAttendYYYYMM', sql)
+    for stmt in re.split(r'(?<!\()(?=\bselect\b)', sql, flags=re.I):
+        tables = [norm(t) for t in re.findall(r'\b(?:from|join)\s+(' + NAME + r')', stmt, re.I)]
+        if MONTHLY not in tables:
+            continue
+        others = [t for t in tables if t != MONTHLY]
+        stmt = re.sub(r'\(\s*select\b(?:[^()]|\([^()]*\))*\)', ' ', stmt, flags=re.I)
+        stmt = re.sub(r'\b(?:from|join)\s+' + NAME + r'(?:\s+(?:as\s+)?(?!on\b|where\b|inner\b|left\b|join\b)\w+)?|\bas\s+\[?\w+\]?', ' ', stmt, flags=re.I)
+        for word in re.findall(r'(?<![\w.@#\[])\[?([A-Za-z_]\w*)\]?(?!\s*[.(])(?![\w])', stmt):
+            if word.lower() not in SQL_WORDS and not any(word.lower() in schema.get(t, ()) for t in others):
+                use(MONTHLY, word, path)
 
 # EF code-first maps: the classes' scalar properties ([Table] counts on a class a context has a DbSet of).
 classes = {}
@@ -183,7 +218,14 @@ for path in glob.glob('*/src/**/*.ssdl', recursive=True):
             use(table, col, path)
 
 gaps = 0
+months = sorted(t for t in schema if re.fullmatch(r'timeattend\d{6}', t))
 for (table, column), where in sorted(used.items(), key=lambda kv: (kv[0][0], kv[0][1] or '')):
+    if table == MONTHLY:
+        lacking = [t for t in months if column and column not in schema[t]] if months else ['timeattend<yyyymm>']
+        for t in lacking:
+            print(('column ' + t + '.' + column if column else 'table ' + t) + '  ' + where)
+            gaps += 1
+        continue
     cols = schema.get(table)
     if cols is None and '.' not in table and column is None:
         cols = next((c for t, c in schema.items() if t.split('.')[-1] == table), None)

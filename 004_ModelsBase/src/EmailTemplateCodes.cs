@@ -139,8 +139,8 @@ namespace Models.Base
         OvertimeRequestSignatureRejected = 122,
         OvertimeRequestSignature = 123,
         PMSNotifyEmployeesBeforeKPIStarted = 124,
-        FingerPrintRequest_EmployeeApproval = 125, // value not given by the first commit
-        FingerPrintRequest_ManagerApproval = 126, // value not given by the first commit
+        FingerPrintRequest_EmployeeApproval = 907, // value not given by the first commit
+        FingerPrintRequest_ManagerApproval = 908, // value not given by the first commit
         FingerPrintRequest_OtherApproval = 127, // value not given by the first commit
         PromotionNotificationToCreator = 128, // value not given by the first commit
         PromotionNotificationToApprivedEmployee = 129, // value not given by the first commit

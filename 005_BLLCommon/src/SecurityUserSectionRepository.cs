@@ -191,7 +191,7 @@ namespace BLL.Common
                 ? _dbContext.Set<SecurityUserEmployee>().Where(p => p.SecurityUserCode == userId.Value && p.LocationCode == locationCode).ToList()
                 : new List<SecurityUserEmployee>();
             return _dbContext.Employees
-                .Where(p => p.LocationCode == locationCode && p.Active != false && sectionCodes.Contains(p.SectionCode))
+                .Where(p => p.LocationCode == locationCode && p.Active != 0 && sectionCodes.Contains(p.SectionCode))
                 .OrderBy(p => p.EmployeeCode).Select(p => p.EmployeeCode).ToList()
                 .Select(p => new SecurityUserEmployeeModel
                 {

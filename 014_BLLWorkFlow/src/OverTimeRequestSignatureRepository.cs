@@ -301,6 +301,7 @@ namespace BLL.WorkFlow
                 .Select(p => new OverTimeRequestModel
                 {
                     OverTimeRequestId = p.OverTimeRequestId,
+                    OverTimeRequestSignatureId = p.OverTimeRequestSignatureId,
                     EmployeeId = p.WF_OverTimeRequest.EmployeeId,
                     RequestDate = p.WF_OverTimeRequest.RequestDate,
                     TrackCode = p.WF_OverTimeRequest.TrackCode,

@@ -18,6 +18,6 @@ namespace DAL.Common
         public Nullable<bool> Sex { get; set; }
         public string SectionCode { get; set; }
         public Nullable<byte> LocationCode { get; set; }
-        public Nullable<bool> Active { get; set; }
+        public Nullable<byte> Active { get; set; }
     }
 }

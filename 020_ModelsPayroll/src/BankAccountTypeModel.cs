@@ -5,7 +5,8 @@ namespace Models.Payroll
     /// </summary>
     public class BankAccountTypeModel
     {
-        public int? BankAccountTypeCode { get; set; }        public string Serial { get; set; }
+        public int? BankAccountTypeCode { get; set; }
+        public string Serial { get; set; }
 
         public string Name { get; set; }
 

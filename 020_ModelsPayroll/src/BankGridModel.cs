@@ -5,7 +5,8 @@ namespace Models.Payroll
     /// </summary>
     public class BankGridModel
     {
-        public byte? BankCode { get; set; }        public string Serial { get; set; }
+        public byte? BankCode { get; set; }
+        public string Serial { get; set; }
 
         public string Name { get; set; }
 

@@ -5,7 +5,8 @@ namespace Models.Payroll
     /// </summary>
     public class BonusGiftModel
     {
-        public int? BonusGiftCode { get; set; }        public string Serial { get; set; }
+        public int? BonusGiftCode { get; set; }
+        public string Serial { get; set; }
 
         public string Name { get; set; }
 

@@ -5,7 +5,8 @@ namespace Models.Payroll
     /// </summary>
     public class InstallmentTypeModel
     {
-        public int? InstallmentTypeCode { get; set; }        public string Serial { get; set; }
+        public int? InstallmentTypeCode { get; set; }
+        public string Serial { get; set; }
 
         public string Name { get; set; }
 

@@ -5,7 +5,8 @@ namespace Models.Payroll
     /// </summary>
     public class MaritalStatusModel
     {
-        public byte? MaritalCode { get; set; }        public string Serial { get; set; }
+        public byte? MaritalCode { get; set; }
+        public string Serial { get; set; }
 
         public string Name { get; set; }
 

@@ -5,7 +5,8 @@ namespace Models.Payroll
     /// </summary>
     public class PayrollGroupModel
     {
-        public int? PayrollGroupCode { get; set; }        public string Serial { get; set; }
+        public int? PayrollGroupCode { get; set; }
+        public string Serial { get; set; }
 
         public string Name { get; set; }
 

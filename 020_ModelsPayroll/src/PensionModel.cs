@@ -5,7 +5,8 @@ namespace Models.Payroll
     /// </summary>
     public class PensionModel
     {
-        public int? PensionCode { get; set; }        public string Serial { get; set; }
+        public int? PensionCode { get; set; }
+        public string Serial { get; set; }
 
         public string Name { get; set; }
 

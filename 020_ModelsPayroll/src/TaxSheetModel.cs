@@ -5,7 +5,8 @@ namespace Models.Payroll
     /// </summary>
     public class TaxSheetModel
     {
-        public int? TaxSheetCode { get; set; }        public string Serial { get; set; }
+        public int? TaxSheetCode { get; set; }
+        public string Serial { get; set; }
 
         public string Name { get; set; }
 

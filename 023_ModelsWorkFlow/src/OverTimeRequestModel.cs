@@ -7,6 +7,7 @@ namespace Models.WorkFlow
     {
         public int? FinalApprovalTrackCode { get; set; }
         public long? OverTimeRequestId { get; set; }
+        public int OverTimeRequestSignatureId { get; set; }
         public int EmployeeId { get; set; }
         public DateTime? RequestDate { get; set; }
         public int TrackCode { get; set; }

@@ -28,7 +28,7 @@ namespace DAL.NotificationService
         public string SectionCode { get; set; }
         public byte? Active { get; set; }
         public byte? EmployeeType { get; set; }
-        public int CurrencyCode { get; set; }
+        public byte CurrencyCode { get; set; }
         public DateTime? BirthDate { get; set; }
         public DateTime? HiringDate { get; set; }
         public int? VacationCalcCode { get; set; }

@@ -60,6 +60,6 @@ namespace Models.BasicData
 
         public List<OrganizationStructureAndGroupModel> OrganizationStructureAndGroups { get; set; }
 
-        public global::Models.Base.CreateModifyModel Audit { get; set; }
+        public global::Models.Base.CreateModifyModel Audit { get; set; } = new global::Models.Base.CreateModifyModel();
     }
 }

@@ -2983,8 +2983,8 @@ INSERT INTO generaltype (generaltypecode, name, arabic_name) VALUES (1, 'Employe
 -- is employee 1's direct manager (EmployeesExtend).
 INSERT INTO employees (employeecode, name, arabic_name, email, sex, locationcode, divisioncode, departmentcode, sectioncode, positioncode,
                        levelcode, nationalitycode, generaltypecode, active, hiringdate, contractcode, vacationcalccode, hrstatuscode) VALUES
-    (1, 'Administrator', 'Administrator', 'admin@erp.localhost', true, 1, '1', '1', '1', '1', 1, 1, 1, true, '2020-01-01', 1, 1, 1),
-    (2, 'Manager', 'Manager', 'manager@erp.localhost', true, 1, '1', '1', '1', '2', 2, 1, 1, true, '2015-01-01', 1, 1, 1)
+    (1, 'Administrator', 'Administrator', 'admin@erp.localhost', true, 1, '1', '1', '1', '1', 1, 1, 1, 1, '2020-01-01', 1, 1, 1),
+    (2, 'Manager', 'Manager', 'manager@erp.localhost', true, 1, '1', '1', '1', '2', 2, 1, 1, 1, '2015-01-01', 1, 1, 1)
 ON CONFLICT (employeecode) DO NOTHING;
 SELECT setval(pg_get_serial_sequence('employees', 'employeecode'), GREATEST(2, (SELECT max(employeecode) FROM employees)));
 INSERT INTO employeesextend (employeeextendcode, employeecode, managercode, name, arabic_name, active)
@@ -3299,9 +3299,16 @@ SELECT c, n, n, true FROM (VALUES
     (703, 'Disclaimer Signatory Rejected'),
     (901, 'Compensation Request For A Day Of Rest'),
     (902, 'Compensation Request For A Day Of Rest2'),
-    (903, 'Disclaimer Request After Track Signature')
+    (903, 'Disclaimer Request After Track Signature'),
+    (907, 'Finger Print Request Employee Approval'),
+    (908, 'Finger Print Request Manager Approval'),
+    (459, 'Forgot Password')
 ) v(c, n)
 ON CONFLICT (emailtemplatetypecode) DO NOTHING;
+-- The forgotten-password mail carries its verification code (ForgotPasswordFields).
+INSERT INTO emailtemplate (name, arabic_name, emailtemplatetypecode, subject, body, isdefault)
+SELECT 'Forgot Password', 'Forgot Password', 459, 'Your verification code', '<p>@Model.UserName, your verification code is @Model.VercationCode.</p>', true
+WHERE NOT EXISTS (SELECT 1 FROM emailtemplate e WHERE e.emailtemplatetypecode = 459);
 INSERT INTO emailtemplate (name, arabic_name, emailtemplatetypecode, subject, body, isdefault)
 SELECT t.name, t.arabic_name, t.emailtemplatetypecode, t.name, '<p>' || t.name || '</p>', true FROM emailtemplatetype t
 WHERE t.emailtemplatetypecode NOT IN (3, 18, 19, 124, 125, 126, 461, 578)
@@ -3362,3 +3369,25 @@ ON CONFLICT (calculationmethodcode) DO NOTHING;
 SELECT setval(pg_get_serial_sequence('appraisal.categorytype', 'categorytypecode'), (SELECT max(categorytypecode) FROM appraisal.categorytype));
 SELECT setval(pg_get_serial_sequence('appraisal.calculationmethod', 'calculationmethodcode'),
               (SELECT max(calculationmethodcode) FROM appraisal.calculationmethod));
+-- The finger-print type a missing-fingerprint request is made for (up to 31 requests a month, no limit a day).
+INSERT INTO wf_fingerprinttype (fingerprinttypecode, name, arabic_name, requestmaxnumberinmonth, requestmaxnumberpeday)
+VALUES (1, 'Missing punch', 'Missing punch', 31, NULL) ON CONFLICT (fingerprinttypecode) DO NOTHING;
+SELECT setval(pg_get_serial_sequence('wf_fingerprinttype', 'fingerprinttypecode'), GREATEST(1, (SELECT max(fingerprinttypecode) FROM wf_fingerprinttype)));
+-- The mobile notification types the request screens send (their NotificationTemplateCode: MobileNotificationTemplateCodes,
+-- the request and signature events, the new-request and cancel codes, the monthly effects' and disclaimers' codes).
+INSERT INTO mobilenotificationtype (mobilenotificationtypecode, name, arabic_name)
+SELECT c, n, n FROM (VALUES
+    (1, 'Request cancelled by the employee'), (2, 'Compensation request cancelled'), (3, 'Request done'),
+    (4, 'Request approved'), (5, 'Request approved (last signature)'), (6, 'Request waiting for your approval'),
+    (7, 'Request refused'), (8, 'Loan waiting for approval'), (9, 'Overtime final approval'), (10, 'Overtime final refusal'),
+    (11, 'Overtime request approved'), (12, 'Finger-print request added'), (13, 'Document fully signed'),
+    (14, 'Signature approved'), (15, 'Signature refused'), (16, 'Promotion approved (last signature)'),
+    (17, 'Promotion approved'), (18, 'Promotion refused'), (19, 'Resignation: final approval'),
+    (20, 'Resignation: approval'), (21, 'Resignation refused'), (22, 'Disclaimer waiting for signature'),
+    (23, 'New request'), (24, 'Request cancelled'), (37, 'Vacation request approved'), (40, 'Vacation request sent'),
+    (73, 'Overtime final approval request'), (101, 'Monthly effects request sent'), (102, 'Disclaimer request refused'),
+    (103, 'Disclaimer request rejected'), (104, 'Monthly effects request edited')
+) v(c, n)
+ON CONFLICT (mobilenotificationtypecode) DO NOTHING;
+-- The employees are paid in the local currency (CurrencyCode 0: the pay slip's layout 201.rpt).
+UPDATE employees SET currencycode = 0 WHERE employeecode IN (1, 2) AND currencycode IS NULL;

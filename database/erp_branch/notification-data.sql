@@ -50,3 +50,31 @@ INSERT INTO configparameter (configkey, configvalue, name, arabic_name, configca
     ('ACEmpTransactionReminderDuration', '2', 'Employee transaction reminder: days', 'ACEmpTransactionReminderDuration', 1, 1, true, 43)
 ON CONFLICT (configkey) DO NOTHING;
 
+
+-- The notification kinds (NotificationTemplateType, the codes of NotificationTemplateTypeEnum) that the senders read:
+-- each sends from the seeded sender to the employee (receiver type 1, Employee; To) with one plain template; none is
+-- switched on for the service's loops (IsSend...Notifications stay false). The pay slip (14) names its month.
+INSERT INTO notificationusertype (notificationusertypecode, name, arabic_name) VALUES
+    (1, 'Employee', 'Employee'), (2, 'Direct manager', 'Direct manager'), (3, 'System', 'System')
+ON CONFLICT (notificationusertypecode) DO NOTHING;
+INSERT INTO notificationtemplatetype (notificationtemplatetypecode, name, arabic_name, senderhostname, senderport, sendername, senderfrom, senderusername)
+SELECT c, n, n, '127.0.0.1', 25, 'ERP', 'erp@erp.localhost', 'erp@erp.localhost' FROM (VALUES
+    (1, 'Not scanned in'), (2, 'Not scanned out'), (3, 'Late arrival'), (4, 'Early departure'),
+    (5, 'Time permission request'), (6, 'New hiring employees'), (7, 'Hiring anniversary'), (8, 'Probation employees'),
+    (9, 'Department changes'), (10, 'Resignation'), (11, 'Birthdays'), (12, 'Vacation transaction'),
+    (13, 'Contract expiration'), (14, 'Monthly pay slip'), (15, 'Document expiration'), (16, 'Emirates ID expiration'),
+    (17, 'Passport expiration'), (18, 'Visa expiration'), (19, 'Insurance expiration'), (20, 'Certificate expiration'),
+    (21, 'Work permit expiration'), (22, 'Medical licence expiration'), (23, 'Labour card expiration'),
+    (24, 'Women card expiration'), (25, 'Bank details expiration'), (26, 'Retirement'), (27, 'Reaching vacation day'),
+    (28, 'Salary approval'), (29, 'Leave request rejection')
+) v(c, n)
+ON CONFLICT (notificationtemplatetypecode) DO NOTHING;
+INSERT INTO notificationrecieverdetail (notificationtemplatetypecode, notificationusertypecode, recievertype)
+SELECT t.notificationtemplatetypecode, 1, 1 FROM notificationtemplatetype t
+WHERE NOT EXISTS (SELECT 1 FROM notificationrecieverdetail r WHERE r.notificationtemplatetypecode = t.notificationtemplatetypecode);
+INSERT INTO notificationtemplate (name, arabic_name, notificationtemplatetypecode, subject, body, notificationbody, notificationbody_arabic, isdefault)
+SELECT t.name, t.arabic_name, t.notificationtemplatetypecode, t.name,
+       CASE WHEN t.notificationtemplatetypecode = 14 THEN '<p>@Model.EmployeeName, your pay slip of @Model.MonthNameEnglish @Model.Year is attached.</p>'
+            ELSE '<p>' || t.name || '</p>' END, t.name, t.arabic_name, true
+FROM notificationtemplatetype t
+WHERE NOT EXISTS (SELECT 1 FROM notificationtemplate n WHERE n.notificationtemplatetypecode = t.notificationtemplatetypecode);

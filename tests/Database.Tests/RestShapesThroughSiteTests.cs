@@ -77,6 +77,6 @@ namespace Database.Tests
             Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
 
         private static string Serial(string form) =>
-            Regex.Match(form, "Serial</div>\\s*<div class=\"display-field\">([^<]*)<").Groups[1].Value;
+            Regex.Match(form, "name=\"Serial\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
     }
 }

@@ -335,6 +335,9 @@ namespace ERPWeb.Controllers
             List<Attachment> attachments, string subject, string body, string attachmentFolder, string requestType,
             int requestID, int mailType, int? companyCode, bool isOnline = false)
         {
+            // before log-in (isOnline) the session holds no settings yet, and the first form reads WorkByPort465 there
+            if (isOnline && Session["AllConfigParameters"] == null)
+                Session["AllConfigParameters"] = new ConfigParameterRepository(connectionString, Languages.English).GetAllConfigParameters();
             return SendMailWithEmbeddedImagesAsync(connectionString, to, cc, attachments, subject, body, attachmentFolder,
                 requestType + "_" + requestID + "_" + mailType, requestID, 0, isOnline: isOnline, isThread: false);
         }

@@ -5,7 +5,8 @@ namespace Models.Payroll.BasicData
     /// </summary>
     public class BankFileDesignListModel
     {
-        public int? BankFileDesignCode { get; set; }        public string Serial { get; set; }
+        public int? BankFileDesignCode { get; set; }
+        public string Serial { get; set; }
 
         public string Name { get; set; }
 

@@ -5,7 +5,8 @@ namespace Models.Payroll.BasicData
     /// </summary>
     public class CurrencyListModel
     {
-        public byte? CurrencyCode { get; set; }        public string Serial { get; set; }
+        public byte? CurrencyCode { get; set; }
+        public string Serial { get; set; }
 
         public string Name { get; set; }
 

@@ -5,7 +5,8 @@ namespace Models.Payroll.BasicData
     /// </summary>
     public class TaxSheetListModel
     {
-        public int? TaxSheetCode { get; set; }        public string Serial { get; set; }
+        public int? TaxSheetCode { get; set; }
+        public string Serial { get; set; }
 
         public string Name { get; set; }
 

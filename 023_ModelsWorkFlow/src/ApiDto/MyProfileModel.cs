@@ -8,5 +8,7 @@ namespace Models.WorkFlow.ApiDto
         public string UserImage { get; set; }
         public bool? Sex { get; set; }
         public int? EmpCode { get; set; }
+        public string Name { get; set; }
+        public string DepartmentName { get; set; }
     }
 }

@@ -5,7 +5,8 @@ namespace DALTATOInfrastructureBase.Contexts
     /// <summary>
     /// Base of the code-first contexts. It keeps the connection string it was built with, since
     /// the connection's own ConnectionString loses the password once the connection has opened,
-    /// and the repositories hand it on to the Dapper queries of the services.
+    /// and the repositories hand it on to the Dapper queries of the services. Navigations load
+    /// only when a query includes them (GetAllIncluding), as the services ask for them.
     /// </summary>
     public abstract class DbContextBase : DbContext
     {
@@ -15,12 +16,14 @@ namespace DALTATOInfrastructureBase.Contexts
         /// </summary>
         protected DbContextBase()
         {
+            Configuration.LazyLoadingEnabled = false;
         }
 
         protected DbContextBase(string connectionString)
             : base(connectionString)
         {
             this.connectionString = connectionString;
+            Configuration.LazyLoadingEnabled = false;
         }
 
         private readonly string connectionString;

@@ -2,6 +2,6 @@ namespace Models.Common.Models
 {
     public enum SecurityUserEmailTemplate
     {
-        ForgotPassword = 1
+        ForgotPassword = 459 // value not given by the first commit: the type of EmailTemplateTypes.ForgotPassword
     }
 }

@@ -22,6 +22,9 @@ namespace RestBackEndStandIn
         private readonly HashSet<string> _listResources = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private readonly List<string[]> _shapes = new List<string[]>();
         private readonly Dictionary<string, string> _keys = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly List<string[]> _enumKeys = new List<string[]>();
+        private readonly Dictionary<string, Dictionary<string, string>> _enums = new Dictionary<string, Dictionary<string, string>>();
+        private readonly HashSet<string> _seeded = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// shapesFile: what each path's callers read (shapes.tsv, made by scripts/rest-shapes.py); seedFolder: the
@@ -34,6 +37,14 @@ namespace RestBackEndStandIn
             {
                 if (cells[0] == "key")
                     _keys[cells[1]] = cells[2];
+                else if (cells[0] == "enumkey")
+                    _enumKeys.Add(cells);
+                else if (cells[0] == "enum")
+                {
+                    if (!_enums.TryGetValue(cells[1], out var names))
+                        _enums[cells[1]] = names = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                    names[cells[2]] = cells[3];
+                }
                 else
                     _shapes.Add(cells);
             }
@@ -42,6 +53,7 @@ namespace RestBackEndStandIn
                 foreach (var file in Directory.GetFiles(seedFolder, "*.json"))
                 {
                     _resources[Path.GetFileNameWithoutExtension(file)] = JArray.Parse(File.ReadAllText(file)).OfType<JObject>().ToList();
+                    _seeded.Add(Path.GetFileNameWithoutExtension(file));
                 }
             }
         }
@@ -77,9 +89,9 @@ namespace RestBackEndStandIn
             JToken result;
             lock (_resources)
             {
-                result = Handle(context.Request.HttpMethod, segments, context.Request.QueryString, body);
+                result = Handle(context.Request.HttpMethod, segments, context.Request.QueryString, body, context.Request.Headers["actionBy"]);
             }
-            var bytes = Encoding.UTF8.GetBytes(result.ToString(Formatting.None));
+            var bytes = Encoding.UTF8.GetBytes(WithoutNulls(result.DeepClone()).ToString(Formatting.None));
             context.Response.StatusCode = result.Type == JTokenType.Null ? 404 : 200;
             Console.WriteLine($"{context.Request.HttpMethod} {context.Request.Url.PathAndQuery} {context.Response.StatusCode}");
             context.Response.ContentType = "application/json";
@@ -91,9 +103,10 @@ namespace RestBackEndStandIn
         /// <summary>
         /// segments: the ApiId, the resource (the controller segment), then an action name and/or an id. A save (a post
         /// or put of an item to the resource, or to its Add/Save/Edit/Update/Insert/Create action) stores the item (each
-        /// item of a posted list) and a delete removes it; then the path's shape is answered.
+        /// item of a posted list) and a delete removes it; then the path's shape is answered. actionBy: the user the
+        /// caller names (its actionBy header), who the audit stamps of a save name.
         /// </summary>
-        private JToken Handle(string verb, string[] segments, NameValueCollection query, string body)
+        private JToken Handle(string verb, string[] segments, NameValueCollection query, string body, string actionBy)
         {
             if (segments.Length >= 2 && segments[segments.Length - 2].Equals("WeatherForecast", StringComparison.OrdinalIgnoreCase)
                 && segments[segments.Length - 1].Equals("GetTrue", StringComparison.OrdinalIgnoreCase))
@@ -105,12 +118,17 @@ namespace RestBackEndStandIn
                 return JValue.CreateNull();
             }
             var resource = segments[1];
-            // a list posted to Save<X> (Add..., Edit...) is kept as resource X, which a Get<X>[s] read then answers from
-            var named = segments.Length > 2 ? Regex.Match(segments[2], "^(?:Add|Save|Edit|Update|Insert|Create|Get)(\\w+?)s?$") : Match.Empty;
+            // a key that is a name of the enum its caller passes: the service binds it as that enum's value
+            var enumKey = _enumKeys.FirstOrDefault(r => r[1].Equals(verb, StringComparison.OrdinalIgnoreCase) && Matches(r[2].Split('/'), segments));
+            if (enumKey != null && _enums.TryGetValue(enumKey[3], out var enumNames) && enumNames.TryGetValue(segments.Last(), out var enumValue))
+                segments[segments.Length - 1] = enumValue;
+            // a list posted to Save<X> or Add<X>List (Add..., Edit...) is kept as resource X, which a Get<X>[s] read then
+            // answers from, as it does from the seeded resource X
+            var named = segments.Length > 2 ? Regex.Match(segments[2], "^(?:Add|Save|Edit|Update|Insert|Create|Get)(\\w+?)(?:List|s)?$") : Match.Empty;
             var posted = verb == "POST" || verb == "PUT" ? Parse(body) : null;
             if (named.Success && posted is JArray)
                 _listResources.Add(named.Groups[1].Value);
-            if (named.Success && _listResources.Contains(named.Groups[1].Value))
+            if (named.Success && (_listResources.Contains(named.Groups[1].Value) || _seeded.Contains(named.Groups[1].Value)))
                 resource = named.Groups[1].Value;
             if (!_resources.TryGetValue(resource, out var items))
             {
@@ -124,16 +142,16 @@ namespace RestBackEndStandIn
             {
                 saved = posted as JObject;
                 if (saved != null)
-                    Save(resource, items, saved, id);
+                    Save(resource, items, saved, id, actionBy);
                 // a posted list: each of its items is stored
                 foreach (var each in (posted as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
-                    Save(resource, items, each, null);
+                    Save(resource, items, each, null, actionBy);
             }
             else if (verb == "DELETE")
             {
                 removed = items.RemoveAll(x => IdOf(resource, x)?.ToString() == id);
             }
-            var stored = saved == null ? new JArray(Asked(items, segments)) : new JArray();
+            var stored = saved == null ? new JArray(Asked(items, segments, query)) : new JArray();
             switch (Shape(verb, segments))
             {
                 case "bool":
@@ -151,12 +169,13 @@ namespace RestBackEndStandIn
                 case "date":
                     return DateTime.UtcNow.ToString("s");
                 default:
-                    // the item with the id (none: null), else the first; a form for a new item (an empty id) gets an empty one
+                    // the item with the id (none: null), else the first whose fields hold the values the query gives them,
+                    // else the first; a form for a new item (an empty id) gets an empty one
                     if (saved != null || id == null && query.AllKeys.Contains("id"))
                         return saved ?? new JObject();
                     if (id != null)
                         return (JToken)items.FirstOrDefault(x => IdOf(resource, x)?.ToString() == id) ?? JValue.CreateNull();
-                    return (JToken)items.FirstOrDefault() ?? new JObject();
+                    return (JToken)items.FirstOrDefault(x => Holds(x, query)) ?? items.FirstOrDefault() ?? new JObject();
             }
         }
 
@@ -190,16 +209,33 @@ namespace RestBackEndStandIn
 
         /// <summary>
         /// The items a "...By&lt;Field&gt;/&lt;value&gt;" read asks for: those whose &lt;Field&gt; (or &lt;Field&gt;Code) holds the value;
+        /// a read whose query lists keys (masterRequestCodes=5,9), the items of any resource whose key is one of them;
         /// any other read, all of them.
         /// </summary>
-        private static IEnumerable<JObject> Asked(List<JObject> items, string[] segments)
+        private IEnumerable<JObject> Asked(List<JObject> items, string[] segments, NameValueCollection query)
         {
+            foreach (var name in query.AllKeys.Where(k => k != null && k.EndsWith("s", StringComparison.OrdinalIgnoreCase)))
+            {
+                var keyed = _resources.SelectMany(r => r.Value.Select(x => new { Item = x, Key = IdProperty(r.Key, x) }))
+                    .Where(x => (x.Key + "s").Equals(name, StringComparison.OrdinalIgnoreCase)).ToList();
+                if (keyed.Count > 0)
+                    return keyed.Where(x => query[name].Split(',').Contains(x.Item[x.Key]?.ToString())).Select(x => x.Item);
+            }
             var by = segments.Length > 3 ? Regex.Match(segments[segments.Length - 2], "By([A-Za-z]+)$") : Match.Empty;
             if (!by.Success || IsActionName(segments[segments.Length - 1]))
                 return items;
             var field = by.Groups[1].Value;
             return items.Where(x => x.Properties().Any(p => (p.Name.Equals(field, StringComparison.OrdinalIgnoreCase) || p.Name.Equals(field + "Code", StringComparison.OrdinalIgnoreCase))
                 && p.Value.ToString() == segments[segments.Length - 1]));
+        }
+
+        /// <summary>
+        /// Whether the item has fields that the query names, each holding the query's value.
+        /// </summary>
+        private static bool Holds(JObject item, NameValueCollection query)
+        {
+            var named = query.AllKeys.Where(k => k != null && item.Property(k, StringComparison.OrdinalIgnoreCase) != null).ToList();
+            return named.Count > 0 && named.All(k => item.Property(k, StringComparison.OrdinalIgnoreCase).Value.ToString().Equals(query[k], StringComparison.OrdinalIgnoreCase));
         }
 
         private static JToken Parse(string body)
@@ -218,7 +254,13 @@ namespace RestBackEndStandIn
                 .Select(p => long.TryParse(p.Value.ToString(), out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
         }
 
-        private void Save(string resource, List<JObject> items, JObject item, string id)
+        /// <summary>
+        /// Stores the item under its key (none: the path's id, else one more than the largest key held by the resources
+        /// keyed on the same property, as one back end numbers them), stamped where it carries no stamp, as the back
+        /// ends stamp what they save: its Audit (else its own CreatedBy and CreationDate) names actionBy and the time,
+        /// as the creator on an add and as the modifier on an edit (an item with that key is stored already).
+        /// </summary>
+        private void Save(string resource, List<JObject> items, JObject item, string id, string actionBy)
         {
             var idProperty = IdProperty(resource, item);
             var value = item[idProperty];
@@ -226,11 +268,39 @@ namespace RestBackEndStandIn
             {
                 value = id != null && !long.TryParse(id, out _) ? (JToken)id
                     : id != null ? long.Parse(id)
-                    : items.Select(x => x[idProperty]).Where(x => x?.Type == JTokenType.Integer).Select(x => (long)x).DefaultIfEmpty(0).Max() + 1;
+                    : _resources.Where(r => r.Value == items || _keys.TryGetValue(r.Key, out var key) && key == idProperty).SelectMany(r => r.Value)
+                        .Select(x => x[idProperty]).Where(x => x?.Type == JTokenType.Integer).Select(x => (long)x).DefaultIfEmpty(0).Max() + 1;
                 item[idProperty] = value;
             }
-            items.RemoveAll(x => x[idProperty]?.ToString() == value.ToString());
+            var edit = items.RemoveAll(x => x[idProperty]?.ToString() == value.ToString()) > 0;
+            var audit = item.Property("Audit") == null ? item.Property("CreatedBy") != null ? item : null
+                : item["Audit"] as JObject ?? (JObject)(item["Audit"] = new JObject());
+            if (audit != null && Unset(audit[edit ? "ModifiedBy" : "CreatedBy"]) && int.TryParse(actionBy, out var user))
+                audit[edit ? "ModifiedBy" : "CreatedBy"] = user;
+            if (audit != null && Unset(audit[edit ? "ModificationDate" : "CreationDate"]))
+                audit[edit ? "ModificationDate" : "CreationDate"] = DateTime.Now;
             items.Add(item);
+        }
+
+        private static bool Unset(JToken value) => value == null || value.Type == JTokenType.Null || value.ToString() == "0"
+            || value.Type == JTokenType.Date && (DateTime)value == DateTime.MinValue || value.ToString().StartsWith("0001-01-01");
+
+        /// <summary>
+        /// An answer leaves out the fields that hold null, as a caller reads a field that is not there (a value it
+        /// reads into a number or a date keeps its default).
+        /// </summary>
+        private static JToken WithoutNulls(JToken token)
+        {
+            foreach (var property in (token as JObject)?.Properties().ToList() ?? new List<JProperty>())
+            {
+                if (property.Value.Type == JTokenType.Null)
+                    property.Remove();
+                else
+                    WithoutNulls(property.Value);
+            }
+            foreach (var each in token as JArray ?? new JArray())
+                WithoutNulls(each);
+            return token;
         }
 
         private JToken IdOf(string resource, JObject item) => item[IdProperty(resource, item)];

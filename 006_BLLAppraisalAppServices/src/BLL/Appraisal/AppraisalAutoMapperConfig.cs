@@ -210,6 +210,9 @@ namespace BLL.Appraisal
                 .ForMember(p => p.EvaluationPeriodName, options => options.Ignore())
                 .ForMember(p => p.EvaluationPeriodMonths, options => options.Ignore())
                 .ForMember(p => p.EvaluationPeriodMonths, options => options.MapFrom(p => p.EvaluationPeriodMonths));
+            cfg.CreateMap<EvaluationPeriodMonth, EvaluationPeriodMonthModel>();
+            cfg.CreateMap<EvaluationPeriodMonthModel, EvaluationPeriodMonth>()
+                .ForMember(p => p.EvaluationPeriod, options => options.Ignore());
 
             cfg.CreateMap<DepartmentEvaluationModel, DepartmentEvaluation>()
                 .ForMember(p => p.EvaluationType, options => options.Ignore());
