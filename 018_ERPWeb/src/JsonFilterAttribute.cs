@@ -26,7 +26,7 @@ namespace ERPWeb
                 string inputContent;
                 // The value provider may already have read the stream.
                 request.InputStream.Position = 0;
-                using (var sr = new StreamReader(request.InputStream))
+                using (var sr = new StreamReader(request.InputStream, System.Text.Encoding.UTF8, true, 1024, leaveOpen: true))
                 {
                     inputContent = sr.ReadToEnd();
                 }

@@ -10,6 +10,6 @@ namespace Models.Budget
         public int? CostEntryTypeCode { get; set; }
         public int? CostYear { get; set; }
         public int? CostMonth { get; set; }
-        public global::Models.Base.CreateModifyModel Audit { get; set; }
+        public global::Models.Base.CreateModifyModel Audit { get; set; } = new global::Models.Base.CreateModifyModel();
     }
 }

@@ -11,6 +11,6 @@ namespace Models.Budget
         public int? FromMonth { get; set; }
         public int? ToMonth { get; set; }
         public int? MonthsCount { get; set; }
-        public global::Models.Base.CreateModifyModel Audit { get; set; }
+        public global::Models.Base.CreateModifyModel Audit { get; set; } = new global::Models.Base.CreateModifyModel();
     }
 }

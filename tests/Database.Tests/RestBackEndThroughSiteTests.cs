@@ -14,7 +14,9 @@ namespace Database.Tests
     /// <summary>
     /// Screens that read back what the REST back ends keep, as a new user runs them through the site started by
     /// scripts/start-web.sh and its REST back-end stand-in: the audit stamps of saved items, lists posted to
-    /// Add&lt;X&gt;List, an enum's name as a key, master requests read by their codes, the seeded tracks and profiles.
+    /// Add&lt;X&gt;List, an enum's name as a key, master requests read by their codes, the seeded tracks and profiles, lists
+    /// posted inside a save's object, a manual edit's rows replaced, archive folders opened by their tree id, the
+    /// seeded finger-print type.
     /// </summary>
     public class RestBackEndThroughSiteTests
     {
@@ -47,6 +49,25 @@ namespace Database.Tests
             Assert.Contains("\"IsSuccessful\":true", first);
             Assert.Contains("\"IsSuccessful\":true", edit);
             Assert.Contains("\"NewAmount\":135", await Post("/Budget/BudgetItem/BudgetEmployeeDetail_Read", Field("BudgetItemCode", code)));
+            // the save of the list replaces the item's rows: still one
+            Assert.Single(((JArray)JObject.Parse(await Post("/Budget/BudgetItem/BudgetEmployeeDetail_Read", Field("BudgetItemCode", code)))["Data"]).Where(r => (string)r["BudgetItemCode"] == code));
+        }
+
+        [Fact]
+        public async Task Two_delegated_request_signatures_are_listed_with_what_was_typed()
+        {
+            await LogIn(client);
+            var comments = new[] { 1, 2 }.Select(i => $"Signature {Guid.NewGuid():N} {i}").ToArray();
+            var saved = await PostJson("/WorkFlow/ChangeRequestsSignatures/SaveRequetsSignatures", new JObject
+            {
+                ["delegatedUserCode"] = 2,
+                ["lstRequestsSignatures"] = new JArray(comments.Select(c => new JObject { ["RequestTypeCode"] = 4, ["RequestSignatureCode"] = new Random().Next(1000, 1000000), ["Turn"] = 1, ["Comment"] = c }))
+            });
+
+            var grid = await client.GetStringAsync(Site + "/WorkFlow/ChangeRequestsSignatures/ChangeRequestsSignatures_Read?notActiveEmpsCheckBox=false&srchTurn=1&srchUserCode=2");
+
+            Assert.Contains("\"success\":true", saved);
+            Assert.All(comments, c => Assert.Contains(c, grid));
         }
 
         [Fact]
@@ -111,6 +132,32 @@ namespace Database.Tests
         }
 
         [Fact]
+        public async Task Files_added_to_a_folder_of_the_archive_tree_are_listed_in_it()
+        {
+            var folder = (await SaveTwo("/Archive/UsersFilesArchiveAPI/SaveFolder", "Folder", n => new[] { Field("FolderName", n) }))[0];
+            var node = JArray.Parse(await Post("/Archive/UsersFilesArchiveAPI/UserFolders_Read", Field("userCode", "1"))).Single(n => (string)n["FolderName"] == folder);
+            var files = new[] { 1, 2 }.Select(i => $"file-{Guid.NewGuid():N}-{i}.pdf").ToArray();
+            foreach (var file in files)
+                Assert.Contains("\"Result\":true", await Post("/Archive/UsersFilesArchiveAPI/SaveFile", Field("lstFiles[0].FolderCode", (string)node["id"]), Field("lstFiles[0].FileName", file), Field("lstFiles[0].FileDate", "2026-12-19")));
+
+            var opened = await Post("/Archive/UsersFilesArchiveAPI/FolderFiles_Read", Field("FolderCode", (string)node["id"]));
+
+            Assert.All(files, f => Assert.Contains(f, opened));
+        }
+
+        [Fact]
+        public async Task The_smart_requests_finger_print_direction_offers_the_seeded_type()
+        {
+            await LogIn(client);
+            client.DefaultRequestHeaders.Add("X-Requested-With", "XMLHttpRequest");
+            await Post("/WorkFlow/SmartRequest/SelectChoice", Field("choiceId", "5"), Field("choiceValue", "5"));
+
+            var types = await Post("/WorkFlow/SmartRequest/SelectChoice", Field("choiceId", "0"), Field("choiceValue", "0"), Field("requestType", "5"), Field("propertyName", "Direction"));
+
+            Assert.Contains("\"Text\":\"Missing punch\"", types);
+        }
+
+        [Fact]
         public async Task My_profile_shows_the_administrators_name_and_department()
         {
             await LogIn(client);
@@ -157,11 +204,12 @@ namespace Database.Tests
             return await (await client.PostAsync(Site + path, new FormUrlEncodedContent(form))).Content.ReadAsStringAsync();
         }
 
-        private async Task<string> SaveManualEdit(JArray rows)
+        private Task<string> SaveManualEdit(JArray rows) => PostJson("/Budget/BudgetItem/SaveManualEditBudgetItems", new JObject { ["lstBudgetEmployeeDetail"] = rows });
+
+        private async Task<string> PostJson(string path, JObject json)
         {
-            var body = new StringContent(new JObject { ["lstBudgetEmployeeDetail"] = rows }.ToString(), Encoding.UTF8, "application/json");
-            return await (await client.PostAsync(Site + "/Budget/BudgetItem/SaveManualEditBudgetItems?ParamVerificationToken=" + Uri.EscapeDataString(await Token()), body))
-                .Content.ReadAsStringAsync();
+            var body = new StringContent(json.ToString(), Encoding.UTF8, "application/json");
+            return await (await client.PostAsync(Site + path + "?ParamVerificationToken=" + Uri.EscapeDataString(await Token()), body)).Content.ReadAsStringAsync();
         }
 
         private async Task<string> Token() => Regex.Match(await client.GetStringAsync(Site + "/Home/MyProfile"),

@@ -126,10 +126,20 @@ namespace RestBackEndStandIn
             // answers from, as it does from the seeded resource X
             var named = segments.Length > 2 ? Regex.Match(segments[2], "^(?:Add|Save|Edit|Update|Insert|Create|Get)(\\w+?)(?:List|s)?$") : Match.Empty;
             var posted = verb == "POST" || verb == "PUT" ? Parse(body) : null;
+            var search = posted as JObject;
+            // an object posted to Save<X> (Add..., Edit...) that carries the list of X (lst<X>s, Save<X>s, <X>List): that
+            // list is what is saved
+            var carried = named.Success && !segments[2].StartsWith("Get") ? (posted as JObject)?.Properties()
+                .FirstOrDefault(p => p.Value is JArray && Regex.IsMatch(p.Name, named.Groups[1].Value + "(s|List)$", RegexOptions.IgnoreCase)) : null;
+            if (carried != null)
+                posted = carried.Value;
             if (named.Success && posted is JArray)
                 _listResources.Add(named.Groups[1].Value);
             if (named.Success && (_listResources.Contains(named.Groups[1].Value) || _seeded.Contains(named.Groups[1].Value)))
                 resource = named.Groups[1].Value;
+            // a Get<Y><X>s read (GetFolderFiles) of a posted list X answers from X
+            else if (named.Success && segments[2].StartsWith("Get") && _listResources.Any(r => named.Groups[1].Value.EndsWith(r, StringComparison.OrdinalIgnoreCase)))
+                resource = _listResources.Where(r => named.Groups[1].Value.EndsWith(r, StringComparison.OrdinalIgnoreCase)).OrderByDescending(r => r.Length).First();
             if (!_resources.TryGetValue(resource, out var items))
             {
                 _resources[resource] = items = new List<JObject>();
@@ -143,15 +153,22 @@ namespace RestBackEndStandIn
                 saved = posted as JObject;
                 if (saved != null)
                     Save(resource, items, saved, id, actionBy);
-                // a posted list: each of its items is stored
-                foreach (var each in (posted as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+                // a posted list: each of its items is stored; a list of items with no key of their own, posted to the
+                // resource itself, is the whole list of the record they belong to (their first ...Code/...Id field): it
+                // replaces the items stored for that record
+                var list = (posted as JArray)?.OfType<JObject>().ToList() ?? new List<JObject>();
+                var owner = segments.Length == 2 && list.Count > 0 && list[0].Property(IdProperty(resource, list[0]), StringComparison.OrdinalIgnoreCase) == null
+                    ? list[0].Properties().FirstOrDefault(p => Regex.IsMatch(p.Name, "(Code|Id)$", RegexOptions.IgnoreCase))?.Name : null;
+                if (owner != null)
+                    items.RemoveAll(x => list.Any(each => each[owner]?.ToString() == x[owner]?.ToString()));
+                foreach (var each in list)
                     Save(resource, items, each, null, actionBy);
             }
             else if (verb == "DELETE")
             {
                 removed = items.RemoveAll(x => IdOf(resource, x)?.ToString() == id);
             }
-            var stored = saved == null ? new JArray(Asked(items, segments, query)) : new JArray();
+            var stored = saved == null ? new JArray(Asked(items, segments, query).Where(x => Within(x, query, search)).Select(x => WithId(resource, x))) : new JArray();
             switch (Shape(verb, segments))
             {
                 case "bool":
@@ -230,6 +247,31 @@ namespace RestBackEndStandIn
         }
 
         /// <summary>
+        /// Whether the item is within a read's search (its query, or its posted search model): each record code the
+        /// search gives (a ...Code or ...Id field holding a value), where the item holds that field, holds the same value.
+        /// </summary>
+        private static bool Within(JObject item, NameValueCollection query, JObject search)
+        {
+            var given = query.AllKeys.Where(k => k != null).Select(k => new KeyValuePair<string, string>(k, query[k]))
+                .Concat((search?.Properties() ?? Enumerable.Empty<JProperty>()).Where(p => p.Value is JValue).Select(p => new KeyValuePair<string, string>(p.Name, p.Value.ToString())));
+            return given.Where(g => g.Key.Length > 2 && Regex.IsMatch(g.Key, "(Code|Id)$", RegexOptions.IgnoreCase) && !Unset(g.Value))
+                .All(g => Unset(item.Property(g.Key, StringComparison.OrdinalIgnoreCase)?.Value) || item.Property(g.Key, StringComparison.OrdinalIgnoreCase).Value.ToString() == g.Value);
+        }
+
+        /// <summary>
+        /// The item as a list answers it: one saved without an id (a folder, under its FolderCode) carries its key as
+        /// the id that its reader's model (a tree node's id) reads.
+        /// </summary>
+        private JObject WithId(string resource, JObject item)
+        {
+            if (item.Property("id", StringComparison.OrdinalIgnoreCase) != null || IdOf(resource, item)?.Type != JTokenType.Integer)
+                return item;
+            var answered = (JObject)item.DeepClone();
+            answered["id"] = IdOf(resource, item);
+            return answered;
+        }
+
+        /// <summary>
         /// Whether the item has fields that the query names, each holding the query's value.
         /// </summary>
         private static bool Holds(JObject item, NameValueCollection query)
@@ -281,6 +323,8 @@ namespace RestBackEndStandIn
                 audit[edit ? "ModificationDate" : "CreationDate"] = DateTime.Now;
             items.Add(item);
         }
+
+        private static bool Unset(string value) => string.IsNullOrEmpty(value) || value == "0";
 
         private static bool Unset(JToken value) => value == null || value.Type == JTokenType.Null || value.ToString() == "0"
             || value.Type == JTokenType.Date && (DateTime)value == DateTime.MinValue || value.ToString().StartsWith("0001-01-01");
