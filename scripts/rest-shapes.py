@@ -189,7 +189,7 @@ def shape_of(t, path):
 
 
 def dictionary(name, text):
-    return name.startswith('new Dictionary') or re.search(r'(Dictionary<[^;()]*>\s+|var\s+)' + re.escape(name) + r'\s*=\s*new\s+(\w+\.)*Dictionary', text) \
+    return name.startswith(('new Dictionary', '(Dictionary')) or re.search(r'(Dictionary<[^;()]*>\s+|var\s+)' + re.escape(name) + r'\s*=\s*new\s+(\w+\.)*Dictionary', text) \
         or re.search(r'I?Dictionary<[^;()]*>\s+' + re.escape(name) + r'\b', text)
 
 

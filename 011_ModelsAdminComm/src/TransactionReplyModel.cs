@@ -5,7 +5,7 @@ namespace Models.AdminComm
 {
     public class TransactionReplyModel
     {
-        public List<TransactionFileModel> TransactionReplyFiles { get; set; }
+        public List<TransactionFileModel> TransactionReplyFiles { get; set; } = new List<TransactionFileModel>();
         public bool IsMainLocation { get; set; }
         public int LocationCode { get; set; }
         public int MainLocationCode { get; set; }

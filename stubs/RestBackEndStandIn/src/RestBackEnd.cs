@@ -176,7 +176,10 @@ namespace RestBackEndStandIn
                     return segments.Last().IndexOf("Exist", StringComparison.OrdinalIgnoreCase) < 0;
                 case "number":
                     return saved != null ? IdOf(resource, saved) : verb == "DELETE" ? removed
-                        : Regex.IsMatch(string.Join("/", segments), "Next|Serial", RegexOptions.IgnoreCase) ? NextSerial(resource, items) : 0;
+                        // a serial scoped by the financial year of a date: "<YearMonth>-<serial>", as its callers split it
+                        : Regex.IsMatch(string.Join("/", segments), "Next|Serial", RegexOptions.IgnoreCase)
+                            ? DateTime.TryParse(query["financialYearDate"], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var date)
+                                ? date.ToString("yyyyMM") + "-" + NextSerial(resource, items) : (JToken)NextSerial(resource, items) : 0;
                 case "list":
                     return stored;
                 case "page":
