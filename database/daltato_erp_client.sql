@@ -176,8 +176,8 @@ INSERT INTO appmoduleclient (appmodulecode, clientcode, islicensed, licensenumbe
 SELECT module, 1, false, NULL FROM generate_series(1, 11) AS module;
 
 
--- The client's API programs (the licence screen), and where the branch's back-ups go (BranchPath: the Back-up screen
--- writes <BranchPath><database><date>.Bak there).
+-- The client's API programs (the licence screen), where the branch's back-ups go (BranchPath: the Back-up screen
+-- writes <BranchPath><database><date>.Bak there) and the branch's date format (DateConfig: G, Gregorian).
 CREATE TABLE apis (
     apiid integer NOT NULL,
     filename text,
@@ -185,4 +185,4 @@ CREATE TABLE apis (
     PRIMARY KEY (apiid)
 );
 
-INSERT INTO branchappsettings (branchid, appsettingid, valuesetting) VALUES (1, 6, '/var/tmp/erp-backup/');
+INSERT INTO branchappsettings (branchid, appsettingid, valuesetting) VALUES (1, 6, '/var/tmp/erp-backup/'), (1, 2, 'G');

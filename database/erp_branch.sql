@@ -39,6 +39,12 @@ CREATE AGGREGATE sum(smallint) (SFUNC = sum_smallint_step, STYPE = integer);
 CREATE AGGREGATE sum(bigint) (SFUNC = int8pl, STYPE = bigint);
 DO $$ BEGIN EXECUTE format('ALTER DATABASE %I SET search_path = public, pg_catalog', current_database()); END $$;
 
+-- T-SQL's STR(number[, length[, decimals]]) of any number or numeric text: the number rounded to its decimals (at most
+-- 16, fewer where the length leaves no room), right-aligned in its length (10), or '*'s where its whole part doesn't fit.
+CREATE FUNCTION str(anyelement, integer DEFAULT 10, integer DEFAULT 0) RETURNS varchar LANGUAGE sql IMMUTABLE AS
+'SELECT CASE WHEN length(round(n)::text) > $2 THEN repeat(''*'', $2)
+ ELSE lpad(round(n, least($3, 16, greatest($2 - length(round(n)::text) - 1, 0)))::text, $2) END FROM (SELECT CAST(CAST($1 AS text) AS numeric) AS n) v';
+
 -- dbo.f_split(@list, @delimiter): one row a piece (val) with its place (seq).
 CREATE FUNCTION f_split(param text, delimiter text) RETURNS TABLE (val text, seq integer) LANGUAGE sql IMMUTABLE AS
 $$ SELECT piece, CAST(place AS integer) FROM unnest(string_to_array(param, delimiter)) WITH ORDINALITY AS p(piece, place) $$;
@@ -4472,7 +4478,7 @@ CREATE TABLE dashboardcategorieslabels (
     dashboardcategorycode integer,
     labelen text,
     labelar text,
-    sequence text,
+    sequence integer,
     areaname text,
     controllername text,
     actionname text,
@@ -4489,7 +4495,7 @@ CREATE TABLE dashboardcharts (
     dashboardcategorycode integer,
     charttitleen text,
     charttitlear text,
-    sequence text,
+    sequence integer,
     ismain boolean NOT NULL DEFAULT false,
     areaname text,
     controllername text,

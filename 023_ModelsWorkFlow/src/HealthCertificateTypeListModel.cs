@@ -5,5 +5,6 @@ namespace Models.WorkFlow
 {
     public class HealthCertificateTypeListModel
     {
+        public int? HealthCertificateTypeCode { get; set; }
     }
 }

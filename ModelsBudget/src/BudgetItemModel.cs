@@ -6,6 +6,7 @@ namespace Models.Budget
     public class BudgetItemModel
     {
         public int? BudgetItemCode { get; set; }
+        public int? BudgetHeadCode { get; set; }
         public int? CalculatedWayCode { get; set; }
         public string FileName { get; set; }
         public byte[] AttachedExcelFileBytes { get; set; }

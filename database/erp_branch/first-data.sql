@@ -2965,7 +2965,7 @@ WHERE NOT EXISTS (SELECT 1 FROM securitygroupdetail d WHERE d.securitygroupid = 
 
 -- The organisation the administrator works in: the main location, a division, a department and a section, whose
 -- manager is the second employee.
-INSERT INTO divisions (divisioncode, name, arabic_name, managercode) VALUES ('1', 'Administration', 'Administration', 2)
+INSERT INTO divisions (divisioncode, name, arabic_name, managercode, closed) VALUES ('1', 'Administration', 'Administration', 2, false)
 ON CONFLICT (divisioncode) DO NOTHING;
 INSERT INTO departments (departmentcode, name, arabic_name, divisioncode, managercode) VALUES ('1', 'General administration', 'General administration', '1', 2)
 ON CONFLICT (departmentcode) DO NOTHING;
@@ -3391,3 +3391,23 @@ SELECT c, n, n FROM (VALUES
 ON CONFLICT (mobilenotificationtypecode) DO NOTHING;
 -- The employees are paid in the local currency (CurrencyCode 0: the pay slip's layout 201.rpt).
 UPDATE employees SET currencycode = 0 WHERE employeecode IN (1, 2) AND currencycode IS NULL;
+-- The general dashboard: one category with a chart for each chart action (GeneralDashboardController), a pie (ChartType 1)
+-- or vertical columns (3); the options are Google chart options with the texts of ResourceKeys (GoogleDashboardRes) in
+-- their places: the pie's title, the columns' axis titles.
+INSERT INTO dashboardcategories (dashboardcategorycode, name, arabic_name, isvisable) VALUES (1, 'Employees and payroll', 'الموظفون والرواتب', true);
+INSERT INTO dashboardcharts (dashboardchartcode, packagename, charttype, dashboardcategorycode, charttitleen, charttitlear, sequence, ismain,
+                             areaname, controllername, actionname, options, resourcekeys, isvisable, bootstrapcolumnscount)
+SELECT c, 'corechart', t, 1, en, ar, c, true, '', 'GeneralDashboard', a,
+       CASE t WHEN 1 THEN '{{"title":"{0}"}}' ELSE '{{"hAxis":{{"title":"{0}"}},"vAxis":{{"title":"{1}"}}}}' END, k, true, 6
+FROM (VALUES
+    (1, 3, 'GetEmployeesCountByLocation', 'Employees by location', 'الموظفون حسب الموقع', 'Location,EmployeesCount'),
+    (2, 1, 'GetMaleFemaleCount', 'Employees by gender', 'الموظفون حسب الجنس', 'Gender'),
+    (3, 3, 'GetEmployeesCountByDivision', 'Employees by division', 'الموظفون حسب القسم', 'Division,EmployeesCount'),
+    (4, 3, 'GetNewHireAndResignationPerLocation', 'New hires and resignations by location', 'التعيينات والاستقالات حسب الموقع', 'Locations,EmployeesCount'),
+    (5, 3, 'GetNewHireAndResignationPerMonth', 'New hires and resignations by month', 'التعيينات والاستقالات حسب الشهر', 'YearMonth,EmployeesCount'),
+    (6, 3, 'GetTurnOverPerMonth', 'Turnover by month', 'معدل دوران الموظفين حسب الشهر', 'YearMonth,MonthlyTurnover'),
+    (7, 3, 'GetLocationsSalaries', 'Salaries by location', 'الرواتب حسب الموقع', 'Locations,NetSalary'),
+    (8, 3, 'GetNetSalaryPerMonth', 'Net salary by month', 'صافي الرواتب حسب الشهر', 'YearMonth,NetSalary'),
+    (9, 3, 'GetDivisionsNetSalaries', 'Net salary by division', 'صافي الرواتب حسب القسم', 'Division,NetSalary'),
+    (10, 3, 'GetLocationsNetSalaries', 'Net salary by location', 'صافي الرواتب حسب الموقع', 'Locations,NetSalary')
+) AS v(c, t, a, en, ar, k);

@@ -16,7 +16,8 @@ namespace Database.Tests
     /// scripts/start-web.sh and its REST back-end stand-in: the audit stamps of saved items, lists posted to
     /// Add&lt;X&gt;List, an enum's name as a key, master requests read by their codes, the seeded tracks and profiles, lists
     /// posted inside a save's object, a manual edit's rows replaced, archive folders opened by their tree id, the
-    /// seeded finger-print type.
+    /// seeded finger-print type; reads that answer the items asked for: a new account's form, a budget item's rows, a
+    /// folder's level, a project's finger-area units, the next closing month of the penalties form.
     /// </summary>
     public class RestBackEndThroughSiteTests
     {
@@ -30,6 +31,33 @@ namespace Database.Tests
             var tree = await Post("/GenerlLedger/AccountsChart/AccountsChart_Read");
 
             Assert.All(names, n => Assert.Contains(n, tree));
+        }
+
+        [Fact]
+        public async Task Two_accounts_added_from_the_new_account_form_show_in_the_accounts_tree()
+        {
+            await LogIn(client);
+            var names = new[] { 1, 2 }.Select(i => $"Account {Guid.NewGuid():N} {i}").ToArray();
+            foreach (var name in names)
+                Assert.Contains("\"IsFound\":true", await Post("/GenerlLedger/AccountsChart/Save", await FormOf("/GenerlLedger/AccountsChart/Save", Field("Name", name), Field("Arabic_Name", name))));
+
+            var tree = await Post("/GenerlLedger/AccountsChart/AccountsChart_Read");
+
+            Assert.All(names, n => Assert.Contains(n, tree));
+        }
+
+        [Fact]
+        public async Task A_budget_items_rows_read_by_its_id_are_its_own()
+        {
+            await LogIn(client);
+            var code = new Random().Next(1000, 1000000);
+            foreach (var each in new[] { code, code + 1 })
+                await SaveManualEdit(new JArray(new JObject { ["BudgetItemCode"] = each, ["EmployeeId"] = 1, ["NewAmount"] = 10, ["Audit"] = new JObject() }));
+
+            var rows = (JArray)JObject.Parse(await Post("/Budget/BudgetItem/BudgetEmployeeDetail_Read", Field("BudgetItemCode", code.ToString())))["Data"];
+
+            Assert.NotEmpty(rows);
+            Assert.All(rows, r => Assert.Equal(code, (int)r["BudgetItemCode"]));
         }
 
         [Fact]
@@ -146,6 +174,48 @@ namespace Database.Tests
         }
 
         [Fact]
+        public async Task A_child_folder_is_listed_under_its_parent_only()
+        {
+            var parent = (await SaveTwo("/Archive/UsersFilesArchiveAPI/SaveFolder", "Folder", n => new[] { Field("FolderName", n) }))[0];
+            var id = (string)JArray.Parse(await Post("/Archive/UsersFilesArchiveAPI/UserFolders_Read", Field("userCode", "1"))).Single(n => (string)n["FolderName"] == parent)["id"];
+            var child = (await SaveTwo("/Archive/UsersFilesArchiveAPI/SaveFolder", "Child", n => new[] { Field("FolderName", n), Field("ParentID", id) }))[0];
+
+            var root = await Post("/Archive/UsersFilesArchiveAPI/UserFolders_Read", Field("userCode", "1"));
+            var level = await Post("/Archive/UsersFilesArchiveAPI/UserFolders_Read", Field("userCode", "1"), Field("id", id));
+
+            Assert.DoesNotContain(child, root);
+            Assert.Contains(child, level);
+            Assert.DoesNotContain(parent, level);
+        }
+
+        [Fact]
+        public async Task Two_units_of_a_finger_area_project_are_listed()
+        {
+            var project = (await SaveTwo("/Attendance/FingerAreaProjects/Save", "Project", n => new[] { Field("Name", n), Field("ArabicName", n) }))[0];
+            var code = (string)JObject.Parse(await Post("/Attendance/FingerAreaProjects/FingerAreaProjects_Read"))["Data"].Single(p => (string)p["Name"] == project)["FingerAreaProjectsCode"];
+            var units = new[] { 1, 2 }.Select(i => $"{new Random().Next(1000, 1000000)}{i}").ToArray();
+            foreach (var unit in units)
+                Assert.Contains("\"Success\":true", await Post("/Attendance/FingerAreaUnit/Save", await FormOf("/Attendance/FingerAreaUnit/Save?fingerAreaProjectCode=" + code, Field("UnitCode", unit), Field("UnitNumber", "1"))));
+
+            var listed = await Post("/Attendance/FingerAreaUnit/FingerAreaUnit_Read?fingerAreaProjectCode=" + code);
+
+            Assert.All(units, u => Assert.Contains($"\"UnitCode\":{u}", listed));
+        }
+
+        [Fact]
+        public async Task The_penalties_form_opens_and_two_added_penalties_are_listed()
+        {
+            await LogIn(client);
+            var employees = new[] { 1, 2 }.Select(i => $"{new Random().Next(1000, 100000)}{i}").ToArray();
+            foreach (var employee in employees)
+                Assert.Contains("\"Success\":true", await Post("/Personal/Penalties/Save", await FormOf("/Personal/Penalties/Save", Field("EmployeeCode", employee))));
+
+            var grid = await Post("/Personal/Penalties/Penalties_Read");
+
+            Assert.All(employees, e => Assert.Contains($"\"EmployeeCode\":{e}", grid));
+        }
+
+        [Fact]
         public async Task The_smart_requests_finger_print_direction_offers_the_seeded_type()
         {
             await LogIn(client);
@@ -202,6 +272,20 @@ namespace Database.Tests
         {
             var form = new[] { Field("__RequestVerificationToken", await Token()), Field("page", "1"), Field("pageSize", "500") }.Concat(fields);
             return await (await client.PostAsync(Site + path, new FormUrlEncodedContent(form))).Content.ReadAsStringAsync();
+        }
+
+        /// <summary>
+        /// The fields of the form that path gives as the layout's script loads it (its inputs but check boxes, with their
+        /// values), the typed ones in their place.
+        /// </summary>
+        private async Task<System.Collections.Generic.KeyValuePair<string, string>[]> FormOf(string path, params System.Collections.Generic.KeyValuePair<string, string>[] typed)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Get, Site + path);
+            request.Headers.Add("X-Requested-With", "XMLHttpRequest");
+            var form = await (await client.SendAsync(request)).EnsureSuccessStatusCode().Content.ReadAsStringAsync();
+            return Regex.Matches(form, "<input (?=[^>]*name=\"([^\"]+)\")(?![^>]*type=\"(checkbox|submit)\")(?=[^>]*value=\"([^\"]*)\")").Cast<Match>()
+                .Select(m => Field(m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[3].Value)))
+                .Where(f => f.Key != "__RequestVerificationToken" && typed.All(t => t.Key != f.Key)).Concat(typed).ToArray();
         }
 
         private Task<string> SaveManualEdit(JArray rows) => PostJson("/Budget/BudgetItem/SaveManualEditBudgetItems", new JObject { ["lstBudgetEmployeeDetail"] = rows });

@@ -16,7 +16,8 @@ namespace Database.Tests
     /// <summary>
     /// Tried through the running site as a new user would: the manager signs an overtime request, an approved
     /// finger-print request mails the employee, the smart request's "Direct in" is a check-in, a forgotten password
-    /// mails its code, an evaluation type's two periods are saved and listed, and the curves grid lists the curves.
+    /// mails its code, an evaluation type's two periods are saved and listed, the curves grid lists the curves, a form
+    /// opened after an await shows its dates day-first, and the general dashboard lists its charts with the payroll months.
     /// </summary>
     public class SlipsThroughSiteTests
     {
@@ -152,6 +153,41 @@ namespace Database.Tests
 
             Assert.Contains("Curve A " + tag, grid);
             Assert.Contains("Curve B " + tag, grid);
+        }
+
+        [Fact]
+        public async Task A_form_opened_after_an_await_shows_its_dates_day_first_each_time()
+        {
+            var admin = await Session("admin");
+            for (var i = 0; i < 20; i++)
+            {
+                // the form's Save GET awaits the organisation groups before it renders its audit stamp
+                var form = await admin.Client.GetStringAsync(Site + "/BasicData/OrganizationStructure/Save?parentId=0");
+                var created = Regex.Match(form, "name=\"Audit.CreationDate\" type=\"datetime\" value=\"([^\"]*)\"").Groups[1].Value;
+
+                Assert.Equal(DateTime.Today, DateTime.ParseExact(created, "dd/MM/yyyy h:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture).Date);
+            }
+        }
+
+        [Fact]
+        public async Task The_net_salary_per_month_lists_the_seeded_payroll_months_with_their_sums()
+        {
+            var admin = await Session("admin");
+            var chart = await admin.Client.GetStringAsync(Site + "/GeneralDashboard/GetNetSalaryPerMonth?chartCode=8&year=2026&month=12");
+
+            Assert.Matches("<td>2026-11</td>\\s*<td>25900\\.0*</td>", chart);
+            Assert.Matches("<td>2026-12</td>\\s*<td>25900\\.0*</td>", chart);
+        }
+
+        [Fact]
+        public async Task The_general_dashboard_lists_its_charts_and_the_salaries_by_location_chart_gives_the_locations()
+        {
+            var admin = await Session("admin");
+            var dashboard = await admin.Client.GetStringAsync(Site + "/GeneralDashboard/Index");
+            var link = WebUtility.HtmlDecode(Regex.Match(dashboard, "<a href=\"([^\"]*)\">Salaries by location</a>").Groups[1].Value);
+
+            Assert.Equal(10, Regex.Matches(dashboard, "<li><a href=\"/GeneralDashboard/Get\\w+\\?chartCode=\\d+\">").Count);
+            Assert.Matches("<td>Main</td>\\s*<td>25900\\.0*</td>\\s*<td>30000\\.0*</td>", await admin.Client.GetStringAsync(Site + link + "&year=2026&month=12"));
         }
 
         private static string[] Period(string type, string from, string to, int firstMonth)

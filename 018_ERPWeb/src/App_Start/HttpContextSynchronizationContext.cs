@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Threading;
 using System.Web;
 
@@ -7,22 +8,34 @@ namespace ERPWeb.App_Start
     /// Mono's System.Web keeps HttpContext.Current in the thread's call context, which the continuation of an
     /// awaited task does not get back (ASP.NET's own synchronization context brings it back on IIS). This one does
     /// that for the async actions: each continuation runs with the request's context as HttpContext.Current and the
-    /// culture of the code that awaited. The execution context does not flow (Global.asax and here), so the
-    /// continuation keeps what this sets.
+    /// request's culture (kept by KeepCulture), whatever thread completed the awaited task. The execution context does
+    /// not flow (Global.asax and here), so the continuation keeps what this sets.
     /// </summary>
     public class HttpContextSynchronizationContext : SynchronizationContext
     {
         private readonly HttpContext _context;
+        private CultureInfo _culture, _uiCulture;
 
         public HttpContextSynchronizationContext(HttpContext context)
         {
             _context = context;
         }
 
+        /// <summary>Keeps the culture the request's code set on its thread for the request's continuations.</summary>
+        public static void KeepCulture()
+        {
+            if (Current is HttpContextSynchronizationContext context)
+            {
+                context._culture = Thread.CurrentThread.CurrentCulture;
+                context._uiCulture = Thread.CurrentThread.CurrentUICulture;
+            }
+        }
+
         public override void Post(SendOrPostCallback d, object state)
         {
-            var culture = Thread.CurrentThread.CurrentCulture;
-            var uiCulture = Thread.CurrentThread.CurrentUICulture;
+            // Post runs on the thread that completed the awaited task, whose culture is not the request's
+            var culture = _culture ?? Thread.CurrentThread.CurrentCulture;
+            var uiCulture = _uiCulture ?? Thread.CurrentThread.CurrentUICulture;
             ThreadPool.QueueUserWorkItem(_ =>
             {
                 Thread.CurrentThread.CurrentCulture = culture;

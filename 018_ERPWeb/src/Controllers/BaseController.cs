@@ -548,6 +548,7 @@ namespace ERPWeb.Controllers
             // request uses them.
             Thread.CurrentThread.CurrentCulture = ci;
             Thread.CurrentThread.CurrentUICulture = ci;
+            App_Start.HttpContextSynchronizationContext.KeepCulture();
             base.Initialize(requestContext);
         }
         public string RenderRazorViewToString(string viewName, object model)

@@ -108,6 +108,7 @@ namespace ERPWeb.Controllers
             newCulture.DateTimeFormat.DateSeparator = "/";
             Thread.CurrentThread.CurrentCulture = newCulture;
             Thread.CurrentThread.CurrentUICulture = newCulture;
+            App_Start.HttpContextSynchronizationContext.KeepCulture();
 
             base.Initialize(requestContext);
         }

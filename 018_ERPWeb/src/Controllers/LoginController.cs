@@ -1007,6 +1007,7 @@ namespace ERPWeb.Controllers
             // modified culture applied on thread
             Thread.CurrentThread.CurrentCulture = ci;
             Thread.CurrentThread.CurrentUICulture = ci;
+            App_Start.HttpContextSynchronizationContext.KeepCulture();
             base.Initialize(requestContext);
         }
 

@@ -158,7 +158,7 @@ namespace RestBackEndStandIn
                 // replaces the items stored for that record
                 var list = (posted as JArray)?.OfType<JObject>().ToList() ?? new List<JObject>();
                 var owner = segments.Length == 2 && list.Count > 0 && list[0].Property(IdProperty(resource, list[0]), StringComparison.OrdinalIgnoreCase) == null
-                    ? list[0].Properties().FirstOrDefault(p => Regex.IsMatch(p.Name, "(Code|Id)$", RegexOptions.IgnoreCase))?.Name : null;
+                    ? Owner(resource, list[0])?.Name : null;
                 if (owner != null)
                     items.RemoveAll(x => list.Any(each => each[owner]?.ToString() == x[owner]?.ToString()));
                 foreach (var each in list)
@@ -168,7 +168,7 @@ namespace RestBackEndStandIn
             {
                 removed = items.RemoveAll(x => IdOf(resource, x)?.ToString() == id);
             }
-            var stored = saved == null ? new JArray(Asked(items, segments, query).Where(x => Within(x, query, search)).Select(x => WithId(resource, x))) : new JArray();
+            var stored = saved == null ? new JArray(Asked(items, segments, query).Where(x => Within(resource, x, query, search)).Select(x => WithId(resource, x))) : new JArray();
             switch (Shape(verb, segments))
             {
                 case "bool":
@@ -190,8 +190,9 @@ namespace RestBackEndStandIn
                     return DateTime.UtcNow.ToString("s");
                 default:
                     // the item with the id (none: null), else the first whose fields hold the values the query gives them,
-                    // else the first; a form for a new item (an empty id) gets an empty one
-                    if (saved != null || id == null && query.AllKeys.Contains("id"))
+                    // else the first; a form for a new item (an empty id, or a ...Next... read of the resource) gets an empty one
+                    if (saved != null || id == null && (query.AllKeys.Contains("id")
+                        || resource.Equals(segments[1], StringComparison.OrdinalIgnoreCase) && segments.Skip(2).Any(s => s.IndexOf("Next", StringComparison.OrdinalIgnoreCase) >= 0)))
                         return saved ?? new JObject();
                     if (id != null)
                         return (JToken)items.FirstOrDefault(x => IdOf(resource, x)?.ToString() == id) ?? JValue.CreateNull();
@@ -228,7 +229,8 @@ namespace RestBackEndStandIn
         }
 
         /// <summary>
-        /// The items a "...By&lt;Field&gt;/&lt;value&gt;" read asks for: those whose &lt;Field&gt; (or &lt;Field&gt;Code) holds the value;
+        /// The items a "...By&lt;Field&gt;/&lt;value&gt;" read asks for: those whose &lt;Field&gt; (or &lt;Field&gt;Code; an item with neither,
+        /// its field whose name ends in &lt;Field&gt;: FingerAreaProjectCode for ProjectCode) holds the value;
         /// a read whose query lists keys (masterRequestCodes=5,9), the items of any resource whose key is one of them;
         /// any other read, all of them.
         /// </summary>
@@ -245,21 +247,35 @@ namespace RestBackEndStandIn
             if (!by.Success || IsActionName(segments[segments.Length - 1]))
                 return items;
             var field = by.Groups[1].Value;
-            return items.Where(x => x.Properties().Any(p => (p.Name.Equals(field, StringComparison.OrdinalIgnoreCase) || p.Name.Equals(field + "Code", StringComparison.OrdinalIgnoreCase))
-                && p.Value.ToString() == segments[segments.Length - 1]));
+            return items.Where(x => (x.Properties().FirstOrDefault(p => p.Name.Equals(field, StringComparison.OrdinalIgnoreCase) || p.Name.Equals(field + "Code", StringComparison.OrdinalIgnoreCase))
+                ?? x.Properties().FirstOrDefault(p => p.Name.EndsWith(field, StringComparison.OrdinalIgnoreCase)))?.Value.ToString() == segments[segments.Length - 1]);
         }
 
         /// <summary>
         /// Whether the item is within a read's search (its query, or its posted search model): each record code the
-        /// search gives (a ...Code or ...Id field holding a value), where the item holds that field, holds the same value.
+        /// search gives (a ...Code or ...Id field holding a value; an id, the record the items belong to), where the item
+        /// holds that field, holds the same value; a parent it gives (parent...), none for the root, where the item has
+        /// that field, is the item's parent.
         /// </summary>
-        private static bool Within(JObject item, NameValueCollection query, JObject search)
+        private bool Within(string resource, JObject item, NameValueCollection query, JObject search)
         {
             var given = query.AllKeys.Where(k => k != null).Select(k => new KeyValuePair<string, string>(k, query[k]))
                 .Concat((search?.Properties() ?? Enumerable.Empty<JProperty>()).Where(p => p.Value is JValue).Select(p => new KeyValuePair<string, string>(p.Name, p.Value.ToString())));
-            return given.Where(g => g.Key.Length > 2 && Regex.IsMatch(g.Key, "(Code|Id)$", RegexOptions.IgnoreCase) && !Unset(g.Value))
-                .All(g => Unset(item.Property(g.Key, StringComparison.OrdinalIgnoreCase)?.Value) || item.Property(g.Key, StringComparison.OrdinalIgnoreCase).Value.ToString() == g.Value);
+            return given.Where(g => Regex.IsMatch(g.Key, "(Code|Id)$", RegexOptions.IgnoreCase) && (!Unset(g.Value) || g.Key.StartsWith("parent", StringComparison.OrdinalIgnoreCase)))
+                .All(g =>
+                {
+                    var field = g.Key.Equals("id", StringComparison.OrdinalIgnoreCase) ? Owner(resource, item) : item.Property(g.Key, StringComparison.OrdinalIgnoreCase);
+                    if (g.Key.StartsWith("parent", StringComparison.OrdinalIgnoreCase))
+                        return field == null || (Unset(field.Value) ? "" : field.Value.ToString()) == (Unset(g.Value) ? "" : g.Value);
+                    return Unset(field?.Value) || field.Value.ToString() == g.Value;
+                });
         }
+
+        /// <summary>
+        /// The field that names the record an item belongs to: its first ...Code/...Id field but its own key.
+        /// </summary>
+        private JProperty Owner(string resource, JObject item) => item.Properties()
+            .FirstOrDefault(p => Regex.IsMatch(p.Name, "(Code|Id)$", RegexOptions.IgnoreCase) && !p.Name.Equals(IdProperty(resource, item), StringComparison.OrdinalIgnoreCase));
 
         /// <summary>
         /// The item as a list answers it: one saved without an id (a folder, under its FolderCode) carries its key as

@@ -12,7 +12,7 @@ namespace SqlServerStandIn
     /// only where PostgreSQL needs it), unquoted names are left for PostgreSQL to fold, the dbo
     /// schema (and a database before it) is dropped. Values: N'..' becomes '..', string + string
     /// becomes ||. Functions: GETDATE, SYSDATETIME, GETUTCDATE, ISNULL, LEN, CHARINDEX, NEWID,
-    /// SCOPE_IDENTITY/@@IDENTITY, SERVERPROPERTY, YEAR/MONTH/DAY/DATEPART, DATEADD, DATEDIFF, CONVERT and CAST types
+    /// SCOPE_IDENTITY/@@IDENTITY, SERVERPROPERTY, YEAR/MONTH/DAY/DATEPART, DATEADD, DATEDIFF, DATEFROMPARTS, CONVERT and CAST types
     /// (bit is boolean), COUNT (an integer), COUNT_BIG and STUFF (overlay; over a FOR XML PATH('') list, string_agg).
     /// Statements: TOP n becomes LIMIT n,
     /// CROSS/OUTER APPLY become LATERAL joins, INSERT without INTO and DELETE without FROM get it,
@@ -511,6 +511,12 @@ namespace SqlServerStandIn
                         if (args.Count == 3 && DateParts.Contains(Text(args[0])))
                         {
                             replacement = DateDiff(IntervalUnit(Text(args[0])), args[1], args[2]);
+                        }
+                        break;
+                    case "DATEFROMPARTS":
+                        if (args.Count == 3)
+                        {
+                            replacement = Seq("make_date(CAST(", args[0], " AS integer), CAST(", args[1], " AS integer), CAST(", args[2], " AS integer))");
                         }
                         break;
                     case "CONVERT":
