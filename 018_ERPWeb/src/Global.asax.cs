@@ -64,6 +64,18 @@ namespace ERPWeb
             }
             System.Threading.SynchronizationContext.SetSynchronizationContext(new App_Start.HttpContextSynchronizationContext(Context));
         }
+
+        // Mono may go on with a request's pipeline on another thread than its BeginRequest's, one that still holds an
+        // earlier request's context: the handler (MVC, Web API) starts with this request's own, and ends within it.
+        protected void Application_PreRequestHandlerExecute()
+        {
+            var context = new App_Start.HttpContextSynchronizationContext(Context);
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            if (Context.Handler is IHttpAsyncHandler handler && handler is IRequiresSessionState)
+            {
+                Context.Handler = new App_Start.HttpContextHandler(handler, context);
+            }
+        }
     }
 
     internal class SessionControllerRouteHandler : HttpControllerRouteHandler

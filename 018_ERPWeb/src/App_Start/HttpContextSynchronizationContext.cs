@@ -67,6 +67,11 @@ namespace ERPWeb.App_Start
             var previous = Current;
             var previousContext = HttpContext.Current;
             var flow = ExecutionContext.IsFlowSuppressed() ? (AsyncFlowControl?)null : ExecutionContext.SuppressFlow();
+            // MVC ends an async action through Send, on the thread that completed its task: the view renders in the request's culture
+            var culture = Thread.CurrentThread.CurrentCulture;
+            var uiCulture = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentCulture = _culture ?? culture;
+            Thread.CurrentThread.CurrentUICulture = _uiCulture ?? uiCulture;
             SetSynchronizationContext(this);
             HttpContext.Current = _context;
             try
@@ -75,12 +80,14 @@ namespace ERPWeb.App_Start
             }
             finally
             {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = uiCulture;
                 HttpContext.Current = previousContext;
                 SetSynchronizationContext(previous);
                 flow?.Undo();
             }
         }
 
-        public override SynchronizationContext CreateCopy() => new HttpContextSynchronizationContext(_context);
+        public override SynchronizationContext CreateCopy() => new HttpContextSynchronizationContext(_context) { _culture = _culture, _uiCulture = _uiCulture };
     }
 }
