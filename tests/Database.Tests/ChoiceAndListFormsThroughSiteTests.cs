@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static Database.Tests.LogInThroughSiteTests;
+using static Database.Tests.SlipsThroughSiteTests;
 
 namespace Database.Tests
 {
@@ -137,27 +138,6 @@ namespace Database.Tests
 
             Assert.Contains("\"Result\":true", saved);
             Assert.Contains(name, await Post(admin, DataRead(index), new KeyValuePair<string, string>[0]));
-        }
-
-        private sealed class SiteSession
-        {
-            public HttpClient Client;
-            public string Token;
-        }
-
-        private static async Task<SiteSession> Session(string user)
-        {
-            var client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
-            var page = await client.GetStringAsync(Site + "/Login");
-            var token = Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
-            await client.PostAsync(Site + "/Login/GetNameByUserName", new FormUrlEncodedContent(new[] { Field("__RequestVerificationToken", token), Field("username", user), Field("branchId", "1") }));
-            await client.PostAsync(Site + "/Login", new FormUrlEncodedContent(new[]
-            {
-                Field("__RequestVerificationToken", token), Field("UserName", user), Field("Password", "Admin@123"), Field("SelectedBranchId", "1")
-            }));
-            var layout = await client.GetStringAsync(Site + "/Home/MyProfile");
-            client.DefaultRequestHeaders.Add("X-Requested-With", "XMLHttpRequest"); // the layout's script loads forms and posts as ajax
-            return new SiteSession { Client = client, Token = Regex.Match(layout, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value };
         }
 
         // as the layout's script posts (a grid read with its page)

@@ -9,6 +9,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static Database.Tests.LogInThroughSiteTests;
+using static Database.Tests.SlipsThroughSiteTests;
 
 namespace Database.Tests
 {
@@ -108,34 +109,6 @@ namespace Database.Tests
         private static string Attribute(string element, string name)
         {
             return WebUtility.HtmlDecode(Regex.Match(element, "\\s" + name + "=\"([^\"]*)\"").Groups[1].Value);
-        }
-
-        private sealed class SiteSession
-        {
-            public HttpClient Client;
-            public string Token;
-        }
-
-        private static async Task<SiteSession> Session(string user)
-        {
-            var client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
-            var page = await client.GetStringAsync(Site + "/Login");
-            var token = Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
-            await client.PostAsync(Site + "/Login/GetNameByUserName", new FormUrlEncodedContent(new[] { Field("__RequestVerificationToken", token), Field("username", user), Field("branchId", "1") }));
-            await client.PostAsync(Site + "/Login", new FormUrlEncodedContent(new[]
-            {
-                Field("__RequestVerificationToken", token), Field("UserName", user), Field("Password", "Admin@123"), Field("SelectedBranchId", "1")
-            }));
-            var layout = await client.GetStringAsync(Site + "/Home/MyProfile");
-            client.DefaultRequestHeaders.Add("X-Requested-With", "XMLHttpRequest"); // the screens' scripts post as ajax
-            return new SiteSession { Client = client, Token = Regex.Match(layout, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value };
-        }
-
-        private static async Task<string> Post(SiteSession session, string path, params string[] fields)
-        {
-            var pairs = Enumerable.Range(0, fields.Length / 2).Select(i => Field(fields[2 * i], fields[2 * i + 1]))
-                .Concat(new[] { Field("__RequestVerificationToken", session.Token), Field("page", "1") });
-            return await (await session.Client.PostAsync(Site + path, new FormUrlEncodedContent(pairs))).Content.ReadAsStringAsync();
         }
     }
 }

@@ -197,13 +197,13 @@ namespace Database.Tests
                 .ToArray();
         }
 
-        private sealed class SiteSession
+        internal sealed class SiteSession
         {
             public HttpClient Client;
             public string Token;
         }
 
-        private static async Task<SiteSession> Session(string user)
+        internal static async Task<SiteSession> Session(string user)
         {
             var client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
             var page = await client.GetStringAsync(Site + "/Login");
@@ -218,7 +218,7 @@ namespace Database.Tests
             return new SiteSession { Client = client, Token = Regex.Match(layout, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value };
         }
 
-        private static async Task<string> Post(SiteSession session, string path, params string[] fields)
+        internal static async Task<string> Post(SiteSession session, string path, params string[] fields)
         {
             var pairs = Enumerable.Range(0, fields.Length / 2).Select(i => Field(fields[2 * i], fields[2 * i + 1]))
                 .Concat(new[] { Field("__RequestVerificationToken", session.Token), Field("page", "1") });
