@@ -197,7 +197,8 @@ namespace BLL.Appraisal.AppServices
                 PeriodToDateHijri = p.PeriodToDateHijri,
                 EvaluationTypeName = (int)languageid == 1 ? p.EvaluationType.Arabic_Name : p.EvaluationType.Name,
                 EvaluationYear = p.EvaluationType.EvaluationYear,
-                Status = (byte)p.Status
+                Status = (byte)p.Status,
+                StepNumber = p.StepNumber
             }).AsQueryable();
         }
 
@@ -218,7 +219,7 @@ namespace BLL.Appraisal.AppServices
         public EvaluationPeriodModel GetEvaluationPeriodById(int evaluationPeriodCode)
         {
             // Returns null when the code does not exist; AutoMapper then maps null to null.
-            var model = _evaluationPeriodRepository.Get(p => p.EvaluationPeriodCode == evaluationPeriodCode, p => p.EvaluationPeriodMonths).FirstOrDefault();
+            var model = _evaluationPeriodRepository.Get(p => p.EvaluationPeriodCode == evaluationPeriodCode, p => p.EvaluationPeriodMonths, p => p.EvaluationType).FirstOrDefault();
             return AutoMapper.Mapper.Map<EvaluationPeriod, EvaluationPeriodModel>(model);
         }
 

@@ -206,7 +206,7 @@ namespace BLL.Appraisal
                 .ForMember(p => p.EvaluationTypeEmployeeElements, options => options.Ignore());
             cfg.CreateMap<EvaluationPeriod, EvaluationPeriodModel>()
                 .ForMember(p => p.EvaluationTypeName, options => options.Ignore())
-                .ForMember(p => p.EvaluationYear, options => options.Ignore())
+                .ForMember(p => p.EvaluationYear, options => options.MapFrom(p => p.EvaluationType.EvaluationYear))
                 .ForMember(p => p.EvaluationPeriodName, options => options.Ignore())
                 .ForMember(p => p.EvaluationPeriodMonths, options => options.Ignore())
                 .ForMember(p => p.EvaluationPeriodMonths, options => options.MapFrom(p => p.EvaluationPeriodMonths));

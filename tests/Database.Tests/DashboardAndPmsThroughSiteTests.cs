@@ -1,0 +1,57 @@
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+using static Database.Tests.LogInThroughSiteTests;
+using static Database.Tests.SlipsThroughSiteTests;
+
+namespace Database.Tests
+{
+    /// <summary>
+    /// Tried through the running site as a new user would: the general dashboard's net salary chart for the year and
+    /// month chosen on it, and a pending competency approval opened from its signature screen and signed.
+    /// </summary>
+    public class DashboardAndPmsThroughSiteTests
+    {
+        private const string Site = "http://127.0.0.1:8080";
+
+        [Fact]
+        public async Task The_dashboard_shows_the_net_salary_by_month_for_the_year_and_month_chosen_on_it()
+        {
+            var admin = await Session("admin");
+            var dashboard = await admin.Client.GetStringAsync(Site + "/GeneralDashboard/Index");
+            var link = WebUtility.HtmlDecode(Regex.Match(dashboard, "<a href=\"([^\"]*)\">Net salary by month</a>").Groups[1].Value);
+            var period = Regex.Matches(Regex.Match(dashboard, "<form id=\"period\".*?</form>", RegexOptions.Singleline).Value, "name=\"(\\w+)\" value=\"(\\d*)\"")
+                .Cast<Match>().ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+
+            var november = await admin.Client.GetStringAsync(Site + link + "&year=2026&month=11");
+            var december = await admin.Client.GetStringAsync(Site + link + "&year=2026&month=12");
+
+            Assert.Equal("2026", period["year"]);
+            Assert.Equal("11", period["month"]);
+            Assert.Contains("<td>2026-11</td>", november);
+            Assert.DoesNotContain("<td>2026-12</td>", november);
+            Assert.Contains("<td>2026-12</td>", december);
+        }
+
+        [Fact]
+        public async Task A_pending_competency_approval_opens_from_its_signature_screen_and_its_signature_is_saved()
+        {
+            var admin = await Session("admin");
+            var list = await admin.Client.GetStringAsync(Site + "/PMS/CompetencyApprovalSignature/Index");
+            var row = WebUtility.HtmlDecode(Regex.Match(list, "<a href=\"([^\"]*CompetencyTypeEvaluation[^\"]*)\">Open</a>").Groups[1].Value);
+
+            var evaluation = await admin.Client.GetStringAsync(Site + row);
+            var form = Regex.Match(evaluation, "<form action=\"([^\"]*)\" method=\"post\">(.*?)</form>", RegexOptions.Singleline);
+            var fields = Regex.Matches(form.Groups[2].Value, "name=\"(Competency\\w+|EmployeeCode)\" type=\"number\" value=\"(\\d*)\"").Cast<Match>()
+                .SelectMany(m => new[] { m.Groups[1].Value, m.Groups[2].Value }).ToArray();
+            var saved = await Post(admin, form.Groups[1].Value, fields);
+
+            Assert.Equal("/PMS/CompetencyApprovalSignature/SaveCompetencyApprovalSignature", form.Groups[1].Value);
+            Assert.Equal(new[] { "CompetencyApprovalSignCode", "1", "CompetencyApprovalCode", "1", "CompetencySettingCode", "1", "EmployeeCode", "1" }, fields);
+            Assert.Contains("\"success\":true", saved);
+        }
+    }
+}
