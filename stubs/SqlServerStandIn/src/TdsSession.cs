@@ -25,6 +25,7 @@ namespace SqlServerStandIn
         static readonly Regex Named = new Regex(@"\s+AS\s+\[(\w+)\]", RegexOptions.IgnoreCase);
         static readonly Regex ColumnReference = new Regex(@"\]\.\[(\w+)\]");
         static readonly Regex TinyintCast = new Regex(@"\bAS\s+tinyint\b", RegexOptions.IgnoreCase);
+        static readonly Regex CaseCondition = new Regex(@"\bWHEN\b.*?\bTHEN\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         const BindingFlags Internal = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         static readonly FieldInfo RowDescription = typeof(NpgsqlDataReader).GetField("RowDescription", Internal);
         static readonly PropertyInfo TableOid = typeof(Npgsql.BackendMessages.FieldDescription).GetProperty("TableOID", Internal);
@@ -287,11 +288,13 @@ namespace SqlServerStandIn
                 catch (PostgresException e)
                 {
                     response.Error(ErrorNumber(e.SqlState), 16, e.MessageText + (e.Detail != null ? " " + e.Detail : ""));
+                    response.DoneToken(doneToken, TdsResponse.DoneError, 0, 0);
                     return false;
                 }
                 catch (Exception e) when (!(e is IOException))
                 {
                     response.Error(50000, 16, e.Message);
+                    response.DoneToken(doneToken, TdsResponse.DoneError, 0, 0);
                     return false;
                 }
             }
@@ -338,7 +341,8 @@ namespace SqlServerStandIn
                     else if (c == '(' && --depth < 0) break;
                     else if (c == ',' && depth == 0) break;
                 }
-                named.Add(new KeyValuePair<string, string>(m.Groups[1].Value.ToLowerInvariant(), text.Substring(at + 1, m.Index - at - 1)));
+                // a CASE's conditions give it no type ("CASE WHEN (0 = [MainType]) THEN [PYEAR] .. END" is PYEAR's smallint)
+                named.Add(new KeyValuePair<string, string>(m.Groups[1].Value.ToLowerInvariant(), CaseCondition.Replace(text.Substring(at + 1, m.Index - at - 1), " ")));
             }
             for (bool changed = true; changed; )
             {
@@ -383,11 +387,15 @@ namespace SqlServerStandIn
                             columns[i].WriteMetadata(response);
                         }
                         long rows = 0;
+                        // A row goes out whole: a value that fails leaves none of its row behind the error.
+                        var row = new MemoryStream();
+                        var rowWriter = new BinaryWriter(row);
                         while (reader.Read())
                         {
-                            w = response.Writer;
-                            w.Write((byte)0xD1);
-                            for (int i = 0; i < columns.Length; i++) columns[i].WriteValue(w, reader.GetValue(i));
+                            row.SetLength(0);
+                            rowWriter.Write((byte)0xD1);
+                            for (int i = 0; i < columns.Length; i++) columns[i].WriteValue(rowWriter, reader.GetValue(i));
+                            response.Writer.Write(row.GetBuffer(), 0, (int)row.Length);
                             rows++;
                             response.FlushIfLarge();
                         }
