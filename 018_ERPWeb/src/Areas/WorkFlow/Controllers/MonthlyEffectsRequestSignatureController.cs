@@ -100,7 +100,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         [HttpPost]
         [JsonFilter(Param = "lstRequestSignatureModel", JsonDataType = typeof(List<MonthlyEffectsRequestSignatureSaveModel>))]
-        public ActionResult Save(List<MonthlyEffectsRequestSignatureSaveModel> lstRequestSignatureModel, bool fromSaveIndex)
+        // a row of the index screen signs without fromSaveIndex: it changes no effect
+        public ActionResult Save(List<MonthlyEffectsRequestSignatureSaveModel> lstRequestSignatureModel, bool fromSaveIndex = true)
         {
             if (!CommonHelper.CheckAuthorization(3481))
             {
