@@ -17,6 +17,7 @@ namespace ERPWeb
     {
         protected void Application_Start()
         {
+            App_Start.HttpContextSynchronizationContext.Flowing = System.Threading.ExecutionContext.Capture();
             try
             {
                 AreaRegistration.RegisterAllAreas();

@@ -13,6 +13,9 @@ namespace ERPWeb.App_Start
     /// </summary>
     public class HttpContextSynchronizationContext : SynchronizationContext
     {
+        /// <summary>An execution context taken while the flow is on (Application_Start), a copy of which each Send runs in.</summary>
+        internal static ExecutionContext Flowing;
+
         private readonly HttpContext _context;
         private CultureInfo _culture, _uiCulture;
 
@@ -64,28 +67,34 @@ namespace ERPWeb.App_Start
 
         public override void Send(SendOrPostCallback d, object state)
         {
-            var previous = Current;
-            var previousContext = HttpContext.Current;
-            var flow = ExecutionContext.IsFlowSuppressed() ? (AsyncFlowControl?)null : ExecutionContext.SuppressFlow();
             // MVC ends an async action through Send, on the thread that completed its task: the view renders in the request's culture
             var culture = Thread.CurrentThread.CurrentCulture;
             var uiCulture = Thread.CurrentThread.CurrentUICulture;
-            Thread.CurrentThread.CurrentCulture = _culture ?? culture;
-            Thread.CurrentThread.CurrentUICulture = _uiCulture ?? uiCulture;
-            SetSynchronizationContext(this);
-            HttpContext.Current = _context;
-            try
+            // That thread runs MVC's continuation task, and Mono runs every task started while the flow is suppressed in one
+            // execution context, ExecutionContext.Default, that a task of another request may be running in at the same time:
+            // what Send sets (HttpContext.Current, the culture, the flow) goes into a context of its own, a copy of Flowing.
+            ExecutionContext.Run(Flowing.CreateCopy(), _ =>
             {
-                d(state);
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-                Thread.CurrentThread.CurrentUICulture = uiCulture;
-                HttpContext.Current = previousContext;
-                SetSynchronizationContext(previous);
-                flow?.Undo();
-            }
+                var previous = Current;
+                var previousContext = HttpContext.Current;
+                var flow = ExecutionContext.IsFlowSuppressed() ? (AsyncFlowControl?)null : ExecutionContext.SuppressFlow();
+                Thread.CurrentThread.CurrentCulture = _culture ?? culture;
+                Thread.CurrentThread.CurrentUICulture = _uiCulture ?? uiCulture;
+                SetSynchronizationContext(this);
+                HttpContext.Current = _context;
+                try
+                {
+                    d(state);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                    Thread.CurrentThread.CurrentUICulture = uiCulture;
+                    HttpContext.Current = previousContext;
+                    SetSynchronizationContext(previous);
+                    flow?.Undo();
+                }
+            }, null);
         }
 
         public override SynchronizationContext CreateCopy() => new HttpContextSynchronizationContext(_context) { _culture = _culture, _uiCulture = _uiCulture };
