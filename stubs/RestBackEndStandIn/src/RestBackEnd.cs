@@ -279,7 +279,8 @@ namespace RestBackEndStandIn
 
         /// <summary>
         /// The item as a list answers it: one saved without an id (a folder, under its FolderCode) carries its key as
-        /// the id that its reader's model (a tree node's id) reads.
+        /// the id that its reader's model (a tree node's id) reads, and a tree node (a parent... field) whether a stored
+        /// item names it as its parent (hasChildren).
         /// </summary>
         private JObject WithId(string resource, JObject item)
         {
@@ -287,6 +288,8 @@ namespace RestBackEndStandIn
                 return item;
             var answered = (JObject)item.DeepClone();
             answered["id"] = IdOf(resource, item);
+            if (item.Properties().Any(p => p.Name.StartsWith("parent", StringComparison.OrdinalIgnoreCase)))
+                answered["hasChildren"] = _resources[resource].Any(x => x.Properties().Any(p => p.Name.StartsWith("parent", StringComparison.OrdinalIgnoreCase) && p.Value.ToString() == answered["id"].ToString()));
             return answered;
         }
 
