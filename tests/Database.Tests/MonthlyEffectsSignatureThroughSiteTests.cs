@@ -35,7 +35,7 @@ namespace Database.Tests
             // the row as the page's grid reads it, posted back as the one item of the save's list with Approved and a comment
             var row = (JObject)JObject.Parse(await Post(manager, Read, "sort", "", "pageSize", "100", "group", "", "filter", ""))["Data"].Single(r => (string)r["Notes"] == note);
             var item = new JObject(row.Properties().Where(p => p.Value.Type != JTokenType.Null && !(p.Value is JContainer))) { ["Approved"] = 1, ["SignatureComment"] = "Fine by me" };
-            var body = new StringContent(new JObject { ["lstRequestSignatureModel"] = new JArray(item) }.ToString(), Encoding.UTF8, "application/json");
+            var body = new StringContent(new JObject { ["lstRequestSignatureModel"] = new JArray(item), ["fromSaveIndex"] = true, ["isFromBridge"] = false }.ToString(), Encoding.UTF8, "application/json");
             var signed = await (await manager.Client.PostAsync(Site + "/WorkFlow/MonthlyEffectsRequestSignature/Save?ParamVerificationToken=" + Uri.EscapeDataString(manager.Token), body))
                 .Content.ReadAsStringAsync();
             var after = JObject.Parse(await Post(manager, Read, "sort", "", "pageSize", "100", "group", "", "filter", ""))["Data"].Single(r => (string)r["Notes"] == note);

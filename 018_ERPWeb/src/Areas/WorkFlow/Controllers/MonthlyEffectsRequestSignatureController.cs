@@ -100,8 +100,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         [HttpPost]
         [JsonFilter(Param = "lstRequestSignatureModel", JsonDataType = typeof(List<MonthlyEffectsRequestSignatureSaveModel>))]
-        // a row of the index screen signs without fromSaveIndex: it changes no effect
-        public ActionResult Save(List<MonthlyEffectsRequestSignatureSaveModel> lstRequestSignatureModel, bool fromSaveIndex = true)
+        public ActionResult Save(List<MonthlyEffectsRequestSignatureSaveModel> lstRequestSignatureModel, bool fromSaveIndex)
         {
             if (!CommonHelper.CheckAuthorization(3481))
             {
