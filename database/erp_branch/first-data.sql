@@ -580,7 +580,7 @@ INSERT INTO systemmenu (systemmenucode, name, arabic_name, parentid, areaname, c
     (122, 'Promotion Request Signature', 'Promotion Request Signature', 20006, 'WorkFlow', 'PromotionRequestSignature', 'Index', 138, true, true),
     (20504, 'Promotion Request Signature Api', 'Promotion Request Signature Api', 20006, 'WorkFlow', 'PromotionRequestSignatureApi', 'Index', 139, true, true),
     (20140, 'Purchases Request', 'Purchases Request', 20006, 'WorkFlow', 'PurchasesRequest', 'Index', 140, true, true),
-    (20141, 'Purchases Request Signature', 'Purchases Request Signature', 20006, 'WorkFlow', 'PurchasesRequestSignature', 'PurchasesRequestDetails_Read', 141, true, true),
+    (20141, 'Purchases Request Signature', 'Purchases Request Signature', 20006, 'WorkFlow', 'PurchasesRequestSignature', 'Index', 141, true, true),
     (20383, 'Rehire Employee Request', 'Rehire Employee Request', 20006, 'WorkFlow', 'RehireEmployeeRequest', 'Index', 142, true, true),
     (20384, 'Rehire Employee Request Signature', 'Rehire Employee Request Signature', 20006, 'WorkFlow', 'RehireEmployeeRequestSignature', 'Index', 143, true, true),
     (20347, 'Reimbursement Request Signature Api', 'Reimbursement Request Signature Api', 20006, 'WorkFlow', 'ReimbursementRequestSignatureApi', 'Index', 144, true, true),
@@ -651,6 +651,73 @@ INSERT INTO systemmenumodule (systemmenucode, appmodulecode) VALUES
     (20059, 7),
     (20010, 17),
     (20006, 1)
+ON CONFLICT DO NOTHING;
+
+-- The menu codes the screens log their audit rows under (the SystemMenus enum) that no menu above has: a screen of
+-- its own under its code, opened by its first page; a code whose screen is listed above under another code, or is a
+-- second copy left out of the build, hidden, in that screen's folder. Each code's menu is in the module of its area,
+-- as the area's menu is (the audit row records it); the areas without a module (the administration's own screens,
+-- Admin Comm, Basic Data, General, General Ledger, Housing, Systems) have none to give, and a module would hide their
+-- menus while it is unlicensed.
+INSERT INTO systemmenu (systemmenucode, name, arabic_name, parentid, areaname, controllername, actionname, sequence, isvisible, showinprivilegepage) VALUES
+    (2, 'Employee Candidacy', 'Employee Candidacy', 1000, '', 'EmployeeCandidacy', 'Index', 56, true, true),
+    (28, 'Reports Group', 'Reports Group', 1000, '', 'ReportsGroup', 'Index', 57, true, true),
+    (29, 'Security User', 'Security User', 1000, '', 'SecurityUser', 'Index', 58, true, true),
+    (41, 'Quality Standard', 'Quality Standard', 1000, '', 'QualityStandard', 'Index', 59, true, true),
+    (53, 'Arc Tage', 'Arc Tage', 20008, 'Archive', 'ArcTage', 'Index', 16, true, true),
+    (54, 'Arc Delegation', 'Arc Delegation', 20008, 'Archive', 'ArcDelegation', 'Index', 17, true, true),
+    (65, 'City', 'City', 20055, 'BasicData', 'City', 'Index', 14, true, true),
+    (42, 'Employees Housing', 'Employees Housing', 20249, 'Housing', 'EmployeesHousing', 'Index', 2, true, true),
+    (25, 'Promotion Request', 'Promotion Request', 20006, 'WorkFlow', 'PromotionRequest', 'Index', 194, true, true),
+    (126, 'Over Time Request Signature', 'Over Time Request Signature', 20006, 'WorkFlow', 'OverTimeRequestSignature', 'Index', 195, true, true),
+    (31, 'Homepage', 'Homepage', 1000, NULL, NULL, NULL, 60, false, false),
+    (32, 'Candidacy Type', 'Candidacy Type', 1000, NULL, NULL, NULL, 61, false, false),
+    (74, 'Band Salary Configuration', 'Band Salary Configuration', 1000, NULL, NULL, NULL, 62, false, false),
+    (76, 'Security User Employee', 'Security User Employee', 1000, NULL, NULL, NULL, 63, false, false),
+    (77, 'Security User Section', 'Security User Section', 1000, NULL, NULL, NULL, 64, false, false),
+    (80, 'Request Types', 'Request Types', 1000, NULL, NULL, NULL, 65, false, false),
+    (87, 'Change Password', 'Change Password', 1000, NULL, NULL, NULL, 66, false, false),
+    (89, 'User Settings', 'User Settings', 1000, NULL, NULL, NULL, 67, false, false),
+    (4, 'Emp Transaction', 'Emp Transaction', 20002, NULL, NULL, NULL, 33, false, false),
+    (5, 'Transaction Inbox', 'Transaction Inbox', 20002, NULL, NULL, NULL, 34, false, false),
+    (18, 'Admin Comm', 'Admin Comm', 20002, NULL, NULL, NULL, 35, false, false),
+    (19, 'Transaction Outbox', 'Transaction Outbox', 20002, NULL, NULL, NULL, 36, false, false),
+    (55, 'Outgoing Transactions', 'Outgoing Transactions', 20002, NULL, NULL, NULL, 37, false, false),
+    (56, 'Referral Transaction', 'Referral Transaction', 20002, NULL, NULL, NULL, 38, false, false),
+    (57, 'Non Ac Incoming Transaction', 'Non Ac Incoming Transaction', 20002, NULL, NULL, NULL, 39, false, false),
+    (58, 'Transaction Relation', 'Transaction Relation', 20002, NULL, NULL, NULL, 40, false, false),
+    (59, 'Edit Transaction', 'Edit Transaction', 20002, NULL, NULL, NULL, 41, false, false),
+    (60, 'Send Trans Enquiry', 'Send Trans Enquiry', 20002, NULL, NULL, NULL, 42, false, false),
+    (113, 'Incomming Transaction', 'Incomming Transaction', 20002, NULL, NULL, NULL, 43, false, false),
+    (114, 'AC Incoming Transaction', 'AC Incoming Transaction', 20002, NULL, NULL, NULL, 44, false, false),
+    (61, 'Currency', 'Currency', 20166, NULL, NULL, NULL, 31, false, false),
+    (115, 'Exchange Rate', 'Exchange Rate', 20166, NULL, NULL, NULL, 32, false, false),
+    (116, 'Currencies', 'Currencies', 20166, NULL, NULL, NULL, 33, false, false),
+    (68, 'Penality Request Signature Add New', 'Penality Request Signature Add New', 20006, NULL, NULL, NULL, 196, false, false),
+    (69, 'Penality Request Signature Approve', 'Penality Request Signature Approve', 20006, NULL, NULL, NULL, 197, false, false),
+    (128, 'Penality Request Signature Open Menu', 'Penality Request Signature Open Menu', 20006, NULL, NULL, NULL, 198, false, false),
+    (129, 'Penalty Request After Approve', 'Penalty Request After Approve', 20006, NULL, NULL, NULL, 199, false, false),
+    (130, 'Penalty Request Signature', 'Penalty Request Signature', 20006, NULL, NULL, NULL, 200, false, false),
+    (93, 'Employee Evaluation Read', 'Employee Evaluation Read', 20029, NULL, NULL, NULL, 36, false, false),
+    (94, 'Employee Evaluation Write', 'Employee Evaluation Write', 20029, NULL, NULL, NULL, 37, false, false),
+    (95, 'Employee Evaluation', 'Employee Evaluation', 20029, NULL, NULL, NULL, 38, false, false),
+    (98, 'Category Department View', 'Category Department View', 20029, NULL, NULL, NULL, 39, false, false),
+    (99, 'Category Department Edit', 'Category Department Edit', 20029, NULL, NULL, NULL, 40, false, false),
+    (100, 'Department Evaluation Setup', 'Department Evaluation Setup', 20029, NULL, NULL, NULL, 41, false, false)
+ON CONFLICT (systemmenucode) DO NOTHING;
+INSERT INTO systemmenumodule (systemmenucode, appmodulecode) VALUES
+    (6, 1), (7, 1), (8, 1), (9, 1), (10, 1), (11, 1), (12, 1), (13, 1), (20, 1), (21, 1), (22, 1), (23, 1),
+    (24, 1), (25, 1), (67, 1), (68, 1), (69, 1), (70, 1), (71, 1), (72, 1), (120, 1), (121, 1), (122, 1), (123, 1),
+    (124, 1), (125, 1), (126, 1), (127, 1), (128, 1), (129, 1), (130, 1), (131, 1), (132, 1), (133, 1), (134, 1), (135, 1),
+    (136, 1),
+    (52, 2), (107, 2),
+    (110, 4),
+    (17, 7), (111, 7),
+    (1, 12), (3, 12), (16, 12), (44, 12), (45, 12), (46, 12), (47, 12), (48, 12), (49, 12), (50, 12), (51, 12), (92, 12),
+    (93, 12), (94, 12), (95, 12), (96, 12), (97, 12), (98, 12), (99, 12), (100, 12), (101, 12), (102, 12), (103, 12), (104, 12),
+    (105, 12), (106, 12),
+    (66, 15), (119, 15),
+    (53, 19), (54, 19), (108, 19), (109, 19)
 ON CONFLICT DO NOTHING;
 
 -- Every privilege id the code checks (CheckAuthorization, DALTATOPermissionAction, the privilege lists), on the

@@ -168,7 +168,7 @@ namespace RestBackEndStandIn
             {
                 removed = items.RemoveAll(x => IdOf(resource, x)?.ToString() == id);
             }
-            var stored = saved == null ? new JArray(Asked(items, segments, query).Where(x => Within(resource, x, query, search)).Select(x => WithId(resource, x))) : new JArray();
+            var stored = saved == null ? new JArray(Asked(items, segments, query).Where(x => Within(resource, items, x, query, search)).Select(x => WithId(resource, x))) : new JArray();
             switch (Shape(verb, segments))
             {
                 case "bool":
@@ -189,14 +189,17 @@ namespace RestBackEndStandIn
                 case "date":
                     return DateTime.UtcNow.ToString("s");
                 default:
-                    // the item with the id (none: null), else the first whose fields hold the values the query gives them,
-                    // else the first; a form for a new item (an empty id, or a ...Next... read of the resource) gets an empty one
+                    // the item with the id (none: null), else the first whose fields hold the values the query gives them
+                    // (none holds them, where the items have those fields: an empty one), else the first; a form for a new
+                    // item (an empty id, or a ...Next... read of the resource) gets an empty one
                     if (saved != null || id == null && (query.AllKeys.Contains("id")
                         || resource.Equals(segments[1], StringComparison.OrdinalIgnoreCase) && segments.Skip(2).Any(s => s.IndexOf("Next", StringComparison.OrdinalIgnoreCase) >= 0)))
                         return saved ?? new JObject();
                     if (id != null)
                         return (JToken)items.FirstOrDefault(x => IdOf(resource, x)?.ToString() == id) ?? JValue.CreateNull();
-                    return (JToken)items.FirstOrDefault(x => Holds(x, query)) ?? items.FirstOrDefault() ?? new JObject();
+                    return (JToken)items.FirstOrDefault(x => Holds(x, query))
+                        ?? (items.Any(x => query.AllKeys.Any(k => k != null && x.Property(k, StringComparison.OrdinalIgnoreCase) != null)) ? null : items.FirstOrDefault())
+                        ?? new JObject();
             }
         }
 
@@ -254,10 +257,11 @@ namespace RestBackEndStandIn
         /// <summary>
         /// Whether the item is within a read's search (its query, or its posted search model): each record code the
         /// search gives (a ...Code or ...Id field holding a value; an id, the record the items belong to), where the item
-        /// holds that field, holds the same value; a parent it gives (parent...), none for the root, where the item has
-        /// that field, is the item's parent.
+        /// holds that field, holds the same value (holds none: only where no item of the resource holds one, as no item
+        /// is any record's then); a parent it gives (parent...), none for the root, where the item has that field, is the
+        /// item's parent.
         /// </summary>
-        private bool Within(string resource, JObject item, NameValueCollection query, JObject search)
+        private bool Within(string resource, List<JObject> items, JObject item, NameValueCollection query, JObject search)
         {
             var given = query.AllKeys.Where(k => k != null).Select(k => new KeyValuePair<string, string>(k, query[k]))
                 .Concat((search?.Properties() ?? Enumerable.Empty<JProperty>()).Where(p => p.Value is JValue).Select(p => new KeyValuePair<string, string>(p.Name, p.Value.ToString())));
@@ -267,7 +271,7 @@ namespace RestBackEndStandIn
                     var field = g.Key.Equals("id", StringComparison.OrdinalIgnoreCase) ? Owner(resource, item) : item.Property(g.Key, StringComparison.OrdinalIgnoreCase);
                     if (g.Key.StartsWith("parent", StringComparison.OrdinalIgnoreCase))
                         return field == null || (Unset(field.Value) ? "" : field.Value.ToString()) == (Unset(g.Value) ? "" : g.Value);
-                    return Unset(field?.Value) || field.Value.ToString() == g.Value;
+                    return field == null || (Unset(field.Value) ? items.All(x => Unset(x.Property(field.Name)?.Value)) : field.Value.ToString() == g.Value);
                 });
         }
 
