@@ -48,7 +48,7 @@ INSERT INTO systemmenu (systemmenucode, name, arabic_name, parentid, areaname, c
     (20212, 'Country Configration', 'Country Configration', 1000, '', 'CountryConfigration', 'Index', 17, true, true),
     (78, 'Dashboard Config', 'Dashboard Config', 1000, '', 'DashboardConfig', 'Index', 18, true, true),
     (20103, 'Email', 'Email', 1000, '', 'Email', 'Index', 19, true, true),
-    (40, 'Email Template', 'Email Template', 1000, '', 'EmailTemplate', 'EmailTemplate_Read', 20, true, true),
+    (40, 'Email Template', 'Email Template', 1000, '', 'EmailTemplate', 'Index', 20, true, true),
     (82, 'Email Template Level', 'Email Template Level', 1000, '', 'EmailTemplateLevel', 'Index', 21, true, true),
     (20062, 'Employe Orientation', 'Employe Orientation', 1000, '', 'EmployeOrientation', 'Index', 22, true, true),
     (20065, 'Employee Rule Filter', 'Employee Rule Filter', 1000, '', 'EmployeeRuleFilter', 'Index', 23, true, true),

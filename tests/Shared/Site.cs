@@ -68,6 +68,8 @@ namespace TestSupport
             Context.Session["BranchAppConnection"] = BranchDatabase;
             Context.Application["AppSettings"] = new AppSettings { TimeZoneInfo = TimeZoneInfo.Utc };
             HttpContext.Current = Context;
+            // the execution context each continuation's copy is made from, taken while the flow is on, as the site's start does
+            HttpContextSynchronizationContext.Flowing = HttpContextSynchronizationContext.Flowing ?? ExecutionContext.Capture();
         }
 
         /// <summary>

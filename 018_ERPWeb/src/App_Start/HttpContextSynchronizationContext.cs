@@ -14,7 +14,7 @@ namespace ERPWeb.App_Start
     public class HttpContextSynchronizationContext : SynchronizationContext
     {
         /// <summary>An execution context taken while the flow is on (Application_Start), a copy of which each Send runs in.</summary>
-        internal static ExecutionContext Flowing;
+        public static ExecutionContext Flowing;
 
         private readonly HttpContext _context;
         private CultureInfo _culture, _uiCulture;
