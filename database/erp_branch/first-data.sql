@@ -3348,6 +3348,8 @@ INSERT INTO penaltycategories (penaltycategorycode, name, arabic_name) SELECT 1,
 WHERE NOT EXISTS (SELECT 1 FROM penaltycategories WHERE penaltycategorycode = 1);
 INSERT INTO penaltieslist (penaltycode, penaltycategorycode, name, arabic_name, showinrequest, isattachmentmandatory, amount1, amount2, amount3, amount4)
 VALUES (1, 1, 'Late arrival', 'Late arrival', true, false, 1, 2, 3, 4) ON CONFLICT (penaltycode) DO NOTHING;
+-- The vacation type that the vacation request screens' look-up offers (types asked for by request: RequestSystem).
+UPDATE vacationtype SET requestsystem = true WHERE vacationcode = 2;
 -- The last closed payroll month (the month before the seed's current one): the loan request screen offers the months
 -- after it to start deducting.
 INSERT INTO closing (pyear, period, closedate, notifissent) VALUES (2026, 11, '2026-11-30', false) ON CONFLICT (pyear, period) DO NOTHING;
