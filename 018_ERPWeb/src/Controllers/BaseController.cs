@@ -584,9 +584,9 @@ namespace ERPWeb.Controllers
             {
                 var user = new SecurityUserRepository(connectionString, CurrentLanguage).GetById(userCode);
                 var menu = new SystemMenuRepository(connectionString, CurrentLanguage).GetById((int)menuCode);
-                // Takes the module of the menu's first entry; a menu without modules throws, and
-                // the catch below ignores it.
-                var moduleCode = menu.SystemMenuModules.FirstOrDefault().AppModuleCode;
+                // Takes the module of the menu's first entry; a menu without modules is logged
+                // with module 0 (no module).
+                var moduleCode = menu.SystemMenuModules.FirstOrDefault()?.AppModuleCode ?? 0;
                 // The remote_addr server variable comes first, and UserHostAddress is used only
                 // when it is missing.
                 var ip = request.ServerVariables["remote_addr"] ?? request.UserHostAddress;
@@ -630,7 +630,7 @@ namespace ERPWeb.Controllers
             {
                 var user = new SecurityUserRepository(connectionString, CurrentLanguage).GetById(userCode);
                 var menu = new SystemMenuRepository(connectionString, CurrentLanguage).GetById((int)menuCode);
-                var moduleCode = menu.SystemMenuModules.FirstOrDefault().AppModuleCode;
+                var moduleCode = menu.SystemMenuModules.FirstOrDefault()?.AppModuleCode ?? 0;
                 var ip = request.ServerVariables["remote_addr"] ?? request.UserHostAddress;
                 var hostName = request.Browser.IsMobileDevice ? "Mobile" : Dns.GetHostName();
                 foreach (var log in logs)
