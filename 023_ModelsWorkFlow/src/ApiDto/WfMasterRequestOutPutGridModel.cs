@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Models.WorkFlow.ApiDto
 {
-    public class WfMasterRequestOutPutGridModel
+    public class WfMasterRequestOutPutGridModel : MasterRequestGridModel
     {
 
     }

@@ -282,15 +282,19 @@ namespace RestBackEndStandIn
             .FirstOrDefault(p => Regex.IsMatch(p.Name, "(Code|Id)$", RegexOptions.IgnoreCase) && !p.Name.Equals(IdProperty(resource, item), StringComparison.OrdinalIgnoreCase));
 
         /// <summary>
-        /// The item as a list answers it: one saved without an id (a folder, under its FolderCode) carries its key as
-        /// the id that its reader's model (a tree node's id) reads, and a tree node (a parent... field) whether a stored
-        /// item names it as its parent (hasChildren).
+        /// The item as a list answers it: with the values of its ...Navigation objects (its own record's other table, as
+        /// a row of the back ends' grids joins it) that it holds no field of that name for; one saved without an id (a
+        /// folder, under its FolderCode) carries its key as the id that its reader's model (a tree node's id) reads, and
+        /// a tree node (a parent... field) whether a stored item names it as its parent (hasChildren).
         /// </summary>
         private JObject WithId(string resource, JObject item)
         {
-            if (item.Property("id", StringComparison.OrdinalIgnoreCase) != null || IdOf(resource, item)?.Type != JTokenType.Integer)
-                return item;
             var answered = (JObject)item.DeepClone();
+            foreach (var field in item.Properties().Where(p => p.Value is JObject && Regex.IsMatch(p.Name, "Navigations?$")).SelectMany(p => ((JObject)p.Value).Properties()))
+                if (field.Value is JValue && answered.Property(field.Name, StringComparison.OrdinalIgnoreCase) == null)
+                    answered[field.Name] = field.Value;
+            if (item.Property("id", StringComparison.OrdinalIgnoreCase) != null || IdOf(resource, item)?.Type != JTokenType.Integer)
+                return answered;
             answered["id"] = IdOf(resource, item);
             if (item.Properties().Any(p => p.Name.StartsWith("parent", StringComparison.OrdinalIgnoreCase)))
                 answered["hasChildren"] = _resources[resource].Any(x => x.Properties().Any(p => p.Name.StartsWith("parent", StringComparison.OrdinalIgnoreCase) && p.Value.ToString() == answered["id"].ToString()));
