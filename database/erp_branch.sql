@@ -5205,7 +5205,22 @@ CREATE TABLE vacationdue (
 );
 
 CREATE TABLE vacationsbalances (
-    singleordefault text
+    employeecode integer NOT NULL,
+    pyear integer NOT NULL,
+    period integer NOT NULL,
+    dueannual integer,
+    duedayoff integer,
+    dueholidays integer,
+    dueother integer,
+    pannual integer,
+    pdayoff integer,
+    pholidays integer,
+    pother integer,
+    tannual double precision,
+    tdayoff integer,
+    tholidays integer,
+    tother integer,
+    PRIMARY KEY (employeecode, pyear, period)
 );
 
 CREATE TABLE vacationtransaction (

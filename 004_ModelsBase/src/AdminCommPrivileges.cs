@@ -93,7 +93,7 @@ namespace Models.Base
         TransactionCategoryDisplay = 1085,
         TransactionCategoryUpdate = 1086,
         TransactionCategoryInsert = 1087,
-        TransactionCategorySave = 1088,
+        TransactionCategorySave = 1108,
         TransactionCategoryDelete = 1089,
         SendToAuthorities = 1090,
         SendToAuthorities_View = 1091,

@@ -6,7 +6,7 @@ namespace Models.Common
         Delete = 2,
         Edit = 3,
         Save = 4,
-        SecurityUser = 5,
+        SecurityUser = 3084,
         SetDefualtPassword = 6
     }
 }

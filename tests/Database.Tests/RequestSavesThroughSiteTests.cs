@@ -15,7 +15,7 @@ namespace Database.Tests
     /// <summary>
     /// Tried through the running site as a new user would: the administrator's combined vacations request, made on its
     /// screen, is approved by the manager from its row on the signature screen (posted as the layout posts it, with
-    /// fromSaveIndex and isFromBridge) and listed approved on the administrator's screen.
+    /// fromSaveIndex and isFromBridge), listed approved on the administrator's screen and on the audit log.
     /// </summary>
     public class RequestSavesThroughSiteTests
     {
@@ -41,6 +41,9 @@ namespace Database.Tests
 
             // the row as the signature grid reads it, posted back as the one item of the save's list, as the layout's Approve posts it
             var manager = await Session("manager");
+            Func<Task<int>> logged = async () => (int)JObject.Parse(await Post(admin, "/Logging/Logging_Read", "MenuCode", ((int)Models.Base.SystemMenus.CombinedVacationRequestSignature).ToString(),
+                "FromDate", DateTime.Today.ToString("yyyy-MM-dd"), "pageSize", "1"))["Total"];
+            var before = await logged();
             var read = "/WorkFlow/CombinedVacationsRequestSignature/CombinedVacationsRequest_Read" + Statuses;
             var row = (JObject)JObject.Parse(await Post(manager, read, "pageSize", "100"))["Data"].Single(r => ((DateTime)r["FromDate"]).Date == day);
             var item = new JObject(row.Properties().Where(p => p.Value.Type != JTokenType.Null && !(p.Value is JContainer))) { ["Approved"] = 1, ["SignatureComment"] = "Approved" };
@@ -52,6 +55,11 @@ namespace Database.Tests
 
             Assert.Contains("\"success\":true", signed);
             Assert.Equal(1, (int)listed["DepartmentApproval"]);
+            // the audit rows are written by a thread of their own
+            var after = before;
+            for (var i = 0; i < 20 && after == before; i++, await Task.Delay(500))
+                after = await logged();
+            Assert.True(after > before, "no audit row of the approval");
         }
     }
 }

@@ -58,6 +58,10 @@ namespace Database.Tests
             Assert.Equal(
                 "SELECT CAST(EXTRACT(year FROM ( e.hiredate)) AS integer), date_trunc('day',  e.hiredate), CAST(e.code AS varchar(50)) FROM employees e",
                 SqlTranslator.Translate("SELECT DATEPART (year, [e].[HireDate]), convert (datetime2, convert(varchar(255), [e].[HireDate], 102) ,  102), CONVERT(nvarchar(50), [e].[Code]) FROM [dbo].[Employees] e"));
+            // a list of doubles, as EF sends a Contains over one
+            Assert.Equal(
+                "SELECT extent1.requestcode FROM disclaimerrequestsignature AS extent1 WHERE extent1.requestcode IN (CAST(1 as float(53)), CAST(2.5 as float(53)))",
+                SqlTranslator.Translate("SELECT [Extent1].[RequestCode] FROM [dbo].[DisclaimerRequestSignature] AS [Extent1] WHERE [Extent1].[RequestCode] IN (cast(1 as float(53)), cast(2.5 as float(53)))"));
         }
 
         [Fact]

@@ -676,7 +676,8 @@ namespace SqlServerStandIn
             {
                 return name.IndexOf("binary", StringComparison.OrdinalIgnoreCase) >= 0 ? "bytea" : "text";
             }
-            if (TypeNames.TryGetValue(name, out var pg))
+            // float(n) PostgreSQL takes as it is.
+            if (TypeNames.TryGetValue(name, out var pg) && !(size.Length > 0 && name.Equals("float", StringComparison.OrdinalIgnoreCase)))
             {
                 name = pg;
             }
