@@ -1,8 +1,11 @@
+using System;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using static Database.Tests.LogInThroughSiteTests;
 using static Database.Tests.SlipsThroughSiteTests;
@@ -11,7 +14,8 @@ namespace Database.Tests
 {
     /// <summary>
     /// Tried through the running site as a new user would: the general dashboard's net salary chart for the year and
-    /// month chosen on it, and a pending competency approval opened from its signature screen and signed.
+    /// month chosen on it, the training dashboard's planned and running courses with their groups, and a pending competency
+    /// approval opened from its signature screen and signed.
     /// </summary>
     public class DashboardAndPmsThroughSiteTests
     {
@@ -34,6 +38,44 @@ namespace Database.Tests
             Assert.Contains("<td>2026-11</td>", november);
             Assert.DoesNotContain("<td>2026-12</td>", november);
             Assert.Contains("<td>2026-12</td>", december);
+        }
+
+        [Fact]
+        public async Task The_training_dashboard_counts_the_groups_planned_in_the_year_and_running_today_and_lists_them()
+        {
+            var today = DateTime.Today;
+            var other = new DateTime(today.Year, today.Month == 1 ? 12 : 1, 1);
+            var admin = await Session("admin");
+            using (var db = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=ERP_Branch;User ID=sa;Password=x"))
+            {
+                db.Open();
+                Func<string, int> run = sql => new SqlCommand(sql, db).ExecuteNonQuery();
+                run("DELETE FROM CoursesPlanning WHERE CourseCode = 901; DELETE FROM Courses WHERE CourseCode = 901");
+                run("INSERT INTO Courses (CourseCode, Name, Arabic_Name) VALUES (901, 'Test course', 'Test course')");
+                run("INSERT INTO CoursesPlanning (CourseCode, GroupNumber, TrainingPlace, Datafrom, DataTo, TotalHours, DaysCount, EmployeesCount) VALUES "
+                    + $"(901, 1, 'Room A', '{today:yyyy-MM-dd}', '{today:yyyy-MM-dd}', 20, 1, 3), (901, 2, 'Room B', '{other:yyyy-MM-dd}', '{other:yyyy-MM-dd}', 12, 1, 4)");
+                try
+                {
+                    var dashboard = await admin.Client.GetStringAsync(Site + "/Training/TrainingDashboard/Index");
+                    var planned = JArray.Parse(await Post(admin, "/Training/TrainingDashboard/GetCoursesPlanning", "pYear", today.Year.ToString()));
+                    var plannedBefore = JArray.Parse(await Post(admin, "/Training/TrainingDashboard/GetCoursesPlanning", "pYear", (today.Year - 1).ToString()));
+                    var running = JArray.Parse(await Post(admin, "/Training/TrainingDashboard/GetRuningCoursesPlaning"));
+                    var groupsPage = await admin.Client.GetStringAsync(Site + $"/Training/CoursesPlanning/Index?year={today.Year}&courseCode=901");
+                    var read = WebUtility.HtmlDecode(Regex.Match(groupsPage, "data-read=\"([^\"]*)\"").Groups[1].Value);
+                    var groups = JObject.Parse(await Post(admin, read))["Data"];
+
+                    Assert.Contains("GetCoursesPlanning", dashboard);
+                    Assert.Equal(new[] { "Test course", "2" }, new[] { (string)planned.Single()["category"], (string)planned.Single()["count"] });
+                    Assert.Empty(plannedBefore);
+                    Assert.Equal(new[] { "Test course", "1" }, new[] { (string)running.Single()["category"], (string)running.Single()["count"] });
+                    Assert.Equal(new[] { "Room A", "Room B" }, groups.Select(g => (string)g["TrainingPlace"]).OrderBy(p => p));
+                    Assert.Contains(groups, g => ((DateTime)g["Datafrom"]).ToLocalTime().Date == today);
+                }
+                finally
+                {
+                    run("DELETE FROM CoursesPlanning WHERE CourseCode = 901; DELETE FROM Courses WHERE CourseCode = 901");
+                }
+            }
         }
 
         [Fact]

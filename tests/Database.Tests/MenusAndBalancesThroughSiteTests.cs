@@ -13,7 +13,8 @@ namespace Database.Tests
 {
     /// <summary>
     /// Tried through the running site as a new user would: the administrator's menu lists the screens whose menus had no
-    /// privilege and each opens; with the balances table as the vacation balance source, the balance is read from its row.
+    /// privilege and each opens; with the balances table as the vacation balance source, the balance is read from its row;
+    /// an employee's vacation dues of the year, fractional days among them, are shown and counted as the request's balance.
     /// </summary>
     public class MenusAndBalancesThroughSiteTests
     {
@@ -69,6 +70,39 @@ namespace Database.Tests
 
                 // the balance of the request month's row (the first data counts by the current month, the year ending in December)
                 Assert.Equal(20.5 + DateTime.Today.Month, (double)balance["Annual"]);
+            }
+        }
+
+        [Fact]
+        public async Task The_vacation_dues_row_is_shown_on_the_profile_and_gives_the_request_its_balances()
+        {
+            var today = DateTime.Today;
+            var day = today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            var balanceOfToday = Site + $"/WorkFlow/CombinedVacationsRequest/GetEmployeeVacationBalance?employeeCode=1&requestDate={day}&minFromDate={day}&maxToDate={day}";
+            var admin = await Session("admin");
+            using (var db = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=ERP_Branch;User ID=sa;Password=x"))
+            {
+                db.Open();
+                Func<string, int> run = sql => new SqlCommand(sql, db).ExecuteNonQuery();
+                run("DELETE FROM VacationDue WHERE EmployeeCode = 1");
+                var none = JObject.Parse(await admin.Client.GetStringAsync(balanceOfToday));
+                run($"INSERT INTO VacationDue (EmployeeCode, PYear, Open_Balanc, AnnualBalance{today.Month:00}, DayoffBalance{today.Month:00}) VALUES (1, {today.Year}, 10, 33.5, 7)");
+                try
+                {
+                    var profile = await admin.Client.GetAsync(Site + "/Home/GetBalanceCheck?year=" + today.Year);
+                    var balance = JObject.Parse(await admin.Client.GetStringAsync(balanceOfToday));
+
+                    Assert.Equal(HttpStatusCode.OK, profile.StatusCode);
+                    Assert.Contains("33.5", await profile.Content.ReadAsStringAsync());
+                    // the first data's source (the dues) counts by the current month
+                    Assert.Equal(33.5, (double)balance["Annual"]);
+                    Assert.Equal(7, (double)balance["DayOff"]);
+                    Assert.Equal(0, (double)none["Annual"]);
+                }
+                finally
+                {
+                    run("DELETE FROM VacationDue WHERE EmployeeCode = 1");
+                }
             }
         }
     }
