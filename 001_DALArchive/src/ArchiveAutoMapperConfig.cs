@@ -26,6 +26,8 @@ namespace DAL.Archive
                 .ForMember(p => p.AddFolderPrivilege, options => options.Ignore());
 
 
+                // The tag links are mapped: a new file's tags are inserted with it
+                // (AddWithIdentity); Edit replaces them itself and copies scalars only.
                 cfg.CreateMap<Models.Archive.FileModel, Arc_File>()
                 .ForMember(p => p.Arc_Folder, options => options.Ignore());
     
@@ -74,7 +76,8 @@ namespace DAL.Archive
 
             cfg.CreateMap<Models.Archive.FolderPrivilegeModel, Arc_FolderPrivilege>()
                 .ForMember(p => p.Arc_Folder, options => options.Ignore())
-                .ForMember(p => p.SecurityGroup, options => options.Ignore());
+                .ForMember(p => p.SecurityGroup, options => options.Ignore())
+                .ForMember(p => p.Arc_FolderPrivilegeDetail, options => options.Ignore());
 
       
             cfg.CreateMap<Arc_FolderPrivilegeDetail, Models.Archive.FolderPrivilegeDetailModel>()
