@@ -63,7 +63,7 @@ namespace DAL.Archive.Repositories
             // against every row.
             return _context.Arc_Delegation
                     .Where(p => model.DelegationId == null || p.DelegationId != model.DelegationId)
-                    .Any(p => p.UserCode == model.UserCode && p.DelegatorUserCode == model.DelegatorUserCode && p.FromDate <= model.FromDate && p.ToDate >= model.FromDate);
+                    .Any(p => p.UserCode == model.UserCode && p.DelegatorUserCode == model.DelegatorUserCode && p.FromDate <= model.ToDate && p.ToDate >= model.FromDate);
         }
         public PagingResult GetArcDelegation(Languages languageId, ArcDelegationSearch search)
         {
