@@ -136,7 +136,7 @@ namespace DAL.Archive.Repositories
                 .WhereIf(fileSearch.FileSerial.HasValue, p => p.FileSerial == fileSearch.FileSerial)
                 .WhereIf(fileSearch.FromFileDate.HasValue, p => p.FileDate >= fileSearch.FromFileDate)
                 .WhereIf(fileSearch.ToFileDate.HasValue, p => p.FileDate <= fileSearch.ToFileDate)
-                .WhereIf(fileSearch.FileTagesCodes != null, p => filesIdFromFileTages.Contains(p.FileCode))
+                .WhereIf(fileSearch.FileTagesCodes != null && fileSearch.FileTagesCodes.Count > 0, p => filesIdFromFileTages.Contains(p.FileCode))
                 .Select(p => new FileModel
             {
                 CreationDate = p.CreationDate,
