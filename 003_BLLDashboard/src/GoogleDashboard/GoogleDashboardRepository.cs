@@ -99,9 +99,10 @@ namespace BLL.Dashboard.GoogleDashboard
             {
                 var query = new StringBuilder();
                 query.AppendLine(String.Format("SELECT [DashboardCategoryCode],[Name],[Arabic_Name],[IsVisable] FROM [dbo].[DashboardCategories] WHERE [DashboardCategoryCode]={0} AND[IsVisable]=1", categoryCode));
-                // If the category is missing or hidden, cat becomes null and the next statement
-                // throws a NullReferenceException when it reads DashboardCategoryCode.
+                // If the category is missing or hidden, cat becomes null and null is returned.
                 cat = db.QueryFirstOrDefault<GoogleDashboardCategoryModel>(query.ToString());
+                if (cat == null)
+                    return null;
                 query = new StringBuilder();
                 // Unlike the overview query, this one does not select IsShowYearMonth, so that
                 // property keeps its default here.
