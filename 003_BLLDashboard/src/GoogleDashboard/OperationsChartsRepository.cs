@@ -129,22 +129,21 @@ namespace BLL.Dashboard.GoogleDashboard
 
             // This builds a year-month label such as "2024-03". str() pads the year with leading
             // spaces, so the label starts with blanks.
-            query.AppendLine("SELECT str(HireData.PYear)+'-'+right('00'+ltrim(str(HireData.Period)),2) AS YearMonth, HireCount, ResignationCount  FROM ( ");
-            query.AppendLine("SELECT HM.PYear, HM.Period, COUNT(*) HireCount FROM [dbo].[Employees] emp  ");
+            query.AppendLine("SELECT str(HireData.PYear)+'-'+right('00'+ltrim(str(HireData.Period)),2) AS YearMonth, HireCount, ISNULL(ResignationCount,0) AS ResignationCount  FROM ( ");
+            query.AppendLine("SELECT HM.PYear, HM.Period, COUNT(emp.EmployeeCode) HireCount FROM [dbo].[Employees] emp  ");
             query.AppendLine("Inner Join [dbo].[Location] loc on emp.LocationCode = loc.LocationCode  ");
-            // The RIGHT JOIN to the month ranges is meant to keep periods with no hires. The WHERE
-            // on loc.Closed and emp columns filters out those null rows, so a month with no hires
-            // can drop out.
+            // The RIGHT JOIN to the month ranges keeps periods with no hires. The site filters sit
+            // in its ON clause, so those null rows survive and count as zero.
             query.AppendLine($"Right JOIN (SELECT * FROM dbo.GetYearMonthsRanges ({year},{day}))AS HM ON emp.HiringDate BETWEEN HM.MonthStartDate AND HM.MonthEndDate ");
             query.AppendLine(
-                    "WHERE loc.Closed = 0 " +
+                    "AND loc.Closed = 0 " +
                     (locationCode > 0 ? $"AND emp.LocationCode={locationCode}" : "") +
-                    $" AND HM.PYear={year} "
+                    $" WHERE HM.PYear={year} "
             );    
             query.AppendLine("GROUP BY HM.PYear, HM.Period ");
-            // The INNER JOIN keeps a period only if it appears in both the hire counts and the
-            // resignation counts.
-            query.AppendLine(") AS HireData INNER JOIN ( ");
+            // The LEFT JOIN keeps every period of the hire counts, with zero resignations when
+            // none are found.
+            query.AppendLine(") AS HireData LEFT JOIN ( ");
             query.AppendLine("SELECT RM.PYear, RM.Period, COUNT(*) ResignationCount FROM [dbo].[Employees] emp  ");
             query.AppendLine("Inner Join [dbo].[Location] loc on emp.LocationCode = loc.LocationCode  ");
             query.AppendLine($"Right JOIN (SELECT * FROM dbo.GetYearMonthsRanges ({year},{day}))AS RM ON emp.ResignationDate BETWEEN RM.MonthStartDate AND RM.MonthEndDate ");
@@ -174,11 +173,12 @@ namespace BLL.Dashboard.GoogleDashboard
             query.AppendLine("(SELECT val AS mnth FROM dbo.f_split('" + months + "', ',')) Months ");
             query.AppendLine("LEFT JOIN ");
             query.AppendLine("(SELECT HireYear, HireMonth, COUNT(HireMonth) AS HireCount FROM ");
-            // A hire on or after the cut-off day counts toward the next month, and a December hire
-            // on or after that day counts toward January of the next year. Example: with day 21, a
-            // hire on 25 March falls in month 4, while one on 10 March stays in month 3.
-            query.AppendLine($"(SELECT CASE WHEN Day(HiringDate)>={monthStartDate.Day} AND Month(HiringDate)=12 THEN Year(HiringDate)+1 ELSE Year(HiringDate) END as HireYear ");
-            query.AppendLine($",CASE WHEN Day(HiringDate)>={monthStartDate.Day} THEN (CASE WHEN Month(HiringDate)=12 THEN 1 ELSE Month(HiringDate)+1 END) ELSE Month(HiringDate) END as HireMonth ");
+            // With a cut-off day above 1, a hire on or after that day counts toward the next month,
+            // and a December hire on or after that day counts toward January of the next year.
+            // Example: with day 21, a hire on 25 March falls in month 4, while one on 10 March
+            // stays in month 3. With day 1 the month is the calendar month.
+            query.AppendLine($"(SELECT CASE WHEN {monthStartDate.Day}>1 AND Day(HiringDate)>={monthStartDate.Day} AND Month(HiringDate)=12 THEN Year(HiringDate)+1 ELSE Year(HiringDate) END as HireYear ");
+            query.AppendLine($",CASE WHEN {monthStartDate.Day}>1 AND Day(HiringDate)>={monthStartDate.Day} THEN (CASE WHEN Month(HiringDate)=12 THEN 1 ELSE Month(HiringDate)+1 END) ELSE Month(HiringDate) END as HireMonth ");
             query.AppendLine("from [dbo].[Employees] emp ");
             query.AppendLine("Inner Join [dbo].[Location] loc on emp.LocationCode = loc.LocationCode ");
             // Only hires bucketed into the requested year are kept, so a December hire moved into
@@ -188,8 +188,8 @@ namespace BLL.Dashboard.GoogleDashboard
             query.AppendLine("(SELECT ResignationYear, ResignationMonth, COUNT(ResignationMonth) AS ResignationCount FROM ");
             // Resignations are put into months and years by the same cut-off day rule as hires, so
             // the two sets of counts line up month by month.
-            query.AppendLine($"(SELECT CASE WHEN Day(ResignationDate)>={monthStartDate.Day} AND Month(ResignationDate)=12 THEN Year(ResignationDate)+1 ELSE Year(ResignationDate) END as ResignationYear ");
-            query.AppendLine($",CASE WHEN Day(ResignationDate)>={monthStartDate.Day} THEN (CASE WHEN Month(ResignationDate)=12 THEN 1 ELSE Month(ResignationDate)+1 END) ELSE Month(ResignationDate) END as ResignationMonth ");
+            query.AppendLine($"(SELECT CASE WHEN {monthStartDate.Day}>1 AND Day(ResignationDate)>={monthStartDate.Day} AND Month(ResignationDate)=12 THEN Year(ResignationDate)+1 ELSE Year(ResignationDate) END as ResignationYear ");
+            query.AppendLine($",CASE WHEN {monthStartDate.Day}>1 AND Day(ResignationDate)>={monthStartDate.Day} THEN (CASE WHEN Month(ResignationDate)=12 THEN 1 ELSE Month(ResignationDate)+1 END) ELSE Month(ResignationDate) END as ResignationMonth ");
             query.AppendLine("from [dbo].[Employees] emp ");
             query.AppendLine("Inner Join [dbo].[Location] loc on emp.LocationCode = loc.LocationCode ");
             // Resignations are counted only for inactive employees (Active=0), while hires above
@@ -197,13 +197,15 @@ namespace BLL.Dashboard.GoogleDashboard
             query.AppendLine("WHERE loc.Closed = 0 AND emp.Active=0 " + (locationCode > 0 ? $" AND emp.LocationCode={locationCode}" : "") + $") AS ResignationData WHERE ResignationYear={monthStartDate.Year} GROUP BY ResignationYear, ResignationMonth) AS RT ON Months.mnth=RT.ResignationMonth ");
             query.AppendLine("LEFT JOIN ");
             // The headcount for month m is every active employee hired up to the day before the
-            // next period starts, plus every inactive employee who resigned within the period.
-            // Example: year 2024, day 21, m 3 gives the period 2024-03-21 to 2024-04-20. This
-            // subquery joins no Location, so closed sites are not left out, unlike the other two
-            // parts.
+            // next period starts, plus every inactive employee who resigned within the period,
+            // the same periods the hires and resignations are put into. Example: year 2024, day
+            // 21, m 3 gives the period 2024-02-21 to 2024-03-20; day 1 gives the calendar month.
+            // This subquery joins no Location, so closed sites are not left out, unlike the other
+            // two parts.
+            string periodShift = monthStartDate.Day > 1 ? "-1" : "";
             query.AppendLine(
-                    $"(SELECT val AS HCMonth,(SELECT COUNT(*) FROM [dbo].[Employees] WHERE ((Active=1 AND HiringDate<=DATEADD(DAY,-1,DATEADD(MONTH,1,DATEFROMPARTS({monthStartDate.Year}, val, {monthStartDate.Day})))) " +
-                    $"OR (Active=0 AND ResignationDate BETWEEN DATEFROMPARTS({monthStartDate.Year}, val, {monthStartDate.Day}) AND DATEADD(DAY,-1,DATEADD(MONTH,1,DATEFROMPARTS({monthStartDate.Year}, val, {monthStartDate.Day}))))) " +
+                    $"(SELECT val AS HCMonth,(SELECT COUNT(*) FROM [dbo].[Employees] WHERE ((Active=1 AND HiringDate<=DATEADD(DAY,-1,DATEADD(MONTH,CAST(val AS int){periodShift},DATEFROMPARTS({monthStartDate.Year}, 1, {monthStartDate.Day})))) " +
+                    $"OR (Active=0 AND ResignationDate BETWEEN DATEADD(MONTH,CAST(val AS int)-1{periodShift},DATEFROMPARTS({monthStartDate.Year}, 1, {monthStartDate.Day})) AND DATEADD(DAY,-1,DATEADD(MONTH,CAST(val AS int){periodShift},DATEFROMPARTS({monthStartDate.Year}, 1, {monthStartDate.Day}))))) " +
                     (locationCode > 0 ? $" AND LocationCode={locationCode}" : "") + $") AS HeadCount FROM dbo.f_split('" + months + "', ','))AS HC ON Months.mnth=HC.HCMonth "
             );
             query.AppendLine($"ORDER BY '{monthStartDate.Year}'+'-'+right('00'+ltrim(str(Months.mnth)),2) ");
@@ -272,9 +274,9 @@ namespace BLL.Dashboard.GoogleDashboard
             query.AppendLine("from [dbo].[Employees] emp ");
             query.AppendLine("Inner Join [dbo].[Location] loc on emp.LocationCode = loc.LocationCode ");
             // The opening count is staff hired before the month began whose resignation date is on
-            // or after that date. Rows with a NULL ResignationDate fail this comparison and are
-            // not counted.
-            query.AppendLine($"WHERE loc.Closed = 0 AND HiringDate<'{monthStartDate:yyyy-MM-dd}' AND ResignationDate>='{monthStartDate:yyyy-MM-dd}' ");
+            // or after that date. Rows with a NULL ResignationDate are still employed and are
+            // counted.
+            query.AppendLine($"WHERE loc.Closed = 0 AND HiringDate<'{monthStartDate:yyyy-MM-dd}' AND (ResignationDate IS NULL OR ResignationDate>='{monthStartDate:yyyy-MM-dd}') ");
             if (locationCode > 0)
             {
                 query.AppendLine($" AND emp.LocationCode={locationCode} ");
