@@ -31,9 +31,9 @@ namespace BLL.Dashboard.Payroll
             var EndOfService = Convert.ToInt32(new ConfigParameterRepository(ConnectionString, LanguageId).GetById("DashAgeEndOfService").ConfigValue);
 
             List<ChartModel> lstChartModel = new List<ChartModel>();
-            // This connection is opened from the configured connection string, not the one passed
-            // to the constructor, unlike the details query below.
-            using (IDbConnection conn = new SqlConnection(CommonFunctions.GetConnectionStringByConfig()))
+            // This connection is opened from the connection string passed to the constructor,
+            // like the details query below.
+            using (IDbConnection conn = new SqlConnection(ConnectionString))
             {
                 StringBuilder Sp = new StringBuilder();
                 Sp.AppendLine("select ");
