@@ -45,7 +45,7 @@ namespace BLL.Dashboard.Payroll
                 sb.AppendLine("from " + strYear + " as ResultNet ");
                 sb.AppendLine("Inner Join [dbo].[Employees] emp on ResultNet.EmployeeCode = emp.EmployeeCode");
                 // Active=1 marks counted active employees. The sibling counts use 3 and 0 for the
-                // two resignation kinds, and the details query uses 9 for its fourth status.
+                // two resignation kinds, and the details query uses the same codes.
                 sb.AppendLine("where ResultNet.Period=@Month and emp.Active=1 ");
                 // Each filter is a comma list split by dbo.f_split. All three filters are ANDed,
                 // so an employee must appear in every list to be counted.
@@ -181,9 +181,9 @@ namespace BLL.Dashboard.Payroll
             if (WFStartPeriodTransaction > intNowDay)
             {
                 var previousMonth = System.DateTime.Now.AddMonths(-1);
-                // new DateTime throws when the config day does not exist in that month, e.g. 31 in
-                // a 30-day month or above 28 in February.
-                FinalStartDate = new DateTime(previousMonth.Year, previousMonth.Month, WFStartPeriodTransaction);
+                // When the config day does not exist in that month, e.g. 31 in a 30-day month or
+                // above 28 in February, the month's last day is used.
+                FinalStartDate = new DateTime(previousMonth.Year, previousMonth.Month, Math.Min(WFStartPeriodTransaction, DateTime.DaysInMonth(previousMonth.Year, previousMonth.Month)));
                 dtEndDate = FinalStartDate.AddMonths(1);
             }
             else
@@ -310,7 +310,7 @@ namespace BLL.Dashboard.Payroll
                     sb.AppendLine("from " + strYear + " as ResultNet ");
                     sb.AppendLine("Inner Join [dbo].[Employees] emp on emp.EmployeeCode = ResultNet.EmployeeCode");
                     sb.AppendLine("Inner Join [dbo].[Sections] Sec on Sec.SectionCode = emp.SectionCode");
-                    sb.AppendLine("where ResultNet.Period = @month and emp.Active=9 ");
+                    sb.AppendLine("where ResultNet.Period = @month and emp.Active=0 ");
                     sb.AppendLine(" and (emp.SectionCode IN(SELECT val FROM dbo.f_split(@sectioncodes, ',')))");
                     sb.AppendLine(" and (emp.EmployeeCode IN(SELECT val FROM dbo.f_split(@empCodes, ',')))");
                     sb.AppendLine(" and (emp.EmployeeCode IN(SELECT val FROM dbo.f_split(@empCodesFullOption, ',')))");
