@@ -26,9 +26,8 @@ namespace BLL.Dashboard.Payroll
         public List<ChartModel> GetMonthlyLoansStatistics(DashboardModelSearch search)
         {
             List<ChartModel> lstChartModel = new List<ChartModel>();
-            // Uses the configured connection string, whereas the details query uses the
-            // constructor's.
-            using (IDbConnection conn = new SqlConnection(CommonFunctions.GetConnectionStringByConfig()))
+            // Uses the constructor's connection string, as the details query does.
+            using (IDbConnection conn = new SqlConnection(ConnectionString))
             {
                 StringBuilder Sp = new StringBuilder();
                 Sp.AppendLine("SELECT");
