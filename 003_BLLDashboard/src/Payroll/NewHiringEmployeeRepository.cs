@@ -31,7 +31,7 @@ namespace BLL.Dashboard.Payroll
         public List<EmployeeHiringResignationModel> GetNewHiringEmployees(Models.Dashboard.DashboardModelSearch search)
         {
             var finallist = new List<EmployeeHiringResignationModel>();
-            using (var db = new SqlConnection(CommonFunctions.GetConnectionStringByConfig()))
+            using (var db = new SqlConnection(this.ConnectionString))
             {
                 StringBuilder sb = new StringBuilder();
                 sb.AppendLine("select");
@@ -126,8 +126,7 @@ namespace BLL.Dashboard.Payroll
         {
             var finallist = new List<Models.Dashboard.Payroll.NewHiringEmployeeModel>();
 
-            // Uses this repository's connection string, while the count query uses the configured
-            // one. The two can point at different databases.
+            // Uses this repository's connection string, as the count query does.
             using (var db = new SqlConnection(this.ConnectionString))
             {
                 var sb = new StringBuilder();
