@@ -81,7 +81,7 @@ namespace BLL.Dashboard.Personnel
 
                 }).ToList();
 
-                int total = result.Count;
+                double total = result.Sum(r => (double)r.CountOfEmployeeAttendance);
                 foreach (var item in result)
                 {
                     // MYColor holds a packed integer in blue-green-red order. For example, 65280
@@ -139,6 +139,7 @@ namespace BLL.Dashboard.Personnel
                 sql.AppendLine("inner join Employees emp on emp.EmployeeCode=tim.EmployeeCode");
                 sql.AppendLine("inner join Sections Sec on emp.SectionCode=Sec.SectionCode");
                 sql.AppendLine("where  tim.Date  >= @fromDate and tim.Date  <= @toDate and tim.VacationCode=@vacationCode");
+                sql.AppendLine(" and (@empCodes is null or emp.EmployeeCode IN(SELECT val FROM dbo.f_split(@empCodes, ',')))");
                 sql.AppendLine("and(@levelCode is null or emp.LevelCode <= @levelCode)");
 
                 var data = connection.Query<EmployeeDashboardModel>(sql.ToString(),
