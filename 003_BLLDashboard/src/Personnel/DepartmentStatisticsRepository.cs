@@ -42,10 +42,9 @@ namespace BLL.Dashboard.Personnel
                 query.AppendLine("group by dep.Name,dep.Arabic_Name, dep.DepartmentCode,dep.Name,penaltiesList.PenaltyCode");
 
                 var infor = db.Query<PenaltyTypeModel>(query.ToString(), new { fromDate = search.FromPenaltyTypeDate, toDate = search.ToPenaltyTypeDate, userDepartments = search.UserDepartment }).ToList();
-                // maxCount is the number of rows, not the sum of counts, so value is penalties per
-                // row count. For example, 6 penalties over 4 rows gives 1.5, which is not a share
-                // of the total.
-                var maxCount = infor.Count;
+                // maxCount is the sum of counts over all rows, so value is each row's share of the
+                // total. For example, 3 penalties out of 6 gives 0.5.
+                var maxCount = infor.Sum(s => s.CountOfDepartmentPenalty);
                 foreach (var item in infor)
                 {
 
@@ -93,7 +92,7 @@ namespace BLL.Dashboard.Personnel
                 query.AppendLine("Sum(DaysCount) as count,");
                 // When Arabic is selected and the Arabic name is null, the English name is used
                 // instead.
-                query.AppendLine("dep.DepartmentCode + '|' + case when @langCode = 1 then ISNULL(dep.Arabic_Name,dep.Name) else dep.Name end as category,");
+                query.AppendLine("Try_Cast(dep.DepartmentCode AS varchar(max)) + '|' + case when @langCode = 1 then ISNULL(dep.Arabic_Name,dep.Name) else dep.Name end as category,");
                 query.AppendLine("dep.DepartmentCode as categoryCode");
                 query.AppendLine("FROM Departments as dep");
                 query.AppendLine("inner Join [dbo].[Employees] emp on emp.DepartmentCode = dep.DepartmentCode");
@@ -180,7 +179,7 @@ namespace BLL.Dashboard.Personnel
                 StringBuilder query = new StringBuilder();
                 query.AppendLine("SELECT");
                 query.AppendLine("count(*) as count,");
-                query.AppendLine(" dep.DepartmentCode + '|' + case when @langCode = 1 then dep.Arabic_Name else dep.Name end as category,");
+                query.AppendLine(" Try_Cast(dep.DepartmentCode AS varchar(max)) + '|' + case when @langCode = 1 then dep.Arabic_Name else dep.Name end as category,");
                 query.AppendLine("dep.DepartmentCode as categoryCode");
                 query.AppendLine("FROM Departments as dep");
                 query.AppendLine("inner Join [dbo].[Employees] emp on emp.DepartmentCode = dep.DepartmentCode");
