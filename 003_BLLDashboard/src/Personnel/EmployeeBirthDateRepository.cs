@@ -22,7 +22,7 @@ namespace BLL.Dashboard.Personnel
 
         }
         /// <summary>
-        /// Counts employees per section whose birth month and birth day each fall within the
+        /// Counts employees per section whose birth month and day, taken together, fall within the
         /// window. Years are ignored.
         /// </summary>
         public List<ChartModel> GetBirthDatesEmpSections(DashboardModelSearch search)
@@ -36,9 +36,9 @@ namespace BLL.Dashboard.Personnel
                 sql.AppendLine("select COUNT(EmployeeCode) as count ,case when @langCode = 1 then Sec.Arabic_Name else Sec.Name end + '&'+Sec.SectionCode as category ");
                 sql.AppendLine("from Employees as emp ");
                 sql.AppendLine("Inner Join [dbo].[Sections] Sec on Sec.SectionCode = emp.SectionCode");
-                // Month and day are tested independently. A 1-to-15 day range with months 3 to 4
-                // matches only days 1 to 15 of each month.
-                sql.AppendLine("where (MONTH(emp.BirthDate) between @fromMonths and @toMonths) and (DAY(emp.BirthDate) between @fromDays and @toDays) ");
+                // Month and day are tested together as one position in the year, so a window may
+                // span month ends and the year end.
+                sql.AppendLine("where ((MONTH(emp.BirthDate) * 100 + DAY(emp.BirthDate)) between (@fromMonths * 100 + @fromDays) and (@toMonths * 100 + @toDays) or (@fromMonths * 100 + @fromDays > @toMonths * 100 + @toDays and (MONTH(emp.BirthDate) * 100 + DAY(emp.BirthDate) >= @fromMonths * 100 + @fromDays or MONTH(emp.BirthDate) * 100 + DAY(emp.BirthDate) <= @toMonths * 100 + @toDays))) ");
                 sql.AppendLine(" and (emp.SectionCode IN(SELECT val FROM dbo.f_split(@sectioncodes, ',')))");
                 sql.AppendLine(" and (emp.EmployeeCode IN(SELECT val FROM dbo.f_split(@empCodes, ',')))");
                 sql.AppendLine("group by Sec.SectionCode, Sec.Arabic_Name, Sec.Name");
@@ -82,7 +82,7 @@ namespace BLL.Dashboard.Personnel
                 sql.AppendLine("select EmployeeCode, emp.Name ,emp.Arabic_Name ,emp.BirthDate,case when @langCode = 1 then Sec.Arabic_Name else Sec.Name end  as SectionName ");
                 sql.AppendLine("from Employees as emp ");
                 sql.AppendLine("Inner Join [dbo].[Sections] Sec on Sec.SectionCode = emp.SectionCode ");
-                sql.AppendLine("where (MONTH(emp.BirthDate) between @fromMonths and @toMonths) and (DAY(emp.BirthDate) between @fromDays and @toDays) ");
+                sql.AppendLine("where ((MONTH(emp.BirthDate) * 100 + DAY(emp.BirthDate)) between (@fromMonths * 100 + @fromDays) and (@toMonths * 100 + @toDays) or (@fromMonths * 100 + @fromDays > @toMonths * 100 + @toDays and (MONTH(emp.BirthDate) * 100 + DAY(emp.BirthDate) >= @fromMonths * 100 + @fromDays or MONTH(emp.BirthDate) * 100 + DAY(emp.BirthDate) <= @toMonths * 100 + @toDays))) ");
                 sql.AppendLine(" and (emp.SectionCode IN(SELECT val FROM dbo.f_split(@sectioncodes, ',')))");
                 sql.AppendLine(" and (emp.EmployeeCode IN(SELECT val FROM dbo.f_split(@empCodes, ',')))");
                 var data = connection.Query<EmployeeDashboardModel>(sql.ToString(), new
