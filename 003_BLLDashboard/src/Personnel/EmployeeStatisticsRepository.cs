@@ -114,6 +114,7 @@ namespace BLL.Dashboard.Personnel
                 strQuery.AppendLine("from Employees");
                 strQuery.AppendLine("where ( ResignationDate between @BeginDate and @EndDate)");
                 strQuery.AppendLine(" and (SectionCode IN(SELECT val FROM dbo.f_split(@sectioncodes, ',')))");
+                strQuery.AppendLine(" and (EmployeeCode IN(SELECT val FROM dbo.f_split(@empCodes, ',')))");
                 strQuery.AppendLine(status);
 
                 if (listDepartmentCodes != null && listDepartmentCodes.Count > 0)
@@ -290,7 +291,9 @@ namespace BLL.Dashboard.Personnel
                     strQuery.AppendLine("emp.EmployeeCode as EmployeeCode, emp.Name ,emp.Arabic_Name,case when @langCode = 1 then Sec.Arabic_Name else Sec.Name end  as SectionName,ResignationDate ");
                     strQuery.AppendLine("from Employees as emp");
                     strQuery.AppendLine("Inner Join [dbo].[Sections] Sec on Sec.SectionCode = emp.SectionCode");
-                    strQuery.AppendLine("where (Active=0 or Active=3 ) and ResignationDate between @BeginDate and @EndDate ");
+                    strQuery.AppendLine("where ResignationDate between @BeginDate and @EndDate ");
+                    strQuery.AppendLine(" and (emp.SectionCode IN(SELECT val FROM dbo.f_split(@sectioncodes, ',')))");
+                    strQuery.AppendLine(" and (emp.EmployeeCode IN(SELECT val FROM dbo.f_split(@empCodes, ',')))");
                     strQuery.AppendLine(statusResignation);
                 }
                 // This is appended after whichever branch ran, so the department filter applies to
