@@ -42,15 +42,15 @@ namespace BLL.Dashboard.Personnel
                 // Only the Employees-based counts (probation, contract and ID) filter by the
                 // section codes through f_split. The joined document counts below and the
                 // retirement count are limited only to active employees.
-                var probationCounter = cnn.Query<int>(@"SELECT Count(EmployeeCode) from [dbo].[Employees] where ProbationDate >= @fromdate and ProbationDate <= @todate and Active = 1 and(EmployeeCode IN(SELECT val FROM dbo.f_split(@empCodes, ','))) ", baseParas).FirstOrDefault();
+                var probationCounter = cnn.Query<int>(@"SELECT Count(EmployeeCode) from [dbo].[Employees] where ProbationDate >= @fromdate and ProbationDate <= @todate and Active = 1 and(SectionCode IN(SELECT val FROM dbo.f_split(@empCodes, ','))) ", baseParas).FirstOrDefault();
                 #endregion
 
                 #region 1. Get Employees Count for ( Contract expires Soon)
-                var contractCounter = cnn.Query<int>(@"SELECT Count(EmployeeCode) from [dbo].[Employees] where ContractExpireDate >= @fromdate and ContractExpireDate <= @todate and Active = 1 and(EmployeeCode IN(SELECT val FROM dbo.f_split(@empCodes, ',')))  ", baseParas).FirstOrDefault();
+                var contractCounter = cnn.Query<int>(@"SELECT Count(EmployeeCode) from [dbo].[Employees] where ContractExpireDate >= @fromdate and ContractExpireDate <= @todate and Active = 1 and(SectionCode IN(SELECT val FROM dbo.f_split(@empCodes, ',')))  ", baseParas).FirstOrDefault();
                 #endregion
 
                 #region 2. Get Employees Count for ( Id expires Soon)
-                var idCounter = cnn.Query<int>(@"SELECT Count(EmployeeCode) from [dbo].[Employees] where IdExpireDate >= @fromdate and IdExpireDate <= @todate and Active = 1 and(EmployeeCode IN(SELECT val FROM dbo.f_split(@empCodes, ','))) ", baseParas).FirstOrDefault();
+                var idCounter = cnn.Query<int>(@"SELECT Count(EmployeeCode) from [dbo].[Employees] where IdExpireDate >= @fromdate and IdExpireDate <= @todate and Active = 1 and(SectionCode IN(SELECT val FROM dbo.f_split(@empCodes, ','))) ", baseParas).FirstOrDefault();
                 #endregion
 
                 #region 3. Get Employees Count for ( Military certificate expires Soon)
@@ -517,10 +517,10 @@ namespace BLL.Dashboard.Personnel
                     missedNotifications.AppendLine($@"Inner Join dbo.Sections sec on sec.SectionCode = src.SectionCode");
                     missedNotifications.AppendLine($@"INNER JOIN [dbo].[Positions] pos ON src.PositionCode=pos.PositionCode");
                     missedNotifications.AppendLine($@"LEFT JOIN {tableName} {aliasName} ON src.EmployeeCode={aliasName}.EmployeeCode");
-                    // These conditions sit in the LEFT JOIN's ON clause, not in a WHERE clause, so
-                    // they limit which document rows join, not which employees come back. Only the
-                    // text from GetActiveConditionString follows to restrict the rows.
-                    missedNotifications.AppendLine($@" and pos.{positionColumn}=1 AND {aliasName}.EmployeeCode IS NULL ");
+                    // These conditions sit in a WHERE clause after the LEFT JOIN, so they limit
+                    // which employees come back. The text from GetActiveConditionString follows
+                    // to restrict the rows further.
+                    missedNotifications.AppendLine($@" WHERE pos.{positionColumn}=1 AND {aliasName}.EmployeeCode IS NULL ");
                     missedNotifications.AppendLine($@"{GetActiveConditionString(countryCode, "src")}");
 
 
@@ -542,7 +542,7 @@ namespace BLL.Dashboard.Personnel
                     missedNotifications.AppendLine($@"from [dbo].[Employees] src");
                     missedNotifications.AppendLine($@"Inner Join dbo.Sections sec on sec.SectionCode = src.SectionCode");
                     missedNotifications.AppendLine($@"LEFT JOIN {tableName} {aliasName} ON src.EmployeeCode={aliasName}.EmployeeCode");
-                    missedNotifications.AppendLine($@" AND {aliasName}.EmployeeCode IS NULL ");
+                    missedNotifications.AppendLine($@" WHERE {aliasName}.EmployeeCode IS NULL ");
                     missedNotifications.AppendLine($@"{GetActiveConditionString(countryCode, "src")}");
 
                     var query2 = cnn.Query<ExpiryNotificationModel>(missedNotifications.ToString(), baseParas).ToList();
