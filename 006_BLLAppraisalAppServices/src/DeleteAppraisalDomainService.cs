@@ -206,7 +206,7 @@ namespace BLL.Appraisal.AppServices
                 // returns without throwing.
                 _appraisalUoW.Commit();
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { throw; }
             return 1;
         }
 
