@@ -371,7 +371,7 @@ namespace BLL.Appraisal.AppServices
                     Status = employeeEvaluation.Status,
                     PeriodFromDate = employeeEvaluation.EvaluationPeriod.PeriodFromDate,
                     PeriodToDate = employeeEvaluation.EvaluationPeriod.PeriodToDate,
-                    Percentage=employeeEvaluation.Percentage.Value,
+                    Percentage=employeeEvaluation.Percentage ?? 0,
                     BlockEvaluate = employeeEvaluation.BlockEvaluate
                 }).ToList();
             return jj;            
