@@ -127,41 +127,45 @@ namespace BLL.Appraisal.AppServices
         {
             var employeeCode = supervisorPrivilegeSections.Select(x => x.SupervisorEmployeeCode).FirstOrDefault();
 
-            // Includes location-less rows, so their employee picks are deleted too, while the
-            // section delete below removes only rows of this exact location.
-            var SupervisorPrivilegeSectionCode = _supervisorPrivilegeSectionRepository.GetAll().Where(p => p.LocationCode == locationCode || p.LocationCode == null).Where(p => p.SupervisorEmployeeCode == employeeCode).Select(p => p.SupervisorPrivilegeSectionCode).ToList();
-
-            foreach (var item in SupervisorPrivilegeSectionCode)
+            using (var scope = new TransactionScope())
             {
-                // Child picks are removed before their parent sections so the section delete does
-                // not leave rows pointing at missing parents.
-                _supervisorPrivilegeEmployeeRepository.Delete(p => p.SupervisorPrivilegeSectionCode == item);
+                // Only rows of this exact location, matching the section delete below.
+                var SupervisorPrivilegeSectionCode = _supervisorPrivilegeSectionRepository.GetAll().Where(p => p.LocationCode == locationCode).Where(p => p.SupervisorEmployeeCode == employeeCode).Select(p => p.SupervisorPrivilegeSectionCode).ToList();
+
+                foreach (var item in SupervisorPrivilegeSectionCode)
+                {
+                    // Child picks are removed before their parent sections so the section delete does
+                    // not leave rows pointing at missing parents.
+                    _supervisorPrivilegeEmployeeRepository.Delete(p => p.SupervisorPrivilegeSectionCode == item);
+                }
+
+                _supervisorPrivilegeSectionRepository.Delete(p => p.LocationCode == locationCode && p.SupervisorEmployeeCode == employeeCode);
+                // The deletions are committed before the inserts, inside the same transaction; if
+                // an insert later fails, the old privileges are restored.
+                _appraisalUoW.Commit();
+
+                foreach (var model in supervisorPrivilegeSections)
+                {
+
+                    // Every saved section is stamped with this location, so saved rows are never
+                    // location-less.
+                    model.LocationCode = locationCode;
+                    // Picks are assigned to a section by SectionCode; a pick whose SectionCode matches
+                    // none of the given sections is never saved.
+                    model.SupervisorPrivilegeEmployees = supervisorPrivilegeEmployees.Where(p => p.SectionCode == model.SectionCode).ToList();
+
+
+                    var section = AutoMapper.Mapper.Map<Models.Appraisal.SupervisorPrivilegeSectionModel, Domain.Appraisal.DomainModels.SupervisorPrivilegeSection>(model);
+
+                    _supervisorPrivilegeSectionService.Add(section);
+
+                }
+
+
+                var result = _appraisalUoW.Commit();
+                scope.Complete();
+                return result;
             }
-
-            _supervisorPrivilegeSectionRepository.Delete(p => p.LocationCode == locationCode && p.SupervisorEmployeeCode == employeeCode);
-            // The deletions are committed on their own before the inserts; if an insert later
-            // fails, the old privileges stay deleted.
-            _appraisalUoW.Commit();
-
-            foreach (var model in supervisorPrivilegeSections)
-            {
-
-                // Every saved section is stamped with this location, so saved rows are never
-                // location-less.
-                model.LocationCode = locationCode;
-                // Picks are assigned to a section by SectionCode; a pick whose SectionCode matches
-                // none of the given sections is never saved.
-                model.SupervisorPrivilegeEmployees = supervisorPrivilegeEmployees.Where(p => p.SectionCode == model.SectionCode).ToList();
-
-
-                var section = AutoMapper.Mapper.Map<Models.Appraisal.SupervisorPrivilegeSectionModel, Domain.Appraisal.DomainModels.SupervisorPrivilegeSection>(model);
-
-                _supervisorPrivilegeSectionService.Add(section);
-
-            }
-
-
-            return _appraisalUoW.Commit();
         }
     }
 }
