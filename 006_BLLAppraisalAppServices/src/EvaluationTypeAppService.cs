@@ -85,10 +85,10 @@ namespace BLL.Appraisal.AppServices
 
         public int? GetEvaluationPeriodCode(int evaluationTypeCode, DateTime date)
         {
-            // Both bounds are strict, so a date equal to a period's start or end instant matches
-            // nothing. Returns null when no period contains the date.
+            // Both bounds are inclusive, so a date equal to a period's start or end instant matches
+            // that period. Returns null when no period contains the date.
             var evaluationPeriodCode =
-                _evaluationPeriodRepository.GetAll().Where(p => p.EvaluationTypeCode == evaluationTypeCode).Where(p => date > p.PeriodFromDate).Where(p => date < p.PeriodToDate).Select(p => p.EvaluationPeriodCode).FirstOrDefault();
+                _evaluationPeriodRepository.GetAll().Where(p => p.EvaluationTypeCode == evaluationTypeCode).Where(p => date >= p.PeriodFromDate).Where(p => date <= p.PeriodToDate).Select(p => p.EvaluationPeriodCode).FirstOrDefault();
             return evaluationPeriodCode;
         }
 
@@ -1119,8 +1119,8 @@ namespace BLL.Appraisal.AppServices
 
         /// <summary>
         /// Each organisational dimension matches when its range OR its comma-separated code list
-        /// matches. Because "null list" makes the list branch true, the range is effectively
-        /// ignored whenever the list is null, so a range alone does not filter. The date ranges are
+        /// matches. A dimension with neither a range nor a list does not filter; an unset range or
+        /// a null list never matches on its own. The date ranges are
         /// always ANDed.
         /// </summary>
         private List<int> GetEmployeeCodeLstFromNotSpecificEmployees(EvaluationEmployeeSrch search, string connection)
@@ -1131,24 +1131,24 @@ namespace BLL.Appraisal.AppServices
                 StringBuilder sb = new StringBuilder();
                 sb.AppendLine("Select EmployeeCode ");
                 sb.AppendLine("from Employees as emp ");
-                sb.AppendLine("where (((@FromLocationCode is null or  LocationCode >= @FromLocationCode) ");
+                sb.AppendLine("where ((@FromLocationCode is null and @ToLocationCode is null and @LocationCodes is null) or ((@FromLocationCode is not null or @ToLocationCode is not null) and (@FromLocationCode is null or  LocationCode >= @FromLocationCode) ");
                 sb.AppendLine("and (@ToLocationCode is null or  LocationCode <= @ToLocationCode))" +
-                     "or (@LocationCodes is null   or  LocationCode  IN(SELECT val FROM dbo.f_split(@LocationCodes, ','))))");
-                sb.AppendLine("and (((@FromDivisionCode is null or  CAST(DivisionCode AS int) >= @FromDivisionCode) ");
+                     "or (@LocationCodes is not null   and  LocationCode  IN(SELECT val FROM dbo.f_split(@LocationCodes, ','))))");
+                sb.AppendLine("and ((@FromDivisionCode is null and @ToDivisionCode is null and @DivisionCodes is null) or ((@FromDivisionCode is not null or @ToDivisionCode is not null) and (@FromDivisionCode is null or  CAST(DivisionCode AS int) >= @FromDivisionCode) ");
                 sb.AppendLine("and (@ToDivisionCode is null or  CAST(DivisionCode AS int) <= @ToDivisionCode))" +
-                    "or (@DivisionCodes is null   or  DivisionCode  IN(SELECT val FROM dbo.f_split(@DivisionCodes, ','))))");
-                sb.AppendLine("and (((@FromDepartmentCode is null or  CAST(DepartmentCode AS int) >= @FromDepartmentCode) ");
+                    "or (@DivisionCodes is not null   and  DivisionCode  IN(SELECT val FROM dbo.f_split(@DivisionCodes, ','))))");
+                sb.AppendLine("and ((@FromDepartmentCode is null and @ToDepartmentCode is null and @DepartmentCodes is null) or ((@FromDepartmentCode is not null or @ToDepartmentCode is not null) and (@FromDepartmentCode is null or  CAST(DepartmentCode AS int) >= @FromDepartmentCode) ");
                 sb.AppendLine("and (@ToDepartmentCode is null or  CAST(DepartmentCode AS int) <= @ToDepartmentCode))" +
-                    "or (@DepartmentCodes is null or  DepartmentCode  IN(SELECT val FROM dbo.f_split(@DepartmentCodes, ','))))");
-                sb.AppendLine("and (((@FromSectionCode is null or  CAST(SectionCode AS int) >= @FromSectionCode) ");
+                    "or (@DepartmentCodes is not null and  DepartmentCode  IN(SELECT val FROM dbo.f_split(@DepartmentCodes, ','))))");
+                sb.AppendLine("and ((@FromSectionCode is null and @ToSectionCode is null and @SectionCodes is null) or ((@FromSectionCode is not null or @ToSectionCode is not null) and (@FromSectionCode is null or  CAST(SectionCode AS int) >= @FromSectionCode) ");
                 sb.AppendLine("and (@ToSectionCode is null or  CAST(SectionCode AS int) <= @ToSectionCode))" +
-                    "or (@SectionCodes is null   or  SectionCode  IN(SELECT val FROM dbo.f_split(@SectionCodes, ','))))");
-                sb.AppendLine("and (((@FromPositionCode is null or  CAST(PositionCode AS int) >= @FromPositionCode) ");
+                    "or (@SectionCodes is not null   and  SectionCode  IN(SELECT val FROM dbo.f_split(@SectionCodes, ','))))");
+                sb.AppendLine("and ((@FromPositionCode is null and @ToPositionCode is null and @PositionCodes is null) or ((@FromPositionCode is not null or @ToPositionCode is not null) and (@FromPositionCode is null or  CAST(PositionCode AS int) >= @FromPositionCode) ");
                 sb.AppendLine("and (@ToPositionCode is null or  CAST(PositionCode AS int) <= @ToPositionCode))" +
-                    "or (@PositionCodes is null   or  PositionCode  IN(SELECT val FROM dbo.f_split(@PositionCodes, ','))) )");
-                sb.AppendLine("and (((@FromLevelCode is null or  LevelCode  >= @FromLevelCode) ");
+                    "or (@PositionCodes is not null   and  PositionCode  IN(SELECT val FROM dbo.f_split(@PositionCodes, ','))) )");
+                sb.AppendLine("and ((@FromLevelCode is null and @ToLevelCode is null and @LevelCodes is null) or ((@FromLevelCode is not null or @ToLevelCode is not null) and (@FromLevelCode is null or  LevelCode  >= @FromLevelCode) ");
                 sb.AppendLine("and (@ToLevelCode is null or  LevelCode  <= @ToLevelCode))" +
-                    "or (@LevelCodes is null     or  LevelCode  IN(SELECT val FROM dbo.f_split(@LevelCodes, ','))) )");
+                    "or (@LevelCodes is not null     and  LevelCode  IN(SELECT val FROM dbo.f_split(@LevelCodes, ','))) )");
                 sb.AppendLine("and (@FromHiringDate is null or  HiringDate  >= @FromHiringDate) ");
                 sb.AppendLine("and (@ToHiringDate is null or  HiringDate  <= @ToHiringDate)");
                 sb.AppendLine("and (@FromContractDate is null or  ContractDate  >= @FromContractDate) ");
