@@ -145,7 +145,7 @@ namespace BLL.Appraisal.AppServices
         }
 
         /// <summary>
-        /// Opens a review for every chosen employee who has none yet for this review type. Each new
+        /// Opens a review for every chosen employee who has none yet for this review type and period. Each new
         /// review also gets its weighted categories. Any exception anywhere is written to the
         /// console and turned into false, so reviews already inserted for earlier employees stay in
         /// place.
@@ -259,14 +259,14 @@ namespace BLL.Appraisal.AppServices
                     #endregion
 
                     #region get employee exist for this EvaluationType 
-                    // Collects every employee who already has a review of this type, in any
+                    // Collects every employee who already has a review of this type in this
                     // period. These employees are skipped below, so an employee gets at most one
-                    // review per type through this method.
-                    var empExist = con.Query<int>("SELECT EmployeeCode from appraisal.EmployeeEvaluation where EvaluationTypeCode=@EvaluationTypeCode ", new { EvaluationTypeCode = evaluationTypeCode }).ToList();
+                    // review per type and period through this method.
+                    var empExist = con.Query<int>("SELECT EmployeeCode from appraisal.EmployeeEvaluation where EvaluationTypeCode=@EvaluationTypeCode and EvaluationPeriodCode=@EvaluationPeriodCode ", new { EvaluationTypeCode = evaluationTypeCode, EvaluationPeriodCode = evaluationPeriodCode }).ToList();
                     #endregion
 
                     // Removing existing employees here keeps the per-employee loop from inserting
-                    // a second review of the same type.
+                    // a second review of the same type and period.
                     empLst = empLst.Where(x => !empExist.Contains(x.EmployeeCode)).ToList();
                     #region loop for all employees
                     foreach (var emp in empLst)
