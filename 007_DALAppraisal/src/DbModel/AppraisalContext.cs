@@ -27,10 +27,9 @@ namespace DAL.Appraisal.DbModel
         }
 
         /// <summary>
-        /// The base receives AppBranchProperties.BranchAppConnection, so the connection comes from
-        /// that property.
+        /// The base receives connectionString, so the connection comes from the caller.
         /// </summary>
-        public AppraisalContext(string connectionString) : base(AppBranchProperties.BranchAppConnection)
+        public AppraisalContext(string connectionString) : base(connectionString)
         {
             // Passing true makes migrations reuse this context's connection. Without it,
             // migrations would run against the connection resolved by the parameterless
