@@ -13,7 +13,7 @@ namespace DAL.Appraisal.Migrations
                 c => new
                     {
                         AppraisalCategoryDepartmentCode = c.Int(nullable: false, identity: true),
-                        AppraisalCategoryCode = c.String(nullable: false, maxLength: 4),
+                        AppraisalCategoryCode = c.Int(nullable: false),
                         DepartmentCode = c.Int(nullable: false),
                         LocationOpenCode = c.Int(nullable: false),
                     })
