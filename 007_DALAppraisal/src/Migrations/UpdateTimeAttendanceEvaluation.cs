@@ -15,7 +15,7 @@ namespace DAL.Appraisal.Migrations
         
         public override void Down()
         {
-            this.AlterColumn("Appraisal.TimeAttendanceEvaluation", "Notes", c => c.Boolean(nullable: false));
+            this.AlterColumn("Appraisal.TimeAttendanceEvaluation", "Notes", c => c.String(maxLength: 50));
         }
     }
 }
