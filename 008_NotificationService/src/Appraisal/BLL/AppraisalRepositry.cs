@@ -98,7 +98,7 @@ namespace NotificationService.Appraisal.BLL
 
                                 StringBuilder stringBuilderSettings = new StringBuilder();
 
-                                stringBuilderSettings.AppendLine(" select e.Arabic_Name ,e.Arabic_Name ,a.PYear,a.AppraisalSettingCode,a.ResponsibleKPIUserId ");
+                                stringBuilderSettings.AppendLine(" select e.Name ,e.Arabic_Name ,a.PYear,a.AppraisalSettingCode,a.ResponsibleKPIUserId ");
                                 stringBuilderSettings.AppendLine(" from [PMS].AppraisalSettings  a");
                                 stringBuilderSettings.AppendLine(" INNER JOIN [PMS].Evaluations e on e.EvaluationCode =a.EvaluationCode");
                                 stringBuilderSettings.AppendLine(" where a.AppraisalSettingCode = @appraisalSettingCode");
@@ -135,7 +135,7 @@ namespace NotificationService.Appraisal.BLL
                                     {
                                         // Appends to the users found earlier, so one user can
                                         // appear in the list more than once.
-                                        List<SecurityUserModel> managersList = securityUserRepo.GetUsersByIds(listEmployeeMnagerCode);
+                                        List<SecurityUserModel> managersList = securityUserRepo.GetUsersByIds(listUsers);
                                         usersList.AddRange(managersList);
                                     }
 
