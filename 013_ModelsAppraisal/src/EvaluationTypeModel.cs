@@ -226,31 +226,32 @@ namespace Models.Appraisal
             }
 
             // The codes are compared as numbers, not as text, so From "9" To "10" is valid even
-            // though "10" sorts before "9" as a string. A null code converts to 0. A code that is
-            // not numeric, including an empty string, makes Convert throw FormatException.
-            if (Convert.ToInt64(ToDivisionCode) < Convert.ToInt64(FromDivisionCode))
+            // though "10" sorts before "9" as a string. A range with no To is open-ended and gives
+            // no error. A code that is not numeric, including an empty string, makes Convert throw
+            // FormatException.
+            if (ToDivisionCode != null && Convert.ToInt64(ToDivisionCode) < Convert.ToInt64(FromDivisionCode))
             {
                 yield return new ValidationResult(EvaluationTypeRes.FromDivisionCodeGreaterThanToDivisionCode, new[] { "FromDivisionCode" });
             }
 
-            if (Convert.ToInt64(ToDepartmentCode) < Convert.ToInt64(FromDepartmentCode))
+            if (ToDepartmentCode != null && Convert.ToInt64(ToDepartmentCode) < Convert.ToInt64(FromDepartmentCode))
             {
                 yield return new ValidationResult(EvaluationTypeRes.FromDepartmentCodeGreaterThanToDepartmentCode, new[] { "FromDepartmentCode" });
             }
 
-            if (Convert.ToInt64(ToSectionCode) < Convert.ToInt64(FromSectionCode))
+            if (ToSectionCode != null && Convert.ToInt64(ToSectionCode) < Convert.ToInt64(FromSectionCode))
             {
                 yield return new ValidationResult(EvaluationTypeRes.FromSectionCodeGreaterThanToSectionCode, new[] { "FromSectionCode" });
             }
 
-            if (Convert.ToInt64(ToPositionCode) < Convert.ToInt64(FromPositionCode))
+            if (ToPositionCode != null && Convert.ToInt64(ToPositionCode) < Convert.ToInt64(FromPositionCode))
             {
                 yield return new ValidationResult(EvaluationTypeRes.FromPositionCodeGreaterThanToPositionCode, new[] { "FromPositionCode" });
             }
 
-            // The byte? values are boxed, and a null box converts to 0. So From 3 with no To
-            // becomes 0 < 3 and is reported, unlike the open-ended location range above.
-            if (Convert.ToInt64(ToLevelCode) < Convert.ToInt64(FromLevelCode))
+            // As with the location range above, a lifted comparison is false when either side is
+            // null, so From 3 with no To is accepted as an open-ended range.
+            if (ToLevelCode < FromLevelCode)
             {
                 yield return new ValidationResult(EvaluationTypeRes.FromLevelCodeGreaterThanToLevelCode, new[] { "FromLevelCode" });
             }
