@@ -378,7 +378,7 @@ namespace BLL.WorkFlow
             // this request gets that approval copied onto the new step. The method then returns
             // whatever the recursive call returns, so a chain of such signers is approved in one
             // call.
-            if (trackDetails.IsOrdered && trackDetails.AutoApproveSigSequence && relatedUserCode > 0)
+            else if (trackDetails.IsOrdered && trackDetails.AutoApproveSigSequence && relatedUserCode > 0)
             {
                 if (dbContext.WF_AirTicketRequestSignature.Any(p => p.AirTicketRequestCode == model.AirTicketRequestCode && p.UserCode == relatedUserCode && p.Approved == 1 && p.StepNumber != requestSignInfo.StepNumber))
                 {
@@ -540,6 +540,11 @@ namespace BLL.WorkFlow
                 catch (Exception ex)
                 {
                     BLL.Base.LogInterface.WriteLog(ex.ToString(), BLL.Base.LogInterface.LogCategory.Error, "Save Auto Approved Signature  AirTicket  Request Signature Error", false);
+                    dbContext.ChangeTracker.DetectChanges();
+                    foreach (var entry in dbContext.ChangeTracker.Entries().Where(e => e.State != System.Data.Entity.EntityState.Unchanged).ToList())
+                    {
+                        entry.State = System.Data.Entity.EntityState.Detached;
+                    }
                 }
             }
         }
