@@ -58,14 +58,16 @@ namespace BLL.WorkFlow
         {
             // Unlike the other three queries, srchTurn == 1 has no branch of its own here: the
             // Turn filter keeps only 0 or 2, so asking for turn 1 always yields an empty list.
-            // srchDepartmentCode and srchGeneralTypeCode are accepted but not applied.
+            // srchDepartmentCode and srchGeneralTypeCode are applied when given.
             return _dbContext.WF_DisclaimerRequestSignature.Join(_dbContext.WF_ResignationRequest,
                     disclaimer => disclaimer.RequestCode, resignationRequest => resignationRequest.ResignationRequestCode,
                     (disclaimer, resignationRequest) => new { disclaimer, resignationRequest })
                 .Where(h => h.resignationRequest.DisclaimerDepartmentApproval == (short)0 && h.resignationRequest.DepartmentApproval != (short)0
                             && (h.disclaimer.Turn == 0 || h.disclaimer.Turn == 2)
                             && (srchUserCode == null || h.disclaimer.UserCode == srchUserCode) && (srchTurn == null || h.disclaimer.Turn == srchTurn)
-                            && (srchEmployeeCode == null || h.resignationRequest.EmployeeCode == srchEmployeeCode))
+                            && (srchEmployeeCode == null || h.resignationRequest.EmployeeCode == srchEmployeeCode)
+                            && (string.IsNullOrEmpty(srchDepartmentCode) || h.resignationRequest.Employees.DepartmentCode == srchDepartmentCode)
+                            && (srchGeneralTypeCode == null || h.resignationRequest.Employees.GeneralTypeCode == srchGeneralTypeCode))
                 .Select(h => new ChangeRequestsSignaturesModel
                     {
                         EmployeeCode = h.resignationRequest.EmployeeCode,
