@@ -225,8 +225,8 @@ namespace BLL.WorkFlow
         }
 
         /// <summary>
-        /// This method accepts srchEmployeeCode, srchDepartmentCode and srchGeneralTypeCode but
-        /// never applies them. Only srchTurn and srchUserCode narrow the result.
+        /// This method applies srchEmployeeCode, srchDepartmentCode and srchGeneralTypeCode to the
+        /// new-hire request's own codes, alongside srchTurn and srchUserCode.
         /// </summary>
         List<ChangeRequestsSignaturesModel> GetNewHireRequestSignatures(int? srchTurn, int? srchUserCode,
           int? srchEmployeeCode, string srchDepartmentCode, int? srchGeneralTypeCode)
@@ -238,6 +238,9 @@ namespace BLL.WorkFlow
                 .Where(p => srchTurn != 1 ? (p.WF_NewHireRequest.DepartmentApproval == 0 && (p.Turn == 0 || p.Turn == 2) && (srchTurn == null || p.Turn == srchTurn)) : true)
                 .Where(p => srchTurn == 1 ? (p.WF_NewHireRequest.DepartmentApproval == 2 && p.Turn == 1 && p.Approved == 2) : true)
                 .Where(p => srchUserCode == null || p.UserCode == srchUserCode)
+                .WhereIf(!string.IsNullOrEmpty(srchDepartmentCode), p => p.WF_NewHireRequest.DepartmentCode == srchDepartmentCode)
+                .WhereIf(srchGeneralTypeCode.HasValue, p => p.WF_NewHireRequest.GeneralTypeCode == srchGeneralTypeCode)
+                .WhereIf(srchEmployeeCode.HasValue, p => p.WF_NewHireRequest.EmployeeCode == srchEmployeeCode)
                 .Select(p => new ChangeRequestsSignaturesModel
 
                 {
