@@ -785,6 +785,23 @@ namespace BLL.WorkFlow
                 catch (Exception ex)
                 {
                     LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Error, "Save Auto Approved Signature Disclaimer  Request Signature Error");
+                    dbContext.ChangeTracker.DetectChanges();
+                    foreach (var entry in dbContext.ChangeTracker.Entries().Where(e => e.State != System.Data.Entity.EntityState.Unchanged).ToList())
+                    {
+                        if (entry.State == System.Data.Entity.EntityState.Added)
+                        {
+                            entry.State = System.Data.Entity.EntityState.Detached;
+                        }
+                        else if (entry.State == System.Data.Entity.EntityState.Modified)
+                        {
+                            entry.CurrentValues.SetValues(entry.OriginalValues);
+                            entry.State = System.Data.Entity.EntityState.Unchanged;
+                        }
+                        else if (entry.State == System.Data.Entity.EntityState.Deleted)
+                        {
+                            entry.State = System.Data.Entity.EntityState.Unchanged;
+                        }
+                    }
                 }
             }
         }
