@@ -449,6 +449,7 @@ namespace BLL.WorkFlow
                 if (employeeSearch.SrchFingerAreaStatus > 0 && employeeSearch.SchFingerArea != null)
                 {
                     employeeIds = _dbContext.FingerAreaEmployees.Where(p => p.FingerAreaCode == employeeSearch.SchFingerArea.Value).Select(p => p.EmployeeCode).ToList();
+                    if (!employeeIds.Any()) return new List<EmployeeFingerAreaModel>();
                 }
                 else employeeIds = _dbContext.FingerAreaEmployees.Select(p => p.EmployeeCode).ToList();
             }
