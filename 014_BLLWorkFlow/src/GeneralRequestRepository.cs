@@ -257,18 +257,19 @@ namespace BLL.WorkFlow
 
             // The window runs from the configured start day of the request's month to the day
             // before that day in the next month. With a start of 25 in March, it covers 25 March
-            // to 24 April. A start day past the month's length throws, and a missing request date
-            // gives year 1, month 1.
-            DateTime monthStartDate = new DateTime(year, month, startPeriodTransaction);
-            DateTime monthEndDate = new DateTime(year, month, startPeriodTransaction).AddMonths(1).AddDays(-1);
+            // to 24 April. A start day past the month's length is moved to the month's last day,
+            // and a missing request date gives year 1, month 1.
+            int startDay = Math.Min(startPeriodTransaction, DateTime.DaysInMonth(year, month));
+            DateTime monthStartDate = new DateTime(year, month, startDay);
+            DateTime monthEndDate = new DateTime(year, month, startDay).AddMonths(1).AddDays(-1);
 
             // The branch only runs when the request date falls before the period start day, for
             // example day 3 with a start day of 25; the window then shifts back to run from the
             // 25th of the previous month to the 24th of this month.
             if (model.RequestDate < monthEndDate && model.RequestDate < monthStartDate)
             {
-                monthStartDate = new DateTime(year, month, startPeriodTransaction).AddMonths(-1);
-                monthEndDate = new DateTime(year, month, startPeriodTransaction).AddDays(-1);
+                monthStartDate = new DateTime(year, month, startDay).AddMonths(-1);
+                monthEndDate = new DateTime(year, month, startDay).AddDays(-1);
             }
 
             int maxRequestNumberPerDay = WF_Context.WF_GeneralRequestType.Where(x => x.GeneralRequestTypeCode == model.WF_GeneralsRequest.GeneralRequestTypeCode).Select(x => x.MaxGeneralRequestTypePerDay).FirstOrDefault();
