@@ -498,12 +498,18 @@ namespace BLL.WorkFlow
 
                     if(cantAddOtherReqWhenHavePending)
                     {
-                        ValidateDuplicateIfHavePendingRequest(model, ref errorMessage);
+                        if (!ValidateDuplicateIfHavePendingRequest(model, ref errorMessage))
+                        {
+                            return false;
+                        }
                     }
                     else
                     {
                         
-                        ValidateDuplicateRequest(model, ref errorMessage);
+                        if (!ValidateDuplicateRequest(model, ref errorMessage))
+                        {
+                            return false;
+                        }
                     }   
                 } 
             }
