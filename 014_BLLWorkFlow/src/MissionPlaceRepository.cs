@@ -118,9 +118,9 @@ namespace BLL.WorkFlow
 
 		public MissionPlaceLevelModel GetByLevel(int missionPlaceCode,int employeeCode)
         {
-			// Value throws when the employee is missing or has no grade, unlike the fallback to 0
-			// in GetMissionPlaceByLevel.
-			var levelCode = this._dbContext.Employees.Where(x => x.EmployeeCode == employeeCode).Select(p => p.LevelCode).FirstOrDefault().Value;
+			// A missing employee or one with no grade matches no allowance row, unlike the fallback
+			// to 0 in GetMissionPlaceByLevel.
+			var levelCode = this._dbContext.Employees.Where(x => x.EmployeeCode == employeeCode).Select(p => p.LevelCode).FirstOrDefault();
 			// Returns the mapping of null when the place has no allowance for that grade.
 			return Mapper.Map<WF_MissionPlaceLevel, MissionPlaceLevelModel>(this._dbContext.WF_MissionPlaceLevel.Where(v=> v.MissionPlaceCode== missionPlaceCode && v.LevelCode==levelCode).FirstOrDefault());
 		}
