@@ -241,7 +241,7 @@ namespace BLL.WorkFlow
             // again, and this comment is stored in their SignatureCommentInverse. This row gets
             // Turn 2, which the user listing's Turn 0/1 filter leaves out. A signature at the
             // previous step must exist.
-            if (model.Approved == (byte)RequestApprove.Modify && newEmployeesRequestSignature != null)
+            if (model.Approved == (byte)RequestApprove.Modify && lastSignature != null)
             {
                 lastSignature.SignatureCommentInverse = model.SignatureComment;
                 lastSignature.Turn = 0;
@@ -507,6 +507,19 @@ namespace BLL.WorkFlow
                 catch (Exception e)
                 {
                     LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Save Auto Approved Signature NewEmployees Request Signature Error");
+                    dbContext.ChangeTracker.DetectChanges();
+                    foreach (var entry in dbContext.ChangeTracker.Entries().Where(x => x.State != EntityState.Unchanged && x.State != EntityState.Detached).ToList())
+                    {
+                        if (entry.State == EntityState.Added)
+                        {
+                            entry.State = EntityState.Detached;
+                        }
+                        else
+                        {
+                            entry.CurrentValues.SetValues(entry.OriginalValues);
+                            entry.State = EntityState.Unchanged;
+                        }
+                    }
                 }
             }
         }
