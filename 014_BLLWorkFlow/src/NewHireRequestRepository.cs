@@ -361,7 +361,10 @@ namespace BLL.WorkFlow
                         // Every signature is scaled to 130 by 100 pixels so all slots share one
                         // size on the report.
                         var image = new Bitmap(System.Drawing.Image.FromStream(stream), new Size(130, 100));
-                        image.Save(stream, ImageFormat.Png);
+                        using (var pngStream = new MemoryStream())
+                        {
+                            image.Save(pngStream, ImageFormat.Png);
+                        }
                         profileImage = (byte[])new ImageConverter().ConvertTo(image, typeof(byte[]));
                         image.Dispose();
                         stream.Close();
@@ -676,7 +679,7 @@ namespace BLL.WorkFlow
                     DocumentsTypeCode = documentsType.DocumentTypeCode,
                     DocumentsTypeName = LanguageId == Languages.Arabic ? documentsType.Arabic_Name : documentsType.Name,
                     IsMandatory = documentsType.MandatoryInNewHireRequest,
-                    NewHireRequestCode = newHireRequestCode.Value,
+                    NewHireRequestCode = newHireRequestCode.GetValueOrDefault(),
                     FileName = (requestLst.Count > 0 && requestLst.Any(x => x.DocumentsTypeCode == documentsType.DocumentTypeCode)) ? requestLst.FirstOrDefault(x => x.DocumentsTypeCode == documentsType.DocumentTypeCode).FileName : "",
                     NewHireRequestFileCode = (requestLst.Count > 0 && requestLst.Any(x => x.DocumentsTypeCode == documentsType.DocumentTypeCode)) ? requestLst.FirstOrDefault(x => x.DocumentsTypeCode == documentsType.DocumentTypeCode).NewHireRequestFileCode : 0
                 });
@@ -741,7 +744,7 @@ namespace BLL.WorkFlow
             List<NewHireRequestConditionModel> lstNewHireRequestCondition = new List<NewHireRequestConditionModel>();
 
             var w = this._dbContext.WF_NewHireRequestCondition.Include(p => p.PositionCondition).Include(p => p.PositionCondition.Condition)
-                .Where(p => newHireRequestCode == null || p.NewHireRequestCode == newHireRequestCode).ToList();
+                .Where(p => p.NewHireRequestCode == newHireRequestCode).ToList();
 
             // Saved conditions are shown as selected only when their position, taken from the
             // first saved condition, equals positionCode. After the request's position changes,
