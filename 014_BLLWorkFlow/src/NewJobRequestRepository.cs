@@ -71,9 +71,11 @@ namespace BLL.WorkFlow
                                                     m.SecurityUser.Employee.Name
                                                 : m.SecurityUser.Name).FirstOrDefault(),
                         RequestDate = p.RequestDate,
+                        RequestDateHijri = p.RequestDateHijri,
                         MasterRequestCode = p.MasterRequestCode,
                         TrackCode = p.TrackCode,
                         CreationDate = p.CreationDate,
+                        CreationDateHijri = p.CreationDateHijri,
                         Notes = p.Notes,
                         DepartmentApproval = p.DepartmentApproval,
                         Canceled = p.Canceled ?? false,
