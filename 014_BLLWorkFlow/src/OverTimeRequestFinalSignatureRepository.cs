@@ -277,8 +277,8 @@ namespace BLL.WorkFlow
                          h.overTimeRequest.RequestDate < DbFunctions.TruncateTime(DateTime.Now) &&
                          (!searchModel.SrchMainType.HasValue ||
                           (int)h.overTimeRequest.MainType == searchModel.SrchMainType) &&
-                         (!searchModel.SrchFromDate.HasValue || DbFunctions.TruncateTime(h.overTimeRequest.RequestDate) >= searchModel.SrchRequestFromDate) &&
-                         (!searchModel.SrchToDate.HasValue || DbFunctions.TruncateTime(h.overTimeRequest.RequestDate) <= searchModel.SrchSignatureToDate) &&
+                         (!searchModel.SrchFromDate.HasValue || DbFunctions.TruncateTime(h.overTimeRequest.RequestDate) >= searchModel.SrchFromDate) &&
+                         (!searchModel.SrchToDate.HasValue || DbFunctions.TruncateTime(h.overTimeRequest.RequestDate) <= searchModel.SrchToDate) &&
                          (!searchModel.SrchEmployeeId.HasValue || h.overTimeRequest.EmployeeId == searchModel.SrchEmployeeId) &&
                          (String.IsNullOrEmpty(searchModel.SrchSection) || h.overTimeRequest.Employee.SectionCode == searchModel.SrchSection) &&
                          (!searchModel.LocationCode.HasValue || h.overTimeRequest.Employee.LocationCode == searchModel.LocationCode) &&
