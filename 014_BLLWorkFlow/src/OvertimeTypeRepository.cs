@@ -447,7 +447,7 @@ namespace BLL.WorkFlow
             if (overtimeTypeEvening2 != null && overtimeTypeEvening2.FromTime <= timeTo && overtimeTypeEvening2.ToTime >= timeTo)
             {
                 checkToEvening = true;
-                minutesEvening = overtimeTypeEvening2.ToTime - timeTo;
+                minutesEvening = timeTo - overtimeTypeEvening2.FromTime;
                 minutesEveningFactor = minutesEvening.Value.TotalMinutes * overtimeTypeEvening2.Factor;
 
                 if (overtimeTypeEvening2.BalanceFactor != null && overtimeTypeEvening2.BalanceFactor > 0)
