@@ -605,18 +605,18 @@ namespace BLL.WorkFlow
 
 			var Postions = _dbContext.Positions.Where(p => p.PositionCode == employeeRequest.PositionCode);
 			var employeePostion = Postions.Select(p => new { Arabic_Name = p.Arabic_Name, Name = p.Name }).FirstOrDefault();
-			request.Position = employeePostion.Name;
-			request.PositionAR = employeePostion.Arabic_Name;
+			request.Position = employeePostion?.Name;
+			request.PositionAR = employeePostion?.Arabic_Name;
 
 			var employeeLocation = _dbContext.Locations.Where(p => p.LocationCode == employeeRequest.LocationCode)
 				.Select(p => new { Arabic_Name = p.Arabic_Name, Name = p.Name }).FirstOrDefault();
-			request.locationEn = employeeLocation.Name;
-			request.locationAr = employeeLocation.Arabic_Name;
+			request.locationEn = employeeLocation?.Name;
+			request.locationAr = employeeLocation?.Arabic_Name;
 
 			var employeeCitiy = _dbContext.Cities.Where(p => p.CityCode == employeeRequest.CityCode)
 				.Select(p => new { Arabic_Name = p.Arabic_Name, Name = p.Name }).FirstOrDefault();
-			request.Citiy = employeeCitiy.Name;
-			request.CitiyAR = employeeCitiy.Arabic_Name;
+			request.Citiy = employeeCitiy?.Name;
+			request.CitiyAR = employeeCitiy?.Arabic_Name;
 			#endregion
 
 
