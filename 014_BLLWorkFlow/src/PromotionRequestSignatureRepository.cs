@@ -576,6 +576,11 @@ namespace BLL.WorkFlow
                 catch (Exception e)
                 {
                     Base.LogInterface.WriteLog(e.ToString(), Base.LogInterface.LogCategory.Error, "Save Auto Approved Signature Promotion Request Signature Error", false);
+                    _dbContext.ChangeTracker.DetectChanges();
+                    foreach (var entry in _dbContext.ChangeTracker.Entries().Where(x => x.State != EntityState.Unchanged).ToList())
+                    {
+                        entry.State = EntityState.Detached;
+                    }
                 }
             }
         }
