@@ -88,6 +88,10 @@ namespace BLL.WorkFlow
                 List<int> masterRequestTypes = new List<int>();
                 // Master Request And It's Detailes
                 this.DeleteMasterRequests(erorrCollectionMasage, ref masterRequestTypes, error);
+                if (erorrCollectionMasage.Count > 0)
+                {
+                    error = 1;
+                }
                 // The master-based failures are merged here so that they appear in the same list
                 // of request type names as the other failures.
                 if (masterRequestTypes.Count > 0)
@@ -147,7 +151,8 @@ namespace BLL.WorkFlow
                 {
                         "WF_PromotionRequestCondition",
                         "WF_PromotionRequestDetail",
-                        "WF_PromotionRequestSignature"
+                        "WF_PromotionRequestSignature",
+                        "WF_PromotionRequest"
                     };
 
             // Example: if this batch throws, 10 is added to listRequestType, and the caller later
@@ -167,6 +172,7 @@ namespace BLL.WorkFlow
             // CasualRequest
             tableNams = new List<string>
                 {
+                        "WF_CasualRequestSection",
                         "WF_CasualRequestSignature",
                         "WF_CasualRequest"
                     };
