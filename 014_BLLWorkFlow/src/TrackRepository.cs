@@ -468,7 +468,7 @@ namespace BLL.WorkFlow
         public int CopyTrack(int trackId)
         {
             // SingleOrDefault returns null for an unknown id, and the next line then throws.
-            WF_Track track = this.dbContext.WF_Track.Include(p => p.WF_TrackDetail).Include(p => p.WF_TrackLevels).Include(p => p.WF_TrackGeneralTypes).Include(p => p.WF_TrackMaxDays).Include(p => p.WF_UserTrackNotification).SingleOrDefault(p => p.TrackId == trackId);
+            WF_Track track = this.dbContext.WF_Track.Include(p => p.WF_TrackDetail).Include(p => p.WF_TrackLevels).Include(p => p.WF_TrackGeneralTypes).Include(p => p.WF_TrackNationalities).Include(p => p.WF_TrackMaxDays).Include(p => p.WF_UserTrackNotification).SingleOrDefault(p => p.TrackId == trackId);
             // The model is mapped before IsDefault and IsClosed are changed, so the copy keeps the
             // original values.
             var trackModel = Mapper.Map<WF_Track, TrackModel>(track);
@@ -487,8 +487,7 @@ namespace BLL.WorkFlow
                 trackDetail.TrackDetailId = 0;
             }
             // The child collections are rebuilt from the source entity as new instances, so the
-            // source's tracked children are not reattached to the copy. WF_TrackNationalities is
-            // not copied.
+            // source's tracked children are not reattached to the copy.
             var model = Mapper.Map<TrackModel, WF_Track>(trackModel);
             //new tracks
             model.WF_TrackLevels = track.WF_TrackLevels.Select(p => new WF_TrackLevels
@@ -500,6 +499,10 @@ namespace BLL.WorkFlow
             model.WF_TrackGeneralTypes = track.WF_TrackGeneralTypes.Select(p => new WF_TrackGeneralTypes
             {
                 GeneralTypeCode = p.GeneralTypeCode
+            }).ToList();
+            model.WF_TrackNationalities = track.WF_TrackNationalities.Select(p => new WF_TrackNationalities
+            {
+                NationalityCode = p.NationalityCode
             }).ToList();
             model.WF_UserTrackNotification = track.WF_UserTrackNotification.Select(p => new WF_UserTrackNotification
             {
