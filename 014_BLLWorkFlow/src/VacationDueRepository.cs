@@ -1299,6 +1299,7 @@ namespace BLL.WorkFlow
             // of the request month, the balance year began in the previous calendar year. Example:
             // end month 6, request in March 2021: period 7 of 2020.
             int monthOfBeginYear = monthOfEndYear + 1;
+            monthOfBeginYear = (monthOfBeginYear == 13) ? 1 : monthOfBeginYear;
             if (monthOfBeginYear > currentMonth)
             {
                 year -= 1;
@@ -1333,7 +1334,7 @@ namespace BLL.WorkFlow
             // mode that leaves them untouched reuses the previous type's values.
             GetCalcVacationMonthYear(vacationDateFrom, vacationDateFromHijri, vacationDateTo, vacationDateToHijri,
                 vacBalanceCalcPeriod, ref year, ref month, ref days, ref balanceDate, ref currentMonth);
-            VacBal = GetEmpVacationsBalance(vacationsBalances, monthOfEndYear, year, currentMonth); ;
+            VacBal = GetEmpVacationsBalance(vacationsBalances, monthOfEndYear, year, currentMonth) ?? new VacationsBalancesModel();
             if (currentMonth == 0)// الرصيد الافتتاحى
             {
                 vacationsAnnual = VacBal.PAnnual.GetValueOrDefault();
@@ -1351,7 +1352,7 @@ namespace BLL.WorkFlow
             vacBalanceCalcPeriod = GetcBalanceCalcPeriod((int)Models.WorkFlowModel.VacationCollectCode.PublicOffDaysCode);
             GetCalcVacationMonthYear(vacationDateFrom, vacationDateFromHijri, vacationDateTo, vacationDateToHijri,
                 vacBalanceCalcPeriod, ref year, ref month, ref days, ref balanceDate, ref currentMonth);
-            VacBal = GetEmpVacationsBalance(vacationsBalances, monthOfEndYear, year, currentMonth); ;
+            VacBal = GetEmpVacationsBalance(vacationsBalances, monthOfEndYear, year, currentMonth) ?? new VacationsBalancesModel();
 
             if (currentMonth == 0)// الرصيد الافتتاحى
             {
@@ -1367,6 +1368,10 @@ namespace BLL.WorkFlow
                 vacationsPublicOff += dueDO;
             }
             // Vacation Holiday
+            vacBalanceCalcPeriod = GetcBalanceCalcPeriod((int)Models.WorkFlowModel.VacationCollectCode.HolidayVacationCode);
+            GetCalcVacationMonthYear(vacationDateFrom, vacationDateFromHijri, vacationDateTo, vacationDateToHijri,
+                vacBalanceCalcPeriod, ref year, ref month, ref days, ref balanceDate, ref currentMonth);
+            VacBal = GetEmpVacationsBalance(vacationsBalances, monthOfEndYear, year, currentMonth) ?? new VacationsBalancesModel();
             if (currentMonth == 0)// الرصيد الافتتاحى
             {
                 vacationsHoliday = VacBal.PHolidays.GetValueOrDefault();
@@ -1384,7 +1389,7 @@ namespace BLL.WorkFlow
             vacBalanceCalcPeriod = GetcBalanceCalcPeriod((int)Models.WorkFlowModel.VacationCollectCode.OthervacationsCode);
             GetCalcVacationMonthYear(vacationDateFrom, vacationDateFromHijri, vacationDateTo, vacationDateToHijri,
                 vacBalanceCalcPeriod, ref year, ref month, ref days, ref balanceDate, ref currentMonth);
-            VacBal = GetEmpVacationsBalance(vacationsBalances, monthOfEndYear, year, currentMonth); ;
+            VacBal = GetEmpVacationsBalance(vacationsBalances, monthOfEndYear, year, currentMonth) ?? new VacationsBalancesModel();
             if (currentMonth == 0)// الرصيد الافتتاحى
             {
                 vacationsOther = VacBal.POther.GetValueOrDefault();
