@@ -197,9 +197,9 @@ namespace BLL.WorkFlow
                             userId = sig.UserId;
                             int? employeeId = _dbContext.SecurityUsers.First(p => p.SecurityUserCode == userId).EmployeeCode;
                             // Unlike the ordered branch, this delegation check uses the request's
-                            // AddDate rather than the signature date. It does not filter on
-                            // RowStatusCode.
-                            var delegator = _dbContext.Emp_Delegation.SingleOrDefault(w => w.EmployeeId == employeeId && vacationRequest.AddDate >= w.FromDate && vacationRequest.AddDate <= w.ToDate && w.Emp_DelegationDetail.Any(p => p.DelegationTypeId == requestType));
+                            // AddDate rather than the signature date. Like it, only active
+                            // delegations are considered.
+                            var delegator = _dbContext.Emp_Delegation.Where(p => p.RowStatusCode != 0).SingleOrDefault(w => w.EmployeeId == employeeId && vacationRequest.AddDate >= w.FromDate && vacationRequest.AddDate <= w.ToDate && w.Emp_DelegationDetail.Any(p => p.DelegationTypeId == requestType));
                             if (delegator != null)
                             {
                                 SecurityUser securityUser = _dbContext.SecurityUsers.SingleOrDefault(p => p.EmployeeCode == delegator.DelegatorId);
