@@ -480,7 +480,7 @@ namespace BLL.WorkFlow
 
                     if (!string.IsNullOrEmpty(toMasterUserCodes))
                     {
-                        if (securityUser.EmployeeCode.HasValue)
+                        if (securityUser?.EmployeeCode.HasValue == true)
                         {
                             foreach (var userCode in toMasterUserCodes.Split(',').Select(int.Parse).ToList())
                             {
@@ -496,7 +496,7 @@ namespace BLL.WorkFlow
 
                     if (!string.IsNullOrEmpty(toCompanyMangerUserCodes))
                     {
-                        if (securityUser.EmployeeCode.HasValue)
+                        if (securityUser?.EmployeeCode.HasValue == true)
                         {
                             foreach (var userCode in toCompanyMangerUserCodes.Split(',').Select(int.Parse).ToList())
                             {
@@ -525,7 +525,7 @@ namespace BLL.WorkFlow
                         BccUsers = string.Join(",", toUserIdz),
                         CcUsers = string.Join(",", ccUserIdz),
                         SendToLevel = 2,
-                        PendingOnEmployeeCode = securityUser.EmployeeCode
+                        PendingOnEmployeeCode = securityUser?.EmployeeCode
                     };
                     addEmailNotificationModel.EmailNotificationCode = emailNotificationRepository.Add(addEmailNotificationModel);
                 }
@@ -1297,9 +1297,12 @@ namespace BLL.WorkFlow
                         // type, otherwise the resignation request's CreationDate.
                         // GetRequestSigLstByUser copies RequestTypeId from the disclaimer row.
                         // GetPendingRequestSigLstByUser sets it to the disclaimer type itself, so
-                        // on the auto-approval path step 1 always reads the resignation request.
+                        // on the auto-approval path the type is read from the disclaimer signature row.
+                        var relatedRequestTypeId = requestSig.RequestTypeId == (int)CommonEnum.RequestType.DisclaimerForm
+                            ? _dbContext.WF_DisclaimerRequestSignature.Where(p => p.DisclaimerRequestSignatureCode == requestSig.SignatureId).Select(p => p.RequestTypeId).FirstOrDefault()
+                            : requestSig.RequestTypeId;
                         dateTime = requestSig.StepNumber != 1 ? _dbContext.WF_DisclaimerRequestSignature.FirstOrDefault(p => p.RequestCode == requestSig.RequestId && p.StepNumber == previousStep)?.SignatureDate
-                        : requestSig.RequestTypeId == (int)CommonEnum.RequestType.VacationRequest ? _dbContext.WF_VacationRequest.FirstOrDefault(p => p.VacationRequestId == requestSig.RequestId)?.AddDate
+                        : relatedRequestTypeId == (int)CommonEnum.RequestType.VacationRequest ? _dbContext.WF_VacationRequest.FirstOrDefault(p => p.VacationRequestId == requestSig.RequestId)?.AddDate
                         : _dbContext.WF_ResignationRequest.FirstOrDefault(p => p.ResignationRequestCode == requestSig.RequestId)?.CreationDate;
                         break;
 
