@@ -77,7 +77,7 @@ namespace BLL.ConsolidatedDashboard
         }
         public List<Models.ConsolidatedDashboard.BranchModel> GetBranchGroup(int id)
         {
-            return DapperDataLayer.Query<Models.ConsolidatedDashboard.BranchModel>(_appConnectionString, "SELECT BranchCode,BranchId ,BranchGroupCode, Name, NameAr AS Arabic_Name FROM Branches  where [ClientCode]=@ClientCode", ClientCodeParameter()).ToList();
+            return DapperDataLayer.Query<Models.ConsolidatedDashboard.BranchModel>(_appConnectionString, "SELECT BranchCode,BranchId ,BranchGroupCode, Name, NameAr AS Arabic_Name FROM Branches  where [ClientCode]=@ClientCode and [BranchGroupCode]=@BranchGroupCode", new Dictionary<string, object> { { "@ClientCode", _clientCode }, { "@BranchGroupCode", id } }).ToList();
         }
     }
 }
