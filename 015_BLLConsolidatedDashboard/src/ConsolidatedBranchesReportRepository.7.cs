@@ -49,10 +49,10 @@ namespace BLL.ConsolidatedDashboard
                 // the joins above it are outer.
                 sbuilder.AppendLine(" inner  join CentralSections as CentralSec on sec.SectionCode = CentralSec.SectionCode");
                 sbuilder.AppendLine(" left outer join Employees  as emp on emp.SectionCode = sec.SectionCode");
-                // Only the month is compared, not the year, so a hiring in the same month of any
-                // year is counted.
-                sbuilder.AppendLine(" left outer join Employees  as empHiring on empHiring.EmployeeCode = emp.EmployeeCode and month(empHiring.HiringDate)=MONTH(GETDATE())");
-                sbuilder.AppendLine("left outer join Employees  as empResig on empResig.EmployeeCode = emp.EmployeeCode and month(empResig.ResignationDate)=MONTH(GETDATE())");
+                // Both the month and the year are compared, so only a hiring in the current
+                // calendar month is counted.
+                sbuilder.AppendLine(" left outer join Employees  as empHiring on empHiring.EmployeeCode = emp.EmployeeCode and month(empHiring.HiringDate)=MONTH(GETDATE()) and year(empHiring.HiringDate)=YEAR(GETDATE())");
+                sbuilder.AppendLine("left outer join Employees  as empResig on empResig.EmployeeCode = emp.EmployeeCode and month(empResig.ResignationDate)=MONTH(GETDATE()) and year(empResig.ResignationDate)=YEAR(GETDATE())");
                 sbuilder.AppendLine("left outer join Employees  as empTaskForce on empTaskForce.EmployeeCode = emp.EmployeeCode and empTaskForce.TaskForce=1");
                 sbuilder.AppendLine("left outer join EmployeesExtend  as empTaskForcein on empTaskForcein.EmployeeExtendCode = emp.EmployeeCode and empTaskForce.TaskForce=1");
                 sbuilder.AppendLine(" group by cent.DepartmentCode,CentralSec.SectionCode, sec.Actual, sec.Budget,sec.SectionCode");
