@@ -167,10 +167,6 @@ namespace BLL.ConsolidatedDashboard
             string divisionCodes = string.Empty;
             string departmentCodes = string.Empty;
             string sectionCodes = string.Empty;
-            // Runs before the query is built because it may overwrite the Division, Department and
-            // Section code lists with this branch's local codes. It uses dbo.f_split, which this
-            // method creates only on the next statement.
-            GetCenteralCodes(search, connectionString);
             using (IDbConnection connection = new SqlConnection(connectionString))
             {
                 // Creates dbo.f_split in the branch database if it is missing. It splits @param on
@@ -180,6 +176,10 @@ namespace BLL.ConsolidatedDashboard
                 var functionQuery =
                     "IF NOT EXISTS(SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[f_split]') AND type in (N'FN', N'IF', N'TF', N'FS', N'FT')) BEGIN execute dbo.sp_executesql @statement = N'Create function [dbo].[f_split] ( @param nvarchar(max), @delimiter char(1)) returns @t table (val nvarchar(max), seq int) as begin set @param += @delimiter; with a as ( select cast(1 as bigint) f, charindex(@delimiter, @param) t, 1 seq union all select t + 1, charindex(@delimiter, @param, t + 1), seq + 1 from a where charindex(@delimiter, @param, t + 1) > 0 ) insert @t select substring(@param, f, t - f), seq from a option (maxrecursion 0) RETURN end' END ";
                 connection.Execute(functionQuery);
+                // Runs before the query is built because it may overwrite the Division, Department and
+                // Section code lists with this branch's local codes. It uses dbo.f_split, so it runs
+                // only after the statement above has created it.
+                GetCenteralCodes(search, connectionString);
                 var sqlQuery = new StringBuilder();
                 // This is the shared employee SELECT. The optional fragments added below must each
                 // end with a comma, because the Nationality and MilitaryData columns are always
@@ -198,9 +198,9 @@ namespace BLL.ConsolidatedDashboard
                 sqlQuery.AppendLine("Handicapped.HandicappedNumber as HandicappedNumber,Handicapped.HandicappedDescription as HandicappedDescription,");
                 sqlQuery.AppendLine("resigReason.Name as ResignationName,resigReason.Arabic_Name ResignationReasonArabic_Name,");
                 sqlQuery.AppendLine("workQuit.Name WorkQuitTypeName ,workQuit.Arabic_Name WorkQuitTypeArabic_Name,");
-                // WorkingMonth is only the gap between calendar months and ignores the year. Hired
-                // in month 11 and resigned in month 2 gives ABS(11-2) = 9.
-                sqlQuery.AppendLine("DATEDIFF(year,emp.HiringDate,emp.ResignationDate ) AS WorkingYear, ABS(MONTH(emp.HiringDate)- MONTH(emp.ResignationDate)) AS WorkingMonth,");
+                // WorkingYear and WorkingMonth split the whole months between hiring and resignation.
+                // Hired in month 11 and resigned in month 2 of the next year gives 0 years and 3 months.
+                sqlQuery.AppendLine("DATEDIFF(month,emp.HiringDate,emp.ResignationDate )/12 AS WorkingYear, DATEDIFF(month,emp.HiringDate,emp.ResignationDate )%12 AS WorkingMonth,");
                 sqlQuery.AppendLine("SocialInsurance.InsuranceDate,SocialInsurance.MaxBasic,SocialInsurance.BasicCompanyShare,SocialInsurance.BasicEmployeeShare,");
                 // This correlated subquery sums every Salary_Details row for the employee. It is
                 // NULL when the employee has none.
@@ -332,29 +332,29 @@ namespace BLL.ConsolidatedDashboard
                 sqlQuery.AppendLine("and (@ResignationFromDate is null or  ResignationDate  >= @ResignationFromDate) ");
                 sqlQuery.AppendLine("and (@ResignationToDate is null or  ResignationDate  <= @ResignationToDate)");
 
-                // When GetCenteralCodes found no matches it leaves an empty list, and then this
-                // filter is not applied at all.
-                if (search.DivisionCodeList != null && search.DivisionCodeList.Count>0)
+                // When GetCenteralCodes found no matches it leaves an empty list, and then no
+                // employee passes this filter (nor the department and section filters below).
+                if (search.DivisionCodeList != null && (search.DivisionCodeList.Count>0 || search.DivisionCentralCodeList.Count>0))
                 {
                     // The codes go in as one comma-separated parameter, and f_split splits it on
                     // the server. A code that contains a comma would be split in two.
                     divisionCodes = string.Join(",", search.DivisionCodeList);
-                    sqlQuery.AppendLine("and  emp.DivisionCode IN(SELECT val FROM dbo.f_split(@DivisionCodes, ','))");
+                    sqlQuery.AppendLine(search.DivisionCodeList.Count > 0 ? "and  emp.DivisionCode IN(SELECT val FROM dbo.f_split(@DivisionCodes, ','))" : "and 1=0");
                 }
                
 
-                 if (search.DepartmentCodeList != null && search.DepartmentCodeList.Count > 0)
+                 if (search.DepartmentCodeList != null && (search.DepartmentCodeList.Count > 0 || search.DepartmentCentralCodeList.Count > 0))
                 {
 
                     departmentCodes = string.Join(",", search.DepartmentCodeList);
-                    sqlQuery.AppendLine("and  emp.DepartmentCode IN(SELECT val FROM dbo.f_split(@DepartmentCodes, ','))");
+                    sqlQuery.AppendLine(search.DepartmentCodeList.Count > 0 ? "and  emp.DepartmentCode IN(SELECT val FROM dbo.f_split(@DepartmentCodes, ','))" : "and 1=0");
 
                  }
                 
-                  if (search.SectionCodeList != null && search.SectionCodeList.Count > 0)
+                  if (search.SectionCodeList != null && (search.SectionCodeList.Count > 0 || search.SectionCentralCodeList.Count > 0))
                 {
                     sectionCodes = string.Join(",", search.SectionCodeList);
-                    sqlQuery.AppendLine("and  emp.SectionCode IN(SELECT val FROM dbo.f_split(@SectionCodes, ','))");
+                    sqlQuery.AppendLine(search.SectionCodeList.Count > 0 ? "and  emp.SectionCode IN(SELECT val FROM dbo.f_split(@SectionCodes, ','))" : "and 1=0");
 
                     }
                 if (search.ReportCode == 3) {
@@ -391,51 +391,51 @@ namespace BLL.ConsolidatedDashboard
                     sqlQuery.AppendLine("count(ATrans1.Serial) as ACount1,count(ATrans2.Serial) as ACount2,count(OtherTrans1.Serial) as OtherCount1,count(OtherTrans2.Serial) as OtherCount2");
                     sqlQuery.AppendLine(" from  Departments as Depart left outer join Sections  as sec on sec.DepartmentCode = Depart.DepartmentCode");
                     sqlQuery.AppendLine(" left outer join LeaveTransaction as VTrans1 on VTrans1.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine(" and FromDate>=@FirstAttendaceDate and ToDate <=@FirstAttendaceDate and VTrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=1) ");
+                    sqlQuery.AppendLine(" and FromDate<=@FirstAttendaceDate and ToDate >=@FirstAttendaceDate and VTrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=1) ");
                     sqlQuery.AppendLine("left outer join LeaveTransaction as VTrans2 on VTrans2.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine(" and VTrans2.FromDate>=@SecondAttendaceDate and VTrans2.ToDate <=@SecondAttendaceDate and VTrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=1) ");
+                    sqlQuery.AppendLine(" and VTrans2.FromDate<=@SecondAttendaceDate and VTrans2.ToDate >=@SecondAttendaceDate and VTrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=1) ");
                     sqlQuery.AppendLine(" left outer join LeaveTransaction as DTrans1 on DTrans1.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine(" and DTrans1.FromDate>=@FirstAttendaceDate and DTrans1.ToDate <=@FirstAttendaceDate and DTrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=2) ");
+                    sqlQuery.AppendLine(" and DTrans1.FromDate<=@FirstAttendaceDate and DTrans1.ToDate >=@FirstAttendaceDate and DTrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=2) ");
                     sqlQuery.AppendLine("left outer join LeaveTransaction as DTrans2 on DTrans2.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine(" and DTrans2.FromDate>=@SecondAttendaceDate and DTrans2.ToDate <=@SecondAttendaceDate and DTrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=2) ");
+                    sqlQuery.AppendLine(" and DTrans2.FromDate<=@SecondAttendaceDate and DTrans2.ToDate >=@SecondAttendaceDate and DTrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=2) ");
                     sqlQuery.AppendLine("left outer join LeaveTransaction as HTrans1 on HTrans1.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine(" and HTrans1.FromDate>=@FirstAttendaceDate and HTrans1.ToDate <=@FirstAttendaceDate and HTrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=3) ");
+                    sqlQuery.AppendLine(" and HTrans1.FromDate<=@FirstAttendaceDate and HTrans1.ToDate >=@FirstAttendaceDate and HTrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=3) ");
                     sqlQuery.AppendLine("left outer join LeaveTransaction as HTrans2 on HTrans2.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine("and HTrans2.FromDate>=@SecondAttendaceDate and HTrans2.ToDate <=@SecondAttendaceDate and HTrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=3)");
+                    sqlQuery.AppendLine("and HTrans2.FromDate<=@SecondAttendaceDate and HTrans2.ToDate >=@SecondAttendaceDate and HTrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=3)");
                     sqlQuery.AppendLine(" left outer join LeaveTransaction as STrans1 on STrans1.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine(" and STrans1.FromDate>=@FirstAttendaceDate and STrans1.ToDate <=@FirstAttendaceDate and STrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=4) ");
+                    sqlQuery.AppendLine(" and STrans1.FromDate<=@FirstAttendaceDate and STrans1.ToDate >=@FirstAttendaceDate and STrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=4) ");
                     sqlQuery.AppendLine("left outer join LeaveTransaction as STrans2 on STrans2.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine(" and STrans2.FromDate>=@SecondAttendaceDate and STrans2.ToDate <=@SecondAttendaceDate and STrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=4) ");
+                    sqlQuery.AppendLine(" and STrans2.FromDate<=@SecondAttendaceDate and STrans2.ToDate >=@SecondAttendaceDate and STrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=4) ");
                     sqlQuery.AppendLine("left outer join LeaveTransaction as UTrans1 on UTrans1.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine("and UTrans1.FromDate>=@FirstAttendaceDate and UTrans1.ToDate <=@FirstAttendaceDate and UTrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=5) ");
+                    sqlQuery.AppendLine("and UTrans1.FromDate<=@FirstAttendaceDate and UTrans1.ToDate >=@FirstAttendaceDate and UTrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=5) ");
                     sqlQuery.AppendLine("left outer join LeaveTransaction as UTrans2 on UTrans2.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine(" and UTrans2.FromDate>=@SecondAttendaceDate and UTrans2.ToDate <=@SecondAttendaceDate and UTrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=5) ");
+                    sqlQuery.AppendLine(" and UTrans2.FromDate<=@SecondAttendaceDate and UTrans2.ToDate >=@SecondAttendaceDate and UTrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=5) ");
                     sqlQuery.AppendLine(" left outer join LeaveTransaction as ATrans1 on ATrans1.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine(" and ATrans1.FromDate>=@FirstAttendaceDate and ATrans1.ToDate <=@FirstAttendaceDate and ATrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=6) ");
+                    sqlQuery.AppendLine(" and ATrans1.FromDate<=@FirstAttendaceDate and ATrans1.ToDate >=@FirstAttendaceDate and ATrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=6) ");
                     sqlQuery.AppendLine("left outer join LeaveTransaction as ATrans2 on ATrans2.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine(" and ATrans2.FromDate>=@SecondAttendaceDate and ATrans2.ToDate <=@SecondAttendaceDate and ATrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=6) ");
+                    sqlQuery.AppendLine(" and ATrans2.FromDate<=@SecondAttendaceDate and ATrans2.ToDate >=@SecondAttendaceDate and ATrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=6) ");
                     sqlQuery.AppendLine(" left outer join LeaveTransaction as OtherTrans1 on OtherTrans1.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine("and OtherTrans1.FromDate>=@FirstAttendaceDate and OtherTrans1.ToDate <=@FirstAttendaceDate and OtherTrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=7) ");
+                    sqlQuery.AppendLine("and OtherTrans1.FromDate<=@FirstAttendaceDate and OtherTrans1.ToDate >=@FirstAttendaceDate and OtherTrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=7) ");
                     sqlQuery.AppendLine("	left outer join LeaveTransaction as OtherTrans2 on OtherTrans2.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
-                    sqlQuery.AppendLine(" and OtherTrans2.FromDate>=@SecondAttendaceDate and OtherTrans2.ToDate <=@SecondAttendaceDate and OtherTrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=7) ");
+                    sqlQuery.AppendLine(" and OtherTrans2.FromDate<=@SecondAttendaceDate and OtherTrans2.ToDate >=@SecondAttendaceDate and OtherTrans2.VacationCode in (select VacationCode from VacationType where VacationCollectCode=7) ");
                     // Only sections with Closed=0 are counted, and departments with no open
                     // section drop out.
                     sqlQuery.AppendLine("where sec.Closed=0");
-                    if (search.DivisionCodeList != null && search.DivisionCodeList.Count > 0)
+                    if (search.DivisionCodeList != null && (search.DivisionCodeList.Count > 0 || search.DivisionCentralCodeList.Count > 0))
                     {
                         divisionCodes = string.Join(",", search.DivisionCodeList);
-                        sqlQuery.AppendLine("and  Depart.DivisionCode IN(SELECT val FROM dbo.f_split(@DivisionCodes, ','))");
+                        sqlQuery.AppendLine(search.DivisionCodeList.Count > 0 ? "and  Depart.DivisionCode IN(SELECT val FROM dbo.f_split(@DivisionCodes, ','))" : "and 1=0");
                     }
-                    if (search.DepartmentCodeList != null && search.DepartmentCodeList.Count > 0)
+                    if (search.DepartmentCodeList != null && (search.DepartmentCodeList.Count > 0 || search.DepartmentCentralCodeList.Count > 0))
                     {
                         departmentCodes = string.Join(",", search.DepartmentCodeList);
-                        sqlQuery.AppendLine("and  Depart.DepartmentCode IN(SELECT val FROM dbo.f_split(@DepartmentCodes, ','))");
+                        sqlQuery.AppendLine(search.DepartmentCodeList.Count > 0 ? "and  Depart.DepartmentCode IN(SELECT val FROM dbo.f_split(@DepartmentCodes, ','))" : "and 1=0");
                     }
 
-                    if (search.SectionCodeList != null && search.SectionCodeList.Count > 0)
+                    if (search.SectionCodeList != null && (search.SectionCodeList.Count > 0 || search.SectionCentralCodeList.Count > 0))
                     {
                         sectionCodes = string.Join(",", search.SectionCodeList);
-                        sqlQuery.AppendLine("and  sec.SectionCode IN(SELECT val FROM dbo.f_split(@SectionCodes, ','))");
+                        sqlQuery.AppendLine(search.SectionCodeList.Count > 0 ? "and  sec.SectionCode IN(SELECT val FROM dbo.f_split(@SectionCodes, ','))" : "and 1=0");
 
                     }
                     // Arabic_Name and Name are grouped only so they can be selected.
@@ -498,7 +498,7 @@ namespace BLL.ConsolidatedDashboard
         private void GetCenteralCodes(ConsolidatedReportSearch search,String connection)
         {
             // Each non-empty central list replaces the matching local list, even if the caller
-            // also supplied local codes. An empty result leaves that filter out.
+            // also supplied local codes. An empty result then matches no employee.
             if (search.DivisionCentralCodeList.Count > 0)
             {
                 var listDivisions = string.Join(",", search.DivisionCentralCodeList);
