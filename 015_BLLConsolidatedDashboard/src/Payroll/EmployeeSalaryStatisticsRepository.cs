@@ -73,8 +73,8 @@ namespace BLL.ConsolidatedDashboard.Payroll
         {
             var count = 0;
             // The period bounds come from DtBeginDate, based on the configured start day and
-            // search.Month. The year is always the current one.
-            var dtBeginDate = DtBeginDate(out var dtEndDate, search.Month);
+            // search.Month. The year comes from search.Year.
+            var dtBeginDate = DtBeginDate(out var dtEndDate, search.Month, Convert.ToInt32(search.Year));
             DateTime start_date = dtBeginDate.Date;
             DateTime end_date = dtEndDate.Date;
             string strConditions = " and  emp.Active=3";
@@ -106,7 +106,7 @@ namespace BLL.ConsolidatedDashboard.Payroll
         private int GetResignationWithAdjustmentEmployeesSalary(EmployeeSalaryStatisticsSearch search, string connection)
         {
             var count = 0;
-            var dtBeginDate = DtBeginDate(out var dtEndDate, search.Month);
+            var dtBeginDate = DtBeginDate(out var dtEndDate, search.Month, Convert.ToInt32(search.Year));
             DateTime start_date = dtBeginDate.Date;
             DateTime end_date = dtEndDate.Date;
             string strConditions = " and emp.Active=0 ";
@@ -130,15 +130,14 @@ namespace BLL.ConsolidatedDashboard.Payroll
             return count;
         }
         /// <summary>
-        /// Counts employees hired in the current pay period. The period comes from today's date and
-        /// the payroll database parameter, not from search.Month, while the results table still
-        /// comes from search.Year and search.Month.
+        /// Counts employees hired in the pay period of the searched month. The period and the
+        /// results table both come from search.Year and search.Month.
         /// </summary>
         private int GetHiredEmployeesForSalary(EmployeeSalaryStatisticsSearch search, string connection)
         {
-            // The period bounds use GetMonthBeginAndEndDates here, not DtBeginDate. The configured
-            // start day is therefore read from this branch's own MainParameters table.
-            GetMonthBeginAndEndDates(connection, out var dtBeginDate, out var dtEndDate);
+            // The period bounds come from DtBeginDate for the searched month and year, as in the
+            // resignation counts.
+            var dtBeginDate = DtBeginDate(out var dtEndDate, search.Month, Convert.ToInt32(search.Year));
             DateTime start_date = dtBeginDate.Date;
             DateTime end_date = dtEndDate.Date;
             var count = 0;
@@ -266,9 +265,9 @@ namespace BLL.ConsolidatedDashboard.Payroll
             var connection = "data source=" + branch.PayrollServerName + ";initial catalog=" +
                              branch.PayrollDataBaseName +
                              ";persist security info=True;user id=daltato;password=<password>; MultipleActiveResultSets=True;App=EntityFramework;";
-            // These bounds are used only by the new-employees query. All queries still receive
+            // These bounds are used by the new-employees and resignation queries. All queries still receive
             // them as parameters, because one parameter object serves every branch.
-            GetMonthBeginAndEndDates(connection, out var dtBeginDate, out var dtEndDate);
+            var dtBeginDate = DtBeginDate(out var dtEndDate, search.Month, Convert.ToInt32(search.Year));
             DateTime start_date = dtBeginDate.Date;
             DateTime end_date = dtEndDate.Date;
 
@@ -317,13 +316,13 @@ namespace BLL.ConsolidatedDashboard.Payroll
                         strConditions = " and  emp.HRStatusCode not in (SELECT HRStatusCode from HRStatus where HRActive=1)";
                     }
                     strQry.AppendLine("select ");
-                    // Unlike the count method, this list does not limit resignations to the
-                    // period's dates. It filters on status only.
+                    // As in the count method, this list limits resignations to the period's dates.
                     strQry.AppendLine("emp.EmployeeCode as EmployeeCode, emp.Name ,emp.Arabic_Name,case when @langCode = 1 then Sec.Arabic_Name else Sec.Name end  as SectionName, ABS(Results.LineValue) as TotalSalary, emp.ResignationDate ");
                     strQry.AppendLine($"from {resultTableName} as Results ");
                     strQry.AppendLine("Inner Join [dbo].[Employees] emp on emp.EmployeeCode = Results.EmployeeCode");
                     strQry.AppendLine("Inner Join [dbo].[Sections] Sec on Sec.SectionCode = emp.SectionCode");
                     strQry.AppendLine("where Results.BandCode = @bandCode");
+                    strQry.AppendLine(" and (emp.ResignationDate between @BeginDate and @EndDate) ");
                     strQry.AppendLine(" and (@sectionCode is null or Sec.CentralCode = @sectionCode) ");
                     strQry.AppendLine($"{strConditions}");
                     
@@ -341,6 +340,7 @@ namespace BLL.ConsolidatedDashboard.Payroll
                     strQry.AppendLine("Inner Join [dbo].[Employees] emp on emp.EmployeeCode = Results.EmployeeCode");
                     strQry.AppendLine("Inner Join [dbo].[Sections] Sec on Sec.SectionCode = emp.SectionCode");
                     strQry.AppendLine("where Results.BandCode = @bandCode");
+                    strQry.AppendLine(" and (emp.ResignationDate between @BeginDate and @EndDate) ");
                     strQry.AppendLine(" and (@sectionCode is null or Sec.CentralCode = @sectionCode) ");
                     strQry.AppendLine($"{strConditions}");
                 }
@@ -381,6 +381,17 @@ namespace BLL.ConsolidatedDashboard.Payroll
                 dtEndDate = dtBeginDate.AddMonths(1);
                 dtEndDate = dtEndDate.AddDays(-1);
             }
+            return dtBeginDate;
+        }
+
+        /// <summary>
+        /// Same period as above, moved into year srchYear.
+        /// </summary>
+        private DateTime DtBeginDate(out DateTime dtEndDate, int srchPeriod, int srchYear)
+        {
+            var yearOffset = srchYear - DateTime.Now.Year;
+            var dtBeginDate = DtBeginDate(out dtEndDate, srchPeriod).AddYears(yearOffset);
+            dtEndDate = dtEndDate.AddYears(yearOffset);
             return dtBeginDate;
         }
     }
