@@ -161,7 +161,7 @@ namespace BLL.ConsolidatedDashboard.Personnel
             // needs the grand total.
             foreach (var chartModel in categories)
             {
-                chartModel.value = Math.Round(chartModel.count / total, 2);
+                chartModel.value = total == 0 ? 0 : Math.Round(chartModel.count / total, 2);
                 srchStatistics.Add(chartModel);
             }
 
