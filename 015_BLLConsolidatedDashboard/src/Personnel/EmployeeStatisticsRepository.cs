@@ -98,6 +98,36 @@ namespace BLL.ConsolidatedDashboard.Personnel
             return activeEmpCount;
         }
 
+        private int GetActiveEmployeesHiredBefore(string connection, int srchPeriod, int srchYear, string countryCode = "EG")
+        {
+            DateTime dateBegin = DtBeginDate(out var dateFinished, srchPeriod, srchYear);
+            var activeEmployeeStr = " and  Active=1";
+            if (countryCode != "EG")
+            {
+                activeEmployeeStr = " and  HRStatusCode in (SELECT HRStatusCode from HRStatus where HRActive=1)";
+            }
+
+            using (IDbConnection db = new SqlConnection(connection))
+            {
+                var sb = new StringBuilder();
+                sb.AppendLine("select COUNT(EmployeeCode) from (");
+                sb.AppendLine("select EmployeeCode");
+                sb.AppendLine("from X_Employees" + srchYear + srchPeriod.ToString("00") + "  as Emp");
+                sb.AppendLine("where 1=1");
+                sb.AppendLine(activeEmployeeStr);
+                sb.AppendLine("EXCEPT select EmployeeCode");
+                sb.AppendLine("from Employees");
+                sb.AppendLine("where (HiringDate between @BeginDate and @EndDate)");
+                sb.AppendLine(") as Act");
+                return db.Query<int>(sb.ToString(),
+                    new
+                    {
+                        BeginDate = dateBegin.Date,
+                        EndDate = dateFinished.Date
+                    }).FirstOrDefault();
+            }
+        }
+
         private int GetHiredEmployees(string sectionCodes, string empCodes, byte? securityLevel, string connection)
         {
 
@@ -326,8 +356,7 @@ namespace BLL.ConsolidatedDashboard.Personnel
                     // began.
                     if (employeeStausId == 1)
                     {
-                        count = GetActiveEmployees(connection, srchPeriod, srchYear, countryCode) -
-                                GetHiredEmployees(connection, srchPeriod, srchYear);
+                        count = GetActiveEmployeesHiredBefore(connection, srchPeriod, srchYear, countryCode);
                     }
                     else if (employeeStausId == 2)
                     {
