@@ -185,9 +185,9 @@ namespace BLL.ConsolidatedDashboard
 
                 var totalInvoluResigPercent = departmentTurnOverReport1.Select(p => p.InvoluResignationCount).Sum();
                 var totalVoluResigPercent = departmentTurnOverReport1.Select(p => p.VoluResignationCount).Sum();
-                // A percentage is only written when the resignation total is above zero. Otherwise
-                // the field keeps its default value.
-                if (totalInvoluResigPercent > 0)
+                // A percentage is only written when the resignation total and the active total are
+                // above zero. Otherwise the field keeps its default value.
+                if (totalInvoluResigPercent > 0 && totalActiveCount > 0)
                 {
                     // Branch totals are stored only on the first report row. This throws if the
                     // department list came back empty.
@@ -195,7 +195,7 @@ namespace BLL.ConsolidatedDashboard
                         Math.Round((Convert.ToDouble(totalInvoluResigPercent) / totalActiveCount) * 100, 2);
                 }
 
-                if (totalVoluResigPercent > 0)
+                if (totalVoluResigPercent > 0 && totalActiveCount > 0)
                 {
                     turnOverDepartmentReport[0].TotalVoluResigPercent1 =
                         Math.Round((Convert.ToDouble(totalVoluResigPercent) / totalActiveCount) * 100, 2);
@@ -212,13 +212,13 @@ namespace BLL.ConsolidatedDashboard
 
                 var totalInvoluResigPercent = departmentTurnOverReport2.Select(p => p.InvoluResignationCount).Sum();
                 var totalVoluResigPercent = departmentTurnOverReport2.Select(p => p.VoluResignationCount).Sum();
-                if (totalInvoluResigPercent > 0)
+                if (totalInvoluResigPercent > 0 && totalActiveCount > 0)
                 {
                     turnOverDepartmentReport[0].TotalInvoluResigPercent2 =
                         Math.Round((Convert.ToDouble(totalInvoluResigPercent) / totalActiveCount) * 100, 2);
                 }
 
-                if (totalVoluResigPercent > 0)
+                if (totalVoluResigPercent > 0 && totalActiveCount > 0)
                 {
                     turnOverDepartmentReport[0].TotalVoluResigPercent2 =
                         Math.Round((Convert.ToDouble(totalVoluResigPercent) / totalActiveCount) * 100, 2);
@@ -235,13 +235,13 @@ namespace BLL.ConsolidatedDashboard
 
                 var totalInvoluResigPercent = departmentTurnOverReport3.Select(p => p.InvoluResignationCount).Sum();
                 var totalVoluResigPercent = departmentTurnOverReport3.Select(p => p.VoluResignationCount).Sum();
-                if (totalInvoluResigPercent > 0)
+                if (totalInvoluResigPercent > 0 && totalActiveCount > 0)
                 {
                     turnOverDepartmentReport[0].TotalInvoluResigPercent3 =
                         Math.Round((Convert.ToDouble(totalInvoluResigPercent) / totalActiveCount) * 100, 2);
                 }
 
-                if (totalVoluResigPercent > 0)
+                if (totalVoluResigPercent > 0 && totalActiveCount > 0)
                 {
                     turnOverDepartmentReport[0].TotalVoluResigPercent3 =
                         Math.Round((Convert.ToDouble(totalVoluResigPercent) / totalActiveCount) * 100, 2);
@@ -258,13 +258,13 @@ namespace BLL.ConsolidatedDashboard
 
                 var totalInvoluResigPercent = departmentTurnOverReport4.Select(p => p.InvoluResignationCount).Sum();
                 var totalVoluResigPercent = departmentTurnOverReport4.Select(p => p.VoluResignationCount).Sum();
-                if (totalInvoluResigPercent > 0)
+                if (totalInvoluResigPercent > 0 && totalActiveCount > 0)
                 {
                     turnOverDepartmentReport[0].TotalInvoluResigPercent4 =
                         Math.Round((Convert.ToDouble(totalInvoluResigPercent) / totalActiveCount) * 100, 2);
                 }
 
-                if (totalVoluResigPercent > 0)
+                if (totalVoluResigPercent > 0 && totalActiveCount > 0)
                 {
                     turnOverDepartmentReport[0].TotalVoluResigPercent4 =
                         Math.Round((Convert.ToDouble(totalVoluResigPercent) / totalActiveCount) * 100, 2);
@@ -280,13 +280,13 @@ namespace BLL.ConsolidatedDashboard
 
                 var totalInvoluResigPercent = departmentTurnOverReport5.Select(p => p.InvoluResignationCount).Sum();
                 var totalVoluResigPercent = departmentTurnOverReport5.Select(p => p.VoluResignationCount).Sum();
-                if (totalInvoluResigPercent > 0)
+                if (totalInvoluResigPercent > 0 && totalActiveCount > 0)
                 {
                     turnOverDepartmentReport[0].TotalInvoluResigPercent5 =
                         Math.Round((Convert.ToDouble(totalInvoluResigPercent) / totalActiveCount) * 100, 2);
                 }
 
-                if (totalVoluResigPercent > 0)
+                if (totalVoluResigPercent > 0 && totalActiveCount > 0)
                 {
                     turnOverDepartmentReport[0].TotalVoluResigPercent5 =
                         Math.Round((Convert.ToDouble(totalVoluResigPercent) / totalActiveCount) * 100, 2);
@@ -302,14 +302,13 @@ namespace BLL.ConsolidatedDashboard
                     // Any language other than English uses the Arabic name.
                     branch.BranchName1 = LanguageId == Models.Base.Languages.English ? branch1.Name : branch1.NameAr;
 
-                    // The first row matching the department is used. The resignation query can
-                    // return two rows per department, one voluntary and one involuntary, so the
-                    // other row's count is not read here.
-                    var data1 = departmentTurnOverReport1.FirstOrDefault(w => w.DepartmentCode == branch.DepartmentCode);
+                    // The resignation query can return two rows per department, one voluntary and
+                    // one involuntary, so the rows matching the department are summed.
+                    var data1 = departmentTurnOverReport1.Where(w => w.DepartmentCode == branch.DepartmentCode).GroupBy(w => w.DepartmentCode).Select(g => new TurnOverReportModel { DepartmentCode = g.Key, VoluResignationCount = g.Sum(p => p.VoluResignationCount), InvoluResignationCount = g.Sum(p => p.InvoluResignationCount) }).FirstOrDefault();
 
                     var activeData = activeTurnOver1.FirstOrDefault(w => w.DepartmentCode == branch.DepartmentCode);
-                    // total stays 0 when the department has no active row. Dividing the double by
-                    // 0 then gives Infinity or NaN rather than an exception.
+                    // total stays 0 when the department has no active row, and the percentages
+                    // then keep their default values.
                     int total = 0;
 
                     if (activeData != null)
@@ -317,7 +316,7 @@ namespace BLL.ConsolidatedDashboard
                         total = activeData.Activecount;
                     }
 
-                    if (data1 != null)
+                    if (data1 != null && total > 0)
                     {
                         branch.InvoluResigPercent1 =
                               Math.Round((Convert.ToDouble(data1.InvoluResignationCount) / total) * 100, 2);
@@ -330,7 +329,7 @@ namespace BLL.ConsolidatedDashboard
                 if (branchCodesLst.Count > 1)
                 {
                     branch.BranchName2 = LanguageId == Models.Base.Languages.English ? branch2.Name : branch2.NameAr;
-                    var data2 = departmentTurnOverReport2.FirstOrDefault(w => w.DepartmentCode == branch.DepartmentCode);
+                    var data2 = departmentTurnOverReport2.Where(w => w.DepartmentCode == branch.DepartmentCode).GroupBy(w => w.DepartmentCode).Select(g => new TurnOverReportModel { DepartmentCode = g.Key, VoluResignationCount = g.Sum(p => p.VoluResignationCount), InvoluResignationCount = g.Sum(p => p.InvoluResignationCount) }).FirstOrDefault();
                     var activeData = activeTurnOver2.FirstOrDefault(w => w.DepartmentCode == branch.DepartmentCode);
                     int total = 0;
 
@@ -339,7 +338,7 @@ namespace BLL.ConsolidatedDashboard
                         total = activeData.Activecount;
                     }
 
-                    if (data2 != null)
+                    if (data2 != null && total > 0)
                     {
                         branch.InvoluResigPercent2 =
                               Math.Round((Convert.ToDouble(data2.InvoluResignationCount) / total) * 100, 2);
@@ -353,7 +352,7 @@ namespace BLL.ConsolidatedDashboard
                 {
                     branch.BranchName3 = LanguageId == Models.Base.Languages.English ? branch3.Name : branch3.NameAr;
 
-                    var data3 = departmentTurnOverReport3.FirstOrDefault(w => w.DepartmentCode == branch.DepartmentCode);
+                    var data3 = departmentTurnOverReport3.Where(w => w.DepartmentCode == branch.DepartmentCode).GroupBy(w => w.DepartmentCode).Select(g => new TurnOverReportModel { DepartmentCode = g.Key, VoluResignationCount = g.Sum(p => p.VoluResignationCount), InvoluResignationCount = g.Sum(p => p.InvoluResignationCount) }).FirstOrDefault();
 
                     var activeData = activeTurnOver3.FirstOrDefault(w => w.DepartmentCode == branch.DepartmentCode);
                     int total = 0;
@@ -363,7 +362,7 @@ namespace BLL.ConsolidatedDashboard
                         total = activeData.Activecount;
                     }
 
-                    if (data3 != null)
+                    if (data3 != null && total > 0)
                     {
                         branch.InvoluResigPercent3 =
                               Math.Round((Convert.ToDouble(data3.InvoluResignationCount) / total) * 100, 2);
@@ -377,7 +376,7 @@ namespace BLL.ConsolidatedDashboard
                 {
                     branch.BranchName4 = LanguageId == Models.Base.Languages.English ? branch4.Name : branch4.NameAr;
 
-                    var data4 = departmentTurnOverReport4.FirstOrDefault(w => w.DepartmentCode == branch.DepartmentCode);
+                    var data4 = departmentTurnOverReport4.Where(w => w.DepartmentCode == branch.DepartmentCode).GroupBy(w => w.DepartmentCode).Select(g => new TurnOverReportModel { DepartmentCode = g.Key, VoluResignationCount = g.Sum(p => p.VoluResignationCount), InvoluResignationCount = g.Sum(p => p.InvoluResignationCount) }).FirstOrDefault();
                     var activeData = activeTurnOver4.FirstOrDefault(w => w.DepartmentCode == branch.DepartmentCode);
                     int total = 0;
 
@@ -385,7 +384,7 @@ namespace BLL.ConsolidatedDashboard
                     {
                         total = activeData.Activecount;
                     }
-                    if (data4 != null)
+                    if (data4 != null && total > 0)
                     {
                         branch.InvoluResigPercent4 =
                               Math.Round((Convert.ToDouble(data4.InvoluResignationCount) / total) * 100, 2);
@@ -398,7 +397,7 @@ namespace BLL.ConsolidatedDashboard
                 if (branchCodesLst.Count > 4)
                 {
                     branch.BranchName5 = LanguageId == Models.Base.Languages.English ? branch5.Name : branch5.NameAr;
-                    var data5 = departmentTurnOverReport5.FirstOrDefault(w => w.DepartmentCode == branch.DepartmentCode);
+                    var data5 = departmentTurnOverReport5.Where(w => w.DepartmentCode == branch.DepartmentCode).GroupBy(w => w.DepartmentCode).Select(g => new TurnOverReportModel { DepartmentCode = g.Key, VoluResignationCount = g.Sum(p => p.VoluResignationCount), InvoluResignationCount = g.Sum(p => p.InvoluResignationCount) }).FirstOrDefault();
 
                     var activeData = activeTurnOver5.FirstOrDefault(w => w.DepartmentCode == branch.DepartmentCode);
                     int total = 0;
@@ -408,7 +407,7 @@ namespace BLL.ConsolidatedDashboard
                         total = activeData.Activecount;
                     }
 
-                    if (data5 != null)
+                    if (data5 != null && total > 0)
                     {
                         branch.InvoluResigPercent5 =
                               Math.Round((Convert.ToDouble(data5.InvoluResignationCount) / total) * 100, 2);
