@@ -10,6 +10,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
     using System;
     using System.Threading.Tasks;
     using System.Web.Mvc;
+    using System.Web.UI;
     using ERPWeb.Helper;
 
     public class AuthorityController : BaseController
@@ -129,7 +130,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             var apiResult = await _apiService.GetAuthoritiesList();
             return Json(apiResult.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public async Task<JsonResult> GetAuthorities()
         {
             var apiResult = await _apiService.GetAuthoritiesByLocationOther(CurrentUser.LocationCode);
