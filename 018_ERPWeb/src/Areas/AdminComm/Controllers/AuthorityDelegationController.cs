@@ -42,6 +42,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             return View();
         }
 
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)AdminCommPrivileges.ManageAuthorityDelegation })]
         public async Task<ActionResult> AuthorityDelegation_Read([DataSourceRequest] DataSourceRequest request, int? SrcAuthority,int? SrcDelegatorAuthority, DateTime? SrcFromDate, DateTime? SrcToDate)
         {
             bool delegationOfAdministrativeCommunications = Convert.ToBoolean(CommonHelper.GetConfigParameter("DelegationOfAdministrativeCommunications").ConfigValue);
