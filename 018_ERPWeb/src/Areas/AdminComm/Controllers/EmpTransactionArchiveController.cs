@@ -51,6 +51,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             return Json(this.ConvertPagingResultToDataSourceResult<EmpTransactionModel>(response), JsonRequestBehavior.AllowGet);
         }
 
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)AdminCommPrivileges.EmpTransactionArchive })]
         public async Task<ActionResult> Details(int id)
         {
             var model = (await _apiService.GetEmpTransactionDetails(id, false)).Response;
