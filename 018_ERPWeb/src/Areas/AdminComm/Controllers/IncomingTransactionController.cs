@@ -115,8 +115,10 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                   ?? new IncomingTransactionReferralPrepareModel { };
 
             var model = transactionReferral.TransactionGetByIdDto;
+            if (model == null)
+                return View("_ShowMessage", new WindowMessage { Message = ValidationMessageRes.GeneralError });
             var lastTransAction = model.TransactionHistories.OrderByDescending(p => p.ChangeDate).FirstOrDefault();
-            if (lastTransAction.Comment == null) lastTransAction.Comment = string.Empty;
+            if (lastTransAction != null && lastTransAction.Comment == null) lastTransAction.Comment = string.Empty;
             model.IsExternal = isExternal;
             model.ModifiedBy = CurrentUser.UserCode;
             model.ModificationDate = currentDate;
