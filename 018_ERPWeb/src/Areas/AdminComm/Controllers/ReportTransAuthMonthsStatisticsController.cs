@@ -36,6 +36,9 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         [HttpGet]
         public ActionResult WriteDataToExcel(string authoritiesCodes, string pYear, string locationCodes)
         {
+            if (!CheckAuthorization(2218))
+                return View(UnAuthorized);
+
             string[] strAuthoritiesCodes = authoritiesCodes.Split(',');
            
             List<int> AuthoritiesCodes = new List<int> ();
@@ -91,7 +94,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             worksheet.Cell("B1").Comment.Style.Size.SetHeight(20);
 
 
-            worksheet.Cell("F2").Value = ReportInExelHederRes.ForYear + " " + ModelItem.SrchYear.ToString();
+            worksheet.Cell("F2").Value = ReportInExelHederRes.ForYear + " " + (ModelItem != null ? ModelItem.SrchYear.ToString() : string.Empty);
             worksheet.Cell("F2").Style
                 .Alignment.SetHorizontal(XLAlignmentHorizontalValues.Center);
             worksheet.Cell("F2").Comment.Style.Size.SetHeight(20);
