@@ -55,6 +55,11 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         [System.Web.Http.HttpGet]
         public ActionResult WriteDataToExcel(string authoritiesCodes, string pYear, string fromMonth, string toMonth, string locationCodes)
         {
+            if (!CheckAuthorization(2217))
+            {
+                return View(UnAuthorized);
+            }
+
             var systemId = 26;
             string[] str = authoritiesCodes.Split(',');
 
@@ -129,13 +134,13 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             worksheet.Cell("B1").Style.Fill.SetBackgroundColor(XLColor.LightGray);
             worksheet.Cell("B1").Comment.Style.Size.SetHeight(20);
 
-            worksheet.Cells("B2").Value = ReportInExelHederRes.from+" "+dataReport.DateFrom.ToString("dddd, dd MMMM yyyy");
+            worksheet.Cells("B2").Value = ReportInExelHederRes.from+" "+(dataReport != null ? dataReport.DateFrom.ToString("dddd, dd MMMM yyyy") : "");
 
             worksheet.Cells("B2").Style.Font.FontSize = 14;
             worksheet.Cell("B2").Comment.Style.Size.SetHeight(20);
             worksheet.Cell("B2").Style.Fill.SetBackgroundColor(XLColor.LightGray);
 
-            worksheet.Cells("D2").Value = ReportInExelHederRes.To+" "+dataReport.DateTo.ToString("dddd, dd MMMM yyyy");
+            worksheet.Cells("D2").Value = ReportInExelHederRes.To+" "+(dataReport != null ? dataReport.DateTo.ToString("dddd, dd MMMM yyyy") : "");
             worksheet.Cells("D2").Style.Font.FontSize = 14;
             worksheet.Cell("D2").Style.Fill.SetBackgroundColor(XLColor.LightGray);
 
