@@ -44,6 +44,8 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         [HttpGet]
         public ActionResult WriteDataToExcel(string authoritiesCodes, string pYear, string locationCodes, string months)
         {
+            if (!CheckAuthorization((int)AdminCommPages.ReportTransAuthStatisticsQuarterly))
+                return View(UnAuthorized);
             var authority_Ids = authoritiesCodes.Split(',');
             List<int> AuthIdList = new List<int>();
             for (int i = 0; i < authority_Ids.Length - 1; i++)
@@ -103,7 +105,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             worksheet.Cell("A1").Style.Fill.BackgroundColor = XLColor.LightGray;
             worksheet.Cell("A1").Comment.Style.Size.SetHeight(20);
 
-            worksheet.Cell("B2").Value = ReportInExelHederRes.ForYear + " " + Monthesmodel.SrchYear.ToString() + "";
+            worksheet.Cell("B2").Value = ReportInExelHederRes.ForYear + " " + Monthesmodel?.SrchYear.ToString() + "";
             worksheet.Cell("B2").Style.Alignment
                      .SetHorizontal(XLAlignmentHorizontalValues.Center);
             worksheet.Cell("B2").Comment.Style.Size.SetHeight(20);
@@ -114,9 +116,9 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
 
             worksheet.Cells("E3").Value = ReportInExelHederRes.AVG;
-            worksheet.Cells("D3").Value = Monthesmodel.TransThirdMonthName;
-            worksheet.Cells("C3").Value = Monthesmodel.TransSecondMonthName;
-            worksheet.Cells("B3").Value = Monthesmodel.TransFirstMonthName;
+            worksheet.Cells("D3").Value = Monthesmodel?.TransThirdMonthName ?? "";
+            worksheet.Cells("C3").Value = Monthesmodel?.TransSecondMonthName ?? "";
+            worksheet.Cells("B3").Value = Monthesmodel?.TransFirstMonthName ?? "";
 
             worksheet.Cells("A3").Value = ReportInExelHederRes.AuthorityName;
 
