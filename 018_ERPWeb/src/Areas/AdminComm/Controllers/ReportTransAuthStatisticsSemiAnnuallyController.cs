@@ -44,6 +44,8 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         [HttpGet]
         public ActionResult WriteDataToExcel(string authoritiesCodes, string pYear, string locationCodes, string months)
         {
+            if (!CheckAuthorization((int)AdminCommPages.ReportTransAuthStatisticsSemiAnnually))
+                return View(UnAuthorized);
             var authority_Ids = authoritiesCodes.Split(',');
             List<int> AuthIdList = new List<int>();
             for (int i = 0; i < authority_Ids.Length - 1; i++)
@@ -103,7 +105,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             worksheet.Cell("B1").Style.Fill.BackgroundColor = XLColor.LightGray;
             worksheet.Cell("B1").Comment.Style.Size.SetHeight(20);
 
-            worksheet.Cell("E2").Value = ReportInExelHederRes.ForYear + " " + Monthesmodel.SrchYear.ToString() +"";
+            worksheet.Cell("E2").Value = ReportInExelHederRes.ForYear + " " + Monthesmodel?.SrchYear.ToString() +"";
 
             worksheet.Cell("E2").Style.Alignment
                      .SetHorizontal(XLAlignmentHorizontalValues.Center);
@@ -115,12 +117,12 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
 
             worksheet.Cells("H3").Value = ReportInExelHederRes.AVG;
-            worksheet.Cells("G3").Value = Monthesmodel.TransSixthMonthName;
-            worksheet.Cells("F3").Value = Monthesmodel.TransFifthMonthName;
-            worksheet.Cells("E3").Value = Monthesmodel.TransFourthtMonthName;
-            worksheet.Cells("D3").Value = Monthesmodel.TransThirdMonthName;
-            worksheet.Cells("C3").Value = Monthesmodel.TransSecondMonthName;
-            worksheet.Cells("B3").Value = Monthesmodel.TransFirstMonthName;
+            worksheet.Cells("G3").Value = Monthesmodel?.TransSixthMonthName ?? "";
+            worksheet.Cells("F3").Value = Monthesmodel?.TransFifthMonthName ?? "";
+            worksheet.Cells("E3").Value = Monthesmodel?.TransFourthtMonthName ?? "";
+            worksheet.Cells("D3").Value = Monthesmodel?.TransThirdMonthName ?? "";
+            worksheet.Cells("C3").Value = Monthesmodel?.TransSecondMonthName ?? "";
+            worksheet.Cells("B3").Value = Monthesmodel?.TransFirstMonthName ?? "";
 
             worksheet.Cells("A3").Value = ReportInExelHederRes.AuthorityName;
 
