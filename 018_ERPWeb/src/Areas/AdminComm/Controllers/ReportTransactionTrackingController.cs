@@ -33,6 +33,9 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         [HttpGet]
         public ActionResult WriteDataToExcel(string locationCodes, string authoritiesCodes, string srchTransactionSerial, string srchTransactionStatusCode, string srchIsExternal, string srchTransactionDate, string srchToTransactionDate , string srchPendingOnAuthority)
         {
+            if (!CheckAuthorization(2219))
+                return View(UnAuthorized);
+
             string[] strLocationCodes = locationCodes.Split(',');
             List<int> LocationCodes = new List<int>();
             for (int i = 0; i < strLocationCodes.Length - 1; i++)
