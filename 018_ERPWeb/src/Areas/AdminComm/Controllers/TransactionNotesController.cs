@@ -58,6 +58,10 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
         public async Task<ActionResult> TransactionNotes_Read([DataSourceRequest] DataSourceRequest request, int transactionCode)
         {
+            if (!CheckAuthorization(2112) && !CheckAuthorization(2113))
+            {
+                return View(UnAuthorized);
+            }
 
             var result = (await _apiService.GetAllByTransactionCode(transactionCode)).Response;
 
