@@ -182,6 +182,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)AdminCommPrivileges.AssignEmailTemplate })]
         public async Task<ActionResult> SaveUserTemplatePrivilege(List<SecurityUserTemplateModel> userTransactionTemplateLst)
         {
 
