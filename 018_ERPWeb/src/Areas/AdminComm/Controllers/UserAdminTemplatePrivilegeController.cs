@@ -97,6 +97,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         /// <param name="userEmailTemplateLst">represent details of user email templates.</param> 
         /// <returns> returns status of the seved privilege</returns>
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)AdminCommPrivileges.UserAdminTemplatePrivilege })]
         public async Task<ActionResult> SaveUserAdminTemplatePrivilege(int groupId, int? userId,  List<SecurityUserTemplateModel> userEmailTemplateLst)
         {
             try
@@ -121,7 +122,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         /// </summary>
         /// <param name="emailTemplateTypeCode">represent the id of email template type.</param> 
         /// <returns> returns list of transaction templates based on the emailTemplateTypeCode and the current user's privileges</returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetEmailTemplateByTypeAndUserPrivilege(int? emailTemplateTypeCode)
         {
             var emailTemplateLst = (await _apiService.GetEmailTemplateByTypeAndUserPrivilege(emailTemplateTypeCode, CurrentUser.UserCode)).Response;
