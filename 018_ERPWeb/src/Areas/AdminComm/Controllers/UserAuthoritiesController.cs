@@ -157,7 +157,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             return Json(new { success = false, Message = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetAuthorities(byte? locationCode)
         {
             if (!locationCode.HasValue)
@@ -169,7 +169,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             return Json(authorities, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 120)]
+        [OutputCache(Duration = 120, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetAuthoritiesUserLocations()
         {
             var userLocationCodes = new List<int>();
