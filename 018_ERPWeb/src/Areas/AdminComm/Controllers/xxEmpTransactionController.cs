@@ -334,9 +334,10 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
             foreach (var file in model.TransactionFiles)
             {
-                string source = Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.TempArchiveFolder + CurrentUserFolderName), file.FilePath);
+                string fileName = Path.GetFileName(file.FilePath);
+                string source = Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.TempArchiveFolder + CurrentUserFolderName), fileName);
 
-                AttachmentHelper.SaveRequestFile(destinationFolder, source, file.FilePath);
+                AttachmentHelper.SaveRequestFile(destinationFolder, source, fileName);
             }
 
             if (Directory.Exists(destinationFolder))
@@ -473,6 +474,12 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
         public ActionResult ShowTransactionFile(int code, string filePath)
         {
+            #region Authorization
+
+            if (!CheckAuthorization((int)AdminCommPrivileges.ViewEmpTransaction)) return View(UnAuthorized);
+
+            #endregion
+
             #region File
 
             try
