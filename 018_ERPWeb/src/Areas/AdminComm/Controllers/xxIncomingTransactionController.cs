@@ -798,8 +798,8 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                 // Send Notification
                 template = GetEmailTemplate(model.TransactionCode,
                     EmailTemplateCodes.TransactionEnquiryAdded);
-                var notifiedUsers = GetNotifiedUsers(new List<int>
-                    {model.AuthorityCode.GetValueOrDefault()});
+                var notifiedUsers = GetNotifiedUsers(authorities
+                    .Select(p => p.AuthorityCode.GetValueOrDefault()).ToList());
                 if (notifiedUsers != null)
                 {
                     var newNotification = new NotificationModel
@@ -874,6 +874,9 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         [HttpPost]
         public ActionResult EditTransactionEnquiry(int transactionEnquiryId, bool isEdit)
         {
+            if (!CheckAuthorization((int)SystemMenus.SendTransEnquiry))
+                return View(UnAuthorized);
+
             var transRepository = new TransactionRepository(ConnectionString, CurrentLanguage);
             TransactionEnquiryModel transEnquiry =
                 transRepository.GetTransEnquiryById(transactionEnquiryId);
