@@ -238,7 +238,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                             foreach (var authority in model.TransactionAuthorities)
                             {
 
-                                if (transAuthority.LocationCode != CurrentUser.LocationCode)
+                                if (authorityRepository.GetById(authority.AuthorityCode).LocationCode != CurrentUser.LocationCode)
                                 {
                                     acAuthorityCode = authorityRepository.GetAuthorityByLocationAndKind(AppSettings.MainLocationCode, (int)AuthorityKinds.AdministrativeCommunication);
                                     break;
