@@ -906,9 +906,22 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 				Body = transaction.Body
 			};
 
-			body = body.RazorParse(transactionModel);
+			body = EscapeTemplateBody(body).RazorParse(transactionModel);
 
 			return body;
+		}
+
+		/// <summary>
+		/// Keeps the text literal, allowing only the template fields
+		/// </summary>
+		private static string EscapeTemplateBody(string body)
+		{
+			var escaped = body.Replace("@", "@@");
+			foreach(var property in typeof(TransactionFields).GetProperties().OrderByDescending(p => p.Name.Length))
+			{
+				escaped = escaped.Replace("@@Model." + property.Name, "@(Model." + property.Name + ")");
+			}
+			return escaped;
 		}
 		#endregion
 
