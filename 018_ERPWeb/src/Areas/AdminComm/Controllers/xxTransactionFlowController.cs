@@ -205,7 +205,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             var repo = new TransactionReplyRepository(ConnectionString, CurrentLanguage);
 
             var pagingResult = repo.GetTransactionReplies(CurrentUser.LocationCode, transactionCode, authoritiesIdz,
-                Convert.ToBoolean(viewRepliesOfOtherAuthorities), AppSettings.ACMode, ConvertDataSourceRequestToPagingRequest(request));
+                Convert.ToBoolean(CommonHelper.GetConfigParameter("ACViewRepliesOfOtherAuthorities").ConfigValue), AppSettings.ACMode, ConvertDataSourceRequestToPagingRequest(request));
             var dataSourceResult = new DataSourceResult
             {
                 Data = pagingResult.Items,
@@ -1195,7 +1195,8 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             var pendingAuthorities = transRepo.GetPendingAuthorities(transactionCode, isPendingOnOneAuthority);
             ViewBag.PendingAuthorities = pendingAuthorities;
 
-            var authorityCode = pendingAuthorities.FirstOrDefault(x => x.AuthorityCode == CurrentUser.UserAuthorityCode).AuthorityCode.GetValueOrDefault();
+            var authorityCode = ((pendingAuthorities.FirstOrDefault(x => x.AuthorityCode == CurrentUser.UserAuthorityCode)
+                ?? pendingAuthorities.FirstOrDefault(x => authoritiesIdz.Contains(x.AuthorityCode)))?.AuthorityCode).GetValueOrDefault();
 
 
             TransactionReplyModel model;
