@@ -17,7 +17,7 @@ namespace ERPWeb.Areas.Appraisal
         {
             context.Routes.MapHttpRoute(
                 name: $"{AreaName}_DefaultApi",
-                routeTemplate: $"{AreaName}/api/{{ controller}}/{{ id}}",
+                routeTemplate: $"{AreaName}/api/{{controller}}/{{id}}",
                 defaults: new { id = RouteParameter.Optional }
             );
 
