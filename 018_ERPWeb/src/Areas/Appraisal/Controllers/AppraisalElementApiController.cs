@@ -64,7 +64,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
             if (lstPositions != null && lstPositions.Any())
             {
                 var positionCodes = lstPositions.Select(p => p.PositionCode).ToList();
-                var sectionCoedes = lstSections.Select(p => p.SectionCode).ToList();
+                var sectionCoedes = (lstSections ?? new List<AppraisalElementSectionModel>()).Select(p => p.SectionCode).ToList();
 
                 var result = await _apiAppraisalService.GetAppraisalElementEmployees(appraisalElementCode, positionCodes.JoinStrings(","), sectionCoedes.JoinStrings(","));
                 return this.GetJsonResultFromResponseList(result);
