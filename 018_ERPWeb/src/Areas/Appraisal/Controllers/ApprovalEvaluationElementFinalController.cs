@@ -102,7 +102,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
                 empElementSrch.SectionCode = emp.SectionCode;
                 empElementSrch.ElementTypeCode = 1;
                 empElementSrch.EvaluationTypeCode = search.EvaluationTypeCode.GetValueOrDefault();
-                empElementSrch.EvaluationPeriodCode = search.EvaluationTypeCode.GetValueOrDefault();
+                empElementSrch.EvaluationPeriodCode = search.EvaluationPeriodCode.GetValueOrDefault();
                 var cateList = _evaluationTypeEmployeeElementAppService.GetEvaluationCategoryForManager(search.EvaluationTypeCode.GetValueOrDefault()).ToList();
                 empElementSrch.appraisalCategoryCodesList = new List<int>();
                 empElementSrch.appraisalCategoryCodesList.AddRange(cateList);
@@ -541,7 +541,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
 
                 }
 
-                if (success & AppSettings.AuditingDataEnabled)
+                if (success & AppSettings.AuditingDataEnabled && oldEntity != null)
                 {
                     var newEntity = _evaluationTypeEmployeeElementAppService.GetById(model.EvaluationTypeEmployeeElementCode.GetValueOrDefault());
                     LogEvaluationDataSave(oldEntity, newEntity);
