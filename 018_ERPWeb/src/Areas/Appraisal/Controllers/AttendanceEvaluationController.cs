@@ -44,6 +44,11 @@ namespace ERPWeb.Areas.Appraisal.Controllers
 
         public ActionResult AttendanceEvaluation_Read([DataSourceRequest] DataSourceRequest request, int? evaluationTypeCode,int? evaluationPeriodCode)
         {
+            if (!CheckAuthorization(10072))
+            {
+                return View(UnAuthorized);
+            }
+
             if(evaluationPeriodCode == null || evaluationTypeCode == null)
                 return Json(new List<TimeAttendanceEvaluationModel>(), JsonRequestBehavior.AllowGet);
 
