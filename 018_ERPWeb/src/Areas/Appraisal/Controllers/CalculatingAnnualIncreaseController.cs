@@ -41,6 +41,8 @@ namespace ERPWeb.Areas.Appraisal.Controllers
         {
 
 
+            if (!CheckAuthorization((int)AppraisalPrivileges.ViewAppraisalAnnualWorkIncrease))
+                return View(UnAuthorized);
             var  result = new List<CalculatingAnnualIncreaseModel>() ;
             if (evaluationTypeCode == null || evaluationPeriod == null)
                 return Json(result.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
