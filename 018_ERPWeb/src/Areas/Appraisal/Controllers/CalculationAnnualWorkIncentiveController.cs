@@ -33,6 +33,8 @@ namespace ERPWeb.Areas.Appraisal.Controllers
 
         public ActionResult AnnualWorkIncentive_Read([DataSourceRequest] DataSourceRequest request, int? evaluationTypeCode, int? evaluationPeriod, int? curveCode)
         {
+            if (!CheckAuthorization((int)AppraisalPrivileges.SearchCalculationAnnualWorkIncentive))
+                return View(UnAuthorized);
             var result = new List<CalculationAnnualWorkIncentiveModel>();
 
             if (evaluationTypeCode == null || evaluationPeriod == null || curveCode == null)
