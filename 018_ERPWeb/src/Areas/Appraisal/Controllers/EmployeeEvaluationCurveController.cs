@@ -146,6 +146,9 @@ namespace ERPWeb.Areas.Appraisal.Controllers
         public ActionResult GetCurveLevelEvaluation(int evaluationTypeCode, int evaluationPeriod,
        int curveCode, int searchType, string searchTypeCode, bool isChart = false)
         {
+            if (!CheckAuthorization(10091))
+                return View(UnAuthorized);
+
             this.ViewBag.CanSave = true;
             var employeeRepository = new EmployeeRepository(ConnectionString, this.CurrentLanguage);
 
@@ -310,7 +313,8 @@ namespace ERPWeb.Areas.Appraisal.Controllers
                     MaxEmployeePercentage = x.MaxEmployeePercentage,
                     MaxEmployeeCount = (int)((x.MaxEmployeePercentage * employees.Count) / 100),
                     Employee = employeeEvaluation.Where(h => h.Percentage >= x.MinValuePercentage &&
-                    h.Percentage < x.MaxValuePercentage).Select(p => new EmployeeCurveModel
+                    (h.Percentage < x.MaxValuePercentage ||
+                    (h.Percentage == x.MaxValuePercentage && x.MaxValuePercentage == appraisalLevel.Max(l => l.MaxValuePercentage)))).Select(p => new EmployeeCurveModel
                     {
                         Values = p.EmployeeCode + "," + p.SectionCode + "," + p.DepartmentCode + "," + p.DivisionCode + "," + p.Percentage.ToString() + "," + 0.ToString(),
                         Text = (CurrentLanguage == Languages.english ? employees.Where(w => w.EmployeeCode == p.EmployeeCode).FirstOrDefault().Name : employees.Where(w => w.EmployeeCode == p.EmployeeCode).FirstOrDefault().Arabic_Name) +
