@@ -252,7 +252,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
                 foreach (var appraisalCategoryCode in appraisalCategoryCodes)
                 {
                     var appraisalCategory = _appraisalCategoryAppService.GetById(appraisalCategoryCode);
-                    sendEmailToHr = appraisalCategory.ForManagers;
+                    sendEmailToHr = sendEmailToHr || appraisalCategory.ForManagers;
                     if (appraisalCategory.ForManagers)
                     {
                         if (appraisalCategory.MinElementsCount != null)
@@ -288,6 +288,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
 
                 bool result = false;
                 string msg = "";
+                bool saveFailed = false;
                 foreach (var evaluationItem in lstEvaluationItem)
                 {
                     bool isEditing = evaluationItem.EmployeeEvaluationItemCode > 0;
@@ -297,6 +298,13 @@ namespace ERPWeb.Areas.Appraisal.Controllers
                         evaluationItem.ModificationDate = currentDate;
                         evaluationItem.ModificationDateHijri = DateUtilities.ConvertDateToHijri(currentDate);
                         var evaluationItemLocal = _employeeEvaluationItemAppService.GetById(evaluationItem.EmployeeEvaluationItemCode.GetValueOrDefault());
+                        if (evaluationItemLocal.EvaluatedByEmpCode != CurrentUser.EmployeeCode.GetValueOrDefault())
+                        {
+                            saveFailed = true;
+                            result = false;
+                            msg = ValidationMessagesRes.SaveFailed;
+                            continue;
+                        }
                         evaluationItem.EvaluatedByEmpCode = evaluationItemLocal.EvaluatedByEmpCode;
                         evaluationItem.CreatedBy = evaluationItemLocal.CreatedBy;
                         evaluationItem.CreationDate = evaluationItemLocal.CreationDate;
@@ -317,18 +325,20 @@ namespace ERPWeb.Areas.Appraisal.Controllers
                     }
                     int saveResult = _employeeEvaluationItemAppService.Save(evaluationItem);
 
-                    if (saveResult > 0 || (saveResult == 0 && isEditing))
+                    bool itemSaved = saveResult > 0 || (saveResult == 0 && isEditing);
+                    if (itemSaved && !saveFailed)
                     {
                         result = true;
                         msg = ValidationMessagesRes.SaveSuccess;
                     }
                     else
                     {
+                        saveFailed = true;
                         result = false;
                         msg = ValidationMessagesRes.SaveFailed;
                     }
 
-                    if (result && AppSettings.AuditingDataEnabled)
+                    if (itemSaved && AppSettings.AuditingDataEnabled)
                     {
                         var evaluation = _employeeEvaluationItemAppService.GetById(evaluationItem.EmployeeEvaluationItemCode.GetValueOrDefault());
                         LogDataSave(oldEvaluationItem, evaluation);
@@ -412,8 +422,11 @@ namespace ERPWeb.Areas.Appraisal.Controllers
                                 evaluationTypeEmployeeElement.EvaluationTypeEmployeeElementFinalDetails.ForEach(x =>
                                 {
                                     var evaluationItem = lstEvaluationItem.FirstOrDefault(w => w.AppraisalElementCode == x.AppraisalElementCode);
-                                    x.ActualValue = evaluationItem.ActualValue;
-                                    x.TargetValue = (int)evaluationItem.TargetValue;
+                                    if (evaluationItem != null)
+                                    {
+                                        x.ActualValue = evaluationItem.ActualValue;
+                                        x.TargetValue = (int)evaluationItem.TargetValue;
+                                    }
                                     x.IsApproved = true;
                                     x.EvaluationTypeEmployeeElement = null;
                                 });
