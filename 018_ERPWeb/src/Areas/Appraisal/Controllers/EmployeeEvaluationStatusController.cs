@@ -88,7 +88,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
             {
 
                 var departmentRepository =new DepartmentRepository(ConnectionString,CurrentLanguage);
-                var departmentModels = showAllEmployee.GetValueOrDefault() ? departmentRepository.GetAllDepartments() : departmentRepository.GetUserDepartmentsByManagerCode(CurrentUser.UserDepartments,
+                var departmentModels = showAllEmployee.GetValueOrDefault() && allCreditActionPerformEmployees ? departmentRepository.GetAllDepartments() : departmentRepository.GetUserDepartmentsByManagerCode(CurrentUser.UserDepartments,
                         CurrentUser.EmployeeCode.GetValueOrDefault());
                 departments = string.Join(",", departmentModels.Select(s => s.DepartmentCode).ToList());
 
@@ -122,6 +122,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
             foreach (var employeeEvaluationCode in lstEmployeeEvaluation)
             {
                 var employeeEvaluationModel = _employeeEvaluationAppService.GetById(employeeEvaluationCode);
+                var oldEntity = AppSettings.AuditingDataEnabled ? _employeeEvaluationAppService.GetById(employeeEvaluationCode) : null;
                 employeeEvaluationModel.ModifiedBy = CurrentUser.UserCode;
                 employeeEvaluationModel.ModificationDate = currentTime;
                 employeeEvaluationModel.ModificationDateHijri = modificationDateHijri;
@@ -131,8 +132,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
                 totalAffectedRecords += affectedRow;
                 if (affectedRow > 0 && AppSettings.AuditingDataEnabled)
                 {
-                    var oldEntity = _employeeEvaluationAppService.GetById(employeeEvaluationCode);
-                    LogDataSave(employeeEvaluationModel, oldEntity);
+                    LogDataSave(oldEntity, employeeEvaluationModel);
                 }
             }
 
@@ -247,6 +247,8 @@ namespace ERPWeb.Areas.Appraisal.Controllers
 
         public ActionResult CategoryDetails(int employeeEvaluationCode, int employeeCode)
         {
+            if (!CheckAuthorization((int)SystemTools.SystemFormEnum.EmployeeEvaluationStatus))
+                return View(UnAuthorized);
 
             var employeeEvaluationCategoryLst = _employeeEvaluationAppService.GetemployeeEvaluationCategory(employeeEvaluationCode, CurrentLanguage, employeeCode);
             var employeeRepository = new EmployeeRepository(ConnectionString, CurrentLanguage);
