@@ -121,6 +121,8 @@ namespace ERPWeb.Areas.Appraisal.Controllers
         [JsonFilter(Param = "supervisorPrivilegeEmployeesList", JsonDataType = typeof(List<SupervisorPrivilegeEmployeeModel>))]
         public ActionResult SaveUserSections(List<SupervisorPrivilegeSectionModel> supervisorPrivilegeSectionsList, List<SupervisorPrivilegeEmployeeModel> supervisorPrivilegeEmployeesList, byte locationCode)
         {
+            if (!CommonHelper.CheckAuthorization((int)AppraisalPrivileges.EmployeePrivilege))
+                return Json(new { result = false, msg = ValidationMessageRes.GeneralError });
            
             try
             {
