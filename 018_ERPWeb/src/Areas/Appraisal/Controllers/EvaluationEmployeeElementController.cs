@@ -523,6 +523,9 @@ namespace ERPWeb.Areas.Appraisal.Controllers
         [HttpPost]
         public ActionResult SaveEmployeeEvaluation(EvaluationTypeEmployeeElementModel model)
         {
+            if (!CheckAuthorization((int)AppraisalPrivileges.ExpressOpinionApprovalEvaluationElementsEmployee))
+                return View(UnAuthorized);
+
             try
             {
                 EvaluationTypeEmployeeElementModel oldEntity = null;
