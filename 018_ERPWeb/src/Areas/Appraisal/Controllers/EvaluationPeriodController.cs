@@ -117,10 +117,11 @@ namespace ERPWeb.Areas.Appraisal.Controllers
                 // The end month is taken from the calendar in use, so it is compared against
                 // months stored in that same calendar.
                 int periodToDateMonth = (CommonHelper.IsHijri ? CommonHelper.GetHijriMonth(model.PeriodToDateHijri) : model.PeriodToDate.GetValueOrDefault().Month);
+                int periodToDateYear = (CommonHelper.IsHijri ? Convert.ToInt16(model.PeriodToDateHijri.Substring(0, 4)) : model.PeriodToDate.GetValueOrDefault().Year);
                 // The period's end month must not come before the latest selected month. An empty
                 // month list makes Max throw InvalidOperationException, which the catch below
                 // turns into GeneralError.
-                if (periodToDateMonth < model.EvaluationPeriodMonths.Select(p => p.Month).Max())
+                if (periodToDateYear * 12 + periodToDateMonth < model.EvaluationPeriodMonths.Select(p => p.Year * 12 + p.Month).Max())
                     return Json(new { IsSucceed = false, Message = EvaluationTypeRes.MsgEvaluationPeriodToDateMonthLessThanMaxSelectedMonths });
 
                 // Count limits apply only to new periods; editing an existing period never changes
