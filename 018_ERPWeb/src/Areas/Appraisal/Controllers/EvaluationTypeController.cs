@@ -330,7 +330,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
 
 
                 var calendarType = CommonHelper.SelectedBranch.GetAppSettingByKey(ClientKeySetting.CalendarType).ToUpper();
-                if (calendarType != "G")
+                if (calendarType != "G" && evaluationPeriod != null)
                 {
                     yearFrom = Convert.ToInt16(evaluationPeriodtmp.PeriodFromDateHijri.Substring(0, 4));
                     yearTo = Convert.ToInt16(evaluationPeriodtmp.PeriodToDateHijri.Substring(0, 4));
@@ -1129,7 +1129,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
             return Json(evaluationTypes, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEvaluationTypesForEvaluatedEmployee()
         {
             var evaluationTypes = _evaluationTypeAppService.GetEvaluationTypesForEvaluatedEmployee(CurrentUser.EmployeeCode.GetValueOrDefault());
@@ -1190,7 +1190,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
             return Json(appraisalCategories, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCategoryTypeByEvaluationType(int evaluationTypeCode)
         {
             var employeeCode = CurrentUser.EmployeeCode;
@@ -1240,7 +1240,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
             return Json(staffEvalTypes, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCategoryByEvaluationType(int evaluationTypeCode, int? categoryTypeCode)
         {
             var employeeCode = CurrentUser.EmployeeCode.GetValueOrDefault();
