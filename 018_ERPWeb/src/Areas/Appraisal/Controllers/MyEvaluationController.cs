@@ -94,6 +94,8 @@ namespace ERPWeb.Areas.Appraisal.Controllers
 
         public ActionResult EvaluationItemComment_Read([DataSourceRequest] DataSourceRequest request, int? evaluationTypeCode, int? evaluationPeriodCode, int? employeeId, string departmentCode)
         {
+            if (!CheckAuthorization((int)AppraisalPrivileges.EvaluationComment))
+                return Json(new List<EvaluationItemCommentModel>());
             if (!(evaluationPeriodCode.HasValue && evaluationTypeCode.HasValue))
                 return Json(new List<EvaluationItemCommentModel>());
 
