@@ -53,6 +53,11 @@ namespace ERPWeb.Areas.Appraisal.Controllers
         }
         public ActionResult UpdateEvaluationData_Read([DataSourceRequest] DataSourceRequest request, PositionsAppraisalElementSrch srch)
         {
+            if (!CheckAuthorization(10103))
+            {
+                return View(UnAuthorized);
+            }
+
             if (srch.EvaluationTypeCode == 0 && srch.EvaluationPeriodCode == 0)
                 return Json((new List<EmployeeEvaluationModel>()), JsonRequestBehavior.AllowGet);
             var evaluationItem = _updateEvaluationDataService.GetUpdateEvaluationData(srch, CurrentLanguage);
@@ -80,7 +85,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
                 List<EmployeeEvaluationModel> oldEntityLst = null;
                 if (AppSettings.AuditingDataEnabled)
                 {
-                    oldEntityLst = lstEmployeesForUpdate;
+                    oldEntityLst = _employeeEvaluationAppService.GetByIdz(employeeCodes);
                 }
 
                 lstEmployeesForUpdate.ForEach(p => {
