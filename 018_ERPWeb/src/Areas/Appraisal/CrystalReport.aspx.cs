@@ -128,7 +128,16 @@ namespace ERPWeb.Areas.Appraisal
             var reportName = Request.QueryString["ReportName"];
 
             reportName = reportName.Remove(reportName.Length - 4);        //11.12.2020: For Excel download "Saving As" Dialog box to open with proper file name
-            GetReportDocument().ExportToHttpResponse(ExportFormatType.Excel, Response, true, reportName);
+            var rptDoc = GetReportDocument();
+            try
+            {
+                rptDoc.ExportToHttpResponse(ExportFormatType.Excel, Response, true, reportName);
+            }
+            finally
+            {
+                rptDoc.Close();
+                rptDoc.Dispose();
+            }
         }
 
         protected void ExportToWord_Click(object sender, ImageClickEventArgs e)
@@ -136,7 +145,16 @@ namespace ERPWeb.Areas.Appraisal
             var reportName = Request.QueryString["ReportName"];
 
             reportName = reportName.Remove(reportName.Length - 4);        //11.12.2020: For Word download "Saving As" Dialog box to open with proper file name
-            GetReportDocument().ExportToHttpResponse(ExportFormatType.WordForWindows, Response, true, reportName);
+            var rptDoc = GetReportDocument();
+            try
+            {
+                rptDoc.ExportToHttpResponse(ExportFormatType.WordForWindows, Response, true, reportName);
+            }
+            finally
+            {
+                rptDoc.Close();
+                rptDoc.Dispose();
+            }
         }
 
         private static bool IsInsideFolder(string path, string baseFolder)
