@@ -222,9 +222,9 @@ namespace ERPWeb.Areas.Archive
         public async Task<WebApiResponse<bool>> CheckIsDelegator(int userCode, int delegatorUserCode)
         {
             var request = new Dictionary<string, dynamic> { { "userCode", userCode }, { "delegatorUserCode", delegatorUserCode } };
-            // The request is sent to the ArcTage route, not ArcDelegation, with userCode and
+            // The request is sent to the ArcDelegation CheckIsDelegator action, with userCode and
             // delegatorUserCode as parameters.
-            return await _integrationManager.Get<bool>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.AdminComm), $"ArcTage", request, isLog: true, useBearerToken: true);
+            return await _integrationManager.Get<bool>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.AdminComm), $"ArcDelegation/CheckIsDelegator", request, isLog: true, useBearerToken: true);
         }
         #endregion
 
