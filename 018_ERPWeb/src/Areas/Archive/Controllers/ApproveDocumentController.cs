@@ -83,6 +83,7 @@ namespace ERPWeb.Areas.Archive.Controllers
         }
 
 
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 9077 })]
         public async Task<ActionResult> ShowFiles(int projectDocumentCode, string filePath, string extention, string fileDesc)
         {
             try
