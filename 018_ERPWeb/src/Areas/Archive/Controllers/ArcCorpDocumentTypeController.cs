@@ -160,6 +160,7 @@ namespace ERPWeb.Areas.Archive.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 9065, 9066 })]
         public async Task<ActionResult> DeletePrivilegeGroup(int id)
         {
             try
