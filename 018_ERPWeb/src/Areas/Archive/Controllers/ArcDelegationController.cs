@@ -40,6 +40,9 @@ namespace ERPWeb.Areas.Archive.Controllers
 
         public ActionResult ArcDelegation_Read([DataSourceRequest] DataSourceRequest request, ArcDelegationSearch search)
         {
+            if (!CheckAuthorization((int)ArchivePrivileges.ArchivingPermissions))
+                return View(UnAuthorized);
+
             search.PagingRequest = ConvertDataSourceRequestToPagingRequest(request);
 
             PagingResult<Arc_DelegationModel> result = _delegationService.GetArcDelegation(CurrentLanguage, search);
@@ -78,6 +81,9 @@ namespace ERPWeb.Areas.Archive.Controllers
         [HttpPost]
         public ActionResult Save(Arc_DelegationModel model)
         {
+            if (!CheckAuthorization(model.DelegationId == null ? (int)ArchivePrivileges.SaveArcDelegation : (int)ArchivePrivileges.EditArcDelegation))
+                return View(UnAuthorized);
+
             if (!ModelState.IsValid)
                 return Json(new { success = false, message = GetModelError() });
 
