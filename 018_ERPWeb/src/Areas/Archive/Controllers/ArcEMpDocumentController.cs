@@ -151,7 +151,7 @@ namespace ERPWeb.Areas.Archive.Controllers
                 var list = model.EmpDocumentModelList;
                 foreach (var item in list)
                 {
-                    item.EmployeeCode = model.EmployeeCode;
+                    item.EmployeeCode = CurrentUser.EmployeeCode.GetValueOrDefault();
                     item.DocumentTypeCode = Convert.ToInt32(item.DocumentTypeCodeString);
                 }
 
@@ -226,6 +226,10 @@ namespace ERPWeb.Areas.Archive.Controllers
                 {
                     return Json(new { success = false, message = string.IsNullOrEmpty(resp.Message) ? EmpDocumentRes.FailedShowingFile : resp.Message }, JsonRequestBehavior.AllowGet);
                 }
+                if (resp.Response.EmployeeCode != CurrentUser.EmployeeCode && !CheckAuthorization(9025))
+                {
+                    return Json(new { success = false, message = EmpDocumentRes.FailedShowingFile }, JsonRequestBehavior.AllowGet);
+                }
                 var fileName = resp.Response.FileDescription + resp.Response.FileExtension;
                 byte[] fileContent = resp.Response.Content;
                 var mimeType = MimeMapping.GetMimeMapping(fileName);
@@ -251,7 +255,7 @@ namespace ERPWeb.Areas.Archive.Controllers
                 {
                     if (!EmpDocumentList.Where(p => p.Value.FileName == file.Name).Any())
                     {
-                        list.Add(list.Count + 1,
+                        list.Add(list.Count == 0 ? 1 : list.Keys.Max() + 1,
                             new EmpDocumentModel
                             {
                                 FileName = file.Name,
