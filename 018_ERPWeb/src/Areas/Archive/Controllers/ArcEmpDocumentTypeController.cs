@@ -48,7 +48,7 @@ namespace ERPWeb.Areas.Archive.Controllers
                 var response = await _apiArchiveService.GetArcEmpDocumentType(id);
                 if (!response.IsSucceded)
                 {
-                    return Json(new { Result = false, Message = response.Message });
+                    return Json(new { Result = false, Message = response.Message }, JsonRequestBehavior.AllowGet);
                 }
                 model = response.Response;
             }
