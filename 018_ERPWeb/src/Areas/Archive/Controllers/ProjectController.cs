@@ -217,6 +217,7 @@ namespace ERPWeb.Areas.Archive.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeEnum.Project_Edit, (int)SecurityPrivilegeEnum.Project_Delete })]
         public async Task<ActionResult> DeletePrivilegeGroup(int id)
         {
             try
