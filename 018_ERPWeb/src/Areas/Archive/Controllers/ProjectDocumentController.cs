@@ -163,6 +163,7 @@ namespace ERPWeb.Areas.Archive.Controllers
 
             return Json(new { success = false, error = ValidationMessageRes.GeneralError });
         }
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 9070 })]
         public Task<ActionResult> ShowFiles(int code, string filePath, string extention, string fileDesc)
         {
             try
