@@ -35,6 +35,11 @@ namespace ERPWeb.Areas.Archive.Controllers
 
         public ActionResult UsersArchiveStorage_Read([DataSourceRequest] DataSourceRequest request, string sectionCode)
         {
+            if (!CheckAuthorization((int)ArchivePrivileges.ModuleAdmin))
+            {
+                return View(UnAuthorized);
+            }
+
             List<string> selectedSectionCodes = !string.IsNullOrWhiteSpace(sectionCode)
                                                 ? new List<string> { sectionCode } : CurrentUser.UserSections;
 
