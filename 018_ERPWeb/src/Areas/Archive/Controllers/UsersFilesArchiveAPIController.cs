@@ -324,6 +324,8 @@ namespace ERPWeb.Areas.Archive.Controllers
             string resultData = folderResultModelResponse?.Response?.ToString() ?? string.Empty;
             return Json(new AjaxResult<string>(resultData), JsonRequestBehavior.AllowGet);
         }
+        [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)ArchieveSecurityPermissions.ArcEditFolder })]
         public async Task<ActionResult> ChangeFolderParent(int folderCode, int newParentCode)
         {
             try
