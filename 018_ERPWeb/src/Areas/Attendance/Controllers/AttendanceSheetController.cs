@@ -737,7 +737,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
                         DayOfWeek dayname = currentDate.DayOfWeek;
                         int dayNo = GetDayNo(dayname.ToString());
 
-                        if (dayOff.DayoffNumber1 == dayNo || dayOff.DayoffNumber2 == dayNo)
+                        if (dayOff != null && (dayOff.DayoffNumber1 == dayNo || dayOff.DayoffNumber2 == dayNo))
                         {
                             var dayOffItem = vacationTypes.Where(p => p.VacationCode == 2)
                       .FirstOrDefault();
@@ -1153,6 +1153,9 @@ namespace ERPWeb.Areas.Attendance.Controllers
         public async Task<ActionResult> Close(List<string> sectionCodes, int year, int month, int? employeeCode, string departmentCode,
             string divisionCode, bool isCasual)
         {
+            if (!CheckAuthorization((int)AuthorizeOperationHrPersonalnel.SaveAttendanceSheet))
+                return View(UnAuthorized);
+
             try
             {
 
