@@ -374,7 +374,9 @@ namespace ERPWeb.Areas.Attendance.Controllers
 
                 foreach (var finger in fingerAreaLst)
                 {
-                    var latDuplicated = finger.FingerAreaPoints.Where(x => x.Latitude == double.Parse(fingerAreasPointlatitude1) & x.Latitude == double.Parse(fingerAreasPointlatitude2) & x.Latitude == double.Parse(fingerAreasPointlatitude3) || x.Longitude == double.Parse(fingerAreasPointlongitude1) & x.Longitude == double.Parse(fingerAreasPointlongitude2) & x.Longitude == double.Parse(fingerAreasPointlongitude3)).Any();
+                    var latDuplicated = finger.FingerAreaPoints.Any(x => x.Latitude == double.Parse(fingerAreasPointlatitude1) && x.Longitude == double.Parse(fingerAreasPointlongitude1))
+                        && finger.FingerAreaPoints.Any(x => x.Latitude == double.Parse(fingerAreasPointlatitude2) && x.Longitude == double.Parse(fingerAreasPointlongitude2))
+                        && finger.FingerAreaPoints.Any(x => x.Latitude == double.Parse(fingerAreasPointlatitude3) && x.Longitude == double.Parse(fingerAreasPointlongitude3));
                     if (latDuplicated)
                     {
                         return new ValidateUploadFileResult(false, string.Format(AttendanceRes.PointsForSerialAlreadyExistInArea, fingerAreasSerialNo, finger.Arabic_Name));
