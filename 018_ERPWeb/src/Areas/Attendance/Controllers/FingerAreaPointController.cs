@@ -68,6 +68,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
             return Json(new { FileName = fileName, FileContent = fileContent }, JsonRequestBehavior.AllowGet);
         }
 
+        [NonAction]
         public byte[] ExportExcel(List<EmployeeFingerAreaPointModel> viewModel, string fileName)
         {
             string path = Server.MapPath(CommonHelper.SelectedBranch.TempArchiveFolder + CurrentUserFolderName);
@@ -158,6 +159,8 @@ namespace ERPWeb.Areas.Attendance.Controllers
         [HttpPost]
         public async Task<ActionResult> SyncFingerAreaLogsToTimeAttendance(List<int> fingerAreaCheckPointLogCodes)
         {
+            if (!CheckAuthorization(SecurityPrivilegeConstant.FingerAreaPointMonitoringRead))
+                return Json(new { Success = false, Message = ValidationMessageRes.GeneralError });
             try
             {
                 if (fingerAreaCheckPointLogCodes == null || !fingerAreaCheckPointLogCodes.Any())
