@@ -161,6 +161,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
         }
 
 
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeConstant.FingerAreaProjectUploadFile })]
         [HttpPost]
         public async Task<ActionResult> UploadProjectFile(string fileName)
         {
@@ -214,6 +215,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
         }
 
 
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecurityPrivilegeConstant.FingerAreaProjectUnitUploadFile })]
         [HttpPost]
         public async Task<ActionResult> UploadProjectUnitFile(string fileName)
         {
