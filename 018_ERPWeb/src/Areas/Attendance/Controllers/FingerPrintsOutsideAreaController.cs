@@ -67,6 +67,9 @@ namespace ERPWeb.Areas.Attendance.Controllers
         [HttpPost]
         public async Task<ActionResult> AddFingerAreaEmployee(List<EmployeeFingerAreaPointModel> model)
         {
+            if (!CheckAuthorization(13107))
+                return Json(new { result = false, messageText = ValidationMessageRes.GeneralError });
+
             var result = false;
             var message = string.Empty;
 
