@@ -35,7 +35,8 @@ namespace ERPWeb.Areas.Attendance.Controllers
 
         public async Task<ActionResult> FingerprintsOutsideProject_Read([DataSourceRequest] DataSourceRequest request, int? srchEmployeeId, DateTime? SrcFromDate, DateTime? SrchToDate, int? SrchSectionCode, int? SrchDepartmentCode, int? SrchFingerAreaCode)
         {
-            
+            if (!CheckAuthorization(13136))
+                return View(UnAuthorized);
             var result = await _apiWorkFlowService.GetFingerprintsOutsideProject(srchEmployeeId, SrcFromDate, SrchToDate, SrchSectionCode, SrchDepartmentCode, SrchFingerAreaCode);
             var list = result.Response.ToList();
             return Json(list.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
@@ -59,6 +60,9 @@ namespace ERPWeb.Areas.Attendance.Controllers
         {
             var result = false;
             var message = string.Empty;
+
+            if (!CheckAuthorization(13136))
+                return Json(new { result = false, messageText = ValidationMessageRes.GeneralError });
 
             if (!ModelState.IsValid)
                 return Json(new { result = false, messageText = GetModelError() });
