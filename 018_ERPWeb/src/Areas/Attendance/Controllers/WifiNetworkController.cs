@@ -34,7 +34,10 @@ namespace ERPWeb.Areas.Attendance.Controllers
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 15555 })]
         public async Task<ActionResult> WifiNetworks_Read([DataSourceRequest] DataSourceRequest request, QuickSearchModel search)
         {
-            var WifiNetworks = (await _apiAttendanceService.GetWifiNetwork_Read(search)).Response;
+            var result = await _apiAttendanceService.GetWifiNetwork_Read(search);
+            var WifiNetworks = result.Response;
+            if (WifiNetworks == null)
+                return Json(new DataSourceResult { Errors = !string.IsNullOrEmpty(result.Message) ? result.Message : ValidationMessageRes.GeneralError }, JsonRequestBehavior.AllowGet);
             return Json(WifiNetworks.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
 
