@@ -38,9 +38,9 @@ namespace ERPWeb.Areas.Attendance.Services
             // key, as are the religion, nationality and year filters.
             string fromDate = null, toDate = null;
             if (searchModel.SrchFromDate.HasValue)
-                fromDate = searchModel.SrchFromDate.Value.ToString("MM/dd/yyyy hh:mm:ss");
+                fromDate = searchModel.SrchFromDate.Value.ToString("MM/dd/yyyy HH:mm:ss");
             if (searchModel.SrchToDate.HasValue)
-                toDate = searchModel.SrchToDate.Value.ToString("MM/dd/yyyy hh:mm:ss");
+                toDate = searchModel.SrchToDate.Value.ToString("MM/dd/yyyy HH:mm:ss");
             Dictionary<string, object> parm = new Dictionary<string, object>()
                 {
                     {"fromDate",fromDate},
