@@ -176,9 +176,9 @@ namespace ERPWeb.Areas.BasicData
 
         public async Task<WebApiResponse<IList<CityModel>>> GetCitiesByCountry(int countryCode)
         {
-            // countryCode is passed in the key position of the plain "City" resource, the same
-            // call shape GetCity(object key) uses. The result is still typed as a list.
-            return await _integrationManager.Get<IList<CityModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.Company), "City", countryCode);
+            // countryCode is passed to the dedicated "City/GetAllCitiesByCountryCode" action, the
+            // same call GetAllCitiesByCountryCode makes. The result is typed as a list.
+            return await _integrationManager.Get<IList<CityModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.Company), "City/GetAllCitiesByCountryCode", countryCode);
         }
         
         public async Task<WebApiResponse<IList<CityModel>>> GetAllCitiesByCountryCode(int countryCode)
