@@ -252,7 +252,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
         /// Get List of City 
         /// </summary>
         /// <returns>Json with City model</returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCities()
         {
             var repository = new CityRepository(ConnectionString, CurrentLanguage);
