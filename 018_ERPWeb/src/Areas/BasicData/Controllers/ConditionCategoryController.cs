@@ -99,8 +99,10 @@ namespace ERPWeb.Areas.BasicData.Controllers
                 var repository = new ConditionCategoryRepository(ConnectionString, CurrentLanguage);
                 // The code being null or not decides add versus edit; the new code from Add is not
                 // kept.
+                ConditionCategoryModel oldEntity = null;
                 if (model.ConditioncategoryCode != null)
                 {
+                    oldEntity = repository.GetById(Convert.ToInt32(model.ConditioncategoryCode));
                     repository.Edit(model);
                 }
                 else
@@ -116,6 +118,8 @@ namespace ERPWeb.Areas.BasicData.Controllers
                 {
                     result = true;
                     message = ValidationMessageRes.SaveSuccess;
+                    if (AppSettings.AuditingDataEnabled)
+                        LogDataSave(model, oldEntity);
                 }
                 else
                 {
@@ -184,6 +188,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
             try
             {
                 var repository = new ConditionCategoryRepository(ConnectionString, CurrentLanguage);
+                var oldEntity = repository.GetById(id);
                 repository.Delete(id);
 
                 bool result;
@@ -193,6 +198,8 @@ namespace ERPWeb.Areas.BasicData.Controllers
                 {
                     result = true;
                     message = ValidationMessageRes.DeleteSuccess;
+                    if (AppSettings.AuditingDataEnabled)
+                        LogDataDelete(oldEntity);
                 }
                 else
                 {
