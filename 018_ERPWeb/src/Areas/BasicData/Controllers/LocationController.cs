@@ -76,7 +76,12 @@ namespace ERPWeb.Areas.BasicData.Controllers
         [HttpPost]
         public ActionResult Save(LocationModel model)
         {
-            if (!CheckAuthorization((int)CommonPrivileges.BasicData_Location_Page))
+            if (!CheckAuthorization((int)CommonPrivileges.BasicData_Location_Add) && !CheckAuthorization((int)CommonPrivileges.BasicData_Location_Update))
+            {
+                return View(UnAuthorized);
+            }
+
+            if (!CurrentUser.UserLocations.Select(t => t.LocationCode).Select(dummy => (int)dummy).Any(code => code == model.LocationCode))
             {
                 return View(UnAuthorized);
             }
