@@ -37,7 +37,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
             return View();
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetOrganisationChart(int organizationStructureId, int? groupId)
         {
             // A structure id of zero or a missing group means nothing is selected, so an empty
