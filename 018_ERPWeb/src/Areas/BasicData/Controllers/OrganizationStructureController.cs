@@ -47,6 +47,10 @@ namespace ERPWeb.Areas.BasicData.Controllers
         public async Task<ActionResult> ChangeFolderParent(int organizationStructureId, int newParentCode)
         {
             #region Validation Start
+            if (!CheckAuthorization(1199))/*الشاشات الرئيسية- الهيكل الإداري للكيان*/
+            {
+                return View(UnAuthorized);
+            }
             if (organizationStructureId == newParentCode)
             {
                 return Json(Tuple.Create(false, OrganizationStructureRes.MsgParentProblem), JsonRequestBehavior.AllowGet);
