@@ -112,6 +112,10 @@ namespace ERPWeb.Areas.BasicData.Controllers
 
         public async Task<ActionResult> OrganizationStructureEmployee_Read([DataSourceRequest] DataSourceRequest request, int? userId, List<int> organizationStructureIdz, bool treeIsSelected)
         {
+            if (!CommonHelper.CheckAuthorization(1219))
+            {
+                return View(UnAuthorized);
+            }
             if (!treeIsSelected && userId != null)
             {
                 organizationStructureIdz = new List<int>();
@@ -142,6 +146,10 @@ namespace ERPWeb.Areas.BasicData.Controllers
 
         public async Task<ActionResult> OrganizationStructureIdzForUser(int userId)
         {
+            if (!CommonHelper.CheckAuthorization(1219))
+            {
+                return View(UnAuthorized);
+            }
             var response =await _apiBasicDataService.GetOrganizationStructureIdz(userId);
 
             return Json(response.Response, JsonRequestBehavior.AllowGet);
