@@ -170,9 +170,12 @@ namespace ERPWeb.Areas.BasicData.Controllers
         [JsonFilter(Param = "lstPositionCondition", JsonDataType = typeof(List<PositionConditionModel>))]
         public async Task<ActionResult> SaveJobCondition(List<PositionConditionModel> lstPositionCondition, List<int> conditionCategoryIdz)
         {
+            if (!CheckAuthorization((int)RecruitmentPrivileges.JobConditionSave))
+                return View(UnAuthorized);
+
             try
             {
-                var conditionCategoryIds = String.Join(",", conditionCategoryIdz);
+                var conditionCategoryIds = conditionCategoryIdz != null ? String.Join(",", conditionCategoryIdz) : null;
                 var saveResult = await _apiBasicDataService.SavePositionCondition(lstPositionCondition, conditionCategoryIds);
 
                 switch (saveResult.Response)
