@@ -19,7 +19,7 @@ namespace ERPWeb.Areas.Budget
             // requests under Budget/api are matched as API calls and not as MVC controller names.
             context.Routes.MapHttpRoute(
                 "Budget_DefaultApi",
-                "Budget/api/{ controller}/{ id}",
+                "Budget/api/{controller}/{id}",
                 new { id = RouteParameter.Optional });
 
             context.MapRoute(
