@@ -125,6 +125,7 @@ namespace ERPWeb.Areas.Budget.Controllers
                     return Json(new { IsSuccessful = false, Message = GetModelError() });
                 }
 
+                string readFileName = null;
                 // Only calculation way 3 reads a file. For any other way, AttachedExcelFileBytes
                 // is left as it arrived.
                 if (model.CalculatedWayCode.GetValueOrDefault() == 3)
@@ -139,9 +140,9 @@ namespace ERPWeb.Areas.Budget.Controllers
                     {
                         byte[] excelByte = System.IO.File.ReadAllBytes(fileName);
                         model.AttachedExcelFileBytes = excelByte;
-                        // The temp copy is deleted as soon as its bytes are in memory. This
-                        // happens whether or not the service call below later succeeds.
-                        System.IO.File.Delete(fileName);
+                        // The temp copy is deleted only after the service call below succeeds,
+                        // so a failed save can be retried with the same file.
+                        readFileName = fileName;
                     }
                 }
 
@@ -149,6 +150,11 @@ namespace ERPWeb.Areas.Budget.Controllers
                 if (!response.IsSucceded)
                 {
                     return ResponseFailedMessage<Models.Budget.Resources.BudgetHeadRes>(response.Message, response.StatusCode);
+                }
+
+                if (readFileName != null)
+                {
+                    System.IO.File.Delete(readFileName);
                 }
 
                 return Json(new { IsSuccessful = true, Message = ERPResources.SaveSuccess });
@@ -333,6 +339,7 @@ namespace ERPWeb.Areas.Budget.Controllers
         /// or the ForEach calls throw and the request ends with the general error.
         /// </summary>
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 12024 })]
         [JsonFilter(Param = "lstBudgetEmployeeDetail", JsonDataType = typeof(List<BudgetEmployeeDetailModel>))]
         public async Task<ActionResult> SaveManualEditBudgetItems(List<BudgetEmployeeDetailModel> lstBudgetEmployeeDetail)
         {
