@@ -97,6 +97,7 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
 
             return Json(new { success = false, message = ValidationMessageRes.GeneralError });
         }
+        [HttpPost]
         public ActionResult Delete(int? id)
         {
 
