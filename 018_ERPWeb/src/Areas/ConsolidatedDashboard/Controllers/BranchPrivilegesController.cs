@@ -13,6 +13,7 @@ using Models.ConsolidatedDashboard;
 using System;
 using System.Collections.Generic;
 using System.Web.Mvc;
+using System.Web.UI;
 
 #endregion
 
@@ -46,6 +47,9 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
         [JsonFilter(JsonDataType = typeof(List<SecurityUserBranchModel>), Param = "userBranchsList")]
         public ActionResult SaveUserBranchs(List<SecurityUserBranchModel> userBranchsList)
         {
+            if (!CheckAuthorization((int)ConsolidatedDashboardPrivileges.BranchPrivileges))
+                return Json(new { success = false });
+
             try
             {
                 var rep = new SecurityUserBranchRepository(ConnectionString, CurrentLanguage);
@@ -62,7 +66,7 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
             return Json(new { success = false });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public JsonResult GetUserBranches()
         {
             var rep = new SecurityUserBranchRepository(ConnectionString, CurrentLanguage);
@@ -70,7 +74,7 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
             return Json(branches, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public JsonResult GetBranches()
         {
             var rep = new BranchRepository(AppConnectionString, ClientCode, CurrentLanguage);
