@@ -34,6 +34,9 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
 
         public ActionResult EmployeeCostDistributionBranch_Read([DataSourceRequest]DataSourceRequest request, DashboardModelSearch search)
         {        
+            if (!CheckAuthorization((int)ConsolidatedDashboardPrivileges.ViewEmployeeCostDistributionBranch))
+                return View(UnAuthorized);
+
             search.CountryCode = CurrentCountry;
             
             EmployeesCostDistributionRepository repo = new EmployeesCostDistributionRepository(AppConnectionString, ConnectionString, ClientCode, CurrentLanguage);
