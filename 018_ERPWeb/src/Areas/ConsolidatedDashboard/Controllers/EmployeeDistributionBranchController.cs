@@ -39,6 +39,9 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
 
         public ActionResult EmployeeDistributionBranch_Read([DataSourceRequest]DataSourceRequest request, DashboardModelSearch search)
         {
+            if (!CheckAuthorization((int)ConsolidatedDashboardPrivileges.ViewEmployeesDistributionBranch))
+                return View(UnAuthorized);
+
             EmployeeDistributionRepository repo = new EmployeeDistributionRepository(AppConnectionString, ConnectionString, ClientCode, CurrentLanguage);
             var data = repo.GetEmployeeDistributionDetails(search.BranchCode, search.DivisionCode, search.DepartmentCode, search.SectionCode, search.PositionCode, CurrentCountry);
             return Json(data.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
