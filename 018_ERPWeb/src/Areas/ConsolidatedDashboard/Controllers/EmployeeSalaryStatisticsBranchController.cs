@@ -29,6 +29,9 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
         {            
             EmployeeSalaryStatisticsRepository repo = new EmployeeSalaryStatisticsRepository(AppConnectionString, ConnectionString, ClientCode, CurrentLanguage); 
              
+            if (!CheckAuthorization((int)ConsolidatedDashboardPrivileges.ViewEmployeeSalaryStatisticsBranch))
+                return View(UnAuthorized);
+
             var data = repo.GetStatusEmployeesSalaryDetials(search) ;
 
             return Json(data.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
