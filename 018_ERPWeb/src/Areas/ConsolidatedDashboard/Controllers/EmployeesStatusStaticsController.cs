@@ -30,8 +30,8 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
             DateTime date;
             if (num > day)
             {
-                DateTime dt1 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, num);
-                date = dt1.AddMonths(-1);
+                DateTime dt1 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(-1);
+                date = new DateTime(dt1.Year, dt1.Month, Math.Min(num, DateTime.DaysInMonth(dt1.Year, dt1.Month)));
                 DateTime dt2 = date.AddMonths(1);
                 dtEndDate = dt2.AddDays(-1.00);
             }
