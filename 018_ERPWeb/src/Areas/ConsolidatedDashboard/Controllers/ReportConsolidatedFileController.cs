@@ -186,7 +186,10 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
 
             if (File.Exists(filePath))
             {
-                MemoryStream memStream = new MemoryStream(File.ReadAllBytes(filePath));
+                MemoryStream memStream = new MemoryStream();
+                byte[] fileBytes = File.ReadAllBytes(filePath);
+                memStream.Write(fileBytes, 0, fileBytes.Length);
+                memStream.Position = 0;
                 // Bitmap copies the decoded pixels, so the source stream can be reused and closed
                 // afterwards.
                 var bitmap = new Bitmap(System.Drawing.Image.FromStream(memStream), new Size(150, 70));
