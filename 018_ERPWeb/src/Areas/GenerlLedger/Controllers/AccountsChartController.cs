@@ -61,7 +61,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
                 id = tree.AccountsChartCode,
                 hasChildren = response.Response.Any(x => x.ParentId == tree.AccountsChartCode),
                 imageUrl = Url.Content("~/Content/treeview/TreeIcon.png"),
-                expanded = HttpContext.Cache.Get(String.Format("AccountsChart{0}", tree.AccountsChartCode)) != null,
+                expanded = (HttpContext.Cache.Get(String.Format("AccountsChart{0}", tree.AccountsChartCode)) as List<int>)?.Count > 0,
                 IsAddAllowed = tree.IsAddAllowed
             }).ToList();
 
