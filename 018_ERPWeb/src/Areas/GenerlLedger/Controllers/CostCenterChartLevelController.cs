@@ -76,11 +76,15 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             else
             {
                 // A new level is taken from the service's prepared model rather than a blank one,
-                // and the blank instance is replaced at once. That prepared model's Response is
-                // used without checking IsSucceded, so a failed call can leave it null before
-                // IsEditable is set.
+                // and the blank instance is replaced at once. A failed call for the prepared model
+                // returns the service message and status.
                 costCenterChartLevelVM = new CostCenterChartLevelModel();
-                costCenterChartLevelVM = (await _apiService.SaveGetCostCenterChartLevel()).Response;
+                var preparedCostCenterChartLevel = await _apiService.SaveGetCostCenterChartLevel();
+                if (!preparedCostCenterChartLevel.IsSucceded)
+                {
+                    return ResponseFailedMessage<GenerlLedgerCommonRes>(preparedCostCenterChartLevel.Message, preparedCostCenterChartLevel.StatusCode);
+                }
+                costCenterChartLevelVM = preparedCostCenterChartLevel.Response;
                 // A newly created level is always marked editable. An edited level keeps whatever
                 // IsEditable the service returned.
                 costCenterChartLevelVM.IsEditable = true;
