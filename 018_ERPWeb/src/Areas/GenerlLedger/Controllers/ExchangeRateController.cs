@@ -112,9 +112,9 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
 
                     if (AppSettings.AuditingDataEnabled)
                     {
-                        // When the rate is new, ExchangeRateId has no value here, so this asks for
-                        // id 0.
-                        var newEntity = repo.GetById(model.ExchangeRateId.GetValueOrDefault());
+                        // When the rate is new, ExchangeRateId has no value here, so the posted
+                        // model is logged as the new entity.
+                        var newEntity = model.ExchangeRateId.HasValue ? repo.GetById(model.ExchangeRateId.Value) : model;
 
                         LogDataSave(newEntity, oldEntity);
                     }
