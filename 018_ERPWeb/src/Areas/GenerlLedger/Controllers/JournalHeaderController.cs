@@ -479,8 +479,13 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             LookupRepository _lookupRepository = new LookupRepository(ConnectionString, CurrentLanguage);
             foreach (var JournalFooter in lstJournalFooterModel)
             {
-                ExchangeAmount = (decimal)_lookupRepository.GetCurriencyRate((int)JournalFooter.CurrencyCode,
+                var currencyRate = _lookupRepository.GetCurriencyRate((int)JournalFooter.CurrencyCode,
                     Convert.ToDateTime(journalDate));
+                if (currencyRate == null)
+                {
+                    return Json(new { Result = false, Message = ValidationMessageRes.GeneralError });
+                }
+                ExchangeAmount = (decimal)currencyRate;
                 JournalFooter.EqCredit = JournalFooter.Credit == null ? (decimal?)null : JournalFooter.Credit * ExchangeAmount;
                 JournalFooter.EqDebit = JournalFooter.Debit == null ? (decimal?)null : JournalFooter.Debit * ExchangeAmount;
             }
@@ -514,10 +519,11 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
         {
             var resp = await _apiService.ReverseJournalEntry(id);
             var model = resp.Response;
-            if (resp.IsSucceded)
+            if (!resp.IsSucceded || model == null)
             {
-                ViewBag.LineNumber = resp.Response.JournalFooters.Max(p => p.LineNumber) + 1;
+                return ResponseFailedMessage<GenerlLedgerCommonRes>(resp.Message, resp.StatusCode);
             }
+            ViewBag.LineNumber = resp.Response.JournalFooters.Max(p => p.LineNumber) + 1;
             var respFinancialYear = await _apiService.getFinancialYearByDate(resp.Response.JournalDate);
             ViewBag.Year = respFinancialYear.Response;
             var currencyRepository = new CurrencyRepository(ConnectionString, CurrentLanguage);
@@ -551,10 +557,11 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
         {
             var resp = await _apiService.RepeatJournalEntry(id);
             var model = resp.Response;
-            if (resp.IsSucceded)
+            if (!resp.IsSucceded || model == null)
             {
-                ViewBag.LineNumber = resp.Response.JournalFooters.Max(p => p.LineNumber) + 1;
+                return ResponseFailedMessage<GenerlLedgerCommonRes>(resp.Message, resp.StatusCode);
             }
+            ViewBag.LineNumber = resp.Response.JournalFooters.Max(p => p.LineNumber) + 1;
             var respFinancialYear = await _apiService.getFinancialYearByDate(resp.Response.JournalDate);
             ViewBag.Year = respFinancialYear.Response;
             var currencyRepository = new CurrencyRepository(ConnectionString, CurrentLanguage);
