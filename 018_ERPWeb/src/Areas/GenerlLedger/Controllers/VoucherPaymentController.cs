@@ -211,6 +211,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
 
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)Privileges.VoucherPayment })]
         public async Task<ActionResult> Details(string strId)
         {
             int? id = 0;
