@@ -149,7 +149,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
         #region API
         //=====================================
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 23188, 23189, 23187 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 23188, 23189 })]
         public async Task<ActionResult> Save(CashTransactionModel model)
         {
             try
