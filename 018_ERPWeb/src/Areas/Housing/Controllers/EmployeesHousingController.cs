@@ -40,8 +40,11 @@ namespace ERPWeb.Areas.Housing.Controllers
         {
 
             // user cannot view any employee outside his/her sections
-            if (!search.EmployeeCode.HasValue && string.IsNullOrEmpty(search.SectionCode))
-                search.SectionCode = string.Join(",", CurrentUser.UserSections);
+            var userSections = CurrentUser.UserSections.Select(s => s.ToString()).ToList();
+            var sections = string.IsNullOrEmpty(search.SectionCode) ? userSections : search.SectionCode.Split(',').Select(s => s.Trim()).Where(userSections.Contains).ToList();
+            if (!string.IsNullOrEmpty(search.SectionCode) && sections.Count == 0)
+                return Json(new List<HousingTransactionModel>().ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
+            search.SectionCode = string.Join(",", sections);
 
 
             return Json(_housingTransactionService.GetAll(search, CurrentLanguage).ToDataSourceResult (request), JsonRequestBehavior.AllowGet);
