@@ -94,7 +94,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
 
             var itemUnitList = await this._apiInventoryService.GetItemUnit();
             ViewBag.ItemUnits = itemUnitList.Response ?? new List<ItemUnitModel>();
-            var itemCardList = (await this._apiInventoryService.GetItemCard()).Response;
+            var itemCardList = (await this._apiInventoryService.GetItemCard()).Response ?? new List<ItemCardModel>();
             // Only Asset and Products items may be chosen as the bill's item. Each name carries
             // the serial as a prefix, so "A12" with name "Chair" shows as "A12 - Chair".
             ViewBag.ItemCards = itemCardList.Where(p => p.NatureItemCode == (int)(DAL.Base.StaticData.ItemNatureCode.Asset) || p.NatureItemCode == (int)(DAL.Base.StaticData.ItemNatureCode.Products))
@@ -104,10 +104,13 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 Name = s.ItemCardSerial + " - " + s.Name,
                 Arabic_Name = s.ItemCardSerial + " - " + s.Arabic_Name
             }).ToList();
-            var recipeList = (await this._apiInventoryService.GetRecipe()).Response;
+            var recipeList = (await this._apiInventoryService.GetRecipe()).Response ?? new List<RecipeModel>();
             // With no recipes, FirstOrDefault yields null, and the default recipe code becomes 0.
             var recipeDefaultCode = recipeList.Select(p => p.RecipeCode).FirstOrDefault();
-            model.RecipeCode = recipeDefaultCode.GetValueOrDefault();
+            if (id == null)
+            {
+                model.RecipeCode = recipeDefaultCode.GetValueOrDefault();
+            }
 
             // Ajax requests get only the partial form, for display inside an existing page. Other
             // requests get the full view.
