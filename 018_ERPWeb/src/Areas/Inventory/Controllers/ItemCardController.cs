@@ -148,7 +148,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
                     return editresponse.IsSucceded ? Json(new ObjectResult<bool, string>(true, ValidationMessageRes.SaveSuccess)) : ResponseFailedMessage<InventoryCommonRes>(editresponse.Message, editresponse.StatusCode);
                 }
                 var addresponse = await _apiInventoryService.AddItemCard(model);
-                if (addresponse.IsSucceded && System.IO.File.Exists(Server.MapPath(oldImage)))
+                if (addresponse.IsSucceded && System.IO.File.Exists(Server.MapPath(oldImage)) && IsInUserTempFolder(Server.MapPath(oldImage)))
                 {
                     System.IO.File.Delete(Server.MapPath(oldImage));
                 }
@@ -234,7 +234,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 HaveExpireDate = s.HaveExpireDate,
                 Overdraft = s.Overdraft,
                 OverdraftQuantity = s.OverdraftQuantity,
-                DefaultItemUnitCode = s.ItemCardUnit.FirstOrDefault(p => p.IsDefault).ItemUnitCode
+                DefaultItemUnitCode = s.ItemCardUnit.Where(p => p.IsDefault).Select(p => p.ItemUnitCode).FirstOrDefault()
             }).ToList();
             return Json(list.ToArray(), JsonRequestBehavior.AllowGet);
         }
@@ -263,7 +263,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 HaveExpireDate = s.HaveExpireDate,
                 Overdraft = s.Overdraft,
                 OverdraftQuantity = s.OverdraftQuantity,
-                DefaultItemUnitCode = s.ItemCardUnit.FirstOrDefault(p => p.IsDefault).ItemUnitCode,
+                DefaultItemUnitCode = s.ItemCardUnit.Where(p => p.IsDefault).Select(p => p.ItemUnitCode).FirstOrDefault(),
                 NatureItemCode = s.NatureItemCode
             }).ToList();
             return Json(list.ToArray(), JsonRequestBehavior.AllowGet);
@@ -285,8 +285,15 @@ namespace ERPWeb.Areas.Inventory.Controllers
         private string GetItemImage(string userImage)
         {
             if (userImage.Contains("data:image/gif;base64,")) return userImage;
-            byte[] imageArray = System.IO.File.ReadAllBytes(Server.MapPath(userImage));
+            var imagePath = Server.MapPath(userImage);
+            if (!IsInUserTempFolder(imagePath)) throw new UnauthorizedAccessException();
+            byte[] imageArray = System.IO.File.ReadAllBytes(imagePath);
             return "data:image/gif;base64," + Convert.ToBase64String(imageArray);
+        }
+        private bool IsInUserTempFolder(string physicalPath)
+        {
+            var folder = Path.GetFullPath(Server.MapPath(CommonHelper.SelectedBranch.TempArchiveFolder + CurrentUserFolderName)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return Path.GetFullPath(physicalPath).StartsWith(folder, StringComparison.OrdinalIgnoreCase);
         }
         /// <summary>
         /// تقرير بطاقة الصنف
@@ -315,7 +322,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
         {
             try
             {
-                var FilePath = Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.TempArchiveFolder + CurrentUserFolderName), fileName);
+                var FilePath = Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.TempArchiveFolder + CurrentUserFolderName), Path.GetFileName(fileName));
                 var postedFileData = new PostedFileDataModel
                 {
                     FileExtension = ".xlsx",
