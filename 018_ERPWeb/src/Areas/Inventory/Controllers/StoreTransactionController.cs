@@ -64,10 +64,10 @@ namespace ERPWeb.Areas.Inventory.Controllers
             ViewBag.StoreList = storeList.Response;
 
             var accList = await _apiGenerlLedgerService.GetAccountsChartNotMain();
-            ViewBag.AccountsChartList = storeList.Response;
+            ViewBag.AccountsChartList = accList.Response;
 
             var costCtrList = await _apiGenerlLedgerService.GetCostCenterChartsNotMain();
-            ViewBag.CostCenterChartList = storeList.Response;
+            ViewBag.CostCenterChartList = costCtrList.Response;
 
             var suppliersList = await _apiGenerlLedgerService.GetSuppliersList();
             ViewBag.SuppliersList = suppliersList.IsSucceded ? (suppliersList.Response ?? new List<PersonModel>()) : new List<PersonModel>();
@@ -362,7 +362,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 return Json(new { success = false, message = StoreTransactionRes.NotAllowToRepeatItemCardValidation }, JsonRequestBehavior.AllowGet);
             }
             var detailsList = StoreTransactionDetailsList;
-            detailsList.Add(StoreTransactionDetailsList.Count + 1, new StoreTransactionDetailModel
+            detailsList.Add(detailsList.Keys.DefaultIfEmpty().Max() + 1, new StoreTransactionDetailModel
             {
                 ItemCode = model.ItemCode,
                 UnitCode = model.UnitCode,
