@@ -68,7 +68,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
                 if (!response.IsSucceded)
                 {
 
-                    return Json(new { success = false, message = response.Message });
+                    return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
                 }
                 model = response.Response;
             }
@@ -145,7 +145,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
             var response = await _apiMeetingService.GetBranch();
             if (!response.IsSucceded)
             {
-                return Json(new { success = false, message = response.Message });
+                return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
             }
 
             return Json(response.Response, JsonRequestBehavior.AllowGet);
