@@ -92,7 +92,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
                 // caller must handle both kinds of response.
                 if (!result.IsSucceded)
                 {
-                    return this.Json(new { Success = false, ErrorValidationMessage = result.Message });
+                    return this.Json(new { Success = false, ErrorValidationMessage = result.Message }, JsonRequestBehavior.AllowGet);
                 }
                 model = result.Response;
             }
@@ -185,7 +185,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         {
             WebApiResponse<System.Collections.Generic.IList<MemberCategoryModel>> result = await this._apiMeetingService.GetMemberCategory();
             if (!result.IsSucceded)
-                return this.Json(new { Success = false, ErrorValidationMessage = result.Message });
+                return this.Json(new { Success = false, ErrorValidationMessage = result.Message }, JsonRequestBehavior.AllowGet);
 
             return this.Json(result.Response, JsonRequestBehavior.AllowGet);
         }
