@@ -17,7 +17,7 @@ namespace ERPWeb.Areas.WFAcademic
         {
             context.Routes.MapHttpRoute(
                 name: "WFAcademic_DefaultApi",
-                routeTemplate: "WFAcademic/api/{ controller}/{ id}",
+                routeTemplate: "WFAcademic/api/{controller}/{id}",
                 defaults: new { id = RouteParameter.Optional }
             );
 
