@@ -86,7 +86,15 @@ namespace ERPWeb.Areas.WFAcademic
             string reportName = Request.QueryString["ReportName"];
             reportName = reportName.Remove(reportName.Length - 4);
             ReportDocument rd = GetReportDocument();
-            rd.ExportToHttpResponse(ExportFormatType.Excel, Response, true, reportName);
+            try
+            {
+                rd.ExportToHttpResponse(ExportFormatType.Excel, Response, true, reportName);
+            }
+            finally
+            {
+                rd.Close();
+                rd.Dispose();
+            }
         }
 
         protected void ExportToWord_Click(object sender, System.Web.UI.ImageClickEventArgs e)
@@ -94,7 +102,15 @@ namespace ERPWeb.Areas.WFAcademic
             string reportName = Request.QueryString["ReportName"];
             reportName = reportName.Remove(reportName.Length - 4);
             ReportDocument rd = GetReportDocument();
-            rd.ExportToHttpResponse(ExportFormatType.WordForWindows, Response, true, reportName);
+            try
+            {
+                rd.ExportToHttpResponse(ExportFormatType.WordForWindows, Response, true, reportName);
+            }
+            finally
+            {
+                rd.Close();
+                rd.Dispose();
+            }
 
         }
 
