@@ -62,7 +62,7 @@ namespace ERPWeb.Controllers
                 GoogleDashboardRepository googleDashboardRepository = new GoogleDashboardRepository(ConnectionString, CurrentLanguage);
                 GoogleDashboardCategoryModel googleDashboardCategory = googleDashboardRepository.GetGoogleDashboardCategory(categoryCode);
 
-                googleDashboardCategory.SetLocationYearMonth(locationCode, year, month);
+                googleDashboardCategory?.SetLocationYearMonth(locationCode, year, month);
 
                 return PartialView("_DetailsCharts", googleDashboardCategory);
             }
