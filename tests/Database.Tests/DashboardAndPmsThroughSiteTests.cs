@@ -41,6 +41,35 @@ namespace Database.Tests
         }
 
         [Fact]
+        public async Task The_dashboard_turnover_chart_counts_a_resignation_in_its_own_month()
+        {
+            var admin = await Session("admin");
+            using (var db = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=ERP_Branch;User ID=sa;Password=x"))
+            {
+                db.Open();
+                Func<string, int> run = sql => new SqlCommand(sql, db).ExecuteNonQuery();
+                run("DELETE FROM Employees WHERE EmployeeCode IN (901, 902)");
+                run("INSERT INTO Employees (EmployeeCode, Name, HiringDate, ResignationDate, Active, LocationCode) VALUES "
+                    + "(901, 'Hired in March', '2026-03-10', NULL, 1, 1), (902, 'Resigned in May', '2020-01-01', '2026-05-15', 0, 1)");
+                try
+                {
+                    var chart = await admin.Client.GetStringAsync(Site + "/GeneralDashboard/GetTurnOverPerMonth?chartCode=6&year=2026&month=5");
+                    Func<string, decimal> rate = month => decimal.Parse(Regex.Match(chart, "<td>" + month + "</td>\\s*<td>([^<]*)</td>").Groups[1].Value,
+                        System.Globalization.CultureInfo.InvariantCulture);
+
+                    // The month starts on the 1st here: May's one resignation over its four employees, none in the months around it.
+                    Assert.Equal(0.25m, Math.Round(rate("2026-05"), 2));
+                    Assert.Equal(0m, rate("2026-06"));
+                    Assert.Equal(0m, rate("2026-03"));
+                }
+                finally
+                {
+                    run("DELETE FROM Employees WHERE EmployeeCode IN (901, 902)");
+                }
+            }
+        }
+
+        [Fact]
         public async Task The_training_dashboard_counts_the_groups_planned_in_the_year_and_running_today_and_lists_them()
         {
             var today = DateTime.Today;
