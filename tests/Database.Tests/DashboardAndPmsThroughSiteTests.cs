@@ -41,7 +41,7 @@ namespace Database.Tests
         }
 
         [Fact]
-        public async Task The_dashboard_turnover_chart_counts_a_resignation_in_its_own_month()
+        public async Task The_dashboard_turnover_and_monthly_hires_charts_count_a_hire_and_a_resignation_in_their_own_months()
         {
             var admin = await Session("admin");
             using (var db = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=ERP_Branch;User ID=sa;Password=x"))
@@ -57,10 +57,16 @@ namespace Database.Tests
                     Func<string, decimal> rate = month => decimal.Parse(Regex.Match(chart, "<td>" + month + "</td>\\s*<td>([^<]*)</td>").Groups[1].Value,
                         System.Globalization.CultureInfo.InvariantCulture);
 
+                    var hires = await admin.Client.GetStringAsync(Site + "/GeneralDashboard/GetNewHireAndResignationPerMonth?chartCode=5&year=2026&month=5");
+                    var months = Regex.Matches(hires, "<td>\\s*(2026-\\d\\d)</td>\\s*<td>(\\d+)</td>\\s*<td>(\\d+)</td>").Cast<Match>()
+                        .ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value + "/" + m.Groups[3].Value);
+
                     // The month starts on the 1st here: May's one resignation over its four employees, none in the months around it.
                     Assert.Equal(0.25m, Math.Round(rate("2026-05"), 2));
                     Assert.Equal(0m, rate("2026-06"));
                     Assert.Equal(0m, rate("2026-03"));
+                    Assert.Equal(12, months.Count);
+                    Assert.Equal(new[] { "1/0", "0/1", "0/0" }, new[] { months["2026-03"], months["2026-05"], months["2026-04"] });
                 }
                 finally
                 {
