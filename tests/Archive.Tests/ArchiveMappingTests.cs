@@ -37,6 +37,18 @@ namespace Archive.Tests
         }
 
         [Fact]
+        public void A_new_files_tags_go_onto_the_row_that_is_inserted()
+        {
+            var file = new FileModel { FileName = "contract.pdf", FolderCode = 7 };
+            file.Arc_FileTages.Add(new FileTageModel { TageCode = 3 });
+
+            // FileRepository.AddWithIdentity maps the new file this way and inserts the row with its tags.
+            var row = Configuration.CreateMapper().Map<FileModel, Arc_File>(file);
+
+            Assert.Equal(3, Assert.Single(row.Arc_FileTages).TageCode);
+        }
+
+        [Fact]
         public void A_folders_privileges_come_back_with_their_per_user_rights()
         {
             var row = new Arc_FolderPrivilege { FolderPrivilegeCode = 4, FolderCode = 7, UserGroupCode = 2, ViewFolder = true, AllUsers = false };
