@@ -199,6 +199,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         #endregion
 
         #region Show attached file 
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)AdminCommPrivileges.ViewEmployeeTransactions, (int)AdminCommPrivileges.EmpTransactionArchive, 2097 })]
         public ActionResult ShowTransactionFile(int code, string filePath)
         {
             try
