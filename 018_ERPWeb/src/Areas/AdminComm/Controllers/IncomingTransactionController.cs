@@ -325,6 +325,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivileges.IncomingTransactionSendTransactionEnquiry })]
         public async Task<ActionResult> EditTransactionEnquiry(int transactionEnquiryId, bool isEdit)
         {
             var model = (await _apiService.EditTransactionEnquiry(transactionEnquiryId, isEdit)).Response
