@@ -7,7 +7,8 @@ namespace Database.Tests
 {
     /// <summary>
     /// Screens opened from the administrator's menu answer a page, through the site started by scripts/start-web.sh:
-    /// the dashboards that preselect the current financial year, and the new outgoing transaction's form.
+    /// the dashboards that preselect the current financial year, the new outgoing transaction's form and the referral of
+    /// an incoming transaction the back end gives without its details (answered with a message).
     /// </summary>
     public class ScreensThroughSiteTests
     {
@@ -17,6 +18,7 @@ namespace Database.Tests
         [InlineData("/GenerlLedger/Dashboard/Index")]
         [InlineData("/SAL/Dashboard/Index")]
         [InlineData("/AdminComm/OutgoingTransaction/Save?isExternal=false")]
+        [InlineData("/AdminComm/IncomingTransaction/ReferralTransaction?id=1&isExternal=false")]
         public async Task A_menu_screen_opens_as_a_page(string screen)
         {
             using (var client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }))

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
 using BLL.Common;
 using Models.AdminComm;
 using Models.Base;
@@ -11,7 +14,7 @@ namespace Database.Tests
 {
     /// <summary>
     /// The authorities' quarterly statistics (the report screen's export and its report resolvers' chart), through the
-    /// program's own repository over the SQL Server stand-in.
+    /// program's own repository over the SQL Server stand-in; the statistics screens' exports through the site.
     /// </summary>
     public class TransactionAuthoritiesReportTests
     {
@@ -45,6 +48,23 @@ namespace Database.Tests
             Assert.Equal((1, 2, 0), (row.TransFirstMonthCount, row.TransSecondMonthCount, row.TransThirdMonthCount));
             Assert.Equal("1", row.AVG);
             Assert.Equal(new[] { "April:1", "May:2", "June:0" }, chart.Select(p => p.MonthName + ":" + p.MonthCount));
+        }
+
+        [Theory]
+        [InlineData("/AdminComm/ReportTransAuthMonthsStatistics/WriteDataToExcel?authoritiesCodes=&pYear=2099&locationCodes=1,")]
+        [InlineData("/AdminComm/ReportTransAuthStatistics/WriteDataToExcel?authoritiesCodes=&pYear=2099&fromMonth=1&toMonth=2&locationCodes=1,")]
+        [InlineData("/AdminComm/ReportTransAuthStatisticsQuarterly/WriteDataToExcel?authoritiesCodes=&pYear=2099&locationCodes=1,&months=1,2,3,")]
+        [InlineData("/AdminComm/ReportTransAuthStatisticsSemiAnnually/WriteDataToExcel?authoritiesCodes=&pYear=2099&locationCodes=1,&months=1,2,3,4,5,6,")]
+        public async Task An_export_without_authorities_chosen_gives_an_empty_sheet(string export)
+        {
+            using (var client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }))
+            {
+                await LogInThroughSiteTests.LogIn(client);
+                var answer = await client.GetAsync("http://127.0.0.1:8080" + export);
+
+                Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+                Assert.Contains("\"FileName\"", await answer.Content.ReadAsStringAsync());
+            }
         }
     }
 }
