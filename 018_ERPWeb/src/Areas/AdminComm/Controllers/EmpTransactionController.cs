@@ -243,6 +243,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
         #endregion Close Transaction
         #region Show details
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)AdminCommPrivileges.ViewEmployeeTransactions, (int)AdminCommPrivileges.EmpTransactionArchive, 2097 })]
         public async Task<ActionResult> Details(int id, bool isReferral)
         {
             await _apiService.UpdateTransactionHistoryReceiving(id);
