@@ -109,7 +109,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
                 if (!response.IsSucceded)
                 {
 
-                    return Json(new { success = false, message = response.Message });
+                    return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
                 }
                 model = response.Response;
                 // A meeting without a code loads the lists for code 0, the same as a new meeting.
@@ -197,7 +197,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
             var response = await _apiMeetingService.GetBranch();
             if (!response.IsSucceded)
             {
-                return Json(new { success = false, message = response.Message });
+                return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
             }
 
             return Json(response.Response, JsonRequestBehavior.AllowGet);
@@ -225,7 +225,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
             var rsBudgetYearReservationResponse = await _apiMeetingService.GetTopic(topicCode);
             if (!rsBudgetYearReservationResponse.IsSucceded)
             {
-                return Json(new { success = false, message = rsBudgetYearReservationResponse.Message });
+                return Json(new { success = false, message = rsBudgetYearReservationResponse.Message }, JsonRequestBehavior.AllowGet);
             }
 
             var currentRsBudgetYearReservation = MeetingTopicModelList;
@@ -270,7 +270,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
             var rsBudgetYearReservationResponse = await _apiMeetingService.GetMember(memberCode);
             if (!rsBudgetYearReservationResponse.IsSucceded)
             {
-                return Json(new { success = false, message = rsBudgetYearReservationResponse.Message });
+                return Json(new { success = false, message = rsBudgetYearReservationResponse.Message }, JsonRequestBehavior.AllowGet);
             }
 
             var currentRsBudgetYearReservation = MemberModelList;
