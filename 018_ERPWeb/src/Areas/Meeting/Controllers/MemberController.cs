@@ -68,7 +68,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
                 if (!response.IsSucceded)
                 {
 
-                    return Json(new { success = false, message = response.Message });
+                    return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
                 }
                 model = response.Response;
             }
@@ -153,7 +153,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
             var response = await _apiMeetingService.GetMember();
             if (!response.IsSucceded)
             {
-                return Json(new { success = false, message = response.Message });
+                return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
             }
 
             return Json(response.Response, JsonRequestBehavior.AllowGet);
@@ -170,7 +170,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
             var response = await _apiMeetingService.GetAllMeetingSecretaries();
             if (!response.IsSucceded)
             {
-                return Json(new { success = false, message = response.Message });
+                return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
             }
 
             return Json(response.Response, JsonRequestBehavior.AllowGet);
