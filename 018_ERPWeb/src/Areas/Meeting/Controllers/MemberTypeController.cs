@@ -90,7 +90,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
                 // A failed lookup returns JSON instead of the view.
                 if (!result.IsSucceded)
                 {
-                    return this.Json(new { Success = false, ErrorValidationMessage = result.Message });
+                    return this.Json(new { Success = false, ErrorValidationMessage = result.Message }, JsonRequestBehavior.AllowGet);
                 }
                 model = result.Response;
             }
@@ -181,7 +181,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         {
             WebApiResponse<System.Collections.Generic.IList<MemberTypeModel>> result = await this._apiMeetingService.GetMemberType();
             if (!result.IsSucceded)
-                return this.Json(new { Success = false, ErrorValidationMessage = result.Message });
+                return this.Json(new { Success = false, ErrorValidationMessage = result.Message }, JsonRequestBehavior.AllowGet);
 
             return this.Json(result.Response, JsonRequestBehavior.AllowGet);
         }
