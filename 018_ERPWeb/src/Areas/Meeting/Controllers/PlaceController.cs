@@ -68,12 +68,11 @@ namespace ERPWeb.Areas.Meeting.Controllers
             {
 
                 var response = await _apiMeetingService.GetPlace(id);
-                // On failure this GET returns JSON without AllowGet. MVC then throws instead of
-                // sending the message.
+                // On failure this GET returns the service message as JSON.
                 if (!response.IsSucceded)
                 {
 
-                    return Json(new { success = false, message = response.Message });
+                    return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
                 }
                 model = response.Response;
             }
@@ -148,7 +147,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
             var response = await _apiMeetingService.GetPlace();
             if (!response.IsSucceded)
             {
-                return Json(new { success = false, message = response.Message });
+                return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
             }
 
             return Json(response.Response, JsonRequestBehavior.AllowGet);
