@@ -88,7 +88,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
                 WebApiResponse<TopicModel> result = await this._apiMeetingService.GetTopic(id);
                 if (!result.IsSucceded)
                 {
-                    return this.Json(new { Success = false, ErrorValidationMessage = result.Message });
+                    return this.Json(new { Success = false, ErrorValidationMessage = result.Message }, JsonRequestBehavior.AllowGet);
                 }
                 model = result.Response;
             }
@@ -251,7 +251,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         {
             WebApiResponse<System.Collections.Generic.IList<TopicModel>> result = await this._apiMeetingService.GetTopic();
             if (!result.IsSucceded)
-                return this.Json(new { Success = false, ErrorValidationMessage = result.Message });
+                return this.Json(new { Success = false, ErrorValidationMessage = result.Message }, JsonRequestBehavior.AllowGet);
 
             return this.Json(result.Response, JsonRequestBehavior.AllowGet);
         }
