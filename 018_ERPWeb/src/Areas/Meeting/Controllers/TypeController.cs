@@ -86,7 +86,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
                 WebApiResponse<TypeModel> result = await this._apiMeetingService.GetType(id);
                 if (!result.IsSucceded)
                 {
-                    return this.Json(new { Success = false, ErrorValidationMessage = result.Message });
+                    return this.Json(new { Success = false, ErrorValidationMessage = result.Message }, JsonRequestBehavior.AllowGet);
                 }
                 model = result.Response;
             }
@@ -166,15 +166,14 @@ namespace ERPWeb.Areas.Meeting.Controllers
         #region Get
        
         /// <summary>
-        /// Cached for 60 seconds. A failed service call returns JSON without AllowGet, which MVC
-        /// rejects on GET requests.
+        /// Cached for 60 seconds. A failed service call returns the service message as JSON.
         /// </summary>
         [OutputCache(Duration = 60)]
         public async Task<ActionResult> GetType()
         {
             WebApiResponse<System.Collections.Generic.IList<TypeModel>> result = await this._apiMeetingService.GetType();
             if (!result.IsSucceded)
-                return this.Json(new { Success = false, ErrorValidationMessage = result.Message });
+                return this.Json(new { Success = false, ErrorValidationMessage = result.Message }, JsonRequestBehavior.AllowGet);
 
             return this.Json(result.Response, JsonRequestBehavior.AllowGet);
         }
@@ -198,7 +197,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
           
             WebApiResponse<System.Collections.Generic.IList<TypeModel>> result = await this._apiMeetingService.GetType();
             if (!result.IsSucceded)
-                return this.Json(new { Success = false, ErrorValidationMessage = result.Message });
+                return this.Json(new { Success = false, ErrorValidationMessage = result.Message }, JsonRequestBehavior.AllowGet);
 
             return this.Json(result.Response, JsonRequestBehavior.AllowGet);
         }
