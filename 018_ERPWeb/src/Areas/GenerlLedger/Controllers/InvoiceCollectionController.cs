@@ -104,7 +104,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
                 // shows raw JSON.
                 if (!model.IsSucceded)
                 {
-                    return Json(new BoolStringRes(false, model.Message));
+                    return Json(new BoolStringRes(false, model.Message), JsonRequestBehavior.AllowGet);
                 }
 
                 // Ajax callers get only the partial markup for embedding, while direct navigation
@@ -120,7 +120,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             {
                 LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Exception, "Get Invoice Collection Error");
             }
-            return Json(new BoolStringRes(false, ValidationMessageRes.GeneralError));
+            return Json(new BoolStringRes(false, ValidationMessageRes.GeneralError), JsonRequestBehavior.AllowGet);
         }
         [HttpPost]
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 23219, 23221 })]
