@@ -121,7 +121,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
                 var response = await _apiServiceGL.GetInvoicePayment(CA);
                 // On failure this returns JSON even when a view was expected, so the caller must
                 // check for the Success flag.
-                if (!response.IsSucceded) { return Json(new { Success = false, Message = response.Message }); }
+                if (!response.IsSucceded) { return Json(new { Success = false, Message = response.Message }, JsonRequestBehavior.AllowGet); }
 
                 var model = response.Response;
                 // When called by Ajax, the form is rendered without the layout so it can be loaded
@@ -134,7 +134,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
                 LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Exception, "Get Invoice Payment Error", false);
             }
 
-            return Json(new { Success = false, Message = Models.Base.Resources.ValidationMessageRes.GeneralError });
+            return Json(new { Success = false, Message = Models.Base.Resources.ValidationMessageRes.GeneralError }, JsonRequestBehavior.AllowGet);
         }
 
         [HttpPost]
