@@ -154,7 +154,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
                 var response = await _apiService.DownloadJournalTypeTemplateFile();
                 if (!response.IsSucceded)
                 {
-                    return Json(new { Result = false, response.Message });
+                    return Json(new { Result = false, response.Message }, JsonRequestBehavior.AllowGet);
                 }
 
                 var file = response.Response;
@@ -173,7 +173,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
                 LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.E, "Download Template File JournalType Error", false);
             }
 
-            return Json(new { Result = false, Message = Resources.ValidationMessageRes.GeneralError });
+            return Json(new { Result = false, Message = Resources.ValidationMessageRes.GeneralError }, JsonRequestBehavior.AllowGet);
         }
 
         [HttpPost]
