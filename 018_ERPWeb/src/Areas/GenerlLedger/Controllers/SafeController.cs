@@ -141,7 +141,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
                 var fileResponseResult = await _apiService.DownloadSafeTemplateFile();
                 if (!fileResponseResult.IsSucceded)
                 {
-                    return Json(new { success = false, fileResponseResult.Message });
+                    return Json(new { success = false, fileResponseResult.Message }, JsonRequestBehavior.AllowGet);
                 }
                 var fileInfo = fileResponseResult.Response;
                 fileInfo.FileName = "safes";
@@ -158,7 +158,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
                 WriteLog(ex.ToString(), LogCategory.Error, "Download Template File Safe Error");
             }
 
-            return Json(new { success = false, message = ValidationMessageRes.GeneralError });
+            return Json(new { success = false, message = ValidationMessageRes.GeneralError }, JsonRequestBehavior.AllowGet);
 
         }
 
