@@ -148,7 +148,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 WebApiResponse<SharedKernel.PostedFileDataModel> response = await _apiInventoryService.DownloadItemUnitTemplateFile();
                 if (!response.IsSucceded)
                 {
-                    return Json(new ajaxResult<bool, string>(false, response.Message));
+                    return Json(new ajaxResult<bool, string>(false, response.Message), JsonRequestBehavior.AllowGet);
                 }
                 var file = response.Response;
                 // The file name is fixed, so each download writes over the same server file and
@@ -169,7 +169,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Error, "Download Template File ItemUnit Error");
             }
 
-            return Json(new ajaxResult<bool, string>(false, ValidationMessageRes.GeneralError));
+            return Json(new ajaxResult<bool, string>(false, ValidationMessageRes.GeneralError), JsonRequestBehavior.AllowGet);
         }
 
         [HttpPost]
