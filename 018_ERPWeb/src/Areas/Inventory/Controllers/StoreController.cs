@@ -59,7 +59,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 id = tree.StoreCode,
                 hasChildren = response.Response.Any(x => x.ParentId == tree.StoreCode),
                 imageUrl = Url.Content("~/Content/treeview/TreeIcon.png"),
-                expanded = HttpContext.Cache.Get("Store" + tree.StoreSerial) != null,
+                expanded = (HttpContext.Cache.Get("Store" + tree.StoreSerial) as List<int>)?.Count > 0,
             }).ToList();
 
 
@@ -286,7 +286,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 id = tree.StoreCode,
                 hasChildren = response.Response.Any(x => x.ParentId == tree.StoreCode),
                 imageUrl = Url.Content("~/Content/treeview/TreeIcon.png"),
-                expanded = HttpContext.Cache.Get("Store" + tree.StoreSerial) != null,
+                expanded = (HttpContext.Cache.Get("Store" + tree.StoreSerial) as List<int>)?.Count > 0,
             }).ToList();
 
 
