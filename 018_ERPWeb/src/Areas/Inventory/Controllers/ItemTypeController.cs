@@ -48,7 +48,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 id = tree.ItemTypeCode,
                 hasChildren = response.Response.Any(x => x.ParentId == tree.ItemTypeCode),
                 imageUrl = Url.Content("~/Content/treeview/TreeIcon.png"),
-                expanded = HttpContext.Cache.Get(string.Format("ItemType{0}", tree.ItemTypeCode)) != null
+                expanded = (HttpContext.Cache.Get(string.Format("ItemType{0}", tree.ItemTypeCode)) as List<int>)?.Count > 0
             }).ToList();
 
             // An unknown sortFoldersBy value leaves the service's order unchanged.
@@ -92,8 +92,8 @@ namespace ERPWeb.Areas.Inventory.Controllers
         {
             var CacheKey = "ItemType" + id;
 
-            // Each node gets its own cache key, so this list only ever holds that one id; the
-            // key's mere presence is what ItemType_Read checks to mark a node expanded.
+            // Each node gets its own cache key, so this list only ever holds that one id; a
+            // non-empty list is what ItemType_Read checks to mark a node expanded.
             var status = HttpContext.Cache.Get(CacheKey) as List<int> ?? new List<int>();
             if (isExpand == true)
             {
@@ -111,8 +111,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
             }
 
             // Remove before Insert so the one-day absolute expiry restarts on every toggle; after
-            // a collapse an empty list is still stored, and the key's presence alone still marks
-            // the node expanded.
+            // a collapse an empty list is stored, which reads as collapsed.
             HttpContext.Cache.Remove(CacheKey);
             HttpContext.Cache.Insert(CacheKey, status, null, DateTime.UtcNow.AddDays(1), System.Web.Caching.Cache.NoSlidingExpiration);
 
@@ -254,7 +253,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 id = tree.ItemTypeCode,
                 hasChildren = response.Response.Any(x => x.ParentId == tree.ItemTypeCode),
                 imageUrl = Url.Content("~/Content/treeview/TreeIcon.png"),
-                expanded = HttpContext.Cache.Get(string.Format("ItemType{0}", tree.ItemTypeCode)) != null
+                expanded = (HttpContext.Cache.Get(string.Format("ItemType{0}", tree.ItemTypeCode)) as List<int>)?.Count > 0
             }).ToList();
 
             foreach (var m in models)
