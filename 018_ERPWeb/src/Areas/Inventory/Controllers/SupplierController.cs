@@ -193,7 +193,7 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 id = tree.IntAccountCode,
                 hasChildren = tree.Level != 4,
                 imageUrl = Url.Content("~/Content/treeview/TreeIcon.png"),
-                expanded = HttpContext.Cache.Get(string.Format("ItemType{0}", tree.IntAccountCode)) == null ? false : true
+                expanded = (HttpContext.Cache.Get(string.Format("ItemType{0}", tree.IntAccountCode)) as List<int>)?.Count > 0
             }).ToList();
 
             return Json(sources, JsonRequestBehavior.AllowGet);
