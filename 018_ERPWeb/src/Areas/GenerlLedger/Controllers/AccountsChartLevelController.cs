@@ -78,13 +78,17 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             }
             else
             {
-                // This empty instance is replaced two lines down by the service response.
+                // This empty instance is replaced below by the service response.
                 AccountsChartLevelItem = new AccountsChartLevelModel();
-                // The result is not checked for success here, unlike the edit branch; if Response
-                // is null, setting IsEditable below throws.
-                var res = (await _apiService.SaveGetChartofAccountsLevel()).Response;
+                // A failed call for the prepared model returns the service message and status,
+                // as the edit branch does.
+                var res = await _apiService.SaveGetChartofAccountsLevel();
+                if (!res.IsSucceded)
+                {
+                    return ResponseFailedMessage<GenerlLedgerCommonRes>(res.Message, res.StatusCode);
+                }
 
-                AccountsChartLevelItem = res;
+                AccountsChartLevelItem = res.Response;
 
                 // New levels always open editable; for loaded levels the flag comes from the
                 // service.
