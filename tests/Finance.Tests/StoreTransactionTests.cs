@@ -11,6 +11,7 @@ using ERPWeb.Areas.Inventory.IServices;
 using ERPWeb.Areas.Inventory.Services;
 using ERPWeb.Areas.PUR.IServices;
 using ERPWeb.Areas.SAL.IServices;
+using Models.ERP.GL;
 using Models.ERP.INV;
 using Models.ERP.Resources.INV;
 using Xunit;
@@ -70,6 +71,42 @@ namespace Finance.Tests
 
                 Assert.Equal(true, Site.Json(first, "success"));
                 Assert.Equal(StoreTransactionRes.NotAllowToRepeatItemCardValidation, Site.Json(again, "message"));
+            }
+        }
+
+        [Fact]
+        public void A_line_is_added_after_another_line_of_the_note_is_removed()
+        {
+            using (var site = new Site())
+            {
+                var note = Notes(site);
+                note.AddStoreTransactionDetails(new StoreTransactionDetailModel { ItemCode = 7, UnitCode = 1, Quantity = 5, StoreTransactionDetail = new StoreTransactionDetailModel() });
+                note.AddStoreTransactionDetails(new StoreTransactionDetailModel { ItemCode = 8, UnitCode = 1, Quantity = 5, StoreTransactionDetail = new StoreTransactionDetailModel() });
+                note.RemoveStoreTransactionDetail(7, 1);
+
+                var added = note.AddStoreTransactionDetails(new StoreTransactionDetailModel { ItemCode = 9, UnitCode = 1, Quantity = 5, StoreTransactionDetail = new StoreTransactionDetailModel() });
+
+                Assert.Equal(true, Site.Json(added, "success"));
+            }
+        }
+
+        [Fact]
+        public async Task The_notes_screen_offers_the_accounts_and_cost_centers_of_the_ledger()
+        {
+            using (var site = new Site())
+            {
+                var inventory = new RecordingApi<IApiInventoryService>();
+                inventory.Responses["GetStore"] = new List<StoreModel> { new StoreModel { StoreCode = 3 } };
+                var ledger = new RecordingApi<IApiGenerlLedgerService>();
+                var accounts = new List<AccountsChartModel> { new AccountsChartModel { AccountsChartCode = 11 } };
+                var costCenters = new List<CostCenterChartModel> { new CostCenterChartModel { CostCenterChartCode = 21 } };
+                ledger.Responses["GetAccountsChartNotMain"] = accounts;
+                ledger.Responses["GetCostCenterChartsNotMain"] = costCenters;
+
+                var screen = (ViewResult)await site.Ask(() => site.Controller(new StoreTransactionController(inventory.Service, null, null, ledger.Service)).Index());
+
+                Assert.Same(accounts, screen.ViewBag.AccountsChartList);
+                Assert.Same(costCenters, screen.ViewBag.CostCenterChartList);
             }
         }
 
