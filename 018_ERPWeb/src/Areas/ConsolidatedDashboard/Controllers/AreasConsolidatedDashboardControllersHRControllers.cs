@@ -326,7 +326,7 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
             }
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetSalaryBasis()
         {
             var SalaryBasisz = new LookupRepository(ConnectionString, CurrentLanguage).GetCentralSalaryBasis();
