@@ -94,43 +94,43 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
             return Json(data);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCentralDivisions()
         {
             var lookupList = new LookupRepository(ConnectionString, CurrentLanguage).GetCentralDivisions();
             return Json(lookupList, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCentralDepartments()
         {
             var lookupList = new LookupRepository(ConnectionString, CurrentLanguage).GetCentralDepartments();
             return Json(lookupList, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCentralSections()
         {
             var lookupList = new LookupRepository(ConnectionString, CurrentLanguage).GetCentralSections();
             return Json(lookupList, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCentralPositions()
         {
             var lookupList = new LookupRepository(ConnectionString, CurrentLanguage).GetCentralPositions();
             return Json(lookupList, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCentralVacationType()
         {
             var lookupList = new LookupRepository(ConnectionString, CurrentLanguage).GetCentralVacationType();
             return Json(lookupList, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCentralLevels()
         {
             var lookupList = new LookupRepository(ConnectionString, CurrentLanguage).GetCentralLevels();
             return Json(lookupList, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCentralContracts()
         {
             var lookupList = new LookupRepository(ConnectionString, CurrentLanguage).GetCentralContracts();
