@@ -139,7 +139,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         /// Branch list cached for 60 seconds. It is also served by MeetingController.GetBranch,
         /// which has its own cache.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetBranch()
         {
             var response = await _apiMeetingService.GetBranch();
