@@ -191,7 +191,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         /// The branch list is cached for 60 seconds, so newly added branches can take up to a
         /// minute to appear here.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetBranch()
         {
             var response = await _apiMeetingService.GetBranch();
