@@ -180,7 +180,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         /// The full list is cached for 60 seconds, so changes may not show in dropdowns until the
         /// cache expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetMemberCategory()
         {
             WebApiResponse<System.Collections.Generic.IList<MemberCategoryModel>> result = await this._apiMeetingService.GetMemberCategory();
