@@ -164,7 +164,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         /// <summary>
         /// Secretaries list cached for 60 seconds.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAllMeetingSecretaries()
         {
             var response = await _apiMeetingService.GetAllMeetingSecretaries();
