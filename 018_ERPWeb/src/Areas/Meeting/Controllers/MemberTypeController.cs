@@ -176,7 +176,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         /// The response is cached for 60 seconds, so newly saved member types can appear late in
         /// lists.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetMemberType()
         {
             WebApiResponse<System.Collections.Generic.IList<MemberTypeModel>> result = await this._apiMeetingService.GetMemberType();
