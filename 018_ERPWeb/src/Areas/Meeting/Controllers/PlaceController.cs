@@ -141,7 +141,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         /// <summary>
         /// Place list for drop-downs, cached for 60 seconds. Edits may show late.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetPlace()
         {
             var response = await _apiMeetingService.GetPlace();
