@@ -168,7 +168,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         /// <summary>
         /// Cached for 60 seconds. A failed service call returns the service message as JSON.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetType()
         {
             WebApiResponse<System.Collections.Generic.IList<TypeModel>> result = await this._apiMeetingService.GetType();
@@ -180,7 +180,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         /// <summary>
         /// Cached for 60 seconds. The values come from CommonHelper, not from the service.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetRepetitionPeriod()
         {
             var result = CommonHelper.GetRepetitionPeriod();
@@ -191,7 +191,7 @@ namespace ERPWeb.Areas.Meeting.Controllers
         /// Same service call and the same 60-second caching as GetType, under a different action
         /// name.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetTypeList()
         {
           
