@@ -130,7 +130,10 @@ namespace ERPWeb.Areas.ConsolidatedDashboard.Controllers
 
             if (System.IO.File.Exists(outputPath))
             {
-                MemoryStream imgStream = new MemoryStream(System.IO.File.ReadAllBytes(outputPath));
+                MemoryStream imgStream = new MemoryStream();
+                byte[] fileBytes = System.IO.File.ReadAllBytes(outputPath);
+                imgStream.Write(fileBytes, 0, fileBytes.Length);
+                imgStream.Position = 0;
                 Bitmap branchLogo = new Bitmap(Image.FromStream(imgStream), new Size(150, 70));
                 branchLogo.Save(imgStream, ImageFormat.Png);
                 ImageConverter converter = new ImageConverter();
