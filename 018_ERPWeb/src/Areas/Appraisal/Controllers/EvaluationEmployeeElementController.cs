@@ -551,7 +551,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
                     SendEmailAndNotificationForEvaluation(model);
 
                 }
-                if (r && AppSettings.AuditingDataEnabled)
+                if (r && AppSettings.AuditingDataEnabled && oldEntity != null)
                 {
                     var newEntity = _evaluationTypeEmployeeElementAppService.GetById(model.EvaluationTypeEmployeeElementCode ?? 0);
                     LogEvaluationDataSave(oldEntity, newEntity);
