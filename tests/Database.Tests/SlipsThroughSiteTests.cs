@@ -133,6 +133,36 @@ namespace Database.Tests
         }
 
         [Fact]
+        public async Task A_period_running_into_the_next_year_is_saved()
+        {
+            var admin = await Session("admin");
+            var name = "Cross-year " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Assert.Contains("\"status\":true", await Post(admin, "/Appraisal/EvaluationType/Save", "Name", name, "Arabic_Name", name, "EvaluationYear", "2026",
+                "IsRepeated", "true", "RepeatedEachMonth", "6", "IsAllEmployees", "true", "CreationDateHijri", "1448/01/01", "CreatedBy", "1"));
+            var type = (string)JObject.Parse(await Post(admin, "/Appraisal/EvaluationType/EvaluationType_Read", "pageSize", "1000"))["Data"]
+                .Single(t => (string)t["Name"] == name)["EvaluationTypeCode"];
+
+            var saved = await Post(admin, "/Appraisal/EvaluationPeriod/Save", new[] { "EvaluationTypeCode", type, "PeriodFromDate", "2026-10-01", "PeriodToDate", "2027-03-31",
+                "PeriodFromDateHijri", "1448/04/09", "PeriodToDateHijri", "1448/10/13" }
+                .Concat(Enumerable.Range(0, 6).SelectMany(i => new[] { $"EvaluationPeriodMonths[{i}].Month", ((9 + i) % 12 + 1).ToString(), $"EvaluationPeriodMonths[{i}].Year", i < 3 ? "2026" : "2027" }))
+                .ToArray());
+
+            Assert.Contains("\"IsSucceed\":true", saved);
+        }
+
+        [Fact]
+        public async Task The_element_employees_read_answers_for_positions_chosen_without_sections()
+        {
+            var admin = await Session("admin");
+            var answer = await admin.Client.PostAsync(Site + "/Appraisal/AppraisalElementApi/AppraisalElementEmployees_Read", new FormUrlEncodedContent(new[]
+            {
+                Field("__RequestVerificationToken", admin.Token), Field("appraisalElementCode", "1"), Field("lstPositions[0].PositionCode", "1")
+            }));
+
+            Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+        }
+
+        [Fact]
         public async Task The_curves_grid_lists_curves_saved_with_their_levels()
         {
             var admin = await Session("admin");
