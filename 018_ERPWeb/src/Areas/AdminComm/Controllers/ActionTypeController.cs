@@ -148,7 +148,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             return Json(new { Success = false, Message = global::Models.Base.Resources.ValidationMessageRes.GeneralError });
         }
 
-        [System.Web.Mvc.OutputCache(Duration = 60)]
+        [System.Web.Mvc.OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetActionTypes()
         {
             var actionTypes = (await _apiService.GetActionTypesList()).Response;

@@ -24,7 +24,7 @@ public class AdminCommCommonController : BaseController
     /// Output is cached for 60 seconds, so a change to action types can take up to a minute to
     /// show.
     /// </summary>
-    [OutputCache(Duration = 60)]
+    [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
     public async Task<JsonResult> GetActionTypes()
     {
 
@@ -34,7 +34,7 @@ public class AdminCommCommonController : BaseController
 
     }
 
-    [OutputCache(Duration = 60)]
+    [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
     public async Task<JsonResult> GetTransactionStatuses()
     {
 
@@ -43,7 +43,7 @@ public class AdminCommCommonController : BaseController
         return Json(model, JsonRequestBehavior.AllowGet);
     }
 
-    [OutputCache(Duration = 60)]
+    [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
     public async Task<JsonResult> GetTransactionStatusesFilterd()
     {
 
@@ -70,7 +70,7 @@ public class AdminCommCommonController : BaseController
         return Json(model, JsonRequestBehavior.AllowGet);
     }
 
-    [OutputCache(Duration = 60)]
+    [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
     public async Task<JsonResult> GetEmpTransactionStatuses()
     {
         var result = await _apiService.GetEmpTransactionStatuses();

@@ -236,7 +236,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             return Json(result);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetDecisionTypes()
         {
             var apiResult = await _apiService.GetDecisionTypeList();

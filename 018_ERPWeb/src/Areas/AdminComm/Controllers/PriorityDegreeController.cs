@@ -119,7 +119,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         /// The full list is cached for 60 seconds, so adds, edits or deletes may not show to other
         /// screens until the cache expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPriorityDegrees()
         {
             var priorityDegrees = await _apiService.GetPriorityDegrees();

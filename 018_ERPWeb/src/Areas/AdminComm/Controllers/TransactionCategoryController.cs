@@ -150,7 +150,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             return Json(new { success = false, message = global::Models.Base.Resources.ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetTransactionCategories()
         {
             var transCategories = (await _apiService.GetTransactionCategories()).Response;

@@ -119,7 +119,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         /// Cached for 60 seconds, so new, renamed or deleted types can take up to a minute to show
         /// up in lists that use this action.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
        public async Task<JsonResult> GetTransactionTypes()
         {
            
