@@ -108,7 +108,7 @@ using BLL.Base;
                 return Json(new { success = false, message = ValidationMessageRes.GeneralError });
             }
 
-            [OutputCache(Duration = 60)]
+            [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
             public async Task<ActionResult> GetArcTage()
             {
                 var result = await _apiService.GetArcTageList();

@@ -19,7 +19,7 @@ namespace ERPWeb.Areas.Archive.Controllers
             _apiService = apiPMSService;
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCountryList()
         {
             var result = await _apiService.GetCountryList();
@@ -36,14 +36,14 @@ namespace ERPWeb.Areas.Archive.Controllers
             var model = result.Response ?? new List<CityModel>();
             return Json(model, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetUserTypeAll()
         {
             var result = await _apiService.GetUserTypeAll();
             var model = result.Response ?? new List<UserTypeModel>();
             return Json(model, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAllSecurityGroup()
         {
             var result = await _apiService.GetAllSecurityGroup();

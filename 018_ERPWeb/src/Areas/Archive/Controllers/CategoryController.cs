@@ -163,7 +163,7 @@ namespace ERPWeb.Areas.Archive.Controllers
         /// <summary>
         /// Get Category List
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCategoryList()
         {
             var apiResult = await _apiService.GetCategoryList();
@@ -177,7 +177,7 @@ namespace ERPWeb.Areas.Archive.Controllers
 
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCategoryWithContryAndCityList()
         {
             var apiResult = await _apiService.GetCategoryWithContryAndCityList();
