@@ -263,7 +263,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
         /// Get List of Condition 
         /// </summary>
         /// <returns>Json with Condition model</returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetConditions()
         {
             // Results are cached for 60 seconds, so changes may take up to that long to appear

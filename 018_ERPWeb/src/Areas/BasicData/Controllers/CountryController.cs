@@ -215,7 +215,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
             loggingThread.Start();
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCountries()
         {
             var repository = new BLL.Common.CountryRepository(ConnectionString, CurrentLanguage);
@@ -223,7 +223,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
             return Json(countries, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCountriesKeys()
         {
             var repository = new BLL.Common.CountryRepository(ConnectionString, CurrentLanguage);

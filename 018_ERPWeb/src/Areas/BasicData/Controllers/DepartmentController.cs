@@ -13,7 +13,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
     {
         #region Common
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetDepartments(string divisionCode)
         {
             var repository = new BLL.Common.DepartmentRepository(ConnectionString, CurrentLanguage);
@@ -21,7 +21,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
             return Json(departments, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetDepartmentsWithCodes(string divisionCode)
         {
             var repository = new BLL.Common.DepartmentRepository(ConnectionString, CurrentLanguage);

@@ -17,7 +17,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
 
         #region Selects
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetDivisions(byte? locationCode, string fatherCode)
         {
             var repository = new DivisionRepository(ConnectionString, CurrentLanguage);
@@ -26,7 +26,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
 
             return Json(divisions, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetDivisionsWithCodes(byte? locationCode)
         {
             var repository = new DivisionRepository(ConnectionString, CurrentLanguage);
@@ -114,7 +114,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
 
             return Json(locations, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetDivisionsGroupList()
         {
             var repository = new DivisionRepository(ConnectionString, CurrentLanguage);

@@ -183,7 +183,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
         /// Get List of Organization Category 
         /// </summary>
         /// <returns>Json with Organization Category model</returns> 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetOrganizationCategorys()
         {
             // Output is cached for 60 seconds, so a newly saved or deleted category may not appear

@@ -162,7 +162,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
         /// Output is cached for 60 seconds, so a group that was just added or changed may be
         /// missing from this list until the cache expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetOrganizationGroups()
         {
             var response = await _apiBasicDataService.GetOrganizationGroup();

@@ -18,7 +18,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
 
         #region Selects
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetSections(string departmentCode)
         {
             var repository = new SectionRepository(ConnectionString, CurrentLanguage);
@@ -28,7 +28,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
             return Json(sections, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetSectionsWithCodes(string departmentCode)
         {
             var repository = new SectionRepository(ConnectionString, CurrentLanguage);
