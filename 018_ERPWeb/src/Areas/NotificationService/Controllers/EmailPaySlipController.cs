@@ -250,7 +250,7 @@ namespace ERPWeb.Areas.NotificationService.Controllers
         /// Month, section and status lists are cached for 60 seconds, so changes show up with that
         /// delay.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEmailMonths()
         {
             var repository = new NotifPaySlipRepository(ConnectionString, CurrentLanguage, PayrollAppConnection, ReportPath, ImagePath);
@@ -258,7 +258,7 @@ namespace ERPWeb.Areas.NotificationService.Controllers
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetSections()
         {
             var result = new CommonRepository(ConnectionString, CurrentLanguage, PayrollAppConnection).GetSections();
@@ -272,7 +272,7 @@ namespace ERPWeb.Areas.NotificationService.Controllers
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEmployeeSentStatus()
         {
             var result = new CommonRepository(ConnectionString, CurrentLanguage, PayrollAppConnection).GetEmployeeSentStatus();
