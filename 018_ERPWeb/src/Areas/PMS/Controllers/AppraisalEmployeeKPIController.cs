@@ -69,7 +69,7 @@ namespace ERPWeb.Areas.PMS.Controllers
 
             return Json(objAppraisalObjectiveKPIList.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAllSubEvaluationKpiByAppSettingCode(int appraisalSettingCode)
         {
             var objEmployeeKpiList = await _apiService.GetAllSubEvaluationKpiByAppSettingCode(appraisalSettingCode);

@@ -185,7 +185,7 @@ namespace ERPWeb.Areas.PMS.Controllers
 
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAppraisalSettingList()
         {
             var result = await _apiService.GetAppraisalSettingList();
@@ -195,7 +195,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAppraisalSettingSubEvaluationList(int appraisalSettingCode)
         {
             var result = await _apiService.GetAppraisalSettingSubEvaluationList(appraisalSettingCode);

@@ -174,7 +174,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// Responses are cached for 60 seconds per appraisalSettingCode, so a new or edited period
         /// may not appear in this list for up to a minute.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAppraisalSettingPeriodList(int appraisalSettingCode)
         {
             var getPeriodByAppraisalSettingCodeResponse = await _apiService.GetAppraisalSettingPeriodList(appraisalSettingCode);

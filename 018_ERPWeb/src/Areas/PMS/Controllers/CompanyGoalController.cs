@@ -172,7 +172,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// <summary>
         /// Cached for 60 seconds, so changes can take up to a minute to show in this list.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCompanyGoalList()
         {
             var result = await _apiService.GetCompanyGoalList();

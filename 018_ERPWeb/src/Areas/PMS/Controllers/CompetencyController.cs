@@ -179,7 +179,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// جلب قائمة مهارات تقييمية
         /// </summary>
         /// <returns> قائمة مهارات تقييمية</returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCompetencyList()
         {
             var result = await _apiService.GetCompetencyList();

@@ -163,7 +163,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// Output is cached for 60 seconds, so changes can take up to a minute to show here. This
         /// action has no permission attribute.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCompetencyElementList()
         {
             var result = await _apiPerformanceService.GetCompetencyElementList();

@@ -178,7 +178,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// جلب قائمة أنواع تقييمية
         /// </summary>
         /// <returns>قائمة أنواع تقييمية</returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCompetencyTypeList()
         {
             var result = await _apiService.GetCompetencyTypeList();
@@ -192,7 +192,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// جلب قائمة قواعد شرطية
         /// </summary>
         /// <returns> قائمة قواعد شرطية</returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCompetencyRuleList()
         {
             var result = await _apiService.GetCompetencyRuleList();
@@ -206,7 +206,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         ///  جلب قائمة فئات المهارات التقييمية وقواعدها النظامية وأنواع مهارات التقييم السنوي وشرطها والمؤشرات الخاصة بها
         /// </summary>
         /// <returns>قائمة فئات المهارات التقييمية</returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCompetencyTypeWithRuleIndicatorsList()
         {
             var result = await _apiService.GetCompetencyTypeWithRuleIndicatorsList();

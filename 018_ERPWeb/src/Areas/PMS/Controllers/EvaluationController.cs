@@ -158,7 +158,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// جلب قائمة مستويات تقييم نهائي
         /// </summary>
         /// <returns> قائمة مستويات تقييم نهائي</returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetEvaluationList()
         {
             var result = await _apiService.GetEvaluationList();

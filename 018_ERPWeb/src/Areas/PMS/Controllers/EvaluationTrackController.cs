@@ -167,7 +167,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// The list is cached for 60 seconds, so tracks added or deleted in that window may not
         /// show up yet.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public async Task<ActionResult> GetEvaluationTrackList()
         {
             var response = await _apiService.GetEvaluationTrackList();

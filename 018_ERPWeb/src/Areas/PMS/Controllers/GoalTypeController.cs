@@ -152,7 +152,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// <summary>
         /// Cached for 60 seconds, so a new goal type can take up to a minute to appear.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetGoalTypeList()
         {
             var result = await _apiService.GetGoalTypeList();

@@ -168,7 +168,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// Lookup results are cached for 60 seconds, so a just-saved element may be missing from
         /// dropdowns until the cache expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetKPIElementList()
         {
             var apiResponse = await _apiService.GetKPIElementList();
@@ -176,7 +176,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetKPICalculationMethodList()
         {
             var apiResponse = await _apiService.GetKPICalculationMethodList();
@@ -184,7 +184,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetKPIElementById(int kPIElementCode)
         {
             var apiResponse = await _apiService.GetKPIElementDetails(kPIElementCode);
@@ -196,7 +196,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// <summary>
         /// The cache varies by departmentCode, so each department gets its own cached list.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetKPIElementListByDepartmentCode(string departmentCode)
         {
             var apiResponse = await _apiService.GetKPIElementListByDepartmentCode(departmentCode);

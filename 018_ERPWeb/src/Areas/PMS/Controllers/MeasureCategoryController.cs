@@ -127,7 +127,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// The full list is cached for 60 seconds, so adds, edits and deletes may not show here
         /// until the cache expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetMeasureCategories()
         {
             var result = await _apiService.GetMeasureCategorys();

@@ -153,7 +153,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// <summary>
         /// Cached for 60 seconds; changes can take up to a minute to appear.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetMeasureToolList()
         {
             var result = await _apiService.GetMeasureToolList();
@@ -166,7 +166,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// The tool type list is also cached for 60 seconds and returns null when the service has
         /// no data.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetMeasureToolTypeList()
         {
             var result = await _apiService.GetMeasureToolTypeList();

@@ -126,7 +126,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// The list is cached for 60 seconds, so adds, edits and deletes may not show here for up
         /// to a minute.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetMeasureTypes()
         {
             var response = await _apiService.GetMeasureTypeList();

@@ -191,7 +191,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// The list is cached for 60 seconds, so new or changed objectives can take up to a minute
         /// to appear here.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetObjectiveList()
         {
             var result = await _apiService.GetObjectiveList();
@@ -206,7 +206,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// Cached for 60 seconds per departmentCode value, since output caching varies by query
         /// string by default.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetObjectiveListByDepartmentCode(string departmentCode)
         {
             var result = await _apiService.GetObjectiveListByDepartmentCode(departmentCode);

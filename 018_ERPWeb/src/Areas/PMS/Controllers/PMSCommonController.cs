@@ -32,7 +32,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// Output is cached for 60 seconds and varies by query string, so a lookup changed in the
         /// API can be up to a minute stale on these screens.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetUserType()
         {
             WebApiResponse<IList<LookUpModel>> result = await _apiService.GetUserType();
@@ -48,7 +48,7 @@ namespace ERPWeb.Areas.PMS.Controllers
 
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetIndicatorType()
         {
             WebApiResponse<IList<LookUpModel>> result = await _apiService.GetIndicatorType();
@@ -60,7 +60,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAppraisalSettingEvaluationYear()
         {
             WebApiResponse<IList<LookUpModel>>   result = await _apiService.GetAppraisalSettingEvaluationYear();
@@ -70,7 +70,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             }
             return Json(result.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetSubjectToEvaluateList()
         {
             WebApiResponse<IList<LookUpModel>> result = await _apiService.GetSubjectToEvaluateList();
@@ -87,7 +87,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// userSections is passed to the API as it stands, and the cache keeps a separate copy for
         /// each distinct value.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetSections(string userSections)
         {
             WebApiResponse<IList<LookUpModel>> result = await _apiService.GetSection(userSections);
@@ -99,7 +99,7 @@ namespace ERPWeb.Areas.PMS.Controllers
 
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetReportsList()
         {
             WebApiResponse<IList<ReportModel>> result = await _apiService.GetReportsList();
@@ -111,7 +111,7 @@ namespace ERPWeb.Areas.PMS.Controllers
 
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetDepartmentsList()
         {
             WebApiResponse<IList<Models.BasicData.DepartmentModel>> result = await _apiService.GetDepartmentsList();
@@ -122,7 +122,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             return Json(result.Response, JsonRequestBehavior.AllowGet);
 
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetPositionsList()
         {
             WebApiResponse<IList<Models.BasicData.PositionModel>> result = await _apiService.GetPositionsList();
@@ -135,7 +135,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetSecurityUserList()
         {
             WebApiResponse<IList<Models.PMS.PerformanceSystem.SecurityUserCustomModel>> result = await _apiService.GetSecurityUserList();
@@ -152,7 +152,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// The cache varies by departmentCode, so each department's list is stored and expires on
         /// its own.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetSecurityUserByDepartmentCode(string departmentCode)
         {
             WebApiResponse<IList<Models.PMS.PerformanceSystem.SecurityUserCustomForAppGoalSettingMangerModel>> result = await _apiService.GetSecurityUserByDepartmentCode(departmentCode);
@@ -165,7 +165,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetMangersByDepartmentCode(string departmentCode)
         {
             WebApiResponse<IList<Models.PMS.PerformanceSystem.SecurityUserCustomForAppGoalSettingMangerModel>> result = await _apiService.GetMangersByDepartmentCode(departmentCode);
@@ -182,7 +182,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// The cache keys on filter, so every distinct search text adds a cached entry for 60
         /// seconds.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetFilterSecurityUsers(string filter)
         {
 
@@ -203,7 +203,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// Always answers with a list of zero or one user, so callers can treat it like the other
         /// list lookups.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetSecurityUserById(int? securityUserCode)
         {
             var result = new List<Models.PMS.PerformanceSystem.SecurityUserCustomModel>();
@@ -231,7 +231,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// <summary>
         /// The cache varies by departmentCode; the API call decides which user is left out.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetUserWithoutCurrentByDepartmentCode(string departmentCode)
         {
             WebApiResponse<IList<Models.PMS.PerformanceSystem.SecurityUserCustomForAppGoalSettingMangerModel>> result = await _apiService.GetUserWithoutCurrentByDepartmentCode(departmentCode);
@@ -245,7 +245,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetEvaluationTypes()
         {
             WebApiResponse<IList<Models.PMS.PerformanceSystem.AppEvaluationTypeModel>> result = await _apiService.GetEvaluationTypes();
@@ -265,7 +265,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// The result type is inferred from the service, so the empty fallback must match its
         /// element type, Models.Base.LookupModel.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetDegrees()
         {
             var result = await _apiService.GetDegrees();
@@ -278,7 +278,7 @@ namespace ERPWeb.Areas.PMS.Controllers
 
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 
         public async Task<ActionResult> GetManagerEvaluatorTypesList()
         {
@@ -292,7 +292,7 @@ namespace ERPWeb.Areas.PMS.Controllers
 
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCourseList()
         {
             var result = await _apiService.GetCourseList();
@@ -304,7 +304,7 @@ namespace ERPWeb.Areas.PMS.Controllers
 
 
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetElementTypeList()
         {
             var result = await _apiService.GetElementTypeList();
@@ -316,7 +316,7 @@ namespace ERPWeb.Areas.PMS.Controllers
 
 
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetEvaluationTypeList()
         {
             var result = await _apiService.GetEvaluationTypeList();

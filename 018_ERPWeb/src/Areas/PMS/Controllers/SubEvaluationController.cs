@@ -194,7 +194,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// Cached for 60 seconds, so a newly saved or deleted sub-evaluation can be missing from
         /// this list for up to a minute.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetSubEvaluationList()
         {
 
