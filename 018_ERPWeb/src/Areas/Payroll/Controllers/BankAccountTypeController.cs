@@ -161,7 +161,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
         /// The list is cached for 60 seconds, so adds, edits and deletes may take up to a minute to
         /// appear.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetBankAccountTypes()
         {
             var list = (await _apiPayrollService.GetBankAccountTypeList()).Response;

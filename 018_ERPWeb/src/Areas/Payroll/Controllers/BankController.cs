@@ -129,7 +129,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
         /// The bank lookup is cached for 60 seconds, so saves and deletes can lag in it by up to a
         /// minute.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetBanks()
         {
             var response = await _apiPayrollService.GetBankList();
@@ -138,7 +138,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
         /// <summary>
         /// The export file type lookup is cached for 60 seconds, like the bank list.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetExportFileType()
         {
             var response = await _apiPayrollService.GetExportFileType();

@@ -135,7 +135,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
         /// The band lookup is cached for 60 seconds, so newly saved bands may not appear in it
         /// right away.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetBasisList()
         {
             var response = await _apiPayrollService.GetBasisList();

@@ -124,7 +124,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
         /// The currency lookup is cached for 300 seconds, five times longer than the other lookups
         /// here. Edits can take up to five minutes to appear in it.
         /// </summary>
-        [OutputCache(Duration = 300)]
+        [OutputCache(Duration = 300, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCurrencys()
         {
             var response = await _apiPayrollService.GetCurrencyList();

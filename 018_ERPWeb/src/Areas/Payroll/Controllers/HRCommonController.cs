@@ -35,7 +35,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
         /// Output is cached for 60 seconds. Calls in that window get the same cached JSON without
         /// reaching the payroll service, so back-end changes can take up to a minute to show.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetAccountList()
         {
             var response = await _apiPayrollService.GetAccountList();
@@ -44,61 +44,61 @@ namespace ERPWeb.Areas.Payroll.Controllers
             // error message.
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCalculateTypeList()
         {
             var response = await _apiPayrollService.GetCalculateTypeList();
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetSpecialRegisterList()
         {
             var response = await _apiPayrollService.GetSpecialRegisterList();
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetSystemPaymentList()
         {
             var response = await _apiPayrollService.GetSystemPaymentList();
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetTaxSheetBandList()
         {
             var response = await _apiPayrollService.GetTaxSheetBandList();
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetTaxTotal2023List()
         {
             var response = await _apiPayrollService.GetTaxTotal2023List();
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetEffect()
         {
             var response = await _apiPayrollService.GetEffect();
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetInsurable()
         {
             var response = await _apiPayrollService.GetInsurable();
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetMainSalares()
         {
             var response = await _apiPayrollService.GetMainSalares();
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetBankFileType()
         {
             var response = await _apiPayrollService.GetBankFileType();
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCostCenterList()
         {
             // Cached for 60 seconds like the other lookups above.

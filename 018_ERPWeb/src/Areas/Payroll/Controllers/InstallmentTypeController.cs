@@ -119,7 +119,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
             return Json(new { Result = false, Message = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetInstallmentTypes()
         {
             var results = (await _apiPayrollService.GetInstallmentTypeList()).Response;

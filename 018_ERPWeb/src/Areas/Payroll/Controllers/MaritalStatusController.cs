@@ -145,7 +145,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
         /// Cached for 500 seconds, much longer than the 60 seconds of the other lists, so edits can
         /// take over eight minutes to appear.
         /// </summary>
-        [OutputCache(Duration = 500)]
+        [OutputCache(Duration = 500, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetMaritalStatuss()
         {
             var googleCalendarResponse = await _apiPayrollService.GetMaritalStatusList();

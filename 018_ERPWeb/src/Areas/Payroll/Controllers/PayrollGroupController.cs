@@ -143,7 +143,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
         /// <summary>
         /// Cached for 60 seconds, so the list may lag behind recent saves.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPayrollGroups()
         {
             var googleCalendarResponse = await _apiPayrollService.GetPayrollGroupList();

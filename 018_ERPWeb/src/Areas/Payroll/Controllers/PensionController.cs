@@ -147,7 +147,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
         /// <summary>
         /// Cached for 60 seconds, so changes can show up late in this list.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPensions()
         {
             var googleCalendarResponse = await _apiPayrollService.GetPensionList();

@@ -162,7 +162,7 @@ namespace ERPWeb.Areas.Payroll.Controllers
         /// The list is cached for 60 seconds, so adds, edits and deletes can take up to a minute to
         /// show in this lookup.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetTaxSheets()
         {
             var googleCalendarResponse = await _apiPayrollService.GetTaxSheetList();
