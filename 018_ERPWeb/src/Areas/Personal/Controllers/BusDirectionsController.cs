@@ -133,7 +133,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// The route list is cached for 60 seconds, so a new or removed route may take that long to
         /// show.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetBusDirectionss()
         {
             var result = (await _apiPersonlaService.GetBusDirectionsList()).Response;

@@ -143,7 +143,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// <summary>
         /// The contract list is cached for 60 seconds, so it may lag behind a save.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetContracts()
         {
             var result = (await _apiPersonlaService.GetContractList()).Response;

@@ -108,7 +108,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(new { IsValid = false, Message = ValidationMessageRes.GeneralError });
 
         }
-        [OutputCache(Duration = 120)]
+        [OutputCache(Duration = 120, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetDayRates()
         {
             var result = await _apiPersonlaService.GetDayRateList();

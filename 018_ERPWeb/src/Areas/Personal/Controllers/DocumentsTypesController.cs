@@ -147,7 +147,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// <summary>
         /// Output-cached for 60 seconds, so lookups can show a list up to a minute old.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetDocuments()
         {
             var apiResult = await _apiPersonlaService.GetDocumentsTypesList();

@@ -96,7 +96,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(new { Success = false, Message = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 300)]
+        [OutputCache(Duration = 300, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetEmployeeGrade()
         {
             var gradeList = (await _apiPersonlaService.GetEmployeeGradeList()).Response;

@@ -162,7 +162,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// <summary>
         /// The cached list may lag behind edits by up to 60 seconds.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public async Task<JsonResult> GetFacultys()
         {
             var lst = (await _apiPersonlaService.GetFacultyList()).Response;

@@ -144,7 +144,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// The lookup list is cached for 60 seconds, so adds, edits and deletes can take up to a
         /// minute to appear in it.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetFineSpecialization()
         {
             var response = (await _apiPersonlaService.GetFineSpecializationList()).Response;

@@ -102,7 +102,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(new { IsValid = false, Message = ValidationMessageRes.GeneralError });
 
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetGeneralTerminatedReasonList()
         {
             var result = await _apiPersonlaService.GetGeneralTerminatedReasonList();

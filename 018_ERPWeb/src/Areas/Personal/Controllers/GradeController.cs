@@ -145,7 +145,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// Dropdown data is cached for 60 seconds, so adds, edits and deletes may not show in
         /// dropdowns until the cache expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetGrade()
         {
             var searchResponse = await _apiPersonlaService.GetGradeList();

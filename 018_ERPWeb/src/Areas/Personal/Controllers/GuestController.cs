@@ -165,7 +165,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// Lookup list cached for 300 seconds, so additions or deletions can take up to five
         /// minutes to show here.
         /// </summary>
-        [OutputCache(Duration = 300)]
+        [OutputCache(Duration = 300, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetGuests()
         {
             WebApiResponse<IList<GuestModel>> response = await _apiPersonlaService.GetGuestList();

@@ -37,7 +37,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// لیست درجه اصلی از سرویس
         /// </summary>
         /// <returns> لیست درجه اصلی </returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetMainGrade()
         {
             // فراخوانی اکشن سرویس 
@@ -50,7 +50,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// گرفتن نوع تحصیلی
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetEducationTypeList()
         {
             // OutputCache keeps the result for 60 seconds, so a change to the list can take up to
@@ -62,7 +62,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// نحوه وصول مرخصی
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetVacationCollectType()
         {
             // Failure is not checked here; a failed call yields a null Response, which is
@@ -74,7 +74,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// نوع مرخصی مرکزی
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCentralVacationType()
         {
             var lst = (await _apiPersonlaService.GetCentralVacationTypeList()).Response;
@@ -85,7 +85,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// لیست نحوه محاسبه
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCalculateAccord()
         {
             // Same 60-second cache as the other lookups.
@@ -97,7 +97,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// لیست روال ترازکاری
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPostingBalance()
         {
             var lst = (await _apiPersonlaService.GetPostingBalance()).Response;
@@ -108,7 +108,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// لیست  لیست روش محاسبه
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCalculateWay()
         {
             var lst = (await _apiPersonlaService.GetCalculateWay()).Response;
@@ -119,7 +119,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// نوع محل بيمه
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetInsuranceLocal()
         {
             // Response is returned as it stands, without filtering or mapping.
@@ -131,7 +131,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// نوع معافيت بيمه
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetAbate()
         {
             var lst = (await _apiPersonlaService.GetAbate()).Response;
@@ -141,7 +141,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// نوع اختياری
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetVoluntary()
         {
             var lst = (await _apiPersonlaService.GetVoluntary()).Response;
@@ -151,7 +151,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// نحوه پرداخت حقوق
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetSalaryPaymentMethod()
         {
             var lst = (await _apiPersonlaService.GetSalaryPaymentMethod()).Response;
@@ -176,7 +176,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// ميزان مدارک
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetDocumentationDone()
         {
             // The cached list is shared by all callers for 60 seconds, since it takes no

@@ -140,7 +140,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// The output is cached for 60 seconds, so an add or delete may not show in this list until
         /// then.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetHealthIDType()
         {
             var result = (await _apiPersonlaService.GetHealthIDTypeList()).Response;

@@ -153,7 +153,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// <summary>
         /// The list is cached for 60 seconds; saved changes show after the cache expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetHealthInsuranceType()
         {
             var apiResult = await _apiPersonlaService.GetHealthInsuranceTypeList();

@@ -146,7 +146,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// <summary>
         /// Calendar list cached for 60 seconds.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetHolidaysMap()
         {
             var res = await _apiPersonalService.GetHolidaysMapsList();

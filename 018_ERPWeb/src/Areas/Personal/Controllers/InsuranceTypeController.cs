@@ -123,7 +123,7 @@ namespace ERPWeb.Areas.Personal.Controllers
 
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async  Task<JsonResult> GetInsuranceType()
         {
             var result = (await _apiPersonlaService.GetInsuranceTypeList()).Response;

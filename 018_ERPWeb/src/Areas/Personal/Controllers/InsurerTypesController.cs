@@ -142,7 +142,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// For 60 seconds the list is served from the output cache, so a change may not show in
         /// this list until the cache runs out.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetInsurers()
         {
             var result = (await _apiPersonlaService.GetInsurerTypesList()).Response;

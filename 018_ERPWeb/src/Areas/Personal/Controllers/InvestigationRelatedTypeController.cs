@@ -147,7 +147,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// The lookup list is output-cached for 60 seconds, so recent changes may not appear
         /// straight away.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetInvestigationRelatedType()
         {
             var apiResult = await _apiPersonlaService.GetInvestigationRelatedTypeList();

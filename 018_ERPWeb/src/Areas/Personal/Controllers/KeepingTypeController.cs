@@ -133,7 +133,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(new { success = false, errorMessage = Models.Base.Resources.ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetKeepingTypes()
         {
             var res = await _apiPersonlaService.GetKeepingTypeList();

@@ -139,7 +139,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// The lookup list is cached for 60 seconds, so changes can take up to a minute to show in
         /// it.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetLanguage()
         {
             var response = (await _apiPersonlaService.GetLanguageList()).Response;

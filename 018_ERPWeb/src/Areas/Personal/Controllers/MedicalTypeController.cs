@@ -130,7 +130,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// <summary>
         /// Cached for 60 seconds, so the dropdown list can lag behind changes by up to a minute.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetMedicalTypes()
         {
             var searchResponse = await _apiPersonlaService.GetMedicalTypeList();

@@ -148,7 +148,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// <summary>
         /// Cached for 60 seconds; changes reach this list only after the cache expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetMilitary()
         {
             var apiResult = await _apiPersonlaService.GetMilitaryList();

@@ -134,7 +134,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// Nationalities are cached for 300 seconds, longer than the 60 seconds of the sibling
         /// lookups, so changes can take up to five minutes to appear.
         /// </summary>
-        [OutputCache(Duration = 300)]
+        [OutputCache(Duration = 300, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetNationality()
         {
             var response = (await _apiPersonlaService.GetNationalityList()).Response;

@@ -137,7 +137,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// Both lookup lists are cached for 60 seconds, so changes saved above can take up to a
         /// minute to appear in them.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPenaltiesListList()
         {
             WebApiResponse<IList<PenaltiesListModel>> response = await _apiPersonalService.GetPenaltiesListList();
@@ -148,7 +148,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// A separate lookup that returns PenaltiesListWithDescriptionModel items rather than
         /// PenaltiesListModel.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPenaltiesListWithDescription()
         {
             WebApiResponse<IList<PenaltiesListWithDescriptionModel>> response = await _apiPersonalService.GetPenaltiesListWithDescription();

@@ -27,7 +27,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// take up to a minute to show. AllowGet is required because MVC refuses GET requests for
         /// JsonResult by default.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetMainGrade()
         {
             var response = await _apiPersonlaService.GetMainGrade();
@@ -37,7 +37,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(mainGrades, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetEducationTypeList()
         {
             var response = await _apiPersonlaService.GetEducationTypeList();
@@ -46,7 +46,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(educationTypes, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetBasis()
         {
             var response = await _apiPersonlaService.GetBasis();
@@ -55,7 +55,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(basisList, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetDayRate()
         {
             var response = await _apiPersonlaService.GetDayRateList();
@@ -64,7 +64,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(dayRates, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetVacationCollectType()
         {
             var response = await _apiPersonlaService.GetVacationCollectTypeList();
@@ -73,7 +73,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(vacationCollectTypes, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCentralVacationType()
         {
             var response = await _apiPersonlaService.GetCentralVacationTypeList();
@@ -82,7 +82,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(centralVacationTypes, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCalculateAccord()
         {
             var response = await _apiPersonlaService.GetCalculateAccord();
@@ -94,7 +94,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// <summary>
         /// Same 60 second cache applies; a balance that changes often will lag by up to that long.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPostingBalance()
         {
             var response = await _apiPersonlaService.GetPostingBalance();

@@ -27,14 +27,14 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(lstPosition, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetAllPositions()
         {
             var lstPosition = new PositionRepository(ConnectionString, CurrentLanguage).GetAllPositions();
             return Json(lstPosition, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetAllPositionsWithCodes()
         {
             var lstPosition = new PositionRepository(ConnectionString, CurrentLanguage).GetAllPositions(DropDownTextKinds.WithCodes);

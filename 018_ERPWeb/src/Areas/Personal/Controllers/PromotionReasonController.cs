@@ -152,7 +152,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// The list is cached for 60 seconds, so new, edited or deleted entries can take up to a
         /// minute to show in lookups.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPromotionReason()
         {
             var apiResult = await _apiPersonlaService.GetPromotionReasonList();

@@ -173,7 +173,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// <summary>
         /// The cached list can lag behind save or delete by up to 60 seconds.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public async Task<JsonResult> GetQualifications()
         {
             var lst = (await _apiPersonlaService.GetQualificationList()).Response;

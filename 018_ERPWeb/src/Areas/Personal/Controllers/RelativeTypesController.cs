@@ -135,7 +135,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// Cached for 60 seconds, so dropdowns can show stale relative types briefly after an add,
         /// edit or delete.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetRelativeTypes()
         {
             var searchResponse = await _apiPersonlaService.GetRelativeTypesList();

@@ -134,7 +134,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// Cached for 60 seconds; the holiday calendar page calls the service directly and is not
         /// affected by this cache.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetReligions()
         {
             WebApiResponse<IList<ReligionModel>> response = await _apiPersonalService.GetReligions();

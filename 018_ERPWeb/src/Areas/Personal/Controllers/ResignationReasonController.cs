@@ -121,7 +121,7 @@ namespace ERPWeb.Areas.Personal.Controllers
 
         #endregion
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetResignationReasons()
         {
             var response = await _apiPersonlaService.GetResignationReasonList();

@@ -130,7 +130,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// The restaurant lookup is cached for 60 seconds, so changes can take up to a minute to
         /// appear.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetRestaurants()
         {
             var response = (await _apiPersonlaService.GetRestaurantList()).Response;

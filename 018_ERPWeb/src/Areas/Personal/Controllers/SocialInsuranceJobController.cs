@@ -121,7 +121,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return Json(new { isSuccess = false, msg = ValidationMessageRes.GeneralError });
 
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetSocialInsuranceJob()
         {
             var result = (await _apiPersonlaService.GetSocialInsuranceJobList()).Response;

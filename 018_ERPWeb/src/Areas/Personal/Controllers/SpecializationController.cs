@@ -143,7 +143,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// Responses are cached for 60 seconds; recent saves or deletes may be missing from
         /// dropdowns until it expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetSpecialization()
         {
             var searchResponse = await _apiPersonlaService.GetSpecializationList();

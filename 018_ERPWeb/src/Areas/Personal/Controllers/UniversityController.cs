@@ -145,7 +145,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// Output is cached for 60 seconds, so dropdowns can show stale universities for up to a
         /// minute after changes.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetUniversity()
         {
             var searchResponse = await _apiPersonlaService.GetUniversityList();

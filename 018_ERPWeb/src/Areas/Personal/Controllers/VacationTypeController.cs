@@ -183,7 +183,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// <summary>
         /// This list is cached for 120 seconds, twice as long as the other lookups.
         /// </summary>
-        [OutputCache(Duration = 120)]
+        [OutputCache(Duration = 120, Location = OutputCacheLocation.Client)]
         public async Task<JsonResult> GetVacationTypes()
         {
             var lst = (await _apiPersonlaService.GetVacationTypeList()).Response;

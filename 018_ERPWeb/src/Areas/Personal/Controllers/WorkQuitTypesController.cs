@@ -133,7 +133,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         /// <summary>
         /// The lookup list is cached for 60 seconds, so recent edits can be up to a minute stale.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetWorkQuitTypes()
         {
             var response = (await _apiPersonlaService.GetWorkQuitTypesList()).Response;

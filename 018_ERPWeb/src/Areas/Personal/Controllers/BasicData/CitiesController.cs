@@ -122,7 +122,7 @@ namespace ERPWeb.Areas.Personal.Controllers.BasicData
             return Json(new { success = false, value = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCitiesList()
         {
             var response = await _apiPersonlaService.GetCitiesList();
@@ -130,7 +130,7 @@ namespace ERPWeb.Areas.Personal.Controllers.BasicData
             return Json(data, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetListGroupBusDirection()
         {
             var response = await _apiPersonlaService.GetListGroupBusDirection();

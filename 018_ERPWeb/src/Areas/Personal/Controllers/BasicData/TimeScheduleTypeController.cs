@@ -121,7 +121,7 @@ namespace ERPWeb.Areas.Personal.Controllers.BasicData
             return Json(new { success = false, value = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetTimeScheduleTypeList()
         {
             var response = await _apiPersonlaService.GetTimeScheduleTypeList();

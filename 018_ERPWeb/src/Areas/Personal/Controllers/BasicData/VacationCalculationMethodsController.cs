@@ -120,7 +120,7 @@ namespace ERPWeb.Areas.Personal.Controllers.BasicData
             return Json(new { success = false, value = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetVacationCalculationMethodsList()
         {
             var response = await _apiPersonlaService.GetVacationCalculationMethodsList();
