@@ -248,21 +248,21 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             IList<VisaStatusModel> data = response.Response;
             return Json(data, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPositions()
         {
             var response = await _recruitmentService.GetAllPosition();
             List<JobCustomModel> data = response.Response;
             return Json(data, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCompanyDomain()
         {
             var response = await _recruitmentService.GetCompanyDomains();
             IList<CompanyDomainModel> data = response.Response;
             return Json(data, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCompanySize()
         {
             var response = await _recruitmentService.GetCompanySizeList();

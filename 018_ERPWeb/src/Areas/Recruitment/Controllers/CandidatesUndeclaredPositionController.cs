@@ -83,7 +83,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             }
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetUndeclaredPosition()
         {
             var result = await _apiRecruitmentService.GetUndeclaredPosition();

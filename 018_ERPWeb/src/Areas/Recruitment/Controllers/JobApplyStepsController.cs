@@ -107,14 +107,14 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             }
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetjobApplySteps(int recruitJobCode)
         {
             var steps = (await _apiRecruitmentService.GetPersonalInterviewStages()).Response;
             return Json(steps, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 120)]
+        [OutputCache(Duration = 120, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetDynamicFields()
         {
             var model = new jobApplyStepsFields();

@@ -147,7 +147,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         /// The lookup list is cached for 60 seconds, so adds, edits and deletes may not show in
         /// dropdowns until the cache expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetJobCategories()
         {
             var model = (await _apiRecruitmentService.GetJobCategoryList()).Response;

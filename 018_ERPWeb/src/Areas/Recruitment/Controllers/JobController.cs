@@ -67,7 +67,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             }
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetJobs()
         {
             var response = await _recruitmentService.GetAllJobsList();

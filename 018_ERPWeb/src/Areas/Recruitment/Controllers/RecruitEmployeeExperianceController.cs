@@ -200,20 +200,20 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             thread.Start();
         }
 
-        [OutputCache(Duration=60)]
+        [OutputCache(Duration=60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetPositions()
         {
             var jobs = _jobService.GetAll(CurrentLanguage);
 
             return Json(jobs, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCompanyDomain()
         {
             var compDomain = _companyDomainService.GetAll(CurrentLanguage);
             return Json(compDomain, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCompanySize()
         {
             var compSize = _companySizeService.GetAllDetial(CurrentLanguage);

@@ -229,7 +229,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetNotOnlineJobs()
         {
             var result = _jobService.GetNotOnlineJobs(CurrentLanguage);

@@ -15,7 +15,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             _recruitmentService = recruitmentService;
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetQuestionTypes()
         {
             var questionTypes = await _recruitmentService.GetAllQuestionTypesList();

@@ -120,7 +120,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             return Json(new { isSuccess = false, message = global::Models.Base.Resources.ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetVisaStatus()
         {
             var result = await _recruitmentService.GetVisaStatus();

@@ -134,7 +134,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         /// The list is cached for 60 seconds, so recent changes may take up to a minute to appear
         /// in lookups. A failure response is returned as an error message instead of an empty list.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetWorkSites()
         {
             var model = await _recruitmentService.GetWorkSiteList();
