@@ -178,7 +178,7 @@ namespace ERPWeb.Areas.Training.Controllers
         /// Kept for 30 seconds only, unlike the never-expiring lookup lists, so newly saved years
         /// appear soon after a save.
         /// </summary>
-        [OutputCache(Duration = 30)]
+        [OutputCache(Duration = 30, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicYears()
         {
             var resultResponse = await _apiService.GetAcademicYearList();

@@ -45,7 +45,7 @@ namespace ERPWeb.Areas.Training.Controllers
         /// Cached for int.MaxValue seconds, so a change to the plan status list is not served until
         /// the cache entry is evicted or the application restarts.
         /// </summary>
-        [OutputCache(Duration = int.MaxValue)]
+        [OutputCache(Duration = int.MaxValue, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCoursePlanStatus()
         {
             // Failure is checked before the response is serialized, so a failed call returns the
@@ -64,7 +64,7 @@ namespace ERPWeb.Areas.Training.Controllers
         /// Same never-expiring cache as the other lookups; registration status changes need a
         /// restart to show.
         /// </summary>
-        [OutputCache(Duration = int.MaxValue)]
+        [OutputCache(Duration = int.MaxValue, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetRegistrationStatus()
         {
             var resultResponse = await _apiService.GetRegistrationStatus();
@@ -81,7 +81,7 @@ namespace ERPWeb.Areas.Training.Controllers
         /// Semester types share the same long-lived cache rule as the other lookup lists in this
         /// controller.
         /// </summary>
-        [OutputCache(Duration = int.MaxValue)]
+        [OutputCache(Duration = int.MaxValue, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetSemesterType()
         {
             var resultResponse = await _apiService.GetSemesterType();

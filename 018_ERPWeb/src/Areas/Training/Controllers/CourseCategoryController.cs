@@ -129,7 +129,7 @@ namespace ERPWeb.Areas.Training.Controllers
             return Json(new { IsSucceded = false, Msg = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 30)]
+        [OutputCache(Duration = 30, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCourseCategories()
         {
             var responseData = await _apiService.GetCourseCategoryList();

@@ -270,7 +270,7 @@ namespace ERPWeb.Areas.Training.Controllers
             return Json(new { success = false, responseText = global::Models.Base.Resources.ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 30)]
+        [OutputCache(Duration = 30, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetStatusCoursePlan()
         {
             var lookupRepo = new LookupRepository(ConnectionString, CurrentLanguage);
