@@ -167,7 +167,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// The response is cached for 60 seconds. An add, edit or delete may not show in this list
         /// until the cache expires, although the grid Read action is not cached.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicNURole()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicNURole();
@@ -305,7 +305,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// The same 60-second output caching as the other lookup lists applies, so recent changes
         /// may show late here.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicOutcomeType()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicOutcomeType();
@@ -441,7 +441,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// <summary>
         /// Results are cached for 60 seconds, so saves and deletes may not appear here right away.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicPublicationStatus()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicPublicationStatus();
@@ -576,7 +576,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// <summary>
         /// Results are cached for 60 seconds, so saves and deletes may not appear here right away.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicFundStatus()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicFundStatus();
@@ -712,7 +712,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// <summary>
         /// Results are cached for 60 seconds, so saves and deletes may not appear here right away.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicCommitteeAuthorization()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicCommitteeAuthorization();

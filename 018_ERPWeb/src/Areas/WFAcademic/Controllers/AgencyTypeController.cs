@@ -122,7 +122,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             return Json(new { success = false, Message = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicAgencyType()
         {
             WebApiResponse<System.Collections.Generic.IList<Models.WorkFlow.AcademicDto.AcademicAgencyTypeModel>> response = await _apiWorkFlowAcademicService.GetAcademicAgencyType();

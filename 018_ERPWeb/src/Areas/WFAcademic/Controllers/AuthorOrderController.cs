@@ -143,7 +143,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
 
         #region GetAuthorOrder
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 
         public async Task<ActionResult> GetAcademicAuthorOrder()
         {

@@ -119,7 +119,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// <summary>
         /// Output is cached for 60 seconds, so lookup lists can briefly show old data after edits.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicAwardType()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicAwardType();

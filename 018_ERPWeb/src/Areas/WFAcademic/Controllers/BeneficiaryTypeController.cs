@@ -123,7 +123,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// <summary>
         /// Cached for 60 seconds, so dropdowns may not show changes for up to a minute.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicBeneficiaryType()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicBeneficiaryType();

@@ -154,7 +154,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// show up here for up to a minute. It has no authorization filter, unlike the grid
         /// actions.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicCommitteeCategory()
         {
             WebApiResponse<System.Collections.Generic.IList<AcademicCommitteeCategoryModel>> apiResult = await _apiWorkFlowAcademicService.GetAcademicCommitteeCategory();

@@ -153,7 +153,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// Lookup list for dropdowns. The response is cached for 60 seconds, so edits may take up
         /// to a minute to appear here. It has no authorization filter, unlike the grid actions.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicCommitteeLevel()
         {
             WebApiResponse<System.Collections.Generic.IList<AcademicCommitteeLevelModel>> apiResult = await _apiWorkFlowAcademicService.GetAcademicCommitteeLevel();

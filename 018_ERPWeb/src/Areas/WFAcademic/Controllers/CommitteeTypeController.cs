@@ -158,7 +158,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// The filtering runs here on the full list, because the service call takes no category
         /// argument.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicCommitteeType(int? categoryCode)
         {
             WebApiResponse<System.Collections.Generic.IList<AcademicCommitteeTypeModel>> apiResult = await _apiWorkFlowAcademicService.GetAcademicCommitteeType();

@@ -138,7 +138,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// This list is cached for 60 seconds, so it can lag behind adds, edits and deletes for up
         /// to a minute. It has no permission filter, unlike the other actions.
         /// </summary>
-        [OutputCache(Duration =60)]
+        [OutputCache(Duration =60, Location = OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicCourseLevel()
         {
             var academicCourseLevelResponse = await _apiWorkFlowAcademicService.GetAcademicCourseLevel();

@@ -136,7 +136,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// The response is cached for 60 seconds, so changes show up here only after it expires. It
         /// has no permission filter.
         /// </summary>
-        [OutputCache(Duration =60)]
+        [OutputCache(Duration =60, Location = OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCurricularActivityCategory()
         {
             var curricularActCategoryResponse = await _apiWorkFlowAcademicService.GetAcademicCurricularActivityCategory();

@@ -148,7 +148,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// The output is cached for 60 seconds, so dropdowns that use it may show stale entries for
         /// up to a minute after a change. It has no permission filter.
         /// </summary>
-        [OutputCache(Duration =60)]
+        [OutputCache(Duration =60, Location = OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicCurricularActivityType()
         {
             var academicCAActivityTypeResponse = await _apiWorkFlowAcademicService.GetAcademicCurricularActivityType();

@@ -138,7 +138,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// The output is cached for 60 seconds, so list consumers may see stale data briefly after
         /// a change.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicInstitute()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicInstitute();

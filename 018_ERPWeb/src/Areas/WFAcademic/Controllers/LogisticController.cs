@@ -138,7 +138,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// <summary>
         /// Cached for 60 seconds, so changes may take up to that long to show in this feed.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicLogistic()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicLogistic();

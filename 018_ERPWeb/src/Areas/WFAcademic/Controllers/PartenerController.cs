@@ -143,7 +143,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// Gets the academic partener.
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicPartener()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicPartener();

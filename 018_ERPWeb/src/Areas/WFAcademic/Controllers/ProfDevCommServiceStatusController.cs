@@ -134,7 +134,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// Output is cached for 60 seconds and has no authorization filter, so edits may take up to
         /// a minute to appear in this feed.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicProfDevCommServiceStatus()
         {
             WebApiResponse<System.Collections.Generic.IList<AcademicProfDevCommServiceStatusModel>> response = await _apiWorkFlowAcademicService.GetAcademicProfDevCommServiceStatus();

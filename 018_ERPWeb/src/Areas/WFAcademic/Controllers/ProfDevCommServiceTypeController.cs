@@ -146,7 +146,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// The list is cached for 60 seconds, so an add, edit or delete may not show here until the
         /// cache expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicProfDevCommServiceType()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicProfDevCommServiceType();

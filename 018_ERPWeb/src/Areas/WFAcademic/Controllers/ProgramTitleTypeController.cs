@@ -149,7 +149,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
 
         #region GetProgramTitleTypes
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 
         public async Task<ActionResult> GetAcademicProgramTitleType()
         {

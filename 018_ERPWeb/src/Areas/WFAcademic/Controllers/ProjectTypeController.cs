@@ -141,7 +141,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// <summary>
         /// The list is cached for 60 seconds, so recent changes may not show here at once.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicProjectType()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicProjectType();

@@ -139,7 +139,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// Cached for 60 seconds, so a save or delete may not show in this list until the cache
         /// expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicPublicationType()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicPublicationType();

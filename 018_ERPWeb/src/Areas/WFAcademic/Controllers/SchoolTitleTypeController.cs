@@ -150,7 +150,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
 
         #region GetAcademicSchoolTitleType
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 
         public async Task<ActionResult> GetAcademicSchoolTitleType()
         {

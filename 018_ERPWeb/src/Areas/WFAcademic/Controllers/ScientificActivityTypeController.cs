@@ -124,7 +124,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// The 60 second output cache means lookup lists may show stale entries for up to a minute
         /// after a change.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicScientificActivityType()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicScientificActivityType();

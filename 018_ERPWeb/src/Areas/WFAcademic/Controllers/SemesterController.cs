@@ -147,7 +147,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// GetAcademicSemester
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicSemester()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicSemester();

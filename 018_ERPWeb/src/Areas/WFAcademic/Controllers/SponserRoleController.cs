@@ -153,7 +153,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// Get  Academic Sponser Role combo
         /// </summary>
         /// <returns></returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicSponserRole()
         {
             var apiResponse = await _apiWorkFlowAcademicService.GetAcademicSponserRole();

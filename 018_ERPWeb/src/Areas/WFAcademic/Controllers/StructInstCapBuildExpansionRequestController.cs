@@ -328,7 +328,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             return PartialView(details);
         }
 
-		[OutputCache(Duration = 60)]
+		[OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 		public async Task<ActionResult> GetAcademicActivityType()
 		{
 			var response = await _apiWFAcademicService.GetAcademicActivityType();
@@ -336,7 +336,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 				return ResponseFailedMessage<AcademicCommonRes>(response.Message, response.StatusCode);
 			return Json(response.Response, JsonRequestBehavior.AllowGet);
 		}
-		[OutputCache(Duration = 60)]
+		[OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 		public async Task<ActionResult> GetAcademicExpansionItem()
 		{
 			var response = await _apiWFAcademicService.GetAcademicExpansionItem();

@@ -124,7 +124,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// Lookup lists are cached for 60 seconds, so an add, edit or delete can take up to a
         /// minute to show in them.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicSubmissionStatus()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicSubmissionStatus();

@@ -122,7 +122,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         /// <summary>
         /// Cached for 60 seconds, so lookup lists may lag behind recent saves or deletes.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAcademicThesisType()
         {
             var response = await _apiWorkFlowAcademicService.GetAcademicThesisType();
