@@ -222,7 +222,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region " Assignment request combos "
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAssignmentRequestBandSalary()
         {
             List<BasisModel> list = (await _apiWFService.GetAssignmentRequestBandSalary()).Response;
@@ -232,7 +232,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAssignmentRequestContracts()
         {
             List<ContractModel> list = (await _apiWFService.GetAssignmentRequestContracts()).Response;

@@ -113,7 +113,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(new RetJson(false, ValidationMessageRes.GeneralError));
 
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetBonusTypes()
         {
 

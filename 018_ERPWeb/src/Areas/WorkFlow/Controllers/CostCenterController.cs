@@ -117,7 +117,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 			return Json(new RetJson(false, ValidationMessageRes.GeneralError));
 
 		}
-		[OutputCache(Duration = 60)]
+		[OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 		public async Task<JsonResult> GetCostCenters()
 		{
 
@@ -130,7 +130,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 
         public async Task<JsonResult> GetCostCenterEmployee()
         {
@@ -142,7 +142,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCostCenterHr()
         {
 

@@ -119,7 +119,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// The full list is cached for 60 seconds, so adds, edits and deletes may take up to a
         /// minute to show in this list.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetAllEmploymentStatus()
         {
             var result = await _apiService.GetAllEmploymentStatusTypes();

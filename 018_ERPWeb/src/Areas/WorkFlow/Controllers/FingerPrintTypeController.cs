@@ -158,7 +158,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// This result is cached for 60 seconds, so changes to a type can take up to a minute to
         /// show here.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetFingerPrintTypeForTrack()
         {
             // Only types flagged as fingerprint-by-project are offered to tracks, mapped to lookup

@@ -203,7 +203,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region JsonResult
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetRequestTypes()
         {
             var requestTypes = (await _apiWFService.GetRequestTypeList()).Response.Where(x => x.RequestTypeId == (int)SystemConstant.RequestType.CombinedVacationRequest || x.RequestTypeId == (int)SystemConstant.RequestType.ResigntionRequest).ToList();

@@ -124,7 +124,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             return Json(new Status(false, ValidationMessageRes.GeneralError));
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetGeneralRequestTypeCategory()
         {
             //Response

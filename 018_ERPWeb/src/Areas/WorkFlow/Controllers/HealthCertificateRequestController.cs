@@ -438,7 +438,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// Results are cached for 60 seconds and vary by query string, so an employee change can
         /// take up to a minute to show.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GethealthCertificateEmployeesByUserPosition(int healthCertificateTypeCode)
         {
             var result = await _apiWorkFlowService.GethealthCertificateEmployeesByUserPosition(healthCertificateTypeCode);
@@ -450,7 +450,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetPositionsHealthCertificate()
         {
             var result = await _apiWorkFlowService.GetPositionsHealthCertificate();

@@ -129,7 +129,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// Lookup list cached for 60 seconds. A failed API call returns the failure message instead
         /// of a JSON list.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetHealthCertificateTypeList()
         {
             var response = await this._apiWfService.GetHealthCertificateTypeList();

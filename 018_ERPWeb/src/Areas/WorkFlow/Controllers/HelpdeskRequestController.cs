@@ -214,7 +214,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(result.Response, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetHelpdeskTypes()
         {
             var result =  await _apiWorkFlowService.GetHelpdeskTypes();

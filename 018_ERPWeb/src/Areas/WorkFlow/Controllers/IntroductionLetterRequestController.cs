@@ -216,7 +216,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return PartialView(request);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetLetterTypes()
         {
             var res = await _apiWFService.GetLetterTypes();
@@ -226,7 +226,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(model, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetLetterAuthorities()
         {
             var res = await _apiWFService.GetLetterAuthorities();
@@ -236,7 +236,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(model, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetLetterAuthentications()
         {
             var res = await _apiWFService.GetLetterAuthentications();

@@ -127,7 +127,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
         #endregion
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetKeepingTypes()
         {
             var ApiResult = (await _apiWorkFlowService.GetKeepingTypeList()).Response;

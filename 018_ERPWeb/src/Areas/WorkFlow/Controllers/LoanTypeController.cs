@@ -162,7 +162,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// Responses are cached for 60 seconds, so changes to loan types can take up to a minute to
         /// show here.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetLoantype()
         {
             var list = (await this._apiWorkFlowService.GetLoanTypeList()).Response;
@@ -187,7 +187,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetLoanTypes()
         {
 
@@ -195,7 +195,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetLoanTypeDetail(int loanTypeCode)
         {
             var list = (await this._apiWorkFlowService.GetLoanTypeDetail(loanTypeCode)).Response;
@@ -203,7 +203,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetByLoanTypeById(int loanTypeCode)
         {
             var list = (await this._apiWorkFlowService.GetByLoanTypeById(loanTypeCode)).Response;

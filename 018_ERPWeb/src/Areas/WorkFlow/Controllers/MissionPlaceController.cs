@@ -220,7 +220,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// Output caching serves the same response for 60 seconds, so new request types can take up
         /// to a minute to appear.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetRequestTypes()
         {
             // Only request types 11 and 2 are offered in this lookup.
@@ -229,14 +229,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(data, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetMissionPlaceRequestType(int employeeCode)
         {
             var data = (await _apiWFService.GetMissionPlaceRequestType(employeeCode)).Response;
             return Json(data, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetMissionPlaceByRequestType(int employeeCode, int requestTypeId)
         {
             // The full per-employee list is fetched and filtered here, not by the API.

@@ -137,7 +137,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #endregion
 
         #region Comman action
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetRequestTypes()
         {
 

@@ -223,7 +223,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public JsonResult GetContracts(int? projectCode)
         {
             List<ContractModel> result = new LookupRepository(ConnectionString, CurrentLanguage).GetNewHireContracts(projectCode);

@@ -1074,42 +1074,42 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region Json Result
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCities()
         {
             List<CitiesModel> list = new BLL.WorkFlow.LookupRepository(ConnectionString, CurrentLanguage).GetCities();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetTicketTypes()
         {
             List<LookUpModel> list = new BLL.WorkFlow.LookupRepository(ConnectionString, CurrentLanguage).GetTicketTypes();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetClassTypes()
         {
             List<LookUpModel> list = new BLL.WorkFlow.LookupRepository(ConnectionString, CurrentLanguage).GetClassTypes();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEmploymentStatus()
         {
             var list = new BLL.WorkFlow.LookupRepository(ConnectionString, CurrentLanguage).GetEmploymentStatus();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetAirTicketForEveryYear()
         {
             List<LookUpModel> list = new BLL.WorkFlow.LookupRepository(ConnectionString, CurrentLanguage).GetAirTicketForEveryYear();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetTicketReservationTypes()
         {
             List<LookUpModel> list = new BLL.WorkFlow.LookupRepository(ConnectionString, CurrentLanguage).GetTicketReservationTypes();
@@ -1190,7 +1190,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetContracts(int? projectCode)
         {
             List<ContractModel> list = new BLL.Common.LookupRepository(ConnectionString, CurrentLanguage).GetNewHireContracts(projectCode);

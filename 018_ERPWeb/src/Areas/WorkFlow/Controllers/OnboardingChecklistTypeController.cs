@@ -162,7 +162,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// The list is cached for 60 seconds, so new or deleted types may not show up in it until
         /// the cache expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         
         public async Task<JsonResult> GetOnboardingChecklistType()
         {

@@ -886,7 +886,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #endregion Firebase Notification
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetPenalitiesRequest()
         {
             var repository = new PenaltiesListRepository(ConnectionString, CurrentLanguage);

@@ -813,7 +813,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// The list is cached for 60 seconds with no vary option, so every caller in that window
         /// gets the same response.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetPenalitiesRequest()
         {
             var list = new PenaltiesListRepository(ConnectionString, CurrentLanguage).GetPenalitiesRequest();

@@ -99,7 +99,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// Responses are cached for 60 seconds, so an edit may not show here until the cache
         /// expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPenaltiesListInfo(short PenaltiesListId)
         {
             var apiResult = await _apiWorkFlowService.GetPenaltyType(PenaltiesListId);
@@ -115,7 +115,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// Cached for 60 seconds like the single lookup, so new edits can take up to that long to
         /// appear.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPenalitiesRequest()
         {
 

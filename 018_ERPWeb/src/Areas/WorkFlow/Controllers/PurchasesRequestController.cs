@@ -294,7 +294,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(PurchasesRequestsDetailsList.Select(p => p.Value).ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetChartOfCostCenters()
         {
             List<ChartOfCostCenterModel> chartOfCostCenters = new LookupRepository(ConnectionString, CurrentLanguage).GetChartOfCostCenters();
@@ -318,7 +318,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetItems()
         {
             #region External api

@@ -115,7 +115,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// The follow-status list is cached for 60 seconds, so status changes on the server can
         /// take up to a minute to appear here.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetFollowStatusRequestTracker()
         {
             var result = (await _apiWorkFlowService.GetFollowStatusRequestTracker()).Response;

@@ -175,7 +175,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// Cached for 60 seconds, so newly saved request types can take up to a minute to appear in
         /// this list. The same applies to the other cached lookups below.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetRequestTypes()
         {
             var result = await _apiWorkFlowService.GetRequestTypeList();
@@ -183,7 +183,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(result.Response, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetRequestTypesWithoutAcademic(bool requestHaveEmployee)
         {
             var result = await _apiWorkFlowService.GetRequestTypesWithoutAcademic(requestHaveEmployee);
@@ -191,7 +191,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(result.Response, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetRequestTypesAcademic()
         {
             var result = await _apiWorkFlowService.GetRequestTypesAcademic();
@@ -289,7 +289,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// <summary>
         /// Caching here varies by the id parameter, so each id gets its own 60-second entry.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetRequestTypeData(int id)
         {
             var result = await _apiWorkFlowService.GetRequestType(id);
@@ -298,7 +298,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(result.Response, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetSubContractGroups()
         {
 
@@ -308,7 +308,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(result.Response, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetSubContractGroupsAll()
         {
 
@@ -341,14 +341,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(new { success = false, errors = Models.Base.Resources.ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetRequestTypeRelateDisclaimerRequests()
         {
             var result = await _apiWorkFlowService.GetRequestTypeRelateDisclaimerRequests();
 
             return Json(result.Response, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetRequestTypesByMasterRequest()
         {
             // Passes true as the only option for this lookup.

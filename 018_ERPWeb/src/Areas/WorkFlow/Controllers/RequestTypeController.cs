@@ -230,7 +230,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             LogDataThread.Start();
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetRequestTypes()
         {
             List<RequestTypeModel> requestTypes = new RequestTypeRepository(ConnectionString, CurrentLanguage).GetAllActiveTypes();
@@ -490,7 +490,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #endregion
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetSubContractGroups()
         {
             List<SubContractGroupModel> subContractGroups = new RequestTypeRepository(ConnectionString, CurrentLanguage).GetSubContractGroups();

@@ -87,14 +87,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region JsonResult
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async System.Threading.Tasks.Task<JsonResult> GetResignationReasons()
         {
             var resignationReeasonList = (await _apiWfService.GetAllResignationReason()).Response;
             return Json(resignationReeasonList, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async System.Threading.Tasks.Task<JsonResult> GetResignationReasonsDifrrentTrack()
         {
             var resignationReeasonList = (await _apiWfService.GetAllResignationReason()).Response;

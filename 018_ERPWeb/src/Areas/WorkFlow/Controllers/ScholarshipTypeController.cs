@@ -131,7 +131,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// Responses are cached for 60 seconds, so additions, edits and deletions can take up to a
         /// minute to appear here.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetScholarshipType()
         {
             var response = await _apiWorkFlowService.GetScholarshipType();

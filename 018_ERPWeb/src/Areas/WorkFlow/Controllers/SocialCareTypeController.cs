@@ -144,7 +144,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// The result is cached for 60 seconds, so changes to the types can take up to a minute to
         /// appear here.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetSocialCareType()
         {
             var response = await _apiWorkFlowService.GetSocialCareType();

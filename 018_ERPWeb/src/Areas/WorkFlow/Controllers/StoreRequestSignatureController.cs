@@ -477,7 +477,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// <returns>
         /// ItemCard model
         /// </returns>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetItemCardRequest(int requestId)
         {
 

@@ -263,7 +263,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region Ajax
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 
         public async Task<ActionResult> GetMeasureCategoryByEmployee(DateTime requestDate, int employeeCode, bool isAddMode)
         {
@@ -286,7 +286,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(result, JsonRequestBehavior.DenyGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 
         public async Task<ActionResult> GetMeasureCategories()
         {

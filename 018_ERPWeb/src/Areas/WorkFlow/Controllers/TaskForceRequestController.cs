@@ -218,7 +218,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(new { success = status, message });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetTaskForceDirection()
         {
             var directions = (await _apiWFService.GetTaskForceDirections()).Response;

@@ -139,7 +139,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 		/// Responses are cached for 60 seconds, so adds, edits and deletes may not show here until
 		/// the cache expires.
 		/// </summary>
-		[OutputCache(Duration = 60)]
+		[OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 		public async Task<ActionResult> GetAcademicAgencyType()
 		{
 			var response = await apiWorkFlowService.GetAllTestType();

@@ -252,7 +252,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(new g<bool, string>(false, ValidationMessageRes.GeneralError));
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetTracksByRequestType(int requestTypeId, bool? isOverloadBudget)
         {
             isOverloadBudget = isOverloadBudget ?? false;
@@ -268,7 +268,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             return Json(apiTracks, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 
         public async Task<JsonResult> GetAppraisalTracksForBonusRequest()
         {
@@ -276,14 +276,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(apiTracks, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetAppraisalTracksPromotion()
         {           
             var apiTracks =  (await _apiWfService.GetAppraisalTracksPromotionByRequestType(10 /*request type for promotion evaluation from appraisel*/)).Response;
             return Json(apiTracks, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetLevelsByRequestType(int? requestTypeCode, int? trackId, byte isClosed)
         {
             var levels = (await _apiWfService.GetLevelsByRequestType(requestTypeCode, trackId, isClosed)).Response;
@@ -291,7 +291,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(levels, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetBranchTrack(int branchId, int requestTypeCode)
         {
             try

@@ -739,21 +739,21 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return isUsed;
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetTracksByRequestType(int requestTypeId, bool? isOverloadBudget)
         {
             TrackRepository repository = new TrackRepository(ConnectionString, CurrentLanguage);
             List<TrackModel> result = repository.GetTracksByRequestType(requestTypeId, isOverloadBudget ?? false);
             return Json(result, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetAppraisalTracksForBonusRequest()
         {
             TrackRepository repository = new TrackRepository(ConnectionString, CurrentLanguage);
             List<TrackModel> result = repository.GetAppraisalTracksByRequestType((int)RequestTypes.PromotionPayroll);
             return Json(result, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetAppraisalTracksPromotion()
         {
             TrackRepository repository = new TrackRepository(ConnectionString, CurrentLanguage);
@@ -761,7 +761,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetLevelsByRequestType(int? requestTypeCode, int? trackId, byte isClosed)
         {
             TrackRepository repository = new TrackRepository(ConnectionString, CurrentLanguage);

@@ -171,7 +171,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(new { status = status, msg = message }, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCourses(int? employeeCode)
         {
             var result = await _apiWorkFlowService.GetCourses(employeeCode);

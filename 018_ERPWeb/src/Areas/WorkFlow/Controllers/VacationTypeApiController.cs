@@ -129,14 +129,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             return PartialView("_VacationType", authority);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetAllVacationTypesName()
         {
             var response = await _apiWfService.GetAllVacationTypesName();
             var model = response.Response;
             return Json(model, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetVacationTypes()
         {
             var response = await _apiWfService.GetVacationTypeList();

@@ -123,7 +123,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return PartialView("_VacationType", model);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetAllVacationTypesName()
         {
             var model = new VacationTypeRepository(ConnectionString, CurrentLanguage).GetAllVacationTypesName();

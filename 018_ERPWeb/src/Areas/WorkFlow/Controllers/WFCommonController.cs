@@ -41,7 +41,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #region Employee
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetTotalSalary(int employeeId)
         {
             if (CurrentUser.UserEmployeesFullOption.Contains(employeeId))
@@ -73,7 +73,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         #endregion
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPositionsByBranch(int branchId)
         {
             if (branchId == 0)
@@ -87,7 +87,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetDepartmentsByBranch(int branchId)
         {
             if (branchId == 0)
@@ -102,7 +102,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAppModulesLicensed()
         {
             var resultModules = await _apiWFService.GetAppModulesLicensed();
@@ -112,7 +112,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetSectionsByBranchAndDepartmentCode(int branchId, string departmentCode)
         {
             if (branchId == 0)
@@ -128,7 +128,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetRecommendationType()
         {
             var recommendations = (await _apiWFService.GetRecommendationType()).Response.ToList();
@@ -136,7 +136,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetBranchTrack(int branchId, int requestTypeCode)
         {
             try
@@ -193,21 +193,21 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetUserTypesNotification()
         {
             var result = (await _apiWFService.GetUserTypesNotification()).Response.ToList();
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetHoursDay()
         {
             var result = (await _apiWFService.GetHoursDay()).Response.ToList();
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetBandSystemEffect()
         {
             var result = (await _apiWFService.GetBandSystemEffect()).Response.ToList();
@@ -243,21 +243,21 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(new { status, message }, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetYears()
         {
             var result = (await _apiWFService.GetYears()).Response.ToList();
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetMonths()
         {
             var result = (await _apiWFService.GetMonths()).Response.ToList();
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetSection()
         {
             var result = (await _apiWFService.GetSection()).Response.ToList();
@@ -332,7 +332,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetFinancialPaymentTypeRelatedLookup()
         {
             var result =
@@ -340,7 +340,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCostCenterRelated()
         {
             var result =
@@ -422,7 +422,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 300)]
+        [OutputCache(Duration = 300, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetGeneralType()
         {
             var result =
@@ -453,49 +453,49 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetAllBandSalary()
         {
             var result = (await _apiWFService.GetAllBandSalary()).Response;
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetMaxRequestCountType()
         {
             var result = (await _apiWFService.GetMaxRequestCountType()).Response;
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCurrencies()
         {
             var result = (await _apiWFService.GetCurrencies()).Response;
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetRelatedRequest()
         {
             var result = (await _apiWFService.GetRelatedRequest()).Response;
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetScholarshipFor()
         {
             var result = (await _apiWFService.GetScholarshipFor()).Response;
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetContracts()
         {
             var result = (await _apiWFService.GetContracts()).Response;
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCalculationNumber()
         {
             var result = (await _apiWFService.GetCalculationNumber()).Response;
@@ -510,7 +510,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
         
         
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetOnboardingStatuses()
         {
             var result = (await _apiWFService.GetOnboardingStatuses()).Response;
@@ -560,7 +560,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(rate, JsonRequestBehavior.AllowGet);
         }
         
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetCardLanguage()
         {
             var result = (await _apiWFService.GetCardLanguage()).Response;
