@@ -137,7 +137,7 @@ namespace ERPWeb.Controllers
 		#endregion
 
 		#region Helper Functions
-		[OutputCache(Duration = 60)]
+		[OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
 		public JsonResult GetAppModules()
 		{
 			var model = new AppModuleRepository(ConnectionString, CurrentLanguage).GetAppModules();

@@ -98,7 +98,7 @@ namespace ERPWeb.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public async Task<JsonResult> GetCircularsDecisionTypes()
         {
             var data =  (await _apiWorkFlowService.GetCircularsDecisionTypeList()).Response;

@@ -34,7 +34,7 @@ namespace ERPWeb.Controllers
             return Json(ConvertPagingResultToDataSourceResult(result), JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetClientCountryList()
         {
             var result = await _apiService.GetAllListClientCountry();

@@ -213,7 +213,7 @@ namespace ERPWeb.Controllers
             return Json(confidentialityDegreess, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetUserTypesAvailable()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -222,7 +222,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetUserTypes()
         {
             SecurityRepository repository = new SecurityRepository(ConnectionString, CurrentLanguage);
@@ -230,7 +230,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetAllUserTypesAndOrg()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -238,7 +238,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetAllUserTypesAndOrgWithoutSpecifiedUser()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -246,7 +246,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEducationStatus()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -254,7 +254,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetContracts()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -262,7 +262,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetLevels()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -270,7 +270,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetGrades()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -279,7 +279,7 @@ namespace ERPWeb.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetPromotionReasonss()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -288,14 +288,14 @@ namespace ERPWeb.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetEmployeeGrade()
         {
             var list = (await _apiWorkFlowService.GetEmployeeGradeLookUp()).Response;
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetLevelsWithCodes()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -692,14 +692,14 @@ namespace ERPWeb.Controllers
             return Json(Years, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetYears()
         {
             List<LookupModel> Years = CommonHelper.GetYears();
             return Json(Years, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetYearIfWorkBySeason()
         {
             bool IsWorkBySeason = Convert.ToBoolean(CommonHelper.GetConfigParameter("WorkBySeason").ConfigValue);
@@ -720,21 +720,21 @@ namespace ERPWeb.Controllers
             return Json(Years, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetExpiryNotificationsSearchTypes()
         {
             var Types = CommonHelper.GetExpiryNotificationsSearchType();
             return Json(Types, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetMonths()
         {
             var Months = CommonHelper.GetMonths();
             return Json(Months, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetSeasonsYear()
         {
             var Seasons = CommonHelper.GetSeasonsYear();
@@ -804,14 +804,14 @@ namespace ERPWeb.Controllers
             return Json(Types, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetVacationTypesNotMultiSelect()
         {
             var data = (await _apiWorkFlowService.GetVacationTypesNotMultiSelect()).Response;
             return Json(data, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetVacationTypesAttendance()
         {
             var data = (await _apiWorkFlowService.GetVacationTypesAttendance(null)).Response;
@@ -827,28 +827,28 @@ namespace ERPWeb.Controllers
             return Json(data, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetVacationTypeNotClosedDisplayinMovements()
         {
             var data = (await _apiWorkFlowService.GetVacationTypeNotClosedDisplayinMovements(null)).Response;
             return Json(data, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetPermissionTypesByPayrollConfig()
         {
             var permissionsTypes = new LookupRepository(ConnectionString, CurrentLanguage).GetPermissionTypesFromPayroll();
             return Json(permissionsTypes, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCities()
         {
             var cities = new LookupRepository(ConnectionString, CurrentLanguage).GetCities();
             return Json(cities, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPermissionTypes(bool haveDifferentTrack = false)
         {
             var data = (await _apiWorkFlowService.GetPermissionTypesHaveDifferentTrack(haveDifferentTrack)).Response;
@@ -856,14 +856,14 @@ namespace ERPWeb.Controllers
             return Json(data, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPermissionStatuses()
         {
             var data = (await _apiWorkFlowService.GetPermissionStatuses()).Response;
             return Json(data, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetTransactionKinds()
         {
             var data = (await _adminCommService.GetTransactionKinds()).Response;
@@ -876,82 +876,82 @@ namespace ERPWeb.Controllers
             return Json(Types, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetBank()
         {
             var banks = new LookupRepository(ConnectionString, CurrentLanguage).GetBanks();
             return Json(banks, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetMaritalStatus()
         {
             var maritalStatus = new LookupRepository(ConnectionString, CurrentLanguage).GetMaritalStatus();
             return Json(maritalStatus, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetMilitary()
         {
             var military = new LookupRepository(ConnectionString, CurrentLanguage).GetMilitary();
             return Json(military, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetNationality()
         {
             var nationalities = new LookupRepository(ConnectionString, CurrentLanguage).GetNationality();
             return Json(nationalities, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCountries()
         {
             var countrie = new CountryRepository(ConnectionString, CurrentLanguage).GetCountries();
             return Json(countrie, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetNationalityWithCodes()
         {
             var nationalities = new LookupRepository(ConnectionString, CurrentLanguage).GetNationalityWithCodes();
             return Json(nationalities, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetReligion()
         {
             var religion = new LookupRepository(ConnectionString, CurrentLanguage).GetReligion();
             return Json(religion, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCitiesByCountry(int? countryId)
         {
             var cities = new CityRepository(ConnectionString, CurrentLanguage).GetCitiesByCountry(countryId);
             return Json(cities, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetAirlinesCompanies()
         {
             var airLine = (await _apiWorkFlowService.GetAirlinesCompanies()).Response;
             return Json(airLine, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetAirlines()
         {
             var airLines = (await _apiWorkFlowService.GetAirlines()).Response;
             return Json(airLines, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetAirTicketConditions()
         {
             var airTicketConditions = (await _apiWorkFlowService.GetAirTicketConditions()).Response;
             return Json(airTicketConditions, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetGeneralTypes()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -959,7 +959,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetHRStatuses()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -973,56 +973,56 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetCurriences()
         {
             var list = new LookupRepository(ConnectionString, CurrentLanguage).GetCurriences();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetVacationCalculationWays()
         {
             var list = new LookupRepository(ConnectionString, CurrentLanguage).GetVacationCalculationWays();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetPassportIdType()
         {
             var list = new LookupRepository(ConnectionString, CurrentLanguage).GetPassportIdType();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetInsuranceTypes()
         {
             var list = new LookupRepository(ConnectionString, CurrentLanguage).GetInsuranceTypes();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetInsurers()
         {
             var list = new LookupRepository(ConnectionString, CurrentLanguage).GetInsurers();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetInsuranceWithCodes()
         {
             var list = new LookupRepository(ConnectionString, CurrentLanguage).GetInsuranceWithCodes();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetResignationReasons()
         {
             var list = new LookupRepository(ConnectionString, CurrentLanguage).GetResignationReasons();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetSetupType()
         {
             var list = new LookupRepository(ConnectionString, CurrentLanguage).GetSetUpType();
@@ -1059,7 +1059,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetTrainingCourses()
         {
             var list = new LookupRepository(ConnectionString, CurrentLanguage).GetTrainingCourses();
@@ -1074,21 +1074,21 @@ namespace ERPWeb.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetFieldsDataSource()
         {
             var list = CommonHelper.GetFieldsDataSource();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetOvertimeEventTypes()
         {
             var data = (await _apiWorkFlowService.GetOvertimeEventTypes()).Response;
             return Json(data, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetInsteadTimeSign()
         {
             var data = (await _apiWorkFlowService.GetInsteadTimeSignLookUp()).Response;
@@ -1132,14 +1132,14 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetReferenceStatus()
         {
             var list = CommonHelper.GetReferenceStatus();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetOperator()
         {
             var list = CommonHelper.GetOperator();
@@ -1152,7 +1152,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetPartShift()
         {
             var list = (await _apiWorkFlowService.GetPartShiftLookUp()).Response;
@@ -1383,7 +1383,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 300)]
+        [OutputCache(Duration = 300, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetGender()
         {
             var list = CommonHelper.GetGenderBasedOnZero();
@@ -1402,7 +1402,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetConsolidatedReport()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -1410,7 +1410,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetConsolidatedReportForAllBranchs()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -1418,7 +1418,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetUserTypesNotification()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -1517,7 +1517,7 @@ namespace ERPWeb.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetMappingTable()
         {
             var list = CommonHelper.GetMappingTable();
@@ -1775,7 +1775,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEstablishment()
         {
             var list = new CommonFunctionRepository(ConnectionString, CurrentLanguage).GetEstablishment();
@@ -1805,7 +1805,7 @@ namespace ERPWeb.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetQualifications()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -1855,28 +1855,28 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetLang()
         {
             var list = CommonHelper.GetLang();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEvaluationGroup()
         {
             var list = CommonHelper.GetEvaluationGroup();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetAllBranches()
         {
             var list = new BLL.ConsolidatedDashboard.BranchRepository(AppConnectionString, ClientCode, CurrentLanguage).GetAll();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetAllBranchesWithoutSelectedBranch()
         {
             var list = new BLL.ConsolidatedDashboard.BranchRepository(AppConnectionString, ClientCode, CurrentLanguage).GetAll()
@@ -1890,7 +1890,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetLanguages()
         {
             var list = new LookupRepository(ConnectionString, CurrentLanguage).GetLanguages();
@@ -1898,63 +1898,63 @@ namespace ERPWeb.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetBlockEvaluateStatus()
         {
             var repo = new LookupRepository(ConnectionString, CurrentLanguage);
             var list = CommonHelper.GetBlockEvaluateStatus();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEvaluateStatus()
         {
             var repo = new LookupRepository(ConnectionString, CurrentLanguage);
             var list = CommonHelper.GetEvaluateStatus();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetIsTrainer()
         {
             var repo = new LookupRepository(ConnectionString, CurrentLanguage);
             var list = CommonHelper.GetIsTrainer();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetRelatedRequest()
         {
             var repo = new LookupRepository(ConnectionString, CurrentLanguage);
             var list = CommonHelper.GetRelatedRequest();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetBandSystemEffect()
         {
             var repo = new LookupRepository(ConnectionString, CurrentLanguage);
             var list = CommonHelper.GetBandSystemEffect();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetRepeatLoan()
         {
             var repo = new LookupRepository(ConnectionString, CurrentLanguage);
             var list = CommonHelper.GetRepeatLoan();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetDocumented()
         {
             var repo = new LookupRepository(ConnectionString, CurrentLanguage);
             var list = CommonHelper.GetDocumented();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetHealthInsuranceTypeFamily()
         {
             var repo = new LookupRepository(ConnectionString, CurrentLanguage);
             var list = CommonHelper.GetHealthInsuranceTypeFamily();
             return Json(list, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetBalanceCalculateType()
         {
             var repo = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -1962,7 +1962,7 @@ namespace ERPWeb.Controllers
             return Json(list, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetAccountsChartNotParentId()
         {
             LookupRepository repository = new LookupRepository(ConnectionString, CurrentLanguage);
@@ -2315,7 +2315,7 @@ namespace ERPWeb.Controllers
 
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetFromOnlineAndOffLine()
         {
             var repo = new LookupRepository(ConnectionString, CurrentLanguage);

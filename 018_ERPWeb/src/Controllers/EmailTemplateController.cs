@@ -350,7 +350,7 @@ namespace ERPWeb.Controllers
         /// for 60 seconds, so a type added or changed in that time may not show until the cache
         /// entry expires.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEmailTemplateTypes(int? appModuleCode)
         {
             var repository = new EmailTemplateRepository(ConnectionString, CurrentLanguage);
@@ -359,7 +359,7 @@ namespace ERPWeb.Controllers
             return Json(dates, JsonRequestBehavior.AllowGet);
 
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEmailTemplateAfterTrack(int? requestTypeCode)
         {
             // Without a request type there is nothing to look up, so an empty JSON array is
@@ -373,7 +373,7 @@ namespace ERPWeb.Controllers
             return Json(dates, JsonRequestBehavior.AllowGet);
 
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEmailTemplateGeneralType(int? requestTypeCode)
         {
             // Same empty-list shortcut as GetEmailTemplateAfterTrack.
@@ -390,7 +390,7 @@ namespace ERPWeb.Controllers
         /// Same repository call as GetEmailTemplateTypes, with the request type added as an extra
         /// filter.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEmailTemplateTypeByRequestType(int? appModuleCode,int? requestTypeCode)
         {
             var repository = new EmailTemplateRepository(ConnectionString, CurrentLanguage);
@@ -404,7 +404,7 @@ namespace ERPWeb.Controllers
         /// Templates of a single type. A null type code is passed straight through to the
         /// repository.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetEmailTemplateTypesByType(int? emailTemplateTypeCode)
         {
             var repository = new EmailTemplateRepository(ConnectionString, CurrentLanguage);
@@ -1205,7 +1205,7 @@ namespace ERPWeb.Controllers
         /// Application modules the current user is licensed for, as offered in the template module
         /// dropdown. The result is output-cached for 60 seconds.
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetLicensedAppModulesForEmailTemplate()
         {
             var repository = new AppModuleRepository(ConnectionString, CurrentLanguage);

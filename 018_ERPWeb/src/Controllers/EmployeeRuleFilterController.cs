@@ -132,7 +132,7 @@ namespace ERPWeb.Controllers
             return Json(new { success = false, errorMessage = Models.Base.Resources.ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetEmployeeRuleFilters()
         {
             var data = (await _apiWorkFlowService.GetEmployeeRuleFilterDropDown()).Response;
@@ -140,7 +140,7 @@ namespace ERPWeb.Controllers
         }
 
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetEmployeeRuleFilterDropDown()
         {
             var data = (await _apiWorkFlowService.GetEmployeeRuleFilterDropDown()).Response;

@@ -177,7 +177,7 @@ namespace ERPWeb.Controllers
             thread.Start();
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetMobileNotificationTypes()
         {
             var mobileNotificationTemplateRepository = new MobileNotificationTemplateRepository(ConnectionString, CurrentLanguage);

@@ -279,7 +279,7 @@ namespace ERPWeb.Controllers
             thread.Start();
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetReports(int appModuleCode)
         {
             ReportsRepository _repository = new ReportsRepository(ConnectionString, CurrentLanguage);
@@ -297,7 +297,7 @@ namespace ERPWeb.Controllers
             return Json(reports, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetLicensedAppModules()
         {
             AppModuleRepository _repository = new AppModuleRepository(ConnectionString, CurrentLanguage);
@@ -316,7 +316,7 @@ namespace ERPWeb.Controllers
             return Json(clients, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetReportCountry()
         {
             ReportsRepository _repository = new ReportsRepository(ConnectionString, CurrentLanguage);
@@ -324,7 +324,7 @@ namespace ERPWeb.Controllers
 
             return Json(results, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetReportVariableFormula()
         {
             ReportsRepository _repository = new ReportsRepository(ConnectionString, CurrentLanguage);
@@ -332,7 +332,7 @@ namespace ERPWeb.Controllers
 
             return Json(results, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetReportSortTable()
         {
             ReportsRepository _repository = new ReportsRepository(ConnectionString, CurrentLanguage);
@@ -340,7 +340,7 @@ namespace ERPWeb.Controllers
 
             return Json(results, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetLookupTables()
         {
             ReportsRepository _repository = new ReportsRepository(ConnectionString, CurrentLanguage);
@@ -349,7 +349,7 @@ namespace ERPWeb.Controllers
             return Json(results, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetLookupTableByCategory(int categoryCode)
         {
             ReportsRepository _repository = new ReportsRepository(ConnectionString, CurrentLanguage);
@@ -358,7 +358,7 @@ namespace ERPWeb.Controllers
             return Json(results, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult LookupTableGroup()
         {
             ReportsRepository _repository = new ReportsRepository(ConnectionString, CurrentLanguage);
@@ -366,7 +366,7 @@ namespace ERPWeb.Controllers
 
             return Json(results, JsonRequestBehavior.AllowGet);
         }
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult LookupGroupColumn()
         {
             ReportsRepository _repository = new ReportsRepository(ConnectionString, CurrentLanguage);

@@ -291,7 +291,7 @@ namespace ERPWeb.Controllers
 
         #region GetList
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetSecurityGroups()
         {
             var securityGroupRepository = new SecurityGroupRepository(ConnectionString, CurrentLanguage);
@@ -299,7 +299,7 @@ namespace ERPWeb.Controllers
             return Json(securityGroups, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public JsonResult GetUserTypes()
         {
             var lookupRepository = new LookupRepository(ConnectionString, CurrentLanguage);

@@ -10,7 +10,7 @@ namespace ERPWeb.Controllers
 {
     public class TranslatorController : Controller
     {
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<JsonResult> GetTranslator(string sourceText, string sourceLanguage, string targetLanguage)
         {
             var userLang = AppBranchProperties.CurrentUser.Lang;
