@@ -9,13 +9,12 @@ namespace DAL.Archive
     {
    
         /// <summary>
-        /// The connectionString argument is not used; the connection always comes from the branch
-        /// setting. Lazy loading and automatic change detection are turned off, so related rows
-        /// must be loaded explicitly and modified entities marked through the entry state before
-        /// saving.
+        /// The connection comes from the connectionString argument. Lazy loading and automatic
+        /// change detection are turned off, so related rows must be loaded explicitly and modified
+        /// entities marked through the entry state before saving.
         /// </summary>
         public ArchiveEntities(string connectionString)
-            : base(string.Format("metadata=res://DAL.Archive;provider=System.Data.SqlClient;provider connection string='{0}'", DALTATOWeb.Helper.AppBranchProperties.BranchAppConnection))
+            : base(string.Format("metadata=res://DAL.Archive;provider=System.Data.SqlClient;provider connection string='{0}'", connectionString))
         {
             this.Configuration.LazyLoadingEnabled = false;
             this.Configuration.AutoDetectChangesEnabled = false;
