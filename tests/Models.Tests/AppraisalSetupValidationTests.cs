@@ -51,5 +51,13 @@ namespace Models.Tests
             category.CalculationMethodCode = 2;
             Assert.Empty(ModelValidation.Validate(category));
         }
+
+        [Fact]
+        public void An_evaluation_type_may_have_an_open_ended_level_range()
+        {
+            var type = new EvaluationTypeModel { Name = "Yearly", Arabic_Name = "Yearly", EvaluationYear = 2026, RepeatedEachMonth = 12, FromLevelCode = 3 };
+
+            Assert.Empty(ModelValidation.Validate(type));
+        }
     }
 }
