@@ -144,6 +144,31 @@ namespace Database.Tests
             Assert.Equal(new[] { "Administrator", "Manager" }, grid.Select(r => (string)r["EmployeeName"]).OrderBy(n => n));
         }
 
+        [Fact]
+        public async Task The_reviews_of_a_type_are_opened_again_for_its_next_period()
+        {
+            await LogIn(client);
+            var name = $"Half-year {Guid.NewGuid():N}";
+            Assert.Contains("\"status\":true", await Post("/Appraisal/EvaluationType/Save", Field("Name", name), Field("Arabic_Name", name), Field("EvaluationYear", "2026"),
+                Field("IsAllEmployees", "true"), Field("IsActiveOnly", "true"), Field("IsRepeated", "true"), Field("RepeatedEachMonth", "6"),
+                Field("CreatedBy", "1"), Field("CreationDate", "2026-12-19"), Field("CreationDateHijri", "1448/06/28")));
+            var type = (string)((JArray)JObject.Parse(await Post("/Appraisal/EvaluationType/EvaluationType_Read"))["Data"]).Single(t => (string)t["Name"] == name)["EvaluationTypeCode"];
+            foreach (var half in new[] { new[] { "2026-01-01", "2026-06-30", "1", "6" }, new[] { "2026-07-01", "2026-12-31", "2", "12" } })
+                Assert.Contains("\"IsSucceed\":true", await Post("/Appraisal/EvaluationPeriod/Save", Field("EvaluationTypeCode", type), Field("EvaluationYear", "2026"),
+                    Field("PeriodFromDate", half[0]), Field("PeriodToDate", half[1]), Field("PeriodFromDateHijri", "1447/07/12"),
+                    Field("PeriodToDateHijri", "1448/07/11"), Field("Status", "0"), Field("StepNumber", half[2]), Field("EvaluationPeriodMonths[0].Month", half[3])));
+            var periods = ((JArray)JObject.Parse(await Post("/Appraisal/EvaluationPeriod/EvaluationPeriod_Read", Field("evaluationTypeCode", type)))["Data"])
+                .Select(p => (string)p["EvaluationPeriodCode"]).ToList();
+
+            foreach (var period in periods)
+                Assert.Contains("\"Success\":true", await Post("/Appraisal/UpdateEvaluationData/UpdateEmployeeEvaluation", Field("evaluationTypeCode", type),
+                    Field("evaluationPeriodCode", period)));
+            var grid = (JArray)JObject.Parse(await Post("/Appraisal/UpdateEvaluationData/UpdateEvaluationData_Read", Field("EvaluationTypeCode", type),
+                Field("EvaluationPeriodCode", periods[1])))["Data"];
+
+            Assert.Equal(new[] { "Administrator", "Manager" }, grid.Select(r => (string)r["EmployeeName"]).OrderBy(n => n));
+        }
+
         private async Task<string> Post(string path, params System.Collections.Generic.KeyValuePair<string, string>[] fields)
         {
             var token = Regex.Match(await client.GetStringAsync(Site + "/Home/MyProfile"), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
