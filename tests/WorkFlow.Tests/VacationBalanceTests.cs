@@ -41,5 +41,16 @@ namespace WorkFlow.Tests
             Assert.Equal(5, balance.Period);
             Assert.Equal(12.5, balance.TAnnual);
         }
+
+        [Fact]
+        public void OpeningBalanceOfACalendarBalanceYearIsItsFirstPeriod()
+        {
+            var repository = new VacationDueRepository("data source=127.0.0.1", Languages.English);
+
+            var balance = repository.GetEmployeeVacationBalanceOpenBalance(BalancesOf(2024), new DateTime(2024, 3, 10), "", 12);
+
+            Assert.Equal(1, balance.Period);
+            Assert.Equal(2024, balance.PYear);
+        }
     }
 }
