@@ -57,5 +57,36 @@ namespace Database.Tests
             Assert.Equal("edited", saved.Comment);
             Assert.Equal(new DateTime(2031, 2, 28), saved.ResignationDate);
         }
+
+        [Fact]
+        public void A_failed_auto_approved_loan_signature_is_not_saved_with_the_next_one()
+        {
+            // The first request's track (987654) does not exist, so signing it fails; the second is on the loan track (8).
+            long failing, signed;
+            using (var db = new System.Data.SqlClient.SqlConnection(BranchDatabase))
+            {
+                db.Open();
+                Func<string, long> insert = sql => Convert.ToInt64(new System.Data.SqlClient.SqlCommand(sql + "; SELECT SCOPE_IDENTITY()", db).ExecuteScalar());
+                long failingRequest = insert("INSERT INTO WF_LoanRequest (TrackCode, EmployeeId, RequestDate, RecordAddDate) VALUES (987654, 1, '2031-01-05', '2031-01-05')");
+                long signedRequest = insert("INSERT INTO WF_LoanRequest (TrackCode, EmployeeId, RequestDate, RecordAddDate) VALUES (8, 1, '2031-01-05', '2031-01-05')");
+                failing = insert("INSERT INTO WF_LoanRequestSignature (LoanRequestId, StepNumber, Turn, UserId, Approved, ChangeDate) VALUES (" + failingRequest + ", 1, 0, 1, 0, '2031-01-05')");
+                signed = insert("INSERT INTO WF_LoanRequestSignature (LoanRequestId, StepNumber, Turn, UserId, Approved, ChangeDate) VALUES (" + signedRequest + ", 1, 0, 1, 0, '2031-01-05')");
+            }
+
+            var repository = new LoanRequestSignatureRepository(BranchDatabase, Languages.English);
+            repository.AutoApprovedSignature(new System.Collections.Generic.List<long> { failing, signed },
+                new RequestSignature { Approved = 1, Turn = 1, SignatureComment = "auto", SignatureDate = new DateTime(2031, 1, 20), SignatureTime = "08:00:00" });
+
+            using (var db = new System.Data.SqlClient.SqlConnection(BranchDatabase))
+            {
+                db.Open();
+                Func<long, int> approved = id => Convert.ToInt32(new System.Data.SqlClient.SqlCommand("SELECT Approved FROM WF_LoanRequestSignature WHERE LoanRequestSignatureId = " + id, db).ExecuteScalar());
+                int failingApproved = approved(failing), signedApproved = approved(signed);
+                new System.Data.SqlClient.SqlCommand("DELETE FROM WF_LoanRequest WHERE LoanRequestId IN (SELECT LoanRequestId FROM WF_LoanRequestSignature WHERE LoanRequestSignatureId IN (" + failing + ", " + signed + "))", db).ExecuteNonQuery();
+                new System.Data.SqlClient.SqlCommand("DELETE FROM WF_LoanRequestSignature WHERE LoanRequestSignatureId IN (" + failing + ", " + signed + ")", db).ExecuteNonQuery();
+                Assert.Equal(0, failingApproved);
+                Assert.Equal(1, signedApproved);
+            }
+        }
     }
 }
