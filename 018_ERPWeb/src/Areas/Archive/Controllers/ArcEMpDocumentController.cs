@@ -77,7 +77,7 @@ namespace ERPWeb.Areas.Archive.Controllers
                 var resp = await _apiArchiveService.GetArcEmpDocument(id);
                 if (!resp.IsSucceded)
                 {
-                    return Json(new { success = false, resp.Message });
+                    return Json(new { success = false, resp.Message }, JsonRequestBehavior.AllowGet);
                 }
                 model = resp.Response;
                 if (resp.Response.DocumentCode != null)
@@ -202,7 +202,7 @@ namespace ERPWeb.Areas.Archive.Controllers
                 var resp = await _apiArchiveService.GetArcEmpDocument(documentCode);
                 if (!resp.IsSucceded)
                 {
-                    return Json(new { success = false, resp.Message });
+                    return Json(new { success = false, resp.Message }, JsonRequestBehavior.AllowGet);
                 }
                 var fileName = resp.Response.FileDescription + resp.Response.FileExtension;
                 Response.AppendHeader("content-disposition", "inline; filename=" + fileName);
