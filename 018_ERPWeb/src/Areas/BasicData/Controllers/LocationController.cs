@@ -165,7 +165,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
 
         #region Selects
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public JsonResult GetLocations()
         {
             LocationRepository repository = new LocationRepository(ConnectionString, CurrentLanguage);
@@ -175,7 +175,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
             return Json(locations, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = OutputCacheLocation.Client)]
         public JsonResult GetLocationsWithCodes()
         {
             LocationRepository repository = new LocationRepository(ConnectionString, CurrentLanguage);
