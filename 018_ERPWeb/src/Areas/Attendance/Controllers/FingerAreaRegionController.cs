@@ -29,7 +29,10 @@ namespace ERPWeb.Areas.Attendance.Controllers
         public async Task<ActionResult> FingerAreaRegion_Read([DataSourceRequest] DataSourceRequest request, FingerAreaProjectsSerchModel searchModel)
         {
 
-            var list = (await _apiWorkFlowService.GetAllFingerAreaRegionSearch(searchModel)).Response;
+            var result = await _apiWorkFlowService.GetAllFingerAreaRegionSearch(searchModel);
+            var list = result.Response;
+            if (list == null)
+                return Json(new DataSourceResult { Errors = !string.IsNullOrEmpty(result.Message) ? result.Message : Models.Base.Resources.ValidationMessageRes.GeneralError }, JsonRequestBehavior.AllowGet);
             return Json(list.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
 
         }
