@@ -32,7 +32,10 @@ namespace ERPWeb.Areas.Attendance.Controllers
 
         public async Task<ActionResult> FingerAreaUnit_Read([DataSourceRequest] DataSourceRequest request, int? fingerAreaProjectCode)
         {
-            var data = (await _apiWorkFlowService.GetAllFingerAreaUnitByProjectCode(fingerAreaProjectCode.Value)).Response;
+            var result = await _apiWorkFlowService.GetAllFingerAreaUnitByProjectCode(fingerAreaProjectCode.Value);
+            var data = result.Response;
+            if (data == null)
+                return Json(new DataSourceResult { Errors = !string.IsNullOrEmpty(result.Message) ? result.Message : ValidationMessageRes.GeneralError }, JsonRequestBehavior.AllowGet);
             return Json(data.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
 
