@@ -37,7 +37,10 @@ namespace ERPWeb.Areas.BasicData.Controllers
  
         public async Task<ActionResult> ContractShowConfiguration_Read([DataSourceRequest] DataSourceRequest request )
         {
-            var contracts = (await _apiWFService.GetContractConfiguration_Read()).Response;
+            var result = await _apiWFService.GetContractConfiguration_Read();
+            var contracts = result.Response;
+            if (contracts == null)
+                return Json(new DataSourceResult { Errors = !string.IsNullOrEmpty(result.Message) ? result.Message : ValidationMessageRes.GeneralError }, JsonRequestBehavior.AllowGet);
 
             return Json(contracts.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
