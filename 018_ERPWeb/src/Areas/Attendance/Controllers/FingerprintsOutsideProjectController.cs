@@ -38,6 +38,8 @@ namespace ERPWeb.Areas.Attendance.Controllers
             if (!CheckAuthorization(13136))
                 return View(UnAuthorized);
             var result = await _apiWorkFlowService.GetFingerprintsOutsideProject(srchEmployeeId, SrcFromDate, SrchToDate, SrchSectionCode, SrchDepartmentCode, SrchFingerAreaCode);
+            if (result.Response == null)
+                return Json(new DataSourceResult { Errors = !string.IsNullOrEmpty(result.Message) ? result.Message : ValidationMessageRes.GeneralError }, JsonRequestBehavior.AllowGet);
             var list = result.Response.ToList();
             return Json(list.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
