@@ -124,6 +124,39 @@ namespace Database.Tests
             }
         }
 
+        [Fact]
+        public async Task A_file_uploaded_after_one_is_removed_from_the_employee_documents_upload_grid_is_listed()
+        {
+            // the administrator's (user 1) upload folder of the employee documents' import
+            var folder = Path.Combine(SiteRoot(), "_DC", "Main", "TempArchive", "ArcUploadEmpFils", "0000001");
+            Directory.CreateDirectory(folder);
+            var names = new[] { "a", "b", "c" }.Select(n => Guid.NewGuid().ToString("N") + n + ".txt").ToArray();
+            File.WriteAllText(Path.Combine(folder, names[0]), "a");
+            File.WriteAllText(Path.Combine(folder, names[1]), "b");
+            using (var client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }))
+            {
+                await LogIn(client);
+                var token = Regex.Match(await client.GetStringAsync(Site + "/Home/MyProfile"), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
+                await client.GetAsync(Site + "/Archive/ArcEmpDocument/AddUploadedFileToGrid?employeeDocumentType=1");
+                // the grid lists the files in the order they were added: the first is removed
+                var listed = await (await client.PostAsync(Site + "/Archive/ArcEmpDocument/UploadedFiles_Read", new FormUrlEncodedContent(new[] { Field("__RequestVerificationToken", token) }))).Content.ReadAsStringAsync();
+                if (listed.IndexOf(names[1]) < listed.IndexOf(names[0]))
+                    names = new[] { names[1], names[0], names[2] };
+                await client.PostAsync(Site + "/Archive/ArcEmpDocument/RemoveUploadedFile", new FormUrlEncodedContent(new[] { Field("__RequestVerificationToken", token), Field("id", names[0]) }));
+                File.WriteAllText(Path.Combine(folder, names[2]), "c");
+
+                var added = await client.GetAsync(Site + "/Archive/ArcEmpDocument/AddUploadedFileToGrid?employeeDocumentType=1");
+                var grid = await (await client.PostAsync(Site + "/Archive/ArcEmpDocument/UploadedFiles_Read", new FormUrlEncodedContent(new[] { Field("__RequestVerificationToken", token) }))).Content.ReadAsStringAsync();
+                foreach (var name in names)
+                    File.Delete(Path.Combine(folder, name));
+
+                Assert.Equal(HttpStatusCode.OK, added.StatusCode);
+                Assert.Contains(names[1], grid);
+                Assert.Contains(names[2], grid);
+                Assert.DoesNotContain(names[0], grid);
+            }
+        }
+
         private static string SiteRoot()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
