@@ -112,7 +112,7 @@ namespace ERPWeb.Areas.Archive.Controllers
             return Json(new { success = false, message = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetArcCorpDocumentTypeList()
         {
             var result = await _apiService.GetArcCorpDocumentTypeList();
