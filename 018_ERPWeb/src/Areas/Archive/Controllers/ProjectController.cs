@@ -156,7 +156,7 @@ namespace ERPWeb.Areas.Archive.Controllers
         /// <summary>
         /// Get Project List
         /// </summary>
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetProjectList()
         {
             var apiResult = await _apiService.GetProjectList();
