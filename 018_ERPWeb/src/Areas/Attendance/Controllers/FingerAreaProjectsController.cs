@@ -131,7 +131,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
             return Json(new { Success = false, Message = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetFingerAreaProjects()
         {
             var response = await _apiAttendanceService.GetFingerAreaProjectsList();
@@ -247,7 +247,7 @@ namespace ERPWeb.Areas.Attendance.Controllers
             return Json(new { Success = false, Message = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetFingerAreaProjectsByFingerAreaCode(int fingerAreaCode)
         {
             var response = await _apiAttendanceService.GetAllFingerAreaProjectsByFingerAreaCode(fingerAreaCode);
