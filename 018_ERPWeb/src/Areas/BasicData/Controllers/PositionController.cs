@@ -69,7 +69,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
             return Json(new { isSucceeded = false, message = ValidationMessageRes.GeneralError });
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetJobsByCategory(int jobCategoryCode)
         {
             var jobsByCategory = await _apiBasicDataService.GetJobsByCategory(jobCategoryCode);
@@ -87,7 +87,7 @@ namespace ERPWeb.Areas.BasicData.Controllers
             return Json(jobs, JsonRequestBehavior.AllowGet);
         }
 
-        [OutputCache(Duration = 60)]
+        [OutputCache(Duration = 60, Location = System.Web.UI.OutputCacheLocation.Client)]
         public async Task<ActionResult> GetJobs()
         {
             var jobs = await _apiBasicDataService.GetPosition();
