@@ -664,19 +664,7 @@ namespace BLL.WorkFlow
                 catch (Exception exc)
                 {
                     LogInterface.WriteLog(exc.ToString(), LogInterface.LogCategory.Error, "Save Auto Approved Signature Change Day off Request Signature Error", false);
-                    _dbContext.ChangeTracker.DetectChanges();
-                    foreach (var entry in _dbContext.ChangeTracker.Entries().Where(e => e.State != EntityState.Unchanged && e.State != EntityState.Detached).ToList())
-                    {
-                        if (entry.State == EntityState.Added)
-                        {
-                            entry.State = EntityState.Detached;
-                        }
-                        else
-                        {
-                            entry.CurrentValues.SetValues(entry.OriginalValues);
-                            entry.State = EntityState.Unchanged;
-                        }
-                    }
+                    _dbContext.UndoChanges();
                 }
             }
 

@@ -188,19 +188,7 @@ namespace BLL.WorkFlow
                 catch (Exception ex)
                 {
                     LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Error, "Save Auto Approved Signature CompensationRequestForADayOfRestSignatureRepository Error", false);
-                    _dbContext.ChangeTracker.DetectChanges();
-                    foreach (var entry in _dbContext.ChangeTracker.Entries().Where(e => e.State != EntityState.Unchanged && e.State != EntityState.Detached).ToList())
-                    {
-                        if (entry.State == EntityState.Added)
-                        {
-                            entry.State = EntityState.Detached;
-                        }
-                        else
-                        {
-                            entry.CurrentValues.SetValues(entry.OriginalValues);
-                            entry.State = EntityState.Unchanged;
-                        }
-                    }
+                    _dbContext.UndoChanges();
                 }
             }
         }

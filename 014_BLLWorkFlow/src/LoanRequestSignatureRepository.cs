@@ -603,19 +603,7 @@ p.LoanRequestId == model.LoanRequestId && p.UserId == userId && p.Approved == (i
                 catch (Exception ex)
                 {
                     LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.EntLib, "Save Auto Approved Signature Loan Request Signature Error", false);
-                    dbContext.ChangeTracker.DetectChanges();
-                    foreach (var entry in dbContext.ChangeTracker.Entries().Where(e => e.State != EntityState.Unchanged && e.State != EntityState.Detached).ToList())
-                    {
-                        if (entry.State == EntityState.Added)
-                        {
-                            entry.State = EntityState.Detached;
-                        }
-                        else
-                        {
-                            entry.CurrentValues.SetValues(entry.OriginalValues);
-                            entry.State = EntityState.Unchanged;
-                        }
-                    }
+                    dbContext.UndoChanges();
                 }
             }
         }

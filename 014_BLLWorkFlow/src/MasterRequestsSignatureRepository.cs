@@ -389,19 +389,7 @@ namespace BLL.WorkFlow
                 catch (Exception ex)
                 {
                     LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Error, "Save Auto Approved Signature Master Request Signature Error", false);
-                    WF_Context.ChangeTracker.DetectChanges();
-                    foreach (var entry in WF_Context.ChangeTracker.Entries().Where(e => e.State != EntityState.Unchanged && e.State != EntityState.Detached).ToList())
-                    {
-                        if (entry.State == EntityState.Added)
-                        {
-                            entry.State = EntityState.Detached;
-                        }
-                        else
-                        {
-                            entry.CurrentValues.SetValues(entry.OriginalValues);
-                            entry.State = EntityState.Unchanged;
-                        }
-                    }
+                    WF_Context.UndoChanges();
                 }
             }
         }

@@ -445,22 +445,7 @@ namespace BLL.WorkFlow
                 {
 
                     LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Error, "Save Auto Approved Signature New Hire Request Signature Error", false);
-                    dbContext.ChangeTracker.DetectChanges();
-                    foreach (var entry in dbContext.ChangeTracker.Entries().Where(e => e.State != EntityState.Unchanged).ToList())
-                    {
-                        if (entry.State == EntityState.Added)
-                        {
-                            entry.State = EntityState.Detached;
-                        }
-                        else
-                        {
-                            if (entry.State == EntityState.Modified)
-                            {
-                                entry.CurrentValues.SetValues(entry.OriginalValues);
-                            }
-                            entry.State = EntityState.Unchanged;
-                        }
-                    }
+                    dbContext.UndoChanges();
 
                 }
             }

@@ -594,19 +594,7 @@ namespace BLL.WorkFlow
                 catch (Exception ex)
                 {
                     WriteLog(ex.ToString(), LogCategory.AppPool, "Save Auto Approved Signature Penalty Request Signature Error", false);
-                    dbContext.ChangeTracker.DetectChanges();
-                    foreach (var entry in dbContext.ChangeTracker.Entries().Where(e => e.State != System.Data.Entity.EntityState.Unchanged && e.State != System.Data.Entity.EntityState.Detached).ToList())
-                    {
-                        if (entry.State == System.Data.Entity.EntityState.Added)
-                        {
-                            entry.State = System.Data.Entity.EntityState.Detached;
-                        }
-                        else
-                        {
-                            entry.CurrentValues.SetValues(entry.OriginalValues);
-                            entry.State = System.Data.Entity.EntityState.Unchanged;
-                        }
-                    }
+                    dbContext.UndoChanges();
                 }
             }
         }

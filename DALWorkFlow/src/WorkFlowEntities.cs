@@ -1,6 +1,7 @@
 namespace DAL.WorkFlow
 {
     using System.Data.Entity;
+    using System.Linq;
     using System.Data.Entity.Infrastructure;
 
     /// <summary>
@@ -20,6 +21,31 @@ namespace DAL.WorkFlow
         {
             this.Configuration.LazyLoadingEnabled = false;
             this.Configuration.AutoDetectChangesEnabled = false;
+        }
+
+        /// <summary>
+        /// Undoes what a save that failed left pending, so that the next save does not write it:
+        /// added entities are detached, the others get their original values back. Changes are
+        /// detected first, as automatic detection is off.
+        /// </summary>
+        public void UndoChanges()
+        {
+            ChangeTracker.DetectChanges();
+            foreach (var entry in ChangeTracker.Entries().Where(e => e.State != EntityState.Unchanged).ToList())
+            {
+                if (entry.State == EntityState.Added)
+                {
+                    entry.State = EntityState.Detached;
+                }
+                else
+                {
+                    if (entry.State == EntityState.Modified)
+                    {
+                        entry.CurrentValues.SetValues(entry.OriginalValues);
+                    }
+                    entry.State = EntityState.Unchanged;
+                }
+            }
         }
 
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
