@@ -205,11 +205,21 @@ namespace ERPWeb.Areas.NotificationService.Controllers
                     // Report thread data is taken here on the request thread, before the
                     // background thread starts.
                     var threadModel = CommonFunctions.GetCrystalReportThreadData();
+                    var logConnectionString = AppConnectionString;
+                    var logBranchId = CurrentUser.SelectedBranchId;
+                    var logUserCode = CurrentUser.UserCode;
 
                     var pedningThread = new Thread(new ParameterizedThreadStart((p) =>
                     {
-                        repository.SendPaySlip(model, threadModel);
-                        HttpContext.Cache[$"PaySlip_{_sessionId}"] = "1";
+                        try
+                        {
+                            repository.SendPaySlip(model, threadModel);
+                            HttpContext.Cache[$"PaySlip_{_sessionId}"] = "1";
+                        }
+                        catch (Exception ex)
+                        {
+                            LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, "Error Send PaySlip Thread ", logConnectionString, logBranchId, logUserCode);
+                        }
                     }))
                     {
                         // A background thread does not keep the process alive, so sending can stop
