@@ -198,11 +198,21 @@ namespace ERPWeb.Areas.NotificationService.Controllers
                     HttpContext.Cache[$"VactionDue_{_sessionId}"] = "-99";
 
                     var threadModel = CommonFunctions.GetCrystalReportThreadData();
+                    var logConnectionString = AppConnectionString;
+                    var logBranchId = CurrentUser.SelectedBranchId;
+                    var logUserCode = CurrentUser.UserCode;
 
                     var pedningThread = new Thread(new ParameterizedThreadStart((p) =>
                    {
-                       repository.SendVactionDue(model, threadModel);
-                       HttpContext.Cache[$"VactionDue_{_sessionId}"] = "1";
+                       try
+                       {
+                           repository.SendVactionDue(model, threadModel);
+                           HttpContext.Cache[$"VactionDue_{_sessionId}"] = "1";
+                       }
+                       catch (Exception ex)
+                       {
+                           LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, "Error Send VactionDue Thread ", logConnectionString, logBranchId, logUserCode);
+                       }
                    }))
                     {
                         IsBackground = true,
