@@ -78,6 +78,7 @@ namespace ERPWeb.Areas.NotificationService.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Models.Security.SecurityPrivilegeEnum.EmailTemplateEdit })]
         public ActionResult Delete(int id)
         {
             bool isSuccessful;
