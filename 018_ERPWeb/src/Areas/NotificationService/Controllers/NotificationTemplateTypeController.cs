@@ -234,6 +234,7 @@ namespace ERPWeb.Areas.NotificationService.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 16009 })]
         public ActionResult TestSendEmailTo(NotificationTemplateTypeModel model)
         {
             try
