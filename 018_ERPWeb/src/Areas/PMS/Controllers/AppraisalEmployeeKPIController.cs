@@ -139,8 +139,13 @@ namespace ERPWeb.Areas.PMS.Controllers
 
         }
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 26108 })]
         public async Task<ActionResult> SaveVerifyKPIWeight(VerifyKPIWeightMasterAddModel model)
         {
+            if (!ModelState.IsValid)
+            {
+                return Json(new { isSucceeded = false, Msg = GetModelError() });
+            }
             try
             {
                 var response = await _apiService.SaveVerifyKPIWeight(model);
@@ -153,6 +158,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             return Json(new { isSucceeded = false, Msg = ValidationMessageRes.GeneralError });
         }
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 26108 })]
         public async Task<ActionResult> SubmitEmployeeKPI(string departmentCode, int appraisalSettingCode)
         {
             try
