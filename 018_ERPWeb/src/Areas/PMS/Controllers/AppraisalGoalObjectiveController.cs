@@ -170,7 +170,15 @@ namespace ERPWeb.Areas.PMS.Controllers
 
             id = id == 0 ? null : id;
             var apiResult = await _apiService.GetAppraisalGoalObjectiveDetails(id);
+            if (!apiResult.IsSucceded)
+            {
+                return this.ResponseFailedMessage(apiResult.Message, apiResult.StatusCode);
+            }
             var model = apiResult.Response;
+            if (model == null)
+            {
+                return this.ResponseFailedMessage(apiResult.Message, apiResult.StatusCode);
+            }
 
             var objectiveResult = await _apiService.GetObjectiveListByDepartmentCode(model.DepartmentCode);
 
@@ -231,7 +239,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             {
                 return ResponseFailedMessage(result.Message, result.StatusCode);
             }
-            var model = result.Response;
+            var model = result.Response ?? new AppraisalGoalObjectiveModel { AppraisalGoalObjectiveDetails = new List<AppraisalGoalObjectiveDetailModel>() };
 
             if (model != null)
             {
