@@ -100,7 +100,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilege.PMS_AppraisalGoalSetting_Planning, (int)SecurityPrivilege.PMS_AppraisalGoalSetting_Edit })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilege.PMS_AppraisalGoalSetting_Edit, (int)SecurityPrivilege.PMS_AppraisalGoalSetting_Add })]
         public async Task<ActionResult> Save(AppraisalGoalSettingModel model)
         {
             // Invalid input is rejected before any service call, and the model errors are returned
