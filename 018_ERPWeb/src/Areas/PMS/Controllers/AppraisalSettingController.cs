@@ -137,7 +137,16 @@ namespace ERPWeb.Areas.PMS.Controllers
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 26074 })]
         public async Task<ActionResult> Details(int id)
         {
-            var model = (await _apiService.GetAppraisalSettingDetails(id)).Response;
+            var apiResponse = await _apiService.GetAppraisalSettingDetails(id);
+            if (!apiResponse.IsSucceded)
+            {
+                return ResponseFailedMessage(apiResponse.Message, apiResponse.StatusCode);
+            }
+            if (apiResponse.Response == null)
+            {
+                return ResponseFailedMessage(apiResponse.Message, apiResponse.StatusCode);
+            }
+            var model = apiResponse.Response;
             model.AppraisalSettingDetails.ForEach(x => { x.Total = x.KPIPercentage + x.CompetencyPercentage; });
 
             if (Request.IsAjaxRequest())
@@ -396,6 +405,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             return Json(new { success = false, message = Models.Base.Resources.ValidationMessageRes.GeneralError });
         }
 
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 26142, 26145 })]
         [System.Web.Mvc.HttpPost]
         public async Task<ActionResult> RemoveAppraisalSettingQuestion(int id)
         {
