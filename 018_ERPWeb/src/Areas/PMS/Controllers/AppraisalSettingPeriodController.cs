@@ -93,10 +93,10 @@ namespace ERPWeb.Areas.PMS.Controllers
         #region Save
 
         /// <summary>
-        /// Posting uses privilege 26084, separate from the 26081/26082 that open the form.
+        /// Posting uses the same privileges 26081/26082 that open the form.
         /// </summary>
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 26084 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 26081, 26082 })]
         public async Task<ActionResult> Save(AppraisalSettingPeriodModel model)
         {
             // Validation errors return as JSON text, keeping the client on the same form without a
