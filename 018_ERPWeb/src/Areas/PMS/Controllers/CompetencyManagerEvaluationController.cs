@@ -113,6 +113,7 @@ namespace ERPWeb.Areas.PMS.Controllers
 
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityIdsEnum.PMS_CompetencySettings_SaveCompetencyManagerEvaluation })]
         public async Task<ActionResult> Delete(int id)
         {
             try
