@@ -222,8 +222,11 @@ namespace ERPWeb.Areas.PMS.Controllers
                     model.CompetencyTypeSettingDetails.ForEach(item => item.CanEdit = CanEdit);
                 }
             }
-            // This runs even when model is null, so a null Response throws here; the check above
-            // only guards the CanEdit assignment.
+            // A null Response becomes an empty model, and a null list an empty one.
+            if (model is null)
+            {
+                model = new Models.PMS.PerformanceSystem.QuestionTemplate.CompetencyTypeSettingDetailByIdMasterModel { CanEdit = CanEdit };
+            }
             if (model.CompetencyTypeSettingDetails is null)
             {
                 // The view gets an empty list rather than null so the grid can render with no
