@@ -73,6 +73,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             return Json(new { isSuccess = true, Data = RenderRazorViewToString("_IndexEmployeeEvaluation", employeeEvaluation) });
         }
 
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 26139 })]
         public async Task<ActionResult> EmployeeOpinion(string strCompetencyApprovalCode)
         {
             // The default of 0 is sent to the API when no encrypted code is supplied.
@@ -98,6 +99,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             return View(OpinionPrepareModel);
         }
 
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 26139 })]
         public async Task<ActionResult> GetEmpOpinionCompetenciesEmlements_Read([DataSourceRequest] DataSourceRequest request, int competencyApprovalCode, int evaluator)
         {
             // An empty list stands in for a null API response so that ToDataSourceResult can still
