@@ -150,8 +150,11 @@ namespace ERPWeb.Areas.PMS.Controllers
         public async Task<ActionResult> Details(int id)
         {
             var response = await _apiService.GetEvaluationTrackDetails(id);
-            // Response is read without checking IsSucceded, so a failed call passes whatever
-            // Response holds to the view.
+            // A failed lookup stops here, before the user type list is fetched.
+            if (!response.IsSucceded)
+            {
+                return ResponseFailedMessage(response.Message, response.StatusCode);
+            }
             var model = response.Response;
             var UserTypes = await _apiService.GetTrackUserType();
             ViewBag.UserType = UserTypes.Response;
