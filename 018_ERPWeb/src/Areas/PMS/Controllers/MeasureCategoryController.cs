@@ -64,7 +64,7 @@ namespace ERPWeb.Areas.PMS.Controllers
 
             // Ajax requests get a partial view for use inside a popup, while direct navigation
             // gets the full page.
-            return Request.IsAjaxRequest() ? PartialView(model) : View(model);
+            return Request.IsAjaxRequest() ? (ActionResult)PartialView(model) : View(model);
         }
 
         /// <summary>
