@@ -63,7 +63,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             if (employeeSearch.MeasureSettingCode > 0)
             {
                 employeeResponse = await _apiService.GetMeasureSettingEmployees(employeeSearch.MeasureSettingCode.Value);
-                selectedEmployees = employeeResponse.Response;
+                selectedEmployees = employeeResponse.Response ?? new List<MeasureSettingEmployeeModel>();
             }
 
             var result = new List<MeasureSettingEmployeeModel>();
@@ -213,6 +213,10 @@ namespace ERPWeb.Areas.PMS.Controllers
                 id = GetDecryptedParam(strId);
             }
             var response = await _apiService.GetMeasureSetting(id);
+            if (!response.IsSucceded || response.Response == null)
+            {
+                return ResponseFailedMessage<PMSCommonRes>(response.Message, response.StatusCode);
+            }
             var measureSetting = response.Response;
             if (measureSetting.MeasureType.TargetValueTypeCode == 1)
             {
@@ -391,6 +395,10 @@ namespace ERPWeb.Areas.PMS.Controllers
             }
 
             var response = await _apiService.GetMeasureSettingAssignation(id, CurrentUser.LocationCode);
+            if (!response.IsSucceded || response.Response == null)
+            {
+                return ResponseFailedMessage<PMSCommonRes>(response.Message, response.StatusCode);
+            }
             var model = response.Response;
             if (model.MeasureSetting.MeasureType.TargetValueTypeCode == 1)
             {
