@@ -69,7 +69,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             {
                 lstDepartMents = new List<MonitorDepartmentModel>();
             }
-            return Json(res.Response, JsonRequestBehavior.AllowGet);
+            return Json(lstDepartMents, JsonRequestBehavior.AllowGet);
         }
 
         public async Task<ActionResult> GetDepartmentObjectives(int appraisalGoalSettingDetailCode, string departmentCode, int appraisalSettingCode)
@@ -80,7 +80,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             {
                 lstObjectives = new List<MonitorObjectiveModel>();
             }
-            return Json(res.Response, JsonRequestBehavior.AllowGet);
+            return Json(lstObjectives, JsonRequestBehavior.AllowGet);
         }
 
 
@@ -92,7 +92,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             {
                 lstKPIs = new List<MonitorObjectiveKPIModel>();
             }
-            return Json(res.Response, JsonRequestBehavior.AllowGet);
+            return Json(lstKPIs, JsonRequestBehavior.AllowGet);
         }
 
 
@@ -155,7 +155,7 @@ namespace ERPWeb.Areas.PMS.Controllers
             {
                 lstMonitorAppraisalSettingList = new List<MonitorAppraisalSettingListModel>();
             }
-            return Json(res.Response, JsonRequestBehavior.AllowGet);
+            return Json(lstMonitorAppraisalSettingList, JsonRequestBehavior.AllowGet);
         }
 
 
