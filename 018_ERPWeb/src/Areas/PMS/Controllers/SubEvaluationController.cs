@@ -114,7 +114,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// The response is always JSON: a (success, message) pair, or the API's failure response.
         /// </summary>
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 26065, 26063 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 26062, 26063 })]
         public async Task<ActionResult> Save(SubEvaluationModel model)
         {
             ActionResult response;
