@@ -132,7 +132,8 @@ namespace ERPWeb.Areas.PUR.Controllers
                      .Where(p => p.ItemCardCode == item.ItemCardCode).FirstOrDefault()).ItemCardUnit;
 
                 item.ItemCardName = CurrentLanguage == Models.Base.Languages.Arabic ? itemCard.Arabic_Name : itemCard.Name;
-                item.ItemUnitName = CurrentLanguage == Models.Base.Languages.Arabic ? itemCardUnit.FirstOrDefault().ItemUnit.Arabic_Name : itemCardUnit.FirstOrDefault().ItemUnit.Name;
+                var itemUnit = (itemCardUnit.FirstOrDefault(u => u.ItemUnitCode == item.ItemUnitCode) ?? itemCardUnit.FirstOrDefault()).ItemUnit;
+                item.ItemUnitName = CurrentLanguage == Models.Base.Languages.Arabic ? itemUnit.Arabic_Name : itemUnit.Name;
             }
 
 
