@@ -214,12 +214,12 @@ namespace ERPWeb.Areas.PUR.Controllers
                 item.ItemName = CurrentLanguage == Languages.ar
                                                              ? itemCard.Arabic_Name
                                                              : itemCard.Name;
-                // The unit name comes from the card's first unit, not from the line's
-                // ItemUnitCode. On a card with several units, the name shown may differ from the
-                // requested unit.
+                // The unit name comes from the card unit matching the line's ItemUnitCode, or the
+                // card's first unit when none matches.
+                var selectedUnit = itemCardUnit.FirstOrDefault(u => u.ItemUnitCode == item.ItemUnitCode) ?? itemCardUnit.FirstOrDefault();
                 item.UnitName = CurrentLanguage == Languages.ar
-                                                             ? itemCardUnit.FirstOrDefault().ItemUnit.Arabic_Name
-                                                             : itemCardUnit.FirstOrDefault().ItemUnit.Name;
+                                                             ? selectedUnit.ItemUnit.Arabic_Name
+                                                             : selectedUnit.ItemUnit.Name;
             }
         }
 
