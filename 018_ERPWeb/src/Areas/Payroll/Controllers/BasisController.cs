@@ -91,9 +91,9 @@ namespace ERPWeb.Areas.Payroll.Controllers
                 ViewBag.DayRateLabel = ResponseDayDate;
                 WebApiResponse<BasisModel> response;
 
-                // The choice between edit and add depends only on whether BandCode has a value.
+                // A form marked IsAdd is added; otherwise an existing BandCode selects edit.
                 // The code itself is passed as the edit key.
-                if (model.BandCode.HasValue)
+                if (model.IsAdd != true && model.BandCode.HasValue)
                     response = await _apiPayrollService.EditBasis(model, model.BandCode);
                 else
                     response = await _apiPayrollService.AddBasis(model);
