@@ -27,6 +27,8 @@ namespace ERPWeb.Areas.Payroll.Controllers
 
         public ActionResult DepartPromotionStatistics_Read([DataSourceRequest] DataSourceRequest request, List<string> srchDepartments, DateTime fromDate, DateTime toDate, List<string> promotionReasons)
         {
+            if (!CheckAuthorization(7042))
+                return View(UnAuthorized);
             var model = new DashboardModelSearch
             {
                 FromDate = fromDate,
