@@ -12,6 +12,7 @@ using Models.WorkFlow;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web.Mvc;
 using DALTATOWebClients;
 using Models.Common;
@@ -46,9 +47,12 @@ namespace ERPWeb.Areas.Payroll.Controllers
             List<MonthlyLoansModel> monthlyLoans;
             try
             {
+                string sectionCodes = String.IsNullOrEmpty(sectionCode) ? String.Join(",", CurrentUser.UserSections) : String.Join(",", sectionCode.Split(',').Select(s => s.Trim()).Where(s => CurrentUser.UserSections.Select(u => Convert.ToString(u)).Contains(s)));
+                if (!String.IsNullOrEmpty(sectionCode) && String.IsNullOrEmpty(sectionCodes))
+                    return Json(new List<MonthlyLoansModel>().ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
                 DashboardModelSearch dashboardModelSearch = new DashboardModelSearch()
                 {
-                    SectionCodes = String.IsNullOrEmpty(sectionCode) ? String.Join(",", CurrentUser.UserSections) : sectionCode,
+                    SectionCodes = sectionCodes,
                     Year = year,
                     Month = period,
                     EmployeeCodes = string.Join(",", CurrentUser.UserEmployees),
