@@ -12,6 +12,7 @@ using Models.WorkFlow;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web.Mvc;
 using DALTATOWebClients;
 using Models.Common;
@@ -49,13 +50,22 @@ namespace ERPWeb.Areas.Payroll.Controllers
         public ActionResult NewHiringEmployee_Read([DataSourceRequest] DataSourceRequest request, string sectionCode, int year, int month, string type)
         {
             List<NewHiringEmployeeModel> newHiringEmployee;
+            if (!CheckAuthorization((int)ConfigurationManager.Forms.NewHiringEmployee))
+            {
+                return Json(new List<NewHiringEmployeeModel>().ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
+            }
             try
             {
+                string sectionCodes = String.IsNullOrEmpty(sectionCode) ? String.Join(",", CurrentUser.UserSections) : String.Join(",", sectionCode.Split(',').Select(s => s.Trim()).Where(s => CurrentUser.UserSections.Select(u => u.ToString()).Contains(s)));
+                if (!String.IsNullOrEmpty(sectionCode) && String.IsNullOrEmpty(sectionCodes))
+                {
+                    return Json(new List<NewHiringEmployeeModel>().ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
+                }
                 DashboardModelSearch dashboardModelSearch = new DashboardModelSearch()
                 {
                     Year = year,
                     Month = month,
-                    SectionCodes = String.IsNullOrEmpty(sectionCode) ? String.Join(",", CurrentUser.UserSections) : sectionCode,
+                    SectionCodes = sectionCodes,
                     EmployeeCodes = string.Join(",", CurrentUser.UserEmployees),
                     EmployeeCodesFullOption = string.Join(",", CurrentUser.UserEmployeesFullOption)
                 };
