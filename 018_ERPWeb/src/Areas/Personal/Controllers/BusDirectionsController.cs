@@ -75,7 +75,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 4047 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 4044, 4045 })]
         public async Task<ActionResult> Save(BusDirectionsModel model)
 
         {
