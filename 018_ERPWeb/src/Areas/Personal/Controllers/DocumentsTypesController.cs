@@ -76,7 +76,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.DocumentsTypes_Add })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.DocumentsTypes_Add, (int)Privileges.DocumentsTypes_Edit, (int)Privileges.DocumentsTypes_New })]
         public async Task<ActionResult> Save(DocumentsTypesModel model)
         {
             try
