@@ -4,6 +4,7 @@ using Kendo.Mvc.Extensions;
 using Kendo.Mvc.UI;
 using Models.Dashboard.Personnel;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web.Mvc;
 
 namespace ERPWeb.Areas.Personal.Controllers
@@ -34,6 +35,16 @@ namespace ERPWeb.Areas.Personal.Controllers
     /// <returns></returns>
     public ActionResult DailyAttandance_Read([DataSourceRequest] DataSourceRequest request, DailyAttandanceSearch search)
     {
+      if (!CheckAuthorization(7003))
+        return new HttpStatusCodeResult(403);
+
+      List<string> allowedSections = CurrentUser.UserSections.Select(s => s.ToString()).ToList();
+      if (!string.IsNullOrEmpty(search.SectionCodes))
+      {
+        search.SectionCodes = string.Join(",", search.SectionCodes.Split(',').Select(s => s.Trim()).Where(s => allowedSections.Contains(s)));
+        if (string.IsNullOrEmpty(search.SectionCodes))
+          return Json(new List<EmployeeDashboardModel>().ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
+      }
       if (string.IsNullOrEmpty(search.SectionCodes))
         search.SectionCodes = string.Join(",", CurrentUser.UserSections);
       search.EmployeeCodes = string.Join(",", CurrentUser.UserEmployees);
