@@ -189,6 +189,7 @@ namespace ERPWeb.Areas.Personal.Controllers
                     oldEntity = repository.GetDelegationForLog(empDelegation.DelegationId.Value);
                 }
                 bool addRequestToEmployeeDelegation = Convert.ToBoolean(CommonHelper.GetConfigParameter(ConfigurationConstant.WfAddRequestToWorkWithEmployeeDelegation).ConfigValue);
+                var requestedRowStatus = empDelegation.RowStatusCode;
                 if (addRequestToEmployeeDelegation)
                 {
                     empDelegation.RowStatusCode= (int)RowStatuses.InActive;
@@ -221,6 +222,10 @@ namespace ERPWeb.Areas.Personal.Controllers
                             }
                         }
 
+                        if (delegationRequest?.MasterRequestCode == null)
+                        {
+                            empDelegation.RowStatusCode = requestedRowStatus;
+                        }
                     }
                     repository.Edit(empDelegation);
                 }
@@ -245,7 +250,7 @@ namespace ERPWeb.Areas.Personal.Controllers
                             await apiservice.GetTrackByRequestType((int)RequestTypes.DelegationRequest);
 
 
-                        if (hresponse == null)
+                        if (hresponse == null || hresponse.Response == null || !hresponse.Response.Any())
                         {
                             status = false;
                             repository.Delete(empDelegation.DelegationId.Value);
@@ -429,6 +434,14 @@ namespace ERPWeb.Areas.Personal.Controllers
                         repository.Delete(id);
                         status = true;
 
+                    }
+                    else
+                    {
+                        repository.Delete(id);
+                        if (repository.OperationResult >= 0)
+                        {
+                            status = true;
+                        }
                     }
                 }
                 else
