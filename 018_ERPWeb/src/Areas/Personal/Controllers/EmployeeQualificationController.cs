@@ -29,6 +29,9 @@ namespace ERPWeb.Areas.Personal.Controllers
     /// </summary>
     public ActionResult GetEmployeeQualifications_Read([DataSourceRequest] DataSourceRequest request, int qualificationCode)
     {
+      if (!CheckAuthorization(7045))
+        return View(UnAuthorized);
+
       QualificationRepository repo = new QualificationRepository(ConnectionString, CurrentLanguage);
       List<EmployeeDashboardModel> modelLst = repo.GetQualifications(qualificationCode);
       return Json(modelLst.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
