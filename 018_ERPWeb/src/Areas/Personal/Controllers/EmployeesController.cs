@@ -186,6 +186,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         }
 
         #endregion
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeEnum.PersonellView })]
         public async Task<JsonResult> GetEmployeeDetails(int employeeId)
         {
             var apiResult = await _apiServicePersonal.GetEmployee(employeeId);
@@ -198,17 +199,23 @@ namespace ERPWeb.Areas.Personal.Controllers
         }
 
         //--- Refresh social insurance partial view
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeEnum.PersonellView })]
         public async Task<ActionResult> RefreshSocialInsurancePartial(int employeeId)
         {
-            var repeatMandatory = Session["employeeDetails"];
+            var repeatMandatory = Session["employeeDetails"] as EmployeeApiModel;
+            if (repeatMandatory == null || repeatMandatory.EmployeeCode != employeeId)
+                repeatMandatory = (await _apiServicePersonal.GetEmployee(employeeId)).Response;
 
             return PartialView("_SocialInsurance", repeatMandatory);
         }
 
         //--- Refresh salary details partial view
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeEnum.PersonellView })]
         public async Task<ActionResult> RefreshSalaryDetailsPartial(int employeeId)
         {
-            var salaryDetails = Session["employeeDetails"];
+            var salaryDetails = Session["employeeDetails"] as EmployeeApiModel;
+            if (salaryDetails == null || salaryDetails.EmployeeCode != employeeId)
+                salaryDetails = (await _apiServicePersonal.GetEmployee(employeeId)).Response;
 
             //--- Basis and Currency
             var apiResponse = await _apiPayrollService.GetBasisList();
