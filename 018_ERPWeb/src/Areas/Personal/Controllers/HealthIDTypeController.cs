@@ -76,7 +76,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 4193 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 4190, 4191 })]
         public async Task<ActionResult> Save(HealthIDTypeModel model)
 
         {
