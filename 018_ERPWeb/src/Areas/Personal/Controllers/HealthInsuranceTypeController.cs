@@ -77,7 +77,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.HealthInsuranceType_Add })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.HealthInsuranceType_Edit, (int)Privileges.HealthInsuranceType_New })]
         public async Task<ActionResult> Save(HealthInsuranceTypeModel model)
         {
             try
