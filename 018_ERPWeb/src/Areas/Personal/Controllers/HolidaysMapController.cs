@@ -101,6 +101,7 @@ namespace ERPWeb.Areas.Personal.Controllers
                 // adds a new entry.
                 if (model.Serial != null)
                 {
+                    model.DayDateHijri = DateUtilities.ConvertDateToHijri((DateTime)model.DayDate);
                     WebApiResponse<HolidaysMapModel> res = await _apiPersonalService.EditHolidaysMap(model.Serial, model);
                     return res.IsSucceded ? Json(new { Success = true, descr = ValidationMessageRes.SaveSuccess }) : ResponseFailedMessage(res.Message, res.StatusCode);
 
