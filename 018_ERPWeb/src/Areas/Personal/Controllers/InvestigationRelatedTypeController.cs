@@ -74,7 +74,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.InvestigationRelatedType_Add })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.InvestigationRelatedType_Edit, (int)Privileges.InvestigationRelatedType_New })]
         public async Task<ActionResult> Save(InvestigationRelatedTypeModel model)
         {
             try
