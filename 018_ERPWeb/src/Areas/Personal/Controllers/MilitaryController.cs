@@ -77,7 +77,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.Military_Add })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.Military_Edit, (int)Privileges.Military_New })]
         public async Task<ActionResult> Save(MilitaryModel model)
         {
             try
