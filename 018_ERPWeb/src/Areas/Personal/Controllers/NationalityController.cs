@@ -73,7 +73,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             return PartialView(response.Response);
         }
 
-        [HttpPost, DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 4113 })]
+        [HttpPost, DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 4110, 4111 })]
         public async Task<ActionResult> Save(NationalityModel model)
         {
             try
