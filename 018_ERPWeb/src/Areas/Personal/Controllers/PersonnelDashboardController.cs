@@ -193,6 +193,17 @@ namespace ERPWeb.Areas.Personal.Controllers
             {
                 search.SectionCode = string.Join(",", CurrentUser.UserSections);
             }
+            else
+            {
+                var allowedSections = CurrentUser.UserSections.Select(s => s.ToString()).ToList();
+                search.SectionCode = string.Join(",", search.SectionCode.Split(',')
+                    .Select(c => c.Trim())
+                    .Where(c => allowedSections.Contains(c)));
+                if (string.IsNullOrEmpty(search.SectionCode))
+                {
+                    return Json(new List<SectionsApprovalModel>().ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
+                }
+            }
 
             var lst = new SectionsApprovalRepository(ConnectionString, CurrentLanguage).GetSectionsApproval(search);
 
