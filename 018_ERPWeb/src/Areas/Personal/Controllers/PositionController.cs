@@ -54,7 +54,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         public JsonResult GetPositionsByEmpCode(int employeeCode)
         {
             var getPositon = new PositionRepository(ConnectionString, CurrentLanguage).GetPositionsByEmpCode(employeeCode);
-            var positionName = CurrentLanguage == Languages.English ? getPositon.Arabic_Name : getPositon.Name;
+            var positionName = CurrentLanguage == Languages.English ? getPositon.Name : getPositon.Arabic_Name;
             return Json(positionName, JsonRequestBehavior.AllowGet);
         }
         
