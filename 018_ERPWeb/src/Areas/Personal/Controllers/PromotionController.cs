@@ -86,7 +86,7 @@ namespace ERPWeb.Areas.Personal.Controllers
 
             var response = await _apiPersonlaService.GetPromotion(id.Value);
             ///fill list
-            SalaryDetailOldsList = response.IsSucceded ? new List<SalaryDetailOldModel>() : new List<SalaryDetailOldModel>();
+            SalaryDetailOldsList = response.IsSucceded ? response.Response.SalaryDetailOlds.ToList() : new List<SalaryDetailOldModel>();
             return !response.IsSucceded ? ResponseFailedMessage<CommonRes>(response.Message, response.StatusCode) : View(response.Response);
 
         }
@@ -110,7 +110,7 @@ namespace ERPWeb.Areas.Personal.Controllers
             var response = await _apiPersonlaService.GetPromotion(id.Value);
 
             ///fill list
-            SalaryDetailOldsList = response.IsSucceded ? new List<SalaryDetailOldModel>() : new List<SalaryDetailOldModel>();
+            SalaryDetailOldsList = response.IsSucceded ? response.Response.SalaryDetailOlds.ToList() : new List<SalaryDetailOldModel>();
             return !response.IsSucceded ? ResponseFailedMessage<CommonRes>(response.Message, response.StatusCode) : View(response.Response);
 
         }
