@@ -76,7 +76,7 @@ namespace ERPWeb.Areas.Personal.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.PromotionReason_Add })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privileges.PromotionReason_Edit, (int)Privileges.PromotionReason_New })]
         public async Task<ActionResult> Save(PromotionReasonModel model)
         {
             try
