@@ -34,7 +34,7 @@ namespace ERPWeb.Areas.Personal.Controllers
                 EmpCode = EmpCode,
                 SrchLevelCode = LevelCode,
                 SrcPositionCode = PositionCode,
-                IsQuickSearch = isQuickSearch.HasValue,
+                IsQuickSearch = isQuickSearch.GetValueOrDefault(),
                 SrchQuickSearch = srchQuickSearch,
                 SrcCountry = CurrentCountry
             };
