@@ -92,8 +92,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
             var candidateData = await _apiRecruitmentService.GetCandidateJobOfferData(recruitJobCode, foreignerUserCode);
 
-            ViewBag.PositionName = candidateData.Response.RecruitJobName;
-            ViewBag.CandidateName = candidateData.Response.CandidateName;
+            ViewBag.PositionName = candidateData.Response?.RecruitJobName;
+            ViewBag.CandidateName = candidateData.Response?.CandidateName;
             ViewBag.RecruitJobCode = recruitJobCode;
 
             if (responseLstRecruitJobAnswer.IsSucceded)
@@ -115,8 +115,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
             ViewBag.RecruitJobCode = recruitJobCode;
             ViewBag.ForeignerUserCode = foreignerUserCode;
-            ViewBag.PositionName = candidateData.Response.RecruitJobName;
-            ViewBag.CandidateName = candidateData.Response.CandidateName;
+            ViewBag.PositionName = candidateData.Response?.RecruitJobName;
+            ViewBag.CandidateName = candidateData.Response?.CandidateName;
 
             return View(model);
         }
