@@ -49,12 +49,14 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             return GetJsonResultFromResponsePagingResult(result);
         }
 
+        [DALTATOAuthorizationActionFilterBefore]
         public async Task<ActionResult> gridPosition_Read([DataSourceRequest] DataSourceRequest request, int recruitEmployeeCode)
         {
             var result = await _apiRecruitmentService.GetAllRecruitEmployeeUndeclaredPosition(recruitEmployeeCode);
             return GetJsonResultFromResponseList(result);
         }
 
+        [DALTATOAuthorizationActionFilterBefore]
         public async Task<ActionResult> Details(int recruitEmployeeCode)
         {
             ViewBag.RecruitEmployeeCode = recruitEmployeeCode;
@@ -66,7 +68,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             return GetViewFromResponse(resultFromService);
         }
         [HttpPost]
-
+        [DALTATOAuthorizationActionFilterBefore]
         public async Task<ActionResult> ApplyForJob(int recruitEmployeeCode, int recruitJobCode)
         {
             try
