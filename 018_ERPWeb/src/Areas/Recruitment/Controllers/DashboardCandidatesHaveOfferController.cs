@@ -35,6 +35,10 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public async Task<ActionResult> CandidatesHaveJobOffer_Read([DataSourceRequest] DataSourceRequest request, int? srchRecruitJobCode, int srchFieldCode)
         {
+            if (!CheckAuthorization(7035))
+            {
+                return View(UnAuthorized);
+            }
             var result = await _apiRecruitmentService.GetCandidatesWithJobOffer(srchFieldCode, srchRecruitJobCode ?? 0);
             var data = result.Response;
             return Json(data.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
