@@ -35,6 +35,10 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public async Task<ActionResult> CandidatesHired_Read([DataSourceRequest] DataSourceRequest request, int? srchRecruitJobCode, int srchFieldCode)
         {
+            if (!CheckAuthorization(7036))
+            {
+                return View(UnAuthorized);
+            }
             var result = await _apiRecruitmentService.GetCandidatesHired(srchFieldCode, srchRecruitJobCode);
             var data = result.Response;
             return Json(data.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
