@@ -24,6 +24,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers {
 			return View();
 		}
 		public async Task<ActionResult> DashEvaluationResult_Read([DataSourceRequest]DataSourceRequest request,  int? srchRecruitJobCode,int srchFieldCode) {
+			if(!CheckAuthorization(7033)) 
+				return View(UnAuthorized);
 	        var res =(await _apiRecruitmentService.GetCandidateAcceptedAndRejectedInJobs(srchFieldCode, srchRecruitJobCode));
 	        var CandidateAcceptedAndRejectedInJobs =  res.Response;
 	        return Json(CandidateAcceptedAndRejectedInJobs .ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
