@@ -25,6 +25,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers {
 			return View();
 		}
 		public async Task<ActionResult> StagesApplayResult_Read([DataSourceRequest]DataSourceRequest request,  int? srchRecruitJobCode,int srchFieldCode,int srchPersonalInterviewStagesCode) {
+			if(!CheckAuthorization(7034)) 
+				return View(UnAuthorized);
 	        var res =(await _apiRecruitmentService.GetCandidateAcceptedAndRejectedInStage(srchFieldCode,srchRecruitJobCode, srchPersonalInterviewStagesCode));
 	        var CandidateAcceptedAndRejectedInStages  =  res.Response;
 	        return Json(CandidateAcceptedAndRejectedInStages .ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
