@@ -35,6 +35,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         }
         public ActionResult ConvertPictureInFolder()
         {
+            if (CurrentUser.UserCode != 1)
+                return Json(new RetJson<bool, string>(false, ValidationMessageRes.GeneralError), JsonRequestBehavior.AllowGet);
             try
             {
                 string targetPath = Server.MapPath(CommonHelper.SelectedBranch.BranchFolder + "/EmployeesImage");
@@ -102,6 +104,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult UpdatePictureInFolderToGuide()
         {
+            if (CurrentUser.UserCode != 1)
+                return Json(new RetJson<bool, string>(false, ValidationMessageRes.GeneralError), JsonRequestBehavior.AllowGet);
             try
             {
                 string targetPath = Server.MapPath(CommonHelper.SelectedBranch.BranchFolder + "/EmployeesImage");
@@ -163,6 +167,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult ConvertPictureInFolderWithoutFemale()
         {
+            if (CurrentUser.UserCode != 1)
+                return Json(new RetJson<bool, string>(false, ValidationMessageRes.GeneralError), JsonRequestBehavior.AllowGet);
             try
             {
                 string targetPath = Server.MapPath(CommonHelper.SelectedBranch.BranchFolder + "/EmployeesImage");
@@ -247,6 +253,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult DownloadUsersPictureInFolder()
         {
+            if (CurrentUser.UserCode != 1)
+                return Json(new RetJson<bool, string>(false, ValidationMessageRes.GeneralError), JsonRequestBehavior.AllowGet);
             try
             {
                 SecurityUserSearch searchModel = new SecurityUserSearch();
@@ -336,6 +344,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult CopyEmpPicture()
         {
+            if (CurrentUser.UserCode != 1)
+                return Json(new RetJson<bool, string>(false, ValidationMessageRes.GeneralError), JsonRequestBehavior.AllowGet);
             try
             {
                 string targetPath = Server.MapPath(CommonHelper.SelectedBranch.BranchFolder + "/EmployeesImage");
@@ -391,6 +401,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult CopyArchive()
         {
+            if (CurrentUser.UserCode != 1)
+                return Json(new RetJson<bool, string>(false, ValidationMessageRes.GeneralError), JsonRequestBehavior.AllowGet);
             try
             {
                 var hasDocumentTypesTable = DapperDataLayer.Query<int?>(ConnectionString, @"
