@@ -92,6 +92,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5117 })]
         [JsonFilter(Param = "lstPositionCondition", JsonDataType = typeof(List<PositionConditionModel>))]
         public ActionResult SaveJobCondition(List<PositionConditionModel> lstPositionCondition)
         {
