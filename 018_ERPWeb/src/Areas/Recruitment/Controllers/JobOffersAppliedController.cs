@@ -53,6 +53,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult OfferDetails(int recruitJobCode, int foreignerUserCode, int? jobOfferCode)
         {
+            if (jobOfferCode.HasValue && !IsOwnJobOffer(jobOfferCode.Value))
+                return HttpNotFound();
             var offerDetails=_jobOfferService.GetOfferDetailsById(jobOfferCode??0, CurrentLanguage);
             var parametersList = _jobOfferService.GetJobOfferParameters(recruitJobCode);
 
@@ -103,6 +105,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             {
                 bool success;
                 string message;
+                if (!IsOwnJobOffer(JobOfferCode))
+                    return Json(new { Success = false, Message = ValidationMessageRes.SaveFailed });
                 if (_jobOfferService.JobOfferChangeStatus(JobOfferCode, OfferStatus) > 0)
                 {
                     success = true;
@@ -125,6 +129,12 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             }
 
             return Json(new { Success = false, Message = ValidationMessageRes.GeneralError });
+        }
+
+        private bool IsOwnJobOffer(int jobOfferCode)
+        {
+            var offers = _jobOfferService.GetJobOffersAppliedByForeignuserCode(CurrentUser.ForeignerUserCode, CurrentLanguage);
+            return offers != null && offers.Any(o => o.JobOfferCode == jobOfferCode);
         }
 
     }
