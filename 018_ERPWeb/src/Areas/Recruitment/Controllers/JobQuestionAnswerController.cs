@@ -167,6 +167,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
                 catch (Exception ex)
                 {
                     LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Error, "Save Job Question Answer Error");
+                    return Json(new { result = false, message = ValidationMessageRes.SaveFailed });
                 }
             }
 
