@@ -64,6 +64,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult RecruitEmployeeUndeclaredPosition_Read([DataSourceRequest] DataSourceRequest request, int employeeCode)
         {
+            employeeCode = _recruitEmployee.GetRecruitEmployeeByForeignerUser(CurrentUser.ForeignerUserCode).RecruitEmployeeCode;
             var model = _service.GetAll(CurrentLanguage, employeeCode);
             return Json(model.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
@@ -105,7 +106,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
             RecruitEmployeeUndeclaredPositionModel model = new RecruitEmployeeUndeclaredPositionModel();
             model.PositionCode = positionCode;
-            model.RecruitEmployeeCode = recruitEmployeeCode;
+            model.RecruitEmployeeCode = _recruitEmployee.GetRecruitEmployeeByForeignerUser(CurrentUser.ForeignerUserCode).RecruitEmployeeCode;
 
             try
             {
@@ -165,6 +166,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             }
 
             RecruitEmployeeUndeclaredPositionModel oldEntity = null;
+            recruitEmployeeCode = _recruitEmployee.GetRecruitEmployeeByForeignerUser(CurrentUser.ForeignerUserCode).RecruitEmployeeCode;
             var model = _service.GetAllRecruitEmployeeUndeclare(positionCode, recruitEmployeeCode);
             if (AppSettings.AuditingDataEnabled)
             {
