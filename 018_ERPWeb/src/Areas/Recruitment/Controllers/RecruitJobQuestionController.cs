@@ -101,7 +101,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         [JsonFilter(Param = "lstRecruitJobQuestion", JsonDataType = typeof(List<RecruitJobQuestionModel>))]
         public async Task<ActionResult> Save(List<RecruitJobQuestionModel> lstRecruitJobQuestion)
         {
-            if (!CheckAuthorization((int)RecruitmentPrivileges.AddClosedQuestion))
+            if (!CheckAuthorization((int)RecruitmentPrivileges.AddRecruitJobQuestion))
                 return View(UnAuthorized);
             try
             {
