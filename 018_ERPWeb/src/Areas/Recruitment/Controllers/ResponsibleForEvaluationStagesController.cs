@@ -24,6 +24,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         {
             return View();
         }
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 5167 })]
         public async Task<ActionResult> ResponsibleForEvaluationStages_Read([DataSourceRequest] DataSourceRequest request,
             SecurityUserSearch securityUserSearch)
         {
