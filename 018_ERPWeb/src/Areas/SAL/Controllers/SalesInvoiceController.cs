@@ -208,7 +208,7 @@ namespace ERPWeb.Areas.SAL.Controllers
                 var invoice = await _apiServiceSAL.GetSalesInvoice(intId);
                 if (invoice.IsSucceded == false)
                 {
-                    return Json(new { success = false, message = invoice.Message });
+                    return Json(new { success = false, message = invoice.Message }, JsonRequestBehavior.AllowGet);
                 }
                 result1 = invoice.Response;
                 var list = result1.SalesInvoiceDetails;
@@ -218,7 +218,9 @@ namespace ERPWeb.Areas.SAL.Controllers
                 if (result1.IsSalesOrder)
                 {
                     int index = 1;
-                    result1.SalesInvoiceDetails.ForEach(p => SalesInvoiceDetailsList.Add(index++, (SalesInvoiceDetailModel)p));
+                    var dict = SalesInvoiceDetailsList;
+                    result1.SalesInvoiceDetails.ForEach(p => dict.Add(index++, (SalesInvoiceDetailModel)p));
+                    SalesInvoiceDetailsList = dict;
                 }
             }
             result1.IsDetails = true;
@@ -253,7 +255,7 @@ namespace ERPWeb.Areas.SAL.Controllers
                 var invoice = await _apiServiceSAL.GetSalesInvoice(intId);
                 if (invoice.IsSucceded == false)
                 {
-                    return Json(new { success = false, message = invoice.Message });
+                    return Json(new { success = false, message = invoice.Message }, JsonRequestBehavior.AllowGet);
                 }
                 result = invoice.Response;
                 if ((result?.SalesOrderCode != null) != isSalesOrder)
@@ -262,6 +264,11 @@ namespace ERPWeb.Areas.SAL.Controllers
                 result.IsSalesOrder = result.SalesOrderCode != null;
                 if (!result.IsSalesOrder)
                 {
+                    Tax1Type = result.Tax1Type;
+                    Tax2Type = result.Tax2Type;
+                    Tax3Type = result.Tax3Type;
+                    Tax4Type = result.Tax4Type;
+                    Tax5Type = result.Tax5Type;
                     int index = 1;
                     var dict = SalesInvoiceDetailsList;
                     result.SalesInvoiceDetails.ForEach(p => dict.Add(index++, (SalesInvoiceDetailModel)p));
@@ -343,7 +350,7 @@ namespace ERPWeb.Areas.SAL.Controllers
         {
             var response = await _apiServiceSAL.GetSalesInvoice();
             if (!response.IsSucceded)
-                return Json(new { success = false, message = response.Message });
+                return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
         [HttpGet]
@@ -351,7 +358,7 @@ namespace ERPWeb.Areas.SAL.Controllers
         {
             var response = await _apiServiceSAL.GetSalesOrder(id);
             if (!response.IsSucceded)
-                return Json(new { success = false, message = response.Message });
+                return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
 
@@ -435,7 +442,7 @@ namespace ERPWeb.Areas.SAL.Controllers
         {
             var response = await _apiServiceSAL.GetSalesInvoiceList(customerCode, status);
             if (!response.IsSucceded)
-                return Json(new { success = false, message = response.Message });
+                return Json(new { success = false, message = response.Message }, JsonRequestBehavior.AllowGet);
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
 
