@@ -64,7 +64,7 @@ namespace ERPWeb.Areas.SAL.Controllers
         public ActionResult EncryptUrl(int? id)
         {
             var encrypted = System.Web.HttpUtility.UrlEncode(EncryptionManager.EncryptUrl(id.GetValueOrDefault().ToString()));
-            var url = Url.Action("Save", "SalesInvoiceReturn", new { Area = "SAL" }) + "?id=" + encrypted;
+            var url = Url.Action("Save", "SalesInvoiceReturn", new { Area = "SAL" }) + "?strId=" + encrypted;
 
             return Json(new { url }, JsonRequestBehavior.AllowGet);
         }
