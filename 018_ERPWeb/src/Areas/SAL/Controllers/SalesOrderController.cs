@@ -111,10 +111,10 @@ namespace ERPWeb.Areas.SAL.Controllers
                         return ResponseFailedMessage<Models.ERP.Resources.SAL.SaleRes>(response.Message, response.StatusCode);
                     model = response.Response;
                     var index = 1;
-                    var tempSalesOrderDetailsList = SalesOrderDetailsList;
+                    var tempSalesOrderDetailsList = new Dictionary<int, SalesOrderDetailModel>();
                     // Lines are numbered 1, 2, 3… in the order the service returns them.
-                    // Dictionary.Add throws if a key is already present, so detail lines left in
-                    // TempData from an earlier load would collide here.
+                    // Starting from an empty dictionary replaces detail lines left in TempData
+                    // from an earlier load.
                     model.SalesOrderDetails.ForEach(p => { tempSalesOrderDetailsList.Add(index++, p); });
                     // The setter writes the dictionary back so it stays in TempData for the
                     // following requests.
@@ -208,7 +208,7 @@ namespace ERPWeb.Areas.SAL.Controllers
         {
             var response = await _apiServiceSAL.GetSalesOrderWithoutInvoices(salesOrderCode);
             if (!response.IsSucceded)
-                return Json(new { Status = false, Message = response.Message });
+                return Json(new { Status = false, Message = response.Message }, JsonRequestBehavior.AllowGet);
 
             // Each returned order fills its title fields before serialization, so the client
             // receives them alongside the codes.
