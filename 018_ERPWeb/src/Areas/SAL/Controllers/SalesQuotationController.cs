@@ -243,6 +243,7 @@ namespace ERPWeb.Areas.SAL.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 22082, 22083, 22085 })]
         public async Task<ActionResult> ChangeQuotationStatus(int id)
         {
             var response = await _apiServiceSAL.ChangeQuotationStatus(new SalesQuotationModel() { SalesQuotationCode = id });
