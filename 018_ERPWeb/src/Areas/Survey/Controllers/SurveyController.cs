@@ -179,6 +179,7 @@ namespace ERPWeb.Areas.Survey.Controllers
         }
         
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 27016, 27017 })]
         public async Task<ActionResult> SendNotificationToUser(int surveyCode)
         {
             try
