@@ -62,7 +62,7 @@ namespace ERPWeb.Areas.Training.Controllers
                     return ResponseFailedMessage<TrainingCommonRes>(response.Message, response.StatusCode);
                 }
                 model = response.Response;
-                var fileContentResult = new FileContentResult(model.Content, MimeMapping.GetMimeMapping(model.FileName));
+                var fileContentResult = model.Content != null && model.FileName != null ? new FileContentResult(model.Content, MimeMapping.GetMimeMapping(model.FileName)) : null;
                 ViewBag.CourseCode = model.CourseCode;
                 return PartialView("_FromCourseMedia", model);
             }
