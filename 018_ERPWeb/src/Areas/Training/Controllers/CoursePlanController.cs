@@ -91,6 +91,8 @@ namespace ERPWeb.Areas.Training.Controllers
             if (id.HasValue)
             {
                 var response = await _apiService.GetCoursePlanById(id.Value, CurrentUser.Client.ClientCode.GetValueOrDefault(), CurrentUser.SelectedBranchId, CurrentUser.SelectedBranch.Name);
+                if (!response.IsSucceded)
+                    return ResponseFailedMessage<global::Models.Training.Resources.TrainingCommonRes>(response.Message, (HttpStatusCode)response.StatusCode);
                 var InternalTrainerCode = response.Response.InternalTrainerCode;
                 if (InternalTrainerCode > 0 && InternalTrainerCode != null)
                 {
@@ -134,6 +136,8 @@ namespace ERPWeb.Areas.Training.Controllers
                     int courseCode = Convert.ToInt32(EncryptionManager.DecryptUrl(HttpUtility.UrlDecode(strCourceCode)));
 
                     var responseItem = await _apiService.GetEmployeeDataByCourseCode(courseCode);
+                    if (!responseItem.IsSucceded)
+                        return ResponseFailedMessage<global::Models.Training.Resources.TrainingCommonRes>(responseItem.Message, (HttpStatusCode)responseItem.StatusCode);
 
                     var item = responseItem.Response;
 
@@ -378,9 +382,10 @@ namespace ERPWeb.Areas.Training.Controllers
             var response = await _apiService.GetById(id, clientCode.GetValueOrDefault(), selectedBranchId, selectedBranchName);
 
 
-            await AddCoursePlanOutLineWithCourse(response.Response.CourseOutLines);
             if (!response.IsSucceded)
                 return ResponseFailedMessage<global::Models.PMS.Resources.PMSCommonRes>(response.Message, (HttpStatusCode)response.StatusCode);
+            if (response.Response.CourseOutLines != null)
+                await AddCoursePlanOutLineWithCourse(response.Response.CourseOutLines);
 
             return Json(response.Response, JsonRequestBehavior.AllowGet);
         }
@@ -421,7 +426,7 @@ namespace ERPWeb.Areas.Training.Controllers
             CoursePlanOutLineModel coursePlanOutLine;
             if (id != null)
             {
-                var data = CoursePlanOutLineList.Where(p => p.Value.ParentCode == id)
+                var data = CoursePlanOutLineList.Where(p => p.Value.CoursePlanOutLineCode == id)
                .Select(item => new CoursePlanOutLineModel()
                {
                    Arabic_Name = item.Value.Arabic_Name,
@@ -652,7 +657,9 @@ namespace ERPWeb.Areas.Training.Controllers
                     });
                 }
             }
-            return Json(result.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
+            var dataSourceResult = CoursePlan.CoursePlanMedias != null ? ConvertPagingResultToDataSourceResult(response.Response) : new DataSourceResult();
+            dataSourceResult.Data = result;
+            return Json(dataSourceResult, JsonRequestBehavior.AllowGet);
         }
         #endregion
 
