@@ -30,6 +30,8 @@ namespace ERPWeb.Areas.Training.Controllers
 
         public ActionResult CoursesPlanning_Read([DataSourceRequest] DataSourceRequest request , int year  , int courseCode)
         {
+            if (!CheckAuthorization(7021))
+                return View(UnAuthorized);
 
             var result = new CoursesPlansRepository(ConnectionString, CurrentLanguage).GetCoursesPlanningDetails(courseCode, year);
             return Json(result.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
