@@ -29,7 +29,8 @@ namespace ERPWeb.Areas.Training.Controllers
 
         public ActionResult RuningPlan_Read([DataSourceRequest] DataSourceRequest request, int courseCode)
         {
-
+            if (!CheckAuthorization(7022))
+                return View(UnAuthorized);
             var result = new CoursesPlansRepository(ConnectionString, CurrentLanguage).GetRuningPlanCoursesDetails(courseCode);
             return Json(result.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
