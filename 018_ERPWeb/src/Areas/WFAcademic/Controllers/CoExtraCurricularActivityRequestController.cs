@@ -155,9 +155,13 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
         {
             if (!ModelState.IsValid) { return Json(new { success = false, message = GetModelError() }); }
 
-            if (model.MasterRequestCode.HasValue && (model.HaveAnyApproval || model.MainType != 0 || model.CreatedBy != CurrentUser.UserCode))
+            if (model.MasterRequestCode.HasValue)
             {
-                return Json(new { success = false, message = WFCommonRes.MsgCantEditRequestHaveAction });
+                var storedModel = (await _apiWFAcademicService.GetCoExtraCurricularActivityRequest(model.MasterRequestCode)).Response;
+                if (storedModel == null || storedModel.HaveAnyApproval || storedModel.MainType != 0 || storedModel.CreatedBy != CurrentUser.UserCode)
+                {
+                    return Json(new { success = false, message = WFCommonRes.MsgCantEditRequestHaveAction });
+                }
             }
             string msg = string.Empty;
             List<EmployeeModel> toMailingList = new List<EmployeeModel>();
@@ -239,7 +243,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             EmailTemplateModel emailTemplate = emailTemplateRepo.GetEmailTemplate((int)emailTemplateCodes, employee.LevelCode.GetValueOrDefault(), null);
             string receiverUserNameAr;
             string receiverUserNameEn;
-            if (lstMailAddresses.Count > 1)
+            if (lstMailAddresses == null || lstMailAddresses.Count != 1)
             {
                 receiverUserNameAr = "جميعاً";
                 receiverUserNameEn = "All";
