@@ -106,8 +106,11 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                     return Json(new { status = false, message = GetModelError() });
 
             if (model.MasterRequestCode != null)
-                if (model.HaveAnyApproval || model.MainType != 0 || model.CreatedBy != CurrentUser.UserCode)
+            {
+                var storedModel = (await _apiWFAcademicService.GetCommitteeRequest(model.MasterRequestCode.GetValueOrDefault())).Response;
+                if (storedModel == null || storedModel.HaveAnyApproval || storedModel.MainType != 0 || storedModel.CreatedBy != CurrentUser.UserCode)
                     return Json(new { status = false, message = WFCommonRes.MsgCantEditRequestHaveAction });
+            }
 
             if (model.WfMasterRequestsFiles != null && model.WfMasterRequestsFiles.Any(f => f == null || !IsPlainFileName(f.FileName)))
                 return Json(new { status = false, message = ValidationMessageRes.GeneralError });
