@@ -134,7 +134,8 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             }
             if (model.MasterRequestCode != null)
             {
-                if (model.HaveAnyApproval || model.MainType != 0 || model.CreatedBy != CurrentUser.UserCode)
+                var storedModel = (await _apiWFAcademicService.GetPGSupervision(model.MasterRequestCode ?? default)).Response;
+                if (storedModel == null || storedModel.HaveAnyApproval || storedModel.MainType != 0 || storedModel.CreatedBy != CurrentUser.UserCode)
                 {
                     return Json(new { status = false, message = WFCommonRes.MsgCantEditRequestHaveAction });
                 }
@@ -179,13 +180,15 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                         continue;
                     AttachmentHelper.SaveRequestFile(GetWorkFlowPathAttachment(oFile.FileName, model.MasterRequestCode ?? 0, RequestType.RequestPGSupervision, out f), f, oFile.FileName);
                 }
-                // Delete deleted file on grid event
-                var oFolder = new DirectoryInfo(Server.MapPath($"{CommonHelper.SelectedBranch.WorkFlowFolder}/{RequestTypeInt:000}/" + (model.MasterRequestCode ?? 0).ToString("0000000")));
+            }
+            // Delete deleted file on grid event
+            var oFolder = new DirectoryInfo(Server.MapPath($"{CommonHelper.SelectedBranch.WorkFlowFolder}/{RequestTypeInt:000}/" + (model.MasterRequestCode ?? 0).ToString("0000000")));
 
-
+            if (oFolder.Exists)
+            {
                 foreach (var file in oFolder.GetFiles())
                 {
-                    if (!model.WfMasterRequestsFiles.Where(p => p.FileName == file.Name).Any())
+                    if (!(model.WfMasterRequestsFiles?.Any(p => p.FileName == file.Name) ?? false))
                     {
                         file.Delete();
                     }
@@ -222,13 +225,13 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             var currentEmployee = reponseCurrentEmployeeEmployee.Response;
             var emailTemplate = new BLL.Common.EmailTemplateRepository(ConnectionString, CurrentLanguage).GetEmailTemplate((int)emailTemplateCodes, employee.LevelCode ?? 0);
 
-            string receiverUserNameAr, receiverUserNameEn;
+            string receiverUserNameAr = string.Empty, receiverUserNameEn = string.Empty;
             if (lstMailAddresses.Count > 1)
             {
                 receiverUserNameAr = "جميعاً";
                 receiverUserNameEn = "All";
             }
-            else
+            else if (lstMailAddresses.Count == 1)
             {
                 receiverUserNameAr = lstMailAddresses[0].Arabic_Name;
                 receiverUserNameEn = lstMailAddresses[0].English_Name;
