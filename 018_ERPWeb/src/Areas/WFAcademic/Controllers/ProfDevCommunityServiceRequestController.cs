@@ -186,15 +186,15 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
             var repo = new BLL.Common.EmailTemplateRepository(ConnectionString, CurrentLanguage);
             var emailTemplate = repo.GetEmailTemplate((int)emailTemplateCodes, employee.LevelCode ?? 0);
-            string receiverUserNameAr;
-            string receiverUserNameEn;
+            string receiverUserNameAr = string.Empty;
+            string receiverUserNameEn = string.Empty;
 
             if (lstMailAddresses.Count > 1)
             {
                 receiverUserNameAr = "جميعاً";
                 receiverUserNameEn = "All";
             }
-            else
+            else if (lstMailAddresses.Count == 1)
             {
                 receiverUserNameAr = lstMailAddresses[0].Arabic_Name;
                 receiverUserNameEn = lstMailAddresses[0].English_Name;
