@@ -160,10 +160,14 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                 receiverUserNameAr = "جميعاً";
                 receiverUserNameEn = "All";
             }
-            else
+            else if (lstMailAddresses.Count == 1)
             {
                 receiverUserNameAr = lstMailAddresses[0].Arabic_Name;
                 receiverUserNameEn = lstMailAddresses[0].English_Name;
+            }
+            else
+            {
+                receiverUserNameAr = receiverUserNameEn = string.Empty;
             }
 
             var templateFields = new PublicationRequestFields();
