@@ -177,13 +177,13 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             var emailTemplateRepository = new BLL.Common.EmailTemplateRepository(ConnectionString, CurrentLanguage);
             EmailTemplateModel emailTemplate = emailTemplateRepository.GetEmailTemplate((int)emailTemplateCodes, employee.LevelCode.GetValueOrDefault());
 
-            string receiverUserNameAr, receiverUserNameEn;
+            string receiverUserNameAr = string.Empty, receiverUserNameEn = string.Empty;
             if (lstMailAddresses.Count > 1)
             {
                 receiverUserNameAr = "جميعاً";
                 receiverUserNameEn = "All";
             }
-            else
+            else if (lstMailAddresses.Count == 1)
             {
                 receiverUserNameAr = lstMailAddresses[0].Arabic_Name;
                 receiverUserNameEn = lstMailAddresses[0].English_Name;
