@@ -177,7 +177,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                 }
             }
 
-            var workFlowData = await _apiWorkFlowService.GetRequestType((int)RequestType.FinalExamCommittee);
+            var workFlowData = await _apiWorkFlowService.GetRequestType(RequestTypeInt);
 
             //Send Mail
             if (workFlowData.Response.SendEmailNotification)
