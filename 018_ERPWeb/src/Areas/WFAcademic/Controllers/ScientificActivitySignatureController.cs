@@ -409,35 +409,43 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                                 request.ParentRequestNavigation = null;
                             }
 
+                            var requestTypeApi = await _apiWorkFlowService.GetRequestType(RequestTypeInt);
+                            var requestTypes = requestTypeApi.Response;
+
+                            var userEmployeeCode = DAL.Base45.DapperDataLayer.Query<int?>(ConnectionString, "Select SecurityUserCode from SecurityUser where EmployeeCode = @EmployeeCode", new Dictionary<string, object> { { "EmployeeCode", request.EmployeeCode.GetValueOrDefault() } }).FirstOrDefault();
+
                             // First Email Send
-                            var employeeRequestApi = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserType.Employee, request.CreatedBy);
-                            var employeeRequest = employeeRequestApi.Response;
-                            var mailContent = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
-                            SendMail(employeeRequest, mailContent, request.TrackCode);
+                            if (requestTypes.SendEmailNotification)
+                            {
+                                var employeeRequestApi = await _apiWorkFlowService.GetEmployeeInfo(request.EmployeeCode.GetValueOrDefault());
+                                var employeeRequest = employeeRequestApi.Response;
+                                var mailContent = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
+                                SendMail(employeeRequest, mailContent, request.TrackCode);
+                            }
 
                             //Send Email To Request Maker User In Case Reject The Request
-                            if (model.Approved == (int)SignatureApproveEnum.Reject)
+                            if (model.Approved == (int)SignatureApproveEnum.Reject && (userEmployeeCode == null || request.CreatedBy != userEmployeeCode) && requestTypes.SendEmailNotification)
                             {
-                                employeeRequestApi = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserType.Employee, request.CreatedBy);
-                                employeeRequest = employeeRequestApi.Response;
-                                mailContent = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
+                                var employeeRequestApi = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserType.Employee, request.CreatedBy);
+                                var employeeRequest = employeeRequestApi.Response;
+                                var mailContent = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
                                 SendMail(employeeRequest, mailContent, request.TrackCode);
                             }
 
                             //Send Email To Next User That From Track
-                            if (userId != 0)
+                            if (userId != 0 && requestTypes.SendEmailNotification)
                             {
-                                employeeRequestApi = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserType.Employee, userId);
-                                employeeRequest = employeeRequestApi.Response;
-                                mailContent = await MailBody(request, (int)SignatureApproveEnum.FutureSigner, currentEmployee, employeeRequest);
+                                var employeeRequestApi = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserType.Employee, userId);
+                                var employeeRequest = employeeRequestApi.Response;
+                                var mailContent = await MailBody(request, (int)SignatureApproveEnum.FutureSigner, currentEmployee, employeeRequest);
                                 SendMail(employeeRequest, mailContent, request.TrackCode);
                             }
                             //Send Email To Request Maker User In Case Approved By The Signer
-                            else if (model.Approved == (int)SignatureApproveEnum.Sign)
+                            else if (model.Approved == (int)SignatureApproveEnum.Sign && (userEmployeeCode == null || request.CreatedBy != userEmployeeCode) && requestTypes.SendEmailNotification)
                             {
-                                employeeRequestApi = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserType.Employee, request.CreatedBy);
-                                employeeRequest = employeeRequestApi.Response;
-                                mailContent = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
+                                var employeeRequestApi = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserType.Employee, request.CreatedBy);
+                                var employeeRequest = employeeRequestApi.Response;
+                                var mailContent = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
                                 SendMail(employeeRequest, mailContent, request.TrackCode);
                             }
                         }
