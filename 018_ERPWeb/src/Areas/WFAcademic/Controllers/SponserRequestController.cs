@@ -238,7 +238,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             #region set email receiver name
             string receiverUserNameAr;
             string receiverUserNameEn;
-            if (lstMailAddresses.Count > 1)
+            if (lstMailAddresses.Count != 1)
             {
                 receiverUserNameAr = "جميعاً";
                 receiverUserNameEn = "All";
