@@ -418,31 +418,37 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                                 request.ParentRequestNavigation = null;
                             }
 
-                            // Unlike the single Save, the bulk path mails the creator for every
-                            // saved row without checking SendEmailNotification or whether the
-                            // creator is the requester.
-                            EmployeeModel employeeRequest = empRepository.GetEmployeeByUserType(0, 15, request.CreatedBy);
-                            EmailTemplateModel mailBody = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
-                            SendMail(employeeRequest, mailBody, request.TrackCode);
+                            var requestTypes = DapperDataLayer.Query<RequestTypeModel>(ConnectionString, $"select * from WF_RequestType where RequestTypeId ={RequestTypeInt}")
+                                .FirstOrDefault();
+                            var userEmployeeCode = empRepository.GetUserIdByEmployeeCode(request.EmployeeCode.GetValueOrDefault());
+                            // Like the single Save, the creator is mailed only when notifications
+                            // are enabled and the creator is not the requester.
+                            bool notifyCreator = requestTypes.SendEmailNotification && (!userEmployeeCode.HasValue || request.CreatedBy != userEmployeeCode);
+                            EmployeeModel employeeRequest;
+                            EmailTemplateModel mailBody;
+                            if (requestTypes.SendEmailNotification)
+                            {
+                                employeeRequest = empRepository.GetEmpMiniInfo(request.EmployeeCode.GetValueOrDefault());
+                                mailBody = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
+                                SendMail(employeeRequest, mailBody, request.TrackCode);
+                            }
 
-                            // A rejection therefore sends the creator a second, identical mail
-                            // after the one above.
-                            if (model.Approved == (int)RequestApproval.Rejected)
+                            // A rejection sends the creator the rejection mail.
+                            if (model.Approved == (int)RequestApproval.Rejected && notifyCreator)
                             {
                                 employeeRequest = empRepository.GetEmployeeByUserType(0, 15, request.CreatedBy);
                                 mailBody = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
                                 SendMail(employeeRequest, mailBody, request.TrackCode);
                             }
                             // Same next-signer rule as the single Save: a non-zero userId gets the
-                            // emptype 0 notification, otherwise an approval mails the creator
-                            // again.
-                            if (userId != 0)
+                            // emptype 0 notification, otherwise an approval mails the creator.
+                            if (userId != 0 && requestTypes.SendEmailNotification)
                             {
                                 employeeRequest = empRepository.GetEmployeeByUserType(0, 15, userId);
                                 mailBody = await MailBody(request, 0, currentEmployee, employeeRequest);
                                 SendMail(employeeRequest, mailBody, request.TrackCode);
                             }
-                            else if (model.Approved == (int)RequestApproval.Approved)
+                            else if (model.Approved == (int)RequestApproval.Approved && notifyCreator)
                             {
                                 employeeRequest = empRepository.GetEmployeeByUserType(0, 15, request.CreatedBy);
                                 mailBody = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
