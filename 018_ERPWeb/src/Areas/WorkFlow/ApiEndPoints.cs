@@ -921,7 +921,7 @@ namespace ERPWeb.Areas.WorkFlow
 
         public const string GetCasualRequestSignatures = CasualRequestSignature + "/GetCasualRequestSignatures";
 
-        public const string GetCasualRequestWithOutSigById = "ChangeDayOffRequest/GetWithOutSigById";
+        public const string GetCasualRequestWithOutSigById = "CasualRequest/GetWithOutSigById";
 
         #endregion CasualRequestSignature
 
