@@ -239,10 +239,9 @@ namespace ERPWeb.Areas.WorkFlow
 
         public async Task<WebApiResponse<ApiRequestTypeModel>> AddRequestType(ApiRequestTypeModel model)
         {
-            // This call resolves its base address with ClientApi.Payroll, while every other call
-            // in this class uses ClientApi.Personal. Both keys have to be configured for the
-            // current client.
-            var result = await _integrationManager.Post<ApiRequestTypeModel, ApiRequestTypeModel>(Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.Payroll), "RequestType",
+            // This call resolves its base address with ClientApi.Personal, like every other call
+            // in this class.
+            var result = await _integrationManager.Post<ApiRequestTypeModel, ApiRequestTypeModel>(Helper.CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.Personal), "RequestType",
                 model, true, true);
 
             return result;
