@@ -433,13 +433,13 @@ RequestSearch searchModel)
         }
 
         /// <summary>
-        /// This reads from the "ChangeDayOffRequest/GetWithOutSigById" route and returns
+        /// This reads from the "CasualRequest/GetWithOutSigById" route and returns
         /// CasualRequestModel rather than ApiCasualRequestModel.
         /// </summary>
         public async Task<WebApiResponse<CasualRequestModel>> GetCasualRequestWithOutSigById(object key)
         {
             return await _integrationManager.Get<CasualRequestModel>(
-                CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.Human_Resourses), "ChangeDayOffRequest/GetWithOutSigById", key);
+                CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.Human_Resourses), "CasualRequest/GetWithOutSigById", key);
         }
 
         /// <summary>
