@@ -170,7 +170,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             if (apiResult.IsSucceded == false)
             {
                 result = false;
-                message = apiResult.Message;
+                message = string.IsNullOrEmpty(apiResult.Message) ? ValidationMessageRes.GeneralError : apiResult.Message;
 
             }
 
