@@ -84,7 +84,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             var consumedAirTicket = airTicketRequestResponse.ConsumedAirTicket;
             var airTicketRequestModel = airTicketRequestResponse.AirTicketRequestNavigation;
 
-            model.StepNumber = airTicketRequestModel.AirTicketRequestSignatures.FirstOrDefault(p => p.AirTicketRequestCode == id)?.StepNumber ?? 0;
+            model.StepNumber = airTicketRequestModel.AirTicketRequestSignatures.FirstOrDefault(p => p.AirTicketRequestSignatureCode == id)?.StepNumber ?? 0;
             model.ConsumedAirTicket = consumedAirTicket;
 
             ViewBag.TrackIsOrdered = airTicketRequestModel.TrackCodeNavigation.IsOrdered;
