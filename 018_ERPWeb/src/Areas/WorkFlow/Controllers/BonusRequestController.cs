@@ -162,6 +162,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                             model.TrackCode = apiModel.TrackId.GetValueOrDefault();
 
                         }
+                        else
+                        {
+                            model.TrackName = null;
+                            model.TrackCode = 0;
+                        }
 
                         if (getCostCenterForEmployee)
                         {
@@ -188,6 +193,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         response = await _apiWFService.AddBonusRequest(model);
                         status = response.IsSucceded;
                         message = response.Message;
+                    }
+
+                    if (!status)
+                    {
+                        break;
                     }
                 }
 
@@ -311,6 +321,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { WFSecurityPrivilegeIDs.BonusAdd })]
         public async Task<ActionResult> AddBonusCalculatedFromAppraisal(BonusCalculatedFromAppraisalModel bonusCalculatedFromAppraisalModel)
         {
             var trackCode = bonusCalculatedFromAppraisalModel.TrackCode;
