@@ -102,8 +102,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 {
                     var track = await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt);
                     changeDayoffRequestDto.WF_Track = track.Response;
-                    changeDayoffRequestDto.TrackCode = changeDayoffRequestDto.WF_Track.TrackId.GetValueOrDefault();
-                    changeDayoffRequestDto.TrackName = CurrentLanguage == Languages.Arabic ? changeDayoffRequestDto.WF_Track.TrackName : changeDayoffRequestDto.WF_Track.TrackNameEn;
+                    if (changeDayoffRequestDto.WF_Track != null)
+                    {
+                        changeDayoffRequestDto.TrackCode = changeDayoffRequestDto.WF_Track.TrackId.GetValueOrDefault();
+                        changeDayoffRequestDto.TrackName = CurrentLanguage == Languages.Arabic ? changeDayoffRequestDto.WF_Track.TrackName : changeDayoffRequestDto.WF_Track.TrackNameEn;
+                    }
                 }
             }
 
