@@ -232,6 +232,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 3313 })]
         [JsonFilter(Param = "lstRequestsSignatures", JsonDataType = typeof(List<ChangeRequestsSignaturesModel>))]
         public async Task<ActionResult> ChangeRequestToPending(List<ChangeRequestsSignaturesModel> lstRequestsSignatures)
         {
@@ -261,6 +262,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 3313 })]
         [JsonFilter(Param = "lstRequestsSignatures", JsonDataType = typeof(List<ChangeRequestsSignaturesModel>))]
         public async Task<ActionResult> RefuseResignedEmpRequests(List<ChangeRequestsSignaturesModel> lstRequestsSignatures)
         {
