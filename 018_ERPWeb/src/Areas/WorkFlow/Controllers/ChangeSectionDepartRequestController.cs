@@ -89,7 +89,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                 // Only the track response is null-checked here; TrackId falls back to 0 when the
                 // track has no id.
-                if (track != null)
+                if (track != null && track.Response != null)
                 {
                     model.TrackName = track.Response.TrackName;
                     model.TrackCode = track.Response.TrackId ?? 0;
