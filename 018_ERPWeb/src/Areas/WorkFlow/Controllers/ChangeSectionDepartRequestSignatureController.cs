@@ -94,7 +94,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             var model = modelResult.Response;
 
-            // A null model passes this check, and the lines below it still read its members.
+            // A null model ends the action here, before any of its members are read.
+            if (model is null)
+                return View(ApiResponseFailure);
+
             if (model != null && model.MainType > 0)
             {
                 // When MainType is above zero the change details live on the parent request, so
@@ -256,10 +259,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 mailParameter.OldDepartmentEn = string.Empty;
             }
 
-            // New department and section names are filled only when SectionCode is null or empty
-            // yet both the new department and section navigations are loaded; in every other case
+            // New department and section names are filled only when SectionCode is set
+            // and both the new department and section navigations are loaded; in every other case
             // all four fields are blank strings.
-            if (string.IsNullOrEmpty(model.ChangeSectionDepartRequest.SectionCode) && model.ChangeSectionDepartRequest.NewDepartmentCodeNavigation is not null
+            if (!string.IsNullOrEmpty(model.ChangeSectionDepartRequest.SectionCode) && model.ChangeSectionDepartRequest.NewDepartmentCodeNavigation is not null
                 && model.ChangeSectionDepartRequest.SectionCodeNavigation is not null)
             {
                 mailParameter.NewDepartmentAr = model.ChangeSectionDepartRequest.NewDepartmentCodeNavigation.Arabic_Name;
