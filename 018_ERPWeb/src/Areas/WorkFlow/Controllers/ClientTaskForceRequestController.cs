@@ -83,7 +83,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             DateTime clientDateTime = GetClientDateTime(DateTime.UtcNow);
             if (model.MasterRequestCode != null)
             {
-                if (model.HaveAnyApproval || model.MainType != 0 || model.CreatedBy != CurrentUser.UserCode)
+                ApiClientMasterRequestsModel storedRequest = (await this._apiWFService.GetClientTaskForceRequest(model.MasterRequestCode.GetValueOrDefault())).Response;
+                if (storedRequest == null || storedRequest.HaveAnyApproval || storedRequest.MainType != 0 || storedRequest.CreatedBy != CurrentUser.UserCode)
                 {
                     return Json(new Tuple<bool, string>(false, WFCommonRes.MsgCantEditRequestHaveAction));
                 }
