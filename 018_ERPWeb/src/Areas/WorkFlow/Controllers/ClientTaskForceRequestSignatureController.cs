@@ -103,9 +103,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             ViewBag.TrackIsOrdered = masterRequestModel.TrackCodeNavigation.IsOrdered;
             ViewBag.EmployeeModel = masterRequestModel.EmployeeCodeNavigation;
             ViewBag.RequestModel = masterRequestModel;
-            // The comment-mandatory flags here come from the Resignation request type, not from
-            // the task-force type that Index reads.
-            var response = await _apiWorkFlowService.GetRequestType((int)RequestType.Resignation);
+            // The comment-mandatory flags here come from the task-force request type, the same
+            // type that Index reads.
+            var response = await _apiWorkFlowService.GetRequestType(RequestTypeInt);
             ViewBag.SignatureApprovedCommentMandatory = response.Response.SignatureApprovedCommentMandatory;
             ViewBag.SignatureRefusedComentMandatory = response.Response.SignatureRefusedComentMandatory;
             return PartialView(model);
