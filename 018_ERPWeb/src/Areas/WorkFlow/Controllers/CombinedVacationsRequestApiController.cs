@@ -517,8 +517,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             if (searchModel.SrchSalaryAdvanceRequired != null)
             {
                 var salaryAdvanceRequired = Convert.ToBoolean(searchModel.SrchSalaryAdvanceRequired);
-                // The boolean is interpolated as the text True or False.
-                filter.AppendLine($"AND [WF_VacationRequest].SalaryAdvanceRequired = {salaryAdvanceRequired}");
+                // The boolean is written as the bit value 1 or 0.
+                filter.AppendLine($"AND [WF_VacationRequest].SalaryAdvanceRequired = {(salaryAdvanceRequired ? 1 : 0)}");
             }
             return filter;
         }
