@@ -345,6 +345,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         }
 
                         saved = SaveVacationRequest(vacationRequest, ref errorMessage, isAddRequestOneEmp, vacationRequestIdz);
+                        if (!saved)
+                            break;
                         vacationRequestIdz.Add(vacationRequest.VacationRequestId.GetValueOrDefault());
                         vacationRequest.VacationTypeNameList.Add(vacationType.Name);
                         vacationRequest.VacationTypeNameArList.Add(vacationType.Arabic_Name);
@@ -1650,9 +1652,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.ConnectionString = ConnectionString;
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentEmployeeCode = CurrentUser.EmployeeCode;
+            firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(vacationRequest, firebaseNotification);
             new Thread((t) =>
             {
-                firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(vacationRequest, firebaseNotification);
                 SendFirebaseNotification(firebaseNotification);
             })
             { IsBackground = true }.Start();
