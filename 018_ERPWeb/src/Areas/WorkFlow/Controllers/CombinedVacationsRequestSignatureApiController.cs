@@ -61,9 +61,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             searchModel.FromCreationDate = searchModel.SrchFromDate;
             searchModel.ToCreationDate = searchModel.SrchToDate;
             searchModel.FromRequestDate = searchModel.SrchRequestFromDate;
-            // This assigns the field to itself, so SrchRequestToDate is passed through as entered,
-            // unlike the three dates above that are copied into the creation and request fields.
-            searchModel.SrchRequestToDate = searchModel.SrchRequestToDate;
+            // SrchRequestToDate is copied into the request to-date field, like the three dates above.
+            searchModel.ToRequestDate = searchModel.SrchRequestToDate;
             searchModel.PagingRequest = ConvertDataSourceRequestToPagingRequest(request);
             // The list is always limited to the signed-in user, whatever the client sends in
             // SrchUserId.
