@@ -414,7 +414,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         [JsonFilter(Param = "lstRequestSignatureModel", JsonDataType = typeof(List<CombinedVacationsRequestSignatureModel>))]
         public ActionResult Save(List<CombinedVacationsRequestSignatureModel> lstRequestSignatureModel, bool fromSaveIndex, bool isFromBridge)
         {
-            int requiredOperation = isFromBridge ? (int)Operations.CombineVacationRequestVerification : (int)Operations.BridgeVacationSignature;
+            int requiredOperation = isFromBridge ? (int)Operations.BridgeVacationSignature : (int)Operations.CombineVacationRequestVerification;
             if (!CheckAuthorization(requiredOperation))
             {
                 return View(UnAuthorized);
@@ -1046,16 +1046,16 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         firebaseNotificationDisclaimer.NotificationTemplateCode = firebaseNotification.NotificationTemplateCode = notificationTemplateCode;
                         if (v.NextUserId == 0)
                         {
-                            firebaseNotification.NotificationTemplateCode = notificationTemplateCode = (int)NotificationTemplateCodes.DisclaimerEmployeeInfoApproved;
+                            firebaseNotificationDisclaimer.NotificationTemplateCode = notificationTemplateCode = (int)NotificationTemplateCodes.DisclaimerEmployeeInfoApproved;
 
                         }
                         else if (v.RequestSignatureModel.Approved == (int)ApprovedTypes.Approved)
                         {
-                            firebaseNotification.NotificationTemplateCode = notificationTemplateCode = (int)NotificationTemplateCodes.DisclaimerRequestSignatureApproved;
+                            firebaseNotificationDisclaimer.NotificationTemplateCode = notificationTemplateCode = (int)NotificationTemplateCodes.DisclaimerRequestSignatureApproved;
                         }
                         else if (v.RequestSignatureModel.Approved == (int)ApprovedTypes.Refused)
                         {
-                            firebaseNotification.NotificationTemplateCode = notificationTemplateCode = (int)NotificationTemplateCodes.DisclaimerRequestSignatureRefused;
+                            firebaseNotificationDisclaimer.NotificationTemplateCode = notificationTemplateCode = (int)NotificationTemplateCodes.DisclaimerRequestSignatureRefused;
                         }
                         firebaseNotificationDisclaimer.MobileNotificationTemplateModel = GetNotificationFieldForRequest(v.VacationRequest, firebaseNotificationDisclaimer);
                         firebaseNotificationDisclaimer.FirebaseRequestDataModel = new FirebaseRequestDataModel() { RequestId = (long)v.RequestSignatureModel.UnitNumber, SignatureId = requestDisclaimerSignatureId, StepNumber = 1, RequestType = (int)RequestType.DisclaimerRequest };
