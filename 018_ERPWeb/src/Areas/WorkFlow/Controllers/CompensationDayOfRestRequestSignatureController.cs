@@ -489,11 +489,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                                 //Mail To Related Employee with
                                 foreach (var trackUserType in SendEmailAfterTrackToUserTypesArray)
                                 {
-                                    // After-track user types are looked up for the employee who
-                                    // added the record. Types with no match are skipped here,
+                                    // After-track user types are looked up for the requesting
+                                    // employee. Types with no match are skipped here,
                                     // while Save already decided whether a missing one blocks the
                                     // signature.
-                                    var userType = empRepo.GetEmployeeByUserType(recordAddByEmpCode, trackUserType);
+                                    var userType = empRepo.GetEmployeeByUserType(requestModel.EmployeeCode, trackUserType);
                                     //Related Empolyee
 
                                     if (userType != null)
