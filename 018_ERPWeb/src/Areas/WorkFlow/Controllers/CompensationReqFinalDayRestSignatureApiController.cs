@@ -163,6 +163,8 @@ public class CompensationReqFinalDayRestSignatureApiController : WorkFlowBaseCon
             catch (Exception myException)
             {
                 LogInterface.WriteLog(myException.ToString(), LogInterface.LogCategory.Exception, "Save Compensation Request  Final Signature Error");
+                anyException = true;
+                message = ValidationMessageRes.SaveFailed;
             }
         }
                 StartWorkFlowHub((RequestType)RequestTypeInt);
