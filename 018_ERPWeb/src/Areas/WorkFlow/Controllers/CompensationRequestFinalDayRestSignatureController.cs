@@ -168,7 +168,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 dependOnTimeTo = MissionPermission.TimeTo.ToString();
                 if (MissionPermission.IsNextDay)
                 {
-                    TimeSpan missionPermissionTimeTo = new TimeSpan(0, MissionPermission.TimeTo.Hours + (int)24, 0, 0);
+                    TimeSpan missionPermissionTimeTo = new TimeSpan(0, MissionPermission.TimeTo.Hours + (int)24, MissionPermission.TimeTo.Minutes, 0);
                     MissionPermission.TimeTo = missionPermissionTimeTo;
                 }
                 workFromAttendance = MissionPermission.TimeTo.TotalMinutes - MissionPermission.TimeFrom.TotalMinutes;
@@ -360,6 +360,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                                     repo.UpdateCostCenterInRequest(compensationRequestFinalModel);
                                     isValidFinalSignature = true;
                                 }
+                                else
+                                    isValidFinalSignature = false;
                                 CompensationRequestForADayOfRestRepository compensationRequestRepo = new CompensationRequestForADayOfRestRepository(ConnectionString, CurrentLanguage);
                                 CompensationRequestForADayOfRestModel compensationRequest = compensationRequestRepo.GetById(compensationRequestFinalModel.CompensationRequestForADayOfRestId);
                                 TrackRepository trackRepository = new TrackRepository(ConnectionString, CurrentLanguage);
@@ -404,10 +406,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                             isValid = true;
                     }
                     else
-                        return Json(new Tuple<bool, string>(false, ValidationMessageRes.SelectAnotherOption));
+                    {
+                        isValid = true;
+                        errorMessage = ValidationMessageRes.SelectAnotherOption;
+                    }
                 }
                 catch (Exception ex)
                 {
+                    isValid = true;
                     LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.TransactionSave, "Save Compensation Request  Final Signature Error");
                 }
             }
