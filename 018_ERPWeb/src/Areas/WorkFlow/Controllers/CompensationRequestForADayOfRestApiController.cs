@@ -284,9 +284,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             var model  = modelRes.Response;
 
             var positionName = employee.PositionName;
-            var trackName = model.TrackName;
-            var trackID = model.TrackId;
-            var isOverloadBudget = model.IsOverloadBudget;
+            var trackName = model?.TrackName;
+            var trackID = model?.TrackId;
+            var isOverloadBudget = model?.IsOverloadBudget;
             return Json(new { trackName, trackID, positionName, isOverloadBudget, costCenter = empCostCenter }, JsonRequestBehavior.AllowGet);
         }
 
