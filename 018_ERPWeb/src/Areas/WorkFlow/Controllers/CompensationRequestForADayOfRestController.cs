@@ -229,6 +229,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 return View(UnAuthorized);
             }
 
+            if (compensationRequestForADayOfRest.CompensationRequestForADayOfRestId != null)
+            {
+                var existingModel = new CompensationRequestForADayOfRestRepository(ConnectionString, CurrentLanguage).GetDetailsById((long)compensationRequestForADayOfRest.CompensationRequestForADayOfRestId);
+                if (existingModel.HaveAnyApproval || existingModel.MainType != 0 || existingModel.RecordAddBy != CurrentUser.UserCode)
+                {
+                    return Json(new { result = false, message = WFCommonRes.MsgCantEditRequestHaveAction });
+                }
+            }
+
             List<int> userIdz = new List<int>();
             var requestTypeRepo = new RequestTypeRepository(ConnectionString, CurrentLanguage);
             var requestType = requestTypeRepo.GetById(RequestTypeInt);
@@ -843,6 +852,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                             }
                         };
                         SendFirebaseNotification(item, firebaseNotificationModel);
+                    }
 
                         var emailModel = GetEmailTemplateForRequest(item, EmailTemplateCodes.CompensationRequestForADayOfRest2, lstMailAddresses);
                         SendMailWithEmbeddedImagesAsync(RequestType.CompensationRequestForADayOfRest, item.TrackCode, lstMailAddresses, null, null, emailModel.Subject, emailModel.Body, item.CompensationRequestForADayOfRestId.GetValueOrDefault());
@@ -852,7 +862,6 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         {
                             LogDataCancel(id, item.CompensationRequestForADayOfRestId.GetValueOrDefault());
                         }
-                    }
                 }
 
                 if (result)
