@@ -141,6 +141,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySaved = false;
 
             EmployeeRepository employeeRepository = new EmployeeRepository(ConnectionString, CurrentLanguage);
             Boolean status = false;
@@ -166,6 +167,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     // status keeps only the last row's result. A failed row sets anyException
                     // instead of stopping the loop.
                     status = response.IsSucceded;
+                    anySaved |= status;
                     if (status)
                         message = ValidationMessageRes.SaveSuccessWithSendingEmail;
                     else
@@ -181,9 +183,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
 
 
-            // A single failed signature is reported as a plain failure, and no hub notification is
-            // sent.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // A batch in which no signature saved is reported as a plain failure, and no hub
+            // notification is sent.
+            if (anyException && !anySaved)
                 return Json(new { status = false, message = ValidationMessageRes.SaveFailed });
 
             // Other users are notified whenever at least one row may have saved.
