@@ -165,6 +165,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             bool anyException = false;
             string message = string.Empty;
             bool IsSucceded = false;
+            bool anySucceded = false;
 
             // Any item still at Approved == 0 (no decision picked) rejects the whole batch before
             // anything is posted, so none of the requests in the list gets saved.
@@ -216,6 +217,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySucceded = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -227,9 +232,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             }
 
-            // A failure is reported as a failure only when exactly one request was sent. In a
-            // batch, any failed rows are folded into a success reply with a partial-error message.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // A failure is reported as a failure when exactly one request was sent or no row was
+            // saved. In a batch where some rows saved, failed rows are folded into a success reply
+            // with a partial-error message.
+            if (anyException && (lstRequestSignatureModel.Count == 1 || !anySucceded))
             {
                 return Json(new
                 {
@@ -240,7 +246,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 });
             }
 
-            // The workflow hub is started whenever the request did not fail as a single item. This
+            // The workflow hub is started whenever the request did not fail as a whole. This
             // includes batches where some rows failed.
             StartWorkFlowHub(RequestTypeEnum);
 
