@@ -341,6 +341,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         using (TransactionScope transactionScope = new TransactionScope())
                         {
                             nextUserId = repository.SaveSignature(model, out nextSignId);
+                            IsActionTaken = false;
 
                             // OperationResult above zero means the save took effect. The request
                             // is reloaded so notices see its post-save state.
@@ -420,15 +421,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                                 }
 
                                 //send mobile message
-                                if (requestType.IsMobile)
+                                if (IsActionTaken && requestType.IsMobile)
                                 {
                                     if (model.RequestTypeId == (int)RequestType.ResignationRequest)
                                     {
-                                        SendFirebaseNotification(lstDisclaimerSendMail);
+                                        SendFirebaseNotification(new List<DisclaimerSendMailThread> { lstDisclaimerSendMail.Last() });
                                     }
                                     if (model.RequestTypeId == (int)RequestType.VacationRequest)
                                     {
-                                        SendFirebaseNotificationVac(lstDisclaimerSendMail);
+                                        SendFirebaseNotificationVac(new List<DisclaimerSendMailThread> { lstDisclaimerSendMail.Last() });
                                     }
                                 }
 
@@ -478,17 +479,17 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             if (AppSettings.AuditingDataEnabled)
             {
 
-                // Each log method receives the full snapshot, so it runs once per posted signature
-                // of its type.
-                foreach (var signature in lstRequestSignatureModel)
+                // Each log method receives the snapshot rows of one request, so it runs once per
+                // posted request of its type.
+                foreach (var signature in lstRequestSignatureModel.GroupBy(s => new { s.RequestCode, s.RequestTypeId }).Select(g => g.First()))
                 {
                     if (signature.RequestTypeId == (int)RequestType.ResignationRequest)
                     {
-                        LogDataLstSave(vacationRequestSignatureListBeforeSave);
+                        LogDataLstSave(vacationRequestSignatureListBeforeSave.Where(x => x.RequestCode == signature.RequestCode).ToList());
                     }
                     if (signature.RequestTypeId == (int)RequestType.VacationRequest)
                     {
-                        LogDataLstSaveVacation(vacationRequestSignatureListBeforeSave);
+                        LogDataLstSaveVacation(vacationRequestSignatureListBeforeSave.Where(x => x.RequestCode == signature.RequestCode).ToList());
 
                     }
                 }
