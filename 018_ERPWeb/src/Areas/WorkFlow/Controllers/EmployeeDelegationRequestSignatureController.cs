@@ -105,6 +105,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySuccess = false;
             if (lstRequestSignatureModel.Any(p => p.Approved == 0))
             {
                 return Json(new
@@ -125,6 +126,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception e)
                 {
@@ -132,7 +137,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     WriteLog(e.ToString(), LogCategory.Exception, "Save  Employee Delegation Request Signature Error");
                 }
             }
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new
                 {
