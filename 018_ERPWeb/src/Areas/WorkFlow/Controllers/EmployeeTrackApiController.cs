@@ -99,12 +99,12 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             var empTrackDetails = (await _apiWfService.GetEmployeeTrack(employeeId, requestTypeId, false)).Response;
             int? emptrackId = empTrackDetails?.TrackId;
-            string emptrackName = CurrentLanguage == global::Models.Base.Languages.Arabic ? empTrackDetails?.TrackName : empTrackDetails.TrackNameEn;
+            string emptrackName = CurrentLanguage == global::Models.Base.Languages.Arabic ? empTrackDetails?.TrackName : empTrackDetails?.TrackNameEn;
             string positionName = empTrackDetails?.PositionName;
-            bool isOverloadBudget = empTrackDetails.IsOverloadBudget;
-            bool hrstatus = empTrackDetails.Hrstatus;
-            int? hrStatusCode = empTrackDetails.HrstatusCode;
-            string contractEndDate = empTrackDetails.ContractEndDate.GetValueOrDefault().ToString("dd-MM-yyyy");
+            bool isOverloadBudget = empTrackDetails?.IsOverloadBudget ?? false;
+            bool hrstatus = empTrackDetails?.Hrstatus ?? false;
+            int? hrStatusCode = empTrackDetails?.HrstatusCode;
+            string contractEndDate = (empTrackDetails?.ContractEndDate).GetValueOrDefault().ToString("dd-MM-yyyy");
 
             return Json(new { TrackName = emptrackName, TrackID = emptrackId, PositionName = positionName, IsOverloadBudget = isOverloadBudget, Hrstatus =hrstatus, HrstatusCode =hrStatusCode, ContractEndDate = contractEndDate }, JsonRequestBehavior.AllowGet);
         }
@@ -129,10 +129,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             var empTrackDetails = (await _apiWfService.GetEmployeeTrackAndCostCenter(employeeId, requestTypeId)).Response;
             int? emptrackId = empTrackDetails?.TrackId;
-            string emptrackName = CurrentLanguage == global::Models.Base.Languages.Arabic ? empTrackDetails?.TrackName : empTrackDetails.TrackNameEn;
+            string emptrackName = CurrentLanguage == global::Models.Base.Languages.Arabic ? empTrackDetails?.TrackName : empTrackDetails?.TrackNameEn;
             string positionName = empTrackDetails?.PositionName;
-            bool isOverloadBudget = empTrackDetails.IsOverloadBudget;
-            string costCenterName = empTrackDetails.CostCenterName;
+            bool isOverloadBudget = empTrackDetails?.IsOverloadBudget ?? false;
+            string costCenterName = empTrackDetails?.CostCenterName;
             return Json(new { TrackName = emptrackName, TrackId = emptrackId, PositionName = positionName, IsOverloadBudget = isOverloadBudget, CostCenterName = costCenterName }, JsonRequestBehavior.AllowGet);
         }
 
@@ -179,7 +179,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             int? emptrackId = emptrackDetails?.TrackId;
             string emptrackName = emptrackDetails?.TrackName;
             string positionName = empTrackDetails.EmployeeInfo.PositionName;
-            bool isOverloadBudget = emptrackDetails.IsOverloadBudget;
+            bool isOverloadBudget = emptrackDetails?.IsOverloadBudget ?? false;
             string costCenterName = empTrackDetails.EmployeeInfo.CostCenter;
             return Json(new { TrackName = emptrackName, TrackID = emptrackId, PositionName = positionName, IsOverloadBudget = isOverloadBudget, CostCenterName = costCenterName }, JsonRequestBehavior.AllowGet);
         }
@@ -198,7 +198,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             int? emptrackId = emptrackDetails?.TrackId;
             string emptrackName = emptrackDetails?.TrackName;
             string positionName = empTrackDetails.EmployeeInfo.PositionName;
-            bool isOverloadBudget = emptrackDetails.IsOverloadBudget;
+            bool isOverloadBudget = emptrackDetails?.IsOverloadBudget ?? false;
             string costCenterName = empTrackDetails.EmployeeInfo.CostCenter;
             return Json(new { TrackName = emptrackName, TrackID = emptrackId, PositionName = positionName, IsOverloadBudget = isOverloadBudget, CostCenterName = costCenterName }, JsonRequestBehavior.AllowGet);
         }
