@@ -45,7 +45,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 return View(UnAuthorized);
 
             ViewBag.CurrentCountry = CurrentCountry;
-            ViewBag.IsSavedSearchCriteriaExisting = SavedSearchCriteria == null;
+            ViewBag.IsSavedSearchCriteriaExisting = TempData.Peek("SavedSearchCriteria") != null;
             return View(SavedSearchCriteria);
         }
 
@@ -555,7 +555,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                             {
                                 EmployeeId = employee.EmployeeCode,
                                 RequestTypeId = employeeTrack.RequestTypeId,
-                                TrackId = employeeTrack.TrackId
+                                TrackId = employeeTrack.TrackId == -1 ? null : employeeTrack.TrackId
                             };
 
                             bool saved = true;
