@@ -136,6 +136,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySaved = false;
             string message = string.Empty;
             // Approved equal to 0 means no decision was chosen; the whole batch is rejected before
             // anything is saved.
@@ -166,6 +167,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySaved = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -175,8 +180,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             }
             // With one row a failure is reported as failure. With several rows the call still
-            // counts as success when some rows failed, and colleagues are notified.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // counts as success when some rows failed but at least one was saved, and colleagues
+            // are notified.
+            if (anyException && (lstRequestSignatureModel.Count == 1 || !anySaved))
             {
                 return Json(new { success = false, message = string.IsNullOrEmpty(message) ? Resources.ValidationMessageRes.SaveFailed : message });
             }
