@@ -114,6 +114,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             bool anyException = false;
             string message = string.Empty;
             bool status = false;
+            bool anySucceeded = false;
             if (lstRequestSignatureModel.Any(p => p.Approved == 0))
             {
                 return Json(new { status = false, message = ValidationMessageRes.SelectAnotherOption });
@@ -132,6 +133,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                     var result = await _apiWFService.SaveSignature(item);
                     status = result.IsSucceded;
+                    anySucceeded |= status;
                     message = result.Message;
                     if (!status)
                     {
@@ -146,7 +148,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             if (!status && string.IsNullOrEmpty(message))
                 return Json(new { status = false, message });
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && (lstRequestSignatureModel.Count == 1 || !anySucceeded))
             {
                 return Json(new { status = false, message = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
             }
