@@ -93,7 +93,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             else
             {
-                string time = DateTime.Now.ToString("hh:mm");
+                string time = currentDateWithClientTime.ToString("HH:mm");
                 fingerPrintRequest = new ApiFingerPrintRequestModel();
                 fingerPrintRequest.RequestDate = currentDateWithClientTime.Date;
                 fingerPrintRequest.MainType = (byte)Models.WorkFlow.Enums.RequestMainCategory.Team;
