@@ -79,7 +79,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             ViewBag.MonthStartDate = monthStartDate;
             DateTime clientNow = GetClientDateTime(DateTime.UtcNow);
             if (monthStartDate > clientNow)
-                return Json(new ResultModel<bool, string>(false, FingerPrintRequestRes.MsgFingerPrintRequestNotAvailable));
+                return Json(new ResultModel<bool, string>(false, FingerPrintRequestRes.MsgFingerPrintRequestNotAvailable), JsonRequestBehavior.AllowGet);
 
             FingerPrintRequestModel fingerPrintRequest;
             FingerPrintRequestRepository fingerPrintRequestRep = new FingerPrintRequestRepository(ConnectionString, CurrentLanguage);
@@ -92,7 +92,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             else
             {
-                string currentTime = DateTime.Now.ToString("hh:mm");
+                string currentTime = clientNow.ToString("HH:mm");
                 fingerPrintRequest = new FingerPrintRequestModel();
                 fingerPrintRequest.RequestDate = clientNow.Date;
                 fingerPrintRequest.MainType = 0;
@@ -207,6 +207,12 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             var lstMailAddresses = new List<EmployeeModel>();
             var lstUsers = new List<int>();
             var isAdd = !fingerPrintRequest.FingerPrintRequestId.HasValue;
+            if (!isAdd)
+            {
+                var v = new FingerPrintRequestRepository(ConnectionString, CurrentLanguage).GetDetailsById(fingerPrintRequest.FingerPrintRequestId.GetValueOrDefault());
+                if (v.HaveAnyApproval || v.MainType != 0 || v.RecordAddBy != CurrentUser.UserCode)
+                    return Json(new ResultModel<bool, string>(false, WFCommonRes.MsgCantEditRequestHaveAction));
+            }
             // get old record for logging & auditing.
             FingerPrintRequestModel oldEntity = null;
             if (!isAdd && AppSettings.AuditingDataEnabled)
