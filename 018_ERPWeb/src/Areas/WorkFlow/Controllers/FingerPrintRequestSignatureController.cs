@@ -397,8 +397,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             // A single notification object is reused and overwritten for each item. Items are sent
             // one after another in this thread, so each send sees only its own values.
+            SendEmailDataThread logData = GetSendEmailDataThread();
             new Thread(delegate (object t)
             {
+                try
+                {
 
                 var notificationCode = 0;
 
@@ -438,6 +441,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(dto.FingerPrintRequest, firebaseNotification);
 
                     SendFirebaseNotificationSig(firebaseNotification);
+                }
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, " Error Send Firebase Notification Thread ", logData.AppConnectionString, logData.BranchId, logData.UserCode);
                 }
             })
             { IsBackground = true }.Start();
