@@ -64,6 +64,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             if (id.HasValue)
             {
                 model = (await _apiWorkFlowService.GetFingerPrintType(id)).Response;
+                if (model == null)
+                    return View(ApiResponseFailure);
             }
             else
             {
