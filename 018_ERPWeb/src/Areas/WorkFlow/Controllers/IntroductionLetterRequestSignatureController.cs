@@ -131,6 +131,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             var anyException = false;
+            var anySuccess = false;
 
             // A step left at Approved == 0 (no decision chosen) rejects the whole batch before
             // anything is sent, so no step is saved when any one is undecided.
@@ -154,6 +155,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -163,7 +168,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
 
             //Failed
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new { Result = false, Message = ValidationMessageRes.SaveFailed });
             }
