@@ -199,7 +199,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeIDs.JobOfferRequestAddOnBehalf })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeIDs.JobOfferRequestAdd, (int)SecurityPrivilegeIDs.JobOfferRequestEdit, (int)SecurityPrivilegeIDs.RefuseAndAddNewRequest })]
         public async Task<ActionResult> Save(ApiMasterRequestsModel model, Dictionary<string, string>
             offerParams)
         {
