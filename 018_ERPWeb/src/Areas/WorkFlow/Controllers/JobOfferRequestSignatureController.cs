@@ -285,14 +285,6 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         var requestResponse = await _apiWorkFlowService.GetJobOfferRequestByMasterCode(model.MasterRequestCode);
                         var request = requestResponse.Response;
-                        // Approved == 2 is the rejection value. The linked job offer is cancelled
-                        // as Rejected right after the signature is saved. This happens before any
-                        // parent-request remap, so it uses the JobOfferRequest held on the request
-                        // itself.
-                        if (model.Approved == 2)
-                        {
-                            _jobOfferService.CancelJobOffer(request.JobOfferRequest.JobOfferCode ?? default(int), CurrentLanguage, (byte)RecruitmentOfferState.Rejected);
-                        }
                         // When MainType is above zero, this request hangs off a parent request
                         // that carries the job offer data. The offer is taken from the parent, and
                         // the navigation is cleared so the offer is not reached twice.
@@ -300,6 +292,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         {
                             request.JobOfferRequest = request.ParentRequestNavigation.JobOfferRequest;
                             request.ParentRequestNavigation = null;
+                        }
+                        // Approved == 2 is the rejection value. The linked job offer is cancelled
+                        // as Rejected right after the signature is saved. This happens after the
+                        // parent-request remap, so it uses the JobOfferRequest that carries the
+                        // offer data.
+                        if (request != null && model.Approved == 2)
+                        {
+                            _jobOfferService.CancelJobOffer(request.JobOfferRequest.JobOfferCode ?? default(int), CurrentLanguage, (byte)RecruitmentOfferState.Rejected);
                         }
                         var jobOfferModel = _jobOfferService.GetById(request.JobOfferRequest.JobOfferCode ?? default(int), CurrentLanguage);
                         var lstToMail = GetToMailingList(new List<int>() { request.JobOfferRequest.ForeignerUserCode });
@@ -495,11 +495,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
                 if (param.ParameterType == (int)ParametersValueType.SalaryType)
                 {
-                    // For salary parameters the placeholder becomes the stripped parameter name
-                    // followed by the currency name looked up from ParameterValue2, not the salary
-                    // amount itself. Convert.ToInt16 returns 0 for a null ParameterValue2, and it
-                    // throws on text that is not a number.
-                    string currencyNameUsed = param.ParameterName + " " + curriences.Where(p => p.CurrencyCode == Convert.ToInt16(param.ParameterValue2)).Select(p => p.Name).FirstOrDefault();
+                    // For salary parameters the placeholder becomes the salary amount followed by
+                    // the currency name looked up from ParameterValue2. Convert.ToInt16 returns 0
+                    // for a null ParameterValue2, and it throws on text that is not a number.
+                    string currencyNameUsed = param.ParameterValue + " " + curriences.Where(p => p.CurrencyCode == Convert.ToInt16(param.ParameterValue2)).Select(p => p.Name).FirstOrDefault();
                     string parameterModel = "@Model." + (param.ParameterName.Replace(" ", ""));
                     // Values are escaped before they are substituted, because the finished body is
                     // run through RazorParse below. An "@" inside a value would otherwise be read
