@@ -166,7 +166,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             int closingYear = closingDate.ClosingYear;
             int closingMonth = closingDate.ClosingMonth;
             DateTime date = DateTime.UtcNow;
-            string hDate = DateUtilities.ConvertDateToHijri(new DateTime(closingYear, date.Month, date.Day));
+            string hDate = DateUtilities.ConvertDateToHijri(new DateTime(closingYear, date.Month, Math.Min(date.Day, DateTime.DaysInMonth(closingYear, date.Month))));
 
             int year = Convert.ToInt32(hDate.Substring(0, 4));
 
