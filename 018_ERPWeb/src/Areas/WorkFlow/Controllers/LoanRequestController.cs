@@ -169,7 +169,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             int PYear = closingModel.PYear;
             byte closingMonth = closingModel.Period;
             DateTime currntDate = DateTime.UtcNow;
-            int PYearHijri = Convert.ToInt32(ERPWeb.Helper.DateUtilities.ConvertDateToHijri(new DateTime(PYear, currntDate.Month, currntDate.Day)).Substring(0, 4));
+            int PYearHijri = Convert.ToInt32(ERPWeb.Helper.DateUtilities.ConvertDateToHijri(new DateTime(PYear, currntDate.Month, Math.Min(currntDate.Day, DateTime.DaysInMonth(PYear, currntDate.Month)))).Substring(0, 4));
             if (closingMonth == 12)
             {
                 if (id == null)
@@ -607,6 +607,13 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             if (!CheckAuthorization((int)WorkFlowPrivileges.LoanRequestSave))
                 return View(UnAuthorized);
+
+            if (loanRequest.LoanRequestId != null && !loanRequest.DisplayFromSig)
+            {
+                LoanRequestModel loanReqDB = new BLL.WorkFlow.LoanRequestRepository(ConnectionString, CurrentLanguage).GetDetailsById((long)loanRequest.LoanRequestId);
+                if (loanReqDB.HaveAnyApproval || loanReqDB.MainType != (byte)RequestMainType.Add || loanReqDB.RecordAddBy != CurrentUser.UserCode)
+                    return Json(new OperationOutput<bool, string>(false, WFCommonRes.MsgCantEditRequestHaveAction));
+            }
 
             bool isValid;
             string errorMessage = string.Empty;
