@@ -302,17 +302,16 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                             using (TransactionScope ts = new TransactionScope(TransactionScopeOption.Required))
                             {
                                 nextUserId = repository.SaveSignature(dtoSignature, out nextSignId);
+                                loanRequest = requestRepo.GetLoanRequestWithSigById(dtoSignature.LoanRequestId);
 
 
-                                // When e-mail is off, loanRequest stays the empty instance created
-                                // before the loop (or the request from an earlier row), and that
-                                // is what gets queued for notifications.
+                                // The request is reloaded for every row, and that is what gets
+                                // queued for notifications.
                                 if (repository.OperationResult > (int)OperationResult.NoRowAffected)
                                 {
                                     saveCurrentSuccess = true;
                                     if (requestType.SendEmailNotification)
                                     {
-                                        loanRequest = requestRepo.GetLoanRequestWithSigById(dtoSignature.LoanRequestId);
                                         // This check can set saveCurrentSuccess back to false and
                                         // supply a message; in that case the transaction is not
                                         // completed.
@@ -830,17 +829,17 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     firebaseNotification.RequestDate = loanSendMail.LoanRequest.RequestDate;
                     firebaseNotification.TrackCode = loanSendMail.LoanRequest.TrackCode;
                     // The template code is first set to the previous iteration's value (0 for the
-                    // first row); a row that matches no branch below, such as Inversed, is sent
+                    // first row); a row that matches no branch below is sent
                     // with that stale code.
                     firebaseNotification.NotificationTemplateCode = (byte)(firebaseNotification.NotificationTemplateCode = notificationTemplateCode);
                     // No next signer means the track is finished, so the requester gets the
-                    // "request approved" template. This happens even when the final action was a
-                    // refusal.
-                    if (loanSendMail.NextUserId == 0)
+                    // "request approved" template, unless the final action was a refusal.
+                    if (loanSendMail.NextUserId == 0 && loanSendMail.RequestSignatureModel.Approved != (byte)ApprovalStatus.Refused)
                     {
                         notificationTemplateCode = firebaseNotification.NotificationTemplateCode = (byte)(NotificationWorkflowTemplateType.RequestApproved);
                     }
-                    else if (loanSendMail.RequestSignatureModel.Approved == (byte)ApprovalStatus.Approved)
+                    else if (loanSendMail.RequestSignatureModel.Approved == (byte)ApprovalStatus.Approved
+                        || loanSendMail.RequestSignatureModel.Approved == (byte)ApprovalStatus.Inversed)
                     {
                         notificationTemplateCode = firebaseNotification.NotificationTemplateCode = (byte)(NotificationWorkflowTemplateType.ApproveRequest);
                     }
