@@ -83,7 +83,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 if (CurrentUser.EmployeeCode != null)
                 {
                     var employeeTrackResult = await _apiWFService.GetEmployeeTrack((int)CurrentUser.EmployeeCode, RequestTypeInt, false);
-                    if (employeeTrackResult != null)
+                    if (employeeTrackResult != null && employeeTrackResult.Response != null)
                     {
                         model.TrackName = employeeTrackResult.Response.TrackName;
                         model.TrackCode = employeeTrackResult.Response.TrackId ?? 0;
