@@ -160,6 +160,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
 
             var anyException = false;
+            var anySuccess = false;
             var message = string.Empty;
 
             // Each row is saved on its own. A failure is recorded and the loop moves on, so
@@ -190,6 +191,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         {
                             anyException = true;
                         }
+                        else
+                        {
+                            anySuccess = true;
+                        }
                         
                     }
                 }
@@ -201,9 +206,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // A single-row batch that failed is reported as an outright failure. With several
+            // A batch in which no row was saved is reported as an outright failure. With several
             // rows, a partial failure still counts as success.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new g<bool, string>(false, string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message));
             }
