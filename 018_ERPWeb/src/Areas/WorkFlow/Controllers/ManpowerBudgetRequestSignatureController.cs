@@ -141,6 +141,7 @@ public class ManpowerBudgetRequestSignatureController : WorkFlowBaseController
               string message = string.Empty;
     
              var anyException = false;
+             var anySaved = false;
     
              // An Approved value of 0 means no decision was picked. The whole batch is rejected
              // before any row is sent, so none is partly saved.
@@ -174,6 +175,8 @@ public class ManpowerBudgetRequestSignatureController : WorkFlowBaseController
                                 anyException = true;
                                 message = reasultData.Message;
                          }
+                         else
+                                anySaved = true;
     
                   }
                  catch (Exception e)
@@ -183,10 +186,10 @@ public class ManpowerBudgetRequestSignatureController : WorkFlowBaseController
                  }
              }
     
-             // A single-row save reports failure with the service message, or a generic one if
-             // none came back. With several rows, partial failure still counts as success so the
-             // rows that did save get announced.
-             if (anyException && lstRequestSignatureModel.Count == 1)
+             // A single-row save, or a batch where no row saved, reports failure with the service
+             // message, or a generic one if none came back. With several rows, partial failure still
+             // counts as success so the rows that did save get announced.
+             if (anyException && (lstRequestSignatureModel.Count == 1 || !anySaved))
                  return Json(new { Success = false, Message = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
              // Runs only when at least one row may have been saved. With a single row, the failure
              // path has already returned before this point.
