@@ -125,6 +125,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySaved = false;
 
             // Approved == 0 means no decision was chosen; the whole batch is rejected before any
             // row is saved, so no partial save happens for this case.
@@ -150,6 +151,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                     if (result.IsSucceded)
                     {
+                        anySaved = true;
                         var marq = await _apiWorkFlowService.GetMedicalInquiryRequest(model.MasterRequestCode);
                         var marqInfo = marq.Response;
                     }
@@ -165,15 +167,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // With a single row, any failure returns success=false; with several rows a partial
+            // When no row was saved, any failure returns success=false; with several rows a partial
             // failure still reports success with a warning message.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySaved)
             {
                 return Json(new { success = false, msg = ValidationMessageRes.SaveFailed });
             }
 
             // Other users are notified whenever at least one row may have saved; this runs for any
-            // batch that did not fail as a single row.
+            // batch in which not every row failed.
             StartWorkFlowHub(RequestType.MedicalInquiryRequest);
             if (anyException)
             {
