@@ -128,8 +128,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             if (!ModelState.IsValid)
                 return Json(Tuple.Create(false, GetModelError()));
 
-            if (model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 3
-                || model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 2)
+            if (model.MedicalInsuranceRequest.MedicalInsuranceRequestFamilyMembers != null
+                && (model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 3
+                || model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 2))
             {
                 if (model.MedicalInsuranceRequest.MedicalInsuranceRequestFamilyMembers.Select(p => p.IdNumber).Distinct().Count()
                     != model.MedicalInsuranceRequest.MedicalInsuranceRequestFamilyMembers.Count())
@@ -151,7 +152,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 if (model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 3
                     || model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 2)
                 {
-                    model.MedicalInsuranceRequest.MedicalInsuranceRequestFamilyMembers.ForEach(p =>
+                    model.MedicalInsuranceRequest.MedicalInsuranceRequestFamilyMembers?.ForEach(p =>
                     {
                         p.MasterRequestCode = (int)model.MasterRequestCode;
                     });
@@ -259,7 +260,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 newRequestModel.CreateFactoryForCancelRequest(id, CurrentUser.UserCode,
                                                     representativeDate, representativeDate.ConvertDateToHijri());
                 
-                await _apiWFService.CancelRequest(newRequestModel);
+                var res = await _apiWFService.CancelRequest(newRequestModel);
+                status = res.IsSucceded;
+                message = res.Message;
             }
             catch (Exception e)
             {
