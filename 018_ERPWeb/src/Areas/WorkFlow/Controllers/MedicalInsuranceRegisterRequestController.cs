@@ -127,7 +127,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             if (!ModelState.IsValid)
                 return Json(new { success = false, resultMessage = GetModelError() });
 
-            if (model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 3 || model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 2)
+            if ((model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 3 || model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 2) && model.MedicalInsuranceRequest.MedicalInsuranceRequestFamilyMembers != null)
             {
                 if (model.MedicalInsuranceRequest.MedicalInsuranceRequestFamilyMembers.Select(p => p.IdNumber).Distinct().Count() != model.MedicalInsuranceRequest.MedicalInsuranceRequestFamilyMembers.Count())
                     return Json(new { success = false, resultMessage = Resources.MedicalInsuranceRegisterRequestRes.MsgCantAddMoreThanFamilyMembersBysameIdNumber });
@@ -140,7 +140,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 if (model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 3 || model.MedicalInsuranceRequest.MedicalInsuranceRequestStatusCode == 2)
                 {
-                    model.MedicalInsuranceRequest.MedicalInsuranceRequestFamilyMembers.ForEach(p =>
+                    model.MedicalInsuranceRequest.MedicalInsuranceRequestFamilyMembers?.ForEach(p =>
                     {
                         p.MasterRequestCode = model.MasterRequestCode.GetValueOrDefault();
                     });
@@ -213,7 +213,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 model.CreateFactoryForCancelRequest(id, CurrentUser.UserCode,
                    today, today.ConvertDateToHijri());
 
-                await _apiWFService.CancelRequest(model);
+                var response = await _apiWFService.CancelRequest(model);
+                status = response.IsSucceded;
+                if (!status)
+                    message = response.Message;
             }
             catch (Exception ex)
             {
