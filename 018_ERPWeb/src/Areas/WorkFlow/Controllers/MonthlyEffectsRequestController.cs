@@ -227,6 +227,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         employeeSendEmailModel.EmployeeCode = model.EmployeeCode.GetValueOrDefault();
                         employeeSendEmailModel.ToMailingList = lstMailAddresses;
                         employeeSendEmailModel.RequestId = model.MasterRequestCode.GetValueOrDefault();
+                        employeeSendEmailModel.UserIdz = userIds;
 
                         lstMailToEmployeeCode.Add(employeeSendEmailModel);
 
@@ -261,7 +262,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                                 foreach (MasterRequestsFileModel attachmentModel in model.WF_MasterRequestsFiles)
                                 {
                                     filesCount += 1;
-                                    bool isCopyFile = filesCount != model.WF_MasterRequestsFiles.Count;
+                                    bool isCopyFile = filesCount != model.WF_MasterRequestsFiles.Count * empcodelist.Count;
                                     attachmentModel.MasterRequestCode = (int)sendEmailModel.RequestId;
                                     if (!SaveAttachment(attachmentModel, isCopyFile))
                                         return Json(new { success = false, msg = ValidationMessageRes.FileNotSaved });
@@ -297,8 +298,12 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         var sendEmailModel = lstMailToEmployeeCode.FirstOrDefault(x => x.EmployeeCode == employeeCode);
                         List<EmployeeModel> lstMailAddresses = sendEmailModel.ToMailingList;
-                        model.MasterRequestCode = (int)sendEmailModel.RequestId;
-                        model.EmployeeCode = employeeCode;
+                        model = new MasterRequestsModel
+                        {
+                            MasterRequestCode = (int)sendEmailModel.RequestId,
+                            EmployeeCode = employeeCode,
+                            TrackCode = model.TrackCode
+                        };
                         // Send Notification For First approval
                         int signatureId = new MasterRequestsSignatureRepository(ConnectionString, CurrentLanguage)
                             .GetSignatureIdForNotificationFirstSign(model.MasterRequestCode.GetValueOrDefault());
