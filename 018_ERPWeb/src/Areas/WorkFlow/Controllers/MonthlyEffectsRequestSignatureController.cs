@@ -52,14 +52,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             // Page 1 or an explicit search reloads from the database; other pages page the cached
             // list. Peek keeps the TempData entry alive for the next paging request instead of
             // marking it for removal.
-            if (request.Page == 1 ? true : (isSearch ?? false))
+            if (request.Page == 1 ? true : (isSearch ?? false) || !(TempData.Peek("MonthlyEffectsRequestSignatures") is List<MasterRequestsModel>))
             {
                 searchModel.SrchUserId = CurrentUser.UserCode;
                 searchModel.SrchRequestType = RequestTypeInt;
                 MonthlyEffectsRequestRepository repo = new MonthlyEffectsRequestRepository(ConnectionString, CurrentLanguage);
                 TempData["MonthlyEffectsRequestSignatures"] = repo.GetRequestSignaturesByUser(searchModel);
             }
-            // The cast yields null if the cache entry has expired or was never filled, for
+            // The list is reloaded above when the cache entry has expired or was never filled, for
             // instance when the first request arrives with a page above 1.
             var list = TempData.Peek("MonthlyEffectsRequestSignatures") as List<MasterRequestsModel>;
             return Json(list.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
@@ -133,11 +133,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 try
                 {
-                    // The whole list is processed again on every pass of the outer loop, so each
-                    // signature is saved once per selected row; a batch of three rows runs nine
-                    // save attempts, and later attempts fail validation because the signature
-                    // already has its turn taken.
-                    foreach (MonthlyEffectsRequestSignatureSaveModel dto in lstRequestSignatureModel)
+                    // Each selected row is processed once, on its own pass of the outer loop.
+                    MonthlyEffectsRequestSignatureSaveModel dto = item;
                     {
                         MasterRequestsSignatureModel model = new MasterRequestsSignatureModel
                         {
@@ -157,10 +154,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                             // 2022/12 are rejected, while 2023/06 itself passes.
                             if ((dto.PYear < max.PYear || (dto.PYear == max.PYear && dto.Period < max.Period)))
                             {
-                                // Returning here ends the whole request, so rows already saved in
-                                // earlier passes stay saved and no notifications, hub update or
-                                // audit run for them.
-                                return Json(new Tuple<bool, string>(false, WFCommonRes.MsgCantSelectYearAndPeriodLessThanLastClosing));
+                                // The row is marked as failed and skipped, and the other rows go on.
+                                message = WFCommonRes.MsgCantSelectYearAndPeriodLessThanLastClosing;
+                                HasInnerErrors = true;
+                                continue;
                             }
                         }
 
@@ -432,10 +429,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                                     if (sendEmailTo != null)
                                     {
                                         var mailBody = MailBody(signatureLink, request, masterRequestSignature.Approved, HrAdmin, null, _EmpReop, _EmailTemplateRepo, track.EmailAfterTrackTemplateCode);
-                                        // The recipient's address is replaced by the track's
-                                        // configured address, so these mails go to that address
-                                        // rather than to the employee found.
-                                        sendEmailTo.EMail = track.SendEmailAfterTrack;
+                                        // The mail goes to the employee found for this user type.
                                         SendMail(sendEmailTo, mailBody, request, dataThread);
                                     }
                                 }
@@ -475,7 +469,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         if (masterRequestSignature.Approved == (int)RequestState.Refused && !(requestUserCode == request.CreatedBy))
                         {
                             var mailBodyApproved = MailBody(signatureLink, request, masterRequestSignature.Approved, HrAdmin, requestEmployee, _EmpReop, _EmailTemplateRepo);
-                            SendMail(employeeInfo, emailBody, request, dataThread);
+                            SendMail(requestEmployee, mailBodyApproved, request, dataThread);
                         }
                         #endregion
 
@@ -483,7 +477,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         if (request.DepartmentApproval == 1 && !(requestUserCode == request.CreatedBy))
                         {
                             var mailBodyRefused = MailBody(signatureLink, request, masterRequestSignature.Approved, HrAdmin, requestEmployee, _EmpReop, _EmailTemplateRepo);
-                            SendMail(employeeInfo, emailBody, request, dataThread);
+                            SendMail(requestEmployee, mailBodyRefused, request, dataThread);
                         }
                         #endregion
 
