@@ -389,6 +389,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 3229 })]
         public async Task<ActionResult> ChangeEmployemntStatus(NewEmployeesRequestStatusModel model)
         {
             model.Comment = model.NewComment;
