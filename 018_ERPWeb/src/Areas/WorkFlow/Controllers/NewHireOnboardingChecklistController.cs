@@ -119,6 +119,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             try
             {
+                var uploadedPaths = new List<string>();
                 if (model.NewHireOnboardingChecklistFileNavigation?.Any() == true)
                 {
                     var _localStorageManagement = new LocalStorageManagement();
@@ -129,7 +130,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         {
                             var fileBytes = _localStorageManagement.ReadFile(physicalPath);
                             p.Filebase64 = Convert.ToBase64String(fileBytes, 0, fileBytes.Length);
-                            System.IO.File.Delete(physicalPath);
+                            uploadedPaths.Add(physicalPath);
                         }
                     });
                 }
@@ -137,6 +138,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 var result = await _apiWorkFlowService.EditNewHireOnboardingChecklist(model, model.NewHireOnboardingChecklistCode.HasValue); if (!result.IsSucceded && result.Message == "priorityExist")
                 {
                     return Json(new KeyValuePair<bool, string>(false, ResourceMessage<CommonRes>(result.Message)), JsonRequestBehavior.AllowGet);
+                }
+
+                if (result.IsSucceded)
+                {
+                    uploadedPaths.ForEach(System.IO.File.Delete);
                 }
 
                 return result.IsSucceded ?
