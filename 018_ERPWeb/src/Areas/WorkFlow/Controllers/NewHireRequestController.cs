@@ -181,7 +181,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             { return View(UnAuthorized); }
 
             NewHireRequestRepository repo = new NewHireRequestRepository(ConnectionString, CurrentLanguage);
-            if (model.NewHireRequestCode != null)
+            if (model.NewHireRequestCode != null && !CheckAuthorization((int)WorkFlowPrivileges.EditAllNewHireRequest))
             {
                 var detailsModel = repo.GetDetailsById(model.NewHireRequestCode ?? 0);
 
@@ -709,7 +709,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             catch (Exception e)
             {
                 LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Save Request Signatures Error", false);
-                DeleteRequestFile(model.NewHireRequestCode);
+                if (isAdd)
+                {
+                    DeleteRequestFile(model.NewHireRequestCode);
+                }
                 errorMessage = ValidationMessageRes.GeneralError;
                 return false;
             }
