@@ -98,6 +98,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiNewHireRequestSignatureModel> lstRequestSignatureModel)
         {
             var anyException = false;
+            var anySucceeded = false;
             // The whole batch is refused before anything is saved if any row has Approved 0, so no
             // row is half-applied by this check.
             if (lstRequestSignatureModel.Any(p => p.Approved == 0))
@@ -131,6 +132,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                     if (!isSucceed)
                         anyException = true;
+                    else
+                        anySucceeded = true;
                 }
                 catch (Exception e)
                 {
@@ -142,7 +145,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             // A lone failed row reports failure with the service message or a generic one. With
             // several rows, a partial failure still counts as success, and the hub is started for
             // the rows that did save.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySucceeded)
             {
                 return Json(new { Success = false, Message = string.IsNullOrEmpty(message) ? Models.Base.Resources.ValidationMessageRes.SaveFailed : message });
             }
