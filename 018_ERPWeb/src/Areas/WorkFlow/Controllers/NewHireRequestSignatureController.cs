@@ -187,6 +187,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     var NextUserId = 0;
 
                     saveStatus = validateSaveSignature(dto, ref message);
+                    if (!saveStatus)
+                    {
+                        isException = true;
+                        continue;
+                    }
                     using (var ts = new TransactionScope(TransactionScopeOption.Required))
                     {
                         NextUserId = signatureRepo.SaveSignature(dto);
