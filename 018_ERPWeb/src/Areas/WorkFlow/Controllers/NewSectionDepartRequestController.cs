@@ -160,6 +160,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             try
             {
                 var newSectionDepartRequest = (await _apiWFService.GetNewSectionDepartWithOutSigById(id)).Response;
+                var storedRequest = (await _apiWFService.GetNewSectionDepartRequest(id)).Response;
+                if (storedRequest == null || storedRequest.CreatedBy != CurrentUser.UserCode)
+                {
+                    return Json(new { status = false, message = ValidationMessageRes.GeneralError });
+                }
 
                 var manageModel = new ApiMasterRequestsModel();
                 manageModel.CreateFactoryForCancelRequest(id, CurrentUser.UserCode, clientToday, ERPWeb.Helper.DateUtilities.ConvertDateToHijri(clientToday, 0));
