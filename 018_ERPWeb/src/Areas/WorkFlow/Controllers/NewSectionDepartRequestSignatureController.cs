@@ -109,6 +109,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             ApiMasterRequestsModel requestModel = apiResult.Response;
 
+            if (requestModel is null)
+            {
+                return View(ApiResponseFailure);
+            }
+
             // When MainType is above zero, the section data is taken from the parent request and
             // the parent link is dropped before the model goes to the view.
             if (requestModel != null && requestModel.MainType > 0)
