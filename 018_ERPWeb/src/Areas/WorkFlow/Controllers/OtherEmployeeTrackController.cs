@@ -535,8 +535,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(
                 new
                 {
-                    trackId = employeeTrackModel.TrackId,
-                    trackName = employeeTrackModel.TrackName
+                    trackId = employeeTrackModel?.TrackId,
+                    trackName = employeeTrackModel?.TrackName
                 }, JsonRequestBehavior.AllowGet);
 
         }
