@@ -445,7 +445,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
       bool valid = result.IsSucceded;
       string message = result.Message;
      
-      return Json(new { val = true, msg = ValidationMessageRes.SaveSuccess });
+      return Json(new { val = valid, msg = valid ? ValidationMessageRes.SaveSuccess : message });
     }
   }
 
