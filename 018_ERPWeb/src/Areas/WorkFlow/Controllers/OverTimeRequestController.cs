@@ -351,7 +351,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 closingDateTo = closingDateTo.AddMonths(1);
                 DateTime closingEndDate = closingDateTo.AddDays(-1);
                 bool dependsOnTheMonthOfClosure = Convert.ToBoolean(CommonHelper.GetConfigParameter("WFDependsOnTheMonthOfClosure").ConfigValue);
-                bool isInClosingPeriod = closingDate < overTimeRequest.RequestDate.GetValueOrDefault() && overTimeRequest.RequestDate.GetValueOrDefault() < closingEndDate;
+                bool isInClosingPeriod = closingDate <= overTimeRequest.RequestDate.GetValueOrDefault() && overTimeRequest.RequestDate.GetValueOrDefault() <= closingEndDate;
                 if (dependsOnTheMonthOfClosure && !isInClosingPeriod)
                 {
                     Message = WFCommonRes.MsgRequestDateNotValid;
@@ -859,7 +859,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 foreach (var mailingListEmployee in lstMisMailingListEmployees)
                 {
-                    var overtimeRequest = lstOvertimeRequest.FirstOrDefault(p => p.OverTimeRequestId == mailingListEmployee.RequestId);
+                    var overtimeRequest = new OverTimeRequestModel
+                    {
+                        OverTimeRequestId = mailingListEmployee.RequestId,
+                        EmployeeId = mailingListEmployee.EmployeeCode,
+                        TrackCode = mailingListEmployee.TrackCode,
+                        RequestDate = overTimeRequest.RequestDate,
+                        MinutesCount = overTimeRequest.MinutesCount,
+                        HoursCount = overTimeRequest.HoursCount
+                    };
 
                     var signatureId = new OverTimeRequestSignatureRepository(ConnectionString, CurrentLanguage).GetSignatureIdForNotificationFirstSign(mailingListEmployee.RequestId);
                     var firebaseNotification = new FirebaseNotificationCommenModel()
@@ -1218,7 +1226,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                            new OverTimeRequestSignatureModel
                            {
                                UserId = employeeInTrack.UserId,
-                               StepNumber = currentTrack.StepNumber,
+                               StepNumber = currentTrack.StepNumber - skippedStepsCount,
                                Approved = (byte)ApprovalStatusValues.New,
                                Turn = 2,
                                OverTimeRequestId = overTimeRequest.OverTimeRequestId.GetValueOrDefault(),
@@ -1629,7 +1637,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 ,
                 TrackName = employeeTrackModel.TrackName
                 ,
-                SalaryForHour = salaryForHour
+                SalaryForHour = canShowCost ? salaryForHour : 0
                 ,
                 IsOverloadBudget = employeeTrackModel.IsOverloadBudget
                 ,
@@ -1700,7 +1708,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             if (searchModel.SrchToDate != null)
             {
-                filter.AppendLine("AND [WF_OverTimeRequest].RecordAddDate <= '" + searchModel.SrchToDate.GetValueOrDefault().ToString("MM/dd/yyyy") + "'");
+                filter.AppendLine("AND [WF_OverTimeRequest].RecordAddDate < '" + searchModel.SrchToDate.GetValueOrDefault().AddDays(1).ToString("MM/dd/yyyy") + "'");
             }
             if (searchModel.SrchRequestFromDate != null)
             {
