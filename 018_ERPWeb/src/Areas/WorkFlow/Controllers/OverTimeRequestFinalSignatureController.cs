@@ -469,7 +469,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                 if (permissionRequest.IsNextDay)
                 {
-                    TimeSpan newTimeTo = new TimeSpan(0, permissionRequest.TimeTo.Hours + 24, 0, 0);
+                    TimeSpan newTimeTo = new TimeSpan(0, permissionRequest.TimeTo.Hours + 24, permissionRequest.TimeTo.Minutes, permissionRequest.TimeTo.Seconds);
 
                     permissionRequest.TimeTo = newTimeTo;
                 }
@@ -628,10 +628,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                             var shiftCode = attendanceOverTimeMinutes.ShiftCode;
                             var attendanceOverMinutes = attendanceOverTimeMinutes.overMinutes;
 
-                            var shiftfromtimeBeforeShift = attendanceOverTimeMinutes.ShiftTimeFrom.Split(':');
-                            TimeSpan shiftfromtime = new TimeSpan(Convert.ToInt32(shiftfromtimeBeforeShift[0]), Convert.ToInt32(shiftfromtimeBeforeShift[1]), 0);
+                            bool OvertimeBeforShiftTimeFrom = false;
+                            if (attendanceOverTimeMinutes.ShiftTimeFrom != null)
+                            {
+                                var shiftfromtimeBeforeShift = attendanceOverTimeMinutes.ShiftTimeFrom.Split(':');
+                                TimeSpan shiftfromtime = new TimeSpan(Convert.ToInt32(shiftfromtimeBeforeShift[0]), Convert.ToInt32(shiftfromtimeBeforeShift[1]), 0);
 
-                            bool OvertimeBeforShiftTimeFrom = (calculate_OvertimeBeforeShift && (overtimeRequest.TimeTo <= shiftfromtime) ? true : false);
+                                OvertimeBeforShiftTimeFrom = (calculate_OvertimeBeforeShift && (overtimeRequest.TimeTo <= shiftfromtime) ? true : false);
+                            }
 
                             if (calculate_Overtime_From_TimeAttandance_Only)
                             {
@@ -830,7 +834,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                                 });
                             }
 
-                            scope.Complete();
+                            if (isNeedRecalculate)
+                            {
+                                scope.Complete();
+                            }
                         }
 
                         if (!isNeedRecalculate)
@@ -1239,10 +1246,12 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.ConnectionString = ConnectionString;
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentUserCode = CurrentUser.UserCode;
+            var dataThread = GetSendEmailDataThread();
 
             new Thread(delegate (object t)
             {
-
+              try
+              {
                 int notificationTemplateType = 0;
 
                 foreach (var overtimeLog in overTimeSendMailThread)
@@ -1284,7 +1293,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                     SendFirebaseNotificationSig(firebaseNotification);
                 }
-
+              }
+              catch (Exception ex)
+              {
+                  LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, "Error in Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+              }
             })
             { IsBackground = true }.Start();
         }
