@@ -150,6 +150,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiOverTimeRequestSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySaved = false;
             string message = string.Empty;
             // One timestamp is taken before the loop, so every signature in a batch shares the
             // same date, time and Hijri date.
@@ -177,6 +178,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySaved = true;
+                    }
 
 
                 }
@@ -188,15 +193,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             }
 
-            // A single-row save that fails returns success = false. A batch with some failures
+            // A save in which no row was saved returns success = false. A batch with some failures
             // still reports success with a partial-error message, since the other rows were saved.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySaved)
             {
                 return Json(new { success = false, error = !string.IsNullOrEmpty(message) ? message : ValidationMessageRes.SaveFailed });
             }
 
-            // The hub is started only after at least one row may have been saved. It is skipped
-            // when a lone signature fails.
+            // The hub is started only after at least one row has been saved. It is skipped
+            // when no signature was saved.
             StartWorkFlowHub(RequestType.Overtime);
 
 
