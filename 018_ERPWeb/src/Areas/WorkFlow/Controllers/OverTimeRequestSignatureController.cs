@@ -784,9 +784,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 CurrentLanguage = CurrentLanguage,
                 CurrentUserCode = CurrentUser.UserCode
             };
+            var dataThread = GetSendEmailDataThread();
             new System.Threading.Thread(t =>
             {
-
+                try
+                {
                 // The template code carries over between rows. A row with a next signer and an
                 // action other than 1 or 2 reuses the previous row's code, or 0 for the first row.
                 var notificationTemplateCode = 0;
@@ -852,6 +854,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
 
 
+                }
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.System, "Error in send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
                 }
             })
             { IsBackground = true }.Start();
