@@ -225,6 +225,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             var success = false;
             var message = string.Empty;
             var overtimerequestmodel = new OverTimeSymphonyRequestModel();
+            var anyFailed = false;
            
             WebApiResponse<OverTimeSymphonyRequestModel> response = new WebApiResponse<OverTimeSymphonyRequestModel>();
             foreach (var item in overtimeRequest.OvertimeRequestEmployees)
@@ -275,10 +276,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     overtimerequestmodel.EmployeeId =string.IsNullOrEmpty(item.EmployeeCodeStr) ? 0 :Convert.ToInt32(item.EmployeeCodeStr) ;
                 }
                 response = await _apiWfService.AddOverTimeSymphonyRequest(overtimerequestmodel);
-                success = response.IsSucceded;
+                anyFailed |= !response.IsSucceded;
+                success = !anyFailed;
                 if (success)
                     message = string.IsNullOrEmpty(response.Message) ? ValidationMessageRes.SaveSuccess : response.Message;
-                else
+                else if (!response.IsSucceded)
                     message = string.IsNullOrEmpty(response.Message) ? ValidationMessageRes.GeneralError : response.Message;
             }
             if (string.IsNullOrEmpty(message))
