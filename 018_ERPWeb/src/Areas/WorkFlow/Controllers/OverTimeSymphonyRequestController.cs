@@ -478,7 +478,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
       catch (Exception ex)
       {
         LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Exceptions, "Save Request Signatures Error");
-        DeleteRequestFile(overTimeRequest.OverTimeRequestId);
+        if (isAdd)
+          DeleteRequestFile(overTimeRequest.OverTimeRequestId);
         errorMessage = CommonRes.GeneralError;
         return false;
       }
@@ -810,6 +811,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
     public JsonResult GetEmployeeInfo(int employeeCode)
     {
+      if (!CheckAuthorization((int)WorkFlowPrivileges.OverTimeRequestAdd) && !CheckAuthorization((int)WorkFlowPrivileges.OverTimeRequestEdit)) return Json(null, JsonRequestBehavior.AllowGet);
       var employeeRepository = new BLL.Personal.EmployeeRepository(ConnectionString, CurrentLanguage);
 
       var name = employeeRepository.GetEmployeeInfo(employeeCode);
@@ -906,7 +908,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
           }
           else if (item.RequestTypeCode == 1)
           {
-            overtimeRequestDet.EmployeeId = string.IsNullOrEmpty(item.EmployeeCodeStr) ? 0 : Convert.ToInt16(item.EmployeeCodeStr);
+            overtimeRequestDet.EmployeeId = string.IsNullOrEmpty(item.EmployeeCodeStr) ? 0 : Convert.ToInt32(item.EmployeeCodeStr);
           }
 
           isValid = SaveOverTimeRequest(overtimeRequestDet, ref errorMessage);
@@ -918,7 +920,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
           }
 
           if (isValid)
+          {
             SaveRequestFile(overtimeRequestDet);
+            overtimeRequestsIds.Add(overtimeRequestDet.OverTimeRequestId.GetValueOrDefault());
+          }
 
           if (!isValid)
             break;
@@ -931,7 +936,6 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
       {
         var emailTemplate = GetEmailTemplateForRequest(overtimeRequestDet, EmailTemplateCodes.AccountStatmentDistributed, lstMailAddresses);
         SendMailWithEmbeddedImagesAsync(RequestType.OverTimeRequest, overtimeRequestDet.TrackCode, lstMailAddresses, null, null, emailTemplate.Subject, emailTemplate.Body, overtimeRequestDet.OverTimeRequestId.GetValueOrDefault());
-        overtimeRequestsIds.Add(overtimeRequestDet.OverTimeRequestId.GetValueOrDefault());
       }
 
       if (string.IsNullOrEmpty(errorMessage))
