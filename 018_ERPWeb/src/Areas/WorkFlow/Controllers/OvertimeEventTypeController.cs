@@ -76,7 +76,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 3224 })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 3221, 3222 })]
         public async Task<ActionResult> Save(OvertimeEventTypeModel overtimeEventType)
         {
             if (!ModelState.IsValid)
