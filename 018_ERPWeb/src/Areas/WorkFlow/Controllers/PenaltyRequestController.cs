@@ -700,7 +700,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                     if (requestTypeModel.IsMobile)
                     {
-                        var masterRequestsSignatureRepository = new MasterRequestsSignatureRepository(ConnectionString, CurrentLanguage);
+                        var masterRequestsSignatureRepository = new PenaltyRequestSignatureRepository(ConnectionString, CurrentLanguage);
                         var signatureId = masterRequestsSignatureRepository.GetSignatureIdForNotificationFirstSign(model.PenaltyRequestCode.GetValueOrDefault());
                         var firebaseNotification = new FirebaseNotificationCommenModel
                         {
