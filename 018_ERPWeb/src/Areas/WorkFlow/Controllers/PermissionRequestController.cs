@@ -67,6 +67,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         public ActionResult Details(long id)
         {
+            if (!CheckAuthorization((int)WorkFlowPrivileges.PermissionRequestView))
+                return View("Security/UnAuthorized");
             PermissionRequestModel item = new PermissionRequestRepository(ConnectionString, CurrentLanguage).GetDetailsById(id);
 
             EmployeeRepository employeeRepository = new EmployeeRepository(ConnectionString, CurrentLanguage);
@@ -470,7 +472,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     foreach (int employeeCode in employeeCodes)
                     {
                         var item = lstPermissionRequestsSmsModels.FirstOrDefault(x => x.EmployeeCode == employeeCode);
-                        var firstModel = lstPermissionRequests.FirstOrDefault(p => p.PermissionRequestId == item.RequestId);
+                        var firstModel = new PermissionRequestRepository(ConnectionString, CurrentLanguage).GetById(item.RequestId);
                         var signatureId = signatureRepository.GetSignatureIdForNotificationFirstSign(firstModel.PermissionRequestId.GetValueOrDefault());
 
                         var firebaseNotificationCommen = new FirebaseNotificationCommenModel
