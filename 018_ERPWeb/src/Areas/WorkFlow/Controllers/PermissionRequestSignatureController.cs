@@ -308,13 +308,13 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                                     // A positive OperationResult means the repository reported a
                                     // saved row. Only then are notification settings checked, and
                                     // that check may set status back to false.
-                                    if (permissionRequestSignatureRepository.OperationResult > 0)
+                                    status = permissionRequestSignatureRepository.OperationResult > 0;
+                                    if (status)
                                     {
-                                        status = true;
+                                        permissionRequestInfo = permissionRequestRepository.GetById(signature.PermissionRequestId);
 
                                         if (requestType.SendEmailNotification)
                                         {
-                                            permissionRequestInfo = permissionRequestRepository.GetById(signature.PermissionRequestId);
                                             // The recipient check may set status to false and
                                             // overwrite message. The row then fails and the
                                             // transaction is not completed.
