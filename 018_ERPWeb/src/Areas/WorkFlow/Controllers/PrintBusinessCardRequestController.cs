@@ -163,6 +163,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 var GetRequest = await _apiWorkFlowService.GetPrintBusinessCardWithOutSigById(id);
                 var model = GetRequest.Response;
+                var storedResponse = await _apiWorkFlowService.GetPrintBusinessCardRequest((object)id);
+                var stored = storedResponse?.Response;
+                if (stored == null || stored.CreatedBy != CurrentUser.UserCode)
+                    return Json(new { status = false, message = Models.Base.Resources.ValidationMessageRes.GeneralError });
                 ApiMasterRequestsModel request = new ApiMasterRequestsModel();
                 request.CreateFactoryForCancelRequest(id, CurrentUser.UserCode, clientDateTime, DateUtilities.ConvertDateToHijri(clientDateTime));
                 var result = await _apiWorkFlowService.CancelRequest(request);
