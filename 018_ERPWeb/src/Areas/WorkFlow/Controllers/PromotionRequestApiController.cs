@@ -429,6 +429,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                 foreach (var emp in listCalculationAnnualIncreasesFromViewModel)
                 {
+                    try
+                    {
 
                     var promotionRequestDetail = new PromotionRequestDetailModel
                     {
@@ -470,7 +472,16 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                     };
 
-                    await _apiWFService.AddPromotionRequest(apiPromotionRequestModel);
+                    var addResult = await _apiWFService.AddPromotionRequest(apiPromotionRequestModel);
+                    if (!addResult.IsSucceded)
+                    {
+                        anyException = true;
+                    }
+                    }
+                    catch (Exception)
+                    {
+                        anyException = true;
+                    }
                 }
             }
             catch (Exception)
