@@ -158,7 +158,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public ActionResult EmployeeSalaryDetails_Read([DataSourceRequest] DataSourceRequest request, int? empcode, int promotionRequestCode)
         {
 
-            if (empcode == null)
+            if (empcode == null || !CheckAuthorization((int)WorkFlowPrivileges.ViewAll))
             {
                 var salartDetl = new List<SalaryItemModel>();
                 return Json(salartDetl.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
@@ -1195,11 +1195,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     List<EmployeeModel> lstMailAddresses = new List<EmployeeModel>();
                     bool isAdd = promotionRequest.PromotionRequestCode == null;
                     var userIdz = new List<int>();
-                    if (SavePromotionRequest(promotionRequest, ref message))
+                    bool saved;
+                    using (TransactionScope scope = new TransactionScope(TransactionScopeOption.Required))
                     {
-                        SaveRequestSignatures(promotionRequest, isAdd, ref message, ref lstMailAddresses, ref userIdz);
+                        saved = SavePromotionRequest(promotionRequest, ref message) &&
+                                SaveRequestSignatures(promotionRequest, isAdd, ref message, ref lstMailAddresses, ref userIdz);
+                        if (saved)
+                            scope.Complete();
                     }
-                    if (AppSettings.AuditingDataEnabled)
+                    if (saved && AppSettings.AuditingDataEnabled)
                         LogDataSave(promotionRequest.PromotionRequestCode.GetValueOrDefault(), null);
 
 
