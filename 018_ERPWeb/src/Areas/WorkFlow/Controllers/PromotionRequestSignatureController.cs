@@ -360,10 +360,13 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 CurrentUserCode = CurrentUser.UserCode
             };
 
+            SendEmailDataThread dataThread = GetSendEmailDataThread();
             // Notifications run on a background thread so the response is not held up; as a
             // background thread it ends if the process stops, and unsent notifications are lost.
             var newMailThread = new Thread(t =>
             {
+                try
+                {
                 int notificationTemplateCode = 0; ;
                 foreach (PromotionSendMailThread promotionSendMailThread in promotionSendMailLst)
                 {
@@ -373,7 +376,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     firebaseNotification.EmployeeCode = promotionSendMailThread.PromotionRequest.EmployeeCode;
                     firebaseNotification.RequestDate = promotionSendMailThread.PromotionRequest.CreationDate;
                     firebaseNotification.TrackCode = promotionSendMailThread.PromotionRequest.TrackCode;
-                    firebaseNotification.NotificationTemplateCode = notificationTemplateCode = firebaseNotification.NotificationTemplateCode = notificationTemplateCode;
+                    firebaseNotification.NotificationTemplateCode = notificationTemplateCode = 0;
                     // A next user of 0 means the request has no further approver, so the completed
                     // template is used whatever the approval value was.
                     if (promotionSendMailThread.NextUserId == 0)
@@ -389,6 +392,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         notificationTemplateCode = firebaseNotification.NotificationTemplateCode = (int)MobileNotificationTemplateENItems.PromotionReject;
                     }
 
+                    if (notificationTemplateCode == 0)
+                        continue;
+
                     firebaseNotification.FirebaseRequestDataModel = new FirebaseRequestDataModel()
                     {
                         RequestId = promotionSendMailThread.PromotionRequest.PromotionRequestCode.GetValueOrDefault(),
@@ -403,6 +409,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(promotionSendMailThread.PromotionRequest, firebaseNotification);
 
                     SendFirebaseNotificationSig(firebaseNotification);
+                }
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Application, "Error send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
                 }
             })
             { IsBackground = true };
