@@ -166,9 +166,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             foreach (var model in viewModel.HealthCertificateRequests)
             {
                 var otherEmpResult = await _apiWorkFlowService.GetOtherEmployeeTrackFromOtherEmp(model.EmployeeCode, RequestTypeInt, viewModel.HealthCertificateTypeCode, false);
-                // otherEmpResult.Response is dereferenced without a null check, so a failed lookup
-                // with no Response throws here and the whole action fails.
-                var otherEmployeeTrack = otherEmpResult.Response.EmployeeTrackDto;
+                // A failed lookup with no Response is treated the same as a missing track.
+                var otherEmployeeTrack = otherEmpResult?.Response?.EmployeeTrackDto;
 
                 if (otherEmployeeTrack == null)
                 {
@@ -196,7 +195,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     CreationDate = existingRequest?.CreationDate ?? clientDateTime,
                     CreationDateHijri = DateUtilities.ConvertDateToHijri(clientDateTime, 0),
                     RequestDate = model.RequestDate ?? clientDateTime,
-                    RequestDateHijri = DateUtilities.ConvertDateToHijri(clientDateTime, 0),
+                    RequestDateHijri = DateUtilities.ConvertDateToHijri(model.RequestDate ?? clientDateTime, 0),
                     EmployeeCode = model.EmployeeCode,
                     TrackCode = otherEmployeeTrack.TrackId ?? 0,
                     Notes = model.Notes,
