@@ -1,7 +1,13 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
+using System.Threading.Tasks;
+using DALTATO.Integration;
+using ERPWeb.Areas.Payroll.Controllers;
+using ERPWeb.Areas.Payroll.IServices;
+using ERPWeb.Areas.Personal.Services;
 using Models.Payroll.BasicData;
+using TestSupport;
 using Xunit;
 
 namespace People.Tests
@@ -28,6 +34,19 @@ namespace People.Tests
         public void BandCodeZeroAndShortNamesPass()
         {
             Assert.Empty(Errors(new BasisModel { BandCode = 0, Name = "Basic", Arabic_Name = "Basic" }));
+        }
+
+        [Fact]
+        public async Task ABandSavedFromTheAddFormIsAdded()
+        {
+            using (var site = new Site())
+            {
+                var payroll = new RecordingApi<IApiPayrollService>();
+                var saved = await site.Ask(() => site.Controller(new BasisController(payroll.Service, new ApiPersonalService(new IntegrationManager()))).Save(new BasisModel { BandCode = 7, IsAdd = true, Name = "Housing", Arabic_Name = "Housing" }));
+
+                Assert.Equal(true, Site.Json(saved, "Success"));
+                Assert.Equal(new[] { "AddBasis" }, payroll.Calls.Select(c => (string)c[0]));
+            }
         }
     }
 }
