@@ -86,5 +86,16 @@ namespace Areas.Tests
                 Assert.Equal(PMSCommonRes.MsgMustSelectSpecificEmployees, Site.Json(specific, "Message"));
             }
         }
+
+        [Fact]
+        public async Task Details_of_a_setting_the_back_end_does_not_hold_answer_with_a_message()
+        {
+            using (var site = new Site())
+            {
+                var details = await site.Ask(() => site.Controller(new MeasureSettingController(new ApiPMSService(new IntegrationManager()))).Details(BLL.Base.EncryptionManager.EncryptUrl("9")));
+
+                Assert.Equal(false, Site.Json(details, "result"));
+            }
+        }
     }
 }
