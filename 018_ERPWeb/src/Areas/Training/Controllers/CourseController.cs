@@ -442,10 +442,8 @@ namespace ERPWeb.Areas.Training.Controllers
             CourseOutLineModel jobDescriptionModel;
             if (id != null)
             {
-                // With an id, the first child of that node is looked up first; the node itself is
-                // used only when it has no children and no parent, or a parent of Guid.Empty, was
-                // passed.
-                CourseOutLineModel courseOutline = CourseOutLineList.Where(p => p.Value.ParentCode == id)
+                // With an id, that node itself is looked up.
+                CourseOutLineModel courseOutline = CourseOutLineList.Where(p => p.Key == id)
                                                           .Select(p =>
                                                           {
                                                               return MapCourseOutLineToModel(p.Value);
