@@ -145,12 +145,15 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                     AttachmentHelper.SaveRequestFile(GetWorkFlowPathAttachment(item.FileName, model.MasterRequestCode.GetValueOrDefault(), (RequestType)RequestTypeInt, out string fileLocDB), fileLocDB, item.FileName, false, false);
 
                 }
-                //Check Imported file Not In dded files list to delete them
-                var notInList = new DirectoryInfo(Server.MapPath(ERPWeb.Helper.CommonHelper.SelectedBranch.WorkFlowFolder + string.Format("/{0:000}/", RequestTypeInt) + model.MasterRequestCode.GetValueOrDefault().ToString("0000000"))).GetFiles();
-                foreach (var pathFile in notInList)
+            }
+            //Check Imported file Not In dded files list to delete them
+            var requestFolder = new DirectoryInfo(Server.MapPath(ERPWeb.Helper.CommonHelper.SelectedBranch.WorkFlowFolder + string.Format("/{0:000}/", RequestTypeInt) + model.MasterRequestCode.GetValueOrDefault().ToString("0000000")));
+            if (requestFolder.Exists)
+            {
+                foreach (var pathFile in requestFolder.GetFiles())
                 {
                     //Get All File not Added In NOw Model
-                    if (!model.WfMasterRequestsFiles.Where(p => p.FileName == pathFile.Name).Any())
+                    if (!(model.WfMasterRequestsFiles?.Any(p => p.FileName == pathFile.Name) ?? false))
                         pathFile.Delete();
                 }
             }
@@ -191,7 +194,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
             string receiverUserNameAr;
             string receiverUserNameEn;
-            if (lstMailAddresses.Count > 1)
+            if (lstMailAddresses.Count != 1)
             {
                 receiverUserNameAr = "جميعاً";
                 receiverUserNameEn = "All";
