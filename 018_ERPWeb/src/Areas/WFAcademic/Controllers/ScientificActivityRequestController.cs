@@ -163,17 +163,20 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                         out var fileDirectory);
                     AttachmentHelper.SaveRequestFile(fileName, fileDirectory, fileModel.FileName);
                 }
+            }
 
-                ////Move request attachment from temp folder to that request folder
-                var requestTypeFolder = string.Format("{0}/{1:000}/", CommonHelper.SelectedBranch.WorkFlowFolder, RequestTypeInt);
-                var attachFiles = new DirectoryInfo(Server.MapPath(requestTypeFolder +
-                                                                   model.MasterRequestCode
-                                                                       .GetValueOrDefault()
-                                                                       .ToString("0000000"))).GetFiles();
+            ////Move request attachment from temp folder to that request folder
+            var requestTypeFolder = string.Format("{0}/{1:000}/", CommonHelper.SelectedBranch.WorkFlowFolder, RequestTypeInt);
+            var attachFolder = new DirectoryInfo(Server.MapPath(requestTypeFolder +
+                                                               model.MasterRequestCode
+                                                                   .GetValueOrDefault()
+                                                                   .ToString("0000000")));
 
-                foreach (var file in attachFiles)
+            if (attachFolder.Exists)
+            {
+                foreach (var file in attachFolder.GetFiles())
                 {
-                    if (model.WfMasterRequestsFiles.Where(p => p.FileName == file.Name).Any() == false) file.Delete();
+                    if ((model.WfMasterRequestsFiles?.Any(p => p.FileName == file.Name) ?? false) == false) file.Delete();
                 }
             }
 
@@ -209,7 +212,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             var receiverUserNameAr = string.Empty;
             var receiverUserNameEn = string.Empty;
 
-            if (lstMailAddresses.Count > 1)
+            if (lstMailAddresses.Count != 1)
             {
                 receiverUserNameAr = "جميعاً";
                 receiverUserNameEn = "All";
