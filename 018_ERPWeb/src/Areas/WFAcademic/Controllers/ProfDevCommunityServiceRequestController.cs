@@ -153,12 +153,14 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                     AttachmentHelper.SaveRequestFile(GetWorkFlowPathAttachment(file.FileName, model.MasterRequestCode ?? 0, (RequestType)RequestTypeInt,
                                 out PathDB), PathDB, file.FileName, false, false);
                 }
+            }
 
-                var dir = new DirectoryInfo(Server.MapPath($"{CommonHelper.SelectedBranch.WorkFlowFolder}/{RequestTypeInt.ToString("000")}/{(model.MasterRequestCode??0).ToString("0000000")}"));
-
+            var dir = new DirectoryInfo(Server.MapPath($"{CommonHelper.SelectedBranch.WorkFlowFolder}/{RequestTypeInt.ToString("000")}/{(model.MasterRequestCode??0).ToString("0000000")}"));
+            if (dir.Exists)
+            {
                 foreach (var file in dir.GetFiles())
                 {
-                    if (!model.WfMasterRequestsFiles.Where(p => p.FileName == file.Name).Any())
+                    if (!(model.WfMasterRequestsFiles?.Any(p => p.FileName == file.Name) ?? false))
                     {
                         file.Delete();
                     }
