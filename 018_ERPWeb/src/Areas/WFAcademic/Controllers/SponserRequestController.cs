@@ -180,24 +180,24 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                     var pathTempFile = GetWorkFlowPathAttachment(file.FileName, model.MasterRequestCode.Value, (RequestType)RequestTypeInt, out serverTempFile);
                     AttachmentHelper.SaveRequestFile(pathTempFile, serverTempFile, file.FileName, false);
                 }
-
-                #region remove deleted file from folder
-                string pathSaveOfServer = Server.MapPath($"{CommonHelper.SelectedBranch.WorkFlowFolder}/" + string.Format("{0:000}/", RequestTypeInt) + model.MasterRequestCode.Value.ToString("0000000"));
-                DirectoryInfo directory = new DirectoryInfo(pathSaveOfServer);
-
-                var foldeFiles = directory.GetFiles();
-
-                for (int i = 0; i < foldeFiles.Length; i++)
-                {
-                    FileInfo item = foldeFiles[i];
-                    if (!(model.WfMasterRequestsFiles.Where(p => p.FileName == item.Name)).Any())
-                    {
-                        item.Delete();
-                    }
-                }
-
-                #endregion remove deleted file from folder
             }
+
+            #region remove deleted file from folder
+            string pathSaveOfServer = Server.MapPath($"{CommonHelper.SelectedBranch.WorkFlowFolder}/" + string.Format("{0:000}/", RequestTypeInt) + model.MasterRequestCode.GetValueOrDefault().ToString("0000000"));
+            DirectoryInfo directory = new DirectoryInfo(pathSaveOfServer);
+
+            var foldeFiles = directory.Exists ? directory.GetFiles() : new FileInfo[0];
+
+            for (int i = 0; i < foldeFiles.Length; i++)
+            {
+                FileInfo item = foldeFiles[i];
+                if (!(model.WfMasterRequestsFiles?.Any(p => p.FileName == item.Name) ?? false))
+                {
+                    item.Delete();
+                }
+            }
+
+            #endregion remove deleted file from folder
             #endregion
 
             // called in both Create and Update modes
