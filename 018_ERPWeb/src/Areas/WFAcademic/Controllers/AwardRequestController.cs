@@ -162,7 +162,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             String receiverUserNameAr;
             String receiverUserNameEn;
 
-            if (lstMailAddresses.Count > 1)
+            if (lstMailAddresses.Count != 1)
             {
                 receiverUserNameAr = "جميعاً";
                 receiverUserNameEn = "All";
