@@ -405,15 +405,21 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
                                 request.ParentRequestNavigation = null;
                             }
-                            // In the batch path the creator is always mailed about the decision,
-                            // with no check against the requester's account and no track-level or
-                            // notification-flag mails.
-                            var currentEmployeeCCResponse = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserTypes.Employee, request.CreatedBy);
-
-                            var currentEmployeeCC = currentEmployeeCCResponse.Response;
-                            var body = await MailBody(request, model.Approved, currentEmployee, currentEmployeeCC);
-                            SendMail(currentEmployeeCC, body, request.TrackCode);
-                            if (model.Approved == (byte)AccountSignatureStatus.Reject)
+                            // As in the single save, the requester is mailed only when the request
+                            // type has notifications on, and the creator only when the creator is
+                            // not the requester's own account.
+                            var requestTypes = (await _apiWorkFlowService.GetRequestType(RequestTypeInt)).Response;
+                            var userEmployeeCode = DapperDataLayer.Query<int?>(ConnectionString, "Select SecurityUserCode from SecurityUser where EmployeeCode = @EmployeeCode", new Dictionary<string, object> { { "EmployeeCode", request.EmployeeCode.GetValueOrDefault() } }).FirstOrDefault();
+                            bool notifyCreator = !userEmployeeCode.HasValue || request.CreatedBy != userEmployeeCode;
+                            EmployeeModel currentEmployeeCC;
+                            EmailTemplateModel body;
+                            if (requestTypes.SendEmailNotification)
+                            {
+                                currentEmployeeCC = (await _apiWorkFlowService.GetEmployeeInfo(request.EmployeeCode.GetValueOrDefault())).Response;
+                                body = await MailBody(request, model.Approved, currentEmployee, currentEmployeeCC);
+                                SendMail(currentEmployeeCC, body, request.TrackCode);
+                            }
+                            if (model.Approved == (byte)AccountSignatureStatus.Reject && notifyCreator)
                             {
                                 var currentEmployeeByUserType = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserTypes.Employee, request.CreatedBy);
 
@@ -434,7 +440,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                                 body = await MailBody(request, 0, currentEmployee, currentEmployeeCC);
                                 SendMail(currentEmployeeCC, body, request.TrackCode);
                             }
-                            else if (model.Approved == (byte)AccountSignatureStatus.Approved)
+                            else if (model.Approved == (byte)AccountSignatureStatus.Approved && notifyCreator)
                             {
                               
                                         var currentEmployeeByEmployeeType = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserTypes.Employee, request.CreatedBy);
