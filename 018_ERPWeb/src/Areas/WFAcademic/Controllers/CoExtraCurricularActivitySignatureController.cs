@@ -414,23 +414,31 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                                 request.ParentRequestNavigation = null;
                             }
 
-                            // Unlike the single save, the creator is mailed here on every saved
-                            // decision. There is no notification switch and no requester check in
-                            // this path.
-                            var employeeRequest = (await _apiWorkFlowService.GetEmployeeByUserType(0, 15, request.CreatedBy)).Response;
-                            var temp = await MailBody(request, model.Approved, currentUser, employeeRequest);
+                            // As in the single save, the requester is mailed only when the request
+                            // type has notifications on, and the creator only when the creator is
+                            // not the requester's own user.
+                            var userEmployeeCode = DapperDataLayer.Query<int?>(ConnectionString, "Select SecurityUserCode from SecurityUser where EmployeeCode = @EmployeeCode", new Dictionary<string, object> { { "EmployeeCode", request.EmployeeCode.GetValueOrDefault() } }).FirstOrDefault();
+                            var requestTypes = (await _apiWorkFlowService.GetRequestType((int)RequestTypeInt)).Response;
+                            bool notifyCreator = !(userEmployeeCode != null && request.CreatedBy == userEmployeeCode) && requestTypes.SendEmailNotification;
+                            EmployeeModel employeeRequest;
+                            EmailTemplateModel temp;
+                            if (requestTypes.SendEmailNotification)
+                            {
+                                employeeRequest = (await _apiWorkFlowService.GetEmployeeInfo(request.EmployeeCode.GetValueOrDefault())).Response;
+                                temp = await MailBody(request, model.Approved, currentUser, employeeRequest);
 
-                            SendMail(employeeRequest, temp, (int)request.TrackCode);
+                                SendMail(employeeRequest, temp, (int)request.TrackCode);
+                            }
 
 
-                            if (model.Approved == (byte)RequestSignatureTypes.Refused)
+                            if (model.Approved == (byte)RequestSignatureTypes.Refused && notifyCreator)
                             {
                                 employeeRequest = (await _apiWorkFlowService.GetEmployeeByUserType(0, 15, request.CreatedBy)).Response;
                                 temp = await MailBody(request, model.Approved, currentUser, employeeRequest);
                                 SendMail(employeeRequest, temp, (int)request.TrackCode);
                             }
 
-                            if (userId != 0)
+                            if (userId != 0 && requestTypes.SendEmailNotification)
                             {
 
                                 employeeRequest = (await _apiWorkFlowService.GetEmployeeByUserType(0, 15, userId)).Response;
@@ -438,7 +446,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
                                 SendMail(employeeRequest, temp, (int)request.TrackCode);
                             }
-                            else if (model.Approved == (byte)RequestSignatureTypes.Approved)
+                            else if (model.Approved == (byte)RequestSignatureTypes.Approved && notifyCreator)
                             {
                                 employeeRequest = (await _apiWorkFlowService.GetEmployeeByUserType(0, 15, request.CreatedBy)).Response;
                                 temp = await MailBody(request, model.Approved, currentUser, employeeRequest);
