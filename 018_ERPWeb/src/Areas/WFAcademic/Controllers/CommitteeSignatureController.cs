@@ -364,14 +364,23 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                         request.AcademicCommittee = request.ParentRequestNavigation.AcademicCommittee;
                         request.ParentRequestNavigation = null;
                     }
-                    // In bulk mode the creator is always mailed here, and the request type's
-                    // notification setting is not checked. A rejection mails the creator once more
-                    // below.
-                    var employeeRequestRes = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)EmployeeUserType.UserEmployee, request.CreatedBy);
-                    var employeeRequest = employeeRequestRes.Response;
-                    var temp = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
-                    SendMail(employeeRequest, temp, request.TrackCode);
-                    if (model.Approved == (byte)ApprovedType.NotApproved)
+                    // As in the single save, the requester is mailed only when the request type
+                    // turns notifications on, and the creator only when not the requester.
+                    var requestTypes = (await _apiWorkFlowService.GetRequestType((int)RequestType.Committee)).Response;
+                    var userEmployeeCode = DapperDataLayer.Query<int?>(ConnectionString,
+                    "Select SecurityUserCode from SecurityUser where EmployeeCode = @EmployeeCode",
+                    new Dictionary<string, object> { { "EmployeeCode", request.EmployeeCode ?? 0 } })
+                    .FirstOrDefault();
+                    bool notifyCreator = userEmployeeCode != request.CreatedBy && requestTypes.SendEmailNotification;
+                    EmployeeModel employeeRequest;
+                    EmailTemplateModel temp;
+                    if (requestTypes.SendEmailNotification)
+                    {
+                        employeeRequest = (await _apiWorkFlowService.GetEmployeeInfo(request.EmployeeCode ?? 0)).Response;
+                        temp = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
+                        SendMail(employeeRequest, temp, request.TrackCode);
+                    }
+                    if (model.Approved == (byte)ApprovedType.NotApproved && notifyCreator)
                     {
                         var requestCreatorRes = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)EmployeeUserType.UserEmployee, request.CreatedBy);
                         employeeRequest = requestCreatorRes.Response;
@@ -381,13 +390,13 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
                     // As in the single save, a non-zero next approver gets the wait mail.
                     // Otherwise a final approval goes to the creator.
-                    if (userId != 0)
+                    if (userId != 0 && requestTypes.SendEmailNotification)
                     {
                         var users = (await _apiWorkFlowService.GetEmployeeByUserType(0, (int)EmployeeUserType.UserEmployee, userId)).Response;
                         temp = await MailBody(request, (byte)EmployeeSignatureStatus.Wait, currentEmployee, users);
                         SendMail(users, temp, request.TrackCode);
                     }
-                    else if (model.Approved == (byte)ApprovedType.Approved)
+                    else if (model.Approved == (byte)ApprovedType.Approved && notifyCreator)
                     {
                         var requestCreatorRes = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)EmployeeUserType.UserEmployee, request.CreatedBy);
                         employeeRequest = requestCreatorRes.Response;
