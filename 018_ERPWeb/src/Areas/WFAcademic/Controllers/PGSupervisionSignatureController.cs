@@ -474,19 +474,26 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
                             #region Send
 
-                            // Unlike the single save, this path mails the creator for every saved
-                            // decision without checking the notification flag or whether the
-                            // creator is the requester.
-                            WebApiResponse<EmployeeModel> employeeByUserTypeResponse = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserType.PGSupervisor, request.CreatedBy);
+                            // As in the single save, the requester is mailed only when the request
+                            // type has notifications on, and the creator only when the creator is
+                            // not the requester's own security user.
+                            ApiRequestTypeModel requestTypes = (await _apiWorkFlowService.GetRequestType(RequestTypeInt)).Response;
+                            string query = "Select SecurityUserCode from SecurityUser where EmployeeCode = @EmployeeCode";
+                            var queryParameters = new Dictionary<string, object> { { "EmployeeCode", request.EmployeeCode ?? 0 } };
+                            int? userEmployeeCode = DapperDataLayer.Query<int?>(ConnectionString, query, queryParameters).FirstOrDefault();
+                            bool notifyCreator = !(userEmployeeCode != null && request.CreatedBy == userEmployeeCode) && requestTypes.SendEmailNotification;
 
-                            var employeeRequest = employeeByUserTypeResponse.Response;
+                            EmployeeModel employeeRequest;
+                            EmailTemplateModel template;
+                            if (requestTypes.SendEmailNotification)
+                            {
+                                employeeRequest = (await _apiWorkFlowService.GetEmployeeInfo(request.EmployeeCode ?? 0)).Response;
+                                template = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
+                                SendMail(employeeRequest, template, request.TrackCode);
+                            }
 
-                            var template = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
-                            SendMail(employeeRequest, template, request.TrackCode);
-
-                            // On rejection the creator receives a second mail built the same way
-                            // as the one just sent.
-                            if (model.Approved == (byte)SignatureResult.Reject)
+                            // On rejection the creator is told as well.
+                            if (model.Approved == (byte)SignatureResult.Reject && notifyCreator)
                             {
                                 currentUserTypeResponse = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserType.PGSupervisor, request.CreatedBy);
                                 employeeRequest = currentUserTypeResponse.Response;
@@ -497,9 +504,8 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
 
                             // As in the single save, a next signer takes priority over the
-                            // creator's approval mail. Here the creator already got the mail
-                            // above.
-                            if (userId != 0)
+                            // creator's approval mail.
+                            if (userId != 0 && requestTypes.SendEmailNotification)
                             {
                                 currentUserTypeResponse = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserType.PGSupervisor, userId);
                                 employeeRequest = currentUserTypeResponse.Response;
@@ -507,7 +513,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                                 template = await MailBody(request, 0, currentEmployee, employeeRequest);
                                 SendMail(employeeRequest, template, request.TrackCode);
                             }
-                            else if (model.Approved == (byte)SignatureResult.Approved)
+                            else if (model.Approved == (byte)SignatureResult.Approved && notifyCreator)
                             {
                                 currentUserTypeResponse = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)UserType.PGSupervisor, request.CreatedBy);
                                 employeeRequest = currentUserTypeResponse.Response;
