@@ -455,18 +455,23 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                                 request.ParentRequestNavigation = null;
                             }
 
-                            // Unlike the single save, bulk save mails the creator unconditionally,
-                            // with no notification flag, track recipients or requester checks. A
-                            // Reject or final Approve therefore sends the creator a second copy
-                            // below.
-                            var responseEmployeeRequest = await _apiWorkFlowService.GetEmployeeByUserType(0, (byte)EmployeeTypes.SecurityUser, request.CreatedBy);
-                            EmployeeModel employeeRequest = responseEmployeeRequest.Response;
+                            // As in the single save, the requester is mailed only when the request
+                            // type has notifications on, and the creator only when they are not the
+                            // requester's own security user.
+                            var requestTypes = (await _apiWorkFlowService.GetRequestType(RequestTypeInt)).Response;
+                            var userEmployeeCode = DapperDataLayer.Query<int?>(ConnectionString, "Select SecurityUserCode from SecurityUser where EmployeeCode = @EmployeeCode", new Dictionary<string, object> { { "EmployeeCode", request.EmployeeCode.GetValueOrDefault() } }).FirstOrDefault();
+                            bool notifyCreator = ((userEmployeeCode != null && request.CreatedBy != userEmployeeCode) || userEmployeeCode == null) && requestTypes.SendEmailNotification;
+                            EmployeeModel employeeRequest;
+                            if (requestTypes.SendEmailNotification)
+                            {
+                                employeeRequest = (await _apiWorkFlowService.GetEmployeeInfo(request.EmployeeCode.GetValueOrDefault())).Response;
 
-                            var emailBody = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
-                            SendMail(employeeRequest, emailBody, request.TrackCode);
+                                var emailBody = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
+                                SendMail(employeeRequest, emailBody, request.TrackCode);
+                            }
 
                             //Reject
-                            if (model.Approved == (byte)ApprovalType.Reject)
+                            if (model.Approved == (byte)ApprovalType.Reject && notifyCreator)
                             {
                                 var responseInfoEmployee = await _apiWorkFlowService.GetEmployeeByUserType(0, (byte)EmployeeTypes.SecurityUser, request.CreatedBy);
                                 employeeRequest = responseInfoEmployee.Response;
@@ -475,7 +480,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                                 SendMail(employeeRequest, emailReject, request.TrackCode);
                             }
 
-                            if (userId != 0)
+                            if (userId != 0 && requestTypes.SendEmailNotification)
                             {
                                 var responseReceiverEmployee = await _apiWorkFlowService.GetEmployeeByUserType(0, (byte)EmployeeTypes.SecurityUser, userId);
                                 employeeRequest = responseReceiverEmployee.Response;
@@ -483,7 +488,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                                 var emailNew = await MailBody(request, (byte)ApprovalType.New, currentEmployee, employeeRequest);
                                 SendMail(employeeRequest, emailNew, request.TrackCode);
                             }
-                            else if (model.Approved == (byte)ApprovalType.Approve)
+                            else if (model.Approved == (byte)ApprovalType.Approve && notifyCreator)
                             {
                                 var responseInfoEmployee = await _apiWorkFlowService.GetEmployeeByUserType(0, (byte)EmployeeTypes.SecurityUser, request.CreatedBy);
                                 employeeRequest = responseInfoEmployee.Response;
