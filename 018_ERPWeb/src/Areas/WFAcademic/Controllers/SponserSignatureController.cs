@@ -463,16 +463,28 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                                 request.ParentRequestNavigation = null;
                             }
 
-                            WebApiResponse<EmployeeModel> response1 = await _apiWorkFlowService.GetEmployeeByUserType(
-                                0, (int)EmployeeTypeEnum.EmployeeOnly, request.CreatedBy);
-                            EmployeeModel employeeRequest = response1.Response;
+                            // As in the single Save, the requesting employee is mailed only when the
+                            // request type has notifications on, and the creator only when the
+                            // creator is not that employee.
+                            var requestTypes = (await _apiWorkFlowService.GetRequestType(RequestTypeInt)).Response;
+                            string query = "Select SecurityUserCode from SecurityUser where EmployeeCode = @EmployeeCode";
+                            var userEmployeeCode = DapperDataLayer
+                                .Query<int?>(ConnectionString, query, new Dictionary<string, object> { { "EmployeeCode", request.EmployeeCode.GetValueOrDefault() } })
+                                .FirstOrDefault();
+                            bool notifyCreator = !(userEmployeeCode.HasValue && request.CreatedBy == userEmployeeCode.Value) && requestTypes.SendEmailNotification;
 
-                            // The creator is mailed for every saved item. On rejection, the block
-                            // below mails the creator a second time.
-                            EmailTemplateModel emailBody = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
-                            SendMail(employeeRequest, emailBody, request.TrackCode);
+                            WebApiResponse<EmployeeModel> response1;
+                            EmployeeModel employeeRequest;
+                            EmailTemplateModel emailBody;
+                            if (requestTypes.SendEmailNotification)
+                            {
+                                response1 = await _apiWorkFlowService.GetEmployeeInfo(request.EmployeeCode.GetValueOrDefault());
+                                employeeRequest = response1.Response;
+                                emailBody = await MailBody(request, model.Approved, currentEmployee, employeeRequest);
+                                SendMail(employeeRequest, emailBody, request.TrackCode);
+                            }
 
-                            if (model.Approved == (int)SignatureOption.Cancelled)
+                            if (model.Approved == (int)SignatureOption.Cancelled && notifyCreator)
                             {
                                 response1 = await _apiWorkFlowService.GetEmployeeByUserType(
                                     0, (int)EmployeeTypeEnum.EmployeeOnly, (int)request.CreatedBy);
@@ -483,7 +495,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
                             // A non-zero id is the next signer, who gets the pending template.
                             // Otherwise an approval is final and goes to the creator.
-                            if (userId != 0)
+                            if (userId != 0 && requestTypes.SendEmailNotification)
                             {
                                 response1 = await _apiWorkFlowService.GetEmployeeByUserType(0, (int)EmployeeTypeEnum.EmployeeOnly, userId);
                                 var user = response1.Response;
@@ -491,7 +503,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                                 emailBody = await MailBody(request, (byte)SignatureOption.Pending, currentEmployee, user);
                                 SendMail(employeeRequest, emailBody, request.TrackCode);
                             }
-                            else if (model.Approved == (int)SignatureOption.Approved)
+                            else if (model.Approved == (int)SignatureOption.Approved && notifyCreator)
                             {
                                 response1 = await _apiWorkFlowService.GetEmployeeByUserType(
                                     0, (int)EmployeeTypeEnum.EmployeeOnly, request.CreatedBy);
