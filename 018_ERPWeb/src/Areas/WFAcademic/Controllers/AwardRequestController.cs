@@ -115,7 +115,8 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
             if (model.MasterRequestCode != null)
             {
-                if (model.HaveAnyApproval || model.MainType != 0 || model.CreatedBy != CurrentUser.UserCode)
+                var storedModel = (await _apiWFAcademicService.GetAwardRequest(model.MasterRequestCode)).Response;
+                if (storedModel == null || storedModel.HaveAnyApproval || storedModel.MainType != 0 || storedModel.CreatedBy != CurrentUser.UserCode)
                 {
                     return Json(new
                     {
