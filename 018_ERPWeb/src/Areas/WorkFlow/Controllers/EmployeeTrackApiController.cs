@@ -53,7 +53,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public ActionResult Index()
         {
             ViewBag.CurrentCountry = CurrentCountry;
-            ViewBag.IsSavedSearchCriteriaExisting = SavedSearchCriteria == null;
+            ViewBag.IsSavedSearchCriteriaExisting = TempData.Peek("SavedSearchCriteria") != null;
             return View(SavedSearchCriteria);
         }
 
