@@ -463,9 +463,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
 
 
-            // With a single row, a failure is returned as an error. With several rows, partial
-            // failures still return success with a warning.
-            if (isOperationFailed && lstRequestSignatureModel.Count == 1)
+            // With a single row, or when no row was committed, a failure is returned as an error.
+            // With several rows, partial failures still return success with a warning.
+            if (isOperationFailed && (lstRequestSignatureModel.Count == 1 || lstDisclaimerSendMail.Count == 0))
             {
                 return Json(new Result<bool, string>(false, string.IsNullOrEmpty(errorMessage) ? ValidationMessageRes.SaveFailed : errorMessage));
             }
