@@ -263,6 +263,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySaved = false;
             DateTime todayDate = GetClientDateTime(DateTime.UtcNow);
             string message = String.Empty;
             // When any row is still unanswered (Approved == 0), the whole batch is refused before
@@ -283,6 +284,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     _ = responseOfSaving.Response;
                     if (responseOfSaving.IsSucceded)
                     {
+                        anySaved = true;
                         var requestResponse = await _apiWorkFlowService.GetJobOfferRequestByMasterCode(model.MasterRequestCode);
                         var request = requestResponse.Response;
                         // When MainType is above zero, this request hangs off a parent request
@@ -341,9 +343,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             }
 
-            // A single-row save that fails reports failure. A multi-row save with some failures
-            // still reports success, using the partial-error message.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // A single-row save that fails, or a save where no row was saved, reports failure. A
+            // multi-row save with some failures still reports success, using the partial-error message.
+            if (anyException && (lstRequestSignatureModel.Count == 1 || !anySaved))
             {
                 return Json(new { success = false, message = String.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
             }
