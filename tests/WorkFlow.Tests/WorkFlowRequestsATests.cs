@@ -114,6 +114,17 @@ namespace WorkFlow.Tests
             Assert.Null(saved.OutFingerPrintTime);
         }
 
+        [Fact]
+        public async Task AnEmployeeWithoutATrackGetsNoTrackRatherThanAnError()
+        {
+            var api = new Api();
+
+            var result = await new EmployeeTrackApiController(null, api.Service).GetEmployeeTrack(5, 3);
+
+            Assert.Null(Answer(result, "TrackID"));
+            Assert.Equal(false, Answer(result, "IsOverloadBudget"));
+        }
+
         private static object Answer(ActionResult result, string name)
         {
             var data = ((JsonResult)result).Data;
