@@ -106,7 +106,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
 
                 var apiTrackResult = await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt);
-                if (apiTrackResult is not null)
+                if (apiTrackResult is not null && apiTrackResult.Response is not null)
                 {
                     model.TrackName = apiTrackResult.Response.TrackName;
                     model.TrackCode = apiTrackResult.Response.TrackId.GetValueOrDefault();
