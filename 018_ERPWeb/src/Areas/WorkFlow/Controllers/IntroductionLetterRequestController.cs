@@ -75,7 +75,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     return PartialView(model);
 
                 var trackRes = await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt);
-                if (trackRes != null)
+                if (trackRes != null && trackRes.Response != null)
                 {
                     model.TrackName = trackRes.Response.TrackName;
                     model.TrackCode = trackRes.Response.TrackId.GetValueOrDefault();
