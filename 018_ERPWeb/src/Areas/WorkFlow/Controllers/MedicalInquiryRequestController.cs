@@ -93,7 +93,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     return PartialView(model);
                 }
                 var empTrack = await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt, false);
-                if (empTrack != null)
+                if (empTrack != null && empTrack.Response != null)
                 {
                     model.TrackName = empTrack.Response.TrackName;
                     model.TrackCode = empTrack.Response.TrackId ?? 0;
