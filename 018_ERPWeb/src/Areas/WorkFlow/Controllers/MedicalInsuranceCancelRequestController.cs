@@ -78,7 +78,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                 WebApiResponse<ApiTrackModel> apiTrakResult = await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt, false);
 
-                if (apiTrakResult != null)
+                if (apiTrakResult != null && apiTrakResult.Response != null)
                 {
                     model.TrackName = apiTrakResult.Response.TrackName;
                     model.TrackCode = apiTrakResult.Response.TrackId.GetValueOrDefault();
