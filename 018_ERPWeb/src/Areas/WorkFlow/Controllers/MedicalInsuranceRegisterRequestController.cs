@@ -86,7 +86,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     return PartialView(model);
 
                 var track = await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.GetValueOrDefault(), RequestTypeInt, false);
-                if (track != null)
+                if (track != null && track.Response != null)
                 {
                     model.TrackName = track.Response.TrackName;
                     model.TrackCode = track.Response.TrackId.GetValueOrDefault();
