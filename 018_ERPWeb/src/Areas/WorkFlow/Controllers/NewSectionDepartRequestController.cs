@@ -68,7 +68,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     return PartialView(model);
                 }
                 var track = await _apiWFService.GetEmployeeTrack((int)CurrentUser.EmployeeCode, RequestTypeInt);
-                if (track != null)
+                if (track != null && track.Response != null)
                 {
                     model.TrackName = track.Response.TrackName;
                     model.TrackCode = track.Response.TrackId.GetValueOrDefault();
