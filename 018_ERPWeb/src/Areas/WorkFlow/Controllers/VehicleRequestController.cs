@@ -97,7 +97,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                 var apiResponse = await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt);
 
-                if (apiResponse != null)
+                if (apiResponse != null && apiResponse.Response != null)
                 {
                     model.TrackName = apiResponse.Response.TrackName;
                     model.TrackCode = apiResponse.Response.TrackId.GetValueOrDefault();
