@@ -102,7 +102,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 var ms = new MemoryStream(File.ReadAllBytes(imagePath));
                 Bitmap bm = new Bitmap(Image.FromStream(ms), new Size(150, 70));
-                bm.Save(ms, ImageFormat.Png);
+                using (var outMs = new MemoryStream()) bm.Save(outMs, ImageFormat.Png);
                 ImageConverter _imageConverter = new ImageConverter();
                 byte[] arrImage = (byte[])_imageConverter.ConvertTo(bm, typeof(byte[]));
                 bm.Dispose();
