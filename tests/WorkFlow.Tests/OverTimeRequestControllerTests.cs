@@ -1,6 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+using System.Web.Mvc;
 using BLL.WorkFlow;
+using ERPWeb.Areas.WorkFlow;
+using ERPWeb.Areas.WorkFlow.Controllers;
 using DAL.Base45;
 using Models.Base;
 using Models.WorkFlow;
@@ -48,6 +56,35 @@ namespace WorkFlow.Tests
                 Assert.Equal(0, repository.CheckDuplicateOverTimeRequest(Request(employeeCode, "10:00", "11:00"), 2));
                 Assert.Equal(0, repository.CheckDuplicateOverTimeRequest(Request(employeeCode, "09:00", "10:00", id), 1));
             }
+        }
+
+        /// <summary>Answers every call of the workflow service as failed, with a message.</summary>
+        private class FailingApi : RealProxy
+        {
+            public FailingApi() : base(typeof(IApiWorkFlowService)) { }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                Type envelope = ((MethodInfo)call.MethodBase).ReturnType.GetGenericArguments()[0];
+                object reply = Activator.CreateInstance(envelope);
+                envelope.GetProperty("Message").SetValue(reply, "Calculation failed");
+                object task = typeof(Task).GetMethod("FromResult").MakeGenericMethod(envelope).Invoke(null, new[] { reply });
+                return new ReturnMessage(task, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public async Task AFailedCalculationIsNotReportedAsSaved()
+        {
+            var controller = (OverTimeRequestApiController)FormatterServices.GetUninitializedObject(typeof(OverTimeRequestApiController));
+            typeof(OverTimeRequestApiController).GetField("_apiWFService", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(controller, (IApiWorkFlowService)new FailingApi().GetTransparentProxy());
+
+            var data = ((JsonResult)await controller.calcOverTime()).Data;
+
+            Assert.Equal(false, data.GetType().GetProperty("val").GetValue(data));
+            Assert.Equal("Calculation failed", data.GetType().GetProperty("msg").GetValue(data));
         }
     }
 }
