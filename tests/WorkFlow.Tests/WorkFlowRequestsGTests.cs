@@ -1,13 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Threading.Tasks;
+using System.Web;
 using System.Web.Mvc;
+using System.Web.Routing;
+using System.Web.SessionState;
 using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Areas.WorkFlow.Controllers;
 using Models.Base.Resources;
+using Models.Common;
 using Models.WorkFlow;
 using Models.WorkFlow.ApiDto;
 using Models.WorkFlow.Resources;
@@ -91,6 +96,23 @@ namespace WorkFlow.Tests
             Assert.Same(model, call[1]);
             Assert.Equal(5, call[2]);
             Assert.Equal(ValidationMessageRes.SaveSuccess, Answer(result, "message"));
+        }
+
+        [Fact]
+        public async Task AnEmployeeWithoutATrackOpensANewMaintenanceRequest()
+        {
+            var controller = new MaintenanceRequestController(new Api().Service);
+            var context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            context.Session["LoggedUser"] = new LoggedUser { UserCode = 1, EmployeeCode = 5 };
+            context.Application["AppSettings"] = new AppSettings { TimeZoneInfo = TimeZoneInfo.Utc };
+            controller.ControllerContext = new ControllerContext(new HttpContextWrapper(context), new RouteData(), controller);
+
+            var result = await controller.Save((int?)null);
+
+            var model = Assert.IsType<ApiMasterRequestsModel>(Assert.IsType<PartialViewResult>(result).Model);
+            Assert.Equal(5, model.EmployeeCode);
         }
 
         private static object Answer(ActionResult result, string name)
