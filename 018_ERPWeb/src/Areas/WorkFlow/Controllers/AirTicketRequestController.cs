@@ -108,8 +108,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         model.GoingAirlineCode = airlineModel.Value;
                     var empTrackRes = await _apiWFService.GetEmployeeTrack(employeeIdFromVacation, RequestTypeInt);
                     var empTrack = empTrackRes.Response;
-                    model.TrackName = CurrentLanguage == Languages.Arabic ? empTrack.TrackName : empTrack.TrackNameEn;
-                    model.TrackCode = empTrack.TrackId.GetValueOrDefault();
+                    if (empTrack != null)
+                    {
+                        model.TrackName = CurrentLanguage == Languages.Arabic ? empTrack.TrackName : empTrack.TrackNameEn;
+                        model.TrackCode = empTrack.TrackId.GetValueOrDefault();
+                    }
                 }
                 else
                 {
@@ -130,8 +133,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         var empTrackRes = await _apiWFService.GetEmployeeTrack((int)CurrentUser.EmployeeCode, RequestTypeInt);
                         var empTrack = empTrackRes.Response;
-                        model.TrackName = CurrentLanguage == Languages.Arabic ? empTrack.TrackName : empTrack.TrackNameEn;
-                        model.TrackCode = empTrack.TrackId.GetValueOrDefault();
+                        if (empTrack != null)
+                        {
+                            model.TrackName = CurrentLanguage == Languages.Arabic ? empTrack.TrackName : empTrack.TrackNameEn;
+                            model.TrackCode = empTrack.TrackId.GetValueOrDefault();
+                        }
                     }
                 }
 
