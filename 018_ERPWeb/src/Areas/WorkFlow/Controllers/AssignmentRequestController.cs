@@ -93,7 +93,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             if (model.MasterRequestCode != null)
             {
-                if (model.HaveAnyApproval || model.MainType != 0 || model.CreatedBy != CurrentUser.UserCode)
+                ApiMasterRequestsModel storedRequest = (await _apiWFService.GetAssignmentRequest(model.MasterRequestCode)).Response;
+                if (storedRequest == null || storedRequest.HaveAnyApproval || storedRequest.MainType != 0 || storedRequest.CreatedBy != CurrentUser.UserCode)
                     return Json(new { success = false, message = WFCommonRes.MsgCantEditRequestHaveAction });
             }
 
