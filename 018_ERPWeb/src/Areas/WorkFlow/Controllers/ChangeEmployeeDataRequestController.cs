@@ -100,7 +100,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             if (model.MasterRequestCode != null)
             {
-                if (model.HaveAnyApproval || model.MainType != (int)Models.WorkFlow.View.Enums.RequestStatus.New || model.CreatedBy != CurrentUser.UserCode)
+                ApiMasterRequestsModel storedRequest = (await _apiWFService.GetChangeEmployeeDataRequest(model.MasterRequestCode)).Response;
+                if (storedRequest == null || storedRequest.HaveAnyApproval || storedRequest.MainType != (int)Models.WorkFlow.View.Enums.RequestStatus.New || storedRequest.CreatedBy != CurrentUser.UserCode)
                 {
                     return Json(new { status = false, message = WFCommonRes.MsgCantEditRequestHaveAction });
                 }
