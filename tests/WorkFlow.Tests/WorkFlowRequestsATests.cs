@@ -1,15 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Threading.Tasks;
+using System.Web;
 using System.Web.Mvc;
+using System.Web.Routing;
+using System.Web.SessionState;
 using BLL.Base;
 using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Areas.WorkFlow.Controllers;
 using Models.Base.Resources;
+using Models.Common;
 using Models.WorkFlow;
 using Models.WorkFlow.ClientRequestsDto;
 using Xunit;
@@ -123,6 +128,42 @@ namespace WorkFlow.Tests
 
             Assert.Null(Answer(result, "TrackID"));
             Assert.Equal(false, Answer(result, "IsOverloadBudget"));
+        }
+
+        [Fact]
+        public async Task ANewChangeDayOffRequestOpensForAnEmployeeWithNoTrack()
+        {
+            var controller = SignedIn(new ChangeDayoffRequestController(new Api().Service));
+
+            var result = await controller.Save((long?)null);
+
+            var model = (ChangeDayoffRequestModel)((ViewResultBase)result).Model;
+            Assert.Equal(7, model.EmployeeId);
+            Assert.Equal(0, model.TrackCode);
+        }
+
+        [Fact]
+        public void TheVacationReportFilterAsksForSalaryAdvanceAsABitValue()
+        {
+            var controller = SignedIn(new CombinedVacationsRequestApiController(new Api().Service));
+
+            var filter = controller.GetVacationRequestFilter(new RequestSearch { SrchSalaryAdvanceRequired = true }).ToString();
+
+            Assert.Contains("[WF_VacationRequest].SalaryAdvanceRequired = 1", filter);
+        }
+
+        /// <summary>
+        /// The controller as a signed-in employee's request reaches it: a session holding the user.
+        /// </summary>
+        private static T SignedIn<T>(T controller) where T : Controller
+        {
+            var context = new HttpContext(new HttpRequest("", "http://localhost/WorkFlow", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("session", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            context.Session["LoggedUser"] = new LoggedUser { UserCode = 42, EmployeeCode = 7 };
+            context.Application["AppSettings"] = new AppSettings { TimeZoneInfo = TimeZoneInfo.Utc };
+            controller.ControllerContext = new ControllerContext(new HttpContextWrapper(context), new RouteData(), controller);
+            return controller;
         }
 
         private static object Answer(ActionResult result, string name)
