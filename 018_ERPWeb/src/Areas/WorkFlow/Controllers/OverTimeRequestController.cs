@@ -1522,7 +1522,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                     if (requestType.IsMobile)
                     {
-                        var masterRequestsSignatureRepository = new MasterRequestsSignatureRepository(ConnectionString, CurrentLanguage);
+                        var masterRequestsSignatureRepository = new OverTimeRequestSignatureRepository(ConnectionString, CurrentLanguage);
 
                         var signatureId = masterRequestsSignatureRepository.GetSignatureIdForNotificationFirstSign((int)overTimeRequest.OverTimeRequestId.GetValueOrDefault());
                         var firebaseNotification = new FirebaseNotificationCommenModel()
