@@ -829,7 +829,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     RequestTypeModel requestType = new RequestTypeRepository(ConnectionString, CurrentLanguage).GetById(RequestTypeInt);
                     if (requestType.IsMobile)
                     {
-                        var signatureId = new MasterRequestsSignatureRepository(ConnectionString, CurrentLanguage)
+                        var signatureId = new ResignationRequestSignatureRepository(ConnectionString, CurrentLanguage)
                                             .GetSignatureIdForNotificationFirstSign((int)model.ResignationRequestCode);
 
                         var firebaseInfoModel = new FirebaseNotificationCommenModel()
