@@ -1123,7 +1123,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             if (searchModel.SrchToDate != null)
             {
-                filter.AppendLine("AND [WF_PermissionRequest].AddDate <= '" + searchModel.SrchToDate.GetValueOrDefault().ToString("MM/dd/yyyy") + "'");
+                filter.AppendLine("AND [WF_PermissionRequest].AddDate < '" + searchModel.SrchToDate.GetValueOrDefault().AddDays(1).ToString("MM/dd/yyyy") + "'");
             }
             if (searchModel.SrchRequestFromDate != null)
             {
