@@ -775,8 +775,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.ConnectionString = this.ConnectionString;
             firebaseNotification.CurrentLanguage = this.CurrentLanguage;
             firebaseNotification.CurrentUserCode = CurrentUser.UserCode;
+            SendEmailDataThread dataThread = this.GetSendEmailDataThread();
             Thread t = new Thread(delegate (object t1)
           {
+            try
+            {
               // The template code starts as 0 and then carries over from the previous item. A
               // decision matching none of the branches, such as Inverse, reuses the last type
               // sent.
@@ -820,6 +823,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                   SendFirebaseNotificationSig(firebaseNotification);
               }
+            }
+            catch (Exception ex)
+            {
+                BLL.Base.LogInterface.WriteLogThread(ex.ToString(), BLL.Base.LogInterface.LogCategory.Error, "Error Send Firebase Notification In Thread", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+            }
           })
             { IsBackground = true };
 
