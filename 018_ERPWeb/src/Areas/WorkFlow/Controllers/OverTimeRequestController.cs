@@ -1797,11 +1797,19 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentEmployeeCode = CurrentUser.EmployeeCode;
             firebaseNotification.CurrentUserCode = CurrentUser.UserCode;
+            var dataThread = GetSendEmailDataThread();
 
             Thread thrThread = new Thread(t =>
             {
-                firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(overTimeRequest, firebaseNotification);
-                SendFirebaseNotification(firebaseNotification);
+                try
+                {
+                    firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(overTimeRequest, firebaseNotification);
+                    SendFirebaseNotification(firebaseNotification);
+                }
+                catch (System.Exception ex)
+                {
+                    BLL.Base.LogInterface.WriteLogThread(ex.ToString(), BLL.Base.LogInterface.LogCategory.Error, "Error in Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+                }
             })
             {
                 IsBackground = true
