@@ -820,10 +820,18 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.ConnectionString = ConnectionString;
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentEmployeeCode = CurrentUser.EmployeeCode;
+            var dataThread = GetSendEmailDataThread();
             Thread executeLogDataLoad = new Thread(new ParameterizedThreadStart(x =>
             {
-                firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(penaltyRequest, firebaseNotification);
-                SendFirebaseNotification(firebaseNotification);
+                try
+                {
+                    firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(penaltyRequest, firebaseNotification);
+                    SendFirebaseNotification(firebaseNotification);
+                }
+                catch (Exception e)
+                {
+                    LogInterface.WriteLogThread(e.ToString(), LogInterface.LogCategory.Error, "Error in Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+                }
             }))
             { IsBackground = true };
             executeLogDataLoad.Start();
