@@ -343,12 +343,20 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.ConnectionString = ConnectionString;
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentEmployeeCode = CurrentUser.EmployeeCode;
+            var dataThread = GetSendEmailDataThread();
             Thread thread = new Thread(t =>
             {
-                firebaseNotification.MobileNotificationTemplateModel =
-                    GetNotificationFieldForRequest(promotionRequest, firebaseNotification);
+                try
+                {
+                    firebaseNotification.MobileNotificationTemplateModel =
+                        GetNotificationFieldForRequest(promotionRequest, firebaseNotification);
 
-                SendFirebaseNotification(firebaseNotification);
+                    SendFirebaseNotification(firebaseNotification);
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, "Error in Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+                }
             })
             { IsBackground = true };
             thread.Start();
