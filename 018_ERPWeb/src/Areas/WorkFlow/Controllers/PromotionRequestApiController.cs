@@ -505,7 +505,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             var model = new List<SalaryItemModel>();
 
             //In case of add and no employee selected.
-            if (!empcode.HasValue || (promotionRequestCode == 0 && !empcode.HasValue))
+            if (!empcode.HasValue || (promotionRequestCode == 0 && !empcode.HasValue) || !CheckAuthorization((int)PrivilegeLevels.ViewPromotionRequest))
             {
                 return Json(model.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
             }
