@@ -70,6 +70,24 @@ namespace Finance.Tests
         }
 
         [Fact]
+        public async Task A_line_added_to_a_stored_direct_invoice_takes_the_invoices_tax()
+        {
+            using (var site = new Site())
+            {
+                var sal = new RecordingApi<IApiServiceSAL>();
+                sal.Responses["GetSalesInvoice"] = new SalesInvoiceModel { SalesInvoiceCode = 5, Tax1Type = new TaxesTypeModel { TaxRate = 0.15f, EffectOnSalesInvoice = 1 }, SalesInvoiceDetails = new List<SalesInvoiceDetailModel>() };
+                sal.Responses["GetDiscountTypeList"] = new List<DiscountTypeModel> { new DiscountTypeModel { DiscountTypeCode = 1, Rate = 0.1m } };
+                var invoice = site.Controller(new SalesInvoiceController(sal.Service, new RecordingApi<IApiInventoryService>().Service, null));
+                await site.Ask(() => invoice.Save(HttpUtility.UrlEncode(EncryptionManager.EncryptUrl("5")), false));
+                invoice.AddSalesInvoiceDetails(new SalesInvoiceDetailModel { ItemCardCode = 7, Quantity = 10, UnitPrice = 5, DiscountTypeCode = 1 });
+
+                var line = ((IEnumerable)((DataSourceResult)((JsonResult)invoice.SalesInvoiceDetailsDirect_Read(new DataSourceRequest())).Data).Data).Cast<SalesInvoiceDetailModel>().Single();
+
+                Assert.Equal(6.75m, line.Tax1TypeValue);
+            }
+        }
+
+        [Fact]
         public async Task An_item_comes_first_at_a_price_then_once_more_free_and_no_more()
         {
             using (var site = new Site())
