@@ -88,6 +88,23 @@ namespace Finance.Tests
         }
 
         [Fact]
+        public async Task A_sales_orders_edit_form_opens_again_in_the_same_session()
+        {
+            using (var site = new Site())
+            {
+                var sal = new RecordingApi<IApiServiceSAL>();
+                sal.Responses["GetSalesOrder"] = new SalesOrderModel { SalesOrderCode = 5, SalesOrderDetails = new List<SalesOrderDetailModel> { new SalesOrderDetailModel { ItemCardCode = 7, Quantity = 1 } } };
+                var order = site.Controller(new SalesOrderController(sal.Service, new RecordingApi<IApiInventoryService>().Service, null, null));
+                var id = HttpUtility.UrlEncode(EncryptionManager.EncryptUrl("5"));
+                await site.Ask(() => order.Save(id));
+
+                var again = await site.Ask(() => order.Save(id));
+
+                Assert.IsAssignableFrom<ViewResultBase>(again);
+            }
+        }
+
+        [Fact]
         public async Task An_item_comes_first_at_a_price_then_once_more_free_and_no_more()
         {
             using (var site = new Site())
