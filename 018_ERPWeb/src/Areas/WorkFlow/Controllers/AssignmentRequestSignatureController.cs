@@ -125,6 +125,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             string message = string.Empty;
             bool? anyException = false;
+            bool anySuccess = false;
             var employeeRepo = new EmployeeRepository(ConnectionString, CurrentLanguage);
 
             // Approved == 0 means no decision was chosen for that row; the whole batch is rejected
@@ -159,6 +160,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         // overwrites the previous one.
                         message = res.Message;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                     
                 }
                 catch (Exception ex)
@@ -169,10 +174,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                 }
             }
-            // With a single row, any failure is reported as a failed save, using the service
+            // When no row was saved, the failure is reported as a failed save, using the service
             // message if one was returned, otherwise the generic one. With several rows the batch
             // counts as saved even if some rows failed, and only the message changes.
-            if (anyException == true && lstRequestSignatureModel.Count == 1)
+            if (anyException == true && !anySuccess)
                 return Json(new { saveStatus = false, message = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
 
             // The hub is notified whenever at least one row could have been saved, which includes
