@@ -155,6 +155,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySuccess = false;
             EmployeeRepository empRepository = new EmployeeRepository(ConnectionString, CurrentLanguage);
             DateTime clientDateTime = GetClientDateTime(DateTime.UtcNow);
             string message = string.Empty;
@@ -182,6 +183,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                     if (response.IsSucceded)
                     {
+                        anySuccess = true;
                         var users1 = empRepository.GetEmployeeByUserType(0, (int)EmployeeUserType.Approver, CurrentUser.UserCode, "", "");
                         var getRequestResponse = await _apiWorkFlowService.GetBackToWorkRequest(model.MasterRequestCode);
                         var request = getRequestResponse.Response;
@@ -204,10 +206,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             }
 
-            // A single failed row is reported as a failure; with several rows the call still
-            // reports success, and the message says only that some rows failed, because the other
-            // signatures are already saved.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // A single failed row, or a batch where no row saved, is reported as a failure; with
+            // several rows the call still reports success, and the message says only that some
+            // rows failed, because the other signatures are already saved.
+            if (anyException && (lstRequestSignatureModel.Count == 1 || !anySuccess))
                 return Json(new { success = false, responseText = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
 
             // Listeners are notified once after the loop, even when some rows failed, so the saved
