@@ -134,6 +134,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySuccess = false;
             string message = string.Empty;
 
             // The whole batch is refused if any row has Approved equal to 0, so nothing is saved
@@ -175,6 +176,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -183,9 +188,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // A single-row failure reports an error and skips the hub call, since nothing was
+            // A batch where no row saved reports an error and skips the hub call, since nothing was
             // saved.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new
                 {
