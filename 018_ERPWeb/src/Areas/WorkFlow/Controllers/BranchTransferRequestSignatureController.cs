@@ -115,6 +115,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             string message = string.Empty;
             bool anyException = false;
+            bool anySuccess = false;
             if (lstRequestSignatureModel.Any(p => p.Approved == 0))
             {
                 // خيار واحد على الأقل من الخيارات المحددة غير صحيح
@@ -136,6 +137,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         anyException = true;
                         message = result.Message;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception e)
                 {
@@ -144,7 +149,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
                 return Json(new G<bool, string>(false, string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message));
 
             StartWorkFlowHub(RequestTypeEnum);
