@@ -118,6 +118,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiCasualRequestSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySuccess = false;
             string message = string.Empty;
 
             if (lstRequestSignatureModel.Any(p => p.Approved == 0))
@@ -135,6 +136,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     bool success = result.IsSucceded;
                     if (success)
                     {
+                        anySuccess = true;
                         message = result.Message;
                     }
 
@@ -149,7 +151,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
                 return Json(new { success = false, responseText = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
 
             StartWorkFlowHub(RequestTypeEnum);
