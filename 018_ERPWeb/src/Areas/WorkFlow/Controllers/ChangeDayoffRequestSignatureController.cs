@@ -132,6 +132,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ChangeDayoffRequestSignatureModel> lstRequestSignatureModel)
         {
             var anyException = false;
+            var anySuccess = false;
             var message = string.Empty;
             // Approved equal to 0 means no decision was chosen; one such row rejects the whole
             // batch before anything is saved.
@@ -163,6 +164,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -171,9 +176,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                       .WriteLog(ex.ToString(), LogInterface.LogCategory.Error, "Save Change Day off Request Signature Error", false);
                 }
             }
-            // A failure fails the call only when a single signature was sent; a batch still
+            // A failure fails the call only when no signature was saved; a batch still
             // reports success, with a message noting that some rows failed.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new { success = false, message = String.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
             }
