@@ -137,6 +137,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiPromotionRequestSignatureModel> lstRequestSignatureModel)
         {
             var anyException = false;
+            var anySuccess = false;
             var message = string.Empty;
 
             foreach (var requestSignatureModel in lstRequestSignatureModel)
@@ -156,6 +157,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         var isSucceddedSignature = apiResult.IsSucceded;
                         if (apiResult.IsSucceded)
                         {
+                            anySuccess = true;
                             message = !string.IsNullOrEmpty(apiResult.Message) ?
                                 apiResult.Message :
                                 ValidationMessageRes.SaveSuccess;
@@ -180,7 +182,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new KeyValuePair<bool, string>(false, message));
             }
