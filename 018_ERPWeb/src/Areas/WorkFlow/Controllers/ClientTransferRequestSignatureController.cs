@@ -107,6 +107,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ClientRequestsDto.ApiClientMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySuccess = false;
 
             if (lstRequestSignatureModel.Any(p => p.Approved == 0))
                 return Json(new { IsSucceeded = false, Message = ValidationMessageRes.SelectAnotherOption });
@@ -125,6 +126,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     WebApiResponse<int> saveSignatureAPIResponse = await _apiWorkFlowService.SaveClientMasterRequestSignature(model);
                     if (!saveSignatureAPIResponse.IsSucceded)
                         anyException = true;
+                    else
+                        anySuccess = true;
                 }
                 catch (Exception ex)
                 {
@@ -133,7 +136,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            if (anyException == true && lstRequestSignatureModel.Count == 1)
+            if (anyException == true && !anySuccess)
                 return Json(new { IsSucceeded = false, Message = ValidationMessageRes.SaveFailed });
 
             StartWorkFlowHub(RequestTypeEnum);
