@@ -115,6 +115,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             string message = string.Empty;
             bool anyException = false;
+            bool anySuccess = false;
             DateTime currentUTCDate = DateTime.UtcNow;
             var clientDateTime = GetClientDateTime(currentUTCDate);
 
@@ -142,6 +143,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -150,7 +155,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new { success = false, message = string.IsNullOrEmpty(message) ? Models.Base.Resources.ValidationMessageRes.SaveFailed : message });
             }
