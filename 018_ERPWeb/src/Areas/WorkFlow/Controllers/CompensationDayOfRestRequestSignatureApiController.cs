@@ -142,6 +142,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
 
             bool anyException = false;
+            bool anySuccess = false;
 
             string message = string.Empty;
             // The whole batch is rejected before anything is saved if any entry has Approved equal
@@ -190,9 +191,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         // handled by the catch below as a failed row rather than through isSaved.
                         if (result.IsSucceded)
                         {
+                            anySuccess = true;
                             // message is overwritten on each entry, so it holds the text of the
-                            // last entry processed. It is only returned to the caller when the
-                            // batch has exactly one entry.
+                            // last entry processed. It is only returned to the caller when no
+                            // entry of the batch was saved.
                             message = (!string.IsNullOrEmpty(result.Message) ? result.Message : Models.Base.Resources.ValidationMessageRes.SaveSuccess);
                         }
                         else
@@ -215,10 +217,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             // The workflow hub is notified after every batch, including batches where all saves
             // failed.
             StartWorkFlowHub(RequestTypeEnum);
-            // A single failed entry is reported as a failure with its own message. With several
-            // entries, any failure still reports success = true using the partial-error message,
-            // because the other rows were saved.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // A single failed entry, or a batch where no entry saved, is reported as a failure with
+            // the last message. With several entries, a partial failure still reports success = true
+            // using the partial-error message, because the other rows were saved.
+            if (anyException && !anySuccess)
             {
                 return Json(new
                 {
