@@ -137,6 +137,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 		public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
 		{
 			bool anyException = false;
+			bool anySuccess = false;
 			string message = string.Empty;
 			bool status = false;
 			var employeeRepository = new EmployeeRepository(ConnectionString, CurrentLanguage);
@@ -159,6 +160,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
 					if (status)
 					{
+						anySuccess = true;
 						var request = (await _apiWorkFlowService.GetChangeEmployeeDataRequest(item.MasterRequestCode))
 							?.Response;
 					}
@@ -176,7 +178,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 			}
 
 
-			if (anyException && lstRequestSignatureModel.Count == 1)
+			if (anyException && (lstRequestSignatureModel.Count == 1 || !anySuccess))
 				return Json(new { Status = false, Message = string.IsNullOrEmpty(message) ? Resources.ValidationMessageRes.SaveFailed : message });
 			else if (anyException)
 				return Json(new { Status = true, Message = Resources.ValidationMessageRes.SaveSuccessWithEmailAndErrorinSomeRows });
