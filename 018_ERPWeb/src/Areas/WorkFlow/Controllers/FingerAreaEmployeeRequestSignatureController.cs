@@ -117,6 +117,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel, int? projectCode, string unitCode, string positionTaskCode, bool addEmployeeToFingerArea)
         {
             var anyException = false;
+            var anySuccess = false;
             // The whole batch is rejected before anything is sent if any row still has Approved ==
             // 0, so no signature is saved for a mixed selection.
             if (lstRequestSignatureModel.Any(p => p.Approved == 0))
@@ -144,6 +145,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     var signResponse = await _apiWorkFlowService.SaveSignature(item);
                     if (!signResponse.IsSucceded)
                         anyException = true;
+                    else
+                        anySuccess = true;
                     #endregion
                 }
                 catch (Exception ex)
@@ -152,9 +155,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Error, "Save  Introduction Letter Request Signature Error");
                 }
             }
-            // With a single row, any failure is reported as a failed save; with several rows the
+            // When no row was saved, the failure is reported as a failed save; with several rows the
             // save still counts as a success, and partial failures only change the message.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
                 return Json(new { Success = false, Msg = ValidationMessageRes.SaveFailed });
             else
             {
