@@ -125,6 +125,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             string message = string.Empty;
             var anyException = false;
+            var anySuccess = false;
             EmployeeRepository employeeRepository = new EmployeeRepository(ConnectionString, CurrentLanguage);
             var clientDateTime = GetClientDateTime(DateTime.UtcNow);
             // if there is any not selected option show error message
@@ -150,6 +151,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception e)
                 {
@@ -158,17 +163,17 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
-                // A single-row save that fails returns before the workflow hub is notified, so
+                // A save in which no row was saved returns before the workflow hub is notified, so
                 // other users see no change; message is never assigned here, so the SaveFailed
                 // text is what is sent.
                 return Json(new { error = false, message = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
             }
 
-            // Notification runs once after the loop whenever at least one row of a multi-row batch
-            // was attempted, even if every row failed, because a partial save may still have
-            // changed the workflow.
+            // Notification runs once after the loop whenever at least one row of the batch was
+            // saved, even if some rows failed, because a partial save has still changed the
+            // workflow.
             StartWorkFlowHub((RequestType) RequestTypeInt);
             if (anyException == true)
             {
