@@ -115,6 +115,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel, HealthCertificateRequestModel healthCertificateRequest)
         {
             bool anyException = false;
+            bool anySuccess = false;
             string message = string.Empty;
 
             // Every row must carry a decision: one row still marked as waiting approval rejects
@@ -166,6 +167,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception e)
                 {
@@ -174,16 +179,16 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // With a single row a failure is reported as a failure, using the service message when
+            // When no row saved a failure is reported as a failure, using the service message when
             // there is one; with several rows the batch still counts as a success and the message
             // notes that some rows failed.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new { success = false, message = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
             }
 
             // The hub is notified when at least one row may have been saved, i.e. always except a
-            // failed single-row save.
+            // save in which no row was saved.
             StartWorkFlowHub(RequestTypeEnum);
 
             if (anyException)
