@@ -114,6 +114,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySuccess = false;
             if (lstRequestSignatureModel.Any(p => p.Approved == (int)ApprovedStatus.None))
             {
                 return Json(new { Success = false, Message = ValidationMessageRes.SelectAnotherOption });
@@ -141,6 +142,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception e)
                 {
@@ -149,7 +154,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
 
             }
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
                 return Json(new { Success = false, Message = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
 
             StartWorkFlowHub((RequestType)RequestTypeInt);
