@@ -153,6 +153,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 return View(UnAuthorized);
 
             var anyException = false;
+            var anySuccess = false;
             var message = string.Empty;
 
 
@@ -180,10 +181,12 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         var res = apiResultSave.Response;
                         var isSucceeded = apiResultSave.IsSucceded;
                         // Only the message of the last processed item survives the loop. It is
-                        // used only in the single-item case, where it is the only one.
+                        // used only when no item was saved.
                         message = apiResultSave.Message;
                         if (!isSucceeded)
                             anyException = true;
+                        else
+                            anySuccess = true;
                     }
                 }
                 catch (Exception ex)
@@ -194,10 +197,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // With a single request the caller gets the failure and the service's own message, or
+            // When no request was saved the caller gets the failure and the service's own message, or
             // the generic save-failed text when that is empty. With several, partial failures
             // still report success.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
                 return Json(new g<bool, string>(false, string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message ));
 
             // The hub is notified whenever at least one request may have been saved, including
