@@ -142,6 +142,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySuccess = false;
 
             // The whole batch is rejected before any signature is saved if any row still carries
             // the Select placeholder, so no partial save happens for that case.
@@ -176,6 +177,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -186,10 +191,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
            
           
-            // A failure is reported as a failed save only when a single row was sent; with several
+            // A failure is reported as a failed save only when no row was saved; with several
             // rows the batch still counts as saved and the hub is notified, so partial failures
             // surface through the mixed-result message instead.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new
                 {
