@@ -247,6 +247,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySuccess = false;
             // The whole batch is rejected before any row is saved if one row has no decision, so
             // nothing is half-saved for that reason.
             if (lstRequestSignatureModel.Any(p => p.Approved == (byte)RequestSignatureApprovedState.NoSelect))
@@ -273,6 +274,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception ex1)
                 {
@@ -280,14 +285,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     LogInterface.WriteLog(ex1.ToString(), LogInterface.LogCategory.ControllerError, "Save  Medical Insurance Register Request Signature Error", false);
                 }
             }
-            // A single failed row is reported as a failure, but with several rows partial failure
+            // A batch with no row saved is reported as a failure, but a partial failure
             // still reports success so the rows that saved are not presented as lost.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new { success = false, error = ValidationMessageRes.SaveFailed });
             }
-            // Clients are notified whenever at least one row may have been saved; a single failed
-            // row returns before this.
+            // Clients are notified whenever at least one row may have been saved; a batch with no
+            // row saved returns before this.
             StartWorkFlowHub(RequestTypeEnum);
 
             if (anyException)
