@@ -147,6 +147,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             string message = string.Empty;
             var anyException = false;
+            var anySuccess = false;
 
             // Rejects the whole batch before any save when a single row still has Approved at 0,
             // so no signature from the batch is saved.
@@ -217,6 +218,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         anyException = true;
                         message = respSave.Message;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -225,10 +230,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // A single-row save reports its failure directly, using the service message when one
+            // A save where no row saved reports its failure directly, using the service message when one
             // was returned. Larger batches fall through so the rows that did save are still
             // reported as a success.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new
                 {
