@@ -110,6 +110,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<NewEmployeesRequestSignatureModel> lstRequestSignatureModel)
         {
             var anyException = false;
+            var anySuccess = false;
             var message = string.Empty;
 
 
@@ -139,6 +140,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
 
                 catch (Exception exception)
@@ -147,7 +152,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     LogInterface.WriteLog(exception.ToString(), LogInterface.LogCategory.Exception, "Save New Employees Request Signature Error");
                 }
             }
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
                 return Json(new { success = false, Msg = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
 
             StartWorkFlowHub((RequestType)RequestTypeInt);
