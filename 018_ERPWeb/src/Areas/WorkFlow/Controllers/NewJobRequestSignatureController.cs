@@ -84,6 +84,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel, string sectionCode)
         {
             bool anyException = false;
+            bool anySaved = false;
             // Rejects the whole batch before any save if a row is neither approved nor refused
             // (Approved == 0), so no row is half-signed; the check inside the loop is then always
             // true.
@@ -107,6 +108,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         masterRequestSignature.UpdateRequestExtraProperty = new ApiUpdateRequestExtraPropertyModel() { NewJobRequestSectionCode = sectionCode };
                         var result = await _apiWorkFlowService.SaveSignature(masterRequestSignature);
                         if (!result.IsSucceded) anyException = true;
+                        else anySaved = true;
                     }
                 }
                 catch (System.Exception ex)
@@ -115,9 +117,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Exception, "Save New Job Request Signature Error");
                 }
             }
-            // A single-row save that failed returns failure and skips the hub notification; a
-            // batch reports success once any row was attempted, even when every row failed.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // A save in which no row was saved returns failure and skips the hub notification; a
+            // batch with some saved rows reports success with a partial-error message.
+            if (anyException && !anySaved)
                 return Json(new { success = false, strMessage = ValidationMessageRes.SaveFailed });
 
             // Runs after the loop so the hub is told once per batch rather than per row.
