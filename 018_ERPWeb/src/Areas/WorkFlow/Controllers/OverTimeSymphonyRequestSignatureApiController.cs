@@ -141,6 +141,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<OverTimeSymphonyRequestSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySaved = false;
 
             foreach (OverTimeSymphonyRequestSignatureModel requestSignatureModel in lstRequestSignatureModel)
             {
@@ -170,6 +171,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         {
                             anyException = true;
                         }
+                        else
+                        {
+                            anySaved = true;
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -179,9 +184,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // A single-row batch that failed reports failure and skips the hub notification; with
+            // A batch in which no row was saved reports failure and skips the hub notification; with
             // several rows, partial failure is still reported as success with a warning message.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySaved)
             {
                 return Json(new { success = false, error = ValidationMessageRes.SaveFailed });
             }
