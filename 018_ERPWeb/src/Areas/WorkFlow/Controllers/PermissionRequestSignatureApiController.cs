@@ -113,6 +113,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiPermissionRequestSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySaved = false;
             string message = string.Empty;
             // One timestamp is taken before the loop, so every signature saved in this batch
             // carries the same date, time and Hijri date.
@@ -138,9 +139,13 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         if (!res.IsSucceded)
                         {
                             anyException = true;
-                            // Only the last failure message is kept. It is shown only when the
-                            // batch has a single row.
+                            // Only the last failure message is kept. It is shown only when no
+                            // row of the batch was saved.
                             message = res.Message;
+                        }
+                        else
+                        {
+                            anySaved = true;
                         }
                     }
                 }
@@ -154,10 +159,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
 
             }
-            // With a single row, any failure is reported as a failure, using the service message
+            // When no row was saved, any failure is reported as a failure, using the service message
             // if one was returned. With several rows, partial failure still counts as success, so
             // the grid refreshes for the rows that were saved.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySaved)
             {
                 return Json(new g<bool, string>(false, string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message));
             }
