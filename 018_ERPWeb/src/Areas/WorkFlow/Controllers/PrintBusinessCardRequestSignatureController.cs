@@ -134,6 +134,7 @@ RequestSearch searchModel
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySaved = false;
             // The whole batch is rejected before anything is saved if any row still has the
             // not-approved status, so a partial save never happens for that reason.
             if (lstRequestSignatureModel.Any(p => p.Approved == (int)ApprovementStatus.NotApproved))
@@ -164,6 +165,7 @@ RequestSearch searchModel
                             anyException = true;
                             continue;
                         }
+                        anySaved = true;
                     }
                 }
                 catch (Exception e)
@@ -172,9 +174,9 @@ RequestSearch searchModel
                     LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Error, "Save PrintBusinessCard Request Signature Error", false);
                 }
             }
-            // With a single row any failure means nothing was saved, so it is reported as a plain
-            // failure and connected users are not notified.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // When no row was saved, a failure is reported as a plain failure and connected users
+            // are not notified.
+            if (anyException && !anySaved)
             {
                 return Json(
                     new { status = false, message = ValidationMessageRes.SaveFailed }
