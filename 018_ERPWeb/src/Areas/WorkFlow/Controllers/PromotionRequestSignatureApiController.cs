@@ -143,6 +143,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiPromotionRequestSignatureModel> lstRequestSignatureModel)
         {
             var anyException = false;
+            var anySaved = false;
 
             foreach (ApiPromotionRequestSignatureModel requestSignatureModel in lstRequestSignatureModel)
             {
@@ -172,6 +173,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         // A failed service response is counted like a thrown exception, but only
                         // exceptions are logged.
                         if (!isSucceded) anyException = true;
+                        else anySaved = true;
 
                     }
                 }
@@ -183,18 +185,17 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             }
 
-            // With a single row, any failure is reported as a plain save failure and the workflow
+            // When no row was saved, any failure is reported as a plain save failure and the workflow
             // hub is not started; with several rows, partial failure still returns Success true so
             // the rows that did save are acknowledged.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySaved)
             {
                 return Json(
                 new { Success = false, Message = ValidationMessageRes.SaveFailed },
                 JsonRequestBehavior.AllowGet);
             }
 
-            // The workflow hub is started after any save attempt that was not a single-row
-            // failure, including when every row of a batch failed.
+            // The workflow hub is started after any save attempt in which not every row failed.
             StartWorkFlowHub(RequestTypeEnum);
 
             return
