@@ -168,6 +168,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
 
             bool anyException = false;
+            bool anySaved = false;
             string workText = string.Empty;
 
             // An Approved value of 0 means no decision was chosen, so the whole batch is refused
@@ -194,6 +195,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     if (response.IsSucceded)
                     {
                         workText = ValidationMessageRes.SaveSuccessWithSendingEmail;
+                        anySaved = true;
                     }
                     else
                         anyException = true;
@@ -212,7 +214,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             // Handle Exception Occurred
 
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySaved)
                 return Json(new KeyValuePair<bool, string>(false, ValidationMessageRes.SaveFailed));
 
 
