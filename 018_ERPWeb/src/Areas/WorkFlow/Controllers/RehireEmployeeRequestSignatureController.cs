@@ -134,6 +134,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySaved = false;
             string message = string.Empty;
             // Approved == 0 means no choice was made; one such row rejects the whole batch before
             // anything is saved.
@@ -164,6 +165,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                     if (!succeded)
                         anyException = true;
+                    else
+                        anySaved = true;
                    
                 }
                 catch (Exception exp)
@@ -175,10 +178,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // A single failed row returns the failure and skips the hub notification; with several
-            // rows the loop keeps going past failures, the hub is notified, and the response still
-            // reports success with a partial-error message.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // A batch in which no row saved returns the failure and skips the hub notification; with
+            // several rows the loop keeps going past failures, the hub is notified, and the response
+            // still reports success with a partial-error message.
+            if (anyException && !anySaved)
                 return Json(new
                 {
                     success = false,
