@@ -133,6 +133,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             var message = string.Empty;
             bool anyException = false;
+            bool anySaved = false;
 
             // An Approved value of 0 means no decision was chosen. The whole batch is rejected
             // before any signature is saved, so the user never gets a partial save for this
@@ -169,6 +170,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         // leaves this message as it was.
                         message = response.Message;
                     }
+                    else
+                    {
+                        anySaved = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -177,10 +182,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // With a single signature, any failure is reported as a plain failure. That response
+            // When no signature was saved, any failure is reported as a plain failure. That response
             // returns before the hub is notified, and the service's message is used when it gave
             // one.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySaved)
                 return Json(new JsonResponse(false, string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message));
 
             // Activate Workflow Hub
