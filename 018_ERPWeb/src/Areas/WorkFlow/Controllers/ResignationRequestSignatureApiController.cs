@@ -152,6 +152,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
 
             bool anyException = false;
+            bool anySaved = false;
             var message = string.Empty;
             foreach (ApiResignationRequestSignatureModel requestSignatureModel in lstRequestSignatureModel)
             {
@@ -176,6 +177,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         if (result.IsSucceded)
                         {
                             isSucceded = result.IsSucceded;
+                            anySaved = true;
                             message = ValidationMessageRes.SaveSuccess;
                         }
                         else
@@ -202,10 +204,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // A lone row that fails returns its own message with isSaved false and the hub is not
-            // started. With several rows, failures are only flagged, and the rest still count as
-            // saved.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // A batch in which no row saved returns the last failure's message with isSaved false
+            // and the hub is not started. With several rows, failures are only flagged, and the rest
+            // still count as saved.
+            if (anyException && !anySaved)
                 return Json(new { isSaved = false, message = message });
 
             //Update tables; start WorkFlowHub 
