@@ -104,6 +104,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 		{
 			var strMessage = string.Empty;
 			var anyException = false;
+			var anySuccess = false;
 
 			var requestTypeData = DapperDataLayer
 				.Query<RequestTypeModel>(ConnectionString, $"select * from WF_RequestType where RequestTypeId ={RequestTypeInt}")
@@ -124,6 +125,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 					{
 						anyException = true;
 					}
+					else
+					{
+						anySuccess = true;
+					}
 				}
 				catch (Exception exception)
 				{
@@ -132,7 +137,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 				}
 			}
 
-			if (anyException && lstRequestSignatureModel.Count == 1)
+			if (anyException && !anySuccess)
 			{
 				return Json(new { IsSucceded = false, Notification = ValidationMessageRes.SaveFailed });
 			}
