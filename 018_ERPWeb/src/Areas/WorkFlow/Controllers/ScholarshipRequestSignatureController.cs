@@ -138,6 +138,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             var anyException = false;
+            var anySaved = false;
 
             // Every row must be approved or refused; one unspecified row rejects the whole batch
             // before anything is saved.
@@ -157,6 +158,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     var saved = response.Response;
                     // A failed row does not stop the loop; the remaining rows are still saved.
                     if (!response.IsSucceded) { anyException = true; }
+                    else { anySaved = true; }
                 }
                 catch (Exception ex)
                 {
@@ -165,9 +167,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // A single failed row is reported as a plain failure and nobody is notified; in a
-            // batch, the other rows may already be saved, so the hub still runs.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // A batch in which no row saved is reported as a plain failure and nobody is notified;
+            // when some rows saved, the hub still runs.
+            if (anyException && !anySaved)
             {
                 return Json(new { state = false, msg = ValidationMessageRes.SaveFailed });
             }
