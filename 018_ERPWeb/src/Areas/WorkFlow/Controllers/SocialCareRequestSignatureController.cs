@@ -137,6 +137,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             string message = string.Empty;
             var anyException = false;
+            var anySaved = false;
 
             // Approved == 0 means no decision was chosen; one such row rejects the whole batch
             // before anything is saved.
@@ -193,6 +194,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         anyException = true;
                         message = result.Message;
                     }
+                    else
+                    {
+                        anySaved = true;
+                    }
                 }
                 catch (Exception e)
                 {
@@ -201,10 +206,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // A failure is reported as an error only when a single signature was posted; with
-            // several rows, a partial failure still returns success with a mixed-result message,
-            // so rows that did save are not hidden.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // A failure is reported as an error when no signature was saved; with several rows,
+            // a partial failure still returns success with a mixed-result message, so rows that
+            // did save are not hidden.
+            if (anyException && !anySaved)
             {
                 return Json(new
                 {
