@@ -294,6 +294,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             List<EmployeeTargetModel> lstEmployeeTarget, bool fromSaveIndex)
         {
             bool anyException = false;
+            bool anySaved = false;
 
             if (lstRequestSignatureModel.Any(p => p.Approved == 0))
             {
@@ -326,6 +327,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         });
 
                         await _apiWorkFlowService.UpdateTargetRequest(request);
+                        anySaved = true;
                         continue;
                     }
 
@@ -374,6 +376,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                         if (!status)
                             anyException = true;
+                        else
+                            anySaved = true;
                     }
 
                     #endregion Sign Process
@@ -385,7 +389,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySaved)
                 return Json(new { failed = false, Message = ValidationMessageRes.SaveFailed }); // save failure
 
             StartWorkFlowHub(RequestTypeEnum);
