@@ -131,6 +131,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             string message = string.Empty;
             bool anyException = false;
+            bool anySaved = false;
 
             // Any row left at the empty selection fails the whole batch before anything is saved,
             // so a partial pick never reaches the service.
@@ -164,6 +165,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySaved = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -172,9 +177,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // With a single row, a failure is reported as a failure; with many rows the batch
-            // still counts as a success and only the message says some rows failed.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            // When no row was saved, a failure is reported as a failure; when some rows saved the
+            // batch still counts as a success and only the message says some rows failed.
+            if (anyException && !anySaved)
             {
                 return Json(new
                 {
@@ -183,7 +188,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 });
             }
             // The notification goes out whenever at least one row may have been saved, so it runs
-            // for mixed batches too; it is skipped only when the lone row failed.
+            // for mixed batches too; it is skipped only when no row was saved.
             StartWorkFlowHub(RequestTypeEnum);
             if (anyException)
             {
