@@ -193,6 +193,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel, List<ApiUpdateTimeSheetRequestDetailReqPropertyModel> lsttimeSheetRequestAmount)
         {
             var anyException = false;
+            var anySuccess = false;
             var message = string.Empty;
             if (lstRequestSignatureModel.Any(p => p.Approved == 0))
             {
@@ -222,6 +223,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
 
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -231,7 +236,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySuccess)
             {
                 return Json(new { success = false, message = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
             }
