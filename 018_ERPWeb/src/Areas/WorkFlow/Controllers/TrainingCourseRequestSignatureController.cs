@@ -87,6 +87,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> Save(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             bool anyException = false;
+            bool anySaved = false;
             string message = string.Empty;
 
             if (lstRequestSignatureModel.Any(p => p.Approved == 0))
@@ -112,6 +113,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySaved = true;
+                    }
                 }
                 catch (Exception e)
                 {
@@ -119,7 +124,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     LogInterface.WriteLog(e.ToString(), LogInterface.LogCategory.Internal, "Save Training Course Request Signature Error", false);
                 }
             }
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySaved)
             {
                 return Json(new { status = false, msg = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
             }
