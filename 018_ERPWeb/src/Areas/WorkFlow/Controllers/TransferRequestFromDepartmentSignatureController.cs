@@ -126,6 +126,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             string message = string.Empty;
             Boolean anyException = false;
+            Boolean anySaved = false;
 
             EmployeeRepository repositoryObj = new EmployeeRepository(ConnectionString, CurrentLanguage);
 
@@ -161,6 +162,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         // unchanged.
                         message = saveResponse.Message;
                     }
+                    else
+                    {
+                        anySaved = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -169,14 +174,13 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
 
             }
-            // A batch where any row failed reports success with a partial-failure message, so the
-            // hub still fires; only a single-row request reports failure outright, using the
+            // A batch where some rows failed reports success with a partial-failure message, so the
+            // hub still fires; a request where no row was saved reports failure outright, using the
             // service message when one was returned.
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySaved)
                 return Json(new { success = false, msg = string.IsNullOrEmpty(message) ? ValidationMessageRes.SaveFailed : message });
 
-            // Notifications are triggered when at least one row may have been saved, which
-            // includes every multi-row batch, even one where every row failed.
+            // Notifications are triggered when at least one row was saved.
             StartWorkFlowHub(RequestTypeEnum);
             if (anyException)
                 return Json(new { success = true, msg = ValidationMessageRes.SaveSuccessWithEmailAndErrorinSomeRows });
