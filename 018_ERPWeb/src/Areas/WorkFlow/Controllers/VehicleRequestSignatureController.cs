@@ -107,6 +107,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 return View(UnAuthorized);
 
             bool anyException = false;
+            bool anySaved = false;
             if (lstRequestSignatureModel.Any(p => p.Approved == Convert.ToInt32(WFActionType.None)))
             {
                 return Json(new { status = false, message = ValidationMessageRes.SelectAnotherOption }
@@ -126,6 +127,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         var apiResponse = await _apiWorkFlowService.SaveSignature(model);
                         if (!apiResponse.IsSucceded)
                             anyException = true;
+                        else
+                            anySaved = true;
 
                     }
 
@@ -137,7 +140,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                                           "Save Vehicle Request Signature Error", false);
                 }
             }
-            if (anyException && lstRequestSignatureModel.Count == 1)
+            if (anyException && !anySaved)
             {
                 return Json(new { status = false, message = ValidationMessageRes.SaveFailed });
             }
