@@ -70,8 +70,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     return View(model);
                 }
                 var trackResult = await _apiWorkFlowService.GetEmployeeTrack(CurrentUser.EmployeeCode.GetValueOrDefault(), RequestTypeInt, false);
-                model.TrackName = trackResult.Response.TrackName;
-                model.TrackCode = trackResult.Response.TrackId.GetValueOrDefault();
+                if (trackResult.Response != null)
+                {
+                    model.TrackName = trackResult.Response.TrackName;
+                    model.TrackCode = trackResult.Response.TrackId.GetValueOrDefault();
+                }
             }
 
 
