@@ -89,8 +89,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 model = ApiMasterRequestsModel.CreateFactory(createdBy, null, clientDateTime, DateUtilities.ConvertDateToHijri(clientDateTime));
 
                 var track = await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.GetValueOrDefault(), RequestTypeInt, false);
-                model.TrackName = track.Response.TrackName;
-                model.TrackCode = track.Response.TrackId.GetValueOrDefault();
+                if (track.Response != null)
+                {
+                    model.TrackName = track.Response.TrackName;
+                    model.TrackCode = track.Response.TrackId.GetValueOrDefault();
+                }
 
                 model.WF_ManpowerBudgetRequestNavigations = new ManpowerBudgetRequestModel();
                 model.WF_ManpowerBudgetRequestNavigations.PYear = (short)System.DateTime.Now.Year;
