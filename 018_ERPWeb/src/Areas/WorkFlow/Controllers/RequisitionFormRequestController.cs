@@ -122,8 +122,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 if (CurrentUser.EmployeeCode != null)
                 {
                     var response = await _apiWorkFlowService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt, false);
-                    model.TrackName = response.Response.TrackName;
-                    model.TrackCode = response.Response.TrackId.GetValueOrDefault();
+                    if (response.Response != null)
+                    {
+                        model.TrackName = response.Response.TrackName;
+                        model.TrackCode = response.Response.TrackId.GetValueOrDefault();
+                    }
                 }
 
 
