@@ -87,8 +87,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     return PartialView(model);
 
                 var track = await _apiWorkFlowService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt, false);
-                model.TrackName = track.Response.TrackName;
-                model.TrackCode = track.Response.TrackId.GetValueOrDefault();
+                if (track.Response != null)
+                {
+                    model.TrackName = track.Response.TrackName;
+                    model.TrackCode = track.Response.TrackId.GetValueOrDefault();
+                }
 
                 ViewBag.Year = DateTime.Now.Year;
 
