@@ -153,8 +153,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
 
                 var trackInfo = await _apiWorkFlowService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt);
-                model.TrackName = trackInfo.Response.TrackName;
-                model.TrackCode = trackInfo.Response.TrackId.GetValueOrDefault();
+                if (trackInfo.Response != null)
+                {
+                    model.TrackName = trackInfo.Response.TrackName;
+                    model.TrackCode = trackInfo.Response.TrackId.GetValueOrDefault();
+                }
             }
 
             return PartialView(model);
