@@ -85,8 +85,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 if (CurrentUser.EmployeeCode != null)
                 {
                     WebApiResponse<ApiTrackModel> trackResult = await _apiWorkFlowService.GetEmployeeTrack(CurrentUser.EmployeeCode.GetValueOrDefault(), RequestTypeInt);
-                    model.TrackName = trackResult.Response.TrackName;
-                    model.TrackCode = trackResult.Response.TrackId.GetValueOrDefault();
+                    if (trackResult.Response != null)
+                    {
+                        model.TrackName = trackResult.Response.TrackName;
+                        model.TrackCode = trackResult.Response.TrackId.GetValueOrDefault();
+                    }
                 }
             }
 
