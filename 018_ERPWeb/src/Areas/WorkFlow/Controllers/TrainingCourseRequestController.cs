@@ -67,8 +67,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     return PartialView(model);
                 }
                 var response = await _apiWorkFlowService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt,false);
-                model.TrackName = response.Response.TrackName;
-                model.TrackCode = response.Response.TrackId.HasValue ? response.Response.TrackId.Value : default;
+                if (response.Response != null)
+                {
+                    model.TrackName = response.Response.TrackName;
+                    model.TrackCode = response.Response.TrackId.HasValue ? response.Response.TrackId.Value : default;
+                }
             }
 
             return PartialView(model);
