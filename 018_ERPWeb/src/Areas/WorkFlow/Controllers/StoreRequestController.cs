@@ -154,14 +154,20 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 if (Convert.ToBoolean(CommonHelper.GetConfigParameter("StoreRequestTrackByUser").ConfigValue))
                 {
                     var trackResponse = await _apiWorkFlowService.GetUserRequestTrackByLocationCode(CurrentUser.UserCode, CurrentUser.LocationCode, (int)RequestTypeEnum);
-                    model.TrackName = trackResponse.Response.TrackName;
-                    model.TrackCode = trackResponse.Response.TrackId.GetValueOrDefault();
+                    if (trackResponse.Response != null)
+                    {
+                        model.TrackName = trackResponse.Response.TrackName;
+                        model.TrackCode = trackResponse.Response.TrackId.GetValueOrDefault();
+                    }
                 }
                 else
                 {
                     var trackResponse = await _apiWorkFlowService.GetEmployeeTrack((int)CurrentUser.EmployeeCode, (int)RequestTypeEnum, false);
-                    model.TrackName = trackResponse.Response.TrackName;
-                    model.TrackCode = trackResponse.Response.TrackId.GetValueOrDefault();
+                    if (trackResponse.Response != null)
+                    {
+                        model.TrackName = trackResponse.Response.TrackName;
+                        model.TrackCode = trackResponse.Response.TrackId.GetValueOrDefault();
+                    }
                 }
             }
 
