@@ -712,7 +712,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// <summary>
         /// Moves each listed file from temp into the request folder. It then deletes any file in
         /// that folder that is no longer listed, so the folder ends up matching the model. An empty
-        /// or null list leaves the folder untouched rather than clearing it.
+        /// or null list clears the folder, as when every attachment was removed from the grid.
         /// </summary>
         protected void SaveWorkflowAttachments(MasterRequestsModel model, RequestType requestType)
         {
@@ -724,15 +724,16 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     AttachmentHelper.SaveRequestFile(destinationPath, sourceFile, Path.GetFileName(file.FileName), deleteUnnecessaryFile: false, copyFile: false);
 
                 }
-                // Files are matched by name only. A listed file that failed to move is not
-                // detected here.
-                var existingFiles = new DirectoryInfo(Server.MapPath(GetWorkFlowDestinationURL(model.MasterRequestCode.GetValueOrDefault(), requestType))).GetFiles();
-                foreach (var file in existingFiles)
+            }
+            // Files are matched by name only. A listed file that failed to move is not
+            // detected here.
+            var folder = new DirectoryInfo(Server.MapPath(GetWorkFlowDestinationURL(model.MasterRequestCode.GetValueOrDefault(), requestType)));
+            var existingFiles = folder.Exists ? folder.GetFiles() : new FileInfo[0];
+            foreach (var file in existingFiles)
+            {
+                if (!(model.WF_MasterRequestsFiles?.Any(p => Path.GetFileName(p.FileName) == file.Name) ?? false))
                 {
-                    if (!model.WF_MasterRequestsFiles.Where(p => Path.GetFileName(p.FileName) == file.Name).Any())
-                    {
-                        file.Delete();
-                    }
+                    file.Delete();
                 }
             }
 
@@ -749,15 +750,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     var destinationPath = GetWorkFlowPathAttachment(file.FileName, stepNumber, requestCode, requestType, out var sourceFile);
                     AttachmentHelper.SaveRequestFile(destinationPath, sourceFile, Path.GetFileName(file.FileName), deleteUnnecessaryFile: false, copyFile: false);
                 }
-                var existingFiles = new DirectoryInfo(Server.MapPath(GetWorkFlowDestinationURL(stepNumber, requestCode, requestType))).GetFiles();
-                foreach (var file in existingFiles)
+            }
+            var folder = new DirectoryInfo(Server.MapPath(GetWorkFlowDestinationURL(stepNumber, requestCode, requestType)));
+            var existingFiles = folder.Exists ? folder.GetFiles() : new FileInfo[0];
+            foreach (var file in existingFiles)
+            {
+                if (!(signaturesFiles?.Any(p => Path.GetFileName(p.FileName) == file.Name) ?? false))
                 {
-                    if (!signaturesFiles.Where(p => Path.GetFileName(p.FileName) == file.Name).Any())
-                    {
-                        file.Delete();
-                    }
+                    file.Delete();
                 }
-
             }
         }
         protected void SaveWorkflowAttachments(MasterRequestsSignatureModel model, RequestType requestType)
@@ -794,16 +795,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     AttachmentHelper.SaveRequestFile(destinationPath, sourceFile, Path.GetFileName(file.FileName), deleteUnnecessaryFile: false, copyFile: copyFile);
 
                 }
-                var existingFiles = new DirectoryInfo(Server.MapPath(GetWorkFlowDestinationURL(requestCode, requestType))).GetFiles();
-                foreach (var file in existingFiles)
+            }
+            var folder = new DirectoryInfo(Server.MapPath(GetWorkFlowDestinationURL(requestCode, requestType)));
+            var existingFiles = folder.Exists ? folder.GetFiles() : new FileInfo[0];
+            foreach (var file in existingFiles)
+            {
+                if (!(requestsFile?.Any(p => Path.GetFileName(p.FileName) == file.Name) ?? false))
                 {
-                    if (!requestsFile.Where(p => Path.GetFileName(p.FileName) == file.Name).Any())
-                    {
-                        file.Delete();
-                    }
-
+                    file.Delete();
                 }
-
             }
         }
 
