@@ -103,8 +103,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         var employeeTrack = (await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt))
                             .Response;
 
-                        model.TrackName = CurrentLanguage == Languages.Arabic ? employeeTrack.TrackName : employeeTrack.TrackNameEn;
-                        model.TrackCode = employeeTrack.TrackId ?? default(int);
+                        if (employeeTrack != null)
+                        {
+                            model.TrackName = CurrentLanguage == Languages.Arabic ? employeeTrack.TrackName : employeeTrack.TrackNameEn;
+                            model.TrackCode = employeeTrack.TrackId ?? default(int);
+                        }
                     }
                 }
             }
