@@ -94,8 +94,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 if (CurrentUser.EmployeeCode.HasValue)
                 {
                     var trackApiResponse = (await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.Value, RequestTypeInt)).Response;
-                    model.TrackName = CurrentLanguage == global::Models.Base.Languages.Arabic ? trackApiResponse.TrackName : trackApiResponse.TrackNameEn;
-                    model.TrackCode = trackApiResponse.TrackId ?? 0;
+                    if (trackApiResponse != null)
+                    {
+                        model.TrackName = CurrentLanguage == global::Models.Base.Languages.Arabic ? trackApiResponse.TrackName : trackApiResponse.TrackNameEn;
+                        model.TrackCode = trackApiResponse.TrackId ?? 0;
+                    }
                 }
             }
             return PartialView(model);
