@@ -97,8 +97,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 var trackResponse = await _apiWFService.GetEmployeeTrack(CurrentUser.EmployeeCode.GetValueOrDefault(), RequestTypeInt, false);
 
                 var track = trackResponse.Response;
-                model.TrackName = track.TrackName;
-                model.TrackCode = track.TrackId??0;
+                if (track != null)
+                {
+                    model.TrackName = track.TrackName;
+                    model.TrackCode = track.TrackId??0;
+                }
             }
             return PartialView(model);
         }
