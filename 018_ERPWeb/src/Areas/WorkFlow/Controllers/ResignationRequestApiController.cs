@@ -103,8 +103,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     var track =
                         (await _apiWfService.GetEmployeeTrack((int)CurrentUser.EmployeeCode, RequestTypeInt, false))
                         .Response;
-                    model.TrackName = CurrentLanguage == Languages.Arabic ? track.TrackName : track.TrackNameEn;
-                    model.TrackCode = track.TrackId.GetValueOrDefault();
+                    if (track != null)
+                    {
+                        model.TrackName = CurrentLanguage == Languages.Arabic ? track.TrackName : track.TrackNameEn;
+                        model.TrackCode = track.TrackId.GetValueOrDefault();
+                    }
 
                     bool addDisclaimerRequest = !(Convert.ToInt32(CommonHelper.GetConfigParameter("WFResignationAddDisclaimerRequest").ConfigValue) == 101); // 101 means user can't select 'Disclaimation request'
                     ViewBag.AddDisclaimerRequest = addDisclaimerRequest;
@@ -114,7 +117,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         var trackDisclaimerRequest =
                            (await _apiWfService.GetEmployeeTrack((int)CurrentUser.EmployeeCode, (int)RequestType.DisclaimerRequest, false))
                            .Response;
-                        model.DisclaimerTrackCode = trackDisclaimerRequest.TrackId.GetValueOrDefault();
+                        if (trackDisclaimerRequest != null)
+                        {
+                            model.DisclaimerTrackCode = trackDisclaimerRequest.TrackId.GetValueOrDefault();
+                        }
                     }
 
                 }
