@@ -184,7 +184,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             else
             {
                 DateTime now = DateTime.UtcNow;
-                string hYear = DateUtilities.ConvertDateToHijri(new DateTime(year, now.Month, now.Day), 0);
+                string hYear = DateUtilities.ConvertDateToHijri(new DateTime(year, now.Month, Math.Min(now.Day, DateTime.DaysInMonth(year, now.Month))), 0);
                 int hYearInt = Convert.ToInt32(hYear.Substring(0, 4));
                 if (closingMonth == 12)
                 {
