@@ -167,7 +167,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             else
             {
                 var utc = DateTime.UtcNow;
-                var hijriYear = Convert.ToInt32(DateUtilities.ConvertDateToHijri(new DateTime(closingYear, utc.Month, utc.Day)).Substring(0, 4));
+                var hijriYear = Convert.ToInt32(DateUtilities.ConvertDateToHijri(new DateTime(closingYear, utc.Month, Math.Min(utc.Day, DateTime.DaysInMonth(closingYear, utc.Month)))).Substring(0, 4));
                 if (closingMonth == DateTime.MaxValue.Month)
                 {
                     model.PYear = !AppBranchProperties.IsHijri ? Convert.ToInt16(closingYear + 1) : Convert.ToInt16(hijriYear + 1);
