@@ -266,8 +266,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         filter.AppendLine("AND [WF_OverTimeRequest].RecordAddDate >= '" +
                           searchModel.SrchFromDate.GetValueOrDefault().ToString("MM/dd/yyyy") + "'");
       if (searchModel.SrchToDate.HasValue)
-        filter.AppendLine("AND [WF_OverTimeRequest].RecordAddDate <= '" +
-                          searchModel.SrchToDate.GetValueOrDefault().ToString("MM/dd/yyyy") + "'");
+        filter.AppendLine("AND [WF_OverTimeRequest].RecordAddDate < '" +
+                          searchModel.SrchToDate.GetValueOrDefault().AddDays(1).ToString("MM/dd/yyyy") + "'");
 
       if (searchModel.SrchRequestFromDate.HasValue)
         filter.AppendLine("AND [WF_OverTimeRequest].RequestDate >= '" +
