@@ -282,7 +282,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
                         byte[] iStreamdata = null;
                         MemoryStream ms = new MemoryStream(Convert.FromBase64String(UserImage.Substring(UserImage.IndexOf(',') + 1)));
                         Bitmap bmOrgnl1 = new Bitmap(Image.FromStream(ms), new Size(50, 50));
-                        bmOrgnl1.Save(ms, ImageFormat.Png);
+                        using (var outMs = new MemoryStream()) bmOrgnl1.Save(outMs, ImageFormat.Png);
 
                         ImageConverter converter = new ImageConverter();
                         iStreamdata = (byte[])converter.ConvertTo(bmOrgnl1, typeof(byte[]));
