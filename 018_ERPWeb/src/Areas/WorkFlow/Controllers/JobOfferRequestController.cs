@@ -138,7 +138,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 else
                 {
                     var resultTrack = await _apiWFService.GetEmployeeTrack((int)CurrentUser.EmployeeCode, RequestTypeInt, false);
-                    if (resultTrack != null)
+                    if (resultTrack != null && resultTrack.Response != null)
                     {
                         model.TrackName = resultTrack.Response.TrackName;
                         model.TrackCode = resultTrack.Response.TrackId.GetValueOrDefault();
