@@ -73,8 +73,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 if (!CurrentUser.EmployeeCode.HasValue)
                     return PartialView(model);
                 var resonse = await _apiWorkFlowService.GetEmployeeTrack((int)CurrentUser.EmployeeCode, RequestTypeInt, false);
-                model.TrackName = resonse.Response.TrackName;
-                model.TrackCode = resonse.Response.TrackId.GetValueOrDefault();
+                if (resonse.Response != null)
+                {
+                    model.TrackName = resonse.Response.TrackName;
+                    model.TrackCode = resonse.Response.TrackId.GetValueOrDefault();
+                }
             }
             return PartialView(model);
         }
