@@ -448,6 +448,7 @@ namespace ERPWeb.Areas.SAL.Controllers
 
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 22098, 22099, 22101 })]
         public async Task<ActionResult> ChangeInvoiceStatus(int id)
         {
             var result = await _apiServiceSAL.ChangeInvoiceStatus(new SalesInvoiceModel { SalesInvoiceCode = id });
