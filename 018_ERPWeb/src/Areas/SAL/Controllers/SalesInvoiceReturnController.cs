@@ -210,6 +210,7 @@ namespace ERPWeb.Areas.SAL.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 22107, 22108, 22110 })]
         public async Task<ActionResult> ChangeInvoiceReturnStatus(int id)
         {
             var result = await _apiServiceSAL.ChangeInvoiceReturnStatus(new SalesInvoiceReturnModel() { SalesInvoiceReturnCode = id });
