@@ -44,6 +44,10 @@ namespace ERPWeb.Areas.Payroll.Controllers
         }
         public ActionResult MonthlyLoans_Read([DataSourceRequest] DataSourceRequest request, int year, int? period, string sectionCode)
         {
+            if (!CheckAuthorization((int)ConfigurationManager.Forms.MonthlyLoans))
+            {
+                return Json(new List<MonthlyLoansModel>().ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
+            }
             List<MonthlyLoansModel> monthlyLoans;
             try
             {
