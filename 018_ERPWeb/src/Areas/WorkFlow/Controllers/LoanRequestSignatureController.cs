@@ -817,8 +817,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentUserCode = CurrentUser.UserCode;
 
+            var dataThread = GetSendEmailDataThread();
             new Thread(t =>
             {
+                try
+                {
                 int notificationTemplateCode = 0;
                 foreach (var loanSendMail in loanSendMailThread)
                 {
@@ -862,6 +865,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
 
 
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogCategory.Error, "Error Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+                }
             })
             { IsBackground = true }.Start();
         }
