@@ -998,8 +998,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotificationDisclaimer.CurrentUserCode = CurrentUser.UserCode;
             var repositorySignature = new DisclaimerRequestSignatureRepository(ConnectionString, CurrentLanguage);
 
+            SendEmailDataThread dataThread = GetSendEmailDataThread();
             Thread t = new Thread((object o) =>
             {
+                try
+                {
                 int notificationTemplateCode = 0;
                 foreach (var v in combinedVacationSendMailLst)
                 {
@@ -1061,6 +1064,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         firebaseNotificationDisclaimer.FirebaseRequestDataModel = new FirebaseRequestDataModel() { RequestId = (long)v.RequestSignatureModel.UnitNumber, SignatureId = requestDisclaimerSignatureId, StepNumber = 1, RequestType = (int)RequestType.DisclaimerRequest };
                         base.SendFirebaseNotification(firebaseNotificationDisclaimer);
                     }
+                }
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, "Error Send Firebase Notification In Thread", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
                 }
             })
             { IsBackground = true };
