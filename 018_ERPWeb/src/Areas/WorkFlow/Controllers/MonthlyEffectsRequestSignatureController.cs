@@ -673,8 +673,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.ConnectionString = ConnectionString;
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentUserCode = CurrentUser.UserCode;
+            SendEmailDataThread dataThread = GetSendEmailDataThread();
             Thread thread = new Thread(t =>
             {
+                try
+                {
 
                 foreach (MasterRequestSendMailThread data in masterRequestSendMailLst)
                 {
@@ -686,6 +689,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     firebaseNotification.NotificationTemplateCode = data.NextUserId != 0 ? (int)NotificationTemplateCodes.Approved : (int)NotificationTemplateCodes.NextUser;
                     firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(data.MasterRequests, firebaseNotification);
                     SendFirebaseNotificationSig(firebaseNotification);
+                }
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Exception, " Error in Sending Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
                 }
             })
             {
