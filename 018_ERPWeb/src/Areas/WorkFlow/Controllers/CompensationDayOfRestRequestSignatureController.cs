@@ -753,8 +753,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 CurrentUserCode = CurrentUser.UserCode
             };
 
+            var dataThread = GetSendEmailDataThread();
             var thread = new Thread(delegate (object t)
             {
+                try
+                {
                 // notificationTemplateCode carries over between rows. When a row with a next user
                 // has neither Approved nor Rejected, it keeps the code set for the previous row,
                 // and it starts at 0.
@@ -854,6 +857,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         };
                         SendFirebaseNotification(firebaseNotificationFinal);
                     }
+                }
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, "Error Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
                 }
             })
             { IsBackground = true };
