@@ -814,8 +814,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotificationForDisclaimer.CurrentUserCode = CurrentUser.UserCode;
 
 
+            var dataThread = GetSendEmailDataThread();
             new Thread(delegate (object t)
             {
+                try
+                {
                 int notificationType = 0;
 
                 foreach (var thread in resignationSendMailLst)
@@ -888,6 +891,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                 }
 
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, " Error Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+                }
             })
             { IsBackground = true }.Start();
         }
