@@ -411,10 +411,13 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentUserCode = CurrentUser.UserCode;
 
+            var sendMailThread = this.GetSendEmailDataThread();
             // A single notification object is reused and rewritten for each item. The items are
             // sent one after another on this thread, so each send sees only its own values.
             var requestSendMailThread = new Thread(new ParameterizedThreadStart((object t) =>
             {
+                try
+                {
                 int notificationTemplateCode = 0;
                 foreach (var p in penaltySendMailLst)
                 {
@@ -457,6 +460,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                     SendFirebaseNotificationSig(firebaseNotification);
 
+                }
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, "Error  Send Firebase Notification Thread ", sendMailThread.AppConnectionString, sendMailThread.BranchId, sendMailThread.UserCode);
                 }
             }))
             {
