@@ -693,8 +693,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 CurrentLanguage = CurrentLanguage,
                 CurrentUserCode = CurrentUser.UserCode,
             };
+            var dataThread = GetSendEmailDataThread();
             Thread thread = new Thread(t =>
             {
+                try
+                {
                 int commonNotificationCode = 0;
                 foreach (var compensationRequestSendMail in compensationRequestForADayOfRestSendMail)
                 {
@@ -723,6 +726,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     firebaseNotification.SignatureLink = compensationRequestSendMail.SignatureLink;
                     firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(compensationRequestSendMail.SignatureLink, compensationRequestSendMail.CompensationRequestForADayOfRest, firebaseNotification);
                     SendFirebaseNotificationSig(firebaseNotification);
+                }
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.TransactionSave, "Error in Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
                 }
             })
             {
