@@ -519,8 +519,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.ConnectionString = ConnectionString;
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentUserCode = CurrentUser.UserCode;
+            SendEmailDataThread dataThread = GetSendEmailDataThread();
             var thread = new Thread(t =>
             {
+                try
+                {
                 // The template code carries over to the next item. An item that is neither last,
                 // approved (1) nor refused (2) reuses the previous item's template.
                 int FirebaseNotificationTemplateTypeCode = 0;
@@ -567,6 +570,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     SendFirebaseNotificationSig(firebaseNotification);
                 }
 
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, " Error Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+                }
             });
             thread.IsBackground = true;
             thread.Start();
@@ -658,8 +666,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.ConnectionString = ConnectionString;
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentUserCode = CurrentUser.UserCode;
+            SendEmailDataThread dataThread = GetSendEmailDataThread();
             var thread = new Thread(t =>
             {
+                try
+                {
                 int FirebaseNotificationTemplateTypeCode = 0;
                 foreach (var m in disclaimerSendMailLst)
                 {
@@ -693,6 +704,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     SendFirebaseNotificationSig(firebaseNotification);
                 }
 
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, " Error Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+                }
             });
             thread.IsBackground = true;
             thread.Start();
