@@ -996,10 +996,18 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.ConnectionString = ConnectionString;
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentEmployeeCode = CurrentUser.EmployeeCode;
+            var dataThread = GetSendEmailDataThread();
             var thread = new Thread(delegate ()
             {
-                firebaseNotification.MobileNotificationTemplateModel = GetNotificationTemplateFieldForRequest(resignationRequest, firebaseNotification);
-                SendFirebaseNotification(firebaseNotification);
+                try
+                {
+                    firebaseNotification.MobileNotificationTemplateModel = GetNotificationTemplateFieldForRequest(resignationRequest, firebaseNotification);
+                    SendFirebaseNotification(firebaseNotification);
+                }
+                catch (Exception ex)
+                {
+                    BLL.Base.LogInterface.WriteLogThread(ex.ToString(), BLL.Base.LogInterface.LogCategory.Error, "Error in Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+                }
             })
             { IsBackground = true };
             thread.Start();
