@@ -767,12 +767,20 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.ConnectionString = ConnectionString;
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentEmployeeCode = CurrentUser.EmployeeCode;
+            var dataThread = GetSendEmailDataThread();
 
             new Thread(delegate (object t)
             {
-                //Multi Logic By Type of Request
-                firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(masterRequests, firebaseNotification);
-                SendFirebaseNotification(firebaseNotification);
+                try
+                {
+                    //Multi Logic By Type of Request
+                    firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(masterRequests, firebaseNotification);
+                    SendFirebaseNotification(firebaseNotification);
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, "Error in Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+                }
             })
             { IsBackground = true }.Start();
         }
