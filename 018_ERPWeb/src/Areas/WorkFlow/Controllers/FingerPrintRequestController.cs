@@ -280,11 +280,19 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             firebaseNotification.ConnectionString = ConnectionString;
             firebaseNotification.CurrentLanguage = CurrentLanguage;
             firebaseNotification.CurrentEmployeeCode = CurrentUser.EmployeeCode;
+            var dataThread = GetSendEmailDataThread();
 
             var asyncThread = new Thread(new ParameterizedThreadStart(_ =>
             {
-                firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(fingerPrintRequest, firebaseNotification);
-                SendFirebaseNotification(firebaseNotification);
+                try
+                {
+                    firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(fingerPrintRequest, firebaseNotification);
+                    SendFirebaseNotification(firebaseNotification);
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLogThread(ex.ToString(), LogInterface.LogCategory.Error, "Error in Send Firebase Notification Thread ", dataThread.AppConnectionString, dataThread.BranchId, dataThread.UserCode);
+                }
             }))
             { IsBackground = true };
             asyncThread.Start();
