@@ -190,6 +190,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         [HttpPost]
         public async Task<ActionResult> Cancel(int id)
         {
+            if (!CheckAuthorization(SecurityOperation.ReimbursementRequest))
+                return View(UnAuthorized);
             string message = string.Empty;
             var clientDateTime = GetClientDateTime(DateTime.UtcNow);
             bool result;
