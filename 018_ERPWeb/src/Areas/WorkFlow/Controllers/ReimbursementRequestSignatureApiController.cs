@@ -94,7 +94,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             ViewBag.TrackIsOrdered = requestDetails.TrackCodeNavigation.IsOrdered;
             ViewBag.RequestModel = requestDetails;
 
-            if (requestDetails != null && requestDetails.MainType > 0)
+            if (requestDetails != null && requestDetails.MainType > 0 && requestDetails.ParentRequestNavigation != null)
             {
                 requestDetails.ReimbursementRequest = requestDetails.ParentRequestNavigation.ReimbursementRequest;
                 requestDetails.ParentRequestNavigation = null;
@@ -143,8 +143,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         .Turn = 1;
                     var saveResponse = await apiWFService.SaveSignature(item);
                     var response = saveResponse.Response;
-                    status = saveResponse.IsSucceded;
-                    if (!status)
+                    if (saveResponse.IsSucceded)
+                        status = true;
+                    else
                         anyException = true;
                 }
                 catch (Exception ex)
