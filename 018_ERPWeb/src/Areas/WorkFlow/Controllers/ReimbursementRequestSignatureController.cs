@@ -127,13 +127,12 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             var requestDetails = result.RequestDetails;
             var signatureItem = requestDetails.WfMasterRequestsSignatures.FirstOrDefault(p => p.MasterRequestSignatureCode == id);
-            // StepNumber falls back to 0 when no signature matches id, but line 125 reads
-            // signatureItem directly and needs a match.
+            // StepNumber falls back to 0 when no signature matches id.
             model.StepNumber = signatureItem?.StepNumber ?? 0;
 
             ViewBag.TrackIsOrdered = requestDetails.TrackCodeNavigation.IsOrdered;
             ViewBag.RequestModel = requestDetails;
-            ViewBag.StepNumber = signatureItem.StepNumber;
+            ViewBag.StepNumber = signatureItem?.StepNumber ?? 0;
 
             var employeeInfo = result.EmployeeInfo;
             employeeInfo.UserImage = await GetEmployeeImage(employeeInfo.EmployeeCode);
@@ -180,9 +179,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     item.RequestTypeCode = RequestTypeInt;
 
                     var webApiResponseObj = await _apiWFService.SaveSignature(item);
-                    status = webApiResponseObj.IsSucceded;
+                    var rowSaved = webApiResponseObj.IsSucceded;
+                    status = status || rowSaved;
 
-                    if (!status)
+                    if (!rowSaved)
                     {
                         anyException = true;
                     }
@@ -196,16 +196,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 }
             }
 
-            // Only the last row's result decides the outcome: if the final SaveSignature fails or
-            // throws, the whole batch reports failure even when earlier rows saved, and if it
-            // succeeds, earlier failures only change the success message.
+            // The batch reports failure only when no row was saved; if at least one row saved,
+            // failures in other rows only change the success message.
             if (!status)
             {
                 return Json(new { success = false, message = string.IsNullOrEmpty(message) ? Models.Base.Resources.ValidationMessageRes.SaveFailed : message });
             }
             else
             {
-                // Other users are notified only when the last save succeeded.
+                // Other users are notified only when at least one save succeeded.
                 StartWorkFlowHub((RequestType)RequestTypeInt);
             }
 
