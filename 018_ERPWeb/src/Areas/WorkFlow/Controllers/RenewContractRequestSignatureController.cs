@@ -108,7 +108,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             
             ViewBag.SignatureApprovedCommentMandatory = requestType.SignatureApprovedCommentMandatory;
             ViewBag.SignatureRefusedComentMandatory = requestType.SignatureRefusedComentMandatory;
-            ViewBag.IsRecommandOnly = signature.IsRecommandOnly;
+            ViewBag.IsRecommandOnly = signature?.IsRecommandOnly ?? false;
 
             var requestSignatures = await _apiWorkFlowService.GetMasterRequestsSignatures(model.MasterRequestCode);
             ViewBag.RequestSignatures = requestSignatures.Response;
