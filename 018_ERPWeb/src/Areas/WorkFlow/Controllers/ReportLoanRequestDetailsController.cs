@@ -40,7 +40,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public ReportSource Resolve(string report)
         {
             string reportName = report.Split('?')[0];
-            string ApplicationPath = System.IO.Path.Combine(CommonHelper.ApplicationPath, reportName);
+            string ApplicationPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(CommonHelper.ApplicationPath, reportName));
+            string reportsRoot = System.IO.Path.GetFullPath(CommonHelper.ApplicationPath).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            if (!ApplicationPath.StartsWith(reportsRoot, StringComparison.OrdinalIgnoreCase))
+                throw new ArgumentException("Invalid report name.", "report");
 
             Telerik.Reporting.Report reportTrdx;
             using (FileStream stream = new FileStream(ApplicationPath, FileMode.Open, FileAccess.Read))
@@ -87,8 +90,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             if (File.Exists(Imageurl))
             {
-                MemoryStream Ms = new MemoryStream(File.ReadAllBytes(Imageurl));
-                Bitmap B = new Bitmap(Image.FromStream(Ms), new Size(150, 70));
+                MemoryStream Ms = new MemoryStream();
+                Bitmap B = new Bitmap(Image.FromStream(new MemoryStream(File.ReadAllBytes(Imageurl))), new Size(150, 70));
                 B.Save(Ms, ImageFormat.Png);
                 ImageConverter IC = new ImageConverter();
                 byte[] xByte = (byte[])IC.ConvertTo(B, typeof(byte[]));
@@ -132,7 +135,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public ReportSource Resolve(string report)
         {
             string reportName = report.Split('?')[0];
-            string ApplicationPath = System.IO.Path.Combine(CommonHelper.ApplicationPath, reportName);
+            string ApplicationPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(CommonHelper.ApplicationPath, reportName));
+            string reportsRoot = System.IO.Path.GetFullPath(CommonHelper.ApplicationPath).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            if (!ApplicationPath.StartsWith(reportsRoot, StringComparison.OrdinalIgnoreCase))
+                throw new ArgumentException("Invalid report name.", "report");
 
             Telerik.Reporting.Report reportTrdx;
             using (FileStream stream = new FileStream(ApplicationPath, FileMode.Open, FileAccess.Read))
@@ -164,7 +170,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 MemoryStream Ms = new MemoryStream(File.ReadAllBytes(Imageurl));
                 Bitmap B = new Bitmap(Image.FromStream(Ms), new Size(150, 70));
-                B.Save(Ms, ImageFormat.Png);
+                using (var outMs = new MemoryStream()) B.Save(outMs, ImageFormat.Png);
                 ImageConverter IC = new ImageConverter();
                 byte[] xByte = (byte[])IC.ConvertTo(B, typeof(byte[]));
                 B.Dispose();
@@ -207,7 +213,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public ReportSource Resolve(string report)
         {
             string reportName = report.Split('?')[0];
-            string ApplicationPath = System.IO.Path.Combine(CommonHelper.ApplicationPath, reportName);
+            string ApplicationPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(CommonHelper.ApplicationPath, reportName));
+            string reportsRoot = System.IO.Path.GetFullPath(CommonHelper.ApplicationPath).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            if (!ApplicationPath.StartsWith(reportsRoot, StringComparison.OrdinalIgnoreCase))
+                throw new ArgumentException("Invalid report name.", "report");
 
             Telerik.Reporting.Report reportTrdx;
             using (FileStream stream = new FileStream(ApplicationPath, FileMode.Open, FileAccess.Read))
@@ -241,7 +250,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 MemoryStream Ms = new MemoryStream(File.ReadAllBytes(Imageurl));
                 Bitmap B = new Bitmap(Image.FromStream(Ms), new Size(150, 70));
-                B.Save(Ms, ImageFormat.Png);
+                using (var outMs = new MemoryStream()) B.Save(outMs, ImageFormat.Png);
                 ImageConverter IC = new ImageConverter();
                 byte[] xByte = (byte[])IC.ConvertTo(B, typeof(byte[]));
                 B.Dispose();
