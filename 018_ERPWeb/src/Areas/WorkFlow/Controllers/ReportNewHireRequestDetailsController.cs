@@ -98,7 +98,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 var imageStream = new MemoryStream(File.ReadAllBytes(fullFilePath));
                 var bmp = new System.Drawing.Bitmap(System.Drawing.Image.FromStream(imageStream), new System.Drawing.Size(150, 70));
-                bmp.Save(imageStream, System.Drawing.Imaging.ImageFormat.Png);
+                using (var pngStream = new MemoryStream()) { bmp.Save(pngStream, System.Drawing.Imaging.ImageFormat.Png); }
                 var converter = new System.Drawing.ImageConverter();
                 byte[] bytes = (byte[])converter.ConvertTo(bmp, typeof(byte[]));
                 bmp.Dispose();
