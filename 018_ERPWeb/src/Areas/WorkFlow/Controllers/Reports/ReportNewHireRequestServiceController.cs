@@ -57,7 +57,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers.Reports
             }
 
             Telerik.Reporting.Report r;
-            using (FileStream stream = new FileStream(System.IO.Path.Combine(CommonHelper.ApplicationPath, filePath), FileMode.Open, FileAccess.Read))
+            using (FileStream stream = new FileStream(GetContainedPath(filePath), FileMode.Open, FileAccess.Read))
             {
                 r = (Telerik.Reporting.Report)new ReportXmlSerializer().Deserialize(stream);
             }
@@ -138,6 +138,17 @@ namespace ERPWeb.Areas.WorkFlow.Controllers.Reports
             };
         }
 
+        private static string GetContainedPath(string relativePath)
+        {
+            var root = System.IO.Path.GetFullPath(CommonHelper.ApplicationPath);
+            if (!root.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
+                root += System.IO.Path.DirectorySeparatorChar;
+            var fullPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(root, relativePath));
+            if (!fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase))
+                throw new UnauthorizedAccessException();
+            return fullPath;
+        }
+
         private static void GetEmployeeImage(ReportNewHireRequestModel viewModel)
         {
 
@@ -150,7 +161,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers.Reports
             {
                 MemoryStream Ms = new MemoryStream(File.ReadAllBytes(Imageurl));
                 Bitmap B = new Bitmap(System.Drawing.Image.FromStream(Ms), new System.Drawing.Size(150, 70));
-                B.Save(Ms, System.Drawing.Imaging.ImageFormat.Png);
+                using (var outMs = new MemoryStream()) B.Save(outMs, System.Drawing.Imaging.ImageFormat.Png);
                 ImageConverter IC = new ImageConverter();
                 byte[] xByte = (byte[])IC.ConvertTo(B, typeof(byte[]));
                 B.Dispose();
