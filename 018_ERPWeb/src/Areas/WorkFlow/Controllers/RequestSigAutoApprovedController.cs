@@ -35,6 +35,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return View();
         }
 
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 15605 })]
         public async Task<ActionResult> RequestSigAutoApproved_Read([DataSourceRequest] DataSourceRequest request, EmpRequestSearch search, bool? isSearch)
         {
             if (isSearch == true)
