@@ -319,6 +319,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 3002, 3003 })]
         public async Task<ActionResult> TestSendEmailTo(ApiRequestTypeModel model)
         {
 
