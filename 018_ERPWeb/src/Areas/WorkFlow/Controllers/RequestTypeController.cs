@@ -505,6 +505,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         [HttpPost]
         public ActionResult TestSendEmailTo(RequestTypeModel model)
         {
+            if (!CheckAuthorization((int)WorkFlowPrivileges.SaveRequestTypes)) return View(UnAuthorized);
+
             try
             {
                 EmailSettings emailSetting = new EmailSettings();
