@@ -171,7 +171,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
                 if (anyException)
                 {
-                    return Json(new { status = true, message = strMessage });
+                    return Json(new { status = false, message = strMessage });
                 }
 
                 Task workFlowHubStart = StartWorkFlowHub((RequestType)RequestTypeInt);
@@ -199,6 +199,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         public async Task<ActionResult> SavePurchasesSignatureLst(List<ApiMasterRequestsSignatureModel> lstRequestSignatureModel)
         {
             var anyException = false;
+            var anySuccess = false;
             var status = false;
             foreach (ApiMasterRequestsSignatureModel model in lstRequestSignatureModel)
             {
@@ -224,6 +225,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         anyException = true;
                     }
+                    else
+                    {
+                        anySuccess = true;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -234,7 +239,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             if (anyException)
             {
-                if (lstRequestSignatureModel.Count == 1)
+                if (!anySuccess)
                 {
                     return Json(new { status = false, message = ValidationMessageRes.SaveFailed });
                 }
