@@ -249,7 +249,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 masterRequestViewModel.ResidenceRequestNavigations.ResidenceTypeCode = residenceType ?? 0;
 
                 var track = await _apiWFService.GetOtherEmployeeTrackFromOtherEmp(masterRequestViewModel.EmployeeCode ?? 0, RequestTypeInt, residenceType ?? 0, false);
-                if (track.Response != null)
+                if (track.Response?.EmployeeTrackDto != null)
                 {
                     masterRequestViewModel.TrackName = track.Response.EmployeeTrackDto.TrackName;
                     masterRequestViewModel.TrackCode = track.Response.EmployeeTrackDto.TrackId ?? 0;
