@@ -178,7 +178,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             model.StepNumber = oFirst?.StepNumber ?? 0;
 
             ViewBag.TrackIsOrdered = oRequest.TrackCodeNavigation.IsOrdered;
-            ViewBag.StepNumber = oFirst.StepNumber;
+            ViewBag.StepNumber = oFirst?.StepNumber ?? 0;
             ViewBag.MasterRequestsSignatureFiles = allRequestDetailsForSign.MasterRequestsSignatureFiles;
 
             // The creator's name is shown in Arabic or in English, following the current language.
