@@ -161,6 +161,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     return Json(new { Result = false, Message = WFCommonRes.MsgCantEditRequestHaveAction });
                 }
             }
+            else
+            {
+                model.EmployeeCode = CurrentUser.EmployeeCode.GetValueOrDefault();
+                model.CreatedBy = CurrentUser.UserCode;
+                model.MainType = (byte)RequestMainType.Normal;
+                model.DepartmentApproval = (byte)ApprovalStatus.Pending;
+                model.DisclaimerDepartmentApproval = (byte)ApprovalStatus.Pending;
+                model.HRApproval = (byte)ApprovalStatus.Pending;
+            }
             if (!ModelState.IsValid)
             {
                 return Json(new { Result = false, Message = GetModelError() });
@@ -595,7 +604,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             catch (Exception ex)
             {
                 BLL.Base.LogInterface.WriteLog(ex.ToString(), BLL.Base.LogInterface.LogCategory.Error, "Save Request Signatures Error");
-                DeleteAttachment(model.ResignationRequestCode);
+                if (isAdd)
+                {
+                    DeleteAttachment(model.ResignationRequestCode);
+                }
                 errorMessage = ValidationMessageRes.GeneralError;
                 return false;
             }
