@@ -106,6 +106,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             var request = await _apiWorkFlowService.GetScholarshipRequest(model.MasterRequestCode);
             var apiRequest = request.Response;
+            if (apiRequest == null)
+            {
+                return View(ApiResponseFailure);
+            }
             // For a request with a positive MainType, the scholarship details are moved up from
             // the parent request and the parent link is dropped, so the view always reads them
             // from the request itself.
