@@ -335,6 +335,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         [HttpPost]
         public async Task<ActionResult> StoreTransaction(StoreTransactionMasterModel model)
         {
+            if (!CommonHelper.CheckAuthorization((int)PrivilegeIDs.Signature))
+            {
+                return View(UnAuthorized);
+            }
 
             if (!ModelState.IsValid)
             {
