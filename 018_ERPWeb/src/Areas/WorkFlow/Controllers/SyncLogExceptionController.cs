@@ -35,6 +35,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(ConvertPagingResultToDataSourceResult(res), JsonRequestBehavior.AllowGet);
         }
 
+        [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)global::Models.Base.SecurityPrivilege.SyncLogExceptionatReports })]
         public async Task<JsonResult> SyncWithPayroll(int requestCode, int requestTypeCode)
         {
             var res = await _apiService.SyncWithPayroll(requestCode, requestTypeCode);
@@ -47,6 +49,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(new { success = true, responseText = global::Models.Base.Resources.ValidationMessageRes.SaveSuccess });
         }
 
+        [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)global::Models.Base.SecurityPrivilege.SyncLogExceptionatReports })]
         public async Task<JsonResult> SyncWithPayrollList(List<SyncLogExceptionSaveListModel> model)
         {
             var res = await _apiService.SyncWithPayRollList(model);
