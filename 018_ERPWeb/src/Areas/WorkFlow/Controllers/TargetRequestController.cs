@@ -104,10 +104,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 AchievementDate = targetRequest?.FirstOrDefault(w => w.MeasureSettingAssignationCode == x.MeasureSettingAssignationCode)?.AchievementDate,
                 AchievementDateStr = targetRequest == null ? string.Empty : (targetRequest?.FirstOrDefault(w => w.MeasureSettingAssignationCode == x.MeasureSettingAssignationCode)?.AchievementDate).GetValueOrDefault().ToString(_dateTimeFormat),
                 AchievementNumeric = targetRequest?.FirstOrDefault(w => w.MeasureSettingAssignationCode == x.MeasureSettingAssignationCode)?.AchievementNumeric,
-                Comment = targetRequest != null ? targetRequest.FirstOrDefault(w => w.MeasureSettingAssignationCode == x.MeasureSettingAssignationCode).Comment : string.Empty,
-                IsApproved = targetRequest != null ? targetRequest.FirstOrDefault(w => w.MeasureSettingAssignationCode == x.MeasureSettingAssignationCode).IsApproved : false,
-                ApprovedComment = targetRequest != null ? targetRequest.FirstOrDefault(w => w.MeasureSettingAssignationCode == x.MeasureSettingAssignationCode).ApprovedComment : string.Empty,
-                IsWaived = targetRequest != null ? targetRequest.FirstOrDefault(w => w.MeasureSettingAssignationCode == x.MeasureSettingAssignationCode).IsWaived : false
+                Comment = targetRequest != null ? targetRequest.FirstOrDefault(w => w.MeasureSettingAssignationCode == x.MeasureSettingAssignationCode)?.Comment : string.Empty,
+                IsApproved = targetRequest?.FirstOrDefault(w => w.MeasureSettingAssignationCode == x.MeasureSettingAssignationCode)?.IsApproved ?? false,
+                ApprovedComment = targetRequest != null ? targetRequest.FirstOrDefault(w => w.MeasureSettingAssignationCode == x.MeasureSettingAssignationCode)?.ApprovedComment : string.Empty,
+                IsWaived = targetRequest?.FirstOrDefault(w => w.MeasureSettingAssignationCode == x.MeasureSettingAssignationCode)?.IsWaived ?? false
             }).OrderBy(x => x.Sequence).ToList();
 
             return Json(employeeTarget.ToDataSourceResult(request));
