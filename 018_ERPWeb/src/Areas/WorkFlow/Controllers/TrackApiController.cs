@@ -158,6 +158,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 3011 })]
         public async Task<ActionResult> AddtionalTrack(TrackMaxDaysModel track)
         {
             if (track.MinDaysCount > track.MaxDaysCount && track.MaxDaysCount != null)
@@ -226,6 +227,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 3010 })]
         public async Task<ActionResult> DeleteAddtionalTrack(int id)
         {
             try
