@@ -108,7 +108,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         [HttpPost]
         public ActionResult Save(TrackModel track)
         {
-            if (!CheckAuthorization((int)WorkFlowPrivileges.View))
+            if (!CheckAuthorization((int)(track.TrackId != null ? WorkFlowPrivileges.Edit : WorkFlowPrivileges.Add)))
                 return View(UnAuthorized);
 
             if (!ModelState.IsValid)
@@ -396,6 +396,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         [HttpPost]
         public ActionResult AddtionalTrack(TrackMaxDaysModel track)
         {
+            if (!CheckAuthorization((int)(track.TrackMaxDaysId != null ? WorkFlowPrivileges.Edit : WorkFlowPrivileges.Add)))
+                return View(UnAuthorized);
+
             try
             {
                 TrackRepository repository = new TrackRepository(ConnectionString, CurrentLanguage);
@@ -584,6 +587,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         [HttpPost]
         public ActionResult DeleteAddtionalTrack(int id)
         {
+            if (!CheckAuthorization((int)(WorkFlowPrivileges.Delete)))
+                return View(UnAuthorized);
+
             try
             {
                 TrackRepository repository = new TrackRepository(ConnectionString, CurrentLanguage);
