@@ -146,6 +146,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return PartialView(request);
         }
 
+        [HttpPost]
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)PrivilegeIds.CancelRequest })]
         public async Task<ActionResult> Cancel(int id)
         {
