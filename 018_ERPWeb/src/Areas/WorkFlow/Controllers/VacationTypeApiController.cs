@@ -42,6 +42,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return Json(model, JsonRequestBehavior.AllowGet);
         }
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 15495 })]
         [JsonFilter(Param = "VacationTypeList", JsonDataType = typeof(List<VacationTypeSettingModel>))]
         public async Task<ActionResult> Edit(List<VacationTypeSettingModel> VacationTypeList)
         {
