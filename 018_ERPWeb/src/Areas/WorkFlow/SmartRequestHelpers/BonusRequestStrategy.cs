@@ -237,7 +237,7 @@ namespace ERPWeb.Areas.WorkFlow.SmartRequestHelpers
                     // The employee's workflow track must be found before saving, because the
                     // request is submitted with the track id; a missing id becomes 0.
                     var track = await _apiWfService.GetEmployeeTrack(_masterRequestModel.EmployeeCode.GetValueOrDefault(), (int)SmartRequestTypeEnum.BonusRequest);
-                    _masterRequestModel.TrackCode = track.Response.TrackId.GetValueOrDefault();
+                    _masterRequestModel.TrackCode = track != null && track.IsSucceded && track.Response != null ? track.Response.TrackId.GetValueOrDefault() : 0;
                     // The header data is set on the shared integration manager just before
                     // AddBonusRequest, so the request type travels with that call.
                     _apiWfService._integrationManager.HeaderData = HeaderData.CreateHeaderData((int)SmartRequestTypeEnum.BonusRequest);
