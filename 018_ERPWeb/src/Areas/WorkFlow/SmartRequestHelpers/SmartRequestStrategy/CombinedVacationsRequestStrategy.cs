@@ -96,9 +96,16 @@ namespace ERPWeb.Areas.WorkFlow.SmartRequestHelpers.SmartRequestStrategy
                 {
                     _combinedVacationsRequest.ToDate = toDate;
                     // The count includes both ends, so 1st to 3rd gives 2 days + 1 = 3. A to-date
-                    // before the from-date, or a span over 255 days, wraps around when cast to
-                    // byte.
-                    _combinedVacationsRequest.DaysCount = (byte) ((_combinedVacationsRequest.ToDate.GetValueOrDefault() - _combinedVacationsRequest.FromDate.GetValueOrDefault()).Days + 1);
+                    // before the from-date, or a span over 255 days, gets InvalidData.
+                    var daysCount = (_combinedVacationsRequest.ToDate.GetValueOrDefault() - _combinedVacationsRequest.FromDate.GetValueOrDefault()).Days + 1;
+                    if (daysCount < 1 || daysCount > byte.MaxValue)
+                    {
+                        response.Message = Models.WorkFlow.Resources.SmartRequestRes.InvalidData;
+                        response.MessageType = MessageType.Text;
+                        response.IsValid = false;
+                        return response;
+                    }
+                    _combinedVacationsRequest.DaysCount = (byte) daysCount;
                     // Each try of this step adds another detail line, so a retry after a failed
                     // save sends the earlier lines again unless the model is reset.
                     _combinedVacationsRequest.CombinedVacationsRequestDetails.Add(new ApiCombinedVacationsRequestDetailModel
