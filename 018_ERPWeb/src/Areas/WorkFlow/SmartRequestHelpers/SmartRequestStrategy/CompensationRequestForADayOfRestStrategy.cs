@@ -293,8 +293,8 @@ namespace ERPWeb.Areas.WorkFlow.SmartRequestHelpers.SmartRequestStrategy
         {
             //get employee level code
             var employeeDtoResponse = await _apiWFService.GetEmployeeInfo(employeeCode.GetValueOrDefault()); 
-            EmployeeModel employeeDto = employeeDtoResponse.Response;
-            if (!employeeDto.LevelCode.HasValue) { 
+            EmployeeModel employeeDto = employeeDtoResponse?.Response;
+            if (employeeDto == null || !employeeDto.LevelCode.HasValue) { 
                 return new List<CompensationAllowanceTypeCustomModel>();
             }
              
