@@ -189,11 +189,11 @@ public class PermissionRequestStrategy : IRequestStrategy
             }
             else if (propertyName.ToLower() == nameof(_permissionRequestModel.TimeTo).ToLower())
             {
-                if (TimeSpan.TryParse(message, out var time) && time.Hours < 24 && time.Days == 0)
+                if (TimeSpan.TryParse(message, out var time) && time.Hours < 24 && time.Days == 0 && time > _permissionRequestModel.TimeFrom)
                 {
                     _permissionRequestModel.TimeTo = time;
-                    // Minutes are end minus start with no check on order, so 17:00 to 16:30 gives
-                    // -30, and a range crossing midnight comes out negative as well.
+                    // Minutes are end minus start; an end not after the start, including a range
+                    // crossing midnight, is rejected above.
                     _permissionRequestModel.TotalMinutes = (int)_permissionRequestModel.TimeTo.Subtract(_permissionRequestModel.TimeFrom).TotalMinutes;
                     _permissionRequestModel.EmployeeCodesList = new List<int>();
                     // The request is filed for the current employee alone, as a one-item list.
