@@ -84,9 +84,9 @@ public class ResignationRequestStrategy : IRequestStrategy
                 }
                 else
                 {
+                    response.Message = SmartRequestRes.ResignationRequestDate;
                     response.MessageType = MessageType.Text;
-                    // In this branch the message is still the manager-review text, though the next
-                    // input expected is the date.
+                    // In this branch the next input expected is the date.
                     response.PropertyName = response.PropertyName = "ResignationDate";
                 }
                 return response;
@@ -195,8 +195,12 @@ public class ResignationRequestStrategy : IRequestStrategy
             {
                 _resignationRequestModel.Comment = message;
                 // The track depends on the employee and the resignation reason, so both must be
-                // set before this call; a missing track id becomes 0.
+                // set before this call; with no track the save fails.
                 var respTrack = await _apiWFService.GetOtherEmployeeTrackFromOtherEmp(_resignationRequestModel.EmployeeCode, RequestType.ResignationRequest, _resignationRequestModel.ResignationCode, false);
+                if (respTrack?.Response?.EmployeeTrackDto == null)
+                {
+                    return MessageProcessor.ProcessSaveFailed(SmartRequestRes.InvalidData, RequestType.ResignationRequest);
+                }
                 _resignationRequestModel.TrackCode = respTrack.Response.EmployeeTrackDto.TrackId.GetValueOrDefault();
                 var apiResponse = await _apiWFService.AddResignationRequest(_resignationRequestModel);
                 if (apiResponse.IsSucceded)
