@@ -233,7 +233,7 @@ namespace ERPWeb
             {
                 // The redirect form passes only the parameters and the URL, with no title or
                 // window id.
-                str = "<a  data-bs-toggle='tooltip' data-bs-placement='top' data-bs-custom-class='tooltip-primary' title='"+btnText+"' " + addButtonCss + " onclick=\"OpenSaveWindowCommonWithParams(" + properties + ", '" + addUrl + "');\">" + addBtnIcon  + "</a>";
+                str = "<a  data-bs-toggle='tooltip' data-bs-placement='top' data-bs-custom-class='tooltip-primary' title='"+btnText+"' " + addButtonCss + " onclick=\"OpenRedirectWindowCommonMultiParams(" + properties + ", '" + addUrl + "');\">" + addBtnIcon  + "</a>";
             }
             else
             {
@@ -250,17 +250,17 @@ namespace ERPWeb
         {
             var addButtonCss = addButtonTemplate == AddButtonTemplate.Head ? "class='btn btn-"+colorClass+" shadow rounded mx-2'" : addButtonTemplate == AddButtonTemplate.Single ? "class='btn btn-sm btn-"+colorClass+" shadow rounded p-2 '" : string.Empty;
             var addBtnIcon = addButtonTemplate == AddButtonTemplate.Single ? "<i class=' fa " + cssIconClass + "'></i>" : string.Empty;
-            var ParamCodeProperty = string.IsNullOrEmpty(codeProperty) ? null : codeProperty;
+            var ParamCodeProperty = string.IsNullOrEmpty(codeProperty) ? "null" : "'#=" + codeProperty + "#'";
             var str = "";
             if (isRedirectWindow)
             {
-                str = "<a style='margin: 0px 8px !important'  data-bs-toggle='tooltip' data-bs-placement='top' data-bs-custom-class='tooltip-" + colorClass + "' title='" + addWindowTitle + "' " + addButtonCss + " onclick=\"OpenRedirectWindowCommon('#=" + ParamCodeProperty + "#', '" + addUrl + "');\">" + addBtnIcon + "</a>";
+                str = "<a style='margin: 0px 8px !important'  data-bs-toggle='tooltip' data-bs-placement='top' data-bs-custom-class='tooltip-" + colorClass + "' title='" + addWindowTitle + "' " + addButtonCss + " onclick=\"OpenRedirectWindowCommon(" + ParamCodeProperty + ", '" + addUrl + "');\">" + addBtnIcon + "</a>";
             }
             else
             {
                 // buttonText is rendered only in this branch; the redirect branch shows the icon
                 // alone.
-                str = "<a style='margin: 0px 8px !important' data-bs-toggle='tooltip' data-bs-placement='top' data-bs-custom-class='tooltip-" + colorClass + "' title='" + addWindowTitle + "' " + addButtonCss + " onclick=\"OpenSaveWindowCommon('#=" + ParamCodeProperty + "#', '" + addWindowTitle + "', '" + addUrl + "', '" + windowsId + "');\">" + addBtnIcon + buttonText + "</a>";
+                str = "<a style='margin: 0px 8px !important' data-bs-toggle='tooltip' data-bs-placement='top' data-bs-custom-class='tooltip-" + colorClass + "' title='" + addWindowTitle + "' " + addButtonCss + " onclick=\"OpenSaveWindowCommon(" + ParamCodeProperty + ", '" + addWindowTitle + "', '" + addUrl + "', '" + windowsId + "');\">" + addBtnIcon + buttonText + "</a>";
             }
             return str;
         }
@@ -759,11 +759,11 @@ namespace ERPWeb
                 {
                     // The first entry opens the chain with "if". Every badge except the last is
                     // green.
-                    finalTemplate += "#if("+ checkTemplates[i] + "){#<div class='badge rounded bg-label-success px-4'> " + labels[i] + "</div>#} ";
+                    finalTemplate += "#if("+ checkTemplates[i] + "){#<div class='badge rounded bg-label-success px-4'> " + labels[i] + "</div>#}" + (checkTemplates.Length == 1 ? "#" : "") + " ";
                 }else if (i == checkTemplates.Length-1)
                 {
                     // The last entry's condition is never used, because it becomes the
-                    // unconditional red else. Only this branch emits the "#" that closes the
+                    // unconditional red else. With two or more entries, only this branch emits the "#" that closes the
                     // template code block. For example, 3 entries give if(c0) L0, else if(c1) L1,
                     // else L2.
                     finalTemplate += "  else{# <div class='badge rounded bg-label-danger px-5'> " + labels[i] + "</div>#}# ";
