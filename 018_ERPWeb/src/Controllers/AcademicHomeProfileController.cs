@@ -138,7 +138,7 @@ namespace ERPWeb.Controllers
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeEnum.ViewPublicationType })]
         public async Task<ActionResult> PublicationTypes()
         {
-            if (!CheckAuthorization((int)SecurityPrivilegeEnum.ViewResearchProfileType))
+            if (!CheckAuthorization((int)SecurityPrivilegeEnum.ViewPublicationType))
             {
                 return View(UnAuthorized);
             }
@@ -148,7 +148,7 @@ namespace ERPWeb.Controllers
 
         public async Task<ActionResult> PublicationGraid(int id, int? employeeCode)
         {
-            if (!CheckAuthorization((int)SecurityPrivilegeEnum.ViewResearchProfileType))
+            if (!CheckAuthorization((int)SecurityPrivilegeEnum.ViewPublicationType))
             {
                 return View(UnAuthorized);
             }
