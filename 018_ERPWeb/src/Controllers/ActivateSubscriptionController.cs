@@ -43,7 +43,7 @@ namespace ERPWeb.Controllers
             }
             else
             {
-                ForeignerUserModel copyForeignerUserModel = entity;
+                ForeignerUserModel copyForeignerUserModel = _foreignerRepos.GetForeignerById(foreignerUserCode);
                 entity.IsActive = true;
                 _foreignerRepos.UpdateForeignerUser(entity);
 
@@ -67,8 +67,8 @@ namespace ERPWeb.Controllers
         {
             var request = HttpContext.Request;
             int userCode = CurrentUser.ForeignerUserCode;
-            string connectionString = CommonHelper.CurrentForeignerSelectedBranch.BranchAppConnection;
-            string loggingConnectionString = CommonHelper.CurrentForeignerSelectedBranch.BranchLogConnection;
+            string connectionString = CommonHelper.CurrentForeignerSelectedBranch?.BranchAppConnection ?? ConnectionString;
+            string loggingConnectionString = CommonHelper.CurrentForeignerSelectedBranch?.BranchLogConnection ?? LoggingConnectionString;
 
             Thread thread = new Thread(delegate (object t)
             {
