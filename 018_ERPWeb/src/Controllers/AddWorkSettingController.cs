@@ -81,6 +81,8 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult Save(ConfigParameterModel model)
         {
+            if (!CheckAuthorization(1176))
+                return Json(new { result = false, msg = ValidationMessageRes.SaveFailed });
 
             if (!ModelState.IsValid)
                 return Json(new { result = false, msg = GetModelError() });
@@ -105,18 +107,24 @@ namespace ERPWeb.Controllers
                 if (!insertRecord)
                 {
                     repository.Edit(model);
-                    CreateAndUpdateScriptText(model, false);
                 }
                 else
                 {
                     model.ConfigKey = repository.Add(model);
-                    CreateAndUpdateScriptText(model, true);
                 }
 
                 if (repository.OperationResult > 0)
                 {
                     resualt = true;
                     msg = ValidationMessageRes.SaveSuccess;
+                    try
+                    {
+                        CreateAndUpdateScriptText(model, insertRecord);
+                    }
+                    catch (Exception scriptEx)
+                    {
+                        LogInterface.WriteLog(scriptEx.ToString(), LogInterface.LogCategory.Error, "Save Add Work Setting Script Error");
+                    }
                     if (AppSettings.AuditingDataEnabled)
                     {
                         var newModel = repository.GetById(model.ConfigKey);
@@ -170,6 +178,8 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult Delete(string id)
         {
+            if (!CheckAuthorization(1176))
+                return Json(new { result = false, msg = ValidationMessageRes.DeleteFailed });
             ConfigParameterRepository repository = new ConfigParameterRepository(ConnectionString, CurrentLanguage);
             ConfigParameterModel oldModel = null;
             if (AppSettings.AuditingDataEnabled)
