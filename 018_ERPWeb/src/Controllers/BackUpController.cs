@@ -41,6 +41,7 @@ namespace ERPWeb.Controllers
             catch (Exception ex)
             {
                 LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Error, " Error backup database ", false);
+                return new HttpStatusCodeResult(500, "Database backup failed");
             }
 
             return View("Index");
