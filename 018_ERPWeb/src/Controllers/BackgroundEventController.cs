@@ -237,8 +237,8 @@ namespace ERPWeb.Controllers
             //Save
             var TargetFolder = Path.Combine(Server.MapPath(DcRootFolder + "/BackgroundEventFils/" + backgroundEventFile.Code.ToString()));
 
-            var sourceFile = Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.TempArchiveFolder + CurrentUserFolderName), backgroundEventFile.FileName);
-            var targetFile = Path.Combine(TargetFolder, backgroundEventFile.FileName);
+            var sourceFile = Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.TempArchiveFolder + CurrentUserFolderName), Path.GetFileName(backgroundEventFile.FileName));
+            var targetFile = Path.Combine(TargetFolder, Path.GetFileName(backgroundEventFile.FileName));
 
             if (System.IO.File.Exists(sourceFile))
             {
