@@ -31,6 +31,11 @@ namespace ERPWeb.Controllers
 
         public ActionResult BandSalaryConfiguration_Read([DataSourceRequest] DataSourceRequest request, int? systemEffect)
         {
+            if (!CommonHelper.CheckAuthorization(1382))
+            {
+                return View(UnAuthorized);
+            }
+
             BandSalaryConfigurationRepository bands = new BandSalaryConfigurationRepository(ConnectionString, CurrentLanguage);
             return Json(bands.GetAll(systemEffect).ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
