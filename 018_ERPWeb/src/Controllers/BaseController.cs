@@ -117,8 +117,8 @@ namespace ERPWeb.Controllers
                 // when that file does not exist.
                 if (!System.IO.File.Exists(physicLogoPath))
                     physicLogoPath = Server.MapPath(CommonHelper.SelectedBranch.BranchLogo);
-                System.Drawing.Image image = Image.FromFile(physicLogoPath);
                 byte[] bytes = null;
+                using (System.Drawing.Image image = Image.FromFile(physicLogoPath))
                 using (var ms = new MemoryStream())
                 {
                     image.Save(ms, ImageFormat.Png);
