@@ -70,7 +70,7 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult Save(CandidacySetupModel model)
         {
-            if (!CheckAuthorization((int)CommonPrivileges.CandidacySetupEdit))
+            if (!CheckAuthorization((int)(model.CandidacySetupCode == null ? CommonPrivileges.CandidacySetupAddNew : CommonPrivileges.CandidacySetupEdit)))
                 return View(UnAuthorized);
             if (!ModelState.IsValid)
                 return Json(new { success = false, errorMessage = GetModelError() });
