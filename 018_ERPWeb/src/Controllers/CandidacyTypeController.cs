@@ -66,7 +66,7 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult Save(CandidacyTypeModel model)
         {
-            if (!CheckAuthorization((int)CommonPrivileges.CandidacyTypeEdit))
+            if (!CheckAuthorization((int)(model.CandidacyTypeCode == null ? CommonPrivileges.CandidacyTypeAddNew : CommonPrivileges.CandidacyTypeEdit)))
                 return View(UnAuthorized);
             if (!ModelState.IsValid)
                 return Json(new { success = false, errorMessage = GetModelError() });
