@@ -162,6 +162,9 @@ namespace ERPWeb.Controllers
         /// </summary>
         public ActionResult RestartApp()
         {
+            if (!CheckAuthorization((int)Screens.ConfigParameters))
+                return View(UnAuthorized);
+
             if (!CurrentUser.IsDALTATO)
                 return View(UnAuthorized);
 
