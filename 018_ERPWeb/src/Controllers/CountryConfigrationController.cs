@@ -99,6 +99,7 @@ namespace ERPWeb.Controllers
             return Json(new { state = false, message = ValidationMessageRes.GeneralError });
         }
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeIDs.CountryConfigrationControl })]
         public async Task<ActionResult> Delete(int id)
         {
             try
