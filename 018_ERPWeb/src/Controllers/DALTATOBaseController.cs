@@ -215,7 +215,7 @@ namespace ERPWeb.Controllers
             catch (Exception)
             {
             }
-            return timeZoneInfo;
+            return timeZoneInfo ?? TimeZoneInfo.Local;
         }
 
         #endregion
