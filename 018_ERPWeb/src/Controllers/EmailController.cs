@@ -26,6 +26,9 @@ namespace ERPWeb.Controllers
 		[HttpPost]
 		public ActionResult Email_Read([DataSourceRequest]DataSourceRequest request, string srcsection)
 		{
+			if (!CheckAuthorization((int)CommonPrivileges.EditEmail))
+				return View(UnAuthorized);
+
 			EmailRepository objEmailRepository = new EmailRepository(ConnectionString, CurrentLanguage);
 			List<EmployeeModel> emailModel = objEmailRepository.GetAll(srcsection);
 			return Json(emailModel.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
