@@ -71,12 +71,30 @@ namespace ERPWeb.Controllers
         {
 
             string fullPath = sourceFile;
+            if (!IsPathUnder(Server.MapPath(CommonHelper.SelectedBranch.BranchFolder), fullPath))
+            {
+                return HttpNotFound();
+            }
             return new FileStreamResult(new MemoryStream(System.IO.File.ReadAllBytes(fullPath)), MimeMapping.GetMimeMapping(Path.GetFileName(fullPath)));
 
+        }
+
+        private static bool IsPathUnder(string rootFolder, string path)
+        {
+            if (string.IsNullOrEmpty(rootFolder) || string.IsNullOrEmpty(path))
+            {
+                return false;
+            }
+            string root = Path.GetFullPath(rootFolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
         public ActionResult GetStreamMediaSubtitle(string sourceFile)
         {
             string fullPath = sourceFile;
+            if (!IsPathUnder(Server.MapPath(CommonHelper.SelectedBranch.BranchFolder), fullPath))
+            {
+                return HttpNotFound();
+            }
             return new FileStreamResult(new MemoryStream(System.IO.File.ReadAllBytes(fullPath)), MimeMapping.GetMimeMapping(Path.GetFileName(fullPath)));
         }
 
@@ -109,8 +127,12 @@ namespace ERPWeb.Controllers
             {
                 string fullFolderPath = Path.Combine(Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.BranchFolder + "/OrientationFils/" + code.ToString())));
                 string fullPath = Path.Combine(fullFolderPath, filePath);
+                if (!IsPathUnder(fullFolderPath, fullPath))
+                {
+                    return Content(string.Empty);
+                }
 
-                Response.AppendHeader("content-disposition", "inline; filename="+ filePath);
+                Response.AppendHeader("content-disposition", "inline; filename="+ Path.GetFileName(fullPath));
                 var bytee = System.IO.File.ReadAllBytes(fullPath);
                 var content = new FileContentResult(bytee,MimeMapping.GetMimeMapping(filePath));
                 
@@ -147,7 +169,7 @@ namespace ERPWeb.Controllers
 
                         result = new List<OrientationsQuestionModel>();
 
-                        var orientationQuestion = new OrientationsQuestionModel { OrientationCode = orientaionCode, OrientationName = CurrentLanguage == Languages.English ? orientation.Arabic_Name : orientation.Name };
+                        var orientationQuestion = new OrientationsQuestionModel { OrientationCode = orientaionCode, OrientationName = CurrentLanguage == Languages.English ? orientation.Name : orientation.Arabic_Name };
                         result.Add(orientationQuestion);
                         //In First we will get quesitioon Based on file Code , if there is no question it will return the view without any file to disaply the question
                         ViewBag.Closed = isEmployeOrientationClosed;
@@ -226,7 +248,7 @@ namespace ERPWeb.Controllers
             var fileSubtitled = (await _apiCommonService.GetOrientationSubtitledFiles(file.OrientationFileCode)).Response;
             ViewBag.fileSubtitled = fileSubtitled;
 
-            return new EmployeeOrientationFileModel() { EmployeeCode = CurrentUser.EmployeeCode.GetValueOrDefault(), FileName = file.FileName, FileDescriptionAr = file.FileDescriptionAr, FileDescriptionEn = file.FileDescriptionEn, OrientationFileCode = file.OrientationFileCode, OrientationCode = file.OrientationCode, OrientationsFilesSubtitles = fileSubtitled, OrientationName = CurrentLanguage == Languages.English ? orientation.Arabic_Name : orientation.Name, IsFirstFile= isFirstFile, IsLastFile = isLastFile };
+            return new EmployeeOrientationFileModel() { EmployeeCode = CurrentUser.EmployeeCode.GetValueOrDefault(), FileName = file.FileName, FileDescriptionAr = file.FileDescriptionAr, FileDescriptionEn = file.FileDescriptionEn, OrientationFileCode = file.OrientationFileCode, OrientationCode = file.OrientationCode, OrientationsFilesSubtitles = fileSubtitled, OrientationName = CurrentLanguage == Languages.English ? orientation.Name : orientation.Arabic_Name, IsFirstFile= isFirstFile, IsLastFile = isLastFile };
 
         }
 
