@@ -51,6 +51,9 @@ namespace ERPWeb.Controllers
         /// <returns>Employee Candidacy grid view with records matches given filters</returns>
         public ActionResult EmployeeCandidacy_Read([DataSourceRequest] DataSourceRequest request, int? srchCandidacySetupCode, string srchSectionCode)
         {
+            if (!CheckAuthorization((int)CommonPrivileges.ShowEmployeeCandidacy))
+                return View(UnAuthorized);
+
             EmployeeCandidacyRepository medicalCatRepo = new EmployeeCandidacyRepository(ConnectionString, CurrentLanguage);
             PagingResult<EmployeeCandidacyModel> lstMedicalCat = medicalCatRepo.GetEmployeeCandidacyDetails(srchCandidacySetupCode, srchSectionCode, ConvertDataSourceRequestToPagingRequest(request));
             return Json(ConvertPagingResultToDataSourceResult(lstMedicalCat), JsonRequestBehavior.AllowGet);
@@ -112,7 +115,7 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult Save(EmployeeCandidacyModel model)
         {
-            if (!CheckAuthorization((int)CommonPrivileges.AddEmployeeCandidacy))
+            if (!CheckAuthorization((int)(model.EmployeeCandidacyID > 0 ? CommonPrivileges.EditEmployeeCandidacy : CommonPrivileges.AddEmployeeCandidacy)))
                 return View(UnAuthorized);
 
             if (!ModelState.IsValid)
