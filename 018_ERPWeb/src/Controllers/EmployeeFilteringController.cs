@@ -177,11 +177,8 @@ namespace ERPWeb.Controllers
         public ActionResult RequestTypeDivisionGroup_Read([DataSourceRequest] DataSourceRequest request)
         {
             var divisionGroupList = new DivisionRepository(ConnectionString, CurrentLanguage).GetDivisionsGroupList();
+            // The kept filter holds no division groups, so none is marked selected.
             List<int> divisionGroupCodes = new List<int>();
-            if (employeesFiltering != null && !string.IsNullOrEmpty(employeesFiltering.PositionGroupCodes))
-            {
-                divisionGroupCodes = employeesFiltering.PositionGroupCodeLst;
-            }
             var modelDivisionGroupViewModels = divisionGroupList.Select(s => new DivisionGroupViewModel
             {
                 DivisionGroupCode = s.DivisionGroupCode,
@@ -194,11 +191,8 @@ namespace ERPWeb.Controllers
         public ActionResult RequestTypeDepartmentGroup_Read([DataSourceRequest] DataSourceRequest request)
         {
             var departmentGroupList = new DepartmentRepository(ConnectionString, CurrentLanguage).GetDepartmentsGroupList();
+            // The kept filter holds no department groups, so none is marked selected.
             List<int> departmentGroupCodes = new List<int>();
-            if (employeesFiltering != null && !string.IsNullOrEmpty(employeesFiltering.SectionGroupCodes))
-            {
-                departmentGroupCodes = employeesFiltering.SectionGroupCodeLst;
-            }
             var modelDepartmentGroupViewModels = departmentGroupList.Select(s => new DepartmentGroupViewModel
             {
                 DepartmentGroupCode = s.DepartmentGroupCode,
