@@ -86,6 +86,7 @@ namespace ERPWeb.Controllers
             {
                 employeeRuleFilterModel = new EmployeeRuleFilterModel();
                 employeeRuleFilterModel.IsActive = true;
+                employeesRuleFilter = employeeRuleFilterModel;
             }
             return Request.IsAjaxRequest() ? (ActionResult)PartialView(employeeRuleFilterModel) : View(employeeRuleFilterModel);
         }
