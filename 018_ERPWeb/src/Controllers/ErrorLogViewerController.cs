@@ -20,6 +20,8 @@ namespace ERPWeb.Controllers
         
         public ActionResult ErrorLog_Read([DataSourceRequest] DataSourceRequest request )
         {
+            if (!CurrentUser.IsDALTATO)
+                return View(UnAuthorized);
             List<ExceptionLogModel> exceptionLogModels = LogInterface.GetExceptionLog();
             return Json(exceptionLogModels.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
