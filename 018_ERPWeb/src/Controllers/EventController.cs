@@ -186,7 +186,7 @@ namespace ERPWeb.Controllers
                             var toRecipientReal = new List<MailAddress>();
                             toRecipientReal.Add(toRecipient.First());
 
-                            toRecipient = toRecipient.Where(m => !m.User.Contains(toRecipientReal.Select(s => s.User).FirstOrDefault())).ToList();
+                            toRecipient = toRecipient.Where(m => !string.Equals(m.Address, toRecipientReal.First().Address, StringComparison.OrdinalIgnoreCase)).ToList();
 
                             SendMailWithEmbeddedImagesAsync(ConnectionString, toRecipientReal, null
                                 , null, emailTemplate.Subject, emailTemplate.Body, Server.MapPath(CommonHelper.SelectedBranch.EmailFilesFolder ?? ""),
