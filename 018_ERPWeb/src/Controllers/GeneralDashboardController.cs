@@ -245,6 +245,7 @@ namespace ERPWeb.Controllers
 
         public ActionResult GetLocationsSalaries(int chartCode, byte locationCode = 0, int year = 0, int month = 0)
         {
+            if (!CommonHelper.CheckAuthorization(Authorization.GeneralDashboardIndex)) return View(UnAuthorized);
             try
             {
                 DashboardChartModel dashboardChart = new GoogleDashboardRepository(ConnectionString, CurrentLanguage).GetDashboardChart(chartCode);
@@ -273,6 +274,7 @@ namespace ERPWeb.Controllers
 
         public ActionResult GetNetSalaryPerMonth(int chartCode, byte locationCode = 0, int year = 0, int month = 0)
         {
+            if (!CommonHelper.CheckAuthorization(Authorization.GeneralDashboardIndex)) return View(UnAuthorized);
             try
             {
                 DashboardChartModel dashboardChart = new GoogleDashboardRepository(ConnectionString, CurrentLanguage).GetDashboardChart(chartCode);
@@ -301,6 +303,7 @@ namespace ERPWeb.Controllers
 
         public ActionResult GetDivisionsNetSalaries(int chartCode, byte locationCode = 0, int year = 0, int month = 0)
         {
+            if (!CommonHelper.CheckAuthorization(Authorization.GeneralDashboardIndex)) return View(UnAuthorized);
             try
             {
                 DashboardChartModel dashboardChart = new GoogleDashboardRepository(ConnectionString, CurrentLanguage).GetDashboardChart(chartCode);
@@ -331,6 +334,7 @@ namespace ERPWeb.Controllers
 
         public ActionResult GetLocationsNetSalaries(int chartCode, byte locationCode = 0, int year = 0, int month = 0)
         {
+            if (!CommonHelper.CheckAuthorization(Authorization.GeneralDashboardIndex)) return View(UnAuthorized);
             try
             {
                 DashboardChartModel dashboardChart = new GoogleDashboardRepository(ConnectionString, CurrentLanguage).GetDashboardChart(chartCode);
@@ -487,6 +491,7 @@ namespace ERPWeb.Controllers
 
         public ActionResult GetGrossSalaries(byte locationCode = 0, int year = 0, int month = 0)
         {
+            if (!CommonHelper.CheckAuthorization(Authorization.GeneralDashboardIndex)) return View(UnAuthorized);
             try
             {
                 PayrollChartsRepository operationsChartsRepository = new PayrollChartsRepository(ConnectionString, CurrentLanguage);
@@ -505,6 +510,7 @@ namespace ERPWeb.Controllers
 
         public ActionResult GetNetSalaries(byte locationCode = 0, int year = 0, int month = 0)
         {
+            if (!CommonHelper.CheckAuthorization(Authorization.GeneralDashboardIndex)) return View(UnAuthorized);
             try
             {
                 PayrollChartsRepository operationsChartsRepository = new PayrollChartsRepository(ConnectionString, CurrentLanguage);
@@ -523,6 +529,7 @@ namespace ERPWeb.Controllers
 
         public ActionResult GetTaxes(byte locationCode = 0, int year = 0, int month = 0)
         {
+            if (!CommonHelper.CheckAuthorization(Authorization.GeneralDashboardIndex)) return View(UnAuthorized);
             try
             {
                 PayrollChartsRepository operationsChartsRepository = new PayrollChartsRepository(ConnectionString, CurrentLanguage);
@@ -541,6 +548,7 @@ namespace ERPWeb.Controllers
 
         public ActionResult GetSocialInsuranceEmployee(byte locationCode = 0, int year = 0, int month = 0)
         {
+            if (!CommonHelper.CheckAuthorization(Authorization.GeneralDashboardIndex)) return View(UnAuthorized);
             try
             {
                 PayrollChartsRepository operationsChartsRepository = new PayrollChartsRepository(ConnectionString, CurrentLanguage);
@@ -559,6 +567,7 @@ namespace ERPWeb.Controllers
 
         public ActionResult GetSocialInsuranceCompany(byte locationCode = 0, int year = 0, int month = 0)
         {
+            if (!CommonHelper.CheckAuthorization(Authorization.GeneralDashboardIndex)) return View(UnAuthorized);
             try
             {
                 PayrollChartsRepository operationsChartsRepository = new PayrollChartsRepository(ConnectionString, CurrentLanguage);
