@@ -80,7 +80,12 @@ namespace ERPWeb.Controllers
             }
 
 
-            if (empCode.HasValue)  CurrentEmployeeCode = empCode.GetValueOrDefault();
+            if (empCode.HasValue)
+            {
+                if (empCode.GetValueOrDefault() != CurrentUser.EmployeeCode.GetValueOrDefault() && !CurrentUser.UserEmployees.Contains(empCode.GetValueOrDefault()))
+                    return View(UnAuthorized);
+                CurrentEmployeeCode = empCode.GetValueOrDefault();
+            }
 
             DateTime currentDateTime = GetClientDateTime(DateTime.UtcNow);
 
@@ -125,8 +130,8 @@ namespace ERPWeb.Controllers
             if (startPeriod > intDay)
             {
 
-                dtBeginDate = (new DateTime(DateTime.Now.Year, DateTime.Now.Month, startPeriod));
-                dtBeginDate = dtBeginDate.AddMonths(-1);
+                dtBeginDate = (new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1)).AddMonths(-1);
+                dtBeginDate = dtBeginDate.AddDays(Math.Min(startPeriod, DateTime.DaysInMonth(dtBeginDate.Year, dtBeginDate.Month)) - 1);
                 dtEndDate = dtBeginDate.AddMonths(1).AddDays(-1);
             }
             else
@@ -191,6 +196,8 @@ namespace ERPWeb.Controllers
         {
             LoggedUser user = CurrentUser;
             SecurityRepository securityRepository = new SecurityRepository(ConnectionString, CurrentLanguage);
+            if (!securityRepository.GetUserAuthoritiesByLocation(CurrentUser.UserCode, user.LocationCode.GetValueOrDefault()).Any(a => a.AuthorityCode == authorityCode))
+                return Json(new { referrer = Request.UrlReferrer });
             user.UserAuthorities = securityRepository.GetUserAuthority(authorityCode);
             user.UserAuthorityCode = authorityCode;
             Session["LoggedUser"] = user;
@@ -340,7 +347,7 @@ namespace ERPWeb.Controllers
                     SecurityUserModel userModel = userSecurityRepository.GetById(CurrentUser.UserCode);
                     if (AppSettings.AuditingDataEnabled)
                     {
-                        LogChangePasswordSave(userModel, dbModelForAudit);
+                        LogChangePasswordSave(userSecurityRepository.GetById(CurrentUser.UserCode), dbModelForAudit);
                     }
 
 
@@ -415,6 +422,8 @@ namespace ERPWeb.Controllers
             {
                 if (!string.IsNullOrEmpty(model.UserImage))
                 {
+                    if (!IsUserImagePathAllowed(model.UserImage))
+                        return Json(new { result = false, message = ValidationMessageRes.SaveFailed });
                     byte[] imageBytes = System.IO.File.ReadAllBytes(Server.MapPath(model.UserImage));
                     string empCodeOrGuide = !string.IsNullOrEmpty(CurrentEmployeeGuide) ? CurrentEmployeeGuide : CurrentEmployeeCode.ToString();
 
@@ -1092,6 +1101,14 @@ namespace ERPWeb.Controllers
 
 
 
+        private bool IsUserImagePathAllowed(string userImage)
+        {
+            string empCodeOrGuide = !string.IsNullOrEmpty(CurrentEmployeeGuide) ? CurrentEmployeeGuide : CurrentEmployeeCode.ToString();
+            string fullPath = Path.GetFullPath(Server.MapPath(userImage));
+            string[] allowedFolders = { CommonHelper.SelectedBranch.TempArchiveFolder + CurrentUserFolderName, CommonHelper.SelectedBranch.BranchFolder + "/EmployeesImage/" + empCodeOrGuide };
+            return allowedFolders.Any(f => fullPath.StartsWith(Path.GetFullPath(Server.MapPath(f)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase));
+        }
+
         private string GetUserImage(string userImage)
         {
             if (userImage.Contains("data:image/gif;base64,")) return userImage;
@@ -1314,7 +1331,7 @@ namespace ERPWeb.Controllers
                     string sizeName = ((int)(ImageSize.XS)) + ".Png";
                     string imagePath = Path.Combine(Server.MapPath(folderPath), sizeName);
 
-                    if (System.IO.File.Exists(Server.MapPath(model.UserImage)))
+                    if (IsUserImagePathAllowed(model.UserImage) && System.IO.File.Exists(Server.MapPath(model.UserImage)))
                     {
                         byte[] imageBytes = System.IO.File.ReadAllBytes(Server.MapPath(model.UserImage));
                         System.IO.File.WriteAllBytes(imagePath, imageBytes);
@@ -1527,6 +1544,9 @@ namespace ERPWeb.Controllers
                 return Content("No file uploaded");
             }
 
+            if (employeeCode != CurrentUser.EmployeeCode.GetValueOrDefault() && !CurrentUser.UserEmployees.Contains(employeeCode))
+                return View(UnAuthorized);
+
 
             WebApiResponse<string> response = await _apiWFService.GetEmployeeGuideByEmpCode(employeeCode);
 
@@ -1542,6 +1562,8 @@ namespace ERPWeb.Controllers
 
             /* Save File As "0.png"*/
             HttpPostedFileBase file = files[0];
+            if (!(file.ContentType ?? string.Empty).StartsWith("image/", StringComparison.OrdinalIgnoreCase))
+                return Content("Invalid file type");
 
             string sizeName = ((int)(ImageSize.XS)).ToString() + ".png";
             string outputFilepath = Path.Combine(folderPathServer, sizeName);
