@@ -108,6 +108,7 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult HostAPI(int apiCode , bool isUpdate)
         {
+            string stoppedSite = null;
             try
             {
                 prepareFoldersAndGetApiUrl(apiCode, out var api, out var apiUrl, out var targetDownload, out var extractPath);
@@ -119,6 +120,8 @@ namespace ERPWeb.Controllers
                
                 if (result == true)
                 {
+                    if (isUpdate)
+                        stoppedSite = hostName;
                     string compressedFileName = Path.Combine(targetDownload, api.FileName);
 
                     // Step 1 : Download the api from the remote
@@ -172,6 +175,7 @@ namespace ERPWeb.Controllers
                         ServerManager serverManager = new ServerManager();
                         var Mysite = serverManager.Sites.FirstOrDefault(s => s.Name == hostName);
                         Mysite.Start();
+                        stoppedSite = null;
                     }
                 }
 
@@ -194,6 +198,16 @@ namespace ERPWeb.Controllers
             }
             catch (Exception e)
             {
+                if (stoppedSite != null)
+                {
+                    try
+                    {
+                        new ServerManager().Sites.FirstOrDefault(s => s.Name == stoppedSite)?.Start();
+                    }
+                    catch
+                    {
+                    }
+                }
                
                 return Json(new
                 {
