@@ -58,6 +58,11 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult Save(LabelsNameModel model)
         {
+            if (!CommonHelper.CheckAuthorization(1398))
+            {
+                return Json(new { Result = false, Message = Resources.ValidationMessageRes.GeneralError });
+            }
+
             if (!ModelState.IsValid)
             {
                 return Json(new { Result = false, Message = GetModelError() });
