@@ -53,10 +53,14 @@ namespace ERPWeb.Controllers
                     string filename = "";
                     foreach (FileInfo fileInfo in fi)
                     {
-                        if (fileInfo.Name.Contains(fileNumber))
+                        if (Regex.IsMatch(fileInfo.Name, @"(?<!\d)" + Regex.Escape(fileNumber) + @"(?!\d)"))
                         {
                             filename = fileInfo.Name;
                         }
+                    }
+                    if (filename == "")
+                    {
+                        return Json(new { result = false, msg = ValidationMessageRes.GeneralError });
                     }
                     string script = System.IO.File.ReadAllText(folderPath + filename);
                     myConnection.ConnectionString = ConnectionString;
@@ -75,6 +79,8 @@ namespace ERPWeb.Controllers
                         }
                         catch (Exception ex)
                         {
+                            myConnection.Close();
+                            throw;
                         }
                     }
                     myConnection.Close();
