@@ -141,6 +141,7 @@ namespace ERPWeb.Controllers
         /// </summary>
         /// <param name="path">The path of the image.</param>
         /// <returns>The image file.</returns>
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeIDs.LogExceptionFile })]
         public ActionResult GetFile(string path)
         {
             try
@@ -185,6 +186,7 @@ namespace ERPWeb.Controllers
         /// </summary>
         /// <param name="path">Directory path (e.g., "\\\\server\\share" or "Z:\\share").</param>
         /// <returns>JSON result containing files and subfolders.</returns>
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeIDs.LogExceptionFile })]
         public ActionResult OpenFolder(string path)
         {
             try
