@@ -80,13 +80,13 @@ namespace ERPWeb.Controllers
 
                 backgroundEvent = backgroundEventRepository.GetBackgroundImage(AppConnectionString);
 
-                if (backgroundEvent != null)
+                if (backgroundEvent != null && loginModel.Client != null)
                 {
                     backgroundEvent = BackgroundImage(AppConnectionString);
                     loginModel.Client.LoginBackgroundImage = backgroundEvent.PathFile;
                 }
 
-                if (loginModel.Client.TransferToNewHost)
+                if (loginModel.Client?.TransferToNewHost == true)
                     return RedirectToAction("TempView");
 
                 if (loginModel.Client?.Branches == null || loginModel.Client.Branches.Count == 0)
@@ -1251,6 +1251,7 @@ namespace ERPWeb.Controllers
             return string.IsNullOrEmpty(message);
         }
 
+        [NonAction]
         public async Task<bool> CheckLoginByUserName(LoggedUser loginUser)
         {
             try
