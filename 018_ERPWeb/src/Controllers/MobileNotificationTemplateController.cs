@@ -47,6 +47,10 @@ namespace ERPWeb.Controllers
 
         public ActionResult MobileNotificationTemplate_Read([DataSourceRequest] DataSourceRequest request, int? requestTypeCode)
         {
+            if (!CheckAuthorization(1372))
+            {
+                return View(UnAuthorized);
+            }
             MobileNotificationTemplateRepository mobileNotificationTemplateRepository = new MobileNotificationTemplateRepository(ConnectionString, CurrentLanguage);
             var result = mobileNotificationTemplateRepository.GetAll(ConvertDataSourceRequestToPagingRequest(request),requestTypeCode);
             return Json(ConvertPagingResultToDataSourceResult(result), JsonRequestBehavior.AllowGet);
