@@ -34,6 +34,10 @@ namespace ERPWeb.Controllers
 
         public ActionResult News_Read([DataSourceRequest]DataSourceRequest request)
         {
+            if (!CommonHelper.CheckAuthorization((int)Privilege.ViewNews))
+            {
+                return View(UnAuthorized);
+            }
             var dataRepository = new NewsRepository(ConnectionString, CurrentLanguage);
 
             var result = dataRepository.GetAll();
@@ -84,8 +88,8 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult Save(NewsModel model)
         {
-            // The post checks NewsDetails, not the create or edit privilege used by the GET.
-            if (!CommonHelper.CheckAuthorization((int)Privilege.NewsDetails))
+            // The post checks the same create or edit privilege as the GET.
+            if (!CommonHelper.CheckAuthorization(model.NewsCode == null ? (int)Privilege.CreateNews : (int)Privilege.EditNews))
             {
                 return View(UnAuthorized);
             }
