@@ -53,6 +53,9 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult Save(int securityUserCode, int salaryTypeCode, List<PaySlipPrivilegeLevelsModel> levelsCodeList)
         {
+            if (!base.CheckAuthorization(15305))
+                return Json(new { success = false, message = ValidationMessageRes.SaveFailed });
+
             if (!ModelState.IsValid)
                 return Json(new { success = false, message = GetModelError() });
 
