@@ -63,6 +63,10 @@ namespace ERPWeb.Controllers
         [JsonFilter(Param = "search", JsonDataType = typeof(PrivilegeOrganizationSearch))]
         public ActionResult SaveUserEmployees(List<UserEmployeeOrganizationModel> userEmployeeExcludeInOrgList, List<UserEmployeeOrganizationModel> userEmployeesFromOutOrgList, PrivilegeOrganizationSearch search)
         {
+            if (!CheckAuthorization(1369))
+            {
+                return Json(new { Result = false });
+            }
             try
             {
                 PrivilegeOrganizationStructureRepository privilegeOrgnizaionRepo = new PrivilegeOrganizationStructureRepository(ConnectionString, CurrentLanguage);
@@ -118,6 +122,7 @@ namespace ERPWeb.Controllers
             Thread thread = new Thread((object t) =>
             {
                 List<int> userEmployeeOrgCodes = oldEntityLst.Select(x => x.UserEmployeeOrgCode).ToList();
+                List<int> userEmployeeOrgNewCodes = newEntityLst.Select(x => x.UserEmployeeOrgCode).ToList();
                 newEntityLst = newEntityLst.Where(x => !userEmployeeOrgCodes.Contains(x.UserEmployeeOrgCode)).ToList();
                 foreach (UserEmployeeOrganizationModel newEntity in newEntityLst)
                 {
@@ -131,7 +136,6 @@ namespace ERPWeb.Controllers
                     });
                 }
 
-                List<int> userEmployeeOrgNewCodes = newEntityLst.Select(x => x.UserEmployeeOrgCode).ToList();
                 oldEntityLst = oldEntityLst.Where(x => !userEmployeeOrgNewCodes.Contains(x.UserEmployeeOrgCode)).ToList();
                 foreach (UserEmployeeOrganizationModel oldEntity in oldEntityLst)
                 {
