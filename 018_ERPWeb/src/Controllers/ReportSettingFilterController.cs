@@ -81,6 +81,10 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult Save(ParameterModel model)
         {
+            if (!CheckAuthorization((int)SecurityPrivilegeIDs.PageReportParamSetup))
+            {
+                return Json(new Tuple<bool, string>(false, ValidationMessageRes.GeneralError));
+            }
             if (!ModelState.IsValid)
             {
                 return Json(new Tuple<bool, string>(false, GetModelError()));
@@ -165,6 +169,10 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult Delete(int id)
         {
+            if (!CheckAuthorization((int)SecurityPrivilegeIDs.PageReportParamSetup))
+            {
+                return Json(new Tuple<bool, string>(false, ValidationMessageRes.GeneralError));
+            }
             ReportSettingFilterRepository reportSettingFilterRepository = new ReportSettingFilterRepository(ConnectionString, CurrentLanguage);
             ParameterModel oldEntity = null;
             if (AppSettings.AuditingDataEnabled)
