@@ -53,7 +53,12 @@ namespace ERPWeb.Controllers
                 hasSubReports = true;
             }
             Report reportDoc;
-            var reportFileName = Path.Combine(CommonHelper.ApplicationPath, subReportName);
+            var reportFileName = Path.GetFullPath(Path.Combine(CommonHelper.ApplicationPath, subReportName));
+            var appRoot = Path.GetFullPath(CommonHelper.ApplicationPath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            if (!reportFileName.StartsWith(appRoot, StringComparison.OrdinalIgnoreCase))
+            {
+                throw new UnauthorizedAccessException("Report path is outside the application folder.");
+            }
             using (var fs = new FileStream(reportFileName, FileMode.Open, FileAccess.Read))
             {
                 var xmlSerializer = new ReportXmlSerializer();
