@@ -48,6 +48,8 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult LoadPrivilegeView(string groups, int? userId, int module = 0)
         {
+            if (!CheckAuthorization(1018))
+                return View(UnAuthorized);
             try
             {
                 Session["firstModule"] = module;
@@ -72,8 +74,8 @@ namespace ERPWeb.Controllers
             if (!CheckAuthorization(1019))
                 return View(UnAuthorized);
             if (groups == null) return Json(new { success = false, action = "Save", data = "Save Group Module Privileges Failed" });
-            List<string> result = privilages.Split(',').ToList();
-            List<string> resultReset = privilagesReset.Split(',').ToList();
+            List<string> result = privilages == null ? new List<string>() : privilages.Split(',').ToList();
+            List<string> resultReset = privilagesReset == null ? new List<string>() : privilagesReset.Split(',').ToList();
 
             DateTime logDatetime = GetClientDateTime(DateTime.UtcNow);
             int logUserId = CurrentUser.UserCode;
@@ -130,8 +132,8 @@ namespace ERPWeb.Controllers
             if (!CheckAuthorization(1019))
                 return View(UnAuthorized);
             if (groups == null) return Json(new { success = false, action = "Save", data = "Save Group Module Privileges Failed" });
-            List<string> result = privilages.Split(',').ToList();
-            List<string> resultReset = privilagesReset.Split(',').ToList();
+            List<string> result = privilages == null ? new List<string>() : privilages.Split(',').ToList();
+            List<string> resultReset = privilagesReset == null ? new List<string>() : privilagesReset.Split(',').ToList();
 
             SecurityRepository repo = new SecurityRepository(ConnectionString, CurrentLanguage);
             DateTime logDatetime = GetClientDateTime(DateTime.UtcNow);
@@ -258,7 +260,9 @@ namespace ERPWeb.Controllers
             var logs = new List<LoggingModel>();
 
             var groupRepo = new SecurityGroupRepository(connectionStr, CurrentLanguage);
-            var group = groupRepo.GetById(newEntityLst[0].SecurityGroupID);
+            var firstEntity = newEntityLst.Concat(oldEntityLst).FirstOrDefault();
+            if (firstEntity == null) return;
+            var group = groupRepo.GetById(firstEntity.SecurityGroupID);
             var groupName = CurrentLanguage == Languages.Arabic ? group.Arabic_Name : group.Name;
             newEntityLst.ForEach(x => x.GroupName = groupName);
             oldEntityLst.ForEach(x => x.GroupName = groupName);
@@ -310,7 +314,9 @@ namespace ERPWeb.Controllers
             var logs = new List<LoggingModel>();
 
             var userRepo = new SecurityUserRepository(connectionStr, CurrentLanguage);
-            var userName = userRepo.GetById(newEntityLst[0].SecurityUserID).UserName;
+            var firstEntity = newEntityLst.Concat(oldEntityLst).FirstOrDefault();
+            if (firstEntity == null) return;
+            var userName = userRepo.GetById(firstEntity.SecurityUserID).UserName;
             newEntityLst.ForEach(x => x.UserName = userName);
             oldEntityLst.ForEach(x => x.UserName = userName);
 
