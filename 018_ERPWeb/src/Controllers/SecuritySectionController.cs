@@ -73,6 +73,10 @@ namespace ERPWeb.Controllers
         [JsonFilter(Param = "userEmployeesList", JsonDataType = typeof(List<SecurityUserEmployeeModel>))]
         public ActionResult SaveUserSections(List<SecurityUserSectionModel> userSectionsList, List<SecurityUserEmployeeModel> userEmployeesList, int userCode, List<string> divisionCodes, byte locationCode, int currentTab)
         {
+            if (!CheckAuthorization((int)SecurityPrivilegeIDs.SecurityUserSection))
+            {
+                return Json(new { result = false });
+            }
             try
             {
                 SecurityUserSectionRepository securityUserSectionRepository = new SecurityUserSectionRepository(ConnectionString, CurrentLanguage);
