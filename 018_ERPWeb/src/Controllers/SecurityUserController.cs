@@ -973,6 +973,10 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult ResetDeviceId(int id)
         {
+            if (!CheckAuthorization((int)SecurityUserPrivileges.SecurityUser))
+            {
+                return View(UnAuthorized);
+            }
             SecurityUserRepository securityUserRepository = new SecurityUserRepository(ConnectionString, CurrentLanguage);
             try
             {
@@ -1006,6 +1010,10 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult ResetLoginLogs(int id)
         {
+            if (!CheckAuthorization((int)SecurityUserPrivileges.SecurityUser))
+            {
+                return View(UnAuthorized);
+            }
             try
             {
                 SecurityRepository securityRepository = new SecurityRepository(ConnectionString, CurrentLanguage);
@@ -1047,7 +1055,7 @@ namespace ERPWeb.Controllers
             if (string.IsNullOrEmpty(model.Email))
             {
                 var empCodeList = new List<int?>();
-                empCodeList.Add(model.EmployeeCode.Value);
+                empCodeList.Add(model.EmployeeCode);
 
                 var employee = securityUserRepository.EmployeeByEmployeeCode(empCodeList).FirstOrDefault(emp => emp.EmployeeCode == model.EmployeeCode);
                 if (employee != null)
@@ -1062,6 +1070,10 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult SaveRestPasswordRandom(string username, string email)
         {
+            if (!CheckAuthorization((int)SecurityUserPrivileges.SecurityUser))
+            {
+                return View(UnAuthorized);
+            }
             try
             {
                 if (string.IsNullOrEmpty(username))
