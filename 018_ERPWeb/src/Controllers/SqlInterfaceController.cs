@@ -60,6 +60,9 @@ namespace ERPWeb.Controllers
 		[HttpPost]
         public ActionResult RunQuary(string textquary)
         {
+            if (!CheckAuthorization((int)CommonPrivileges.RunQuary))
+                return View(UnAuthorized);
+
             try
             {
               
@@ -74,9 +77,10 @@ namespace ERPWeb.Controllers
 					{
 						string splitWord = "where";
 						var strQuery = query.Split(new string[] { splitWord }, StringSplitOptions.None)[1];
-						var firstWord = strQuery.Split('=')[0].ToLower();
-						var last = strQuery.Split('=')[1].Split(' ')[0].ToLower();
-                        if (firstWord.Trim() == last.Trim())
+						var parts = strQuery.Split('=');
+						var firstWord = parts[0].ToLower();
+						var last = parts.Length > 1 ? parts[1].Split(' ')[0].ToLower() : null;
+                        if (last != null && firstWord.Trim() == last.Trim())
                             return PartialView("_Error", SqlInterfaceRes.MsgCantRunUpdateQueryWithoutWhere);
 					}
 				}
@@ -114,6 +118,10 @@ namespace ERPWeb.Controllers
             {
                 
                 return PartialView("_Error", ex.Message);
+            }
+            finally
+            {
+                con.Close();
             }
         }
         #endregion Functions
