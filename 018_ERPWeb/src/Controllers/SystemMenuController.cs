@@ -142,6 +142,8 @@ namespace ERPWeb.Controllers
             {
                 sw = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + dbScriptFilePath, true);
             }
+            try
+            {
 
             var showInPrivilegePage = model.ShowInPrivilegePage != false ? 1 : 0;
             var isVisible = model.IsVisible != false ? 1 : 0;
@@ -731,7 +733,7 @@ namespace ERPWeb.Controllers
                                 case 1: //read
                                     ENdesc = "View";
                                     ARdesc = "عرض";
-                                    actionName = model.ControllerName.Split('/')[2] + "_Read";
+                                    actionName = model.ControllerName.Count(f => f == '/') > 1 ? model.ControllerName.Split('/')[2] + "_Read" : model.ControllerName.Split('/')[1] + "_Read";
                                     actionType = 0;
                                     httpMethod = "post";
                                     break;
@@ -837,7 +839,7 @@ namespace ERPWeb.Controllers
                                 {
                                     ID = securityPrivilegeActionId,
                                     AreaName = areaName,
-                                    ControllerName = model.ControllerName.Split('/')[2],
+                                    ControllerName = model.ControllerName.Count(f => f == '/') > 1 ? model.ControllerName.Split('/')[2] : model.ControllerName.Split('/')[1],
                                     ActionName = actionName,
                                     ActionType = actionType,
                                     HTTPMethod = httpMethod,
@@ -886,7 +888,7 @@ namespace ERPWeb.Controllers
                 // Update Menu
                 sw.Write("\r\n--------------------------Start " + DateTime.Now.Date.ToString("yyyy-MM-dd") + "-----------------------------");
                 sw.Write("\r\nUpdate [dbo].[SystemMenu] Set Name=N'" + model.Name +
-                    "',Arabic_Name=N'" + model.Arabic_Name + "',ParentID=" + model.ParentID + ",ControllerName=N'" + model.ControllerName + "',ActionName=N'" + model.ActionName +
+                    "',Arabic_Name=N'" + model.Arabic_Name + "',ParentID=" + (model.ParentID != null ? Convert.ToString(model.ParentID) : "null") + ",ControllerName=N'" + model.ControllerName + "',ActionName=N'" + model.ActionName +
                     "',ImageURL='" + imageUrl + "',HTTPMethod=N'" + model.HTTPMethod + "',Sequence=" + model.Sequence + ",IsVisible=" + isVisible +
                     ",ShowInPrivilegePage=" + showInPrivilegePage +
                     "\r\n Where  SystemMenuCode= " + model.SystemMenuCode + "\r\nGo\r\n");
@@ -901,6 +903,11 @@ namespace ERPWeb.Controllers
 
                 sw.Write("\r\n--------------------------End " + DateTime.Now.Date.ToString("yyyy-MM-dd") + "-----------------------------");
                 sw.Close();
+            }
+            }
+            finally
+            {
+                sw.Dispose();
             }
 
         }
