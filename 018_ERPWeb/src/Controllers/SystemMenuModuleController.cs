@@ -68,8 +68,8 @@ namespace ERPWeb.Controllers
                 return
                     Json(new {Success = false, Title = "Save", Message = "Save Group Module Privileges Failed"});
 
-            List<string> privlageIds = privilages.Split(',').ToList();
-            List<string> privlageResetIds = privilagesReset.Split(',').ToList();
+            List<string> privlageIds = privilages == null ? new List<string>() : privilages.Split(',').ToList();
+            List<string> privlageResetIds = privilagesReset == null ? new List<string>() : privilagesReset.Split(',').ToList();
             SecurityRepository securityRepository = new SecurityRepository(ConnectionString, CurrentLanguage);
             DateTime clientTime = GetClientDateTime(DateTime.UtcNow);
             int currentuserCode = CurrentUser.UserCode;
@@ -121,8 +121,8 @@ namespace ERPWeb.Controllers
                 return
                     Json(new { Success = false, Title = "Save", Message = "Save Group Module Privileges Failed" });
 
-            List<string> privlageIds = privilages.Split(',').ToList();
-            List<string> privlageResetIds = privilagesReset.Split(',').ToList();
+            List<string> privlageIds = privilages == null ? new List<string>() : privilages.Split(',').ToList();
+            List<string> privlageResetIds = privilagesReset == null ? new List<string>() : privilagesReset.Split(',').ToList();
             AppModuleRepository appModule = new AppModuleRepository(ConnectionString, CurrentLanguage);
             foreach (string privilegeCode in privlageResetIds)
             {
