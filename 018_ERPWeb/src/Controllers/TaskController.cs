@@ -130,8 +130,8 @@ namespace ERPWeb.Controllers
                 {
                     foreach (var taskFile in model.TaskFiles)
                     {
-                        filePath = Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.TempArchiveFolder  + CurrentUserFolderName), taskFile.FileName );
-                        filePath2 = Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.TasksFolder+ $@"{model.TaskCode.GetValueOrDefault():0000000}"), taskFile.FileName);
+                        filePath = Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.TempArchiveFolder  + CurrentUserFolderName), Path.GetFileName(taskFile.FileName) );
+                        filePath2 = Path.Combine(Server.MapPath(CommonHelper.SelectedBranch.TasksFolder+ $@"{model.TaskCode.GetValueOrDefault():0000000}"), Path.GetFileName(taskFile.FileName));
                         byte[] attachment = null;
                         if (System.IO.File.Exists(filePath))
                         {
