@@ -204,6 +204,9 @@ namespace ERPWeb.Controllers
                     }
 
                 case (int)AppModules.Integration:
+                    {
+                        return (int)APIsCodes.Integration;
+                    }
                 case (int)AppModules.Assets:
                     {
                         return (int)APIsCodes.Assets;
