@@ -62,6 +62,7 @@ namespace ERPWeb.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivileges.ViewUsersOnline })]
         public ActionResult LogOutOnline(int securityUserCode, string userSessionID)
         {
             try
