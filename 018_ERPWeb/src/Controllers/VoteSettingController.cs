@@ -134,19 +134,27 @@ namespace ERPWeb.Controllers
             var currentUserCode = CurrentUser.UserCode;
             var connectionString = ConnectionString;
             var loggingConnectionString = LoggingConnectionString;
+            var currentLanguage = CurrentLanguage;
             var thread = new System.Threading.Thread((t) =>
             {
-                var repo = new VoteSettingRepository(connectionString, CurrentLanguage);
-                var newEntity = repo.GetById(voteSettingId);
-                var log = new LoggingModel
+                try
                 {
-                    OldEntity = oldEntity,
-                    NewEntity = newEntity,
-                    Remarks = oldEntity == null ? "Inserting Vote Setting " : "Updating Vote Setting",
-                    RemarksAr = oldEntity == null ? "إعدادات التصويت " : "تعديل إعدادات التصويت",
-                    AuditType = oldEntity == null ? AuditTypes.Insert : AuditTypes.Update
-                };
-                LogAsync(request, currentUserCode, SystemMenus.MenuVoteSetting, new List<LoggingModel> { log }, connectionString, loggingConnectionString);
+                    var repo = new VoteSettingRepository(connectionString, currentLanguage);
+                    var newEntity = repo.GetById(voteSettingId);
+                    var log = new LoggingModel
+                    {
+                        OldEntity = oldEntity,
+                        NewEntity = newEntity,
+                        Remarks = oldEntity == null ? "Inserting Vote Setting " : "Updating Vote Setting",
+                        RemarksAr = oldEntity == null ? "إعدادات التصويت " : "تعديل إعدادات التصويت",
+                        AuditType = oldEntity == null ? AuditTypes.Insert : AuditTypes.Update
+                    };
+                    LogAsync(request, currentUserCode, SystemMenus.MenuVoteSetting, new List<LoggingModel> { log }, connectionString, loggingConnectionString);
+                }
+                catch (Exception ex)
+                {
+                    LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.ERROR, "Save  Vote Setting Audit Log Error");
+                }
             })
             { IsBackground = true };
             thread.Start();
