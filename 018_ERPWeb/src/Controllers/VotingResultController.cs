@@ -23,6 +23,7 @@ namespace ERPWeb.Controllers
 
         public ActionResult VotingResult_Read([DataSourceRequest] DataSourceRequest request, IdealEmployeeSearch searchModel)
         {
+            if (!CheckAuthorization(1086)) return View(UnAuthorized);
             VotingCandidateRepository repo = new VotingCandidateRepository(ConnectionString, CurrentLanguage);
             searchModel.SrchUserId = CurrentUser.UserCode;
             return Json(repo.GetVotingResultDetails(searchModel).ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
