@@ -30,6 +30,7 @@ namespace ERPWeb.Handlers
             if (!string.IsNullOrEmpty(folderName) && !string.IsNullOrEmpty(code) && !string.IsNullOrEmpty(filePath))
             {
                 byte[] bytes;
+                bool isPlaceholder = false;
                 try
                 {
                     string archiveRoot = Path.GetFullPath(HttpContext.Current.Server.MapPath(CommonHelper.SelectedBranch.ArchiveFolder ?? ""));
@@ -47,17 +48,18 @@ namespace ERPWeb.Handlers
                 }
                 catch (Exception exc)
                 {
+                    isPlaceholder = true;
                     bytes = System.IO.File.ReadAllBytes(HttpContext.Current.Server.MapPath("~/Content/Images/imageThumb.png"));
                     BLL.Base.LogInterface.WriteLog(exc.ToString(), _LogCategory.Exception, "Show File Error", false);
                 }
 
-                // Placeholder responses are cached for the same hour, keyed on every query
-                // parameter.
+                // Image responses are cached privately for an hour, keyed on every query
+                // parameter; placeholder responses are not cached.
                 TimeSpan cachelDuration = new TimeSpan(1, 0, 0);
                 context.Response.Cache.VaryByParams["*"] = true;
                 context.Response.Cache.SetExpires(DateTime.Now.Add(cachelDuration));
                 context.Response.Cache.SetMaxAge(cachelDuration);
-                context.Response.Cache.SetCacheability(HttpCacheability.Public);
+                context.Response.Cache.SetCacheability(isPlaceholder ? HttpCacheability.NoCache : HttpCacheability.Private);
 
                 // The type comes from the requested file's extension, even when the placeholder
                 // was served.
