@@ -42,11 +42,11 @@ namespace ERPWeb.Handlers
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 context.Response.StatusCode = 400;
-                context.Response.StatusDescription = ex.Message;
-                string errorData = string.Format("{1}: {2}{0}{3}{0}{0}", Environment.NewLine, ex.GetType().Name, ex.Message, ex.StackTrace);
+                context.Response.StatusDescription = "Bad Request";
+                string errorData = "Bad Request";
                 context.Response.Write(errorData);
             }
         }
