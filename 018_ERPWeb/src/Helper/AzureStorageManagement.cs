@@ -208,7 +208,7 @@ namespace ERPWeb.Helper
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
 
