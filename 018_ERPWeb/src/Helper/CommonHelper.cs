@@ -276,7 +276,7 @@ namespace ERPWeb.Helper
         }
         public static String[] GetAllowedOrientationExtensions()
         {
-            return new String[] { ".pdf",".mp4", "PPT","PPTX" };
+            return new String[] { ".pdf",".mp4", ".ppt",".pptx" };
         }
         public static String[] GetAllowedExcelExtensions()
         {
@@ -326,7 +326,7 @@ namespace ERPWeb.Helper
         /// turns 1234.5 into "1,234.50", with group and decimal separators taken from the current
         /// culture.
         /// </summary>
-        public static string DateTimeFormatGr { get { return "{0:yyyy-MM-dd hh:mm}"; } }
+        public static string DateTimeFormatGr { get { return "{0:yyyy-MM-dd HH:mm}"; } }
         public static string DateFormatGr { get { return "{0:yyyy-MM-dd}"; } }
         public static string DoubleFormatGr { get { return "{0:n2}"; } }
         public static String[] GetAllowedFile()
@@ -1961,9 +1961,9 @@ namespace ERPWeb.Helper
         /// </summary>
         public static List<NewsModel> GetActiveNews()
         {
-            // The key holds only the branch database name, so every user of the branch gets the
-            // list loaded by the first caller, in that caller's language, for up to 60 minutes.
-            var cacheKey = "News_" + BranchDatabaseName;
+            // The key holds the branch database name and the language, so users of the branch
+            // share one list per language for up to 60 minutes.
+            var cacheKey = "News_" + BranchDatabaseName + "_" + CurrentLanguage;
 
             var memoryCache = System.Runtime.Caching.MemoryCache.Default;
 
@@ -1994,10 +1994,9 @@ namespace ERPWeb.Helper
         /// </summary>
         public static List<NewsModel> GetActiveDALTATONews()
         {
-            // The key holds the branch database name only. The group code and language passed to
-            // the repository are not part of it, so the first completed load serves every caller
-            // of that branch until it expires.
-            var cacheKey = "News_" + BranchDatabaseName + "_" + "DALTATOBasicData";
+            // The key holds the branch database name, the group code and the language passed to
+            // the repository, so each combination keeps its own entry until it expires.
+            var cacheKey = "News_" + BranchDatabaseName + "_" + "DALTATOBasicData" + "_" + CurrentUser.GroupCode + "_" + CurrentLanguage;
 
             var memoryCache = System.Runtime.Caching.MemoryCache.Default;
             var news = memoryCache.Get(cacheKey) as List<NewsModel>;
