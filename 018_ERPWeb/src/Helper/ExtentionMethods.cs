@@ -299,7 +299,7 @@ namespace ERPWeb.Helper
                         string contentId = "pic" + srcAt;
 
                         //Replace the  image src with the content Id
-                        body = body.Replace(currentSrc, "cid:" + contentId);
+                        body = body.Substring(0, startSrc) + "cid:" + contentId + body.Substring(endSrc);
 
                         // physicalPath is joined to the file name without a separator, so it must
                         // end with one, e.g. "C:\img\" + "logo.png".
@@ -390,6 +390,7 @@ namespace ERPWeb.Helper
             EmailSettings emailSettings = new EmailSettings();
             emailSettings.HostName = sendPaySlipMailConfig.HostName;
             emailSettings.UserName = sendPaySlipMailConfig.UserName;
+            emailSettings.FromAddress = sendPaySlipMailConfig.UserName;
             emailSettings.Password = sendPaySlipMailConfig.Password;
             // These conversions run before the try, so an unparsable port or SSL flag throws to
             // the caller instead of returning false.
