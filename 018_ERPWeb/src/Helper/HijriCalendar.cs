@@ -61,6 +61,7 @@ namespace ERPWeb.Helper
             // MergeAttributes does not overwrite by default, so an "id" in htmlAttributes can't
             // replace name.
             tagBuilder.MergeAttributes(new RouteValueDictionary(htmlAttributes));
+            tagBuilder.MergeAttribute("name", name);
 
             // name serves as both the element id and the '#' selector, so it must not contain
             // quotes or selector-special characters.
