@@ -24,6 +24,7 @@ namespace ERPWeb.Helper
         /// </summary>
         public static List<SystemMenuModel> SystemMenus { get; set; }
         public static List<SecurityPrivilegeModel> MenuPrivilages { get; set; }
+        private static readonly object MenusLock = new object();
 
 
         /// <summary>
@@ -35,6 +36,8 @@ namespace ERPWeb.Helper
             List<TreeViewItemModel> lstTreeviewItems = new List<TreeViewItemModel>();
             SecurityRepository securityRepository = new SecurityRepository(CommonHelper.BranchAppConnection, Languages.English);
 
+            lock (MenusLock)
+            {
             SystemMenus = securityRepository.GetAllSystemMenusVIsible();
             MenuPrivilages = securityRepository.GetAllSecurityPrivileges();
 
@@ -58,6 +61,7 @@ namespace ERPWeb.Helper
                 lstTreeviewItems.Add(sysMenuPrilag);
             }
             return lstTreeviewItems;
+            }
         }
         
         public static List<TreeViewItemModel> GetSysMenuPrivilagesItems(int? parentId, string imgUrl = "Content/Images/orgItemIcon.png", int? systemMenuId = 0)
@@ -65,6 +69,8 @@ namespace ERPWeb.Helper
             List<TreeViewItemModel> items = new List<TreeViewItemModel>();
             SecurityRepository securityRepository = new SecurityRepository(CommonHelper.BranchAppConnection, Languages.English);
 
+            lock (MenusLock)
+            {
             SystemMenus = securityRepository.GetAllSystemMenus();
             MenuPrivilages = securityRepository.GetAllSecurityPrivileges();
             var rootMenus = SystemMenus.Where(c => !c.ParentID.HasValue && c.SystemMenuCode == systemMenuId);
@@ -88,6 +94,7 @@ namespace ERPWeb.Helper
             // to hang type-2 privileges under its nodes.
             InsertLeafNodesPrivilages(ref items, imgUrl);
             return items;
+            }
         }
 
         /// <summary>
@@ -126,12 +133,12 @@ namespace ERPWeb.Helper
         }
         /// <summary>
         /// Like IsChecked, but a childless node compares the part after '-' of its composite Id, so
-        /// "12-" matches nothing. Children are tested with IsChecked against their plain Ids.
+        /// "12-" matches nothing. Children are tested the same way.
         /// </summary>
         public static bool IsModuelChecked(TreeViewItem item, List<SecurityPrivilegeModel> privileges)
         {
-            if (!item.Items.Any()) return privileges.Any(m => m.ID.ToString() == item.Id.Split('-')[1]);
-            return item.Items.All(children => IsChecked(children, privileges));
+            if (!item.Items.Any()) return privileges.Any(m => m.ID.ToString() == item.Id.Split('-').Last());
+            return item.Items.All(children => IsModuelChecked(children, privileges));
         }
 
         private static void InsertLeafNodesPrivilages(ref List<TreeViewItemModel> nodesList, string imgUrl)
