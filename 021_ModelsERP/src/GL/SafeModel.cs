@@ -184,9 +184,9 @@ public class SearchJournalHeaderModel : SearchGeneralLedgerMasterModel
             }
             else
             {
-                // Unlike the two-part branch this uses int.Parse, so text such as "abc" or "1-2-3"
-                // throws FormatException, and a value above int.MaxValue throws OverflowException.
-                SrchJournalHeaderSerial = int.Parse(SrchJournalHeaderSerialStr);
+                // Like the two-part branch, text that is not a number, such as "abc" or "1-2-3",
+                // becomes null, so that filter is dropped.
+                SrchJournalHeaderSerial = int.TryParse(SrchJournalHeaderSerialStr, out var singleSerial) ? singleSerial : null;
                 SrchYearMonth = null;
             }
         }
@@ -203,7 +203,7 @@ public class SearchJournalHeaderModel : SearchGeneralLedgerMasterModel
             }
             else
             {
-                SrchJournalTypeFinancialBranchSerial = int.Parse(SrchJournalTypeFinancialBranchSerialStr);
+                SrchJournalTypeFinancialBranchSerial = int.TryParse(SrchJournalTypeFinancialBranchSerialStr, out var singleSerial) ? singleSerial : null;
                 SrchYearMonth = null;
             }
         }
