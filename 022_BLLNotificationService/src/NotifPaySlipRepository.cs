@@ -456,9 +456,10 @@ namespace BLL.NotificationService
                 .Single(p => p.NotificationTemplateTypeCode == (int)NotificationTemplateTypeEnum.MailOfTheSalaryReviewReceipt);
 
             var emailTemplate = emailTemplateType.NotificationTemplates.First();
+            var senderPassword = emailTemplateType.SenderPassword;
             if (emailTemplateType.EnableSsl)
             {
-                emailTemplateType.SenderPassword = EncryptAndDecrypt.Decrypt(emailTemplateType.SenderPassword);
+                senderPassword = EncryptAndDecrypt.Decrypt(emailTemplateType.SenderPassword);
             }
             List<MailAddress> toAddresses = new List<MailAddress>();
             List<MailAddress> bccAddresses = new List<MailAddress>();
@@ -511,7 +512,7 @@ namespace BLL.NotificationService
                 fields.Month = model.Period;
                 var mailBody = this.RazorParse(emailTemplate.Body, fields);
                 if (!SendMailMethods.SendMailWithEmbeddedImages(toAddresses, bccAddresses, ccAddresses, lstAttachments,
-                                        emailTemplate.Subject, mailBody, this.ImagePath, emailTemplateType.SenderUserName, emailTemplateType.SenderFrom, emailTemplateType.SenderPassword, emailTemplateType.SenderName, emailTemplateType.SenderPort.ToString(), emailTemplateType.SenderHostName, ref errorSendMail, emailTemplateType.EnableSsl))
+                                        emailTemplate.Subject, mailBody, this.ImagePath, emailTemplateType.SenderUserName, emailTemplateType.SenderFrom, senderPassword, emailTemplateType.SenderName, emailTemplateType.SenderPort.ToString(), emailTemplateType.SenderHostName, ref errorSendMail, emailTemplateType.EnableSsl))
                 {
                     errorSendMail = string.IsNullOrEmpty(errorSendMail) ? "There are error in send mail......" : errorSendMail;
                     isSend = false;
@@ -562,9 +563,10 @@ namespace BLL.NotificationService
                 .Single(p => p.NotificationTemplateTypeCode == (int)NotificationTemplateTypeEnum.MailOfTheSalaryReviewReceipt);
 
             var emailTemplate = emailTemplateType.NotificationTemplates.First();
+            var senderPassword = emailTemplateType.SenderPassword;
             if (emailTemplateType.EnableSsl)
             {
-                emailTemplateType.SenderPassword = EncryptAndDecrypt.Decrypt(emailTemplateType.SenderPassword);
+                senderPassword = EncryptAndDecrypt.Decrypt(emailTemplateType.SenderPassword);
             }
             foreach (var employee in lstEmployees)
             {
@@ -594,7 +596,7 @@ namespace BLL.NotificationService
                         lstAttachments.Add(attachment);
                         SendMailWithEmbeddedImagesAsync(toAddresses, bccAddresses, ccAddresses, lstAttachments,
                                         emailTemplate.Subject, mailBody,
-                                        emailTemplateType.SenderUserName, emailTemplateType.SenderFrom, emailTemplateType.SenderPassword, emailTemplateType.SenderName, emailTemplateType.SenderPort.ToString(), emailTemplateType.SenderHostName, employee, model.NotifPaySlipCode.GetValueOrDefault(), emailTemplateType.EnableSsl);
+                                        emailTemplateType.SenderUserName, emailTemplateType.SenderFrom, senderPassword, emailTemplateType.SenderName, emailTemplateType.SenderPort.ToString(), emailTemplateType.SenderHostName, employee, model.NotifPaySlipCode.GetValueOrDefault(), emailTemplateType.EnableSsl);
                     }
                     else
                     {
