@@ -444,12 +444,12 @@ namespace BLL.NotificationService
             var notifTempType = dbContext.NotificationTemplateTypes.Include(p => p.NotificationTemplates)
                                  .Include(p => p.NotificationRecieverDetails).Single(p => p.NotificationTemplateTypeCode == 27);
             var currentnotification = notifTempType.NotificationTemplates.First();
+            var senderPassword = notifTempType.SenderPassword;
             if (notifTempType.HaveUserAccount)
             {
-                // The stored sender password is decrypted in the loaded entity before it is used.
-                // SaveChanges must not run on this context afterwards, or the plain password would
-                // be written back.
-                notifTempType.SenderPassword = EncryptAndDecrypt.Decrypt(notifTempType.SenderPassword);
+                // The stored sender password is decrypted into a local copy before it is used.
+                // The loaded entity keeps the stored value.
+                senderPassword = EncryptAndDecrypt.Decrypt(notifTempType.SenderPassword);
             }
             var to = new List<MailAddress>();
             var cc = new List<MailAddress>();
@@ -494,7 +494,7 @@ namespace BLL.NotificationService
                 var mailBody = RazorParse(currentnotification.Body, VactionDueFields);
                 ErrorStr = string.Empty;
                 if (!SendMailMethods.SendMailWithEmbeddedImages(to, Bcc, cc, attachments, currentnotification.Subject, mailBody, ImagePath,
-                    notifTempType.SenderUserName, notifTempType.SenderFrom, notifTempType.SenderPassword, notifTempType.SenderName,
+                    notifTempType.SenderUserName, notifTempType.SenderFrom, senderPassword, notifTempType.SenderName,
                     notifTempType.SenderPort.ToString(), notifTempType.SenderHostName, ref ErrorStr, notifTempType.EnableSsl))
                 {
                     ErrorStr = string.IsNullOrEmpty(ErrorStr) ? "There are error in send mail......" : ErrorStr;
@@ -553,11 +553,12 @@ namespace BLL.NotificationService
             var notifTempType = dbContext.NotificationTemplateTypes.Include(p => p.NotificationTemplates)
                                    .Include(p => p.NotificationRecieverDetails).Single(p => p.NotificationTemplateTypeCode == 27);
             var currentnotification = notifTempType.NotificationTemplates.First();
+            var senderPassword = notifTempType.SenderPassword;
             if (notifTempType.HaveUserAccount)
             {
-                // The same rule applies here: the decrypted password lives only on the tracked
-                // entity, and nothing may save this context afterwards.
-                notifTempType.SenderPassword = EncryptAndDecrypt.Decrypt(notifTempType.SenderPassword);
+                // The same rule applies here: the decrypted password lives only in a local copy,
+                // and the tracked entity keeps the stored value.
+                senderPassword = EncryptAndDecrypt.Decrypt(notifTempType.SenderPassword);
             }
 
             foreach (var emp in lstEmployees.Where(p => !string.IsNullOrEmpty(p.EMail)))
@@ -586,7 +587,7 @@ namespace BLL.NotificationService
                         attachments.Add(attche);
 
                         SendMailWithEmbeddedImagesAsync(to, Bcc, cc, attachments, currentnotification.Subject, mailBody,
-                            notifTempType.SenderUserName, notifTempType.SenderFrom, notifTempType.SenderPassword, notifTempType.SenderName,
+                            notifTempType.SenderUserName, notifTempType.SenderFrom, senderPassword, notifTempType.SenderName,
                             notifTempType.SenderPort.ToString(), notifTempType.SenderHostName, emp, model.NotifVactionDueCode.GetValueOrDefault(), notifTempType.EnableSsl);
 
                     }
