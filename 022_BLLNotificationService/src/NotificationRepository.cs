@@ -149,7 +149,7 @@ namespace BLL.NotificationService
                 afterMin = afterMin * 60;
             }
             var startMonth = commonRepository.GetStartDay();
-            DateTime dt = checkDate.AddDays(-1);
+            DateTime dt = checkDate;
             if (dt.Day >= startMonth && startMonth != 1)
             {
                 dt = dt.AddMonths(1);
@@ -721,17 +721,18 @@ namespace BLL.NotificationService
                         {
                             using (IDbConnection db = new SqlConnection(GetConnectionStringByConfig()))
                             {
-                                db.Execute(@" update Closing set NotifIsSent=1" , new { date = currentDate });
+                                db.Execute(@" update Closing set NotifIsSent=1 where PYear=@pyear and period=@period" , new { pyear = closing.PYear, period = closing.period });
                             }
                         }
                     }
                     var descriptionBody = notificationBodyArBuilder;
                     if (emailTemplateType.IsSendWhatsAppNotifications)
                     {
-                        toUsersMobiles.ForEach(async mob => {
+                        foreach (var mob in toUsersMobiles)
+                        {
                             var whatsAppResponse = await commonRepository.SendWhatsAppMessage(whatsAppInstanceID, whatsAppToken, mob, HTMLStripper(notificationBodyArBuilder));
                             sendWhatsApp = whatsAppResponse.ToLower().Contains(@"message"":""ok");
-                        });
+                        }
                     }
                     if (emailTemplateType.IsSendRealTimeMobileNotifications && userTokens.Count > 0)
                     {
@@ -1319,10 +1320,11 @@ namespace BLL.NotificationService
                         var descriptionBody = notificationBodyArBuilder;
                         if (emailTemplateType.IsSendWhatsAppNotifications)
                         {
-                            toUsersMobiles.ForEach(async mob => {
+                            foreach (var mob in toUsersMobiles)
+                            {
                                 var whatsAppResponse = await commonRepository.SendWhatsAppMessage(whatsAppInstanceID, whatsAppToken, mob, HTMLStripper(notificationBodyArBuilder));
                                 sendWhatsApp = whatsAppResponse.ToLower().Contains(@"message"":""ok");
-                            });
+                            }
                         }
                         if (emailTemplateType.IsSendRealTimeMobileNotifications && userTokens.Count > 0)
                         {
