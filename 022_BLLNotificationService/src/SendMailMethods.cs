@@ -301,7 +301,7 @@ namespace BLL.NotificationService
                     // the end search looks for a double quote.
                     var start = stlocation + 5;
                     var end = body.IndexOf("\"", start, StringComparison.OrdinalIgnoreCase);
-                    if (end > -1)
+                    if (end > -1 && !body.Substring(start, end - start).StartsWith("cid:", StringComparison.OrdinalIgnoreCase))
                     {
                         var imglocation = body.Substring(start, end - start);
                         // The id comes from the attribute's offset; for example, src at offset 120
