@@ -543,7 +543,9 @@ namespace ERPWeb.Controllers
             var empRepo = new EmployeeRepository(ConnectionString, CurrentLanguage);
             string guarantorWho = CommonHelper.GetConfigParameter("WFGuarantor").ConfigValue;
             var employeeGuarantor = empRepo.GetEmpInfoByWFGuarantor(srch.EmpCode, Convert.ToByte(guarantorWho));
-            srch.DivisionCode = srch.DepartmentCode = srch.SectionCode = new List<string>();
+            srch.DivisionCode = new List<string>();
+            srch.DepartmentCode = new List<string>();
+            srch.SectionCode = new List<string>();
             bool isAdminForMultiLocation = false;
             if (Convert.ToByte(guarantorWho) == 56)
             {
@@ -561,7 +563,7 @@ namespace ERPWeb.Controllers
             {
                 srch.SrchUserLocations = new List<byte>();
                 isAdminForMultiLocation = true;
-                List<byte> userLocations = empRepo.GetEmpLocations(employeeCode.GetValueOrDefault(), srch.LocationCode.GetValueOrDefault());
+                List<byte> userLocations = empRepo.GetEmpLocations(srch.EmpCode.GetValueOrDefault(), srch.LocationCode.GetValueOrDefault());
                 srch.SrchUserLocations.AddRange(userLocations);
             }
 
@@ -2269,7 +2271,7 @@ namespace ERPWeb.Controllers
 
         public async Task<JsonResult> GetAllEmployeeByFilter(string filter)
         {
-            var employees = await GetEmployeesByUserPrivilege();
+            var employees = (await GetEmployeesByUserPrivilege()).ToList();
 
             employees.AddRange(await GetEmployeesNotActive());
 
@@ -2281,7 +2283,7 @@ namespace ERPWeb.Controllers
 
         public async Task<JsonResult> GetAttendanceEmployeeByFilter(string filter, string sectionCode, int year = 0, int month = 0)
         {
-            var employees = await GetEmployeesByUserPrivilege();
+            var employees = (await GetEmployeesByUserPrivilege()).ToList();
             employees.AddRange(await GetEmployeesNotActive());
             DateTime beginDate = DateTime.Today;
             DateTime endDate = DateTime.Today;
