@@ -155,11 +155,11 @@ namespace ERPWeb.Controllers
                 {
                     List<EmailTemplateModel> x = repository.GetEmailTemplateJobType(model.EmailTemplateTypeCode, (int)model.JobTypeCode);
 
-                    // On edit, the record being saved is already in the list, so only a count
-                    // above 1 means another template holds the same job type. On create, any match
-                    // is a conflict. For example, editing the only matching template returns 1 row
-                    // and passes, while creating a second one sees 1 row and is rejected.
-                    if ((isEdit && x.Count > 1) || (!isEdit && x.Count > 0))
+                    // The record being saved is left out of the count, so any remaining match
+                    // means another template holds the same job type. For example, editing the
+                    // only matching template leaves no other row and passes, while creating a
+                    // second one sees 1 row and is rejected.
+                    if (x.Count(t => t.EmailTemplateCode != model.EmailTemplateCode) > 0)
                     {
                         return Json(new { success = false, message = Models.Common.Resources.EmailTemplateRes.EmailTemplateForJobTypeExist });
                     }
