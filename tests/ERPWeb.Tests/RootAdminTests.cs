@@ -105,6 +105,17 @@ namespace ERPWeb.Tests
         }
 
         [Fact]
+        public void TheErrorLogIsNotReadByAUserWithoutTheDALTATOFlag()
+        {
+            var user = new LoggedUser { UserPrivileges = new List<int>(), IsDALTATO = false };
+            var controller = Controller(new ErrorLogViewerController(), SignIn(user));
+
+            var result = Assert.IsType<ViewResult>(controller.ErrorLog_Read(new Kendo.Mvc.UI.DataSourceRequest()));
+
+            Assert.Equal(CommonView.UnAuthorized, result.ViewName);
+        }
+
+        [Fact]
         public void ThePrivilegeChangeMailNamesWhoChangedWhoseRights()
         {
             var fields = new SendMailAfterPrivilageFields { ChangePrivilageByName = "Admin", UserOrGroupName = "Payroll & HR" };
