@@ -116,6 +116,17 @@ namespace ERPWeb.Tests
         }
 
         [Fact]
+        public void ANewCandidacySetupIsNotAddedWithTheEditPrivilegeAlone()
+        {
+            var user = new LoggedUser { UserPrivileges = new List<int> { (int)Models.Base.CommonPrivileges.CandidacySetupEdit } };
+            var controller = Controller(new CandidacySetupController(), SignIn(user, "POST"));
+
+            var result = Assert.IsType<ViewResult>(controller.Save(new CandidacySetupModel()));
+
+            Assert.Equal(CommonView.UnAuthorized, result.ViewName);
+        }
+
+        [Fact]
         public void ThePrivilegeChangeMailNamesWhoChangedWhoseRights()
         {
             var fields = new SendMailAfterPrivilageFields { ChangePrivilageByName = "Admin", UserOrGroupName = "Payroll & HR" };
