@@ -303,6 +303,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             var budget = (await _apiWFService.GetPostionBudgetDetails(positionCode, sectionCode)).Response;
 
+            if (budget is null)
+            {
+                budget = new BudgetModel();
+            }
+
             return Json(new
             {
                 Budget = budget.Budget1,
