@@ -152,6 +152,12 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             var message = string.Empty;
             try
             {
+                var storedRequest = (await _apiWFService.GetVehicleRequest(id)).Response;
+                if (storedRequest == null || storedRequest.HaveAnyApproval || storedRequest.CreatedBy != CurrentUser.UserCode)
+                {
+                    return Json(new { status = false, message = WFCommonRes.MsgCantDeleteRequestHaveAction });
+                }
+
                 var apiResonse = await _apiWFService.RemoveVehicleRequest(id);
                 if (apiResonse.IsSucceded)
                 {
