@@ -158,8 +158,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 try
                 {
-                    // Checked.Void means no decision was picked. It ends the whole batch at once,
-                    // so rows after it are not saved, though rows before it already were.
+                    // Checked.Void means no decision was picked. That row is counted as failed
+                    // and the rest of the batch is still saved.
                     if (requestSignatureModel.Approved != Checked.Void)
                     {
                         // The stamp is taken per row from UtcNow shifted to the client's time, so
@@ -192,7 +192,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                             anyException = true;
                     }
                     else
-                        return Json(new { isSaved = false, message = ValidationMessageRes.SelectAnotherOption });
+                    {
+                        anyException = true;
+                        message = ValidationMessageRes.SelectAnotherOption;
+                    }
                 }
                 catch (Exception exception)
                 {
