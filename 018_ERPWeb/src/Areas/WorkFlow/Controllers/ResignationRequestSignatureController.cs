@@ -117,6 +117,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 bool validated = false;
                 var message = string.Empty;
                 validated = validateSaveSignature(requestSignatureModel, ref message);
+                if (!validated)
+                    return Json(new Tuple<bool, string>(false, message));
 
                 var repo = new ResignationRequestSignatureRepository(ConnectionString, CurrentLanguage);
                 var oldSignatures = new List<ResignationRequestSignatureModel>();
@@ -335,6 +337,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             ResignationRequestModel request = null;
             var requestType = new RequestTypeRepository(ConnectionString, CurrentLanguage).GetById(RequestTypeInt);
             var validated = false;
+            var anySuccess = false;
             var message = string.Empty;
 
             var lstResignationSendMail = new List<ResignationSendMailThread>();
@@ -350,7 +353,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     if (model.Approved == (byte)Actions.Pending)
                         continue;
 
-                    validateSaveSignature(model, ref message);
+                    if (!validateSaveSignature(model, ref message))
+                    {
+                        validated = true;
+                        continue;
+                    }
 
                     DateTime currentTime = GetClientDateTime(DateTime.UtcNow); ;
                     model.SignatureDate = currentTime;
@@ -425,6 +432,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                                 DisclaimerSignatureLink= GetSignatureLink((int)RequestType.Disclaimer, request.ResignationRequestCode ?? 0),
                             });
                             scope.Complete();
+                            anySuccess = true;
                         }
                     }
 
@@ -440,7 +448,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
             if (validated)
             {
-                if (lstRequestSignatureModel.Count == 1)
+                if (!anySuccess)
                 {
                     return Json(new Tuple<bool, string>(false, message));
                 }
