@@ -176,6 +176,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             return PartialView(model);
         }
 
+        [HttpPost]
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 15684 })]
         public async Task<ActionResult> Cancel(int id)
         {
