@@ -396,6 +396,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #endregion
 
         #region Cancel
+        [HttpPost]
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { SecurityPrivilegeCode.HealthCertificateRequest_Cancel })]
         public async Task<ActionResult> Cancel(int id)
         {
