@@ -267,11 +267,11 @@ namespace ERPWeb.Areas.WorkFlow.SmartRequestHelpers.SmartRequestStrategy
             var response = new BotResponse(null);
 
             var TrkResponse = await _apiWFService.GetEmployeeTrackAndCostCenter(_model.EmployeeCode, 21);
-            // A missing track id becomes 0.
-            _model.TrackCode = TrkResponse.Response.TrackId ?? 0;
+            // A missing track, or track id, becomes 0.
+            _model.TrackCode = TrkResponse.Response?.TrackId ?? 0;
             if (string.IsNullOrEmpty(_model.CostCenter))
             {
-                _model.CostCenter = TrkResponse.Response.CostCenter;
+                _model.CostCenter = TrkResponse.Response?.CostCenter;
             }
 
             // The integration header must be set for type 21 before the add call.
