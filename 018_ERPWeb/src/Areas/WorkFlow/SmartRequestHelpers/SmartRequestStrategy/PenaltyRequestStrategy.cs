@@ -158,9 +158,8 @@ public class PenaltyRequestStrategy : IRequestStrategy
                 {
                     _penaltyRequestModel.Comment = message;
                     var respTrack = await _apiWFService.GetEmployeeTrack(_penaltyRequestModel.EmployeeCode, RequestType.PenaltyRequest, false);
-                    // A missing track id becomes 0 and is still submitted; a null track response
-                    // would throw here.
-                    _penaltyRequestModel.TrackCode = respTrack.Response.TrackId.GetValueOrDefault();
+                    // A missing track, or track id, becomes 0 and is still submitted.
+                    _penaltyRequestModel.TrackCode = respTrack.Response?.TrackId ?? 0;
                     var apiResponse = await _apiWFService.AddPenaltyRequest(_penaltyRequestModel);
                     if (apiResponse.IsSucceded)
                     {
