@@ -141,7 +141,7 @@ public class RenewContractRequestStrategy : IRequestStrategy
             {
                 _masterRequest.Notes = message;
                 var respTrack = await _apiWFService.GetEmployeeTrack(_masterRequest.EmployeeCode.GetValueOrDefault(), RequestType.RenewContract, false);
-                _masterRequest.TrackCode = respTrack.Response.TrackId.GetValueOrDefault();
+                _masterRequest.TrackCode = respTrack.Response?.TrackId ?? 0;
                 // The header must be set before the add call so the request is sent under the
                 // renewal request type.
                 _apiWFService._integrationManager.HeaderData = HeaderData.CreateHeaderData((int)RequestType.RenewContract);
