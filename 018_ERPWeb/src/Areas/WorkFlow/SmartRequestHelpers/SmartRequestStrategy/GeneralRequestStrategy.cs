@@ -211,7 +211,7 @@ namespace ERPWeb.Areas.WorkFlow.SmartRequestHelpers.SmartRequestStrategy
 
                     var employeeTrackResponse = await _apiWFService.GetOtherEmployeeTrackFromOtherEmp(_masterRequest.EmployeeCode.GetValueOrDefault(), 19, _masterRequest.GeneralsRequestNavigations.GeneralRequestTypeCode, false);
                     // With no employee track, the track code is sent as 0.
-                    _masterRequest.TrackCode = employeeTrackResponse.Response.EmployeeTrackDto != null ? employeeTrackResponse.Response.EmployeeTrackDto.TrackId.GetValueOrDefault() : 0;
+                    _masterRequest.TrackCode = employeeTrackResponse.Response?.EmployeeTrackDto != null ? employeeTrackResponse.Response.EmployeeTrackDto.TrackId.GetValueOrDefault() : 0;
                     _masterRequest.RequestTypeCode = 19;
 
                     var masterRequestResponse = await _apiWFService.AddGeneralRequest(_masterRequest);
