@@ -417,15 +417,15 @@ namespace ERPWeb.Areas.WorkFlow.SmartRequestHelpers.SmartRequestStrategy
                 if (!string.IsNullOrEmpty(message))
                 {
                     _masterRequest.Notes = message;
-                    // The approval track is resolved for the chosen adjustment type. If the
-                    // service returns no track or employee info, the following dereferences throw.
+                    // The approval track is resolved for the chosen adjustment type; with no track
+                    // the track code is sent as 0.
                     var employeeTrackFromOtherEmp = await _apiWFService.GetOtherEmployeeTrackFromOtherEmp(_masterRequest.EmployeeCode.GetValueOrDefault(), EntityRequestTypeEnum.MonthlyEffectRequest.GetHashCode(), _masterRequest.MonthlyEffectsRequestNavigations.MonthlyEffectTypeCode.GetValueOrDefault(), false);
-                    _masterRequest.TrackCode = employeeTrackFromOtherEmp.Response.EmployeeTrackDto.TrackId.GetValueOrDefault();
+                    _masterRequest.TrackCode = employeeTrackFromOtherEmp.Response?.EmployeeTrackDto?.TrackId ?? 0;
                     // A cost center chosen in the CostCenter step wins. Otherwise the employee's
                     // own cost center is used.
                     if (_masterRequest.CostCenter is null)
                     {
-                        _masterRequest.CostCenter = employeeTrackFromOtherEmp.Response.EmployeeInfo.CostCenter;
+                        _masterRequest.CostCenter = employeeTrackFromOtherEmp.Response?.EmployeeInfo?.CostCenter;
                     }
                     // The header is set on the shared integration manager just before saving, so
                     // that this request is tagged as a monthly effect request. Other callers
