@@ -13,10 +13,13 @@ using System.Web.SessionState;
 using BLL.Base;
 using ERPWeb.Areas.WorkFlow;
 using ERPWeb.Areas.WorkFlow.Controllers;
+using ERPWeb.Areas.WorkFlow.SmartRequestHelpers;
+using ERPWeb.Areas.WorkFlow.SmartRequestHelpers.SmartRequestStrategy;
 using Models.Base.Resources;
 using Models.Common;
 using Models.WorkFlow;
 using Models.WorkFlow.ClientRequestsDto;
+using Models.WorkFlow.Resources;
 using Xunit;
 
 namespace WorkFlow.Tests
@@ -150,6 +153,19 @@ namespace WorkFlow.Tests
             var filter = controller.GetVacationRequestFilter(new RequestSearch { SrchSalaryAdvanceRequired = true }).ToString();
 
             Assert.Contains("[WF_VacationRequest].SalaryAdvanceRequired = 1", filter);
+        }
+
+        [Fact]
+        public async Task ASmartBonusRequestOfAnEmployeeWithNoTrackIsSentWithTrackZero()
+        {
+            var api = new Api();
+            var model = new Models.WorkFlow.ApiDto.ApiMasterRequestsModel { EmployeeCode = 5 };
+
+            var response = await new BonusRequestStrategy(api.Service, model).ProcessRequest(null, "Thanks", "Notes", new List<string>(), null, null);
+
+            Assert.Contains(api.Calls, c => (string)c[0] == "AddBonusRequest");
+            Assert.Equal(0, model.TrackCode);
+            Assert.True(response.IsValid);
         }
 
         /// <summary>
