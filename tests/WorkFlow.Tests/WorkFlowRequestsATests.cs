@@ -168,6 +168,17 @@ namespace WorkFlow.Tests
             Assert.True(response.IsValid);
         }
 
+        [Fact]
+        public async Task ASmartResignationOfAnEmployeeWhoManagesNoUnitAsksForTheDateNext()
+        {
+            var model = new ApiResignationRequestModel { EmployeeCode = 5 };
+
+            var response = await new ResignationRequestStrategy(new Api().Service, model).ProcessRequest("3", "3", "ResignationCode", new List<string>());
+
+            Assert.Equal("ResignationDate", response.PropertyName);
+            Assert.Equal(SmartRequestRes.ResignationRequestDate, response.Message);
+        }
+
         /// <summary>
         /// The controller as a signed-in employee's request reaches it: a session holding the user.
         /// </summary>
