@@ -86,5 +86,17 @@ namespace WorkFlow.Tests
             Assert.Equal("TimeTo", response.PropertyName);
             Assert.Equal((int)Models.Base.RequestType.PermissionRequest, response.RequestType);
         }
+
+        [Fact]
+        public void PermissionEndTimeBeforeTheStartTimeIsRejected()
+        {
+            var model = new ApiPermissionRequestModel { TimeFrom = new TimeSpan(17, 0, 0) };
+            var strategy = new PermissionRequestStrategy(null, model);
+
+            BotResponse response = strategy.ProcessRequest(null, "16:30", "TimeTo", new List<string>()).Result;
+
+            Assert.False(response.IsValid);
+            Assert.Null(model.TotalMinutes);
+        }
     }
 }
