@@ -98,5 +98,17 @@ namespace WorkFlow.Tests
             Assert.False(response.IsValid);
             Assert.Null(model.TotalMinutes);
         }
+
+        [Fact]
+        public void VacationToDateBeforeTheFromDateIsRejected()
+        {
+            var model = new ApiCombinedVacationsRequestModel { FromDate = new DateTime(2024, 3, 15) };
+            var strategy = new CombinedVacationsRequestStrategy(null, model);
+
+            BotResponse response = strategy.ProcessRequest(null, "2024-03-10", "ToDate", new List<string>()).Result;
+
+            Assert.False(response.IsValid);
+            Assert.Equal(0, model.DaysCount);
+        }
     }
 }
