@@ -59,10 +59,13 @@ namespace Database.Tests
             var typed = new JObject { ["Approved"] = "2", ["SignatureComment"] = "Stay with us" };
             var fields = Regex.Matches(form, "<input [^>]*name=\"(?!__)[^>]*>").Cast<Match>().Select(i => i.Value).SelectMany(i => new[] { Attribute(i, "name"),
                 (string)typed[Attribute(i, "name")] ?? (i.Contains("type=\"hidden\"") || (string)(row[Attribute(i, "name")] as JValue) == null ? Attribute(i, "value") : (string)row[Attribute(i, "name")]) }).ToArray();
-            var signed = await Post(manager, Attribute(Regex.Match(form, "<form [^>]*>").Value, "action"), fields);
+            var action = Attribute(Regex.Match(form, "<form [^>]*>").Value, "action");
+            var signed = await Post(manager, action, fields);
 
             Assert.Contains("\"Item1\":true", signed);
             Assert.Equal(2, (int)(await Rows(manager, "/WorkFlow/ResignationRequest/Index")).Single(r => (string)r["Comment"] == comment)["DepartmentApproval"]);
+            // the same form sent again, as a second click would, is refused: the signature is already given
+            Assert.Contains("\"Item1\":false", await Post(manager, action, fields));
         }
 
         [Fact]
