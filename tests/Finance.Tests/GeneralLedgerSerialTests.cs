@@ -23,6 +23,15 @@ namespace Finance.Tests
         }
 
         [Fact]
+        public void A_journal_serial_search_typed_with_a_trailing_dash_drops_the_serial_filter()
+        {
+            var search = new SearchJournalHeaderModel { SrchJournalHeaderSerialStr = "15-", SrchJournalTypeFinancialBranchSerialStr = "7-" };
+            search.ProcessSrchJournalHeaderSerialStr();
+            Assert.Null(search.SrchJournalHeaderSerial);
+            Assert.Null(search.SrchJournalTypeFinancialBranchSerial);
+        }
+
+        [Fact]
         public void An_expense_due_shows_its_serial_after_its_month()
         {
             Assert.Equal("03-42", new ExpenseDueModel { YearMonth = 3, ExpenseDueSerial = 42 }.ExpenseDueSerialGridStr);
