@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -83,6 +84,49 @@ namespace Database.Tests
             Assert.Contains("\"result\":true", sent);
             var mails = await MailsTo(since, "admin@erp.localhost", "manager@erp.localhost");
             Assert.All(mails, m => Assert.Contains("Subject: Monthly pay slip", m));
+        }
+
+        [Fact]
+        public async Task A_pay_slip_mail_sent_with_the_senders_account_goes_to_each_group_chosen_on_its_screen()
+        {
+            var admin = await Session("admin");
+            using (var db = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=ERP_Branch;User ID=sa;Password=x"))
+            {
+                db.Open();
+                Func<string, int> run = sql => new SqlCommand(sql, db).ExecuteNonQuery();
+                run("DELETE FROM NotifEmployeesGroupDetail WHERE NotifEmployeeGroupId IN (9301, 9302)");
+                run("DELETE FROM NotifEmployeesGroup WHERE NotifEmployeesGroupId IN (9301, 9302)");
+                run("INSERT INTO NotifEmployeesGroup (NotifEmployeesGroupId, GroupName, GroupArabic_Name, EMail) VALUES "
+                    + "(9301, 'Pay slips A', 'Pay slips A', 'payslips-a@erp.localhost'), (9302, 'Pay slips B', 'Pay slips B', 'payslips-b@erp.localhost')");
+                run("INSERT INTO NotifEmployeesGroupDetail (NotifEmployeeGroupId, EmployeeCode) VALUES (9301, 1), (9302, 2)");
+                // the pay slip's sender with an account over SSL, its password stored encrypted as the notification kinds keep it
+                var password = new SqlCommand("UPDATE NotificationTemplateType SET EnableSsl = 1, SenderPassword = @password WHERE NotificationTemplateTypeCode = 14", db);
+                password.Parameters.AddWithValue("@password", DAL.NotificationService.EncryptAndDecrypt.Encrypt("Mail@123"));
+                password.ExecuteNonQuery();
+                try
+                {
+                    // the administrator's batch of October, else a new one
+                    var batch = ((JArray)JObject.Parse(await Post(admin, "/NotificationService/EmailPaySlip/EmailPaySlip_Read", new KeyValuePair<string, string>[0]))["Data"])
+                        .FirstOrDefault(b => (int)b["PYear"] == 2026 && (int)b["Period"] == 10 && (string)b["CreatedByName"] == "Administrator");
+                    var page = await admin.Client.GetStringAsync(Site + "/NotificationService/EmailPaySlip/Save" + (batch == null ? "" : "?id=" + batch["NotifPaySlipCode"]));
+                    var form = Typed(Fields(page), "Period", "10", "Status", "3", "EmployeeType", "").ToList();
+                    var since = DateTime.Now.AddSeconds(-1);
+                    var sent = await Post(admin, "/NotificationService/EmailPaySlip/Save", form.Concat(new[]
+                    {
+                        Field("ListSectionCode", "9301"), Field("ListSectionCode", "9302"),
+                        Field("LstEmployees.Index", "n0"), Field("LstEmployees[n0].EmployeeCode", "1"), Field("LstEmployees.Index", "n1"), Field("LstEmployees[n1].EmployeeCode", "2")
+                    }));
+
+                    Assert.Contains("\"result\":true", sent);
+                    await MailsTo(since, "payslips-a@erp.localhost", "payslips-b@erp.localhost");
+                }
+                finally
+                {
+                    run("UPDATE NotificationTemplateType SET EnableSsl = 0, SenderPassword = NULL WHERE NotificationTemplateTypeCode = 14");
+                    run("DELETE FROM NotifEmployeesGroupDetail WHERE NotifEmployeeGroupId IN (9301, 9302)");
+                    run("DELETE FROM NotifEmployeesGroup WHERE NotifEmployeesGroupId IN (9301, 9302)");
+                }
+            }
         }
 
         [Fact]
