@@ -121,8 +121,7 @@ public class ManpowerBudgetRequestSignatureController : WorkFlowBaseController
              var requestType = DapperDataLayer.Query<RequestTypeModel>(ConnectionString,$"select * from WF_RequestType where RequestTypeId ={RequestTypeInt}").FirstOrDefault();
              ViewBag.SignatureApprovedCommentMandatory =    requestType.SignatureApprovedCommentMandatory;
              ViewBag.SignatureRefusedComentMandatory =    requestType.SignatureRefusedComentMandatory;
-             // Unlike StepNumber, this line has no null guard for masterSignatureEntity.
-             ViewBag.IsRecommandOnly = masterSignatureEntity.IsRecommandOnly;
+             ViewBag.IsRecommandOnly = masterSignatureEntity?.IsRecommandOnly ?? false;
               WebApiResponse<List<ApiMasterRequestsSignatureModel>> reasultDataReqestSign = await _apiWorkFlowService.GetMasterRequestsSignatures(model.MasterRequestCode);
               ViewBag.RequestSignatures = reasultDataReqestSign.Response;
               WebApiResponse<List<RecommendationTypeModel>> reasultDataRecommendation = await _apiWorkFlowService.GetRecommendationType();
