@@ -260,7 +260,7 @@ namespace ERPWeb.Areas.Personal.Controllers
                         byte[] imageBytes = null;
                         MemoryStream ms = new MemoryStream(fileManager.ReadFile(sourcePath));
                         var bitOrg = new Bitmap(Image.FromStream(ms), new Size(50, 50));
-                        bitOrg.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                        using (var outMs = new MemoryStream()) bitOrg.Save(outMs, System.Drawing.Imaging.ImageFormat.Png);
                         ImageConverter converter = new ImageConverter();
                         imageBytes = (byte[])converter.ConvertTo(bitOrg, typeof(byte[]));
                         bitOrg.Dispose();
