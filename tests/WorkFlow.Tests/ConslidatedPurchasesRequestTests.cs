@@ -66,11 +66,14 @@ namespace WorkFlow.Tests
 
         /// <summary>
         /// Stands in for a back-end service: answers each call as succeeded, with the response given for its
-        /// method name; a property that is itself a service gets its own stand-in.
+        /// method name, or as not succeeded with the failure message when one is set; a property that is itself a
+        /// service gets its own stand-in.
         /// </summary>
-        private sealed class Api : RealProxy
+        internal sealed class Api : RealProxy
         {
             public Dictionary<string, object> Responses { get; } = new Dictionary<string, object>();
+
+            public string FailureMessage { get; set; }
 
             public Api(Type service) : base(service) { }
 
@@ -82,13 +85,14 @@ namespace WorkFlow.Tests
                 if (method.IsSpecialName)
                 {
                     if (method.ReturnType.IsInterface)
-                        reply = new Api(method.ReturnType).GetTransparentProxy();
+                        reply = new Api(method.ReturnType) { FailureMessage = FailureMessage }.GetTransparentProxy();
                 }
                 else if (method.ReturnType.IsGenericType && method.ReturnType.GetGenericTypeDefinition() == typeof(Task<>))
                 {
                     Type envelope = method.ReturnType.GetGenericArguments()[0];
                     object value = Activator.CreateInstance(envelope);
-                    envelope.GetProperty("IsSucceded")?.SetValue(value, true);
+                    envelope.GetProperty("IsSucceded")?.SetValue(value, FailureMessage == null);
+                    envelope.GetProperty("Message")?.SetValue(value, FailureMessage);
                     if (Responses.TryGetValue(method.Name, out object response))
                         envelope.GetProperty("Response").SetValue(value, response);
                     reply = typeof(Task).GetMethod("FromResult").MakeGenericMethod(envelope).Invoke(null, new[] { value });
