@@ -143,10 +143,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 try
                 {
                     var response = await _apiWFService.SaveFingerPrintRequestSignature(requestSignatureModel);
-                    status = response.IsSucceded;
                     message = response.Message;
 
-                    if (!status)
+                    if (response.IsSucceded)
+                        status = true;
+                    else
                         anyException = true;
                 }
                 catch (Exception ex)
