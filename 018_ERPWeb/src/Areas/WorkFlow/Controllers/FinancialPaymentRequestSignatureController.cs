@@ -146,7 +146,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     LogInterface.WriteLog(ex.ToString(), LogInterface.LogCategory.Error, "Save Financial Payment Request Signature Error", false);
                 }
             }
-            if (!status && string.IsNullOrEmpty(message))
+            if (!anySucceeded && string.IsNullOrEmpty(message))
                 return Json(new { status = false, message });
             if (anyException && (lstRequestSignatureModel.Count == 1 || !anySucceeded))
             {
