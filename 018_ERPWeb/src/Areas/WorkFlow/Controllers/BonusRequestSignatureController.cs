@@ -108,11 +108,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 requestDetails.ParentRequestNavigation = null;
             }
 
-            // Picks the signature step this approver is on; the next line throws if no step
-            // matches id.
+            // Picks the signature step this approver is on; with no step matching id it is 0.
             var requestStep = requestDetails.WfMasterRequestsSignatures.FirstOrDefault(p => p.MasterRequestSignatureCode == id);
 
-            ViewBag.StepNumber = requestStep.StepNumber;
+            ViewBag.StepNumber = requestStep?.StepNumber ?? 0;
             ViewBag.TrackIsOrdered = requestDetails.TrackCodeNavigation.IsOrdered;
             ViewBag.RequestModel = requestDetails;
 
