@@ -99,11 +99,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             var allRequestDetailsForSign = response.Response;
             var requestDetails = allRequestDetailsForSign.RequestDetails;
             // Picks the signature row being opened by its own code; if that row is absent the
-            // StepNumber read below throws.
+            // step number is 0.
             var lastRequestSignature = requestDetails.WfMasterRequestsSignatures
                 .FirstOrDefault(p => p.MasterRequestSignatureCode == lngId);
 
-            ViewBag.StepNumber = lastRequestSignature.StepNumber;
+            ViewBag.StepNumber = lastRequestSignature?.StepNumber ?? 0;
             ViewBag.TrackIsOrdered = requestDetails.TrackCodeNavigation.IsOrdered;
 
             ViewBag.RequestModel = requestDetails;
