@@ -100,7 +100,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             // The signature is looked up by the decrypted id inside the request's own signature
             // list. Its step number feeds both the view and the posted model.
             var sig = loanRequest.LoanRequestSignatures.FirstOrDefault(x => x.LoanRequestSignatureId == id);
-            ViewBag.StepNumber = sig.StepNumber;
+            ViewBag.StepNumber = sig?.StepNumber ?? 0;
             ViewBag.TrackIsOrdered = loanRequest.TrackIsOrdered;
             var employeeInfo = result.Employee;
 
@@ -131,7 +131,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 LoanRequestSignatureId = id,
                 LoanRequestId = requestId,
-                StepNumber = sig.StepNumber,
+                StepNumber = sig?.StepNumber ?? 0,
                 RecordAddDate = loanRequest.RecordAddDate,
                 RequestDateHijri = loanRequest.RequestDateHijri,
                 RequestSignaturesFiles = result.RequestSignaturesFiles,
