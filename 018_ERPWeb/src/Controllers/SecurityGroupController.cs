@@ -80,7 +80,7 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult CheckDefaultGroup(SecurityGroupModel model)
         {
-            if (!CheckAuthorization((int)CommonPrivileges.Edit))
+            if (!CheckAuthorization((int)(model.SecurityGroupCode.HasValue ? CommonPrivileges.Edit : CommonPrivileges.Add)))
             {
                 return View(UnAuthorized);
             }
@@ -99,7 +99,7 @@ namespace ERPWeb.Controllers
         [HttpPost]
         public ActionResult Save(SecurityGroupModel model)
         {
-            if (!CheckAuthorization((int)CommonPrivileges.Edit))
+            if (!CheckAuthorization((int)(model.SecurityGroupCode.HasValue ? CommonPrivileges.Edit : CommonPrivileges.Add)))
             {
                 return View(UnAuthorized);
             }
