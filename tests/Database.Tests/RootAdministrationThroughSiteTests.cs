@@ -1,0 +1,60 @@
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+using static Database.Tests.LogInThroughSiteTests;
+
+namespace Database.Tests
+{
+    /// <summary>
+    /// The root's database update and SQL screens, through the site started by scripts/start-web.sh.
+    /// </summary>
+    public class RootAdministrationThroughSiteTests
+    {
+        private const string Site = "http://127.0.0.1:8080";
+
+        [Fact]
+        public async Task A_database_update_script_whose_batch_fails_is_not_reported_as_applied()
+        {
+            // the site's update scripts (~/DBScript/script/), one named by its number
+            var folder = Path.Combine(SiteRoot(), "DBScript", "script");
+            Directory.CreateDirectory(folder);
+            var script = Path.Combine(folder, "98761 update test.txt");
+            File.WriteAllText(script, "SELECT 1\nGO\nSELECT * FROM NoSuchTableOfTheUpdateTest\nGO\nSELECT 2\n");
+            try
+            {
+                var answer = await Post("/LastestSqlUpdate/Save", "fileNumber", "98761");
+
+                Assert.DoesNotContain("\"result\":true", answer);
+                Assert.Contains("nosuchtableoftheupdatetest", answer.ToLowerInvariant());
+            }
+            finally
+            {
+                File.Delete(script);
+            }
+        }
+
+        private static async Task<string> Post(string path, string name, string value)
+        {
+            using (var client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }))
+            {
+                await LogIn(client);
+                var token = Regex.Match(await client.GetStringAsync(Site + "/Home/MyProfile"), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
+                return await (await client.PostAsync(Site + path, new FormUrlEncodedContent(new[]
+                {
+                    Field("__RequestVerificationToken", token), Field(name, value)
+                }))).Content.ReadAsStringAsync();
+            }
+        }
+
+        private static string SiteRoot()
+        {
+            var dir = new DirectoryInfo(System.AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "ERP.sln")))
+                dir = dir.Parent;
+            return Path.Combine(dir.FullName, "018_ERPWeb");
+        }
+    }
+}
