@@ -36,6 +36,14 @@ namespace Database.Tests
             }
         }
 
+        [Fact]
+        public async Task An_update_whose_where_clause_compares_with_another_operator_is_run()
+        {
+            var answer = await Post("/SqlInterface/RunQuary", "textquary", "update SystemMenu set Sequence = Sequence where SystemMenuCode < 0");
+
+            Assert.Contains("<table>", answer);
+        }
+
         private static async Task<string> Post(string path, string name, string value)
         {
             using (var client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }))
