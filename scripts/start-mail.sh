@@ -13,7 +13,10 @@ if [ ! -f "$run/smtp/cert.pem" ]; then
   openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=127.0.0.1" -addext "subjectAltName=DNS:127.0.0.1,IP:127.0.0.1" \
     -keyout "$run/smtp/key.pem" -out "$run/smtp/cert.pem" 2>/dev/null
 fi
-# The senders use STARTTLS and Mono checks the server's certificate against the user's trust store.
+# The senders use STARTTLS and Mono checks the server's certificate against the user's trust store. Where the store
+# holds another checkout's certificate of the same name, one run adds this one and then removes the other under the
+# same file name, leaving none: the second run adds it back.
+cert-sync --user "$run/smtp/cert.pem" >/dev/null
 cert-sync --user "$run/smtp/cert.pem" >/dev/null
 nohup python3 "$root/stubs/SmtpStandIn/smtp_standin.py" 25 "$run/mail" "$run/smtp/cert.pem" "$run/smtp/key.pem" >"$run/smtp-standin.log" 2>&1 &
 echo $! >"$pid"
