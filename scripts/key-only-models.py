@@ -81,18 +81,18 @@ def key_only(name, path=None):
 # declared return types of every method in the web project (services, repositories)
 returns = {}
 web_texts = {}
-for path in cs_files('018_ERPWeb/src'):
+for path in cs_files('ERPWeb/src'):
     text = strip_comments(open(path, encoding='utf-8-sig', errors='replace').read())
     web_texts[path] = text
     for m in re.finditer(r'^[ \t]*(?:public\s+)?(?:async\s+)?(\S+(?: \S+>+)*)\s+(\w+)\s*\([^;{)]*\)\s*;', text, re.M):
         returns.setdefault(m.group(2), set()).add((m.group(1), usings_of(text)))
 
 not_built = set()
-for root, dirs, files in os.walk('018_ERPWeb'):
+for root, dirs, files in os.walk('ERPWeb'):
     for f in files:
         if f == 'NotBuilt.props':
             for r in re.findall(r'Remove="([^"]+)"', open(os.path.join(root, f)).read()):
-                not_built.add(os.path.normpath(os.path.join('018_ERPWeb', r.replace('\\', '/'))))
+                not_built.add(os.path.normpath(os.path.join('ERPWeb', r.replace('\\', '/'))))
 
 ACTION = re.compile(r'public\s+(?:async\s+)?[\w<>]+\s+(\w+)\s*\(([^)]*)\)\s*\{')
 IDENT = re.compile(r'\b([A-Z]\w*)\b')

@@ -3,7 +3,7 @@
 where MVC looks for it, and which are missing: `python3 scripts/missing-views.py [--all]`."""
 import glob, os, re, sys
 
-web = os.path.join(os.path.dirname(os.path.abspath(__file__)), "..", "018_ERPWeb")
+web = os.path.join(os.path.dirname(os.path.abspath(__file__)), "..", "ERPWeb")
 left_out = set()
 for props in glob.glob(web + "/**/NotBuilt.props", recursive=True):
     left_out |= set(re.findall(r'Compile Remove="([^"]+)"', open(props).read()))

@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Runs the notification service (008_NotificationService, a ServiceBase program) under mono-service;
+# Runs the notification service (NotificationService, a ServiceBase program) under mono-service;
 # builds it first if needed. mono-service makes the -d folder (.run/notification-service) the service's
 # base folder: its job loops write their passes to Info/ and their errors to Error/ there (one file a
 # day), and the application log to Logs/.
@@ -8,7 +8,7 @@
 set -euo pipefail
 root="$(cd "$(dirname "$0")/.." && pwd)"
 run="$root/.run"
-bin="$root/008_NotificationService/bin/Debug"
+bin="$root/NotificationService/bin/Debug"
 lock="$run/notification-service.lock"
 dir="$run/notification-service"
 
@@ -26,7 +26,7 @@ stop() {
 start() {
   dpkg -s mono-complete >/dev/null 2>&1 || { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete >/dev/null; }
   bash "$root/scripts/start-mail.sh"
-  [ -f "$bin/NotificationService.exe" ] || dotnet build "$root/008_NotificationService/NotificationService.csproj" -nologo -v:q -clp:NoSummary
+  [ -f "$bin/NotificationService.exe" ] || dotnet build "$root/NotificationService/NotificationService.csproj" -nologo -v:q -clp:NoSummary
   stop
   # The loops write into these folders and do not create them.
   mkdir -p "$dir/Error" "$dir/Info" "$dir/Logs"

@@ -17,7 +17,7 @@ import collections, json, os, re, socket, subprocess, sys, time, urllib.request,
 
 root = os.path.dirname(os.path.dirname(os.path.abspath(__file__)))
 out = os.path.join(root, 'stubs/RestBackEndStandIn/shapes.tsv')
-sources = [os.path.join(root, d) for d in ('018_ERPWeb/src', '017_DALTATOIntegration/src')]
+sources = [os.path.join(root, d) for d in ('ERPWeb/src', 'DALTATOIntegration/src')]
 
 
 def files():
@@ -284,7 +284,7 @@ def write():
             if k:
                 keys[resource][k] += 2 if key else 1
     with open(out, 'w') as o:
-        o.write('# made by scripts/rest-shapes.py from the callers in 018_ERPWeb: <verb> <ApiId>/<path> <shape> where it\n'
+        o.write('# made by scripts/rest-shapes.py from the callers in ERPWeb: <verb> <ApiId>/<path> <shape> where it\n'
                 '# differs from RestBackEnd.DefaultShape, and key <Resource> <key property> where it is not <Resource>Code\n')
         for (verb, path), c in sorted(shapes.items()):
             shape = c.most_common(1)[0][0]

@@ -20,11 +20,11 @@ port="${1:-8080}"
 for pkg in mono-complete mono-fastcgi-server4 nginx-light; do
   dpkg -s "$pkg" >/dev/null 2>&1 || { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "$pkg" >/dev/null; }
 done
-[ -f "$root/018_ERPWeb/bin/ERPWeb.dll" ] || dotnet build "$root/ERP.sln" -nologo -v:q -clp:NoSummary -m
+[ -f "$root/ERPWeb/bin/ERPWeb.dll" ] || dotnet build "$root/ERP.sln" -nologo -v:q -clp:NoSummary -m
 stop
 bash "$root/scripts/start-db.sh" start
 bash "$root/scripts/start-mail.sh"   # the mail server's stand-in: mail the site sends lands in .run/mail
-web="$root/018_ERPWeb"
+web="$root/ERPWeb"
 export MONO_IOMAP=all
 mono "$root/stubs/RestBackEndStandIn/bin/RestBackEndStandIn.exe" 8095 "$root/database/rest-backend" >"$run/rest.log" 2>&1 &
 echo $! > "$run/rest.pid"

@@ -84,7 +84,7 @@ namespace Database.Tests
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "ERP.sln")))
                 dir = dir.Parent;
-            return Path.Combine(dir.FullName, "018_ERPWeb");
+            return Path.Combine(dir.FullName, "ERPWeb");
         }
     }
 }
