@@ -94,7 +94,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.WorkFlow.ClientRequestsDto;
     using ClientRequestsDto = global::Models.WorkFlow.ClientRequestsDto;
 
-    // ApiWorkFlowService_.cs
+    // ApiWorkFlowService.ClientDayOffAndFinancialPaymentRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<DALTATO.Integration.Dto.WebApiResponse<List<EmployeeModel>>> CancelClientRequest(ClientRequestsDto.ApiClientMasterRequestsModel model);
@@ -158,7 +158,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::DALTATO.Integration.Dto;
     using global::DALTATOArchitectureBase.Paging;
 
-    // ApiWorkFlowService.2.cs
+    // ApiWorkFlowService.SignaturesMedicalAndJobOfferRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<int>> SaveSignature(ApiMasterRequestsSignatureModel Model);
@@ -217,7 +217,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Web;
     using global::System.Web.Configuration;
 
-    // ApiWorkFlowService.3.cs
+    // ApiWorkFlowService.LetterScholarshipTargetAndCardRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<DALTATO.Integration.Dto.WebApiResponse<WFJobOfferModel>> GetJobOfferCustomForWFRequest(int jobOfferCode);
@@ -288,7 +288,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Threading.Tasks;
     using global::System.Web;
 
-    // ApiWorkFlowService.4.cs
+    // ApiWorkFlowService.PurchasesTimeSheetAndProjectFingerPrints.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<MasterRequestPostResponseModel>> AddReimbursementRequest(ApiMasterRequestsModel model);
@@ -353,7 +353,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::ERPWeb.Helper;
     using global::DALTATOArchitectureBase.Paging;
 
-    // ApiWorkFlowService.5.cs
+    // ApiWorkFlowService.AssignmentContractVehicleAndGeneralRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<Dto.WebApiResponse<List<EmployeeFingerAreaPointModel>>> GetFingerprintsOutsideProject(int? employeeCode, DateTime? srchFromDate, DateTime? SrchToDate, int? SrchSectionCode, int? SrchDepartmentCode, int? SrchFingerAreaCode);
@@ -419,7 +419,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.Personal;
     using global::Models.Common;
 
-    // ApiWorkFlowService.6.cs
+    // ApiWorkFlowService.EmployeeDataNewEmployeesAndTransferRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<PagingResult<ChangeEmployeeDataRequestOutPutGridModel>>> GetSearchChangeEmployeeDataRequest(RequestSearch searchModel);
@@ -475,7 +475,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Threading.Tasks;
     using BonusTypeModel = global::Models.Base.BonusTypeModel;
 
-    // ApiWorkFlowService.7.cs
+    // ApiWorkFlowService.BonusSocialCareAndCasualRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<PagingResult<BonusRequestOutPutGridModel>>> GetSearchBonusRequest(RequestSearch searchModel);
@@ -543,7 +543,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.Personal;
     using global::Telerik.Reporting;
 
-    // ApiWorkFlowService.8.cs
+    // ApiWorkFlowService.AirTicketResidenceAndTaskForceRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<AirTicketRequestModel>> GetAirTicketRequest(object key);
@@ -604,7 +604,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Collections.Generic;
     using global::System.Threading.Tasks;
 
-    // ApiWorkFlowService.9.cs
+    // ApiWorkFlowService.PromotionMonthlyEffectsAndPenaltyRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<Models.WorkFlow.ApiDto.ApiMasterRequestsModel>> GetHireCandidateRequestDetails(int id);
@@ -663,7 +663,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::DALTATO.Integration;
     using global::DALTATO.Integration.Dto;
 
-    // ApiWorkFlowService.10.cs
+    // ApiWorkFlowService.PenaltyFingerPrintAndCompensationRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<ApiTrackModel>> GetSkippableMainTrack(int employeeCode, int requestTypeId);
@@ -721,7 +721,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Threading.Tasks;
     using global::System.Web;
 
-    // ApiWorkFlowService.11.cs
+    // ApiWorkFlowService.ResignationLoanAndPermissionRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<ApiResignationRequestModel>> EditResignationRequest(ApiResignationRequestModel model, object key);
@@ -776,7 +776,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Threading.Tasks;
     using global::ERPWeb.Helper;
 
-    // ApiWorkFlowService.12.cs
+    // ApiWorkFlowService.PermissionOverTimeAndEmployeeLookups.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<PagingResult<PermissionRequestSignatureGridModel>>> GetPermissionRequestSignaturesByUser(RequestSearch searchModel);
@@ -838,7 +838,7 @@ namespace ERPWeb.Areas.WorkFlow
     using DepartmentModel = global::Models.BasicData.DepartmentModel;
     using SectionModel = global::Models.BasicData.SectionModel;
 
-    // ApiWorkFlowService.13.cs
+    // ApiWorkFlowService.PositionTasksAndCommonLookups.cs
     public partial interface IApiWorkFlowService
     {
         System.Threading.Tasks.Task<WebApiResponse<List<ApiTrackModel>>> GetTracksFollowRequests(int requestTypeCode);
@@ -905,7 +905,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Collections.Generic;
     using global::System.Threading.Tasks;
 
-    // ApiWorkFlowService.14.cs
+    // ApiWorkFlowService.LookupsAndVehicleDirectionMaintenanceTypes.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<List<CommonRequestSignatureStateModel>>> GetCommonRequestSignatureState(long id, int requestType);
@@ -970,7 +970,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Collections.Generic;
     using global::System.Threading.Tasks;
 
-    // ApiWorkFlowService.15.cs
+    // ApiWorkFlowService.GeneralBonusLetterTypesAndCirculars.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<GeneralRequestTypeModel>> GetGeneralRequestType(object key);
@@ -1039,7 +1039,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Collections.Generic;
     using global::System.Threading.Tasks;
 
-    // ApiWorkFlowService.16.cs
+    // ApiWorkFlowService.MissionResidenceCostCenterAndPaymentTypes.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<MissionPlaceModel>> GetMissionPlace(object key);
@@ -1106,7 +1106,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::ERPWeb.Helper;
     using global::DALTATOArchitectureBase.Paging;
 
-    // ApiWorkFlowService.17.cs
+    // ApiWorkFlowService.LoanOvertimePenaltyTypesAndTracks.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<List<CompensationAllowanceTypesModel>>> GetCompensationAllowanceType_Read(QuickSearchModel search);
@@ -1177,7 +1177,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.WorkFlow;
     using global::Models.WorkFlow.ApiDto;
 
-    // ApiWorkFlowService.18.cs
+    // ApiWorkFlowService.TracksRequestTypesAndSettings.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<bool>> RemoveTrack(object key);
@@ -1244,7 +1244,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::DALTATOArchitectureBase.Paging;
     using BasisModel = global::Models.Payroll.BasicData.BasisModel;
 
-    // ApiWorkFlowService.19.cs
+    // ApiWorkFlowService.EmployeeTracksAndNewHireRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<ProjectContractModel>> SaveProjectContracts(List<ProjectContractModel> projectContractList);
@@ -1305,7 +1305,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.WorkFlow.ApiVacationBalanceModel;
     using DALTATOArchitectureBase.Paging;
 
-    // ApiWorkFlowService.20.cs
+    // ApiWorkFlowService.OtherTracksOverTimeSymphonyAndVacationRequests.cs
     public partial interface IApiWorkFlowService
     {
         Task<DALTATO.Integration.Dto.WebApiResponse<CustomOtherEmpTrackGetSaveModel>> GetForSaveOtherEmployeeTrack(int? id);
@@ -1366,7 +1366,7 @@ namespace ERPWeb.Areas.WorkFlow
     using System.Threading.Tasks;
     using DALTATOArchitectureBase.Paging;
 
-    // ApiWorkFlowService.21.cs
+    // ApiWorkFlowService.VacationRequestsTypesAndManpowerBudget.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<EmployeeInfoAndVacationBalance>> GetEmployeeVacationBalance(int employeeCode, DateTime requestDate, DateTime minFromDate, DateTime maxToDate);
@@ -1423,7 +1423,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Threading.Tasks;
     using global::System.Web;
 
-    // ApiWorkFlowService.22.cs
+    // ApiWorkFlowService.FollowRequestsRuleFiltersAndStoreTransactions.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<List<TimeCheckInOutPureDataModel>>> GetSearchChangeInOutAttendance(string sectionCode, int employeeCode, DateTime? srchFromDate, DateTime? srchToDate);
@@ -1493,7 +1493,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::Models.DALTATOWebClients;
     using global::ERPWeb.Helper;
 
-    // ApiWorkFlowService.23.cs
+    // ApiWorkFlowService.OnboardingUserTypesFingerAreasAndRehire.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<OnboardingChecklistTypeModel>> EditOnboardingChecklistType(OnboardingChecklistTypeModel model, object key);
@@ -1566,7 +1566,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.Collections.Generic;
     using global::System.Threading.Tasks;
 
-    // ApiWorkFlowService.24.cs
+    // ApiWorkFlowService.TasksCountriesTrainingHealthAndHelpdesk.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<EmploymentStatusTypesSaveModel>> GetEmploymentStatusTypesById(int id);
@@ -1638,7 +1638,7 @@ namespace ERPWeb.Areas.WorkFlow
     using global::System.ComponentModel.Design;
     using global::System.Net.Http;
 
-    // ApiWorkFlowService.25.cs
+    // ApiWorkFlowService.HealthTypesTrackerPasswordsAndLogFiles.cs
     public partial interface IApiWorkFlowService
     {
         Task<WebApiResponse<List<LookUpModel>>> GetHelpdeskTypes();
