@@ -71,7 +71,7 @@ namespace ERPWeb.Areas.Appraisal
             //detect report name from database
             if (reportName == "PerformanceFinalAppraisalReport.rpt")
             {
-                var langId = (Languages)Languages.Arabic;
+                var langId = Languages.Arabic;
                 if (!string.IsNullOrEmpty(Request.QueryString["LangId"]))
                 {
                     langId = (Languages)Convert.ToInt32(Request.QueryString["LangId"]);

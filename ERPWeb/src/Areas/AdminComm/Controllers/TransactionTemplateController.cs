@@ -41,7 +41,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
         public async Task<ActionResult> Save(int? id)
         {
-            var privilege = (AdminCommPrivileges)(id == null ? AdminCommPrivileges.AddEditTransactionTemplate : AdminCommPrivileges.ViewTransactionTemplate);
+            var privilege = id == null ? AdminCommPrivileges.AddEditTransactionTemplate : AdminCommPrivileges.ViewTransactionTemplate;
 
             if (!CheckAuthorization((int)privilege))
             {

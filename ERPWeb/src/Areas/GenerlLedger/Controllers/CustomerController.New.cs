@@ -126,7 +126,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             {
                 // Exceptions are logged and the user gets the general error message instead of the
                 // details.
-                LogInterface.WriteLog(exc.ToString(), (LogInterface.LogCategory)LogInterface.LogCategory.Error, "Save Customer Error", false);
+                LogInterface.WriteLog(exc.ToString(), LogInterface.LogCategory.Error, "Save Customer Error", false);
             }
 
             return Json(new { success = false, message = ValidationMessageRes.GeneralError });
@@ -146,7 +146,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             }
             catch (Exception exc)
             {
-                LogInterface.WriteLog(exc.ToString(), (LogInterface.LogCategory)LogInterface.LogCategory.Error, "Delete Customer Error", false);
+                LogInterface.WriteLog(exc.ToString(), LogInterface.LogCategory.Error, "Delete Customer Error", false);
             }
 
             return Json(new { success = false, message = ValidationMessageRes.GeneralError });

@@ -102,7 +102,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             catch (Exception exc)
             {
                 // The exception is logged and the user gets only the general error.
-                LogInterface.WriteLog(exc.ToString(), (LogInterface.LogCategory)LogInterface.LogCategory.Error, "Save Customer Group  Error", false);
+                LogInterface.WriteLog(exc.ToString(), LogInterface.LogCategory.Error, "Save Customer Group  Error", false);
             }
 
             return Json(new { success = false, message = ValidationMessageRes.GeneralError });
@@ -125,7 +125,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             }
             catch (Exception exc)
             {
-                LogInterface.WriteLog(exc.ToString(), (LogInterface.LogCategory)LogInterface.LogCategory.Error, "Delete Customer Group  Error", false);
+                LogInterface.WriteLog(exc.ToString(), LogInterface.LogCategory.Error, "Delete Customer Group  Error", false);
             }
 
             return Json(new { success = false, message = ValidationMessageRes.GeneralError });

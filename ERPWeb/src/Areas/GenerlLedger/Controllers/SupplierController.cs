@@ -120,7 +120,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             catch (Exception exc)
             {
                 // The exception is logged and the client only sees the general error.
-                LogInterface.WriteLog(exc.ToString(), (LogInterface.LogCategory)LogInterface.LogCategory.Error, "Save Supplier Error", false);
+                LogInterface.WriteLog(exc.ToString(), LogInterface.LogCategory.Error, "Save Supplier Error", false);
             }
 
             return Json(new { success = false, message = ValidationMessageRes.GeneralError });
@@ -140,7 +140,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             }
             catch (Exception exc)
             {
-                LogInterface.WriteLog(exc.ToString(), (LogInterface.LogCategory)LogInterface.LogCategory.Error, "Delete Supplier Error", false);
+                LogInterface.WriteLog(exc.ToString(), LogInterface.LogCategory.Error, "Delete Supplier Error", false);
             }
 
             return Json(new { success = false, message = ValidationMessageRes.GeneralError });
