@@ -165,7 +165,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                         var userEmployeeCode = DapperDataLayer.Query<int?>(ConnectionString, string.Format(@"Select SecurityUserCode from SecurityUser where EmployeeCode ={0}", request.EmployeeCode.GetValueOrDefault()), null)
                             .FirstOrDefault();
 
-                        var requestTypes = (await _apiWorkFlowService.GetRequestType((int)RequestTypeInt)).Response;
+                        var requestTypes = (await _apiWorkFlowService.GetRequestType(RequestTypeInt)).Response;
                         // This request type's notification switch controls the mails to the
                         // requester, the creator and the next signatory. The after-track mails
                         // below do not check it.
@@ -418,7 +418,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
                             // type has notifications on, and the creator only when the creator is
                             // not the requester's own user.
                             var userEmployeeCode = DapperDataLayer.Query<int?>(ConnectionString, "Select SecurityUserCode from SecurityUser where EmployeeCode = @EmployeeCode", new Dictionary<string, object> { { "EmployeeCode", request.EmployeeCode.GetValueOrDefault() } }).FirstOrDefault();
-                            var requestTypes = (await _apiWorkFlowService.GetRequestType((int)RequestTypeInt)).Response;
+                            var requestTypes = (await _apiWorkFlowService.GetRequestType(RequestTypeInt)).Response;
                             bool notifyCreator = !(userEmployeeCode != null && request.CreatedBy == userEmployeeCode) && requestTypes.SendEmailNotification;
                             EmployeeModel employeeRequest;
                             EmailTemplateModel temp;

@@ -168,7 +168,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 dependOnTimeTo = MissionPermission.TimeTo.ToString();
                 if (MissionPermission.IsNextDay)
                 {
-                    TimeSpan missionPermissionTimeTo = new TimeSpan(0, MissionPermission.TimeTo.Hours + (int)24, MissionPermission.TimeTo.Minutes, 0);
+                    TimeSpan missionPermissionTimeTo = new TimeSpan(0, MissionPermission.TimeTo.Hours + 24, MissionPermission.TimeTo.Minutes, 0);
                     MissionPermission.TimeTo = missionPermissionTimeTo;
                 }
                 workFromAttendance = MissionPermission.TimeTo.TotalMinutes - MissionPermission.TimeFrom.TotalMinutes;
