@@ -114,8 +114,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             // Both ids arrive encrypted in the URL and are decrypted before use. Text that is not
             // a number makes Convert throw.
             int id = Convert.ToInt32(EncryptionManager.DecryptUrl(strId));
-            var requestId = (long)Convert.ToInt64(EncryptionManager.DecryptUrl(strRequestId));
-            var apiResponse = await _apiWFService.GetDetailsForSign((long)requestId);
+            var requestId = Convert.ToInt64(EncryptionManager.DecryptUrl(strRequestId));
+            var apiResponse = await _apiWFService.GetDetailsForSign(requestId);
             var overtimeRequest = apiResponse.Response;
             // sig is null when the signature id does not belong to this request, and reading
             // StepNumber then throws.
