@@ -1,4 +1,4 @@
--- The payroll system's tables and columns the consolidated branches reports read (issue 29) that the tables above
+-- The payroll system's tables and columns the consolidated branches reports read that the tables above
 -- lack: the employees' basic data (ReportEmployeesBasicData), the sections' budget and actual head counts
 -- (ReportBudgetAfterTaskForce, ReportBudgetWithTaskForce). The payroll system writes them; nothing in this project does.
 ALTER TABLE employees ADD COLUMN IF NOT EXISTS sectioncode varchar(128), ADD COLUMN IF NOT EXISTS birthdate timestamp, ADD COLUMN IF NOT EXISTS basicsalary numeric(18, 2),
