@@ -6498,4 +6498,4 @@ ON CONFLICT DO NOTHING;
 \ir erp_branch/notification-data.sql
 \ir erp_branch/root-data.sql
 \ir erp_branch/screens.sql
-\ir erp_branch/report-schema-b.sql
+\ir erp_branch/report-schema.sql

@@ -316,4 +316,4 @@ FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace
 JOIN sys.schemas s ON s.name = CASE WHEN n.nspname = 'public' THEN 'dbo' ELSE n.nspname END
 WHERE c.relkind IN ('r', 'p');
 
-\ir erp_payroll/report-schema-b.sql
+\ir erp_payroll/report-schema.sql
