@@ -57,9 +57,9 @@ namespace BLL.Appraisal.AppServices
 
         public EmployeeEvaluationModel GetById(int id)
         {
-            var test = _employeeEvaluationRepository.GetById(id);
-            var test2 = Mapper.Map<EmployeeEvaluation, EmployeeEvaluationModel>(test);
-            return test2;
+            var entity = _employeeEvaluationRepository.GetById(id);
+            var model = Mapper.Map<EmployeeEvaluation, EmployeeEvaluationModel>(entity);
+            return model;
         }
 
         public IList<EmployeeEvaluationModel> GetAll()

@@ -98,7 +98,7 @@ namespace BLL.WorkFlow
 			// Request type 13 is the same code used in this class to filter attached files.
 			byte displayUserName = this._dbContext.WF_RequestType.Where(p => p.RequestTypeId == 13).Select(p => p.DisplayUserName).FirstOrDefault();
 			var lstPenaltyRequests = GetPenaltyRequestQueryable(searchModel);
-			var test = lstPenaltyRequests.Select(p => new PenaltyRequestModel()
+			var requests = lstPenaltyRequests.Select(p => new PenaltyRequestModel()
 			{
 				PenaltyRequestCode = p.PenaltyRequestCode,
 				EmployeeCode = p.EmployeeCode,
@@ -120,7 +120,7 @@ namespace BLL.WorkFlow
 				TrackCanceledExist = this._dbContext.WF_PenaltyRequest.Any(x => x.CancelRequestNumber == (int)p.PenaltyRequestCode)
 			}
 			);
-			return test;
+			return requests;
 		}
 
 		private IQueryable<WF_PenaltyRequest> GetPenaltyRequestQueryable(RequestSearch search)
