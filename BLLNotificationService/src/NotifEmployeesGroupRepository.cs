@@ -188,9 +188,9 @@ namespace BLL.NotificationService
         {
             return new List<LookupModel>
             {
-                new LookupModel{LookupCode = (int)0,LookupName = Models.NotificationService.Resources.EmailEmployeesGroupRes.PermanentLabel},
-                new LookupModel{LookupCode = (int)1,LookupName = Models.NotificationService.Resources.EmailEmployeesGroupRes.CasualLabel},
-                new LookupModel{LookupCode = (int)2,LookupName = Models.NotificationService.Resources.EmailEmployeesGroupRes.AllEmployeeLabel}};
+                new LookupModel{LookupCode = 0,LookupName = Models.NotificationService.Resources.EmailEmployeesGroupRes.PermanentLabel},
+                new LookupModel{LookupCode = 1,LookupName = Models.NotificationService.Resources.EmailEmployeesGroupRes.CasualLabel},
+                new LookupModel{LookupCode = 2,LookupName = Models.NotificationService.Resources.EmailEmployeesGroupRes.AllEmployeeLabel}};
         }
     }
 }

@@ -59,7 +59,7 @@ namespace BLL.WorkFlow
 
             // The count runs on the unprojected filter query. A zero count returns an empty result
             // and skips the paging query.
-            var count = (int)GetNewEmployeesRequestQueryable(searchModel).Count();
+            var count = GetNewEmployeesRequestQueryable(searchModel).Count();
             if (count == 0) return new PagingResult<NewEmployeesRequestModel>();
             return GetAllQueryable(searchModel).ToPagingResult(pagingRequest, count);
         }

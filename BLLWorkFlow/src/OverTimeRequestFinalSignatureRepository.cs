@@ -75,7 +75,7 @@ namespace BLL.WorkFlow
             return _dbContext.WF_OverTimeRequestFinalSignature.Where(p => p.OverTimeRequestId == id).Select(p => new OverTimeRequestFinalSignatureModel
             {
                 UserName = LanguageId == Languages.Arabic ? p.SecurityUser.Arabic_Name : p.SecurityUser.Name,
-                ApprovalName = (Languages)LanguageId == Languages.Arabic ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
+                ApprovalName = LanguageId == Languages.Arabic ? p.WF_RequestStatus.RequestStatusName : p.WF_RequestStatus.RequestStatusNameEn,
                 SignatureDate = p.SignatureDate,
                 SignatureDateHijri = p.SignatureDateHijri,
                 SignatureTime = p.SignatureTime,
@@ -115,8 +115,8 @@ namespace BLL.WorkFlow
                                        FinalApproval = x.overTimeRequest.FinalApproval,
                                        EmployeeName = LanguageId == Languages.Arabic ? x.overTimeRequest.Employee.Arabic_Name : x.overTimeRequest.Employee.Name,
                                        RecordAddDate = x.overTimeRequest.RecordAddDate,
-                                       DepartmentApprovalName = (Languages)LanguageId == Languages.Arabic ? x.overTimeRequest.DepartmentApprovalStatus.RequestStatusName : x.overTimeRequest.DepartmentApprovalStatus.RequestStatusNameEn,
-                                       HRApprovalName = (Languages)LanguageId == Languages.Arabic ? x.overTimeRequest.HRApprovalStatus.RequestStatusName : x.overTimeRequest.HRApprovalStatus.RequestStatusNameEn,
+                                       DepartmentApprovalName = LanguageId == Languages.Arabic ? x.overTimeRequest.DepartmentApprovalStatus.RequestStatusName : x.overTimeRequest.DepartmentApprovalStatus.RequestStatusNameEn,
+                                       HRApprovalName = LanguageId == Languages.Arabic ? x.overTimeRequest.HRApprovalStatus.RequestStatusName : x.overTimeRequest.HRApprovalStatus.RequestStatusNameEn,
                                        SignatureComment = (x.overTimeRequestFinal.SignatureComment),
                                        DepartmentApproval = (x.overTimeRequest.DepartmentApproval),
                                        Closed = x.overTimeRequest.Closed ?? false,
@@ -147,8 +147,8 @@ namespace BLL.WorkFlow
                     FinalApproval = p.WF_OverTimeRequest.FinalApproval,
                     EmployeeName = LanguageId == Languages.Arabic ? p.WF_OverTimeRequest.Employee.Arabic_Name : p.WF_OverTimeRequest.Employee.Name,
                     RecordAddDate = p.WF_OverTimeRequest.RecordAddDate,
-                    DepartmentApprovalName = (Languages)LanguageId == Languages.Arabic ? p.WF_OverTimeRequest.DepartmentApprovalStatus.RequestStatusName : p.WF_OverTimeRequest.DepartmentApprovalStatus.RequestStatusNameEn,
-                    HRApprovalName = (Languages)LanguageId == Languages.Arabic ? p.WF_OverTimeRequest.HRApprovalStatus.RequestStatusName : p.WF_OverTimeRequest.HRApprovalStatus.RequestStatusNameEn,
+                    DepartmentApprovalName = LanguageId == Languages.Arabic ? p.WF_OverTimeRequest.DepartmentApprovalStatus.RequestStatusName : p.WF_OverTimeRequest.DepartmentApprovalStatus.RequestStatusNameEn,
+                    HRApprovalName = LanguageId == Languages.Arabic ? p.WF_OverTimeRequest.HRApprovalStatus.RequestStatusName : p.WF_OverTimeRequest.HRApprovalStatus.RequestStatusNameEn,
                     SignatureComment = (p.SignatureComment),
                     DepartmentApproval = (p.WF_OverTimeRequest.DepartmentApproval),
                     Closed = p.WF_OverTimeRequest.Closed ?? false,
@@ -707,7 +707,7 @@ namespace BLL.WorkFlow
                               EmployeeCode = p.EmployeeId,
                               RequestDate = p.RequestDate,
                               DepartmentApproval = p.FinalApproval,
-                              DepartmentApprovalName = (Languages)LanguageId == Languages.Arabic ? p.DepartmentApprovalStatus.RequestStatusName : p.DepartmentApprovalStatus.RequestStatusNameEn,
+                              DepartmentApprovalName = LanguageId == Languages.Arabic ? p.DepartmentApprovalStatus.RequestStatusName : p.DepartmentApprovalStatus.RequestStatusNameEn,
                           }).ToList();
         }
 

@@ -19,7 +19,7 @@ namespace DAL.Appraisal.DbModel
 
             // "Default" is only a column annotation; EF6 ignores it unless a migration generator
             // reads it, so inserts still send the CLR value.
-            Property(p => p.CurveStatus).IsRequired().HasColumnAnnotation("Default", (int)0);
+            Property(p => p.CurveStatus).IsRequired().HasColumnAnnotation("Default", 0);
 
             Property(p => p.CreationDate).IsRequired();
             Property(p => p.CreatedBy).IsRequired();

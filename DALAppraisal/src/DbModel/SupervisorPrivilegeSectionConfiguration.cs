@@ -17,7 +17,7 @@ namespace DAL.Appraisal.DbModel
             Property(b => b.SectionCode).IsRequired();
             // The default of 0 is only an annotation, so callers must still set AllEmployee
             // explicitly.
-            Property(b => b.AllEmployee).IsRequired().HasColumnAnnotation("Default", (int)0);
+            Property(b => b.AllEmployee).IsRequired().HasColumnAnnotation("Default", 0);
         }
     }
 }
