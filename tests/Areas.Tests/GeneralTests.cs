@@ -37,7 +37,7 @@ namespace Areas.Tests
                 {
                     var grid = site.Controller(new CompanyRegulationController()).CompanyRegulation_Read(new DataSourceRequest());
 
-                    var listed = ((IEnumerable)((DataSourceResult)((JsonResult)grid).Data).Data).Cast<CompanyRegulationModel>().Single(r => r.FilePath == file);
+                    var listed = ((DataSourceResult)((JsonResult)grid).Data).Data.Cast<CompanyRegulationModel>().Single(r => r.FilePath == file);
                     Assert.Equal((code, 1), (listed.CompanyRegulationCode.Value, listed.CreatedBy));
                 }
                 finally

@@ -63,7 +63,7 @@ namespace Finance.Tests
                 invoice.AddSalesInvoiceDetails(new SalesInvoiceDetailModel { ItemCardCode = 7, Quantity = 10, UnitPrice = 5, DiscountTypeCode = 1 });
                 invoice.AddSalesInvoiceDetails(new SalesInvoiceDetailModel { ItemCardCode = 8, Quantity = 4, UnitPrice = 5, DiscountTypeCode = 2 });
 
-                var lines = ((IEnumerable)((DataSourceResult)((JsonResult)invoice.SalesInvoiceDetailsDirect_Read(new DataSourceRequest())).Data).Data).Cast<SalesInvoiceDetailModel>().ToList();
+                var lines = ((DataSourceResult)((JsonResult)invoice.SalesInvoiceDetailsDirect_Read(new DataSourceRequest())).Data).Data.Cast<SalesInvoiceDetailModel>().ToList();
 
                 Assert.Equal(new[] { (5m, 6.75m, 51.75m), (4m, 2.4m, 18.4m) }, lines.Select(l => (l.QuantityDiscountValue, l.Tax1TypeValue, l.TotalPrice)));
             }
@@ -81,7 +81,7 @@ namespace Finance.Tests
                 await site.Ask(() => invoice.Save(HttpUtility.UrlEncode(EncryptionManager.EncryptUrl("5")), false));
                 invoice.AddSalesInvoiceDetails(new SalesInvoiceDetailModel { ItemCardCode = 7, Quantity = 10, UnitPrice = 5, DiscountTypeCode = 1 });
 
-                var line = ((IEnumerable)((DataSourceResult)((JsonResult)invoice.SalesInvoiceDetailsDirect_Read(new DataSourceRequest())).Data).Data).Cast<SalesInvoiceDetailModel>().Single();
+                var line = ((DataSourceResult)((JsonResult)invoice.SalesInvoiceDetailsDirect_Read(new DataSourceRequest())).Data).Data.Cast<SalesInvoiceDetailModel>().Single();
 
                 Assert.Equal(6.75m, line.Tax1TypeValue);
             }
