@@ -22,9 +22,9 @@ namespace WorkFlow.Tests
     /// step; the monthly effects strategy checks its answers before it stores them. These steps run before
     /// any call to the work-flow back end.
     /// </summary>
-    public class WorkFlowRequestsPTests
+    public class SmartRequestControllerTests
     {
-        public WorkFlowRequestsPTests()
+        public SmartRequestControllerTests()
         {
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
