@@ -93,7 +93,7 @@ namespace BLL.Common
             List<string> sections = search.SrchUserSections ?? new List<string>();
             List<int?> employees = search.SrchUserEmployees ?? new List<int?>();
             bool arabic = LanguageId == Languages.Arabic;
-            var users = _dbContext.SecurityUsers
+            return _dbContext.SecurityUsers
                 .Where(p => p.SecurityUserLocations.Any(l => locations.Contains(l.LocationCode))
                     && (p.EmployeeCode == null || sections.Contains(p.Employee.SectionCode) || employees.Contains(p.EmployeeCode))
                     && (string.IsNullOrEmpty(search.SrchUserName) || p.UserName.Contains(search.SrchUserName))
@@ -113,7 +113,6 @@ namespace BLL.Common
                     IsActive = p.IsActive
                 })
                 .ToList();
-            return users;
         }
 
         /// <summary>
