@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -88,5 +90,13 @@ namespace Database.Tests
 
         internal static System.Collections.Generic.KeyValuePair<string, string> Field(string name, string value)
             => new System.Collections.Generic.KeyValuePair<string, string>(name, value);
+
+        internal static string SiteRoot()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "ERP.sln")))
+                dir = dir.Parent;
+            return Path.Combine(dir.FullName, "ERPWeb");
+        }
     }
 }

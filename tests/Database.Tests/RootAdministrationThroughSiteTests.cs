@@ -78,13 +78,5 @@ namespace Database.Tests
                     .Content.ReadAsStringAsync();
             }
         }
-
-        private static string SiteRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "ERP.sln")))
-                dir = dir.Parent;
-            return Path.Combine(dir.FullName, "ERPWeb");
-        }
     }
 }

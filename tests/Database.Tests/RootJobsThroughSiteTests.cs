@@ -198,13 +198,5 @@ namespace Database.Tests
                 return Convert.ToInt32(command.ExecuteScalar());
             }
         }
-
-        private static string SiteRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "ERP.sln")))
-                dir = dir.Parent;
-            return Path.Combine(dir.FullName, "ERPWeb");
-        }
     }
 }

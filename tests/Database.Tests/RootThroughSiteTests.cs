@@ -156,13 +156,5 @@ namespace Database.Tests
                 Assert.DoesNotContain(names[0], grid);
             }
         }
-
-        private static string SiteRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "ERP.sln")))
-                dir = dir.Parent;
-            return Path.Combine(dir.FullName, "ERPWeb");
-        }
     }
 }
