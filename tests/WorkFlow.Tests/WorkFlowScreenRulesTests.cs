@@ -18,6 +18,7 @@ using ERPWeb.Areas.WorkFlow.SmartRequestHelpers.SmartRequestStrategy;
 using Models.Base.Resources;
 using Models.Common;
 using Models.WorkFlow;
+using Models.WorkFlow.ApiDto;
 using Models.WorkFlow.ClientRequestsDto;
 using Models.WorkFlow.Resources;
 using Xunit;
@@ -25,10 +26,10 @@ using Xunit;
 namespace WorkFlow.Tests
 {
     /// <summary>
-    /// Rules the request and set-up screens hold before they reach the workflow back end: what they refuse to
-    /// post, and what they post to it.
+    /// Rules the request, signature and set-up screens hold before they reach the workflow back end: what they
+    /// refuse to post, and what they post to it.
     /// </summary>
-    public class WorkFlowRequestsATests
+    public class WorkFlowScreenRulesTests
     {
         [Fact]
         public async Task ClosingExceptionsWithNoEmployeeSelectedAreRefused()
@@ -177,6 +178,95 @@ namespace WorkFlow.Tests
 
             Assert.Equal("ResignationDate", response.PropertyName);
             Assert.Equal(SmartRequestRes.ResignationRequestDate, response.Message);
+        }
+
+        [Fact]
+        public async Task MonthlyEffectSignaturesWithARowNotDecidedAreRefused()
+        {
+            var api = new Api();
+            var rows = new List<ApiMasterRequestsSignatureModel>
+            {
+                new ApiMasterRequestsSignatureModel { MasterRequestSignatureCode = 1, MasterRequestCode = 9, Approved = 1 },
+                new ApiMasterRequestsSignatureModel { MasterRequestSignatureCode = 2, MasterRequestCode = 9, Approved = 0 }
+            };
+
+            var result = await new MonthlyEffectsRequestSignatureApiController(api.Service).Save(rows, null, false);
+
+            Assert.Equal(false, Answer(result, "Success"));
+            Assert.Equal(ValidationMessageRes.SelectAnotherOption, Answer(result, "message"));
+            Assert.Empty(api.Calls);
+        }
+
+        [Fact]
+        public async Task HealthCertificateSignaturesStillWaitingForApprovalAreRefused()
+        {
+            var api = new Api();
+            var rows = new List<ApiMasterRequestsSignatureModel>
+            {
+                new ApiMasterRequestsSignatureModel { MasterRequestSignatureCode = 4, Approved = (byte)ApprovedType.WaitingApproval }
+            };
+
+            var result = await new HealthCertificateRequestSignatureController(api.Service).Save(rows, new HealthCertificateRequestModel());
+
+            Assert.Equal(false, Answer(result, "success"));
+            Assert.Equal(ValidationMessageRes.SelectAnotherOption, Answer(result, "message"));
+            Assert.Empty(api.Calls);
+        }
+
+        [Fact]
+        public async Task FamilyMembersSharingAnIdNumberAreRefusedForAnInsuranceRegistration()
+        {
+            var api = new Api();
+            var model = new ApiMasterRequestsModel
+            {
+                MedicalInsuranceRequest = new MedicalInsuranceRegisterRequestModel
+                {
+                    MedicalInsuranceRequestStatusCode = 3,
+                    MedicalInsuranceRequestFamilyMembers = new List<MedicalInsuranceRequestFamilyMemberModel>
+                    {
+                        new MedicalInsuranceRequestFamilyMemberModel { Name = "Sara", Arabic_Name = "سارة", IdNumber = "1020" },
+                        new MedicalInsuranceRequestFamilyMemberModel { Name = "Omar", Arabic_Name = "عمر", IdNumber = "1020" }
+                    }
+                }
+            };
+
+            var result = await new MedicalInsuranceRegisterRequestController(api.Service).Save(model);
+
+            Assert.Equal(false, Answer(result, "success"));
+            Assert.Equal(MedicalInsuranceRegisterRequestRes.MsgCantAddMoreThanFamilyMembersBysameIdNumber, Answer(result, "resultMessage"));
+            Assert.Empty(api.Calls);
+        }
+
+        [Fact]
+        public async Task ALetterAuthorityWithACodeIsEditedUnderThatCode()
+        {
+            var api = new Api();
+            var model = new LetterAuthorityModel { LetterAuthorityCode = 5, Name = "Manager" };
+
+            var result = await new LetterAuthorityController(api.Service).Save(model);
+
+            var call = Assert.Single(api.Calls);
+            Assert.Equal("EditLetterAuthority", call[0]);
+            Assert.Same(model, call[1]);
+            Assert.Equal(5, call[2]);
+            Assert.Equal(ValidationMessageRes.SaveSuccess, Answer(result, "message"));
+        }
+
+        [Fact]
+        public async Task AnEmployeeWithoutATrackOpensANewMaintenanceRequest()
+        {
+            var controller = new MaintenanceRequestController(new Api().Service);
+            var context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            context.Session["LoggedUser"] = new LoggedUser { UserCode = 1, EmployeeCode = 5 };
+            context.Application["AppSettings"] = new AppSettings { TimeZoneInfo = TimeZoneInfo.Utc };
+            controller.ControllerContext = new ControllerContext(new HttpContextWrapper(context), new RouteData(), controller);
+
+            var result = await controller.Save((int?)null);
+
+            var model = Assert.IsType<ApiMasterRequestsModel>(Assert.IsType<PartialViewResult>(result).Model);
+            Assert.Equal(5, model.EmployeeCode);
         }
 
         /// <summary>
