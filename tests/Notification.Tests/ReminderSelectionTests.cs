@@ -26,7 +26,8 @@ namespace Notification.Tests
 
         /// <summary>
         /// The service's AutoMapper mappings, which its constructor sets up once a process (another test class may
-        /// have made a service already); cleared after this class so that a service made later can set them again.
+        /// have made a service already); cleared after this class so that a service made later can set them again, and
+        /// the employees this class made removed.
         /// </summary>
         public sealed class ServiceMappings : IDisposable
         {
@@ -44,6 +45,9 @@ namespace Notification.Tests
             public void Dispose()
             {
                 Mapper.Reset();
+                // The employees made here are active: left behind, they would join the site's lists of all employees.
+                Execute("DELETE FROM SecurityUserSection WHERE SecurityUserSectionCode = 9202; DELETE FROM SecurityUser WHERE SecurityUserCode IN (9201, 9202); " +
+                        "DELETE FROM Employees WHERE EmployeeCode IN (9201, 9202)");
             }
         }
 
