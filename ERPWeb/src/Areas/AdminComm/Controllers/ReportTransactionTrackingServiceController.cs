@@ -66,7 +66,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             string strDateFrom = allParams.Split('+')[5];
             string strDateTo = allParams.Split('+')[6];
             string strSelAuthorityCodeList = allParams.Split('+')[7];
-            int SecurityUserCode = Convert.ToInt32(allParams.Split('+')[8]);
+            int SecurityUserCode = CommonHelper.CurrentUser.UserCode;
 
             string[] userLocationCodes = strPendingUserLocationsCode.Split(',');
             List<int> srchUserLocations = new List<int>();
