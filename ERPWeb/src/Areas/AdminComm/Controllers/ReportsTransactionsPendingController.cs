@@ -64,14 +64,14 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                 rep = (Telerik.Reporting.Report)new ReportXmlSerializer().Deserialize(fs);
             }
             var myDashboardScreenParams = report.Split('?')[1];
-            string strUserCode = myDashboardScreenParams.Split('&')[0].Split('=')[1];
+            string strUserCode = CommonHelper.CurrentUser.UserCode.ToString();
             string strTransactionDashboardScreenParams = myDashboardScreenParams.Split('&')[1].Split('=')[1];
             
             var langCode = filename.Contains("_AR") ? Models.Base.Languages.Arabic : Models.Base.Languages.English;
                 
-            int? srchUserCode = Convert.ToInt32(strTransactionDashboardScreenParams.Split('+')[0]);
-            int srchAuthorityCode = Convert.ToInt32(strTransactionDashboardScreenParams.Split('+')[1]);
-            int srchUserLocationCode = Convert.ToInt32(strTransactionDashboardScreenParams.Split('+')[2]);
+            int? srchUserCode = CommonHelper.CurrentUser.UserCode;
+            int srchAuthorityCode = CommonHelper.CurrentUser.ACAuthorityCode;
+            int srchUserLocationCode = CommonHelper.CurrentUser.LocationCode.GetValueOrDefault();
             byte srchTransactionTypeCode = Convert.ToByte(strTransactionDashboardScreenParams.Split('+')[3]);
             bool addAuthorityFilter = Convert.ToBoolean(CommonHelper.GetConfigParameter("ACPendingOnOneAuthority").ConfigValue);
 
