@@ -67,7 +67,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers.Reports
             if (!string.IsNullOrEmpty(defaultCondition))
             {            
                 string strcommnd = ((Telerik.Reporting.SqlDataSource)r.DataSource).SelectCommand;
-                ((Telerik.Reporting.SqlDataSource)r.DataSource).SelectCommand = strcommnd + defaultCondition;
+                r.DataSource = GetRequestRows(strcommnd, defaultCondition);
             }
                       
 
@@ -111,7 +111,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers.Reports
                                         if (!string.IsNullOrEmpty(defaultCondition))
                                         {
                                             string strcommnd = ((Telerik.Reporting.SqlDataSource)r2.DataSource).SelectCommand;
-                                            ((Telerik.Reporting.SqlDataSource)r2.DataSource).SelectCommand = strcommnd + defaultCondition;
+                                            r2.DataSource = GetRequestRows(strcommnd, defaultCondition);
                                         }
                                     }
 
@@ -147,6 +147,20 @@ namespace ERPWeb.Areas.WorkFlow.Controllers.Reports
             if (!fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase))
                 throw new UnauthorizedAccessException();
             return fullPath;
+        }
+
+        // The condition names one new hire request ("where [WF_NewHireRequest].NewHireRequestCode=<code>"): the layout's
+        // command reads the rows of that code, passed as a parameter.
+        private static System.Data.DataTable GetRequestRows(string selectCommand, string condition)
+        {
+            var rows = new System.Data.DataTable();
+            using (var connection = new System.Data.SqlClient.SqlConnection(CommonHelper.BranchAppConnection))
+            using (var adapter = new System.Data.SqlClient.SqlDataAdapter(selectCommand + " where [WF_NewHireRequest].NewHireRequestCode = @NewHireRequestCode", connection))
+            {
+                adapter.SelectCommand.Parameters.AddWithValue("@NewHireRequestCode", Convert.ToInt32(condition.Split('=')[1]));
+                adapter.Fill(rows);
+            }
+            return rows;
         }
 
         private static void GetEmployeeImage(ReportNewHireRequestModel viewModel)
