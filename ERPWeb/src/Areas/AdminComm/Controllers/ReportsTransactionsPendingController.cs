@@ -69,7 +69,7 @@ namespace ERPWeb.Areas.AdminComm.Controllers
             
             var langCode = filename.Contains("_AR") ? Models.Base.Languages.Arabic : Models.Base.Languages.English;
                 
-            int? srchUserCode = CommonHelper.CurrentUser.UserCode;
+            int? srchUserCode = Convert.ToInt32(strTransactionDashboardScreenParams.Split('+')[0]);
             int srchAuthorityCode = CommonHelper.CurrentUser.ACAuthorityCode;
             int srchUserLocationCode = CommonHelper.CurrentUser.LocationCode.GetValueOrDefault();
             byte srchTransactionTypeCode = Convert.ToByte(strTransactionDashboardScreenParams.Split('+')[3]);
