@@ -89,7 +89,8 @@ namespace ERPWeb.Areas.Inventory.Controllers
 
 
         /// <summary>
-        /// The import privilege is accepted here too, so import users can save units one by one.
+        /// The import privilege is accepted here too, so import users can add units one by one;
+        /// changing an existing unit needs the edit privilege.
         /// </summary>
         [HttpPost]
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)InventoryPrivilegeKey.AddItemUnit, (int)InventoryPrivilegeKey.EditItemUnit, (int)InventoryPrivilegeKey.ImportItemUnit })]
@@ -105,6 +106,8 @@ namespace ERPWeb.Areas.Inventory.Controllers
                 // A present ItemUnitCode means edit; a missing one means add.
                 if (model.ItemUnitCode.HasValue)
                 {
+                    if (!CheckAuthorization((int)InventoryPrivilegeKey.EditItemUnit))
+                        return View(UnAuthorized);
                     WebApiResponse<ItemUnitModel> response = await _apiInventoryService.EditItemUnit(model, model.ItemUnitCode);
                     return response.IsSucceded ? Json(new ajaxResult<bool, string>(true, ValidationMessageRes.SaveSuccess)) : ResponseFailedMessage<InventoryCommonRes>(response.Message, response.StatusCode);
                 }
