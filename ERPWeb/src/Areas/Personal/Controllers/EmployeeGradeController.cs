@@ -53,9 +53,11 @@ namespace ERPWeb.Areas.Personal.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeEnum.EmployeeGradeAdd })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)SecurityPrivilegeEnum.EmployeeGradeEdit, (int)SecurityPrivilegeEnum.EmployeeGradeAdd })]
         public async Task<ActionResult> Save(EmployeeGradeModel model)
         {
+            if (!CheckAuthorization(model.EmployeeGradeCode != null ? SecurityPrivilegeEnum.EmployeeGradeEdit : SecurityPrivilegeEnum.EmployeeGradeAdd))
+                return View(UnAuthorized);
             try
             {
 
