@@ -88,8 +88,8 @@ namespace ERPWeb.Controllers
         }
 
         /// <summary>
-        /// Either privilege is enough to post here, so a user who may only create can also reach
-        /// the edit branch.
+        /// Either privilege is enough to post here; the edit branch also needs the create-and-edit
+        /// privilege, so a user who may only create can't change an existing category.
         /// </summary>
         [HttpPost]
         [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Privilege.CreateAndEditCategoryTask, (int)Privilege.CreateCategoryTask })]
@@ -114,7 +114,8 @@ namespace ERPWeb.Controllers
                 // model must reach this point with no code.
                 if (model.CategoryTaskCode != null)
                 {
-                   
+                    if (!CheckAuthorization((int)Privilege.CreateAndEditCategoryTask))
+                        return View(UnAuthorized);
                     response = await _apiService.EditCategoryTask(model);
                 }
                 else
