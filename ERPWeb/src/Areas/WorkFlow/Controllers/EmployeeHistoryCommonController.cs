@@ -48,7 +48,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 SrchRequestType = searchHistoryModel.RequestType,
                 SrchRequestStatus = searchHistoryModel.SrchHistoryResultStatus == null ? null : (byte?)searchHistoryModel.SrchHistoryResultStatus,
                 SrchBranchId = searchHistoryModel.HistoryBranchId == 0 ? null : searchHistoryModel.HistoryBranchId,
-                SrchUserId=searchHistoryModel.SrchUserId
+                SrchUserId=CurrentUser.UserCode
             };
             searchHistoryModel.SrchUserId = CurrentUser.UserCode;
 
