@@ -120,11 +120,12 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         {
             var currentDate = GetClientDateTime(DateTime.UtcNow);
 
-            if (!model.DisplayFromSig)
+            if (!model.DisplayFromSig || !(CheckAuthorization(SecurityPrivilegeIDs.GeneralRequestUserRequestSignAction) || CheckAuthorization(SecurityPrivilegeIDs.GeneralRequestUserRequestDelegated)))
             {
                 if (model.MasterRequestCode != null)
                 {
-                    if (model.HaveAnyApproval || model.MainType != 0 || model.CreatedBy != CurrentUser.UserCode)
+                    var storedRequest = (await _apiWFService.GetGeneralRequest(model.MasterRequestCode.Value)).Response;
+                    if (storedRequest == null || storedRequest.HaveAnyApproval || storedRequest.MainType != 0 || storedRequest.CreatedBy != CurrentUser.UserCode)
                     {
                         return Json(new g<bool, string>(false, WFCommonRes.MsgCantEditRequestHaveAction));
                     }
