@@ -127,6 +127,17 @@ namespace ERPWeb.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task AnExistingCategoryIsNotChangedWithTheCreatePrivilegeAlone()
+        {
+            var user = new LoggedUser { UserPrivileges = new List<int> { (int)Privilege.CreateCategoryTask } };
+            var controller = Controller(new CategoryTaskController(null), SignIn(user, "POST"));
+
+            var result = Assert.IsType<ViewResult>(await controller.Save(new CategoryTaskModel { CategoryTaskCode = 3 }));
+
+            Assert.Equal(CommonView.UnAuthorized, result.ViewName);
+        }
+
+        [Fact]
         public void ThePrivilegeChangeMailNamesWhoChangedWhoseRights()
         {
             var fields = new SendMailAfterPrivilageFields { ChangePrivilageByName = "Admin", UserOrGroupName = "Payroll & HR" };
