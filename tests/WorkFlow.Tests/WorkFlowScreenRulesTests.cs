@@ -269,6 +269,19 @@ namespace WorkFlow.Tests
             Assert.Equal(5, model.EmployeeCode);
         }
 
+        [Fact]
+        public async Task ARequestHistoryIsSearchedForTheSignedInUserNotTheUserTheFormNames()
+        {
+            var api = new Api();
+            api.Responses["GetLoanRequestHistory"] = new List<EmployeeRequestHistoryModel>();
+            var controller = SignedIn(new EmployeeHistoryCommonController(api.Service));
+
+            await controller.EmployeeHistory_Read(new Kendo.Mvc.UI.DataSourceRequest(), new HistorySearch { RequestType = (int)ERPWeb.Areas.WorkFlow.Controllers.RequestTypes.Loan, HistoryEmployeeId = 5, SrchUserId = 9 }, null);
+
+            var call = Assert.Single(api.Calls, c => (string)c[0] == "GetLoanRequestHistory");
+            Assert.Equal(42, ((RequestSearch)call[1]).SrchUserId);
+        }
+
         /// <summary>
         /// The controller as a signed-in employee's request reaches it: a session holding the user.
         /// </summary>
@@ -291,11 +304,14 @@ namespace WorkFlow.Tests
 
         /// <summary>
         /// Stands in for the workflow back end's service: records each call (name and arguments) and answers it as
-        /// succeeded; a property that is itself a service (the integration manager) gets its own stand-in.
+        /// succeeded, with the response given for its method name; a property that is itself a service (the
+        /// integration manager) gets its own stand-in.
         /// </summary>
         private sealed class Api : RealProxy
         {
             public List<object[]> Calls { get; }
+
+            public Dictionary<string, object> Responses { get; } = new Dictionary<string, object>();
 
             public Api() : this(typeof(IApiWorkFlowService), new List<object[]>()) { }
 
@@ -326,6 +342,8 @@ namespace WorkFlow.Tests
                         Type envelope = method.ReturnType.GetGenericArguments()[0];
                         object value = Activator.CreateInstance(envelope);
                         envelope.GetProperty("IsSucceded")?.SetValue(value, true);
+                        if (Responses.TryGetValue(method.Name, out object response))
+                            envelope.GetProperty("Response").SetValue(value, response);
                         reply = typeof(Task).GetMethod("FromResult").MakeGenericMethod(envelope).Invoke(null, new[] { value });
                     }
                 }
