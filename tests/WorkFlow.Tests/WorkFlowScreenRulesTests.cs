@@ -282,6 +282,22 @@ namespace WorkFlow.Tests
             Assert.Equal(42, ((RequestSearch)call[1]).SrchUserId);
         }
 
+        [Fact]
+        public async Task AGeneralRequestOfAnotherUserIsNotEditedFromAFormThatNamesTheEditorAsItsMaker()
+        {
+            var api = new Api();
+            api.Responses["GetGeneralRequest"] = new ApiMasterRequestsModel { MasterRequestCode = 9, CreatedBy = 5 };
+            var controller = SignedIn(new GeneralRequestController(api.Service));
+            ((LoggedUser)controller.Session["LoggedUser"]).UserPrivileges = new List<int> { 3347 };
+
+            var result = await controller.Save(new ApiMasterRequestsModel { MasterRequestCode = 9, CreatedBy = 42, DisplayFromSig = true });
+
+            var answer = (ERPWeb.g<bool, string>)((JsonResult)result).Data;
+            Assert.False(answer.IsSucceeded);
+            Assert.Equal(WFCommonRes.MsgCantEditRequestHaveAction, answer.Msg);
+            Assert.DoesNotContain(api.Calls, c => (string)c[0] == "EditGeneralRequest");
+        }
+
         /// <summary>
         /// The controller as a signed-in employee's request reaches it: a session holding the user.
         /// </summary>
