@@ -10,6 +10,7 @@ using BranchModel = Models.DALTATOWebClients.BranchModel;
 using DALTATO.Dapper;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data.Entity;
 using System.Linq;
 using System.Text;
@@ -29,7 +30,7 @@ namespace BLL.ConsolidatedDashboard
             List<BudgetWithTaskForceModel> _list;
             // Each branch is queried on its own server and catalog taken from the branch model, so
             // a connection is opened and disposed per call.
-            using (var pConnection = new System.Data.SqlClient.SqlConnection(@"data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=daltato;password=<DB_PASSWORD>; MultipleActiveResultSets=True;App=EntityFramework;"))
+            using (var pConnection = new System.Data.SqlClient.SqlConnection(@"data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;"))
             {
                 StringBuilder sbuilder = new StringBuilder();
                 sbuilder.AppendLine("select  count (emp.EmployeeCode) as EmpCount, cent.DepartmentCode,CentralSec.SectionCode");
