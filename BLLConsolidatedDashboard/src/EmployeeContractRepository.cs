@@ -1,6 +1,7 @@
 using AutoMapper;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Text;
 using BLL.Base;
@@ -41,7 +42,7 @@ namespace BLL.ConsolidatedDashboard
             var branchRepo = new BranchRepository(_clientConnectionString, _clientCode, LanguageId);
             var branchModel = branchRepo.GetById(branchCode);
 
-            using (IDbConnection db = new SqlConnection(@"data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=daltato;password=<password>; MultipleActiveResultSets=True;App=EntityFramework;"))
+            using (IDbConnection db = new SqlConnection(@"data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;"))
             {
                 StringBuilder sqlQuery = new StringBuilder();
 
@@ -72,7 +73,7 @@ namespace BLL.ConsolidatedDashboard
         /// </summary>
         private List<EmployeeContractModel> GetContractEmployeeStatisticsReport(int? pYear, int? period, int? contractCode, BranchModel branchModel)
         {
-            string connectionStr = @"data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=daltato;password=<password>; MultipleActiveResultSets=True;App=EntityFramework;";
+            string connectionStr = @"data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;";
             // period.Value throws when period is null, and that happens before the try block, so
             // the exception reaches the caller. The year is used as given, and a null year leaves
             // it out of the table name.
