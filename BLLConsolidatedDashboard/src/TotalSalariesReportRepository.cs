@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -44,7 +45,7 @@ namespace BLL.ConsolidatedDashboard
         {
             BranchRepository BranchRepo = new BranchRepository(_clientConnectionString, _clientCode, LanguageId);
             BranchModel branchModel = BranchRepo.GetById(branchCode);
-            string EmployeeConnectionString = $"data source={branchModel.PayrollServerName};initial catalog={branchModel.PayrollDataBaseName};persist security info=True;user id={"daltato"};password={"<db-password>"}; MultipleActiveResultSets=True;App=EntityFramework;";
+            string EmployeeConnectionString = $"data source={branchModel.PayrollServerName};initial catalog={branchModel.PayrollDataBaseName};persist security info=True;user id={ConfigurationManager.AppSettings["PayrollUserId"]};password={ConfigurationManager.AppSettings["PayrollPassword"]}; MultipleActiveResultSets=True;App=EntityFramework;";
 
             try
             {
@@ -74,7 +75,7 @@ namespace BLL.ConsolidatedDashboard
         /// </summary>
         private List<TotalSalariesReportModel> GetDepartmentTotalSalariesReport(int pYear, int period, BranchModel branchModel, int employeeTypeCode)
         {
-            string EmployeeConnectionString = $"data source={branchModel.PayrollServerName};initial catalog={branchModel.PayrollDataBaseName};persist security info=True;user id={"daltato"};password={"<db-password>"}; MultipleActiveResultSets=True;App=EntityFramework;";
+            string EmployeeConnectionString = $"data source={branchModel.PayrollServerName};initial catalog={branchModel.PayrollDataBaseName};persist security info=True;user id={ConfigurationManager.AppSettings["PayrollUserId"]};password={ConfigurationManager.AppSettings["PayrollPassword"]}; MultipleActiveResultSets=True;App=EntityFramework;";
 
             using (IDbConnection Db = new SqlConnection(EmployeeConnectionString))
             {
