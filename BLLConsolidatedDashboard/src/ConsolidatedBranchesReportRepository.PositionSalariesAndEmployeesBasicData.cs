@@ -4,6 +4,7 @@ using Models.DALTATOWebClients;
 using BranchModel = Models.DALTATOWebClients.BranchModel;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -22,7 +23,7 @@ namespace BLL.ConsolidatedDashboard
         List<PositionSalariesReportModel> GetPositionSalariesReport(BranchModel branchModel)
         {
             List<PositionSalariesReportModel> result = new List<PositionSalariesReportModel>();
-            using (IDbConnection db = new SqlConnection("data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=daltato;password=<password>; MultipleActiveResultSets=True;App=EntityFramework;"))
+            using (IDbConnection db = new SqlConnection("data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;"))
             {
                 StringBuilder sql = new StringBuilder();
                 sql.AppendLine("select  sum (empSalary.Total_Salary) as PosSalaries,count (empSalary.EmployeeCode) as EmpCount, cent.DepartmentCode ,pos.Arabic_Name as PositionName,pos.PositionCode ");
@@ -94,7 +95,7 @@ namespace BLL.ConsolidatedDashboard
         private List<EmployeeBasicDataReportModel> GetEmployeeBasicDataReport(BranchModel branchModel)
         {
             List<EmployeeBasicDataReportModel> result;
-            using (IDbConnection db = new SqlConnection("data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=daltato;password=<password>; MultipleActiveResultSets=True;App=EntityFramework;"))
+            using (IDbConnection db = new SqlConnection("data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;"))
             {
                 StringBuilder sql = new StringBuilder();
 
@@ -179,7 +180,7 @@ namespace BLL.ConsolidatedDashboard
             var branchModel = branchRepository.GetById(branchCode);
 
             List<BudgetWithTaskForceReportModel> result;
-            using (IDbConnection db = new SqlConnection("data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=daltato;password=<password>; MultipleActiveresultsets=True;App=EntityFramework;"))
+            using (IDbConnection db = new SqlConnection("data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveresultsets=True;App=EntityFramework;"))
             {
                 StringBuilder sql = new StringBuilder();
 
