@@ -10,6 +10,7 @@ using Models.ConsolidatedDashboard.Personnel;
 using Models.DALTATOWebClients;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -207,7 +208,7 @@ namespace BLL.ConsolidatedDashboard.Payroll
                     // database names.
                     var connection = "data source=" + item.PayrollServerName + ";initial catalog=" +
                                      item.PayrollDataBaseName +
-                                     ";persist security info=True;user id=daltato;password=<password>; MultipleActiveResultSets=True;App=EntityFramework;";
+                                     ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;";
                     var count = 0;
 
                     // If EmployeeStatus matches none of the four types, count stays 0 and the
@@ -264,7 +265,7 @@ namespace BLL.ConsolidatedDashboard.Payroll
             var branch = branchRepository.GetById(search.BranchCode);
             var connection = "data source=" + branch.PayrollServerName + ";initial catalog=" +
                              branch.PayrollDataBaseName +
-                             ";persist security info=True;user id=daltato;password=<password>; MultipleActiveResultSets=True;App=EntityFramework;";
+                             ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;";
             // These bounds are used by the new-employees and resignation queries. All queries still receive
             // them as parameters, because one parameter object serves every branch.
             var dtBeginDate = DtBeginDate(out var dtEndDate, search.Month, Convert.ToInt32(search.Year));
