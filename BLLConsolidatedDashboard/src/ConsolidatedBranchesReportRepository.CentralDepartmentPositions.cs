@@ -4,6 +4,7 @@ using Models.DALTATOWebClients;
 using BranchModel = Models.DALTATOWebClients.BranchModel;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Linq;
 using System.Text;
@@ -23,7 +24,7 @@ namespace BLL.ConsolidatedDashboard
             List<SalariesForEachPositionReportModel> result;
             // The connection targets the payroll server and database stored on the branch record,
             // so each branch is queried in its own database.
-            using (IDbConnection conn = new System.Data.SqlClient.SqlConnection("data source=" + branch.PayrollServerName + ";initial catalog=" + branch.PayrollDataBaseName + ";persist security info=True;user id=daltato;" + "password=YOUR_PASSWORD; MultipleActiveresultsets=True" + ";App=EntityFramework;"))
+            using (IDbConnection conn = new System.Data.SqlClient.SqlConnection("data source=" + branch.PayrollServerName + ";initial catalog=" + branch.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";" + "password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveresultsets=True" + ";App=EntityFramework;"))
             {
                 StringBuilder sqlStatment = new StringBuilder();
                 sqlStatment.AppendLine("select   cent.DepartmentCode, cent.Arabic_Name as DepartmentName  ,Centralpos.Arabic_Name as PositionName,Centralpos.PositionCode");

@@ -6,6 +6,7 @@ using Models.DALTATOWebClients;
 using BranchModel = Models.DALTATOWebClients.BranchModel;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -32,7 +33,7 @@ namespace BLL.ConsolidatedDashboard
             BranchModel branchModel = branchRepository.GetById(branchCode);
             // Server and catalog come from the branch record, so each branch can point at a
             // different payroll database.
-            using (IDbConnection cn = new SqlConnection($"data source={branchModel.PayrollServerName};initial catalog={branchModel.PayrollDataBaseName};persist security info=True;user id=daltato;password=YOUR_PASSWORD; MultipleActiveresultsets=True;App=EntityFramework;"))
+            using (IDbConnection cn = new SqlConnection($"data source={branchModel.PayrollServerName};initial catalog={branchModel.PayrollDataBaseName};persist security info=True;user id={ConfigurationManager.AppSettings["PayrollUserId"]};password={ConfigurationManager.AppSettings["PayrollPassword"]}; MultipleActiveresultsets=True;App=EntityFramework;"))
             {
 
 
@@ -67,7 +68,7 @@ namespace BLL.ConsolidatedDashboard
         List<BudgetActualReportModel> GetDepartmentActAndBudgetReport(BranchModel branchModel)
         {
 
-            using (IDbConnection cn = new SqlConnection($"data source={branchModel.PayrollServerName};initial catalog={branchModel.PayrollDataBaseName};persist security info=True;user id=daltato;password=YOUR_PASSWORD; MultipleActiveResultSets=True;App=EntityFramework;"))
+            using (IDbConnection cn = new SqlConnection($"data source={branchModel.PayrollServerName};initial catalog={branchModel.PayrollDataBaseName};persist security info=True;user id={ConfigurationManager.AppSettings["PayrollUserId"]};password={ConfigurationManager.AppSettings["PayrollPassword"]}; MultipleActiveResultSets=True;App=EntityFramework;"))
 
             {
 

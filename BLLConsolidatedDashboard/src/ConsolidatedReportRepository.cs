@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -127,7 +128,7 @@ namespace BLL.ConsolidatedDashboard
                 // Company names always come from the first listed branch's database, even when
                 // that branch itself returned no rows.
                 var branchModel = branchRepo.GetById(search.BranchCodeList[0]);
-                var connectionString = @"data source="+ branchModel.PayrollServerName +";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=payroll_user;password=<password>; MultipleActiveResultSets=True;App=EntityFramework;";
+                var connectionString = @"data source="+ branchModel.PayrollServerName +";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;";
                 using (IDbConnection connection = new SqlConnection(connectionString))
                 {
 
@@ -163,7 +164,7 @@ namespace BLL.ConsolidatedDashboard
             var result = new List<BranchConsolidatedReportModel>();
             var branchRepo = new BranchRepository(ConnectionString, _clientCode, LanguageId);
             var branchModel = branchRepo.GetById(search.BranchCode);
-            var connectionString = @"data source="+ branchModel.PayrollServerName +";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=payroll_user;password=<password>; MultipleActiveResultSets=True;App=EntityFramework;";
+            var connectionString = @"data source="+ branchModel.PayrollServerName +";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;";
             string divisionCodes = string.Empty;
             string departmentCodes = string.Empty;
             string sectionCodes = string.Empty;

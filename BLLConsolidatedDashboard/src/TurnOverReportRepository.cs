@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -36,7 +37,7 @@ namespace BLL.ConsolidatedDashboard
         {
             var branches = new BranchRepository(_clientConnectionString, _clientCode, LanguageId);
             var branch = branches.GetById(branchCode);
-            using (IDbConnection db = new SqlConnection("data source=" + branch.PayrollServerName + ";initial catalog=" + branch.PayrollDataBaseName + ";persist security info=True;user id=payroll_user;password=YOUR_PASSWORD; MultipleActiveResultSets=True;App=EntityFramework;"))
+            using (IDbConnection db = new SqlConnection("data source=" + branch.PayrollServerName + ";initial catalog=" + branch.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;"))
             {
                 var strQry = new StringBuilder();
                 strQry.AppendLine("select case when @langCode = 1 then cent.Arabic_Name else cent.Name end  as DepartmentName , cent.DepartmentCode  ");
@@ -59,7 +60,7 @@ namespace BLL.ConsolidatedDashboard
         /// </summary>
         private List<TurnOverReportModel> GetActiveTurnOver(BranchModel branchModel, int year, int month)
         {
-            using (IDbConnection db = new SqlConnection("data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=payroll_user;password=YOUR_PASSWORD; MultipleActiveResultSets=True;App=EntityFramework;"))
+            using (IDbConnection db = new SqlConnection("data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;"))
             {
                 var strQry = new StringBuilder();
                 strQry.AppendLine("select  count (emp.EmployeeCode) as Activecount, cent.DepartmentCode  ");
@@ -92,7 +93,7 @@ namespace BLL.ConsolidatedDashboard
         /// </summary>
         private List<TurnOverReportModel> GetDepartmentTurnOverReport(DateTime beginDate, DateTime endDate, BranchModel branchModel)
         {
-            using (IDbConnection db = new SqlConnection("data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=payroll_user;password=YOUR_PASSWORD; MultipleActiveResultSets=True;App=EntityFramework;"))
+            using (IDbConnection db = new SqlConnection("data source=" + branchModel.PayrollServerName + ";initial catalog=" + branchModel.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;"))
             {
                 var strQry = new StringBuilder();
                 // Rows are grouped by Hirable, so each department can come back as two rows: one

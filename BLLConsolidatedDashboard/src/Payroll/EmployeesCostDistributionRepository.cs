@@ -9,6 +9,7 @@ using Models.ConsolidatedDashboard.Personnel;
 using Models.DALTATOWebClients;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -60,9 +61,9 @@ namespace BLL.ConsolidatedDashboard.Payroll
                 {
                     var connectionString = item.PayrollDataBaseName;
                     var server = item.PayrollServerName;
-                    var pwd = "<password>";
+                    var pwd = ConfigurationManager.AppSettings["PayrollPassword"];
                     var connection = "data source=" + server + ";initial catalog=" + connectionString +
-                                     ";persist security info=True;user id=daltato;password=" + pwd +
+                                     ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + pwd +
                                      "; MultipleActiveResultSets=True;App=EntityFramework;";
                     using (IDbConnection conn = new SqlConnection(connection))
                     {
@@ -157,9 +158,9 @@ namespace BLL.ConsolidatedDashboard.Payroll
             var employyesList = new List<EmployeeDashboardModel>();
             var branchRepository = new BranchRepository(_clientConnectionString, _clientCode, LanguageId);
             var branch = branchRepository.GetById(search.BranchCode);
-            var pwd = "<password>";
+            var pwd = ConfigurationManager.AppSettings["PayrollPassword"];
             var connectionstr = "data source=" + branch.PayrollServerName + ";initial catalog=" + branch.PayrollDataBaseName +
-                   ";persist security info=True;user id=daltato;password=" + pwd + "; MultipleActiveResultSets=True;App=EntityFramework;";
+                   ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + pwd + "; MultipleActiveResultSets=True;App=EntityFramework;";
             string strConditions = " and  emp.Active=1";
             
             if (search.CountryCode != "EG")

@@ -9,6 +9,7 @@ using Models.ConsolidatedDashboard.Personnel;
 using Models.DALTATOWebClients;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -46,7 +47,7 @@ namespace BLL.ConsolidatedDashboard.Payroll
                 try
                 {
                     var connection = "data source=" + item.PayrollServerName + ";initial catalog=" + item.PayrollDataBaseName +
-                        ";persist security info=True;user id=daltato;password=<password>; MultipleActiveResultSets=True;App=EntityFramework;";
+                        ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; MultipleActiveResultSets=True;App=EntityFramework;";
 
                     using (IDbConnection conn = new SqlConnection(connection))
                     {

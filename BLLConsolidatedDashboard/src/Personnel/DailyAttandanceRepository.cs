@@ -7,6 +7,7 @@ using Models.DALTATOWebClients;
 using BranchModel = Models.DALTATOWebClients.BranchModel;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -65,8 +66,8 @@ namespace BLL.ConsolidatedDashboard.Personnel
                     string tableName = "TimeAttend" + tempEnd.Year.ToString() + tempEnd.Month.ToString("00");
                     string dataBase = b.PayrollDataBaseName;
                     string serverName = b.PayrollServerName;
-                    String serverPassword = "<password>";
-                    using (IDbConnection cn = new SqlConnection("data source=" + serverName + ";initial catalog=" + dataBase + ";persist security info=True;user id=daltato;password=" + serverPassword + "; MultipleActiveResultSets=True;App=EntityFramework;"))
+                    String serverPassword = ConfigurationManager.AppSettings["PayrollPassword"];
+                    using (IDbConnection cn = new SqlConnection("data source=" + serverName + ";initial catalog=" + dataBase + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + serverPassword + "; MultipleActiveResultSets=True;App=EntityFramework;"))
                     {
                         // Central codes are mapped to this branch's local codes on every pass,
                         // because each payroll database numbers them differently. The result is
@@ -142,8 +143,8 @@ namespace BLL.ConsolidatedDashboard.Personnel
         {
             BranchRepository _branchRepository = new BranchRepository(_clientConnectionString, _clientCode, LanguageId);
             BranchModel branch = _branchRepository.GetById(search.BranchCode);
-            string password = "<password>";
-            string connection = "data source=" + branch.PayrollServerName + ";initial catalog=" + branch.PayrollDataBaseName + ";persist security info=True;user id=daltato;password=" + password + "; MultipleActiveResultSets=True;App=EntityFramework;";
+            string password = ConfigurationManager.AppSettings["PayrollPassword"];
+            string connection = "data source=" + branch.PayrollServerName + ";initial catalog=" + branch.PayrollDataBaseName + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + password + "; MultipleActiveResultSets=True;App=EntityFramework;";
             // Uses the same period-to-table rule as GetDailyAttandance, so both views read the
             // same table for the same from-date.
             int StartPeriod = Convert.ToInt32(new BLL.Common.ConfigParameterRepository(branch.BranchAppConnection, LanguageId).GetById("WFStartPeriodTransaction").ConfigValue);

@@ -7,6 +7,7 @@ using Models.ConsolidatedDashboard.Personnel;
 using Models.DALTATOWebClients;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -60,7 +61,7 @@ namespace BLL.ConsolidatedDashboard.Personnel
                 {
                     var PayrollDataBaseName = branch.PayrollDataBaseName;
                     var PayrollServerName = branch.PayrollServerName;
-                    var payPass = "<payroll-db-password>";
+                    var payPass = ConfigurationManager.AppSettings["PayrollPassword"];
 
 
                     // The connection string is assembled from the branch's stored server and
@@ -68,7 +69,7 @@ namespace BLL.ConsolidatedDashboard.Personnel
                     // run.
                     string connection = ("data source=" + PayrollServerName + ";initial catalog=" +
                                          PayrollDataBaseName +
-                                         ";persist security info=True;user id=daltato;password=" + payPass +
+                                         ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + payPass +
                                          "; MultipleActiveResultSets=True;App=EntityFramework;");
                     using (IDbConnection db = new SqlConnection(connection))
                     {
@@ -182,12 +183,12 @@ namespace BLL.ConsolidatedDashboard.Personnel
             // caller.
             var branch = branchRepository.GetById(branchCode);
 
-            var payPass = "<payroll-db-password>";
+            var payPass = ConfigurationManager.AppSettings["PayrollPassword"];
 
 
             string connection = ("data source=" + branch.PayrollServerName + ";initial catalog=" +
                                  branch.PayrollDataBaseName +
-                                 ";persist security info=True;user id=daltato;password=" + payPass +
+                                 ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + payPass +
                                  "; MultipleActiveResultSets=True;App=EntityFramework;");
             var activeEmployeeStr = " and  emp.Active=1";
             if (countryCode != "EG")

@@ -7,6 +7,7 @@ using Models.ConsolidatedDashboard.Personnel;
 using Models.DALTATOWebClients;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -342,12 +343,12 @@ namespace BLL.ConsolidatedDashboard.Personnel
                 {
                     var PayrollDataBaseName = branch.PayrollDataBaseName;
                     var PayrollServerName = branch.PayrollServerName;
-                    var payPass = "<payroll-db-password>";
+                    var payPass = ConfigurationManager.AppSettings["PayrollPassword"];
 
 
                     string connection = ("data source=" + PayrollServerName + ";initial catalog=" +
                                          PayrollDataBaseName +
-                                         ";persist security info=True;user id=daltato;password=" + payPass +
+                                         ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + payPass +
                                          "; MultipleActiveResultSets=True;App=EntityFramework;");
 
                     int count = 0;
@@ -429,12 +430,12 @@ namespace BLL.ConsolidatedDashboard.Personnel
             var branchRepository = new BranchRepository(_clientConnectionString, _clientCode, LanguageId);
             var branch = branchRepository.GetById(search.BranchCode);
 
-            var payPass = "<payroll-db-password>";
+            var payPass = ConfigurationManager.AppSettings["PayrollPassword"];
 
 
             string connection = ("data source=" + branch.PayrollServerName + ";initial catalog=" +
                                  branch.PayrollDataBaseName +
-                                 ";persist security info=True;user id=daltato;password=" + payPass +
+                                 ";persist security info=True;user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";password=" + payPass +
                                  "; MultipleActiveResultSets=True;App=EntityFramework;");
 
             using (IDbConnection db = new SqlConnection(connection))

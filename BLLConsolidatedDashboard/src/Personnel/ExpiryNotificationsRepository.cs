@@ -8,6 +8,7 @@ using Models.ConsolidatedDashboard.Resources;
 using Models.DALTATOWebClients;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
@@ -62,8 +63,8 @@ namespace BLL.ConsolidatedDashboard.Personnel
                         "data source=" + payrollServerName + ";" +
                         "initial catalog=" + payrollDataBaseName + ";" +
                         "persist security info=True;" +
-                        "user id=daltato;" +
-                        "password=<password>; " +
+                        "user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";" +
+                        "password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; " +
                         " MultipleActiveResultSets=True;App=EntityFramework;"))
                     {
                         var dy = new { fromDate = search.FromDate, todate = search.ToDate, belongsToSection = search.SectionCodes, employeeCode = search.EmployeeCodes };
@@ -254,8 +255,8 @@ namespace BLL.ConsolidatedDashboard.Personnel
                         "data source=" + payrollServerName + "; " +
                         "initial catalog=" + payrollDataBaseName + "; " +
                         "persist security info=True; " +
-                        "user id=daltato; " +
-                        "password=<password>;  " +
+                        "user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + "; " +
+                        "password=" + ConfigurationManager.AppSettings["PayrollPassword"] + ";  " +
                         "MultipleActiveResultSets=True; App=EntityFramework;"))
                     {
                         int? dcount = 0;
@@ -348,8 +349,8 @@ namespace BLL.ConsolidatedDashboard.Personnel
                 "data source=" + payrollServerName + ";" +
                 "initial catalog=" + payrollDataBaseName + ";" +
                 "persist security info=True;" +
-                "user id=daltato;" +
-                "password=<password>; " +
+                "user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";" +
+                "password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; " +
                 " MultipleActiveResultSets=True;App=EntityFramework;"))
             {
                 // langcode picks the section name: 1 returns Arabic_Name, any other value returns
@@ -571,8 +572,8 @@ namespace BLL.ConsolidatedDashboard.Personnel
                 "data source=" + payrollServerName + ";" +
                 "initial catalog=" + payrollDataBaseName + ";" +
                 "persist security info=True;" +
-                "user id=daltato;" +
-                "password=<password>; " +
+                "user id=" + ConfigurationManager.AppSettings["PayrollUserId"] + ";" +
+                "password=" + ConfigurationManager.AppSettings["PayrollPassword"] + "; " +
                 " MultipleActiveResultSets=True;App=EntityFramework;"))
             {
                 var data = new { langcode = (int)LanguageId };
