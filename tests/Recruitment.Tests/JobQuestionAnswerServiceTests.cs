@@ -1,9 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
 using BLL.Recruitment;
 using BLL.Recruitment.Repositories;
 using BLL.Recruitment.Services;
+using ERPWeb.Areas.Recruitment.Controllers;
+using Models.Base;
+using Models.Common;
 using Models.Recruitment;
 using Xunit;
 
@@ -113,6 +119,56 @@ namespace Recruitment.Tests
             questions.Answers.Add(new JobQuestionAnswerModel { ForeignerUserCode = 5, RecruitJobCode = Job, QuestionTemplateCode = 2, IsTrue = true, AnswerGrade = 6 });
             Assert.Equal(JobQuestionAnswerService.KillerQuestionsPassed, service.KillerAnswerStatus(Job, 5));
             Assert.Equal(10m, service.GetRecruitJobAnswersTotalGradeForUser(Job, 5));
+        }
+
+        private sealed class JobQuestions : IRecruitJobQuestionService
+        {
+            public readonly List<RecruitJobQuestionModel> Rows = new List<RecruitJobQuestionModel>();
+            public int GetRecruitJobQuestionsCount(int recruitJobCode) => Rows.Count(p => p.RecruitJobCode == recruitJobCode);
+            public List<RecruitJobQuestionModel> GetLstRecruitJobQuestion(Languages lang, int recruitJobCode) => Rows.Where(p => p.RecruitJobCode == recruitJobCode).ToList();
+        }
+
+        private sealed class Session : HttpSessionStateBase
+        {
+            private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+            public override object this[string name] { get => _values.TryGetValue(name, out var v) ? v : null; set => _values[name] = value; }
+        }
+
+        private sealed class Application : HttpApplicationStateBase
+        {
+            public override object this[string name] { get => name == "AppSettings" ? new AppSettings { ModulesLicenses = { [SystemModules.RECRUIT] = true } } : null; set { } }
+        }
+
+        private sealed class Context : HttpContextBase
+        {
+            private readonly HttpSessionStateBase _session = new Session();
+            public override HttpSessionStateBase Session => _session;
+            public override HttpApplicationStateBase Application { get; } = new Application();
+        }
+
+        [Fact]
+        public void An_applicants_answers_earn_the_grades_the_job_gives_its_questions_and_an_open_answer_is_not_marked_right()
+        {
+            var questions = new Questions();
+            questions.OnJob.Add(4);
+            questions.Correct[4] = new List<int> { 40 };
+            questions.Killers.Add(6);
+            var jobQuestions = new JobQuestions();
+            jobQuestions.Rows.Add(new RecruitJobQuestionModel { RecruitJobCode = Job, QuestionTemplateCode = 4, QuestionTypeCode = 2, Grade = 5 });
+            jobQuestions.Rows.Add(new RecruitJobQuestionModel { RecruitJobCode = Job, QuestionTemplateCode = 6, QuestionTypeCode = 1, Grade = 3, IsKillerQuestion = true });
+            var service = Service(questions);
+            var controller = new JobQuestionAnswerController(jobQuestions, service, null, null, null, null, null);
+            controller.ControllerContext = new ControllerContext(new Context(), new RouteData(), controller);
+            controller.Session["ForeignerLoggedUser"] = new ForeignerLoggedUser { ForeignerUserCode = 5 };
+
+            controller.Save(new List<JobQuestionAnswerModel>
+            {
+                new JobQuestionAnswerModel { RecruitJobCode = Job, QuestionTemplateCode = 4, QuestionTypeCode = 2, QuestionAnswer = "40", AnswerGrade = 50 },
+                new JobQuestionAnswerModel { RecruitJobCode = Job, QuestionTemplateCode = 6, QuestionTypeCode = 1, QuestionAnswer = "Five years", IsTrue = true, AnswerGrade = 3 }
+            });
+
+            Assert.Equal(5m, service.GetRecruitJobAnswersTotalGradeForUser(Job, 5));
+            Assert.Equal(JobQuestionAnswerService.KillerQuestionFailed, service.KillerAnswerStatus(Job, 5));
         }
     }
 }

@@ -100,6 +100,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             foreach (var q in questionLst)
             {
                 q.ForeignerUserCode = this.CurrentUser.ForeignerUserCode;
+                q.IsTrue = null;
                 var oldJobqustionAnswer = _recruitAnswerService.GetRecruitJobAnswer(q.ForeignerUserCode, q.QuestionTemplateCode, q.RecruitJobCode);
 
                 try
@@ -140,7 +141,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
                         bool IsTrue = _recruitAnswerService.IsRankingAnswerCorrect(q.QuestionTemplateCode, stringRankingAnsw, q.RecruitJobCode);
                         q.IsTrue = IsTrue;
                     }
-                    q.AnswerGrade = q.IsTrue.GetValueOrDefault() ? q.AnswerGrade : 0;
+                    q.AnswerGrade = q.IsTrue.GetValueOrDefault() ? this._recruitJobQuestionService.GetLstRecruitJobQuestion(this.CurrentLanguage, q.RecruitJobCode).FirstOrDefault(p => p.QuestionTemplateCode == q.QuestionTemplateCode)?.Grade : 0;
 
                     _recruitAnswerService.Save(q);
 
