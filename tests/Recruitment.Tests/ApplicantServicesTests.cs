@@ -1,10 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
 using BLL.Recruitment;
 using BLL.Recruitment.Repositories;
 using BLL.Recruitment.Services;
 using DAL.Recruitment.Repositories;
+using ERPWeb.Areas.Recruitment.Controllers;
 using Models.Base;
+using Models.Common;
 using Models.Recruitment;
 using Xunit;
 
@@ -119,6 +124,53 @@ namespace Recruitment.Tests
 
             Assert.Equal(0, service.JobOfferChangeStatus(77, 2));
             Assert.Empty(service.GetOfferDetailsById(0, Languages.English).JobOfferDetails);
+        }
+
+        private sealed class Educations : IRecruitEmployeeEducationRepository
+        {
+            public readonly List<RecruitEmployeeEducationModel> Rows = new List<RecruitEmployeeEducationModel>();
+            public int SavedCode => 0;
+            public List<RecruitEmployeeEducationModel> GetAll(Languages lang, int recruitEmployeeCode) => Rows.Where(p => p.RecruitEmployeeCode == recruitEmployeeCode).ToList();
+            public RecruitEmployeeEducationModel GetById(int code, Languages lang) => Rows.FirstOrDefault(p => p.RecruitEmployeeEducationCode == code);
+            public void Save(RecruitEmployeeEducationModel model) { }
+            public void Remove(int code) => Rows.RemoveAll(p => p.RecruitEmployeeEducationCode == code);
+        }
+
+        private sealed class Session : HttpSessionStateBase
+        {
+            private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+            public override object this[string name] { get => _values.TryGetValue(name, out var v) ? v : null; set => _values[name] = value; }
+        }
+
+        private sealed class Application : HttpApplicationStateBase
+        {
+            public override object this[string name] { get => name == "AppSettings" ? new AppSettings { ModulesLicenses = { [SystemModules.SelfService] = true } } : null; set { } }
+        }
+
+        private sealed class Context : HttpContextBase
+        {
+            private readonly HttpSessionStateBase _session = new Session();
+            public override HttpSessionStateBase Session => _session;
+            public override HttpApplicationStateBase Application { get; } = new Application();
+        }
+
+        [Fact]
+        public void An_applicant_deletes_a_qualification_of_their_own_cv_and_not_one_of_another_applicant()
+        {
+            var employees = new Employees();
+            employees.Rows.Add(new RecruitEmployeeModel { RecruitEmployeeCode = 1, ForeignerUserCode = 9 });
+            employees.Rows.Add(new RecruitEmployeeModel { RecruitEmployeeCode = 2, ForeignerUserCode = 8 });
+            var educations = new Educations();
+            educations.Rows.Add(new RecruitEmployeeEducationModel { RecruitEmployeeEducationCode = 20, RecruitEmployeeCode = 2 });
+            educations.Rows.Add(new RecruitEmployeeEducationModel { RecruitEmployeeEducationCode = 21, RecruitEmployeeCode = 1 });
+            var controller = new RecruitEmployeeEducationController(new RecruitEmployeeEducationService(new UoW(), educations), new RecruitEmployeeService(new UoW(), employees));
+            controller.ControllerContext = new ControllerContext(new Context(), new RouteData(), controller);
+            controller.Session["ForeignerLoggedUser"] = new ForeignerLoggedUser { ForeignerUserCode = 9 };
+
+            controller.Delete(20);
+            controller.Delete(21);
+
+            Assert.Equal(new int?[] { 20 }, educations.Rows.Select(p => p.RecruitEmployeeEducationCode));
         }
     }
 }

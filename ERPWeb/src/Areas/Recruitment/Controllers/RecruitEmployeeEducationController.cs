@@ -24,16 +24,21 @@ namespace ERPWeb.Areas.Recruitment.Controllers
     public class RecruitEmployeeEducationController : BaseForeignerController
     {
         private readonly IRecruitEmployeeEducationService _service;
-        public RecruitEmployeeEducationController(IRecruitEmployeeEducationService service)
+        private readonly IRecruitEmployeeService _recruitEmployeeService;
+        public RecruitEmployeeEducationController(IRecruitEmployeeEducationService service, IRecruitEmployeeService recruitEmployeeService)
         {
             _service = service;
+            _recruitEmployeeService = recruitEmployeeService;
         }
+
+        // The signed-in applicant's own recruit employee code: the only one whose qualifications this screen shows and changes.
+        private int CurrentRecruitEmployeeCode => _recruitEmployeeService.GetRecruitEmployeeByForeignerUser(CurrentUser.ForeignerUserCode)?.RecruitEmployeeCode ?? 0;
 
         #region Master
         [ForeignerAudit]
         public ActionResult Index(int employeeCode)
         {
-            if (!AppSettings.ModulesLicenses[SystemModules.SelfService] || employeeCode == 0) return View("Security/UnAuthorizedForeigner");
+            if (!AppSettings.ModulesLicenses[SystemModules.SelfService] || employeeCode == 0 || employeeCode != CurrentRecruitEmployeeCode) return View("Security/UnAuthorizedForeigner");
             ViewBag.EmployeeCode = employeeCode;
             List<RecruitEmployeeEducationModel> modelRecruitEmployeeEducation = new List<RecruitEmployeeEducationModel>();
             modelRecruitEmployeeEducation = _service.GetAll(CurrentLanguage, employeeCode).Cast<RecruitEmployeeEducationModel>().ToList();
@@ -43,7 +48,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult RecruitEmployeeEducation_Read([DataSourceRequest] DataSourceRequest request, int employeeCode)
         {
-            var result = _service.GetAll(CurrentLanguage, employeeCode);
+            var result = _service.GetAll(CurrentLanguage, CurrentRecruitEmployeeCode);
             return Json(result.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
         #endregion
@@ -57,11 +62,12 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (id != null)
             {
                 model = _service.GetById((int)id, CurrentLanguage);
+                if (model?.RecruitEmployeeCode != CurrentRecruitEmployeeCode) return View("Security/UnAuthorizedForeigner");
             }
             else
             {
                 model = new RecruitEmployeeEducationModel();
-                model.RecruitEmployeeCode = employeeCode;
+                model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             }
 
             CountryRepository _repositoryCountry = new CountryRepository(ConnectionString, CurrentLanguage);
@@ -93,6 +99,9 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             }
 
             bool isUpdateMode = model.RecruitEmployeeEducationCode != null;
+            if (isUpdateMode && _service.GetById((int)model.RecruitEmployeeEducationCode, CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                return Json(new { message = false, msg = Models.Base.Resources.ValidationMessageRes.SaveFailed });
+            model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             RecruitEmployeeEducationModel oldModel = null;
             if (isUpdateMode) if (AppSettings.AuditingDataEnabled) oldModel = _service.GetById((int)model.RecruitEmployeeEducationCode, CurrentLanguage);
 
@@ -195,6 +204,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         {
             if (!AppSettings.ModulesLicenses[SystemModules.SelfService]) return View("Security/UnAuthorizedForeigner");
 
+            if (_service.GetById(id, CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                return Json(new { message = false, msg = Models.Base.Resources.ValidationMessageRes.DeleteFailed });
             RecruitEmployeeEducationModel oldModel = null;
             if (AppSettings.AuditingDataEnabled) oldModel = _service.GetById(id, CurrentLanguage);
             try
