@@ -113,7 +113,7 @@ namespace NotificationService
         /// </summary>
         private void SetConnectionString()
         {
-            string connStr = "data source=" + ConfigurationManager.AppSettings["ServerName"] + ";initial catalog=" + ConfigurationManager.AppSettings["Database"] + ";persist security info=True;user id=daltato;password=YOUR_PASSWORD; MultipleActiveResultSets=True;App=EntityFramework;Enlist=false;";
+            string connStr = "data source=" + ConfigurationManager.AppSettings["ServerName"] + ";initial catalog=" + ConfigurationManager.AppSettings["Database"] + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["UserId"] + ";password=" + ConfigurationManager.AppSettings["Password"] + "; MultipleActiveResultSets=True;App=EntityFramework;Enlist=false;";
             string domainName = ConfigurationManager.AppSettings["DomainName"];
             _transactionNotification = new TransactionNotification(connStr, Languages.enu, GetClientTimeZoneInfo(), domainName);
             _empTransactionNotification = new EmpTransactionNotification(connStr, Languages.enu, GetClientTimeZoneInfo(), domainName);
@@ -124,7 +124,7 @@ namespace NotificationService
         /// </summary>
         private void SetWorkFlowConnectionString()
         {
-            string connStr = "data source=" + ConfigurationManager.AppSettings["ServerName"] + ";initial catalog=" + ConfigurationManager.AppSettings["Database"] + ";persist security info=True;user id=daltato;password=YOUR_PASSWORD; MultipleActiveResultSets=True;App=EntityFramework;Enlist=false;";
+            string connStr = "data source=" + ConfigurationManager.AppSettings["ServerName"] + ";initial catalog=" + ConfigurationManager.AppSettings["Database"] + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["UserId"] + ";password=" + ConfigurationManager.AppSettings["Password"] + "; MultipleActiveResultSets=True;App=EntityFramework;Enlist=false;";
             _workFlowNotification = new WorkFlowNotificationRepository(connStr, Languages.enu, GetClientTimeZoneInfo());
         }
         /// <summary>
@@ -133,7 +133,7 @@ namespace NotificationService
         /// </summary>
         private void SetCommonConnectionString()
         {
-            string connStr = "data source=" + ConfigurationManager.AppSettings["ServerName"] + ";initial catalog=" + ConfigurationManager.AppSettings["Database"] + ";persist security info=True;user id=daltato;password=YOUR_PASSWORD; MultipleActiveResultSets=True;App=EntityFramework;Enlist=false;";
+            string connStr = "data source=" + ConfigurationManager.AppSettings["ServerName"] + ";initial catalog=" + ConfigurationManager.AppSettings["Database"] + ";persist security info=True;user id=" + ConfigurationManager.AppSettings["UserId"] + ";password=" + ConfigurationManager.AppSettings["Password"] + "; MultipleActiveResultSets=True;App=EntityFramework;Enlist=false;";
             _CommonNotification = new CommonNotificationRepository(connStr, Languages.enu, GetClientTimeZoneInfo());
         }
 
@@ -319,7 +319,7 @@ namespace NotificationService
             domainName = ConfigurationManager.AppSettings["DomainName"];
             return "data source=" + ConfigurationManager.AppSettings["ServerName"] + ";initial catalog=" +
                    ConfigurationManager.AppSettings["Database"] +
-                   ";persist security info=True;user id=daltato;password=YOUR_PASSWORD; MultipleActiveResultSets=True;App=EntityFramework;Enlist=false;";
+                   ";persist security info=True;user id=" + ConfigurationManager.AppSettings["UserId"] + ";password=" + ConfigurationManager.AppSettings["Password"] + "; MultipleActiveResultSets=True;App=EntityFramework;Enlist=false;";
         }
 
         /// <summary>
