@@ -23,18 +23,23 @@ namespace ERPWeb.Areas.Recruitment.Controllers
     {
         private readonly IRecruitEmployeeContactService _service;
         private readonly IRecruitmentLookupService _lookupService;
+        private readonly IRecruitEmployeeService _recruitEmployeeService;
 
-        public RecruitEmployeeContactController(IRecruitEmployeeContactService service, IRecruitmentLookupService lookupService)
+        public RecruitEmployeeContactController(IRecruitEmployeeContactService service, IRecruitmentLookupService lookupService, IRecruitEmployeeService recruitEmployeeService)
         {
             _service = service;
             _lookupService = lookupService;
+            _recruitEmployeeService = recruitEmployeeService;
         }
+
+        // The signed-in applicant's own recruit employee code: the only one whose contacts this screen shows and changes.
+        private int CurrentRecruitEmployeeCode => _recruitEmployeeService.GetRecruitEmployeeByForeignerUser(CurrentUser.ForeignerUserCode)?.RecruitEmployeeCode ?? 0;
         [ForeignerAudit] 
 
         public ActionResult Index(int employeeCode)
         {
 
-            if (!AppSettings.ModulesLicenses[SystemModules.Recruitment] || employeeCode == 0)
+            if (!AppSettings.ModulesLicenses[SystemModules.Recruitment] || employeeCode == 0 || employeeCode != CurrentRecruitEmployeeCode)
                 return View("Security/UnAuthorizedForeigner");
 
             List<Models.Recruitment.RecruitEmployeeContactModel> entityCertificates = new List<Models.Recruitment.RecruitEmployeeContactModel>();
@@ -63,7 +68,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult RecruitEmployeeContact_Read([DataSourceRequest]DataSourceRequest request, int employeeCode)
         {
-            IEnumerable<Models.Recruitment.RecruitEmployeeContactModel> entityCertificates = _service.GetAll(CurrentLanguage, employeeCode);
+            IEnumerable<Models.Recruitment.RecruitEmployeeContactModel> entityCertificates = _service.GetAll(CurrentLanguage, CurrentRecruitEmployeeCode);
 
             DataSourceResult result = entityCertificates.ToDataSourceResult(request);
 
@@ -77,11 +82,14 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
             Models.Recruitment.RecruitEmployeeContactModel model;
             if (id != null)
+            {
                 model = _service.GetById(id.Value, CurrentLanguage);
+                if (model?.RecruitEmployeeCode != CurrentRecruitEmployeeCode) return View("Security/UnAuthorizedForeigner");
+            }
             else
             {
                 model = new Models.Recruitment.RecruitEmployeeContactModel();
-                model.RecruitEmployeeCode = employeeCode;
+                model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             }
             ViewBag.ContactTypes = _lookupService.GetContactTypes();
 
@@ -108,6 +116,9 @@ namespace ERPWeb.Areas.Recruitment.Controllers
                     return Json(new { Result = false, msg = ValidationMessageRes.EmailInvalid });
 
             bool modelIsUpdated = model.RecruitEmployeeContactCode != null;
+            if (modelIsUpdated && _service.GetById(model.RecruitEmployeeContactCode.Value, CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                return Json(new { Result = false, Message = ValidationMessageRes.SaveFailed });
+            model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             //Log data before update
             Models.Recruitment.RecruitEmployeeContactModel oldEntity = null;
             if (modelIsUpdated && AppSettings.AuditingDataEnabled)
@@ -191,6 +202,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         {
             if (!AppSettings.ModulesLicenses[SystemModules.Recruitment])
                 return View("Security/UnAuthorizedForeigner");
+            if (_service.GetById(id, CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                return Json(new { Result = false, Message = ValidationMessageRes.DeleteFailed });
             //Log old data before delete
             Models.Recruitment.RecruitEmployeeContactModel oldEntity = null;
 
