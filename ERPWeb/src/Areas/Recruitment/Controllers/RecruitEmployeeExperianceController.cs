@@ -22,19 +22,24 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         private readonly IJobService _jobService;
         private readonly ICompanyDomainService _companyDomainService;
         private readonly ICompanySizeService _companySizeService;
+        private readonly IRecruitEmployeeService _recruitEmployeeService;
         #endregion
 
         #region C'tor
 
         public RecruitEmployeeExperianceController(BLL.Recruitment.Services.IRecruitEmployeeExperianceService service, IJobService jobService,
             ICompanySizeService companySizeService,
-        ICompanyDomainService companyDomainService)
+        ICompanyDomainService companyDomainService, IRecruitEmployeeService recruitEmployeeService)
         {
             _companyDomainService = companyDomainService;
             _service = service;
             _jobService = jobService;
             _companySizeService = companySizeService;
+            _recruitEmployeeService = recruitEmployeeService;
         }
+
+        // The signed-in applicant's own recruit employee code: the only one whose experiences this screen shows and changes.
+        private int CurrentRecruitEmployeeCode => _recruitEmployeeService.GetRecruitEmployeeByForeignerUser(CurrentUser.ForeignerUserCode)?.RecruitEmployeeCode ?? 0;
 
         #endregion
 
@@ -43,7 +48,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         [ForeignerAudit]
         public ActionResult Index(int employeeCode)
         {
-            if (!AppSettings.ModulesLicenses[SystemModules.Recruitment] || employeeCode == 0) return View("Security/UnAuthorizedForeigner");
+            if (!AppSettings.ModulesLicenses[SystemModules.Recruitment] || employeeCode == 0 || employeeCode != CurrentRecruitEmployeeCode) return View("Security/UnAuthorizedForeigner");
             ViewBag.EmployeeCode = employeeCode;
 
             var modelRecruitEmployeeExperiance = _service.GetAll(CurrentLanguage, employeeCode).Cast<RecruitEmployeeExperianceModel>().ToList();
@@ -57,7 +62,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult RecruitEmployeeExperiance_Read([DataSourceRequest] DataSourceRequest request, int employeeCode)
         {
-            var transactions = _service.GetAll(CurrentLanguage, employeeCode);
+            var transactions = _service.GetAll(CurrentLanguage, CurrentRecruitEmployeeCode);
 
             return Json(transactions.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
@@ -66,11 +71,14 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (!AppSettings.ModulesLicenses[SystemModules.Recruitment])  return View("Security/UnAuthorizedForeigner");
             RecruitEmployeeExperianceModel model;
             if (id != null)
+            {
                 model = _service.GetById(id.Value, CurrentLanguage);
+                if (model?.RecruitEmployeeCode != CurrentRecruitEmployeeCode) return View("Security/UnAuthorizedForeigner");
+            }
             else
             {
                 model = new RecruitEmployeeExperianceModel();
-                model.RecruitEmployeeCode = employeeCode;
+                model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             }
             if (Request.IsAjaxRequest())
                 return PartialView(model);
@@ -85,6 +93,9 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (!AppSettings.ModulesLicenses[SystemModules.Recruitment]) return View("Security/UnAuthorizedForeigner");
             if (!ModelState.IsValid) return Json(new { Result = false, Message = GetModelError() });
             var isCreate = model.RecruitEmployeeExperianceCode != null;
+            if (isCreate && _service.GetById(model.RecruitEmployeeExperianceCode.GetValueOrDefault(), CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                return Json(new { Result = false, Message = ValidationMessageRes.SaveFailed });
+            model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             RecruitEmployeeExperianceModel oldEntity = null;
             if (isCreate && AppSettings.AuditingDataEnabled)
                 oldEntity = _service.GetById(model.RecruitEmployeeExperianceCode.GetValueOrDefault(), CurrentLanguage);
@@ -147,6 +158,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         {
             if (!AppSettings.ModulesLicenses[SystemModules.Recruitment])
                 return View("Security/UnAuthorizedForeigner");
+            if (_service.GetById(id, CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                return Json(new { Result = false, Message = ValidationMessageRes.DeleteFailed });
             RecruitEmployeeExperianceModel oldEntity = null;
             if (AppSettings.AuditingDataEnabled)
                 oldEntity = _service.GetById(id, CurrentLanguage);
