@@ -24,11 +24,16 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         #region CTOR
 
         private readonly IRecruitEmployeeCertificateService _service = null;
+        private readonly IRecruitEmployeeService _recruitEmployeeService = null;
 
-        public RecruitEmployeeCertificateController(IRecruitEmployeeCertificateService service)
+        public RecruitEmployeeCertificateController(IRecruitEmployeeCertificateService service, IRecruitEmployeeService recruitEmployeeService)
         {
             _service = service;
+            _recruitEmployeeService = recruitEmployeeService;
         }
+
+        // The signed-in applicant's own recruit employee code: the only one whose certificates this screen shows and changes.
+        private int CurrentRecruitEmployeeCode => _recruitEmployeeService.GetRecruitEmployeeByForeignerUser(CurrentUser.ForeignerUserCode)?.RecruitEmployeeCode ?? 0;
 
         #endregion
 
@@ -37,7 +42,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         [ForeignerAudit]
         public ActionResult Index(int employeeCode)
         {
-            if (!AppSettings.ModulesLicenses[SystemModules.RecruitCv] || employeeCode == 0)
+            if (!AppSettings.ModulesLicenses[SystemModules.RecruitCv] || employeeCode == 0 || employeeCode != CurrentRecruitEmployeeCode)
             {
                 return View("Security/UnAuthorizedForeigner");
             }
@@ -54,7 +59,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult RecruitEmployeeCertificate_Read([DataSourceRequest] DataSourceRequest request, int employeeCode)
         {
-            var results = _service.GetAll(CurrentLanguage, employeeCode);
+            var results = _service.GetAll(CurrentLanguage, CurrentRecruitEmployeeCode);
             return Json(results.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
         #endregion
@@ -71,11 +76,15 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (id != null)
             {
                 model = _service.GetById(id.Value, CurrentLanguage);
+                if (model?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                {
+                    return View("Security/UnAuthorizedForeigner");
+                }
             }
             else
             {
                 model = new RecruitEmployeeCertificateModel();
-                model.RecruitEmployeeCode = employeeCode;
+                model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             }
             if (Request.IsAjaxRequest())
                 return PartialView(model);
@@ -95,6 +104,11 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             }
 
             bool isUpdate = model.RecruitEmployeeCertificateCode.HasValue;
+            if (isUpdate && _service.GetById(model.RecruitEmployeeCertificateCode.GetValueOrDefault(), CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+            {
+                return Json(new { success = false, d = ValidationMessageRes.SaveFailed });
+            }
+            model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             RecruitEmployeeCertificateModel oldEntity = null;
 
             if (isUpdate && AppSettings.AuditingDataEnabled)
@@ -214,6 +228,10 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (!AppSettings.ModulesLicenses[SystemModules.RecruitCv])
             {
                 return View("Security/UnAuthorizedForeigner");
+            }
+            if (_service.GetById(id, CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+            {
+                return Json(new { success = false, d = ValidationMessageRes.DeleteFailed });
             }
 
             RecruitEmployeeCertificateModel oldEntity = null;
