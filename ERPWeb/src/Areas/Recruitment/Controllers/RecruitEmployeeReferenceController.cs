@@ -20,14 +20,19 @@ namespace ERPWeb.Areas.Recruitment.Controllers
     {
         #region Fields
         private readonly BLL.Recruitment.Services.IRecruitEmployeeReferenceService _service;
+        private readonly IRecruitEmployeeService _recruitEmployeeService;
         #endregion
 
         #region C'tor
 
-        public RecruitEmployeeReferenceController(BLL.Recruitment.Services.IRecruitEmployeeReferenceService service)
+        public RecruitEmployeeReferenceController(BLL.Recruitment.Services.IRecruitEmployeeReferenceService service, IRecruitEmployeeService recruitEmployeeService)
         {
             _service = service;
+            _recruitEmployeeService = recruitEmployeeService;
         }
+
+        // The signed-in applicant's own recruit employee code: the only one whose references this screen shows and changes.
+        private int CurrentRecruitEmployeeCode => _recruitEmployeeService.GetRecruitEmployeeByForeignerUser(CurrentUser.ForeignerUserCode)?.RecruitEmployeeCode ?? 0;
 
         #endregion
 
@@ -36,7 +41,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         [ForeignerAudit]
         public ActionResult Index(int employeeCode)
         {
-            if (!AppSettings.ModulesLicenses[SystemModules.Recruitment] || employeeCode == 0) return View("Security/UnAuthorizedForeigner");
+            if (!AppSettings.ModulesLicenses[SystemModules.Recruitment] || employeeCode == 0 || employeeCode != CurrentRecruitEmployeeCode) return View("Security/UnAuthorizedForeigner");
             ViewBag.EmployeeCode = employeeCode;
 
             var modelRecruitEmployeeReference = _service.GetAll(CurrentLanguage, employeeCode).Cast<RecruitEmployeeReferenceModel>().ToList();
@@ -50,7 +55,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult RecruitEmployeeReference_Read([DataSourceRequest] DataSourceRequest request, int employeeCode)
         {
-            var transactions = _service.GetAll(CurrentLanguage, employeeCode);
+            var transactions = _service.GetAll(CurrentLanguage, CurrentRecruitEmployeeCode);
 
             return Json(transactions.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
@@ -59,11 +64,14 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (!AppSettings.ModulesLicenses[SystemModules.Recruitment]) return View("Security/UnAuthorizedForeigner");
             RecruitEmployeeReferenceModel model;
             if (id != null)
+            {
                 model = _service.GetById(id.Value, CurrentLanguage);
+                if (model?.RecruitEmployeeCode != CurrentRecruitEmployeeCode) return View("Security/UnAuthorizedForeigner");
+            }
             else
             {
                 model = new RecruitEmployeeReferenceModel();
-                model.RecruitEmployeeCode = employeeCode;
+                model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             }
 
           
@@ -81,6 +89,9 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (!ModelState.IsValid) return Json(new { Result = false, Message = GetModelError() });
             if (!Regex.IsMatch(model.PhoneNumber, CommonPatternRes.AllPhoneNumber)) return Json(new { Result = false, Message = Models.Recruitment.Resources.RecruitEmployeeRes.PhoneNumberNotValid });
             var isCreate = model.RecruitEmployeeReferenceCode != null;
+            if (isCreate && _service.GetById(model.RecruitEmployeeReferenceCode.GetValueOrDefault(), CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                return Json(new { Result = false, Message = ValidationMessageRes.SaveFailed });
+            model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             RecruitEmployeeReferenceModel oldEntity = null;
             if (isCreate && AppSettings.AuditingDataEnabled)
                 oldEntity = _service.GetById(model.RecruitEmployeeReferenceCode.GetValueOrDefault(), CurrentLanguage);
@@ -143,6 +154,8 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         {
             if (!AppSettings.ModulesLicenses[SystemModules.Recruitment])
                 return View("Security/UnAuthorizedForeigner");
+            if (_service.GetById(id, CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                return Json(new { Result = false, Message = ValidationMessageRes.DeleteFailed });
             RecruitEmployeeReferenceModel oldEntity = null;
             if (AppSettings.AuditingDataEnabled)
                 oldEntity = _service.GetById(id, CurrentLanguage);
