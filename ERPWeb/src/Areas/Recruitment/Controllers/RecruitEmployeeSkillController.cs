@@ -23,12 +23,17 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         private readonly IRecruitEmployeeSkillService _service = null;
         private readonly IRecruitmentLookupService _lookupService = null;
+        private readonly IRecruitEmployeeService _recruitEmployeeService = null;
 
-        public RecruitEmployeeSkillController(IRecruitEmployeeSkillService service, IRecruitmentLookupService lookupService)
+        public RecruitEmployeeSkillController(IRecruitEmployeeSkillService service, IRecruitmentLookupService lookupService, IRecruitEmployeeService recruitEmployeeService)
         {
             _service = service;
             _lookupService = lookupService;
+            _recruitEmployeeService = recruitEmployeeService;
         }
+
+        // The signed-in applicant's own recruit employee code: the only one whose skills this screen shows and changes.
+        private int CurrentRecruitEmployeeCode => _recruitEmployeeService.GetRecruitEmployeeByForeignerUser(CurrentUser.ForeignerUserCode)?.RecruitEmployeeCode ?? 0;
 
         #endregion
 
@@ -37,7 +42,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
         [ForeignerAudit]
         public ActionResult Index(int employeeCode)
         {
-            if (!AppSettings.ModulesLicenses[SystemModules.RecruitCv] || employeeCode == 0)
+            if (!AppSettings.ModulesLicenses[SystemModules.RecruitCv] || employeeCode == 0 || employeeCode != CurrentRecruitEmployeeCode)
             {
                 return View("Security/UnAuthorizedForeigner");
             }
@@ -54,7 +59,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult RecruitEmployeeSkill_Read([DataSourceRequest] DataSourceRequest request, int employeeCode)
         {
-            var results = _service.GetAll(CurrentLanguage, employeeCode);
+            var results = _service.GetAll(CurrentLanguage, CurrentRecruitEmployeeCode);
             return Json(results.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
         #endregion
@@ -71,11 +76,15 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (id != null)
             {
                 model = _service.GetById(id.Value, CurrentLanguage);
+                if (model?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                {
+                    return View("Security/UnAuthorizedForeigner");
+                }
             }
             else
             {
                 model = new RecruitEmployeeSkillModel();
-                model.RecruitEmployeeCode = employeeCode;
+                model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             }
             if (Request.IsAjaxRequest())
                 return PartialView(model);
@@ -95,6 +104,11 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             }
 
             bool isUpdate = model.RecruitEmployeeSkillCode.HasValue;
+            if (isUpdate && _service.GetById(model.RecruitEmployeeSkillCode.GetValueOrDefault(), CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+            {
+                return Json(new { success = false, d = ValidationMessageRes.SaveFailed });
+            }
+            model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
             RecruitEmployeeSkillModel oldEntity = null;
 
             if (isUpdate && AppSettings.AuditingDataEnabled)
@@ -169,6 +183,10 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (!AppSettings.ModulesLicenses[SystemModules.RecruitCv])
             {
                 return View("Security/UnAuthorizedForeigner");
+            }
+            if (_service.GetById(id, CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+            {
+                return Json(new { success = false, d = ValidationMessageRes.DeleteFailed });
             }
 
             RecruitEmployeeSkillModel oldEntity = null;
