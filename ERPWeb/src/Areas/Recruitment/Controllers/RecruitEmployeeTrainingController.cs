@@ -31,18 +31,23 @@ namespace ERPWeb.Areas.Recruitment.Controllers
     public class RecruitEmployeeTrainingController : BaseForeignerController
     {
         private readonly IRecruitEmployeeTrainingService _service;
+        private readonly IRecruitEmployeeService _recruitEmployeeService;
 
 
-        public RecruitEmployeeTrainingController(IRecruitEmployeeTrainingService service)
+        public RecruitEmployeeTrainingController(IRecruitEmployeeTrainingService service, IRecruitEmployeeService recruitEmployeeService)
         {
             _service = service;
+            _recruitEmployeeService = recruitEmployeeService;
 
         }
+
+        // The signed-in applicant's own recruit employee code: the only one whose trainings this screen shows and changes.
+        private int CurrentRecruitEmployeeCode => _recruitEmployeeService.GetRecruitEmployeeByForeignerUser(CurrentUser.ForeignerUserCode)?.RecruitEmployeeCode ?? 0;
 
         [ForeignerAudit]
         public ActionResult Index(int employeeCode)
         {
-            if (!AppSettings.ModulesLicenses[SystemModules.Recruitment] || employeeCode == 0)
+            if (!AppSettings.ModulesLicenses[SystemModules.Recruitment] || employeeCode == 0 || employeeCode != CurrentRecruitEmployeeCode)
             {
                 return View("Security/UnAuthorizedForeigner");
             }
@@ -65,7 +70,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
 
         public ActionResult RecruitEmployeeTraining_Read([DataSourceRequest] DataSourceRequest request, int employeeCode)
         {
-            var model = _service.GetAll(CurrentLanguage, employeeCode);
+            var model = _service.GetAll(CurrentLanguage, CurrentRecruitEmployeeCode);
             return Json(model.ToDataSourceResult(request), JsonRequestBehavior.AllowGet);
         }
 
@@ -81,6 +86,10 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (id.HasValue)
             {
                 modelRecruitEmployeeTraining = _service.GetById(id.Value, CurrentLanguage);
+                if (modelRecruitEmployeeTraining?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                {
+                    return View("Security/UnAuthorizedForeigner");
+                }
 
 
 
@@ -90,7 +99,7 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             else
             {
                 modelRecruitEmployeeTraining = new RecruitEmployeeTrainingModel();
-                modelRecruitEmployeeTraining.RecruitEmployeeCode = employeeCode;
+                modelRecruitEmployeeTraining.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
 
             }
 
@@ -114,6 +123,11 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (ModelState.IsValid)
             {
                 var isNew = !model.RecruitEmployeeTrainingCode.HasValue;
+                if (!isNew && _service.GetById(model.RecruitEmployeeTrainingCode.Value, CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+                {
+                    return Json(new { OperationStatus = false, Message = ValidationMessageRes.SaveFailed });
+                }
+                model.RecruitEmployeeCode = CurrentRecruitEmployeeCode;
 
                 RecruitEmployeeTrainingModel oldEntity = null;
                 if (!isNew && AppSettings.AuditingDataEnabled)
@@ -235,6 +249,10 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             if (!AppSettings.ModulesLicenses[SystemModules.Recruitment])
             {
                 return View("Security/UnAuthorizedForeigner");
+            }
+            if (_service.GetById(id, CurrentLanguage)?.RecruitEmployeeCode != CurrentRecruitEmployeeCode)
+            {
+                return Json(new { OperationStatus = false, Message = ValidationMessageRes.DeleteFailed });
             }
 
             RecruitEmployeeTrainingModel oldEntity = null;
