@@ -77,9 +77,14 @@ namespace ERPWeb.Areas.Recruitment.Controllers
             }
 
             RecruitEmployeeUndeclaredPositionModel modelRecruitEmployeeUndeclaredPosition;
+            recruitEmployeeCode = _recruitEmployee.GetRecruitEmployeeByForeignerUser(CurrentUser.ForeignerUserCode).RecruitEmployeeCode;
             if (id.HasValue)
             {
                 modelRecruitEmployeeUndeclaredPosition = _service.GetById(id.Value, CurrentLanguage);
+                if (modelRecruitEmployeeUndeclaredPosition?.RecruitEmployeeCode != recruitEmployeeCode)
+                {
+                    return View("Security/UnAuthorizedForeigner");
+                }
             }
 
             else
