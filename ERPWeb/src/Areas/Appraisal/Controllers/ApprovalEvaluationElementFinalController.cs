@@ -505,6 +505,7 @@ namespace ERPWeb.Areas.Appraisal.Controllers
         [HttpPost]
         public ActionResult SaveEmployeeFinalEvaluation(EvaluationTypeEmployeeElementModel model)
         {
+            if (!CheckAuthorization((int)AppraisalPrivileges.ApprovalEvaluationElementEmployeeSave)) { return View(UnAuthorized); }
 
             try
             {
