@@ -985,6 +985,11 @@ namespace ERPWeb.Areas.Appraisal.Controllers
         [HttpPost]
         public ActionResult DeleteEmployeeEvaluation(int employeeCode, int evaluationTypeCode, int appraisalCategoryCode, bool isSupervisor)
         {
+            if (!CheckAuthorization((int)AppraisalPrivileges.EditEvaluationType))
+            {
+                return View(UnAuthorized);
+            }
+
             try
             {
                 var status = false;
