@@ -68,13 +68,15 @@ namespace ERPWeb.Areas.PMS.Controllers
         }
 
         /// <summary>
-        /// This POST overload requires only the Update privilege, even though it also handles adds
-        /// through AddMeasureCategory.
+        /// Either privilege is enough to post here; an edit needs the Update privilege and an add,
+        /// through AddMeasureCategory, the Create privilege.
         /// </summary>
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeType.Update })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { (int)SecurityPrivilegeType.Create, (int)SecurityPrivilegeType.Update })]
         public async Task<ActionResult> Save(MeasureCategoryModel model)
         {
+            if (!CheckAuthorization(model.MeasureCategoryCode != null ? (int)SecurityPrivilegeType.Update : (int)SecurityPrivilegeType.Create))
+                return View(UnAuthorized);
 
             // Validation errors are returned as JSON without calling the service.
             if (!ModelState.IsValid)
