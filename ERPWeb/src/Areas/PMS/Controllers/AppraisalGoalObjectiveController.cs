@@ -212,6 +212,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         /// <param name="strDepartmentCode">The parameter  encrypted DepartmentCode value</param>
         /// <param name="strIsSent">The parameter  encrypted IsSent value</param>
         /// <returns>Returns the model for accessing the Setting view</returns>
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { (int)Operations.SettingAppraisalGoalObjective, (int)Operations.EditAppraisalGoalObjective })]
         public async Task<ActionResult> SettingAppraisalGoalObjective(string strId, string strAppraisalGoalSettingDetailCode, string strDepartmentCode, string strIsSent)
         {
             int? id = null;
