@@ -539,6 +539,7 @@ namespace ERPWeb.Areas.PMS.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { 10127 })]
         public async Task<ActionResult> DeleteMeasureSettingAssignation(int id)
         {
             try
