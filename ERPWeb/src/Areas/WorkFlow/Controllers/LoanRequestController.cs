@@ -60,6 +60,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         public ActionResult Details(long id)
         {
+            if (!CheckAuthorization((int)WorkFlowPrivileges.LoanRequestView) && !CheckAuthorization(3130))
+                return View(UnAuthorized);
+
             var loanRequest = new BLL.WorkFlow.LoanRequestRepository(ConnectionString, CurrentLanguage).GetDetailsById(id);
 
             ViewBag.CalculationNumbers = ERPWeb.Helper.CommonHelper.GetCalculationNumber();
@@ -82,6 +85,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         public ActionResult LoanRequestSignatures(long id)
         {
+            if (!CheckAuthorization((int)WorkFlowPrivileges.LoanRequestView) && !CheckAuthorization(3130))
+                return View(UnAuthorized);
+
             List<LoanRequestSignatureModel> result = new BLL.WorkFlow.LoanRequestSignatureRepository(ConnectionString, CurrentLanguage)
                 .GetAllByLoanRequest(id);
 
