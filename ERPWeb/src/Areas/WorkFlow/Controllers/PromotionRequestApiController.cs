@@ -305,6 +305,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         [HttpPost]
         public  async Task<ActionResult> ConfirmApproval(int id)
         {
+            if (!CheckAuthorization((int)WorkFlowPrivileges.HRApproval))
+                return View(UnAuthorized);
+
             bool saveSucceeded;
             string message;
 
