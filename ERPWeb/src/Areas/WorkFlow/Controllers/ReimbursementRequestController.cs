@@ -107,12 +107,14 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecPrivilegeRes.ReimbursementRequest_Add })]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new int[] { SecPrivilegeRes.ReimbursementRequest_Add, SecPrivilegeRes.ReimbursementRequest_Edit })]
         public async Task<ActionResult> Save(ApiMasterRequestsModel model)
         {
 
             string message = string.Empty;
             var isAdd = model.MasterRequestCode == null;
+            if (!CheckAuthorization(isAdd ? SecPrivilegeRes.ReimbursementRequest_Add : SecPrivilegeRes.ReimbursementRequest_Edit))
+                return View(UnAuthorized);
             bool succeed = false;
             
             if(model.ReimbursementRequest.Documents != null) {
