@@ -245,6 +245,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         public ActionResult ShowAttachementFile(int code, string filePath)
         {
+            if (!CheckAuthorization(3109)) { return View(UnAuthorized); }
+
             try
             {
                 var path = Server.MapPath(String.Format("{0}/{1:000}/", CommonHelper.SelectedBranch.WorkFlowFolder, (int)RequestType.Resignation));
