@@ -1230,6 +1230,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         public ActionResult Details(long id)
         {
+            if (!CheckAuthorization((int)UserAuthorization.OverTimeRequestFinalSignature_Add))
+            {
+                return View(UnAuthorized);
+            }
             OverTimeRequestRepository repo = new OverTimeRequestRepository(ConnectionString, CurrentLanguage);
             var model = repo.GetFinalDetailsById(id);
 
