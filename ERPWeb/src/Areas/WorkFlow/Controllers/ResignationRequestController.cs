@@ -937,6 +937,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// <returns></returns>
         public ActionResult ResignationRequestSignatures(int id)
         {
+            if (!CheckAuthorization((int)WorkFlowPrivileges.AccessResignationRequestPage) && !CheckAuthorization(3108))
+            {
+                return View(UnAuthorized);
+            }
             var resignationRequestSignatures = new ResignationRequestSignatureRepository(ConnectionString, CurrentLanguage)
                 .GetResignationRequestSignatures(id);
 
@@ -951,6 +955,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         public ActionResult DisclaimerRequestSignatures(int id)
         {
+            if (!CheckAuthorization((int)WorkFlowPrivileges.AccessResignationRequestPage) && !CheckAuthorization(3108))
+            {
+                return View(UnAuthorized);
+            }
             var resignationRequestSignatures = new DisclaimerRequestSignatureRepository(ConnectionString, CurrentLanguage)
                 .GetDisclaimerRequestSignatures(id);
 
@@ -963,6 +971,10 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         /// <returns></returns>
         public ActionResult Details(int id)
         {
+            if (!CheckAuthorization((int)WorkFlowPrivileges.AccessResignationRequestPage) && !CheckAuthorization(3108))
+            {
+                return View(UnAuthorized);
+            }
             var resignationRequestModel = new ResignationRequestRepository(ConnectionString, CurrentLanguage).GetDetails(id);
             var employeeDataModel = new EmployeeRepository(ConnectionString, CurrentLanguage);
             ViewBag.EmployeeModel = employeeDataModel.GetEmployeeInfo(resignationRequestModel.EmployeeCode, null);
