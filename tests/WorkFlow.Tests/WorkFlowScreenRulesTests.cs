@@ -298,6 +298,61 @@ namespace WorkFlow.Tests
             Assert.DoesNotContain(api.Calls, c => (string)c[0] == "EditGeneralRequest");
         }
 
+        [Fact]
+        public void ARequestsDetailsSignaturesAndAttachmentAreRefusedToAUserWithNeitherItsScreenNorItsSignatureScreen()
+        {
+            T Plain<T>(T controller) where T : Controller
+            {
+                ((LoggedUser)SignedIn(controller).Session["LoggedUser"]).UserPrivileges = new List<int>();
+                return controller;
+            }
+
+            var unauthorized = new ActionResult[]
+            {
+                Plain(new LoanRequestController()).Details(7),
+                Plain(new LoanRequestController()).LoanRequestSignatures(7),
+                Plain(new ResignationRequestController()).Details(7),
+                Plain(new ResignationRequestController()).ResignationRequestSignatures(7),
+                Plain(new ResignationRequestController()).DisclaimerRequestSignatures(7),
+                Plain(new OverTimeRequestFinalSignatureController()).Details(7),
+                Plain(new ResignationRequestSignatureController()).ShowAttachementFile(7, "letter.pdf")
+            };
+
+            Assert.All(unauthorized, result => Assert.Equal("Security/UnAuthorized", Assert.IsType<ViewResult>(result).ViewName));
+        }
+
+        [Fact]
+        public async Task APromotionIsNotHrApprovedByAUserWithoutTheHrApprovalPrivilege()
+        {
+            var api = new Api();
+            api.Responses["GetPromotionRequest"] = new ApiPromotionRequestModel { PromotionRequestCode = 7 };
+            var controller = SignedIn(new PromotionRequestApiController(api.Service, null));
+            ((LoggedUser)controller.Session["LoggedUser"]).UserPrivileges = new List<int>();
+
+            var result = await controller.ConfirmApproval(7);
+
+            Assert.Equal("Security/UnAuthorized", Assert.IsType<ViewResult>(result).ViewName);
+            Assert.DoesNotContain(api.Calls, c => (string)c[0] == "ConfirmPromotionApproval");
+        }
+
+        [Fact]
+        public async Task AReimbursementRequestIsEditedOnlyWithTheEditPrivilege()
+        {
+            var api = new Api();
+            var controller = SignedIn(new ReimbursementRequestController(api.Service));
+            ((LoggedUser)controller.Session["LoggedUser"]).UserPrivileges = new List<int> { SecPrivilegeRes.ReimbursementRequest_Add };
+
+            var result = await controller.Save(new ApiMasterRequestsModel { MasterRequestCode = 9, ReimbursementRequest = new ReimbursementRequestModel() });
+
+            Assert.Equal("Security/UnAuthorized", Assert.IsType<ViewResult>(result).ViewName);
+            Assert.DoesNotContain(api.Calls, c => (string)c[0] == "EditReimbursementRequest");
+
+            ((LoggedUser)controller.Session["LoggedUser"]).UserPrivileges = new List<int> { SecPrivilegeRes.ReimbursementRequest_Edit };
+            await controller.Save(new ApiMasterRequestsModel { MasterRequestCode = 9, ReimbursementRequest = new ReimbursementRequestModel() });
+
+            Assert.Contains(api.Calls, c => (string)c[0] == "EditReimbursementRequest");
+        }
+
         /// <summary>
         /// The controller as a signed-in employee's request reaches it: a session holding the user.
         /// </summary>
