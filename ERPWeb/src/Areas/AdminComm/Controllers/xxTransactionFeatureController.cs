@@ -1098,10 +1098,13 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 		[HttpPost]
 		public ActionResult RevokeTransactionReferral(int id, int transSource)
 		{
+			var resource = transSource == (int)TransSources.Inbox
+				? AdminCommPrivileges.SendTransToAuthorities
+				: AdminCommPrivileges.SendTransToAuthoritiesForReview;
 			var showSkippedPrivilage = CurrentUser.UserAuthorities.Any(p => p.AuthorityKind == (int)AuthorityKinds.Account);
 			var acCanExportTransaction = Convert.ToBoolean(CommonHelper.GetConfigParameter("AcCanExportTransaction").ConfigValue);
 
-			if(!(this.AppSettings.ACMode == (int)AcModes.ManyLocations || showSkippedPrivilage || acCanExportTransaction))
+			if(!CheckAuthorization((int)resource) || !(this.AppSettings.ACMode == (int)AcModes.ManyLocations || showSkippedPrivilage || acCanExportTransaction))
 			{
 				return View(UnAuthorized);
 			}
