@@ -598,6 +598,13 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
         public ActionResult Details(int id, bool isReferral)
         {
+            #region Authorization
+
+            if (!CheckAuthorization((int)AdminCommPrivileges.ViewEmpTransaction) &&
+                !CheckAuthorization((int)AdminCommPrivileges.Authorize)) return View(UnAuthorized);
+
+            #endregion
+
             //Update Transaction History Receiving
             UpdateTransactionHistoryReceiving(id);
 
@@ -972,6 +979,12 @@ namespace ERPWeb.Areas.AdminComm.Controllers
 
         public ActionResult RequestUpdate(int id)
         {
+            #region Authorization
+
+            if (!CheckAuthorization((int)AdminCommPrivileges.SaveEmpTransaction)) return View(UnAuthorized);
+
+            #endregion
+
             //Update Transaction History Receiving
             UpdateTransactionHistoryReceiving(id);
 
