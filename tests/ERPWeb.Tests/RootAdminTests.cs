@@ -138,6 +138,18 @@ namespace ERPWeb.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task AnOrganisationUnitIsNotSavedByAUserWithoutTheStructuresPrivilege()
+        {
+            var user = new LoggedUser { UserPrivileges = new List<int>() };
+            var context = SignIn(user, "POST");
+            var controller = Controller(new ERPWeb.Areas.BasicData.Controllers.OrganizationStructureController(null), context);
+
+            var result = Assert.IsType<ViewResult>(await controller.Save(new Models.BasicData.OrganizationStructureModel { Name = "Unit", Arabic_Name = "Unit" }));
+
+            Assert.Equal(CommonView.UnAuthorized, result.ViewName);
+        }
+
+        [Fact]
         public void ThePrivilegeChangeMailNamesWhoChangedWhoseRights()
         {
             var fields = new SendMailAfterPrivilageFields { ChangePrivilageByName = "Admin", UserOrGroupName = "Payroll & HR" };

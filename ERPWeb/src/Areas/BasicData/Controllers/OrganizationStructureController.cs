@@ -247,6 +247,10 @@ namespace ERPWeb.Areas.BasicData.Controllers
             try
             {
                 #region Validation Start 
+                if (!CheckAuthorization(1199))/*الشاشات الرئيسية- الهيكل الإداري للكيان*/
+                {
+                    return View(UnAuthorized);
+                }
 
                 if (model.ParentId == null)
                 {
