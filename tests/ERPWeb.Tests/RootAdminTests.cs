@@ -149,6 +149,25 @@ namespace ERPWeb.Tests
             Assert.Equal(CommonView.UnAuthorized, result.ViewName);
         }
 
+        /// <summary>
+        /// Over the first data in the SQL Server stand-in (127.0.0.1:1433, started by scripts/start-db.sh): the
+        /// administrator (user 1, employee 1) whose employees are only himself.
+        /// </summary>
+        [Fact]
+        public void AnotherUsersEmployeeIsNotShownToAUserWhoseEmployeesHeIsNot()
+        {
+            var user = new LoggedUser { UserCode = 1, EmployeeCode = 1, UserEmployees = new List<int> { 1 }, UserPrivileges = new List<int>() };
+            var context = SignIn(user);
+            HttpContext.Current.Session["BranchAppConnection"] = "Data Source=127.0.0.1,1433;Initial Catalog=ERP_Branch;User ID=sa;Password=x";
+            var controller = Controller(new CommonController(null, null, null), context);
+
+            var own = (IEnumerable<Models.Personal.EmployeeModel>)controller.GetCurrentUser(null).Data;
+            var managers = (IEnumerable<Models.Personal.EmployeeModel>)controller.GetCurrentUser(2).Data;
+
+            Assert.Equal(1, Assert.Single(own).EmployeeCode);
+            Assert.Empty(managers);
+        }
+
         [Fact]
         public void ThePrivilegeChangeMailNamesWhoChangedWhoseRights()
         {

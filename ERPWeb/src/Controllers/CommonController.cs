@@ -510,7 +510,7 @@ namespace ERPWeb.Controllers
 
             EmployeeRepository repo = new EmployeeRepository(ConnectionString, CurrentLanguage);
             // عدم إطلاع الموظف العادي على بيانات زملائه
-            if (!repo.CheckEmployeePrivilageRequest(currentEmpCode, CurrentUser.EmployeeCode.GetValueOrDefault(), CurrentUser.UserEmployees, CurrentCountry, true))
+            if (repo.GetCurrentUser(currentEmpCode).Any(e => !repo.CheckEmployeePrivilageRequest(CurrentUser.UserCode, e.EmployeeCode, CurrentUser.UserEmployees, CurrentCountry, true)))
             {
                 return Json(new List<EmployeeModel>(), JsonRequestBehavior.AllowGet);
             }
