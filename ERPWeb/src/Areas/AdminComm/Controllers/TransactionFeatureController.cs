@@ -371,6 +371,9 @@ namespace ERPWeb.Areas.AdminComm.Controllers
         [HttpPost]
         public async Task<ActionResult> RevokeTransactionReferral(int id, int transSource)
         {
+            var privilege = transSource == (int)TransactionSourceEnum.SendInstead ? AdminCommPrivileges.SendImageTransactionToAuthorities : AdminCommPrivileges.SendImageTransactionToAuthorities_View;
+            if (!CheckAuthorization((int)privilege))
+                return View(UnAuthorized);
             var isACPosition = CurrentUser.UserAuthorities.Any(p => p.AuthorityKind == (int)AuthorityKindEnum.ACAuthority);
             var canExportTransaction = Convert.ToBoolean(CommonHelper.GetConfigParameter(ConfigParameters.AcCanExportTransaction).ConfigValue);
             if (AppSettings.ACMode != (int)ACModeEnum.AC2018 && !isACPosition && !canExportTransaction)
