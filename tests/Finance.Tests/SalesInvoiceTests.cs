@@ -23,10 +23,22 @@ namespace Finance.Tests
     /// <summary>
     /// Sales invoices (SalesInvoiceController, ApiServiceSAL, IntegrationManager): an invoice from a sales order needs
     /// the order; a direct invoice's lines take their discount (a rate of the amount or a value per unit) and the
-    /// taxes of the new invoice; an item comes once at a price and once more only free of charge.
+    /// taxes of the new invoice; an item comes once at a price and once more only free of charge. A return's journal
+    /// (SalesInvoiceReturnController) is posted or cancelled only with the return's save privileges.
     /// </summary>
     public class SalesInvoiceTests
     {
+        /// <summary>A posted request, for the privilege filters, which read no more than its method.</summary>
+        private sealed class PostContext : HttpContextBase
+        {
+            private sealed class PostRequest : HttpRequestBase
+            {
+                public override string HttpMethod => "POST";
+            }
+
+            public override HttpRequestBase Request { get; } = new PostRequest();
+        }
+
         /// <summary>A new direct invoice opened as its screen opens it, with a 15% first tax and two discount types.</summary>
         private static async Task<SalesInvoiceController> NewInvoice(Site site)
         {
@@ -122,6 +134,22 @@ namespace Finance.Tests
                 Assert.Equal(SaleRes.NotAllowToRepeatItemCardWithPriceNotZero, Site.Json(pricedAgain, "message"));
                 Assert.Equal(true, Site.Json(free, "success"));
                 Assert.Equal(StoreTransactionRes.NotAllowToRepeatItemCardValidation, Site.Json(third, "message"));
+            }
+        }
+
+        [Fact]
+        public void A_returns_journal_is_not_posted_or_cancelled_with_the_view_privilege_alone()
+        {
+            using (new Site(22106))
+            {
+                foreach (var action in new[] { "SaveInvoiceReturnJournalHeader", "CancelInvoiceReturnJournalHeader" })
+                {
+                    var context = new ActionExecutingContext { HttpContext = new PostContext() };
+                    foreach (var filter in typeof(SalesInvoiceReturnController).GetMethod(action).GetCustomAttributes(typeof(ERPWeb.DALTATOPermissionActionAttribute), true).Cast<ActionFilterAttribute>())
+                        filter.OnActionExecuting(context);
+
+                    Assert.Equal(false, Site.Json(Assert.IsType<JsonResult>(context.Result), "success"));
+                }
             }
         }
     }

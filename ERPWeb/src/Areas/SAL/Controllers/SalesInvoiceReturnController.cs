@@ -222,6 +222,7 @@ namespace ERPWeb.Areas.SAL.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 22107, 22108, 22110 })]
         public async Task<ActionResult> SaveInvoiceReturnJournalHeader(int id)
         {
             var result = await _apiServiceSAL.SaveInvoiceReturnJournalHeader(new SalesInvoiceReturnModel() { SalesInvoiceReturnCode = id });
@@ -233,6 +234,7 @@ namespace ERPWeb.Areas.SAL.Controllers
         }
 
         [HttpPost]
+        [DALTATOPermissionAction(SecurityPrivilegeIDs = new[] { 22107, 22108, 22110 })]
         public async Task<ActionResult> CancelInvoiceReturnJournalHeader(int id)
         {
             var result = await _apiServiceSAL.CancelInvoiceReturnJournalHeader(new SalesInvoiceReturnModel() { SalesInvoiceReturnCode = id });
