@@ -411,6 +411,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
             return PartialView(response);
         }
 
+        [DALTATOAuthorizationActionFilterBefore]
         public ActionResult ShowRequstFile(string filePath, string code)
         {
             int intCode = Convert.ToInt32(code);
