@@ -340,11 +340,12 @@ namespace BLL.Appraisal.AppServices
             var blockEvaluate = false;
             if(blockEvaluateStatus != null) { blockEvaluate = (blockEvaluateStatus == 1);}
             var status = isPending ? 0 : 1;
+            var departmentCodeList = (departmentCodes ?? "").Split(',');
 
             var queryEmployeeEvaluation = _employeeEvaluationRepository.GetAllIncluding(x => x.EmployeeEvaluationCategories)
                 .Where(x => x.EvaluationTypeCode == evaluationTypeCode && x.EvaluationPeriodCode == evaluationPeriodCode)
                 .Where(x => x.NotEvaluated == false && x.Status == status)
-                .WhereIf(!String.IsNullOrEmpty(departmentCodes), x => departmentCodes.Contains(x.DepartmentCode))
+                .WhereIf(!String.IsNullOrEmpty(departmentCodes), x => departmentCodeList.Contains(x.DepartmentCode))
                 .WhereIf(employeeCodes != null, x => employeeCodes.Contains(x.EmployeeCode))
                 .WhereIf(blockEvaluateStatus != null, x => x.BlockEvaluate == blockEvaluate)
                 .WhereIf(evaluateStatus == 1, p => !p.EmployeeEvaluationCategories.Any(x => x.EmployeeEvaluationItems.Count() == 0))
