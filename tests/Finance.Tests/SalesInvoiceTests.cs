@@ -1,6 +1,7 @@
 using TestSupport;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
@@ -22,9 +23,10 @@ namespace Finance.Tests
 {
     /// <summary>
     /// Sales invoices (SalesInvoiceController, ApiServiceSAL, IntegrationManager): an invoice from a sales order needs
-    /// the order; a direct invoice's lines take their discount (a rate of the amount or a value per unit) and the
-    /// taxes of the new invoice; an item comes once at a price and once more only free of charge. A return's journal
-    /// (SalesInvoiceReturnController) is posted or cancelled only with the return's save privileges.
+    /// the order, a direct one neither an order nor a price list; a direct invoice's lines take their discount (a rate
+    /// of the amount or a value per unit) and the taxes of the new invoice; an item comes once at a price and once more
+    /// only free of charge. A return's journal (SalesInvoiceReturnController) is posted or cancelled only with the
+    /// return's save privileges.
     /// </summary>
     public class SalesInvoiceTests
     {
@@ -64,6 +66,16 @@ namespace Finance.Tests
                 Assert.Equal(SaleRes.MsgSalesOrderCodeRequired, Site.Json(withoutOrder, "message"));
                 Assert.Equal(4, Assert.Single(stored.Response).CustomerCode);
             }
+        }
+
+        [Fact]
+        public void A_direct_invoice_is_valid_without_a_sales_order_or_price_list()
+        {
+            var direct = new SalesInvoiceModel { CustomerCode = 4 };
+            var results = new List<ValidationResult>();
+            Validator.TryValidateObject(direct, new ValidationContext(direct), results, true);
+
+            Assert.DoesNotContain(results, r => r.MemberNames.Contains("SalesOrderCode") || r.MemberNames.Contains("PriceListCode"));
         }
 
         [Fact]

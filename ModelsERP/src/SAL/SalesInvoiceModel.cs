@@ -31,18 +31,15 @@ public class SalesInvoiceModel
     public int SalesInvoiceSerial { get; set; }
 
     /// <summary>
-    /// Required on a nullable int makes this code fail validation when it is null, even though the
-    /// type allows null.
+    /// Null on a direct invoice; the Save action asks for it only when the invoice is made from a sales order.
     /// </summary>
     [Display(ResourceType = typeof(SaleRes), Name = nameof(SaleRes.SalesOrderLabel))]
-    [Required(ErrorMessageResourceType = typeof(SaleRes), ErrorMessageResourceName = nameof(SaleRes.SalesOrderLabel))]
     public int? SalesOrderCode { get; set; }
 
     /// <summary>
-    /// Required on a nullable int makes a null price list code fail validation.
+    /// Null when the invoice takes no price list.
     /// </summary>
     [Display(ResourceType = typeof(SaleRes), Name = nameof(SaleRes.PriceListLabel))]
-    [Required(ErrorMessageResourceType = typeof(SaleRes), ErrorMessageResourceName = nameof(SaleRes.PriceListLabel))]
     public int? PriceListCode { get; set; }
 
     [Display(ResourceType = typeof(PersonRes), Name = nameof(PersonRes.CustomerLabel))]
