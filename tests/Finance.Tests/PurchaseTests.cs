@@ -1,6 +1,7 @@
 using TestSupport;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
@@ -19,7 +20,7 @@ namespace Finance.Tests
     /// Purchase orders and quotations (PurchaseOrderController, PurchaseQuotationController, ApiServicePUR,
     /// IntegrationManager): an order needs priced lines and its consolidated purchase request, which it marks as
     /// ordered (and releases when the order moves to another one); a quotation is not changed once its request is
-    /// ordered.
+    /// ordered; an invoice may be raised without an order.
     /// </summary>
     public class PurchaseTests
     {
@@ -41,6 +42,16 @@ namespace Finance.Tests
                 Assert.Equal(true, Site.Json(saved, "success"));
                 Assert.Equal(4, stored.ConslidatedPurchasesRequestCode);
             }
+        }
+
+        [Fact]
+        public void A_purchases_invoice_is_valid_without_a_purchases_order()
+        {
+            var direct = new PurchasesInvoiceModel { SupplierCode = 2 };
+            var results = new List<ValidationResult>();
+            Validator.TryValidateObject(direct, new ValidationContext(direct), results, true);
+
+            Assert.DoesNotContain(results, r => r.MemberNames.Contains("PurchasesOrderCode"));
         }
 
         [Fact]

@@ -25,11 +25,9 @@ namespace Models.ERP.PUR
         public int PurchasesInvoiceSerial { get; set; }
 
         /// <summary>
-        /// Required is set on a nullable int, so it only rejects a null order code;
-        /// IsPurchasesOrder tells whether an order is in play.
+        /// Null on an invoice raised without an order; IsPurchasesOrder tells whether an order is in play.
         /// </summary>
         [Display(ResourceType = typeof(PurchaseRes), Name = nameof(PurchaseRes.PurchasesOrderLabel))]
-        [Required(ErrorMessageResourceType = typeof(PurchaseRes), ErrorMessageResourceName = nameof(PurchaseRes.PurchasesOrderLabel))]
         public int? PurchasesOrderCode { get; set; }
 
         [Display(ResourceType = typeof(InventoryCommonRes), Name = nameof(InventoryCommonRes.SupplierLabel))]
