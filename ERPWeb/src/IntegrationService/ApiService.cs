@@ -1,5 +1,6 @@
 using DALTATO.Integration.Dto;
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -44,8 +45,9 @@ namespace ERPWeb.IntegrationService
                 HttpClient httpClient = new HttpClient();
                 using (HttpRequestMessage request = new HttpRequestMessage())
                 {
-                    request.Method = HttpMethod.Get;
-                    request.RequestUri = new Uri(url + "?userName=" + Uri.EscapeDataString(loginUser.UserName ?? "") + "&password=" + Uri.EscapeDataString(loginUser.Password ?? ""));
+                    request.Method = HttpMethod.Post;
+                    request.RequestUri = new Uri(url);
+                    request.Content = new FormUrlEncodedContent(new[] { new KeyValuePair<string, string>("userName", loginUser.UserName ?? ""), new KeyValuePair<string, string>("password", loginUser.Password ?? "") });
 
                     request.Headers.Add("dbserver", loginUser.SelectedBranch.ServerName);
                     request.Headers.Add("dbname", loginUser.SelectedBranch.DatabaseName);
