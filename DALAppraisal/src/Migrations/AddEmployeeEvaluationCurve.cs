@@ -65,7 +65,7 @@ namespace DAL.Appraisal.Migrations
                         DistributionRate = c.Double(nullable: false),
                         ScoreRangeFrom = c.Int(nullable: false),
                         ScoreRangeTo = c.Int(nullable: false),
-                        FinalScore = c.DateTime(nullable: false),
+                        FinalScore = c.Double(nullable: false),
                         DataScope = c.Int(),
                         RecordTime = c.DateTime(),
                     })
