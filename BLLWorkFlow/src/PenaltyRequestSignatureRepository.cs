@@ -442,9 +442,6 @@ namespace BLL.WorkFlow
             {
                 penaltyRequest.DepartmentApproval = (int)Models.WorkFlow.ApprovalStatus.Refuse;
                 dbContext.Entry(penaltyRequest).State = System.Data.Entity.EntityState.Modified;
-                // The close is only tracked here and is written by the SaveChanges at the end of
-                // this method.
-                CancelPenaltyRequest(penaltyRequest);
             }
             else if (approved == (int)Models.WorkFlow.SignatureStatusType.Approved)
             {
