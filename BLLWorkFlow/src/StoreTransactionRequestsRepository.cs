@@ -394,7 +394,6 @@ namespace BLL.WorkFlow
             foreach (var masterRequestsSignatureNext in nextSignatures)
             {
 
-                userIdz.Add(masterRequestsSignatureNext.UserCode);
                 #region Delegate
                 //Delegate
                 var employeeId = WF_Context.SecurityUsers.First(p => p.SecurityUserCode == masterRequestsSignatureNext.UserCode).EmployeeCode;
@@ -407,8 +406,8 @@ namespace BLL.WorkFlow
 
 
                 // When a matching delegation and a user for its delegator exist, the next
-                // signature is reassigned to that user. The list returned still holds the user
-                // code read before the reassignment.
+                // signature is reassigned to that user, and the list returned holds the user who
+                // now signs.
                 if (delegator != null)
                 {
                     var delegatorSecurityUser = WF_Context.SecurityUsers.SingleOrDefault(p => p.EmployeeCode == delegator.DelegatorId);
@@ -419,6 +418,7 @@ namespace BLL.WorkFlow
                 }
                 #endregion
 
+                userIdz.Add(masterRequestsSignatureNext.UserCode);
                 masterRequestsSignatureNext.Turn = 0;
                 masterRequestsSignatureNext.Approved = ((byte)WF_Constants.SignatureStatus.Waiting);
                 WF_Context.Entry(masterRequestsSignatureNext).State = EntityState.Modified;
