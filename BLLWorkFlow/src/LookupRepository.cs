@@ -207,9 +207,9 @@ namespace BLL.WorkFlow
         {
 
 
-            // Any non-null argument, true or false, keeps only the types inside the vacation plan.
-            // Only null returns every type.
-            return dbContext.VacationTypes.WhereIf(isInsideVacationPlan.HasValue, p => p.InsideVacationPlan).Select(s =>
+            // A non-null argument keeps only the types whose InsideVacationPlan equals it. Only
+            // null returns every type.
+            return dbContext.VacationTypes.WhereIf(isInsideVacationPlan.HasValue, p => p.InsideVacationPlan == isInsideVacationPlan.Value).Select(s =>
                  new VacationTypeModel
                  {
                      VacationCode = s.VacationCode,
@@ -225,9 +225,9 @@ namespace BLL.WorkFlow
         {
 
 
-            // Same null rule as above: a non-null argument of either value keeps only the plan
-            // types.
-            return dbContext.VacationTypes.WhereIf(isInsideVacationPlan.HasValue, p => p.InsideVacationPlan).Select(s =>
+            // Same null rule as above: a non-null argument keeps only the types of that plan
+            // value.
+            return dbContext.VacationTypes.WhereIf(isInsideVacationPlan.HasValue, p => p.InsideVacationPlan == isInsideVacationPlan.Value).Select(s =>
                  new VacationTypeModel
                  {
                      VacationCode = s.VacationCode,
@@ -245,7 +245,7 @@ namespace BLL.WorkFlow
 
             // Closed types are always dropped. The plan filter applies only when an argument is
             // passed.
-            return dbContext.VacationTypes.WhereIf(isInsideVacationPlan.HasValue, p => p.InsideVacationPlan).Where(p => p.Closed == false).Select(s =>
+            return dbContext.VacationTypes.WhereIf(isInsideVacationPlan.HasValue, p => p.InsideVacationPlan == isInsideVacationPlan.Value).Where(p => p.Closed == false).Select(s =>
                  new VacationTypeModel
                  {
                      VacationCode = s.VacationCode,
@@ -262,9 +262,9 @@ namespace BLL.WorkFlow
         {
 
 
-            // Keeps only open types that are flagged for movement vacations. Any non-null argument
-            // also limits the list to plan types.
-            return dbContext.VacationTypes.WhereIf(isInsideVacationPlan.HasValue, p => p.InsideVacationPlan).Where(p => p.Closed == false && p.DisplayInMovementVacations == true).Select(s =>
+            // Keeps only open types that are flagged for movement vacations. A non-null argument
+            // also limits the list to the types of that plan value.
+            return dbContext.VacationTypes.WhereIf(isInsideVacationPlan.HasValue, p => p.InsideVacationPlan == isInsideVacationPlan.Value).Where(p => p.Closed == false && p.DisplayInMovementVacations == true).Select(s =>
                  new VacationTypeModel
                  {
                      VacationCode = s.VacationCode,
