@@ -200,12 +200,12 @@ namespace BLL.WorkFlow
             else
             {
                 model.UserModifyAttendanceCode = dbContextItem.UserModifyAttendanceCode;
-                model.CreationDate = dbContextItem.CreationDate;
-                model.CreatedBy = dbContextItem.CreatedBy;
-                // On update, the modification fields are set from the stored creation date and
-                // creator, not from the caller.
+                // On update, the caller's date and user become the modification fields, and the
+                // stored creation date and creator are kept.
                 model.ModificationDate = model.CreationDate;
                 model.ModifiedBy = model.CreatedBy;
+                model.CreationDate = dbContextItem.CreationDate;
+                model.CreatedBy = dbContextItem.CreatedBy;
 
                 dbContext.Entry(dbContextItem).CurrentValues.SetValues(model);
 
