@@ -74,15 +74,14 @@ namespace BLL.WorkFlow
         #region EmployeeTrack methods
 
         /// <summary>
-        /// Returns the RequestTypeId of the saved row, not its generated key. AddUserTrack returns
-        /// the key.
+        /// Returns the generated key of the saved row, as AddUserTrack does.
         /// </summary>
         public int Add(EmployeeTrackModel model)
         {
             var data = Mapper.Map<EmployeeTrackModel, WF_EmployeeTrack>(model);
             this.dbContext.WF_EmployeeTrack.Add(data);
             OperationResult = dbContext.SaveChanges();
-            return data.RequestTypeId;
+            return data.EmployeeTrackId;
         }
 
         public void Edit(EmployeeTrackModel model)
