@@ -88,5 +88,32 @@ namespace Database.Tests
                 Assert.Equal(1, signedApproved);
             }
         }
+
+        [Fact]
+        public void An_employee_track_added_through_the_repository_returns_its_generated_key()
+        {
+            var repository = new EmployeeTrackRepository(BranchDatabase, Languages.English);
+            int key = repository.Add(new EmployeeTrackModel { EmployeeId = 987654, RequestTypeId = 987 });
+            repository.Dispose();
+
+            using (var db = new System.Data.SqlClient.SqlConnection(BranchDatabase))
+            {
+                db.Open();
+                int stored = Convert.ToInt32(new System.Data.SqlClient.SqlCommand("SELECT MAX(EmployeeTrackId) FROM WF_EmployeeTrack WHERE EmployeeId = 987654", db).ExecuteScalar());
+                new System.Data.SqlClient.SqlCommand("DELETE FROM WF_EmployeeTrack WHERE EmployeeId = 987654", db).ExecuteNonQuery();
+                Assert.Equal(stored, key);
+            }
+        }
+
+        [Fact]
+        public void Vacation_types_asked_for_outside_the_plan_are_those_outside_it()
+        {
+            // The first data's types (0, 1, 2) are all outside the vacation plan.
+            var repository = new LookupRepository(BranchDatabase, Languages.English);
+            Assert.Contains(repository.GetVacationTypesAttendance(false), t => t.VacationCode == 2);
+            Assert.DoesNotContain(repository.GetVacationTypesAttendance(true), t => t.VacationCode == 2);
+            Assert.Contains(repository.GetVacationTypesAttendanceNotClosed(false), t => t.VacationCode == 2);
+            repository.Dispose();
+        }
     }
 }
