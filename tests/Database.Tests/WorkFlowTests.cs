@@ -115,5 +115,39 @@ namespace Database.Tests
             Assert.Contains(repository.GetVacationTypesAttendanceNotClosed(false), t => t.VacationCode == 2);
             repository.Dispose();
         }
+
+        [Fact]
+        public void A_refused_cancel_penalty_request_leaves_the_penalty_open()
+        {
+            long penalty, cancel, signature;
+            using (var db = new System.Data.SqlClient.SqlConnection(BranchDatabase))
+            {
+                db.Open();
+                Func<string, long> insert = sql => Convert.ToInt64(new System.Data.SqlClient.SqlCommand(sql + "; SELECT SCOPE_IDENTITY()", db).ExecuteScalar());
+                penalty = insert("INSERT INTO WF_PenaltyRequest (TrackCode, EmployeeCode, MainType, Closed, PenaltyDate, CreationDate) VALUES (8, 1, 0, 0, '2031-01-05', '2031-01-05')");
+                cancel = insert("INSERT INTO WF_PenaltyRequest (TrackCode, EmployeeCode, MainType, Closed, CancelRequestNumber, PenaltyDate, CreationDate) VALUES (8, 1, 1, 0, " + penalty + ", '2031-01-05', '2031-01-06')");
+                signature = insert("INSERT INTO WF_PenaltyRequestSignature (PenaltyRequestCode, StepNumber, Turn, UserCode, Approved, ChangeDate) VALUES (" + cancel + ", 1, 0, 1, 0, '2031-01-06')");
+            }
+
+            object closed;
+            try
+            {
+                var repository = new PenaltyRequestSignatureRepository(BranchDatabase, Languages.English);
+                repository.SaveSignature(new PenaltyRequestSignatureModel { PenaltyRequestCode = (int)cancel, PenaltyRequestSignatureCode = (int)signature, UserCode = 1,
+                    Approved = 2, Turn = 1, SignatureComment = "refused", SignatureDate = new DateTime(2031, 1, 20), SignatureTime = "08:00:00" }, out int nextSignId);
+                repository.Dispose();
+            }
+            finally
+            {
+                using (var db = new System.Data.SqlClient.SqlConnection(BranchDatabase))
+                {
+                    db.Open();
+                    closed = new System.Data.SqlClient.SqlCommand("SELECT Closed FROM WF_PenaltyRequest WHERE PenaltyRequestCode = " + penalty, db).ExecuteScalar();
+                    new System.Data.SqlClient.SqlCommand("DELETE FROM WF_PenaltyRequestSignature WHERE PenaltyRequestSignatureCode = " + signature, db).ExecuteNonQuery();
+                    new System.Data.SqlClient.SqlCommand("DELETE FROM WF_PenaltyRequest WHERE PenaltyRequestCode IN (" + penalty + ", " + cancel + ")", db).ExecuteNonQuery();
+                }
+            }
+            Assert.False(Convert.ToBoolean(closed));
+        }
     }
 }
