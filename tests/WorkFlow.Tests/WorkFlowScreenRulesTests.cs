@@ -315,6 +315,9 @@ namespace WorkFlow.Tests
                 Plain(new ResignationRequestController()).ResignationRequestSignatures(7),
                 Plain(new ResignationRequestController()).DisclaimerRequestSignatures(7),
                 Plain(new OverTimeRequestFinalSignatureController()).Details(7),
+                Plain(new OverTimeRequestController()).Details(7),
+                Plain(new OverTimeRequestController()).OverTimeRequestSignatures(7),
+                Plain(new OverTimeRequestController()).OverTimeRequestFinalSignatures(7),
                 Plain(new ResignationRequestSignatureController()).ShowAttachementFile(7, "letter.pdf")
             };
 

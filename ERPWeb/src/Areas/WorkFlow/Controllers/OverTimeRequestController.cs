@@ -77,6 +77,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
         #region Details
         public ActionResult Details(long id)
         {
+            if (!CheckAuthorization((int)WorkFlowPrivileges.ViewOverTime) && !CheckAuthorization((int)AuthorizationPermissions.OverTimeRequestSignature) && !CheckAuthorization((int)UserAuthorization.OverTimeRequestFinalSignature_Add))
+                return View(UnAuthorized);
+
             OverTimeRequestRepository overTimeReqRepo = new OverTimeRequestRepository(ConnectionString, CurrentLanguage);
 
             var model = overTimeReqRepo.GetDetailsById(id);
@@ -86,6 +89,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         public ActionResult OverTimeRequestSignatures(long id)
         {
+            if (!CheckAuthorization((int)WorkFlowPrivileges.ViewOverTime) && !CheckAuthorization((int)AuthorizationPermissions.OverTimeRequestSignature) && !CheckAuthorization((int)UserAuthorization.OverTimeRequestFinalSignature_Add))
+                return View(UnAuthorized);
+
             OverTimeRequestSignatureRepository overTimeRequestSignatureRepository = new OverTimeRequestSignatureRepository(ConnectionString, CurrentLanguage);
 
             var model = overTimeRequestSignatureRepository.GetAllByOverTimeRequest(id);
@@ -95,6 +101,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
         public ActionResult OverTimeRequestFinalSignatures(long id)
         {
+            if (!CheckAuthorization((int)WorkFlowPrivileges.ViewOverTime) && !CheckAuthorization((int)AuthorizationPermissions.OverTimeRequestSignature) && !CheckAuthorization((int)UserAuthorization.OverTimeRequestFinalSignature_Add))
+                return View(UnAuthorized);
+
             OverTimeRequestSignatureRepository overTimeRequestSignatureRepository = new OverTimeRequestSignatureRepository(ConnectionString, CurrentLanguage);
             var model = overTimeRequestSignatureRepository.GetAllByOverTimeRequestFinal(id);
             return IsAjaxRequest() ? (ActionResult)PartialView("OverTimeRequestFinalSignatures", model) : View("OverTimeRequestFinalSignatures", model);
