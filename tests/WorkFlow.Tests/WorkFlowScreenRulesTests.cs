@@ -356,6 +356,27 @@ namespace WorkFlow.Tests
             Assert.Contains(api.Calls, c => (string)c[0] == "EditReimbursementRequest");
         }
 
+        [Fact]
+        public async Task AFinancialPaymentHrRequestIsSentWithTheProvideWorkflowFlagOfItsSaver()
+        {
+            var api = new Api();
+            api.Responses["GetFinancialPaymentHRRequest"] = new ApiMasterRequestsModel { MasterRequestCode = 9, CreatedBy = 42 };
+            var sent = new List<bool>();
+            api.OnCall = c => { if (c[1] is ApiMasterRequestsModel m) sent.Add(m.ProvideWorkflowAtAnyTime); };
+            var controller = SignedIn(new FinancialPaymentHrRequestController(api.Service));
+            ((LoggedUser)controller.Session["LoggedUser"]).UserPrivileges = new List<int> { 1132 };
+            ApiMasterRequestsModel Request(int? code) => new ApiMasterRequestsModel
+            {
+                MasterRequestCode = code,
+                FinancialPaymentHrRequestNavigations = new FinancialPaymentHrRequestModel { FinancialPaymentHrRequestDetails = new List<FinancialPaymentHrRequestDetailsModel>() }
+            };
+
+            await controller.Save(Request(9));
+            await controller.Save(Request(null));
+
+            Assert.Equal(new[] { true, true }, sent);
+        }
+
         /// <summary>
         /// The controller as a signed-in employee's request reaches it: a session holding the user.
         /// </summary>
@@ -387,6 +408,9 @@ namespace WorkFlow.Tests
 
             public Dictionary<string, object> Responses { get; } = new Dictionary<string, object>();
 
+            /// <summary>Sees each call as it is made, before the caller goes on.</summary>
+            public Action<object[]> OnCall { get; set; }
+
             public Api() : this(typeof(IApiWorkFlowService), new List<object[]>()) { }
 
             private Api(Type service, List<object[]> calls) : base(service)
@@ -411,6 +435,7 @@ namespace WorkFlow.Tests
                     var record = new List<object> { method.Name };
                     record.AddRange(call.Args);
                     Calls.Add(record.ToArray());
+                    OnCall?.Invoke(record.ToArray());
                     if (method.ReturnType.IsGenericType && method.ReturnType.GetGenericTypeDefinition() == typeof(Task<>))
                     {
                         Type envelope = method.ReturnType.GetGenericArguments()[0];

@@ -90,8 +90,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             if (model.MasterRequestCode.HasValue)
             {
-                var result = await _apiWFService.EditFinancialPaymentHRRequest(model, model.MasterRequestCode);
                 model.ProvideWorkflowAtAnyTime = CheckAuthorization(1132);
+                var result = await _apiWFService.EditFinancialPaymentHRRequest(model, model.MasterRequestCode);
                 status = result.IsSucceded;
                 if (status)
                     message = string.IsNullOrEmpty(result.Message) ? ValidationMessageRes.SaveSuccess : result.Message;
@@ -100,8 +100,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             }
             else
             {
-                var result = await _apiWFService.AddFinancialPaymentHRRequest(model);
                 model.ProvideWorkflowAtAnyTime = CheckAuthorization(1132);
+                var result = await _apiWFService.AddFinancialPaymentHRRequest(model);
                 status = result.IsSucceded;
                 if (status)
                     message = string.IsNullOrEmpty(result.Message) ? ValidationMessageRes.SaveSuccess : result.Message;
