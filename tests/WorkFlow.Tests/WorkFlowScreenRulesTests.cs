@@ -377,6 +377,37 @@ namespace WorkFlow.Tests
             Assert.Equal(new[] { true, true }, sent);
         }
 
+        [Fact]
+        public async Task ANewEmployeesRequestsSignaturesAreAskedOfTheNewEmployeesSignatureRoute()
+        {
+            var calls = new List<object[]>();
+            var manager = (DALTATO.Integration.IIntegrationManager)new Api(typeof(DALTATO.Integration.IIntegrationManager), calls).GetTransparentProxy();
+            var context = new HttpContext(new HttpRequest("", "http://localhost/WorkFlow", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("session", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            context.Session["LoggedUser"] = new LoggedUser
+            {
+                UserCode = 42,
+                Client = new Models.DALTATOWebClients.ClientModel
+                {
+                    Apis = new List<Models.DALTATOWebClients.ClientAPIWithURLModel> { new Models.DALTATOWebClients.ClientAPIWithURLModel { ApiId = (int)Models.DALTATOWebClients.ClientApi.WebSite, ApiUrl = "web-site" } }
+                }
+            };
+            HttpContext.Current = context;
+            try
+            {
+                await new ApiWorkFlowService(manager, null).GetNewEmployeesRequestsSignatures(5);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+
+            var call = Assert.Single(calls);
+            Assert.Equal("NewEmplyeesRequestSignature/GetNewEmployeesRequestSignatures", call[2]);
+            Assert.Equal(5, call[3]);
+        }
+
         /// <summary>
         /// The controller as a signed-in employee's request reaches it: a session holding the user.
         /// </summary>
@@ -413,7 +444,7 @@ namespace WorkFlow.Tests
 
             public Api() : this(typeof(IApiWorkFlowService), new List<object[]>()) { }
 
-            private Api(Type service, List<object[]> calls) : base(service)
+            public Api(Type service, List<object[]> calls) : base(service)
             {
                 Calls = calls;
             }

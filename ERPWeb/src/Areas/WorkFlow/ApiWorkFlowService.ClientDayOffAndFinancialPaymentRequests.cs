@@ -150,7 +150,7 @@ namespace ERPWeb.Areas.WorkFlow
 
         public async Task<DALTATO.Integration.Dto.WebApiResponse<List<NewEmployeesRequestSignatureModel>>> GetNewEmployeesRequestsSignatures(int id)
         {
-            return await _integrationManager.Get<List<NewEmployeesRequestSignatureModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.WebSite), "ClientMasterRequestsSignatures/GetMasterRequestsSignatures", id);
+            return await _integrationManager.Get<List<NewEmployeesRequestSignatureModel>>(CommonHelper.CurrentUser.Client.GetApiByKey(ClientApi.WebSite), "NewEmplyeesRequestSignature/GetNewEmployeesRequestSignatures", id);
         }
         /// <summary>
         /// This queries the same backend route as CheckClientHaveAnySignatureDone, with the same
