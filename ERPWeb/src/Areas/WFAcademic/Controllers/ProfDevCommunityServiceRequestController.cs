@@ -219,7 +219,7 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
             if (model.AcademicProfessionalDevelopmentCommunityService.PartnerCode != null)
             {
-                var Partner = (await _apiWFAcademicService.GetAcademicProfDevCommServiceType(model.AcademicProfessionalDevelopmentCommunityService.PartnerCode)).Response;
+                var Partner = (await _apiWFAcademicService.GetAcademicPartener(model.AcademicProfessionalDevelopmentCommunityService.PartnerCode)).Response;
 
                 templateFields.PartnerAr = Partner.Arabic_Name;
                 templateFields.PartnerEn = Partner.Name;
