@@ -354,9 +354,8 @@ namespace ERPWeb.Areas.WFAcademic.Controllers
 
             if (model.AcademicProfessionalDevelopmentCommunityService.PartnerCode != null)
             {
-                // The partner name is resolved through the service-type lookup using the partner
-                // code.
-                var res = await _apiWFAcademicService.GetAcademicProfDevCommServiceType(model.AcademicProfessionalDevelopmentCommunityService.PartnerCode);
+                // The partner name is resolved through the partner lookup using the partner code.
+                var res = await _apiWFAcademicService.GetAcademicPartener(model.AcademicProfessionalDevelopmentCommunityService.PartnerCode);
                 var partner = res.Response;
 
                 templateFields.PartnerAr = partner.Arabic_Name;
