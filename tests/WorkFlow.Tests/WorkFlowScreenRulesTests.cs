@@ -299,7 +299,7 @@ namespace WorkFlow.Tests
         }
 
         [Fact]
-        public void ARequestsDetailsSignaturesAndAttachmentAreRefusedToAUserWithNeitherItsScreenNorItsSignatureScreen()
+        public async Task ARequestsDetailsSignaturesAndAttachmentAreRefusedToAUserWithNeitherItsScreenNorItsSignatureScreen()
         {
             T Plain<T>(T controller) where T : Controller
             {
@@ -318,6 +318,9 @@ namespace WorkFlow.Tests
                 Plain(new OverTimeRequestController()).Details(7),
                 Plain(new OverTimeRequestController()).OverTimeRequestSignatures(7),
                 Plain(new OverTimeRequestController()).OverTimeRequestFinalSignatures(7),
+                await Plain(new OverTimeRequestApiController(new Api().Service)).Details(7),
+                await Plain(new OverTimeRequestApiController(new Api().Service)).OverTimeRequestSignatures(7),
+                await Plain(new OverTimeRequestApiController(new Api().Service)).OverTimeRequestFinalSignatures(7),
                 Plain(new ResignationRequestSignatureController()).ShowAttachementFile(7, "letter.pdf")
             };
 

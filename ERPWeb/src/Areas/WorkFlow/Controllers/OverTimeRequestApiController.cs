@@ -73,6 +73,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
     }
     public async Task<ActionResult> Details(long id)
     {
+      if (!CheckAuthorization(SecurityPrivilegeCode.WFOverTimeApiRequestIndex) && !CheckAuthorization(3060) && !CheckAuthorization(3387))
+        return View(UnAuthorized);
+
       ApiOverTimeRequestModel Result = (await _apiWFService.GetOverTimeRequestDetails(id)).Response;
       if (Request.IsAjaxRequest())
         return PartialView(Result);
@@ -82,6 +85,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
 
     public async Task<ActionResult> OverTimeRequestSignatures(long id)
     {
+      if (!CheckAuthorization(SecurityPrivilegeCode.WFOverTimeApiRequestIndex) && !CheckAuthorization(3060) && !CheckAuthorization(3387))
+        return View(UnAuthorized);
+
       List<ApiOverTimeRequestSignatureModel> Result = (await _apiWFService.GetOverTimeRequestSignatures(id)).Response;
       if (Request.IsAjaxRequest())
         return PartialView(Result);
@@ -89,6 +95,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
     }
     public async Task<ActionResult> OverTimeRequestFinalSignatures(long id)
     {
+      if (!CheckAuthorization(SecurityPrivilegeCode.WFOverTimeApiRequestIndex) && !CheckAuthorization(3060) && !CheckAuthorization(3387))
+        return View(UnAuthorized);
+
       List<ApiOverTimeRequestFinalSignatureModel> Result = (await _apiWFService.GetOverTimeRequestFinalSignatures(id)).Response;
       if (Request.IsAjaxRequest())
         return PartialView("OverTimeRequestFinalSignatures", Result);
