@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Models.AdminComm
 {
     public class UpdateRequestTransactionModel
@@ -7,5 +9,6 @@ namespace Models.AdminComm
         public string Body { get; set; }
         public int EmpTransactionStatusCode { get; set; }
         public string NotificationUrl { get; set; }
+        public List<EmpTransactionFileModel> TransactionFiles { get; set; }
     }
 }

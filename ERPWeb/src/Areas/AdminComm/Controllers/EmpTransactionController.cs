@@ -415,7 +415,8 @@ namespace ERPWeb.Areas.AdminComm.Controllers
                     Comment = model.Comment,
                     Body = model.Body,
                     EmpTransactionStatusCode = model.EmpTransactionStatusCode,
-                    NotificationUrl = Url.Action("Index", "EmpTransaction", new { area = "AdminComm" })
+                    NotificationUrl = Url.Action("Index", "EmpTransaction", new { area = "AdminComm" }),
+                    TransactionFiles = model.TransactionFiles
                 };
                 var response = await _apiService.EmpTransRequestUpdate(updateTransaction);
                 if (response.IsSucceded)
