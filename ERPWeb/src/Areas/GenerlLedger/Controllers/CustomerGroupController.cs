@@ -80,9 +80,9 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
                 return Json(new { success = false, message = GetModelError() });
             try
             {
-                // Groups saved here are always written with RowType 1, unlike customers, which use
-                // 2.
-                model.RowType = 1;
+                // Groups saved here are always written with RowType 2, as customers are; supplier
+                // groups use 1.
+                model.RowType = 2;
                 // A group code means edit; null means add.
                 if (model.PersonGroupCode != null)
                 {
