@@ -35,11 +35,9 @@ namespace ERPWeb.Areas.Recruitment.Controllers
                 return Json(new { success = false, msg = GetModelError() });
             try
             {
-                if (model.TermsAndConditionsId != null)
-                {
-                    var response = await _recruitmentService.EditRecruitmentTermAndCondition(model);
-                    return response.IsSucceded ? Json(new { success = true, msg = ValidationMessageRes.SaveSuccess }) : ResponseFailedMessage<CommonRes>(response.Message, response.StatusCode);
-                }
+                // The one record is posted to the same resource whether it is added or edited.
+                var response = await _recruitmentService.EditRecruitmentTermAndCondition(model);
+                return response.IsSucceded ? Json(new { success = true, msg = ValidationMessageRes.SaveSuccess }) : ResponseFailedMessage<CommonRes>(response.Message, response.StatusCode);
             }
             catch (Exception ex)
             {
