@@ -251,6 +251,8 @@ namespace ERPWeb.Areas.Personal.Controllers
             try
             {
                 PenaltiesTypesSearch srch = new PenaltiesTypesSearch();
+                srch.FromPenaltyTypeDate = fromPenaltyTypeDate;
+                srch.ToPenaltyTypeDate = toPenaltyTypeDate;
                 if (srchDepartment != null)
                 {
                     srch.SrchDepartment = string.Join(",", srchDepartment);
