@@ -107,10 +107,9 @@ namespace BLL.WorkFlow
                         sb.AppendLine("SELECT configvalue FROM ConfigParameter WHERE ConfigKey = N'WFStartPeriodTransaction'");
                         var startPeriodTransaction = db.Query<int>(sb.ToString()).FirstOrDefault();
                         model.StartPeriodTransaction = startPeriodTransaction;
-                        // The day of the close date is the configured start period value, so it
-                        // must be a valid day for that year and month; a year or month of 0 from
-                        // an empty Closing table throws here and the method returns null.
-                        model.CloseDate = new DateTime(year, month, startPeriodTransaction);
+                        // The close date is the configured start day of that month, the month's
+                        // last day where the month is shorter; none while no month is closed.
+                        model.FillCloseDate();
                     }
                 }
 

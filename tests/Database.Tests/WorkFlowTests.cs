@@ -149,5 +149,36 @@ namespace Database.Tests
             }
             Assert.False(Convert.ToBoolean(closed));
         }
+
+        [Fact]
+        public void The_last_closing_keeps_its_year_and_month_when_the_start_day_is_past_the_month_end()
+        {
+            // The seeded closed month, 2026/11, has 30 days; the transactions start on the 31st.
+            var repository = new CommonRepository(BranchDatabase, Languages.English);
+            var context = new System.Web.HttpContext(new System.Web.HttpRequest("", "http://127.0.0.1/", ""), new System.Web.HttpResponse(new System.IO.StringWriter()));
+            System.Web.SessionState.SessionStateUtility.AddHttpSessionStateToContext(context, new System.Web.SessionState.HttpSessionStateContainer("test",
+                new System.Web.SessionState.SessionStateItemCollection(), new System.Web.HttpStaticObjectsCollection(), 20, true, System.Web.HttpCookieMode.UseCookies,
+                System.Web.SessionState.SessionStateMode.InProc, false));
+            context.Session["BranchAppConnection"] = BranchDatabase;
+            ClosingModel closing;
+            using (var db = new System.Data.SqlClient.SqlConnection(BranchDatabase))
+            {
+                db.Open();
+                new System.Data.SqlClient.SqlCommand("UPDATE ConfigParameter SET ConfigValue = '31' WHERE ConfigKey = 'WFStartPeriodTransaction'", db).ExecuteNonQuery();
+                System.Web.HttpContext.Current = context;
+                try
+                {
+                    closing = repository.GetMaxClosingYearMonthByConfig(true);
+                }
+                finally
+                {
+                    System.Web.HttpContext.Current = null;
+                    new System.Data.SqlClient.SqlCommand("UPDATE ConfigParameter SET ConfigValue = '1' WHERE ConfigKey = 'WFStartPeriodTransaction'", db).ExecuteNonQuery();
+                }
+            }
+            repository.Dispose();
+            Assert.NotNull(closing);
+            Assert.Equal(new DateTime(closing.PYear, closing.Period, DateTime.DaysInMonth(closing.PYear, closing.Period)), closing.CloseDate);
+        }
     }
 }
