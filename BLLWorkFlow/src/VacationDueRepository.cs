@@ -1407,16 +1407,16 @@ namespace BLL.WorkFlow
         }
 
         /// <summary>
-        /// This sums all four types from the VacationDue row of the request year. Each type uses
-        /// its own mode, and the sum is not rounded.
+        /// This sums all four types, each from the VacationDue row of the year its own mode gives.
+        /// The sum is not rounded.
         /// </summary>
         public double GetEmployeeWithOutVacationDueSeperated(int employeeCode, DateTime requestDate, string requestDateHijri, DateTime vacationDateFrom, string vacationDateFromHijri, DateTime vacationDateTo, string vacationDateToHijri)
         {
 
             int yearDue, currentMonthDue;
             CommonFunctions.GetYearMonthFromDate(AppBranchProperties.IsHijri, requestDate, requestDateHijri, out yearDue, out currentMonthDue);
-            // The row is read for the request year, even when a mode later moves year to the
-            // vacation date's year.
+            // The row of the request year; each type below reads the row of the year its mode
+            // gives (the vacation date's year in the from-date and to-date modes).
             VacationDueModel empVacDue = GetVacationDue(employeeCode, yearDue);
 
             if (empVacDue == null)
@@ -1448,6 +1448,7 @@ namespace BLL.WorkFlow
             vacBalanceCalcPeriod = GetcBalanceCalcPeriod((int)Models.WorkFlowModel.VacationCollectCode.AnnualVacationCode);
             GetCalcVacationMonthYear(vacationDateFrom, vacationDateFromHijri, vacationDateTo, vacationDateToHijri,
                  vacBalanceCalcPeriod, ref year, ref month, ref days, ref balanceDate, ref currentMonth);
+            empVacDue = GetVacationDue(employeeCode, year) ?? new VacationDueModel();
 
             if (currentMonth == 0)// الرصيد الافتتاحى
             {
@@ -1470,6 +1471,7 @@ namespace BLL.WorkFlow
             vacBalanceCalcPeriod = GetcBalanceCalcPeriod((int)Models.WorkFlowModel.VacationCollectCode.PublicOffDaysCode);
             GetCalcVacationMonthYear(vacationDateFrom, vacationDateFromHijri, vacationDateTo, vacationDateToHijri,
                  vacBalanceCalcPeriod, ref year, ref month, ref days, ref balanceDate, ref currentMonth);
+            empVacDue = GetVacationDue(employeeCode, year) ?? new VacationDueModel();
 
             if (currentMonth == 0)// الرصيد الافتتاحى
             {
@@ -1494,6 +1496,7 @@ namespace BLL.WorkFlow
             vacBalanceCalcPeriod = GetcBalanceCalcPeriod((int)Models.WorkFlowModel.VacationCollectCode.HolidayVacationCode);
             GetCalcVacationMonthYear(vacationDateFrom, vacationDateFromHijri, vacationDateTo, vacationDateToHijri,
                  vacBalanceCalcPeriod, ref year, ref month, ref days, ref balanceDate, ref currentMonth);
+            empVacDue = GetVacationDue(employeeCode, year) ?? new VacationDueModel();
 
             if (currentMonth == 0)// الرصيد الافتتاحى
             {
@@ -1527,6 +1530,7 @@ namespace BLL.WorkFlow
             vacBalanceCalcPeriod = GetcBalanceCalcPeriod((int)Models.WorkFlowModel.VacationCollectCode.OthervacationsCode);
             GetCalcVacationMonthYear(vacationDateFrom, vacationDateFromHijri, vacationDateTo, vacationDateToHijri,
                  vacBalanceCalcPeriod, ref year, ref month, ref days, ref balanceDate, ref currentMonth);
+            empVacDue = GetVacationDue(employeeCode, year) ?? new VacationDueModel();
 
             if (currentMonth == 0)// الرصيد الافتتاحى
             {
