@@ -45,7 +45,7 @@ namespace Models.Survey
         /// The type name arabic.
         /// </value>
         [Display(ResourceType = typeof(SurveyRes), Name = "TypeNameArLabel")]
-        public int SurveyTypeArabicName { get; set; }
+        public string SurveyTypeArabicName { get; set; }
 
         /// <summary>
         /// Gets or sets the start date.
