@@ -384,12 +384,14 @@ namespace BLL.ConsolidatedDashboard
 
                     // Each pair of LeaveTransaction joins counts, per department, the transactions
                     // of one VacationCollectCode (1 to 7) on the first and on the second
-                    // attendance date. count(Serial) counts only matched rows.
+                    // attendance date. The joins repeat every section row once for each mix of
+                    // matched transactions, so count(distinct Serial) counts each transaction once
+                    // and the section sums are divided by how often each section repeats.
                     sqlQuery.AppendLine("Select  ROW_NUMBER() OVER(ORDER BY (SELECT 1)) AS SerialNo, Depart.Name as DepartmentName , Depart.DepartmentCode,  ");
-                    sqlQuery.AppendLine("sum (sec.Actual) as ActualCount,sum (sec.Budget) as BudgetCount,count(VTrans1.Serial) as VCount1,count(VTrans2.Serial) as VCount2,");
-                    sqlQuery.AppendLine("count(DTrans1.Serial) as DCount1,count(DTrans2.Serial) as DCount2,count(HTrans1.Serial) as HCount1,count(HTrans2.Serial) as HCount2,");
-                    sqlQuery.AppendLine("count(STrans1.Serial) as SCount1,count(STrans2.Serial) as SCount2,count(UTrans1.Serial) as UCount1,count(UTrans2.Serial) as UCount2,");
-                    sqlQuery.AppendLine("count(ATrans1.Serial) as ACount1,count(ATrans2.Serial) as ACount2,count(OtherTrans1.Serial) as OtherCount1,count(OtherTrans2.Serial) as OtherCount2");
+                    sqlQuery.AppendLine("sum (sec.Actual) / (count(*) / nullif(count(distinct sec.SectionCode), 0)) as ActualCount,sum (sec.Budget) / (count(*) / nullif(count(distinct sec.SectionCode), 0)) as BudgetCount,count(distinct VTrans1.Serial) as VCount1,count(distinct VTrans2.Serial) as VCount2,");
+                    sqlQuery.AppendLine("count(distinct DTrans1.Serial) as DCount1,count(distinct DTrans2.Serial) as DCount2,count(distinct HTrans1.Serial) as HCount1,count(distinct HTrans2.Serial) as HCount2,");
+                    sqlQuery.AppendLine("count(distinct STrans1.Serial) as SCount1,count(distinct STrans2.Serial) as SCount2,count(distinct UTrans1.Serial) as UCount1,count(distinct UTrans2.Serial) as UCount2,");
+                    sqlQuery.AppendLine("count(distinct ATrans1.Serial) as ACount1,count(distinct ATrans2.Serial) as ACount2,count(distinct OtherTrans1.Serial) as OtherCount1,count(distinct OtherTrans2.Serial) as OtherCount2");
                     sqlQuery.AppendLine(" from  Departments as Depart left outer join Sections  as sec on sec.DepartmentCode = Depart.DepartmentCode");
                     sqlQuery.AppendLine(" left outer join LeaveTransaction as VTrans1 on VTrans1.EmployeeCode in (select EmployeeCode from Employees as emp where  Depart.DepartmentCode = emp.DepartmentCode )");
                     sqlQuery.AppendLine(" and FromDate<=@FirstAttendaceDate and ToDate >=@FirstAttendaceDate and VTrans1.VacationCode in (select VacationCode from VacationType where VacationCollectCode=1) ");
