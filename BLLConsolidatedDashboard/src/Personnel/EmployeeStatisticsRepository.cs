@@ -273,7 +273,7 @@ namespace BLL.ConsolidatedDashboard.Personnel
         /// <summary>
         /// Computes the pay period [start, end] for a given year and month. The period starts on
         /// the configured day WFStartPeriodTransaction and ends the day before the same day of the
-        /// next month. For example, a start day of 21 with March gives 21 Mar to 20 Apr.
+        /// next month. For example, a start day of 21 with March gives 21 Feb to 20 Mar.
         /// </summary>
         private DateTime DtBeginDate(out DateTime dtEndDate, int srchPeriod, int srchYear)
         {
@@ -282,11 +282,10 @@ namespace BLL.ConsolidatedDashboard.Personnel
             // constructor throws. srchPeriod must be between 1 and 12.
             var startPeriod = Convert.ToInt32(repository.GetById("WFStartPeriodTransaction").ConfigValue);
 
-            var toDay = Convert.ToInt32(DateTime.Now.Day);
-            // If today's date is earlier than the start day, the period is moved back one month.
-            // This means the result depends on the current day as well as on the arguments. For
-            // example, with a start day of 21 on the 10th, March yields 21 Feb to 20 Mar.
-            if (startPeriod > toDay)
+            // A period whose start day is after the 1st begins in the month before, as its
+            // X_Employees table does, whatever the current day. For example, with a start day
+            // of 21, March yields 21 Feb to 20 Mar.
+            if (startPeriod > 1)
             {
                 var startDate = new DateTime(srchYear, srchPeriod, startPeriod).AddMonths(-1);
                 dtEndDate = startDate.AddMonths(1).AddDays(-1);
