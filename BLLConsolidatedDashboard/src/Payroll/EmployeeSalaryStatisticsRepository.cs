@@ -353,17 +353,16 @@ namespace BLL.ConsolidatedDashboard.Payroll
         }
         /// <summary>
         /// Works out the pay period for month srchPeriod of the current year, using the
-        /// "WFStartPeriodTransaction" config value. Start day 25 and today the 10th, with
-        /// srchPeriod 3, give Feb 25 to Mar 24. On the 26th, the same inputs give Mar 25 to Apr 24.
+        /// "WFStartPeriodTransaction" config value. Start day 25 with srchPeriod 3 gives Feb 25
+        /// to Mar 24, on any day, as the Results table of period 3 holds it.
         /// </summary>
         private DateTime DtBeginDate(out DateTime dtEndDate, int srchPeriod)
         {
 
             // This value comes from the central config repository, not from the branch database.
             var startDate = Convert.ToInt32(new ConfigParameterRepository(ConnectionString, LanguageId).GetById("WFStartPeriodTransaction").ConfigValue);
-            int nowDay = Convert.ToInt32(DateTime.Now.Day);
             DateTime dtBeginDate = DateTime.Now;
-            if (startDate > nowDay)
+            if (startDate > 1)
             {
                 dtBeginDate = DateTime.Now;
                 // The date is built in month srchPeriod first and then shifted back a month. The
