@@ -431,14 +431,12 @@ namespace BLL.ConsolidatedDashboard
             // The config value is parsed as a day of the month, so it must be between 1 and the
             // number of days in the month. Otherwise the DateTime constructor below throws.
             int startDate = Convert.ToInt32(configParameterRep.GetById("WFStartPeriodTransaction").ConfigValue);
-            var today = Convert.ToInt32(DateTime.Now.Day);
             DateTime dtBeginDate;
-            // Picks which month the window starts in: if the configured start day is still ahead
-            // of today's day of the month, the window starts one month before the requested
-            // period. For example, with a start day of 20, today the 10th and period 3/2024, the
-            // window runs 20 Feb to 19 Mar. With today the 25th, it runs 20 Mar to 19 Apr. The
-            // result depends on the run date, not only on the arguments.
-            if (startDate > today)
+            // Picks which month the window starts in: if the configured start day is after the
+            // 1st, the window starts one month before the requested period, whatever the run
+            // date. For example, with a start day of 20 and period 3/2024, the window runs
+            // 20 Feb to 19 Mar.
+            if (startDate > 1)
             {
                 dtBeginDate = new DateTime(pYear, period, startDate).AddMonths(-1);
                 // End is one day before the same day next month, so the window is inclusive on
