@@ -49,5 +49,28 @@ namespace People.Tests
                 Execute("DELETE FROM Penalties WHERE PenaltyCode = @code; DELETE FROM PenaltiesList WHERE PenaltyCode = @code", penaltyCode);
             }
         }
+
+        [Fact]
+        public void A_department_with_penalties_of_two_types_is_one_chart_item()
+        {
+            int penaltyCode = 900000 + new Random().Next(90000);
+            Execute("INSERT INTO PenaltiesList (PenaltyCode, Name, Arabic_Name) VALUES (@code, 'Chart test', 'Chart test'), (@code + 1, 'Chart test 2', 'Chart test 2'); " +
+                    "INSERT INTO Penalties (EmployeeCode, PenaltyCode, Date) VALUES (1, @code, '2094-03-10'), (1, @code + 1, '2094-03-11')", penaltyCode);
+            try
+            {
+                using (var site = new Site())
+                {
+                    var controller = site.Controller(new PersonnelDashboardController());
+
+                    var chart = (List<ChartModel>)((JsonResult)controller.GetPenaltyType(new DateTime(2094, 3, 1), new DateTime(2094, 3, 31), new List<int> { 1 })).Data;
+
+                    Assert.Equal(2, Assert.Single(chart).count);
+                }
+            }
+            finally
+            {
+                Execute("DELETE FROM Penalties WHERE PenaltyCode IN (@code, @code + 1); DELETE FROM PenaltiesList WHERE PenaltyCode IN (@code, @code + 1)", penaltyCode);
+            }
+        }
     }
 }

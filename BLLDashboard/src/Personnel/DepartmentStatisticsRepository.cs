@@ -37,9 +37,9 @@ namespace BLL.Dashboard.Personnel
                 query.AppendLine("inner Join [dbo].[PenaltiesList] penaltiesList on PenaltiesList.PenaltyCode = penalties.PenaltyCode");
                 query.AppendLine("where penalties.Date  >= @fromDate and penalties.Date  <= @toDate");
                 query.AppendLine("and"); query.AppendLine(" (emp.DepartmentCode IN(SELECT val FROM dbo.f_split(@userDepartments, ',')))");
-                // Rows are grouped per department and penalty code, so a department can appear
-                // once for each penalty type.
-                query.AppendLine("group by dep.Name,dep.Arabic_Name, dep.DepartmentCode,dep.Name,penaltiesList.PenaltyCode");
+                // Rows are grouped per department, so each department appears once with all its
+                // penalties.
+                query.AppendLine("group by dep.Name,dep.Arabic_Name, dep.DepartmentCode,dep.Name");
 
                 var infor = db.Query<PenaltyTypeModel>(query.ToString(), new { fromDate = search.FromPenaltyTypeDate, toDate = search.ToPenaltyTypeDate, userDepartments = search.UserDepartment }).ToList();
                 // maxCount is the sum of counts over all rows, so value is each row's share of the
