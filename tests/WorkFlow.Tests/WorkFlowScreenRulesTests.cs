@@ -381,6 +381,36 @@ namespace WorkFlow.Tests
         }
 
         [Fact]
+        public async Task AStoreTransactionIsNotSavedWhenTheStoreKeepersSignatureIsNotSaved()
+        {
+            var api = new Api();
+            api.Failing.Add("SaveStoreUserSignature");
+            api.Responses["GetMasterRequestSignatureById"] = new ApiMasterRequestsSignatureModel();
+            api.Responses["GetStoreTransactionRequestById"] = new ApiMasterRequestsModel
+            {
+                StoreTransactionRequestNavigations = new StoreTransactionRequestsModel { StoreTransactionRequestsDetailsNavigation = new List<StoreTransactionRequestsDetailsModel>() }
+            };
+            api.Responses["AddStoreTransaction"] = new Models.ERP.INV.StoreTransactionMasterModel { StoreTransactionMasterSerial = 1 };
+            var controller = SignedIn(new StoreRequestSignatureController(api.Service));
+            ((LoggedUser)controller.Session["LoggedUser"]).UserPrivileges = new List<int> { (int)PrivilegeIDs.Signature };
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/WorkFlow", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("session", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current.Session["LoggedUser"] = controller.Session["LoggedUser"];
+            try
+            {
+                var result = await controller.StoreTransaction(new Models.ERP.INV.StoreTransactionMasterModel { MasterRequestCode = 5 });
+
+                Assert.DoesNotContain(api.Calls, c => (string)c[0] == "AddStoreTransaction");
+                Assert.Equal(false, Answer(result, "result"));
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
+        [Fact]
         public async Task ANewEmployeesRequestsSignaturesAreAskedOfTheNewEmployeesSignatureRoute()
         {
             var calls = new List<object[]>();
@@ -442,6 +472,9 @@ namespace WorkFlow.Tests
 
             public Dictionary<string, object> Responses { get; } = new Dictionary<string, object>();
 
+            /// <summary>The methods whose calls the back end answers as failed.</summary>
+            public HashSet<string> Failing { get; } = new HashSet<string>();
+
             /// <summary>Sees each call as it is made, before the caller goes on.</summary>
             public Action<object[]> OnCall { get; set; }
 
@@ -474,7 +507,7 @@ namespace WorkFlow.Tests
                     {
                         Type envelope = method.ReturnType.GetGenericArguments()[0];
                         object value = Activator.CreateInstance(envelope);
-                        envelope.GetProperty("IsSucceded")?.SetValue(value, true);
+                        envelope.GetProperty("IsSucceded")?.SetValue(value, !Failing.Contains(method.Name));
                         if (Responses.TryGetValue(method.Name, out object response))
                             envelope.GetProperty("Response").SetValue(value, response);
                         reply = typeof(Task).GetMethod("FromResult").MakeGenericMethod(envelope).Invoke(null, new[] { value });

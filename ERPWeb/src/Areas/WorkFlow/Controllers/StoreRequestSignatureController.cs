@@ -369,7 +369,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     requestDetails.Where(p => p.ItemCode == item.ItemCode && p.ItemUnitCode == item.UnitCode).ForEach(
                         p => p.QuantitySupplied = p.QuantitySupplied.GetValueOrDefault() + (int)item.Quantity));
 
-                await _apiWorkFlowService.SaveStoreUserSignature(signatureModel, requestDetails);
+                var responseSignatureSave = await _apiWorkFlowService.SaveStoreUserSignature(signatureModel, requestDetails);
+                if (!responseSignatureSave.IsSucceded)
+                    return ResponseFailedMessage<StoreTransactionRes>(responseSignatureSave.Message, responseSignatureSave.StatusCode);
 
                 #endregion
 
