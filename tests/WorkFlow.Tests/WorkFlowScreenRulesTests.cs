@@ -411,6 +411,56 @@ namespace WorkFlow.Tests
         }
 
         [Fact]
+        public async Task ANewMedicalInsuranceCancelRequestsFilesAreKeptUnderTheNewRequest()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var branch = new Models.DALTATOWebClients.BranchModel();
+            string upload = Path.Combine(root, (branch.TempArchiveFolder + "0000042").TrimStart('~', '/'));
+            Directory.CreateDirectory(upload);
+            File.WriteAllBytes(Path.Combine(upload, "card.pdf"), new byte[] { 1 });
+            var api = new Api();
+            api.Responses["AddMedicalInsuranceRequest"] = new MasterRequestPostResponseModel { MasterRequestCode = 77 };
+            var controller = SignedIn(new MedicalInsuranceCancelRequestController(api.Service));
+            _ = new System.Diagnostics.TraceSource("WorkFlow.Tests").Switch; // the hub's tracing reads its settings before the request is current
+            var context = new HttpContext(new HttpRequest("", "http://localhost/WorkFlow", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("session", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            context.Session["LoggedUser"] = new LoggedUser { UserCode = 42, SelectedBranch = branch };
+            HttpContext.Current = context;
+            controller.ControllerContext = new ControllerContext(new FolderContext(context, root), new RouteData(), controller);
+            try
+            {
+                await controller.Save(new ApiMasterRequestsModel
+                {
+                    MedicalInsuranceRequest = new MedicalInsuranceRegisterRequestModel(),
+                    WfMasterRequestsFiles = new List<ApiMasterRequestsFileModel> { new ApiMasterRequestsFileModel { FileName = "card.pdf" } }
+                });
+
+                Assert.True(File.Exists(Path.Combine(root, (branch.WorkFlowFolder + "/047/0000077/card.pdf").TrimStart('~', '/'))));
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>The request, with the site's folders mapped under a folder of the test.</summary>
+        private sealed class FolderContext : HttpContextWrapper
+        {
+            private sealed class Folder : HttpServerUtilityBase
+            {
+                private readonly string _root;
+                public Folder(string root) { _root = root; }
+                public override string MapPath(string path) => Path.Combine(_root, path.TrimStart('~', '/'));
+            }
+
+            private readonly HttpServerUtilityBase _server;
+            public FolderContext(HttpContext context, string root) : base(context) { _server = new Folder(root); }
+            public override HttpServerUtilityBase Server => _server;
+        }
+
+        [Fact]
         public async Task ANewEmployeesRequestsSignaturesAreAskedOfTheNewEmployeesSignatureRoute()
         {
             var calls = new List<object[]>();

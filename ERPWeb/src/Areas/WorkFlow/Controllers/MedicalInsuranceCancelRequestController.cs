@@ -170,6 +170,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 return Json(Tuple.Create(false, apiResult.Message));
             }
+            if (isAdd)
+                model.MasterRequestCode = apiResult.Response?.MasterRequestCode;
           
 
             if (model.WfMasterRequestsFiles?.Any() == true)
