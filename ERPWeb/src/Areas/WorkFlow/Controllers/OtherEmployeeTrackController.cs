@@ -73,7 +73,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                 foreach (var vacation in vacationLst)//Build Vacation Tracks
                     vacationTrackList.Add(new OtherEmployeeTrackModel()
                     {
-                        TrackId = otherEmpTrackLst.Where(p => p.OtherCode == vacation.VacationCode).Select(p => p.TrackId).FirstOrDefault(),
+                        TrackId = otherEmpTrackLst.Where(p => p.OtherCode == vacation.VacationCode
+                                                        && p.RequestTypeId == (int)RequestType.CombinedVacationRequest)
+                                                    .Select(p => p.TrackId).FirstOrDefault(),
                         OtherCode = vacation.VacationCode,
                         VacationName = CurrentLanguage == Languages.Arabic ? vacation.Arabic_Name : vacation.Name
                     });
