@@ -758,9 +758,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 try
                 {
-                // notificationTemplateCode carries over between rows. When a row with a next user
-                // has neither Approved nor Rejected, it keeps the code set for the previous row,
-                // and it starts at 0.
+                // notificationTemplateCode starts at 0 for each row and each notice. A row with a next user
+                // that has neither Approved nor Rejected has no template, and that notice is not sent.
                 int notificationTemplateCode = 0;
                 foreach (var model in compensationForADayofRestSendMailLst)
                 {
@@ -770,7 +769,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     firebaseNotification.RequestDate = model.CompensationRequestForADayOfRest.RecordAddDate;
                     firebaseNotification.TrackCode = model.CompensationRequestForADayOfRest.TrackCode;
 
-                    firebaseNotification.NotificationTemplateCode = notificationTemplateCode;
+                    firebaseNotification.NotificationTemplateCode = notificationTemplateCode = 0;
                     switch (model.NextUserId)
                     {
                         case 0:
@@ -800,10 +799,13 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     };
 
                     firebaseNotification.SignatureLink = model.SignatureLink;
-                    firebaseNotification.MobileNotificationTemplateModel =
-                        GetNotificationFieldForRequest(model.CompensationRequestForADayOfRest, firebaseNotification);
+                    if (notificationTemplateCode != 0)
+                    {
+                        firebaseNotification.MobileNotificationTemplateModel =
+                            GetNotificationFieldForRequest(model.CompensationRequestForADayOfRest, firebaseNotification);
 
-                    SendFirebaseNotificationSig(firebaseNotification);
+                        SendFirebaseNotificationSig(firebaseNotification);
+                    }
 
                     // The final-stage notice goes out only for committed rows whose department
                     // decision is 1. CompensationforADayofRestFinalRequired is true for every
@@ -824,7 +826,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         firebaseNotificationFinal.MailingList = model.EmployeeMailingFinalList;
                         firebaseNotificationFinal.UserIdz = model.UserIdzForFinal;
 
-                        firebaseNotificationFinal.NotificationTemplateCode = notificationTemplateCode;
+                        firebaseNotificationFinal.NotificationTemplateCode = notificationTemplateCode = 0;
                         switch (model.NextUserId)
                         {
                             case 0:
@@ -844,18 +846,21 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         }
 
                         firebaseNotificationFinal.SignatureLink = model.SignatureLinkFinal;
-                        firebaseNotificationFinal.MobileNotificationTemplateModel =
-                        GetNotificationFieldForRequest(model.CompensationRequestForADayOfRest, firebaseNotificationFinal);
-                        // The final-stage notice always points at step 1 and at the first final
-                        // signature, since the final track has just started.
-                        firebaseNotificationFinal.FirebaseRequestDataModel = new FirebaseRequestDataModel()
+                        if (notificationTemplateCode != 0)
                         {
-                            RequestId = model.CompensationRequestForADayOfRest.CompensationRequestForADayOfRestId.GetValueOrDefault(),
-                            SignatureId = firstSignatureIdForFirebaseFinalNotification,
-                            StepNumber = 1,
-                            RequestType = (int)RequestType.CompensationForADayOfRestFinal
-                        };
-                        SendFirebaseNotification(firebaseNotificationFinal);
+                            firebaseNotificationFinal.MobileNotificationTemplateModel =
+                            GetNotificationFieldForRequest(model.CompensationRequestForADayOfRest, firebaseNotificationFinal);
+                            // The final-stage notice always points at step 1 and at the first final
+                            // signature, since the final track has just started.
+                            firebaseNotificationFinal.FirebaseRequestDataModel = new FirebaseRequestDataModel()
+                            {
+                                RequestId = model.CompensationRequestForADayOfRest.CompensationRequestForADayOfRestId.GetValueOrDefault(),
+                                SignatureId = firstSignatureIdForFirebaseFinalNotification,
+                                StepNumber = 1,
+                                RequestType = (int)RequestType.CompensationForADayOfRestFinal
+                            };
+                            SendFirebaseNotification(firebaseNotificationFinal);
+                        }
                     }
                 }
                 }
