@@ -36,7 +36,7 @@ namespace DALTATO.Integration
         {
             if (keys != null && keys.Any())
             {
-                var parameters = keys.Select(x => $"{x.Key}={x.Value}");
+                var parameters = keys.Select(x => $"{x.Key}={Uri.EscapeDataString($"{x.Value}")}");
                 path = $"{path}?{string.Join("&", parameters)}";
                 return await GetHttpResponse<TOutput, TInput>(HttpMethod.Post, api, path, model, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
             }
@@ -47,7 +47,7 @@ namespace DALTATO.Integration
         {
             if (pathParams != null && pathParams.Any())
             {
-                var parameters = pathParams.Select(x => $"{x.Key}={x.Value}");
+                var parameters = pathParams.Select(x => $"{x.Key}={Uri.EscapeDataString($"{x.Value}")}");
                 path = $"{path}?{string.Join("&", parameters)}";
                 return await GetHttpResponse<TOutput, bool?>(HttpMethod.Post, api, path, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
             }
@@ -90,7 +90,7 @@ namespace DALTATO.Integration
         {
             if (keys != null && keys.Any())
             {
-                var parameters = keys.Select(x => $"{x.Key}={x.Value}");
+                var parameters = keys.Select(x => $"{x.Key}={Uri.EscapeDataString($"{x.Value}")}");
                 path = $"{path}?{string.Join("&", parameters)}";
                 return await GetHttpResponse<TOutput, bool?>(HttpMethod.Delete, api, path, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
             }
@@ -111,7 +111,7 @@ namespace DALTATO.Integration
         {
             if (parameters != null && parameters.Any())
             {
-                var keys = parameters.Select(x => $"{x.Key}={x.Value}");
+                var keys = parameters.Select(x => $"{x.Key}={Uri.EscapeDataString($"{x.Value}")}");
                 path = $"{path}?{string.Join("&", keys)}";
                 return await GetHttpResponse<TOutput, bool?>(HttpMethod.Get, api, path, null, isSetRequestHeaderAndParameters, isHandleNotSuccessResult, throwException, clientTimeout, isGetPostManCollectionFile, Options(isAppendCurrentCompanyQueryString, isAppendJWT, timeoutInMinute, isFixJsonObject, isLog, useBearerToken, useTokenAuth, ensureLogEntry, waitTime));
             }

@@ -99,6 +99,18 @@ namespace Integration.Tests
         }
 
         [Fact]
+        public async Task Get_with_parameters_sends_each_value_whole_in_the_query_string()
+        {
+            var server = Answer(HttpStatusCode.OK, "[]");
+
+            await new IntegrationManager().Get<List<BankModel>>(_baseAddress, "Bank/Search", new Dictionary<string, object> { { "name", "Al Rajhi & Sons=1+2" }, { "code", 7 } }, false);
+            await server;
+
+            Assert.Equal("Al Rajhi & Sons=1+2", _request.QueryString["name"]);
+            Assert.Equal("7", _request.QueryString["code"]);
+        }
+
+        [Fact]
         public async Task A_validation_failure_gives_its_messages_and_field_errors()
         {
             var server = Answer(HttpStatusCode.BadRequest, "{\"title\":\"One or more validation errors occurred.\",\"status\":400,\"errors\":{\"Name\":[\"Name is required\"]}}");
