@@ -150,6 +150,21 @@ namespace Finance.Tests
         }
 
         [Fact]
+        public async Task A_line_with_a_fractional_price_is_removed()
+        {
+            using (var site = new Site())
+            {
+                var invoice = await NewInvoice(site);
+                invoice.AddSalesInvoiceDetails(new SalesInvoiceDetailModel { ItemCardCode = 7, Quantity = 1, UnitPrice = 12.5m });
+                var remove = new ReflectedControllerDescriptor(typeof(SalesInvoiceController)).FindAction(invoice.ControllerContext, "RemoveSalesInvoiceDetail");
+
+                remove.Execute(invoice.ControllerContext, new Dictionary<string, object> { { "itemCode", 7 }, { "unitPrice", 12.5m } });
+
+                Assert.Empty(((DataSourceResult)((JsonResult)invoice.SalesInvoiceDetailsDirect_Read(new DataSourceRequest())).Data).Data);
+            }
+        }
+
+        [Fact]
         public void A_returns_journal_is_not_posted_or_cancelled_with_the_view_privilege_alone()
         {
             using (new Site(22106))

@@ -407,7 +407,7 @@ namespace ERPWeb.Areas.SAL.Controllers
         {
             return ((unitPrice*qty)-quantityDiscountValue) * (taxesType != null ? (decimal)(taxesType.TaxRate * taxesType.EffectOnSalesInvoice) : 0);
         }
-        public JsonResult RemoveSalesInvoiceDetail(int itemCode, int unitPrice)
+        public JsonResult RemoveSalesInvoiceDetail(int itemCode, decimal unitPrice)
         {
             var intKey = SalesInvoiceDetailsList.ToList().Where(p => p.Value.ItemCardCode == itemCode && p.Value.UnitPrice == unitPrice).Select(p => p.Key).FirstOrDefault();
             if (SalesInvoiceDetailsList.ContainsKey(intKey))
