@@ -298,7 +298,7 @@ namespace ERPWeb.Areas.SAL.Controllers
         }
 
 
-        public JsonResult RemoveSalesQuotationDetail(int itemCode, int unitCode, int unitPrice)
+        public JsonResult RemoveSalesQuotationDetail(int itemCode, int unitCode, decimal unitPrice)
         {
             int ItemCardKeyCode = SalesQuotationDetailsList
                                      .ToList()
