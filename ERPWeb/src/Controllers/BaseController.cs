@@ -369,9 +369,9 @@ namespace ERPWeb.Controllers
                 string message = res ? ValidationMessageRes.SaveSuccess : ValidationMessageRes.SaveFailed;
                 if (AppSettings.AuditingDataEnabled && res)
                 {
-                    // The saved record is read back by the same key, so a new record whose key is
-                    // assigned during Save will not be found when the key passed in was null.
-                    var newEntity = service.GetById(key, CurrentLanguage);
+                    // The saved record is read back by the same key; a new record whose key is
+                    // assigned during Save is not found by it, so the saved model is logged instead.
+                    var newEntity = service.GetById(key, CurrentLanguage) ?? model;
                     // With no prior record the entry is logged as an Insert, otherwise as an
                     // Update.
                     LogDataSave(newEntity as IAuditModel, oldModelObject as IAuditModel, systemMenus, oldModelObject == null ? AuditTypes.Insert : AuditTypes.Update);
