@@ -54,7 +54,7 @@ namespace ERPWeb.Areas.GenerlLedger.Controllers
             // whose ParentId is null.
             treeView = response.Response.Where(p => p.ParentId == id).Select(tree => new TreeViewFolderModel
             {
-                FolderName = tree.SerialNo + "  " + (CurrentLanguage == Languages.English ? tree.Arabic_Name : tree.Name),
+                FolderName = tree.SerialNo + "  " + (CurrentLanguage == Languages.English ? tree.Name : tree.Arabic_Name),
                 ModificationDate = tree.Audit.ModificationDate ?? tree.Audit.CreationDate,
                 ParentID= tree.ParentId==null? 0: tree.ParentId,
                 IsMain = tree.IsMain,
