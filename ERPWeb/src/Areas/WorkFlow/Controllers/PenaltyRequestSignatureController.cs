@@ -426,10 +426,9 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     firebaseNotification.EmployeeCode = p.penaltyRequest.EmployeeCode;
                     firebaseNotification.RequestDate = p.penaltyRequest.CreationDate;
                     firebaseNotification.TrackCode = p.penaltyRequest.TrackCode;
-                    // The template code set here comes from the previous item. It is then replaced
-                    // below when the item matches one of the three cases, otherwise the previous
-                    // item's code is kept.
-                    firebaseNotification.NotificationTemplateCode = firebaseNotification.NotificationTemplateCode = notificationTemplateCode;
+                    // The template code starts at 0 for each item. It is then replaced below when the
+                    // item matches one of the three cases, otherwise the item sends no notice.
+                    firebaseNotification.NotificationTemplateCode = notificationTemplateCode = 0;
                     #region Set Notification Type
 
                     // A next user id of 0 means no further signer, so the last-step template is
@@ -447,6 +446,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         notificationTemplateCode = firebaseNotification.NotificationTemplateCode = (int)NotificationType.PenaltyRequestSignatureRefused;
                     }
                     #endregion
+                    if (notificationTemplateCode == 0)
+                        continue;
                     firebaseNotification.FirebaseRequestDataModel = new FirebaseRequestDataModel()
                     {
                         RequestId = (long)p.penaltyRequest.PenaltyRequestCode.GetValueOrDefault(),
