@@ -706,13 +706,15 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     firebaseNotification.EmployeeCode = compensationRequestSendMail.CompensationRequestForADayOfRest.EmployeeCode;
                     firebaseNotification.RequestDate = compensationRequestSendMail.CompensationRequestForADayOfRest.RequestDate;
                     firebaseNotification.TrackCode = compensationRequestSendMail.CompensationRequestForADayOfRest.FinalApprovalTrackCode.GetValueOrDefault();
-                    firebaseNotification.NotificationTemplateCode = commonNotificationCode = (int)(firebaseNotification.NotificationTemplateCode = commonNotificationCode);
+                    firebaseNotification.NotificationTemplateCode = commonNotificationCode = 0;
                     if (compensationRequestSendMail.NextUserId == 0)//Employee Notification
                         firebaseNotification.NotificationTemplateCode = commonNotificationCode = (int)MobileNotificationTemplateCodes.CompensationRequestFinalSignatureNotification_Employee_Request_Done;
                     else if (compensationRequestSendMail.RequestSignatureModel.Approved == (byte)SignatureApprovedOptions.Approved)
                         firebaseNotification.NotificationTemplateCode = commonNotificationCode = (int)MobileNotificationTemplateCodes.CompensationRequestFinalSignatureNotification_User_Approved;
                     else if (compensationRequestSendMail.RequestSignatureModel.Approved == (byte)SignatureApprovedOptions.Refused)
                         firebaseNotification.NotificationTemplateCode = commonNotificationCode = (int)MobileNotificationTemplateCodes.CompensationRequestFinalSignatureNotification_User_Refused;
+                    if (commonNotificationCode == 0)
+                        continue;
 
                     firebaseNotification.FirebaseRequestDataModel = new FirebaseRequestDataModel
                     {
