@@ -789,8 +789,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
             {
                 try
                 {
-                // The template code carries over between rows. A row with a next signer and an
-                // action other than 1 or 2 reuses the previous row's code, or 0 for the first row.
+                // The template code starts at 0 for each row. A row with a next signer and an
+                // action other than 1 or 2 has no template, and its notice is not sent.
                 var notificationTemplateCode = 0;
                 foreach (var overTimeEmail in overTimeSendMailLst)
                 {
@@ -801,7 +801,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     firebaseNotification.EmployeeCode = overTimeEmail.OverTimeRequest.EmployeeId;
                     firebaseNotification.RequestDate = overTimeEmail.OverTimeRequest.RequestDate;
                     firebaseNotification.TrackCode = overTimeEmail.OverTimeRequest.TrackCode;
-                    firebaseNotification.NotificationTemplateCode = notificationTemplateCode;
+                    firebaseNotification.NotificationTemplateCode = notificationTemplateCode = 0;
                     if (overTimeEmail.NextUserId == 0)
                     {
                         notificationTemplateCode = firebaseNotification.NotificationTemplateCode = 5;
@@ -824,8 +824,11 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         RequestType = RequestTypeInt
                     };
                     firebaseNotification.SignatureLink = overTimeEmail.SignatureLink;
-                    firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(overTimeEmail.OverTimeRequest, firebaseNotification);
-                    SendFirebaseNotificationSig(firebaseNotification);
+                    if (notificationTemplateCode != 0)
+                    {
+                        firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(overTimeEmail.OverTimeRequest, firebaseNotification);
+                        SendFirebaseNotificationSig(firebaseNotification);
+                    }
                     // Final-track push goes only where the final step was required and the
                     // department approved, the same rule under which final signatures were
                     // created.
