@@ -1012,7 +1012,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     firebaseNotification.RequestDate = v.VacationRequest.AddDate;
                     firebaseNotification.TrackCode = v.VacationRequest.TrackCode;
                     firebaseNotification.UserIdZAfterTrack = v.UserIdZAfterTrack;
-                    firebaseNotification.NotificationTemplateCode = firebaseNotification.NotificationTemplateCode = notificationTemplateCode;
+                    firebaseNotification.NotificationTemplateCode = notificationTemplateCode = 0;
 
 
                     if (v.NextUserId == 0)
@@ -1027,6 +1027,8 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     {
                         firebaseNotification.NotificationTemplateCode = notificationTemplateCode = (int)NotificationTemplateCodes.CombinedVacationsRequestRefusedEvent;
                     }
+                    if (notificationTemplateCode == 0)
+                        continue;
                     firebaseNotification.FirebaseRequestDataModel = new FirebaseRequestDataModel() { RequestId = v.RequestSignatureModel.VacationRequestId, SignatureId = v.NextSignId, StepNumber = v.StepNumber, RequestStatus = v.NextUserId > 0 ? (byte)ApprovedTypes.InProgress : v.RequestSignatureModel.Approved, RequestType = RequestTypeInt };
                     firebaseNotification.MobileNotificationTemplateModel = GetNotificationFieldForRequest(v.VacationRequest, firebaseNotification);
 
@@ -1046,7 +1048,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                         firebaseNotificationDisclaimer.RequestType = RequestTypeInt;
                         firebaseNotificationDisclaimer.TrackCode = v.VacationRequest.DisclaimerTrackCode.GetValueOrDefault();
                         firebaseNotificationDisclaimer.MailingList = v.DisclaimerMailingList;
-                        firebaseNotificationDisclaimer.NotificationTemplateCode = firebaseNotification.NotificationTemplateCode = notificationTemplateCode;
+                        firebaseNotificationDisclaimer.NotificationTemplateCode = notificationTemplateCode = 0;
                         if (v.NextUserId == 0)
                         {
                             firebaseNotificationDisclaimer.NotificationTemplateCode = notificationTemplateCode = (int)NotificationTemplateCodes.DisclaimerEmployeeInfoApproved;
