@@ -12,7 +12,7 @@ namespace People.Tests
 {
     /// <summary>
     /// The penalties chart of the personnel dashboard (PersonnelDashboardController.GetPenaltyType), over the SQL
-    /// Server stand-in: it counts the penalties of the chosen departments in the chosen dates.
+    /// Server stand-in: it counts the penalties of the chosen departments in the chosen dates, one item a department.
     /// </summary>
     public class PenaltyTypeChartTests
     {
@@ -31,8 +31,8 @@ namespace People.Tests
         public void The_chart_counts_the_penalties_given_in_the_dates_chosen()
         {
             int penaltyCode = 900000 + new Random().Next(90000);
-            Execute("INSERT INTO PenaltiesList (PenaltyCode, Name, Arabic_Name) VALUES (@code, 'Chart test', 'Chart test'); " +
-                    "INSERT INTO Penalties (EmployeeCode, PenaltyCode, Date) VALUES (1, @code, '2093-03-10')", penaltyCode);
+            Execute("INSERT INTO PenaltiesList (PenaltyCode, Name, Arabic_Name) VALUES (@code, 'Chart test', 'Chart test'), (@code + 1, 'Chart test 2', 'Chart test 2'); " +
+                    "INSERT INTO Penalties (EmployeeCode, PenaltyCode, Date) VALUES (1, @code, '2093-03-10'), (1, @code + 1, '2093-03-11')", penaltyCode);
             try
             {
                 using (var site = new Site())
@@ -41,29 +41,7 @@ namespace People.Tests
 
                     var chart = (List<ChartModel>)((JsonResult)controller.GetPenaltyType(new DateTime(2093, 3, 1), new DateTime(2093, 3, 31), new List<int> { 1 })).Data;
 
-                    Assert.Equal(1, Assert.Single(chart).count);
-                }
-            }
-            finally
-            {
-                Execute("DELETE FROM Penalties WHERE PenaltyCode = @code; DELETE FROM PenaltiesList WHERE PenaltyCode = @code", penaltyCode);
-            }
-        }
-
-        [Fact]
-        public void A_department_with_penalties_of_two_types_is_one_chart_item()
-        {
-            int penaltyCode = 900000 + new Random().Next(90000);
-            Execute("INSERT INTO PenaltiesList (PenaltyCode, Name, Arabic_Name) VALUES (@code, 'Chart test', 'Chart test'), (@code + 1, 'Chart test 2', 'Chart test 2'); " +
-                    "INSERT INTO Penalties (EmployeeCode, PenaltyCode, Date) VALUES (1, @code, '2094-03-10'), (1, @code + 1, '2094-03-11')", penaltyCode);
-            try
-            {
-                using (var site = new Site())
-                {
-                    var controller = site.Controller(new PersonnelDashboardController());
-
-                    var chart = (List<ChartModel>)((JsonResult)controller.GetPenaltyType(new DateTime(2094, 3, 1), new DateTime(2094, 3, 31), new List<int> { 1 })).Data;
-
+                    // one item for the department, with both of its penalties, of two types
                     Assert.Equal(2, Assert.Single(chart).count);
                 }
             }
