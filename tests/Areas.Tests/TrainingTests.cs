@@ -22,13 +22,6 @@ namespace Areas.Tests
     /// </summary>
     public class TrainingTests
     {
-        /// <summary>Content paths from the site's root.</summary>
-        private class SiteRootUrl : UrlHelper
-        {
-            public SiteRootUrl(RequestContext context) : base(context) { }
-            public override string Content(string contentPath) => contentPath.TrimStart('~');
-        }
-
         private static CoursePlanController Plans(Site site) => site.Controller(new CoursePlanController(new ApiTrainingService(new IntegrationManager())));
 
         [Fact]

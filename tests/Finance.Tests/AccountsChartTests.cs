@@ -18,13 +18,6 @@ namespace Finance.Tests
     /// </summary>
     public class AccountsChartTests
     {
-        /// <summary>Content paths from the site's root.</summary>
-        private class SiteRootUrl : UrlHelper
-        {
-            public SiteRootUrl(RequestContext context) : base(context) { }
-            public override string Content(string contentPath) => contentPath.TrimStart('~');
-        }
-
         [Fact]
         public async Task An_account_shows_its_name_in_the_current_language()
         {

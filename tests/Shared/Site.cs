@@ -120,4 +120,11 @@ namespace TestSupport
             _backEnd.Stop();
         }
     }
+
+    /// <summary>A controller's Url with content paths from the site's root.</summary>
+    internal class SiteRootUrl : UrlHelper
+    {
+        public SiteRootUrl(RequestContext context) : base(context) { }
+        public override string Content(string contentPath) => contentPath.TrimStart('~');
+    }
 }
