@@ -74,7 +74,7 @@ namespace ERPWeb.Areas.WorkFlow.Controllers
                     vacationTrackList.Add(new OtherEmployeeTrackModel()
                     {
                         TrackId = otherEmpTrackLst.Where(p => p.OtherCode == vacation.VacationCode
-                                                        && p.RequestTypeId == (int)RequestType.CombinedVacationRequest)
+                                                        && p.RequestTypeId == 11)
                                                     .Select(p => p.TrackId).FirstOrDefault(),
                         OtherCode = vacation.VacationCode,
                         VacationName = CurrentLanguage == Languages.Arabic ? vacation.Arabic_Name : vacation.Name
